@@ -1,0 +1,93 @@
+namespace Zenledor.Astd3DataFiles
+{
+	using System;
+    using Zenledor.AstdFilesCommon; 
+
+	/// <summary>
+	/// Identifying header of a file: slice, machine and device.
+	/// </summary>
+	internal class TndID : TndBBObjectBase, ITndID
+    {
+		private Guid	m_SliceID;
+		private int		m_MachineID;
+		private Guid	m_MachineUniqID;
+		private string	m_MachineName;
+		private int		m_DeviceID;
+
+		/// <summary>
+		/// All fields start at their defaults, so a new identifier has empty Guids and a null
+		/// machine name.
+		/// </summary>
+		internal TndID(Astd3TndBBFilesBase file)
+            : base(file)
+		{
+		}
+
+		public Guid SliceID
+		{
+			get
+			{
+				return m_SliceID;
+			}
+			set
+			{
+				// Each setter calls CheckModify before storing, so a read-only file rejects the
+				// change.
+				CheckModify();
+				m_SliceID = value;
+			}
+		}
+
+		public int MachineID
+		{
+			get
+			{
+				return m_MachineID;
+			}
+			set
+			{
+				CheckModify();
+				m_MachineID = value;
+			}
+		}
+
+		public Guid MachineUniqID
+		{
+			get
+			{
+				return m_MachineUniqID;
+			}
+			set
+			{
+				CheckModify();
+				m_MachineUniqID = value;
+			}
+		}
+
+		public string MachineName
+		{
+			get
+			{
+				return m_MachineName;
+			}
+			set
+			{
+				CheckModify();
+				m_MachineName = value;
+			}
+		}
+
+		public int DeviceID
+		{
+			get
+			{
+				return m_DeviceID;
+			}
+			set
+			{
+				CheckModify();
+				m_DeviceID = value;
+			}
+		}
+	}
+}

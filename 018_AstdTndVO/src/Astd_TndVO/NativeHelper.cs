@@ -1,0 +1,12 @@
+namespace Astd_TndVO
+{
+    using System.Windows.Forms;
+
+    internal class NativeHelper
+    {
+        public NativeHelper()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,142 @@
+using System;
+
+namespace Zenledor.TagConversionUtilsLib
+{
+	public enum TagPrefixes
+	{
+		TagPrefixDevice = 68,
+		TagPrefixRegime = 82,
+		TagPrefixTacho = 84,
+		TagPrefixVibro = 86,
+		TagPrefixRPG = 71,
+		TagPrefixElement = 69,
+		TagPrefixMachine = 77,
+		TagPrefixCommon = 67,
+		/// <summary>
+		/// Zero is the only prefix not tied to a tag family.
+		/// </summary>
+		TagPrefixNone = 0
+	}
+
+	public enum DeviceTagIDs
+	{
+		DateTime = 1,
+		Freq3 = 207,
+		Freq2 = 206,
+		Freq1 = 205,
+		BadTachoChannelsMask = 24,
+		BadVibroChannelsMask = 23,
+		Vitality = 22,
+		RalrotixState = 21,
+		ProfibusWork = 20,
+		ModbusWork = 19,
+		BlockAlarm = 18,
+		BlockWarning = 17,
+		BlockControl = 16,
+		BlockWork = 15,
+		RelayAlarm = 14,
+		RelayWarning = 13,
+		RelayControl = 12,
+		RelayWork = 11,
+		MachineHealth = 10
+	}
+
+	public enum ElementTagIDs
+	{
+		tidElementDiagnosis = 68,
+		tidElementState = 83
+	}
+
+	public enum MachineTagIDs
+	{
+		tidMachineRecommendation = 67,
+		tidMachineWarningExists = 87,
+		tidMachineAlarmExists = 65,
+		tidMachineWorkhours = 72,
+		tidMachineRegime = 82,
+		tidMachineState = 83
+	}
+
+	public enum ParameterTagIDs
+	{
+		tidChannelValidity = 2,
+		tidParameterTime = 1,
+		tidParameterValue = 0
+	}
+
+	public enum RPGTagIDs
+	{
+		tidRPGState = 83
+	}
+
+	public enum CommonTagIDs
+	{
+		tidCommonRalrotixState = 83,
+		tidCommonDateTime = 84
+	}
+
+	public class TagConverter
+	{
+		/// <summary>
+		/// Sentinel -1; not returned by any wrapper shown here.
+		/// </summary>
+		public static long Invalid_Tag_Value = -1L;
+
+		/// <summary>
+		/// Each wrapper casts its public enum to Module1's matching enum by numeric value only, so
+		/// member values here must stay equal to Module1's; renumbering silently builds different
+		/// tags.
+		/// </summary>
+		public static long MakeCommonIntTag(CommonTagIDs tagID)
+		{
+			return Module1.MakeCommonIntTag((eCommonTagIDs)tagID);
+		}
+
+		public static long MakeMachineIntTag(MachineTagIDs tagID, ushort parameterNumber)
+		{
+			return Module1.MakeMachineIntTag((eMachineTagIDs)tagID, parameterNumber);
+		}
+
+		public static long MakeElementIntTag(ushort wElementNumber, ElementTagIDs tagID, ushort wParameterNumber)
+		{
+			return Module1.MakeElementIntTag(wElementNumber, (eElementTagIDs)tagID, wParameterNumber);
+		}
+
+		public static long MakeRPGIntTag(ushort wGroupNumber, RPGTagIDs tagID)
+		{
+			return Module1.MakeRPGIntTag(wGroupNumber, (eRPGTagIDs)tagID);
+		}
+
+		public static long MakeVibroParameterIntTag(ushort wPointNumber, ParameterTagIDs tagID, byte bDirection, byte bParameterNumber)
+		{
+			return Module1.MakeVibroParameterIntTag(wPointNumber, (eParameterTagIDs)tagID, bDirection, bParameterNumber);
+		}
+
+		public static long MakeTachoParameterIntTag(ushort wPointNumber, ParameterTagIDs tagID)
+		{
+			return Module1.MakeTachoParameterIntTag(wPointNumber, (eParameterTagIDs)tagID);
+		}
+
+		public static long MakeRegimeParameterIntTag(ushort wPointNumber, ParameterTagIDs tagID)
+		{
+			return Module1.MakeRegimeParameterIntTag(wPointNumber, (eParameterTagIDs)tagID);
+		}
+
+		public static long MakeDeviceDataIntTag(ushort wDeviceModelID, DeviceTagIDs tagID)
+		{
+			// The device tag ID goes through as a plain ushort rather than an enum, so any value
+			// up to 65535 reaches Module1 unchanged.
+			return Module1.MakeDeviceDataIntTag(wDeviceModelID, (ushort)tagID);
+		}
+
+		/// <summary>
+		/// Casting to an enum never throws in C#: a prefix with no member here comes back as an
+		/// unnamed TagPrefixes value, so callers should compare against known members instead of
+		/// assuming one matches.
+		/// </summary>
+		public static TagPrefixes ExtractTagPrefix(long nTag)
+		{
+			return (TagPrefixes)Module1.ExtractTagPrefix(nTag);
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+
+namespace Zenledor.VDEConnectivity
+{
+	/// <summary>
+	/// Node level at which a data deletion applies.
+	/// </summary>
+	[Serializable]
+	public enum DeleteDataNodeType
+	{
+		Database,
+
+		Organization,
+
+		Plant,
+
+		Division,
+
+		Shop,
+
+		Machine,
+
+		MachineModel,
+
+		Formulas,
+
+		RegimeParameters,
+
+		Point,
+
+		Parameter,
+
+		OutRoutePoints,
+
+		LongSignalPoints,
+
+		AdditionalData,
+
+        DeleteDeviceAPFPoints,
+
+        DeleteBumpTestPoints
+	}
+
+	/// <summary>
+	/// Bit flags, combinable with |. DeleteNoneData is zero and selects nothing.
+	/// </summary>
+	[Flags]
+	public enum DeleteDataModes
+	{
+		DeleteNoneData			= 0,
+		DeleteInspectionsData	= 1,
+		DeleteOrtPointsData		= 2,
+		DeleteLongSignalsData	= 4,
+		DeleteFastTrendsData	= 8,
+		DeleteStopWaysData		= 16,
+		DeleteDiagReportsData	= 32,
+        DeleteDeviceAPFPoint = 64,
+        DeleteBumpTestPoint = 128
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Zenledor.VDEConnectivity
+{
+    /// <summary>
+    /// Family kinds with explicit int values.
+    /// </summary>
+    [Serializable]
+    public enum FamilyTypes: int
+    {
+        FileFamily = 0,
+        Database = 1,
+        ParametersGroups = 2,
+        ChannelTrends = 3
+    }
+}

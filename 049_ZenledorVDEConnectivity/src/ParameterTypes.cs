@@ -1,0 +1,15 @@
+namespace Zenledor.VDEConnectivity
+{
+    using System;
+
+    /// <summary>
+    /// Whether a parameter is discrete or continuous; serializable for transfer.
+    /// </summary>
+    [Serializable]
+    public enum ParameterTypes
+    {
+        Undefined = 0,
+        Discrete = 1,
+        Continuous = 2,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zenledor.VDEConnectivity
+{
+    /// <summary>
+    /// Result of Excel processing; NoData is kept apart from a normal export.
+    /// </summary>
+    public enum ProcessXlsState
+    {
+        Unknown = 0,
+        NormalExport = 1,
+        NoData = 2,
+    }
+}

@@ -1,0 +1,316 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+using Zenledor.ASTDMessages;
+using Zenledor.VDEFacade;
+using Zenledor.VDEConnectivity;
+using Zenledor.VDECommon;
+
+using System.Threading;
+using System.IO;
+
+namespace Zenledor.VDEAppControllers {
+  ///<summary>This class is responsible to interact with the ExportInspectionOperation</summary>
+  public class ExportInspectionController {
+
+    #region Fields
+
+    /// <summary>
+    /// Owns the connection used for the server export and for error reporting; supplies the dialog
+    /// owner for the progress form.
+    /// </summary>
+    protected VDEConnectionController m_ConnectController;
+    /// <summary>Reference to Async operation controller</summary>
+    protected AOCExportInspectionController m_AsyncOperation;
+    /// <summary>Last error received in secondary thread</summary>
+    protected Exception m_LastException = null;
+
+    /// <summary>VDE application culture</summary>
+    private static readonly System.Globalization.CultureInfo m_AppCulture = CommonLocaleInfo.GetVdeInstalledCulture();
+
+
+    /// <summary>The inspection data format for the exported files</summary>
+    private ExportDataFormat m_FormatInspectionsDataAs;
+    /// <summary>The inspection data range for export thread parameter</summary>
+    private ExportRange m_TakeInspectionsRange;
+    /// <summary>The inspection data range begin time for export thread parameter</summary>
+    private DateTime m_InspectionsRangeBegin;
+    /// <summary>The inspection data range end time for export thread parameter</summary>
+    private DateTime m_InspectionsRangeEnd;
+    /// <summary>The inspection data storage option for export thread parameter</summary>
+    private ExportStorageOption m_StoreInspectionsAs;
+    /// <summary>Generate monthly folders flag</summary>
+    private bool m_GenerateMonthlyFolders;
+    /// <summary>The inspection data destination folder or path + filename</summary>
+    private string m_InspectionsDestination;
+    /// <summary>Machines to export inspection data for</summary>
+    private Guid[] m_Machines;
+    /// <summary>Operation result to be passed back to caller</summary>
+    private List<SQL2FileTransferTaskDO> m_Result;
+
+    /// <summary>The export file name collection for copies on the client</summary>
+    protected FileTransferCollection m_TransferCollection = null;
+
+    #endregion
+
+    #region Constructor / Destructor
+
+    /// <summary>Progress dialog</summary>
+    protected ProgressForm m_ProgressForm = new ProgressForm(false);
+    /// <summary>Signals if progress form has been shown.
+    /// This is to prevent closing of progress form before it has been shown</summary>
+    protected EventWaitHandle m_ProgressShownEvent = new EventWaitHandle(true, EventResetMode.ManualReset);
+    /// <summary>
+    /// Localized operation name, set at the start of each export and used both as the dialog title
+    /// and as context when errors are reported.
+    /// </summary>
+    protected string m_OperationName = String.Empty;
+
+    /// <summary>CTor</summary>
+    public ExportInspectionController(VDEConnectionController ccontroller) {
+      //Change the culture of the calling thread to be the this application's culture, so that 'Local format' dates as strings, 
+      //used in the ExportOperation's array of parameters, are operated with it
+      Thread.CurrentThread.CurrentCulture = m_AppCulture;
+      Thread.CurrentThread.CurrentUICulture = m_AppCulture;
+      m_ConnectController = ccontroller;
+      // The Shown handler releases the worker thread, so the worker never marks the dialog
+      // completed before it has actually appeared.
+      m_ProgressForm.Shown += ProgressShown;
+    }
+    #endregion
+
+    #region Async threaded operation
+    /// <summary>
+    /// Triggers async ExportInspectionsData operation over GlobalConnection and 
+    /// returns reference to operation controller
+    /// </summary>
+    /// <returns></returns>
+    private AOCExportInspectionController BeginExportInspections() {
+      // Every export setting is read from fields that ExportInspectionsData sets before the worker
+      // starts. The destination field must already hold the checked path at that point.
+      AOCExportInspectionController asyncCmd = new AOCExportInspectionController(m_ConnectController
+        , m_Machines,
+        m_FormatInspectionsDataAs,
+        m_TakeInspectionsRange,
+        m_InspectionsRangeBegin,
+        m_InspectionsRangeEnd,
+        m_StoreInspectionsAs,
+        m_GenerateMonthlyFolders,
+        m_InspectionsDestination);
+
+      return asyncCmd;
+    }//BeginExportInspections
+
+    /// <summary>Exports inspection data files from all available inspection points
+    /// into a folder</summary>
+    /// <param name="machines">Machines to export inspection files for</param>
+    /// <param name="formatAs">Inspection data format</param>
+    /// <param name="range">Range of data</param>
+    /// <param name="rangeBegin">Minimum time for data search</param>
+    /// <param name="rangeEnd">Maximum time for data search</param>
+    /// <param name="storeAs">Method for storing data</param>
+    /// <param name="generateMonthlyFolders">Generate monthly folders flag</param>
+    /// <param name="destination">Destination folder or path + filename</param>
+    /// <returns>List of file transfer tasks</returns>
+    public List<SQL2FileTransferTaskDO> ExportInspectionsData(Guid[] machines, ExportDataFormat formatAs, ExportRange range, DateTime rangeBegin, DateTime rangeEnd, ExportStorageOption storeAs, Boolean generateMonthlyFolders, string destination) {
+      // The connection is checked before any argument or file system work, so a dead connection is
+      // reported first.
+      m_OperationName = ResourceLoaderStr.GetString("ExportInspectionOperation_Name");
+      m_ConnectController.CheckConnectionException(m_OperationName);
+
+      if(destination == null)
+        throw new System.ArgumentNullException(ResourceLoaderStr.GetString("ExportInspectionOperation_Name"));
+
+      // These settings are stored before validation. If validation later throws, they stay set,
+      // but nothing reads them until a worker thread starts.
+      m_Machines = machines;
+      m_FormatInspectionsDataAs = formatAs;
+      m_TakeInspectionsRange = range;
+      m_InspectionsRangeBegin = rangeBegin;
+      m_InspectionsRangeEnd = rangeEnd;
+      m_StoreInspectionsAs = storeAs;
+      m_GenerateMonthlyFolders = generateMonthlyFolders;
+
+      // Clears the error from any earlier call, so a stale exception is not reported after this
+      // export.
+      m_LastException = null;
+
+      // Validation: destination filename
+      if(!FileNameValidator.Validate(destination)) {
+        VDException e = new VDException(ResourceLoaderStr.GetString("ExportInspectionOperation"), MessageType.Warning, -1, "ExportInspectionController", ResourceLoaderStr.GetString("ExportInspectionOperation_InvalidFileName"), ReportType.Down);
+        throw e;
+      }
+      // Validation: destination directory / filename
+      string filepath;
+      FileStream stream = null;
+      // For folder output, the destination is a directory. A randomly named probe file is written
+      // there and deleted to confirm write access before the long server operation starts. A
+      // directory that does not exist is not probed here.
+      if(m_StoreInspectionsAs != ExportStorageOption.Zipped) {
+        // Example: a destination of C:\Exp becomes C:\Exp\ plus a random name. A random name
+        // avoids clobbering an existing file.
+        filepath = destination + Path.DirectorySeparatorChar + Path.GetRandomFileName();
+        if(Directory.Exists(destination)) {
+          // Try to write sample file...
+          try {
+            stream = new FileStream(filepath, FileMode.Append, FileAccess.Write);
+            byte[] data = new byte[] { 1, 2, 3 };
+            stream.Write(data, 0, data.Length);
+            stream.Close();
+            File.Delete(filepath);
+          } catch(UnauthorizedAccessException ex) {
+            VDException myEx = new VDException(ex, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, -1, "BackupDB",
+              string.Format(ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorFolderAccessMessage"), destination),
+              ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorFolderAccessReason"),
+              ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorFolderAccessRecomendation"), ReportType.Down, DetailType.UserAccess);
+            throw (myEx);
+          } finally {
+            if(stream != null)
+              stream.Close();
+          }
+
+        }
+      } else {
+        // For zipped output, the destination is the zip file itself. An existing file is deleted
+        // up front so the export does not append to old content.
+        filepath = destination;
+        if(File.Exists(filepath)) {
+          // Try to delete...
+          try {
+            File.Delete(filepath);
+          } catch(UnauthorizedAccessException ex) {
+            VDException myEx = new VDException(ex, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, -1, "BackupDB",
+              string.Format(ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileMessage"), filepath),
+              ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileReason"),
+              ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileRecomendation"), ReportType.Down, DetailType.UserAccess);
+            throw (myEx);
+          }
+        } else {
+          // Else, try to write a sample...
+          try {
+            stream = new FileStream(filepath, FileMode.Append, FileAccess.Write);
+            byte[] data = new byte[] { 1, 2, 3 };
+            stream.Write(data, 0, data.Length);
+            stream.Close();
+            File.Delete(filepath);
+          } catch(UnauthorizedAccessException ex) {
+            VDException myEx = new VDException(ex, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, -1, "BackupDB",
+              string.Format(ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileMessage"), filepath),
+              ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileReason"),
+              ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileRecomendation"), ReportType.Down, DetailType.UserAccess);
+            throw (myEx);
+          } finally {
+            if(stream != null)
+              stream.Close();
+          }
+        }
+      }
+
+      // Set only after validation passes, so the worker always sees a checked destination.
+      m_InspectionsDestination = destination;
+
+      try {
+
+        m_TransferCollection = new FileTransferCollection(Path.GetDirectoryName(m_InspectionsDestination));
+
+        Thread waiter = new Thread(new ThreadStart(ExportInspectionDataThread));
+        waiter.CurrentCulture = m_AppCulture;
+        waiter.CurrentUICulture = m_AppCulture;
+        waiter.Name = "ExportInspectionDataThread";
+        // The event starts signalled. Resetting it here makes the worker block until the dialog's
+        // Shown event fires.
+        if(m_ProgressForm != null)
+          m_ProgressShownEvent.Reset();
+        waiter.Start();
+
+        // ShowDialog blocks this thread in a modal loop until the worker sets the form to
+        // Completed. Join then waits for the worker to finish writing its result fields.
+        ShowProgressForm(m_OperationName);
+        waiter.Join();
+
+      } catch(Exception ex) {
+        // Failures in thread setup or the dialog go through the connection controller's handling.
+        // Errors from the server operation are handled below instead.
+        m_ConnectController.CheckException(ex, m_OperationName);
+      }
+
+      // Errors captured on the worker are raised on the calling thread. A null value means the
+      // export succeeded.
+      m_ConnectController.CheckException(m_LastException, m_OperationName);
+
+      // Returns null if the worker failed before it assigned a result.
+      return m_Result;
+    }//ExportInspectionsData
+
+    /// <summary>Thread running the export operation on the server</summary>
+    private void ExportInspectionDataThread() {
+      // Waits for the dialog to appear. Otherwise HideProgressForm could run before ShowDialog,
+      // and the dialog would then stay open with nothing left to close it.
+      if(m_ProgressForm != null)
+        m_ProgressShownEvent.WaitOne();
+
+      m_LastException = null;
+      try {
+        // Disposing the async controller ends the server operation handle even when waiting
+        // throws.
+        using(AOCExportInspectionController asyncCmd = m_AsyncOperation = BeginExportInspections()) {
+
+          m_AsyncOperation.StateChanged += new AsyncOperationController.StateChangedEventHandler(StateChanged);
+          // Blocks this worker thread until the server operation finishes. StateChanged reports
+          // progress meanwhile.
+          m_AsyncOperation.WaitOperation();
+          m_AsyncOperation.StateChanged -= new AsyncOperationController.StateChangedEventHandler(StateChanged);
+
+          // A server-side error is stored rather than thrown, so the caller raises it after Join.
+          m_LastException = m_AsyncOperation.Error;
+          m_Result = m_AsyncOperation.Result;
+        } // using
+
+      } catch(Exception ex) {
+        m_LastException = ex;
+      } finally {
+        // Runs on every path, so the modal dialog always closes and the caller's Join can return.
+        HideProgressForm();
+      }
+    }//ExportInspectionDataThread
+
+    private void StateChanged(object sender, ServerStateArgs e) {
+      ReflectProgress(e.OperationSt.ActivityName, e.OperationSt.ProgressPercentage);
+    }
+
+    /// <summary>Shows the progress percentage and activity on the progress form</summary>
+    private void ReflectProgress(string currActivity, int progressLevel) {
+      if(m_ProgressForm != null) {
+        // Clamps server progress into 0 to 100. For example, -5 becomes 0 and 130 becomes 100.
+        m_ProgressForm.Progress = Math.Min(100, Math.Max(0, progressLevel));
+        m_ProgressForm.Activity = currActivity;
+      }
+    }
+
+    /// <summary>Shows the progress form</summary>
+    /// <param name="OperatioName"></param>
+    private void ShowProgressForm(string OperatioName) {
+      if(m_ProgressForm != null) {
+        m_ProgressForm.Operation = OperatioName;
+        m_ProgressForm.Progress = 0;
+        m_ProgressForm.Activity = "";
+        // Modal call. It returns only after the form's State is set to Completed by the worker.
+        m_ProgressForm.ShowDialog(m_ConnectController.DialogOwner);
+      }
+    }
+
+    /// <summary>Hides the progress bar</summary>
+    private void HideProgressForm() {
+      if(m_ProgressForm != null)
+        m_ProgressForm.State = OperationStateInProgressForm.Completed;
+    }
+
+    /// <summary>Sets the event to signal the progress is available</summary>
+    private void ProgressShown(object sender, EventArgs e) {
+      m_ProgressShownEvent.Set();
+    }
+    #endregion Async Operation
+
+  }
+}

@@ -1,0 +1,65 @@
+using System;
+
+namespace Zenledor.VDEFacade
+{
+    /// <summary>
+    /// ALL equals EVENT_LOG | MSG_BOX, so a report can go to both targets at once.
+    /// </summary>
+    [Flags]
+    public enum ReportType
+    {
+        EVENT_LOG = 1,
+        MSG_BOX = 2,
+        ALL = 3
+    }
+
+    /// <summary>
+    /// Values are powers of two, but the enum has no Flags attribute, so combinations print as
+    /// numbers.
+    /// </summary>
+    public enum MessageType
+    {
+        INFORMATION = 1,
+        WARNING = 2,
+        ERROR = 4
+    }
+
+    public enum SecureAction
+    {
+        Uninitialized,
+        SetupConnection,
+        ConfirmConnection,
+        SendingPublicKey,
+        SendingSharedKey,
+        SendingEncryptedMessage,
+        SendingEncryptedResult,
+        SendingMessage,
+        SendingResult,
+        UnknownIdentifier
+    };
+
+    [Serializable]
+    public enum ImportDBStructMode
+    {
+        ImportDatabase,
+        ImportMachineModels,
+        ImportElementModels,
+        ImportPortableDevices
+    }
+
+    /// <summary>
+    /// Flags enum: sources combine bitwise, for example Portable | File gives 0x11; zero means no
+    /// source.
+    /// </summary>
+    [Flags]
+    public enum InspectionsSource
+    {
+        UndefinedInspectionSource = 0x00,
+        PortableDeviceSource = 0x01,
+        OnlineDeviceSource = 0x02,
+        WorkshopDeviceSource = 0x04,
+        ExternalSoftwareSource = 0x08,
+        FileSource = 0x10
+    }
+
+}

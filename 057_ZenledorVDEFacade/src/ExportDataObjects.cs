@@ -1,0 +1,132 @@
+using System;
+using System.ComponentModel;
+
+using Zenledor.DomainObjects;
+
+namespace Zenledor.VDEFacade
+{
+	/// <summary>
+	/// Describes export database structure options
+	/// </summary>
+	[Serializable]
+	public enum ExportDBStructMode
+	{
+		/// <summary>
+		/// DataBase
+		/// </summary>
+		[Description("DataBase")]
+		ExportDatabase = 0,
+		/// <summary>
+		/// Organization
+		/// </summary>
+		[Description("Organization")]
+		ExportOrganization,
+		/// <summary>
+		/// Plant
+		/// </summary>
+		[Description("Plant")]
+		ExportPlant,
+		/// <summary>
+		/// Division
+		/// </summary>
+		[Description("Division")]
+		ExportDivision,
+		/// <summary>
+		/// Workshop
+		/// </summary>
+		[Description("Workshop")]
+		ExportWorkshop,
+		/// <summary>
+		/// Machine
+		/// </summary>
+		[Description("Machine")]
+		ExportMachine,
+		/// <summary>
+		/// MachineModels
+		/// </summary>
+		[Description("MachineModels")]
+		ExportMachineModels,
+		/// <summary>
+		/// MachineModel
+		/// </summary>
+		[Description("MachineModel")]
+		ExportMachineModel,
+		/// <summary>
+		/// ElementModels
+		/// </summary>
+		[Description("ElementModels")]
+		ExportElementModels,
+		/// <summary>
+		/// ElementModel
+		/// </summary>
+		[Description("ElementModel")]
+		ExportElementModel,
+		/// <summary>
+		/// PortableDevices
+		/// </summary>
+		[Description("PortableDevices")]
+		ExportPortableDevices
+	}
+	
+	/// <summary>
+	/// Possible formats for exporting
+	/// </summary>	
+	[Serializable]
+	public enum ExportDataFormat
+	{
+		/// <summary>
+		/// vdeDat	
+		/// </summary>
+		[Description("vdeDat")]
+		vdeDat,
+		/// <summary>
+		/// vdeDatZipped
+		/// </summary>
+		[Description("vdeDatZipped")]
+		vdeDatZipped,
+		/// <summary>
+		/// MSExcel
+		/// </summary>
+		[Description("MSExcel")]
+		MSExcel
+	}
+	
+	/// <summary>
+	/// Possible ranges for exporting
+	/// </summary>
+	[Serializable]
+	public enum ExportRange
+	{
+		/// <summary>
+		/// all
+		/// </summary>
+		All,
+		/// <summary>
+		/// latest
+		/// </summary>
+		Latest,
+		/// <summary>
+		/// range
+		/// </summary>
+		Range
+	}
+	/// <summary>
+	/// Options for saving data in different files
+	/// </summary>
+	[Serializable]
+	public enum ExportStorageOption
+	{
+		/// <summary>
+		/// collect all inspections in one file
+		/// </summary>
+		allInOneFile,
+		/// <summary>
+		/// create one file for one inspection of machine
+		/// </summary>
+		oneInspOfMachinePerFile,
+		/// <summary>
+		/// create one file for all inspection of machine
+		/// </summary>
+		allInspOfMachinePerFile
+	}
+}

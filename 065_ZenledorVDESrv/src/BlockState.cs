@@ -1,0 +1,7 @@
+namespace Zenledor.VDESrv
+{
+    /// <summary>
+    /// Access level by which data or structure is locked.
+    /// </summary>
+    internal enum BlockState { BlockNone, BlockForRead, BlockForWrite, BlockForStructRead, BlockForStructWrite }
+}

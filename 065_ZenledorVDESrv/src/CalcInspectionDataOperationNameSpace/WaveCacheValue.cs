@@ -1,0 +1,13 @@
+using VdeMathLib;
+
+namespace Zenledor.VDESrv.CalcInspectionDataOperationNameSpace
+{
+    /// <summary>
+    /// Cached calculation results, keyed by sample count.
+    /// </summary>
+    class WaveCacheValue
+    {
+        public uint SampleCount;
+        public IVdeCalculatedParameters Data;
+    }
+}

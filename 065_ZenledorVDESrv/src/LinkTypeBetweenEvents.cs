@@ -1,0 +1,12 @@
+namespace Zenledor.VDESrv
+{
+    /// <summary>
+    /// Relation used when matching two events.
+    /// </summary>
+    internal enum LinkTypeBetweenEvents
+    {
+        LinkTypeGreaterOrEqual,
+        LinkTypeIntersection,
+        LinkTypeInclude
+    }
+}

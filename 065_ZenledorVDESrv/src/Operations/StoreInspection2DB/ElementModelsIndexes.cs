@@ -1,0 +1,10 @@
+namespace Zenledor.VDESrv.Operations.StoreInspection2DB
+{
+    /// <summary>
+    /// Column position of the element model id.
+    /// </summary>
+    enum ElementModelsIndexes
+    {
+        ElementModelId
+    }
+}

@@ -1,0 +1,14 @@
+namespace Zenledor.VDESrv.Operations.StoreInspection2DB
+{
+    /// <summary>
+    /// Column positions of machine point rows.
+    /// </summary>
+    enum MachinePointIndexes
+    {
+        PointID,
+        ShortPointID,
+        PointSettingID,
+        PointNumber,
+        PointComment,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zenledor.VDESrv
+{
+	/// <summary>
+	/// Raised when an operation timeout expires.
+	/// </summary>
+	internal delegate void TimeoutExpiredEventHandler (object sender, TimeoutExpiredEventArgs e);
+}
