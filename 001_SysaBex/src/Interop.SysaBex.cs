@@ -434,7 +434,7 @@ namespace SysaBex
 		/// </summary>
 		public void Dispose()
 		{
-			this.Finalize();
+			this.GetType().GetMethod("Finalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this, null);
 			System.GC.SuppressFinalize(this);
 		}
 	}

@@ -1,0 +1,12 @@
+namespace Zenledor.TagConversionUtilsLib
+{
+	/// <summary>
+	/// Module1's twin of CommonTagIDs; the values must stay equal to it, as TagConverter casts
+	/// between them by value.
+	/// </summary>
+	internal enum eCommonTagIDs
+	{
+		tidCommonRalrotixState = 83,
+		tidCommonDateTime = 84
+	}
+}

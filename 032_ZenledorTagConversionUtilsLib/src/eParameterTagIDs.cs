@@ -1,0 +1,13 @@
+namespace Zenledor.TagConversionUtilsLib
+{
+	/// <summary>
+	/// Module1's twin of ParameterTagIDs; the values must stay equal to it, as TagConverter casts
+	/// between them by value.
+	/// </summary>
+	internal enum eParameterTagIDs
+	{
+		tidChannelValidity = 2,
+		tidParameterTime = 1,
+		tidParameterValue = 0
+	}
+}

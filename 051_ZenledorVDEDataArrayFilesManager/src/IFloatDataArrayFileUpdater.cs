@@ -1,0 +1,7 @@
+namespace Zenledor.VDEDataArrayFilesManager
+{
+	public interface IFloatDataArrayFileUpdater
+	{
+		bool DeleteIfNotEqualArraySize(FileIdentifier fi, int arraySize);
+	}
+}
