@@ -203,7 +203,7 @@ namespace Zenledor.OnlineDevices
                         dataBlock.m_dwDataSize = (uint)data.Length;
                         dataBlock.pData = dataHandle.AddrOfPinnedObject();
                         byte unk = 0;
-                        m_IAstdDevConverter.Convert(1, ref dataBlock, ref unk);
+                        m_IAstdDevConverter.Convert(1, ref dataBlock, out unk);
                     }
                     finally
                     {
@@ -261,7 +261,7 @@ namespace Zenledor.OnlineDevices
             dataBlock.m_dwDataSize = 0;
             dataBlock.pData = System.IntPtr.Zero;
             object unk0 = null;
-            m_IAstdDevConverter.FinalConvert(0, ref dataBlock, ref unk0);
+            m_IAstdDevConverter.FinalConvert(0, ref dataBlock, out unk0);
             return unk0;
         }
         /// <summary>

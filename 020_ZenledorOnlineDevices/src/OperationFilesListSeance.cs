@@ -100,5 +100,42 @@ namespace Zenledor.OnlineDevices
 
         }
 
+        /// <summary>
+        /// Reads the device's list of one file type of the seance in two calls (the first, with a
+        /// null buffer, gives the size) and adds one entry for each Item of the XML list.
+        /// </summary>
+        private unsafe void ReadFilesList(List<ISeanceFileInfo> fileList, byte[] sessionNameData, uint fileType)
+        {
+            CTD_1410Lib.MvStatus rc = 0;
+            uint size = 0;
+            byte[] data = null;
+            fixed (byte* session = sessionNameData)
+            {
+                rc = CTD_1410Lib.MV03MSock.MV_GetCustomList(session, fileType, data, ref size);
+                if (rc != CTD_1410Lib.MvStatus.OK)
+                {
+                    throw new System.Runtime.InteropServices.COMException("MV_GetCustomList() CheckSize", (int)rc);
+                }
+                if (size > 0)
+                {
+                    data = new byte[size];
+                    rc = CTD_1410Lib.MV03MSock.MV_GetCustomList(session, fileType, data, ref size);
+                    if (rc != CTD_1410Lib.MvStatus.OK)
+                    {
+                        throw new System.Runtime.InteropServices.COMException("MV_GetCustomList() GetData", (int)rc);
+                    }
+                }
+            }
+            if (data != null)
+            {
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                doc.LoadXml(Encoding.ASCII.GetString(data, 0, (int)size));
+                foreach (System.Xml.XmlNode node in doc.SelectNodes("//Item"))
+                {
+                    fileList.Add(new SeanceFileInfo((E_ASTDDEV_FILE_TYPE)fileType, node.Attributes["Name"].Value, long.Parse(node.Attributes["Size"].Value)));
+                }
+            }
+        }
+
     }
 }

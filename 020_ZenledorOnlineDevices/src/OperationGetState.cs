@@ -18,7 +18,7 @@ namespace Zenledor.OnlineDevices
         {
             // The mode, state and progress fields are filled in place by a single GetState call.
             CTD_1410Lib.DeviceState ds = new CTD_1410Lib.DeviceState();
-            m_TcpDriver.GetState(ref ds.Mode  , ref ds.State ,ref ds.Progress ) ;
+            m_TcpDriver.GetState(out ds.Mode  , out ds.State ,out ds.Progress ) ;
 
             SetDataObject(ds);
         }

@@ -26,8 +26,8 @@ namespace Zenledor.OnlineDevices
             #region Проверка состояния устройства
             CTD_1410Lib.DeviceModes m = default(CTD_1410Lib.DeviceModes);
             uint S = 0, p = 0;
-            m_TcpDriver.GetState(ref m, ref S, ref p);
-            if (m != CTD_1410Lib.DeviceModes.MODE_SEANCE_START)
+            m_TcpDriver.GetState(out m, out S, out p);
+            if (m != CTD_1410Lib.DeviceModes.Running)
             {
                 // Local time is sent labelled as UTC, in the same way as in OperationSeanceStart.
                 long L = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Utc).ToFileTimeUtc();

@@ -91,7 +91,7 @@ namespace Zenledor.OnlineDevices
                 #region Get One Full Second
                 // Polling repeats until the device reports a full block ready, and progress stays
                 // at 0 percent until then.
-                m_TcpDriver.GetInspection(m_VibroChannelMask, m_TachoChannelMask, data, ref dataSize, ref isReady);
+                m_TcpDriver.GetInspection(m_VibroChannelMask, m_TachoChannelMask, data, out dataSize, out isReady);
                 if (isReady)
                 {
                     OnReceiveData(data, (int)dataSize);

@@ -43,7 +43,7 @@ namespace Zenledor.OnlineDevices
                 SeanceID.ID = Array.ConvertAll<byte, sbyte>(ba, delegate(byte b) { return Convert.ToSByte(b); });
             }
             rc = CTD_1410Lib.MV03MSock.MV_GetConfig(ref SeanceID, data, ref size);
-            if (rc != CTD_1410Lib.MvStatus.MV_S_OK)
+            if (rc != CTD_1410Lib.MvStatus.OK)
             {
                 throw new System.Runtime.InteropServices.COMException("MV_GetConfig() CheckSize", (int)rc);
             }
@@ -52,7 +52,7 @@ namespace Zenledor.OnlineDevices
             {
                 data = new byte[size];
                 rc = CTD_1410Lib.MV03MSock.MV_GetConfig(ref SeanceID, data, ref size);
-                if (rc != CTD_1410Lib.MvStatus.MV_S_OK)
+                if (rc != CTD_1410Lib.MvStatus.OK)
                 {
                     throw new System.Runtime.InteropServices.COMException("MV_GetConfig() GetData", (int)rc);
                 }

@@ -30,7 +30,7 @@ namespace Zenledor.OnlineDevices
 			// First call passes a null buffer so the device only reports the required list size in
 			// ulSizeList; the list itself is fetched on the second call.
 			eStatus = MV03MSock.MV_GetSessionList(  arrSessionList, ref ulSizeList );
-			if (eStatus != MvStatus.MV_OK)	
+			if (eStatus != MvStatus.OK)	
 			{
 				throw new COMException("MV_GetSessionList() CheckSize", (int)eStatus);
 			}
@@ -39,7 +39,7 @@ namespace Zenledor.OnlineDevices
 			{
 				arrSessionList = new byte[ ulSizeList ];
 				eStatus = MV03MSock.MV_GetSessionList( arrSessionList, ref ulSizeList);
-				if (eStatus != MvStatus.MV_OK)	
+				if (eStatus != MvStatus.OK)	
 				{
 					throw new COMException("MV_GetSessionList() SessionList", (int)eStatus);
 				}

@@ -23,8 +23,8 @@ namespace Zenledor.OnlineDevices
             CTD_1410Lib.DeviceModes m = default(CTD_1410Lib.DeviceModes);
             uint S = 0, p = 0;
             #region Проверка состояния устройства
-            m_TcpDriver.GetState(ref m, ref S, ref p);
-            if (m != CTD_1410Lib.DeviceModes.MODE_SEANCE_START)
+            m_TcpDriver.GetState(out m, out S, out p);
+            if (m != CTD_1410Lib.DeviceModes.Running)
             {
                 // Local time is relabelled as UTC without conversion, so the device receives the
                 // local wall-clock value as a file time.
