@@ -18,7 +18,7 @@ internal struct _bstr_t
 		}
 		// Copying a non-null handle shares it, so the count is raised; each copy must later be
 		// released with Free once.
-		Module1.InterlockedIncrement(ptr + 8);
+		Module1.InterlockedIncrement((int*)(ptr + 8));
 	}
 
 	[SpecialName]
