@@ -75,6 +75,87 @@ namespace QuaraTra
     [TypeLibType(((short)(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)))]
     public interface IJalveno_ShaftCLViewObject
     {
+        [DispId(1)]
+        IShaftCLVO_Config Config
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(1)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(2)]
+        IShaftCLVO_Data Data
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(2)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(3)]
+        IShaftCLVO_Data RefData
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(3)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(4)]
+        IShaftCLVO_State State
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(4)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(5)]
+        IShaftCLVO_Actions Actions
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(5)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(6)]
+        IShaftCLVO_Storage Storage
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(6)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(7)]
+        IShaftCLVO_UserProp UserProp
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(7)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(8)]
+        IShaftCLVO_ViewProp ScreenProp
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(8)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(9)]
+        IShaftCLVO_ViewProp PrinterProp
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(9)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
         /// <summary>
         /// wLangId is a 16-bit language identifier, which is why it is a ushort.
         /// </summary>
@@ -734,6 +815,87 @@ namespace QuaraTra
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class Jalveno_ShaftCLViewObjectClass : IJalveno_ShaftCLViewObject, Jalveno_ShaftCLViewObject, IJalveno_ShaftCLViewObjectEvents_Event
     {
+        [DispId(1)]
+        virtual public extern IShaftCLVO_Config Config
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(1)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(2)]
+        virtual public extern IShaftCLVO_Data Data
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(2)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(3)]
+        virtual public extern IShaftCLVO_Data RefData
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(3)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(4)]
+        virtual public extern IShaftCLVO_State State
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(4)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(5)]
+        virtual public extern IShaftCLVO_Actions Actions
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(5)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(6)]
+        virtual public extern IShaftCLVO_Storage Storage
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(6)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(7)]
+        virtual public extern IShaftCLVO_UserProp UserProp
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(7)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(8)]
+        virtual public extern IShaftCLVO_ViewProp ScreenProp
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(8)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
+        [DispId(9)]
+        virtual public extern IShaftCLVO_ViewProp PrinterProp
+        {
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [DispId(9)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+
         [DispId(10)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         virtual public extern void SetLanguage([In] ushort wLangId);
@@ -741,5 +903,15 @@ namespace QuaraTra
         [DispId(11)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         virtual public extern void ShutDown();
+
+        virtual public extern event IJalveno_ShaftCLViewObjectEvents_OnCursorChangeEventHandler OnCursorChange;
+
+        virtual public extern event IJalveno_ShaftCLViewObjectEvents_OnDataChangeEventHandler OnDataChange;
+
+        virtual public extern event IJalveno_ShaftCLViewObjectEvents_OnUserPropChangeEventHandler OnUserPropChange;
+
+        virtual public extern event IJalveno_ShaftCLViewObjectEvents_OnViewPropChangeEventHandler OnViewPropChange;
+
+        virtual public extern event IJalveno_ShaftCLViewObjectEvents_OnModalStateChangeEventHandler OnModalStateChange;
     }
 }

@@ -113,6 +113,42 @@ namespace AxQuaraTra
                 this.m_Values2 = null;
             }
 
+            /// <summary>
+            /// Copies the inclusive window from..to of each series, pins the copies and passes
+            /// their addresses to target: times, values1 and values2 as channels 1 and 2, and the
+            /// frequencies as rotation values when there are any. The copies stay pinned until
+            /// Clear, because target reads them through these addresses.
+            /// </summary>
+            public unsafe void SetData(IShaftCLVO_Data target, double[] times, float[] frequencies, float[] values1, float[] values2, int from, int to)
+            {
+                int count = (to - from) + 1;
+                this.m_Times = new double[count];
+                Array.Copy(times, from, this.m_Times, 0, count);
+                this.m_TimesHandle = GCHandle.Alloc(this.m_Times, GCHandleType.Pinned);
+                this.m_Values1 = new float[count];
+                Array.Copy(values1, from, this.m_Values1, 0, count);
+                this.m_Values1Handle = GCHandle.Alloc(this.m_Values1, GCHandleType.Pinned);
+                this.m_Values2 = new float[count];
+                Array.Copy(values2, from, this.m_Values2, 0, count);
+                this.m_Values2Handle = GCHandle.Alloc(this.m_Values2, GCHandleType.Pinned);
+                if (frequencies != null)
+                {
+                    this.m_Frequencies = new float[count];
+                    Array.Copy(frequencies, from, this.m_Frequencies, 0, count);
+                    this.m_FrequenciesHandle = GCHandle.Alloc(this.m_Frequencies, GCHandleType.Pinned);
+                }
+                this.m_Count = count;
+
+                target.ValueCount = count;
+                target.set_TimeValues(ref *this.Times);
+                target.set_ChannelCLValues(1, ref *this.Values1);
+                target.set_ChannelCLValues(2, ref *this.Values2);
+                if (this.m_Frequencies != null)
+                {
+                    target.set_RotationValues(ref *this.Frequencies);
+                }
+            }
+
             public int Count =>
                 this.m_Count;
 

@@ -1,0 +1,11 @@
+// Stand-in for the machine editor ActiveX type library (Jalveno_MachineEditorLib), whose interop
+// assembly is not here: only the members the callers use.
+namespace Jalveno_MachineEditorLib
+{
+	public interface IPointArray
+	{
+		IPoint Add();
+		IPoint GetAt(int index);
+		int GetSize();
+	}
+}
