@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.Win32.SafeHandles;
 using Zenledor.AstdFilesCommon.Raw;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace Zenledor.AstdFilesCommon
 {
@@ -288,7 +289,7 @@ namespace Zenledor.AstdFilesCommon
 				{
 					readBytes = Math.Min(CRC_CALC_BLOCK_SIZE, (dataLength - length));
 					length += m_File.Read(Buffer, 0, (int)readBytes);
-					crc32.Update(Buffer, 0, (int)readBytes);
+					crc32.Update(new ArraySegment<byte>(Buffer, 0, (int)readBytes));
 				}
 			}
 			catch

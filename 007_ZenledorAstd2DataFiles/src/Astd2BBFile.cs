@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Astd3DataFileLib;
 using Zenledor.AstdFilesCommon;
+using Zenledor.DomainObjects;
 
 namespace Zenledor.Astd2DataFiles
 {

@@ -121,7 +121,7 @@ namespace Zenledor.Astd3DataFiles
 		//------------------------------------------------
 		#region	Ctor, Consts, Types
 
-		public Astd3APFDeviceDataFile() : base(CURRENT_VERSION, DomainObjects.Astd3DataFileTypes.ASTD3_LINEAR_SPECTRUM)
+		public Astd3APFDeviceDataFile() : base(CURRENT_VERSION, DomainObjects.Astd3DataFileTypes.APFData)
 		{
 			// Data type signature that identifies APF files for the base class.
 			m_DataType = CheckFileTypeBase.APFData;
@@ -145,13 +145,13 @@ namespace Zenledor.Astd3DataFiles
 		{
 			try
 			{
-				if ((mode == E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_OPEN_MODIFY) || (mode == E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_OPEN_READ))
+				if ((mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE) || (mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ))
 				{
 					CheckFileFormat();
 				}
 
 				//Поумолчанию файл не разрешено модифицировать
-				if (mode == E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_OPEN_WRITE)
+				if (mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
 				{
 					// A new file is editable, and its start time is the local time at opening.
 					SetModify(true);
@@ -169,8 +169,8 @@ namespace Zenledor.Astd3DataFiles
 					// Rewinds to the start so the entire data block is read in one call, whatever
 					// position the base left.
 					m_File.CurrentDataPosition = 0;
-					byte[] tmp;
-					m_File.ReadData(this.m_File.DataSize, out tmp);
+					byte[] tmp = null;
+					m_File.ReadData(this.m_File.DataSize, ref tmp);
 					Astd3MemoryStream dataReader = new Astd3MemoryStream(tmp, this.CodePage);
 
 					this.m_Data = new Astd3APFDeviceData(this);
@@ -194,7 +194,7 @@ namespace Zenledor.Astd3DataFiles
 		/// </summary>
 		protected override void OnBeforeClose()
 		{
-			if (m_OpenMode != E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_OPEN_READ)
+			if (m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
 			{
 				DetectEventType();
 
@@ -380,7 +380,7 @@ namespace Zenledor.Astd3DataFiles
 		{
 			// Data can only be created for a new file; it fixes the channel and value counts and
 			// resets direction and sensitivity arrays to zero.
-			if(m_OpenMode != E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_OPEN_WRITE)
+			if(m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
 			{
 				throw new System.NotSupportedException("Create data allow in write mode");
 			}

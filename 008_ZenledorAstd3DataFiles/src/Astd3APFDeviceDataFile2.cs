@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using Astd3DataFileLib;
 using System.IO;
 using Zenledor.AstdFilesCommon;
-using Zenledor.Astd3DataFilesBase;
 using Zenledor.DomainObjects;
 #endregion
 
@@ -247,14 +246,14 @@ namespace Zenledor.Astd3DataFiles
 	[GuidAttribute("25A1B773-C889-4d04-A1D4-9EF1E47678E0")]
 	[ClassInterfaceAttribute(ClassInterfaceType.AutoDual)]
 	[ComVisible(true)]
-	public class Astd3APFDeviceDataFile2 : Astd3DataFilesBase.Astd3DataFilesBase, IAstd3APFDeviceDataFile2
+	public class Astd3APFDeviceDataFile2 : Astd3DataFilesBase, IAstd3APFDeviceDataFile2
 	{
 		#region Constructors and Destructors
 		
 		/// <summary>
 		/// Конструктор класса Astd3APFDeviceDataFile2
 		/// </summary>
-		public Astd3APFDeviceDataFile2() : base(CURRENT_VERSION, DomainObjects.Astd3DataFileTypes.apfData)
+		public Astd3APFDeviceDataFile2() : base(CURRENT_VERSION, DomainObjects.Astd3DataFileTypes.APFData)
 		{
 			m_DataType = CheckFileTypeBase.APFData;
 			m_EventType = DomainObjects.MachineEventTypes.APFSurvey;
@@ -271,13 +270,13 @@ namespace Zenledor.Astd3DataFiles
 		{
 			try
 			{
-				if (mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_MODE_OPENEXIST || 
-                    mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_MODE_READONLY)
+				if (mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE || 
+                    mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
 				{
 					CheckFileFormat();
 				}
 
-                if (mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_MODE_NEW)
+                if (mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
 				{ 
 					SetModify(true);
 					m_FirstTime = DateTime.Now;
@@ -309,7 +308,7 @@ namespace Zenledor.Astd3DataFiles
 		/// </summary>
 		protected override void OnBeforeClose()
 		{
-			if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_MODE_READONLY)
+			if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
 				return;
 
 			DetectEventType();
@@ -389,8 +388,8 @@ namespace Zenledor.Astd3DataFiles
 			ReadMetaData(file);
 
 			m_File.CurrentDataPosition = 0;
-			byte[] data;
-			m_File.ReadData(m_File.DataSize, out data);
+			byte[] data = null;
+			m_File.ReadData(m_File.DataSize, ref data);
 			if (file.ValuesCount > data.Length / sizeof(float))
 				throw new Astd3DataFileException("InvalidFormat");
 			Astd3MemoryStream streamData = new Astd3MemoryStream(data, CodePage);
@@ -408,8 +407,8 @@ namespace Zenledor.Astd3DataFiles
 			ReadMetaData(streamMetaData);
 
 			m_File.CurrentDataPosition = 0;
-			byte[] data;
-			m_File.ReadData(m_File.DataSize, out data);
+			byte[] data = null;
+			m_File.ReadData(m_File.DataSize, ref data);
 			if (m_DataSectionCount != 0 && (long)m_ChannelsCount * m_ValuesCount > data.Length)
 				throw new Astd3DataFileException("InvalidFormat");
 			Astd3MemoryStream streamData = new Astd3MemoryStream(data, CodePage);
@@ -850,7 +849,7 @@ namespace Zenledor.Astd3DataFiles
 		/// <param name="valuesCount">Количество значений в канале</param>
 		public void CreateData(int channelsCount, int valuesCount)
 		{
-            if (m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_MODE_NEW)
+            if (m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
 			{
 				throw new System.NotSupportedException("Create data allow in write mode");
 			}

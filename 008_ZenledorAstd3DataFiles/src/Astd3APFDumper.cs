@@ -58,7 +58,7 @@ namespace Zenledor.Astd3DataFiles
 			try
 			{
 				APFfile = new Astd3APFDeviceDataFile();
-				APFfile.Open(APFFileName, E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_OPEN_READ);
+				APFfile.Open(APFFileName, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
 
 				// Text and meta dumps share the same header text; only the full text dump adds the
 				// data series, and CSV uses its own layout.
@@ -67,7 +67,7 @@ namespace Zenledor.Astd3DataFiles
 					dumpTextWriter.WriteLine("Дамп файла: " + APFFileName);
 					dumpTextWriter.WriteLine(GetFileTextHeader(APFfile));
 
-					if (dumpType != DumpType.DumpTypeMetaDump)
+					if (dumpType != DumpType.DumpTypeMetaOnly)
 					{
 						DumpBaseData(APFfile, dumpTextWriter);
 					}

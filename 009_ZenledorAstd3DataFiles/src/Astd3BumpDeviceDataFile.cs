@@ -74,7 +74,7 @@ namespace Zenledor.Astd3DataFiles
         /// Конструктор
         /// </summary>
         public Astd3BumpDeviceDataFile()
-            : base(CURRENT_VERSION, Astd3DataFileTypes.ASTD3_FILE_TYPE_BUMP_DEVICE)
+            : base(CURRENT_VERSION, Astd3DataFileTypes.BumpData)
         {
             m_DataType = CheckFileTypeBase.BumpData;
         }
@@ -93,15 +93,15 @@ namespace Zenledor.Astd3DataFiles
             try
             {
                 // Only existing files have a header to check; a newly created file has none yet.
-                if (mode == E_ASTD3_FILE_OPEN_MODE.ASTD3_OPEN_READ_WRITE || 
-                    mode == E_ASTD3_FILE_OPEN_MODE.ASTD3_OPEN_READ_ONLY)
+                if (mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE || 
+                    mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
                 {
                     CheckFileFormat();  
                 }
 
                 // A new file has no metadata or data to read, so the method returns here. The base
                 // handler is then never reached for this mode.
-                if (mode == E_ASTD3_FILE_OPEN_MODE.ASTD3_CREATE_WRITE)
+                if (mode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
                 {
                     SetModify(true);
                     m_FirstTime = DateTime.Now;
@@ -141,7 +141,7 @@ namespace Zenledor.Astd3DataFiles
         protected override void OnBeforeClose()
         {
             // Read-only files are never written back.
-            if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.ASTD3_OPEN_READ_ONLY)
+            if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
             {
                 return;
             }

@@ -8,15 +8,6 @@ using Zenledor.DomainObjects;
 
 namespace Zenledor.Astd3DataFiles
 {
-    /// <summary>
-    /// Stored as Int16 so COM clients see a 16-bit value.
-    /// </summary>
-    public  enum DumpType : Int16
-    {
-        DumpTypeMetaOnly = 0,
-        DumpTypeFullDump = 1,
-        DumpTypeCSVDump = 2
-    }
  #region	IAstd3BumpDeviceDataFileDumper Members
 
 
@@ -70,7 +61,7 @@ namespace Zenledor.Astd3DataFiles
 			{
 				file = new Astd3BumpDeviceDataFile() ;
                 // открыть в режиме только лля чтения
-                file.Open(BumpFileName, E_ASTD3_FILE_OPEN_MODE.ASTD3_OPEN_READ_ONLY);
+                file.Open(BumpFileName, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
 
 				if (dumpType == DumpType.DumpTypeCSVDump)
 				{

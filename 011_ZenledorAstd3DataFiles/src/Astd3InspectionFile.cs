@@ -107,7 +107,7 @@ namespace Zenledor.Astd3DataFiles
 
         protected override void OnAfterOpen(E_ASTD3_FILE_OPEN_MODE openMode)
         {
-            if(openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_CREATING)
+            if(openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
             {
                 base.OnAfterOpen(openMode);
                 return;
@@ -361,7 +361,7 @@ namespace Zenledor.Astd3DataFiles
 
             // Modify flags are reset after loading so the freshly read data does not count as
             // changed; rerecord mode is passed on to each device.
-            bool bRerecord = (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_RERECORD);
+            bool bRerecord = (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE);
             foreach(IDeviceData deviceData in m_Devices)
             {
                 ((DeviceData)deviceData).SetModifyFags(bNeedRewriteMetadata, bRerecord);
@@ -378,7 +378,7 @@ namespace Zenledor.Astd3DataFiles
 
             // Read-only files keep their metadata untouched, so none of the checks or the rewrite
             // below run.
-            if(m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_READONLY)
+            if(m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
                 return;
 
             // проверка на неикальность номеров приборов
@@ -456,9 +456,9 @@ namespace Zenledor.Astd3DataFiles
                     MeasurementID measurementID = new MeasurementID(
                         deviceData.DeviceNumber,
                         (short)vibroChannelData.Properties.OrderNumer,
-                        vibroChannelData.Signal.MeasurementTime.ToFileTime(),
+                        ((IWave)vibroChannelData.Signal).MeasurementTime.ToFileTime(),
                         (short)vibroChannelData.Properties.SyncroId,
-                        vibroChannelData.Signal.Validity);
+                        ((IWave)vibroChannelData.Signal).Validity);
 
                     VibroChannelRawDataWave vibroData = new VibroChannelRawDataWave(
                         vibroChannelData,
@@ -589,7 +589,7 @@ namespace Zenledor.Astd3DataFiles
         public IDeviceData CreateNewDevice()
         {
             // New devices may only be added while creating or rerecording a file.
-            if(m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_CREATING && m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_RERECORD)
+            if(m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE && m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE)
                 throw new NotSupportedException();
 
             return _CreateNewDevice();

@@ -135,7 +135,7 @@ namespace Zenledor.Astd3DataFiles
 		{
 			// Only a newly initialised file gets the empty data section header, because other
 			// modes read the existing one.
-			if (mode == Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.ASTD_FILE_FOR_INIT)
+			if (mode == Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
 			{
 				// Только что созданный файл - пишем в него информацию про секцию данных
 				WriteEmptyDataSectionInfo();
@@ -1020,7 +1020,7 @@ namespace Zenledor.Astd3DataFiles
 		// Чтение информации про осциллограммы и синхро-блоки
 		//		beginOffset				Смешение первого описания осциллограммы
 		//		beginSynchWaveOffset	Смешение первого описания синхронного блока
-		internal void ReadDataSectionInfo(UInt32 beginWaveOffset, UInt32 beginSynchWaveOffset)
+		internal void ReadDataSectionInfo(UInt32 beginWaveOffset = 0, UInt32 beginSynchWaveOffset = 0)
 		{
 			lock (m_Lock)
 			{

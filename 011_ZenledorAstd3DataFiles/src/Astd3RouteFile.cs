@@ -14,7 +14,7 @@ namespace Zenledor.Astd3DataFiles
     public class Astd3RouteFile : Astd3InspectionRouteFilesBase
     {
         public Astd3RouteFile()
-            : base(CURRENT_VERSION, Astd3DataFileTypes.Routs)
+            : base(CURRENT_VERSION, Astd3DataFileTypes.Route)
         {
             m_Routes = new IRouteData[0];
             m_CurrentRouteNumber = 1;
@@ -76,13 +76,13 @@ namespace Zenledor.Astd3DataFiles
         {
             // A newly created file has no metadata to parse, so the type check and the reading are
             // skipped.
-            if (openMode == E_ASTD3_FILE_OPEN_MODE.FILE_OPEN_MODE_CREATE)
+            if (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
             {
                 base.OnAfterOpen(openMode);
                 return;
             }
 
-            if (CheckFileTypeBase.GetFileType(m_File.Header.DataType) != Zenledor.DomainObjects.Astd3DataFileTypes.Routs)
+            if (CheckFileTypeBase.GetFileType(m_File.Header.DataType) != Zenledor.DomainObjects.Astd3DataFileTypes.Route)
                 throw new Astd3DataFileException(ResourceLoaderStr.GetString("InvalidFormat"));
 
             // Metadata is parsed strictly in the order it is written in OnBeforeClose: routes,
@@ -401,7 +401,7 @@ namespace Zenledor.Astd3DataFiles
             // Freshly loaded data starts unmodified. Data flags are set only when the file is open
             // for read-write.
             bool modifyMeasurementDataFlags = false;
-            bool modifyDataFlags = (openMode == E_ASTD3_FILE_OPEN_MODE.FILE_OPEN_MODE_READ_WRITE);
+            bool modifyDataFlags = (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE);
             foreach (IRouteData routeData in m_Routes)
             {
                 ((RouteData)routeData).SetModifyFags(modifyMeasurementDataFlags, modifyDataFlags);
@@ -415,7 +415,7 @@ namespace Zenledor.Astd3DataFiles
             base.OnBeforeClose();
             // Metadata is rebuilt only when the file may be written. Read-only files leave the
             // stored section as it is.
-            if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.FILE_OPEN_MODE_READ_ONLY)
+            if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
                 return;
 
             // Route numbers must be unique because points and channels are matched back to routes
@@ -535,7 +535,7 @@ namespace Zenledor.Astd3DataFiles
                         stream.Write(BitConverter.GetBytes((pointData as VibroPointData).PointNumber));
                         stream.Write(pointData.MachinePoint.Identifier.ToByteArray());
                         stream.Write(BitConverter.GetBytes(pointData.MachinePoint.OrderNumer));
-                        stream.Write(BitConverter.GetBytes(pointData.MeasurementTime.ToLocalFileTime()));
+                        stream.Write(BitConverter.GetBytes(Utils.ToLocalFileTime(pointData.MeasurementTime)));
                         stream.Write(BitConverter.GetBytes((UInt16)pointData.ChannelOverloadKind));
                         stream.Write(BitConverter.GetBytes((uint)pointData.VibroChannels.Length));
                         for (int i = 0; i < channelsCount; i++)
@@ -702,8 +702,8 @@ namespace Zenledor.Astd3DataFiles
         /// </summary>
         public IRouteData CreateNewRoute()
         {
-            if (m_OpenMode != E_ASTD3_FILE_OPEN_MODE.FILE_OPEN_MODE_CREATE &&
-                m_OpenMode != E_ASTD3_FILE_OPEN_MODE.FILE_OPEN_MODE_READ_WRITE)
+            if (m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE &&
+                m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE)
                 throw new NotSupportedException();
             return this._CreateNewRoute(m_CurrentRouteNumber);
         }

@@ -21,7 +21,7 @@ namespace Zenledor.Astd3DataFiles
       base.OnBeforeClose();
 
       // A file opened read-only is never rewritten, so no metadata is rebuilt for it.
-      if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.READ_ONLY)
+      if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
         return;
 
       // Synchro waves that no channel refers to are dropped first, so the wave and synchro lists
@@ -133,7 +133,7 @@ namespace Zenledor.Astd3DataFiles
               m_FileTimeConverter.ToFileTime(vibroPoint.MeasurementTime)));
 
           metaDataStream.
-              Write(BitConverter.GetBytes((int)InspectionPointType.VIBRO));
+              Write(BitConverter.GetBytes((int)ChannelTypes.Vibro));
 
           ChannelParameters channelDirs = new ChannelParameters();
 
@@ -201,7 +201,7 @@ namespace Zenledor.Astd3DataFiles
               m_FileTimeConverter.ToFileTime(tachoPoint.MeasurementTime)));
 
           metaDataStream.
-              Write(BitConverter.GetBytes((int)InspectionPointType.TACHO));
+              Write(BitConverter.GetBytes((int)ChannelTypes.Tacho));
 
           ChannelParameters channelDirs = new ChannelParameters();
 
@@ -255,7 +255,7 @@ namespace Zenledor.Astd3DataFiles
               m_FileTimeConverter.ToFileTime(sauPoint.MeasurementTime)));
 
           metaDataStream.
-              Write(BitConverter.GetBytes((int)InspectionPointType.SAU));
+              Write(BitConverter.GetBytes((int)ChannelTypes.SAU));
 
           ChannelParameters channelDirs = new ChannelParameters();
 
@@ -575,8 +575,8 @@ namespace Zenledor.Astd3DataFiles
       // New inspections are allowed only in the two write-new modes. Any other mode throws
       // NotSupportedException.
       if (
-          m_OpenMode != E_ASTD3_FILE_OPEN_MODE.WRITE_NEW_UTC &&
-          m_OpenMode != E_ASTD3_FILE_OPEN_MODE.WRITE_NEW_LOCAL)
+          m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE &&
+          m_OpenMode != E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE_ALWAYS)
       {
         throw new NotSupportedException();
       }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 
 using Astd3DataFileLib;
-using Astd3DataFilesBase;
 using Zenledor.AstdFilesCommon;
 
 using Zenledor.DomainObjects;

@@ -39,7 +39,7 @@ namespace Zenledor.Astd3DataFiles
         /// later call on the same column overrides it.
         /// </summary>
         private void rangeMergeAndSet(Range subject, string value, bool bold, bool italic, int color,
-            XlVAlign vAlign, XlHAlign hAlign)
+            XlVAlign vAlign = XlVAlign.xlVAlignCenter, XlHAlign hAlign = XlHAlign.xlHAlignCenter)
         {
             Range entireColumn = null;
             Interior interiorCell = null;

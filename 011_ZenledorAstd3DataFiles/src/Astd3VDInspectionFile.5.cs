@@ -3,8 +3,7 @@ using System.Runtime.InteropServices;
 using Excel = Microsoft.Office.Interop.Excel;
 
 using Zenledor.AstdFilesCommon;
-using Zenledor.Astd3DataFileLib;
-using Zenledor.Astd3DataFilesBase;
+using Astd3DataFileLib;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.Astd3DataFiles

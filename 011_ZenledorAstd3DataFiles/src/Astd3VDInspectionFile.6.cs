@@ -5,7 +5,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.Excel;
 
 using Zenledor.AstdFilesCommon;
-using Zenledor.Astd3DataFileLib;
+using Astd3DataFileLib;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.Astd3DataFiles

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Threading;
 using System.Globalization;
-using Astd3DataFilesBase;
 using Astd3DataFileLib;
 using Zenledor.AstdFilesCommon;
 using Zenledor.DomainObjects;
@@ -498,7 +497,7 @@ namespace Zenledor.Astd3DataFiles
 						ASTD3_SYSTEM_ID systemID;
 						try
 						{
-							if( how == DUMP_TARGET.ONE_INSPECTION_PER_FILE )
+							if( how == DUMP_TARGET.ONE_INSPECTION_ONE_FILE )
 							{
 								if( ( workbook = workbooks.Add( XlWBATemplate.xlWBATWorksheet ) ) == null )
 								{
@@ -544,7 +543,7 @@ namespace Zenledor.Astd3DataFiles
 							}
 							// activate the worksheet
 							inspWorksheet.Activate();
-							if( how == DUMP_TARGET.ONE_INSPECTION_PER_FILE )
+							if( how == DUMP_TARGET.ONE_INSPECTION_ONE_FILE )
 							{
 								inspSheetName = "Inspection";
 							}
@@ -584,7 +583,7 @@ namespace Zenledor.Astd3DataFiles
 						{
 							destFileName = destination;
 						}
-						else if( how == DUMP_TARGET.ONE_INSPECTION_PER_FILE )
+						else if( how == DUMP_TARGET.ONE_INSPECTION_ONE_FILE )
 						{
 							// The name is built from the organisation, plant and workshop codes,
 							// the start time and the machine ID. The "hh" format is a 12-hour
@@ -870,7 +869,7 @@ namespace Zenledor.Astd3DataFiles
 							}
 						}
 						// close
-						if( how == DUMP_TARGET.ONE_INSPECTION_PER_FILE )
+						if( how == DUMP_TARGET.ONE_INSPECTION_ONE_FILE )
 						{
 							if( workbook != null )
 							{

@@ -775,37 +775,4 @@ namespace Zenledor.Astd3DataFiles
                 throw new NotSupportedException();
         }
     }
-    /// <summary>
-    /// Класс для получения сообщений из ресурсов
-    /// </summary>
-    class ResourceLoaderStr
-    {
-        private static ResourceManager s_rm;
-
-        /// <summary>
-        /// Resource lookup by identifier. The manager is created lazily on the first call and then
-        /// reused.
-        /// </summary>
-        public static string GetString(string IDS)
-        {
-            try
-            {
-                if (s_rm == null)
-                {
-                    System.Reflection.Assembly myAssembly =
-                      System.Reflection.Assembly.GetAssembly(typeof(Astd3InspectionRouteFilesBase));
-                    s_rm =
-                      new ResourceManager("Zenledor.Astd3DataFiles.Resources.Strings", myAssembly);
-                }
-                // Возвращаем строку из ресурса по идентификатору
-                return s_rm.GetString(IDS);
-            }
-            catch (System.Resources.MissingManifestResourceException)
-            {
-                // When the resource set cannot be found, the identifier is returned wrapped in ##
-                // marks, so the message still shows which string was missing instead of throwing.
-                return "##" + IDS + "##";
-            }
-        }
-    }
 }

@@ -24,7 +24,7 @@ namespace Zenledor.Astd3DataFiles {
     readonly int m_clrEXEL_DarkGray = System.Drawing.ColorTranslator.ToWin32(Color.DarkGray);
 
     public Astd3VDInspectionFile()
-      : base(Astd3VDInspectionFile.CURRENT_VERSION, Astd3DataFileTypes.AstdVDInspectionRoute) {
+      : base(Astd3VDInspectionFile.CURRENT_VERSION, Astd3DataFileTypes.VibrodiagInspection) {
         m_UtcTimeConverter = new UtcTimeConverter();
         m_LocalTimeConverter = new LocalTimeConverter();
         m_FileTimeConverter = m_LocalTimeConverter;
@@ -38,12 +38,12 @@ namespace Zenledor.Astd3DataFiles {
 
     override protected void OnAfterOpen(E_ASTD3_FILE_OPEN_MODE openMode) {
       // A newly created file has no metadata to parse yet.
-      if (openMode == E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_CREATE) {
+      if (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE) {
         base.OnAfterOpen(openMode);
         return;
       }
 
-      if (CheckFileTypeBase.GetFileType(m_File.Header.DataType) != Astd3DataFileTypes.AstdVDInspectionRoute) {
+      if (CheckFileTypeBase.GetFileType(m_File.Header.DataType) != Astd3DataFileTypes.VibrodiagInspection) {
         throw new Astd3DataFileException(ResourceLoaderStr.GetString("InvalidFormat"));
       }
 
@@ -410,7 +410,7 @@ namespace Zenledor.Astd3DataFiles {
       // The flags are cleared only after every section is loaded, so the load itself does not
       // count as a change; in modify mode the loaded data is flagged differently from read-only
       // opens.
-      bool isModifyLoadedData = (openMode == E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_MODIFY);
+      bool isModifyLoadedData = (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE);
       foreach (IInspectionData iData in m_Inspections) {
           (iData as InspectionData).SetModifyFags(false, isModifyLoadedData);
       }

@@ -9,7 +9,7 @@ namespace Zenledor.Astd3DataFiles
     /// Band ID is fixed at construction; Properties changes go through SetBandProperties so
     /// subclasses can control how they are stored.
     /// </summary>
-    internal class BandData : InspectionRouteObjectBase, IBandData
+    internal class InspectionRouteBandData : InspectionRouteObjectBase, IBandData
     {
         protected UInt16 m_BandID;
         protected DateTime m_MeasurementTime;
@@ -17,7 +17,7 @@ namespace Zenledor.Astd3DataFiles
         protected float m_Value;
         protected ValidityDataTypes m_Validity;
 
-        internal BandData(UInt16 nBandID)
+        internal InspectionRouteBandData(UInt16 nBandID)
         {
             m_BandID = nBandID;
             m_Properties = new BandProperties();
@@ -93,7 +93,7 @@ namespace Zenledor.Astd3DataFiles
         #endregion
     }
 
-    internal class RelativeBandData : BandData, IRelativeBandData
+    internal class RelativeBandData : InspectionRouteBandData, IRelativeBandData
     {
         private UInt16 m_TachoChannelNumber;
         private ICalcParameterData m_Phase;
@@ -202,10 +202,10 @@ namespace Zenledor.Astd3DataFiles
     /// <summary>
     /// A remainder band holds a growing list of relative band properties.
     /// </summary>
-    internal class RemainderBandData : BandData, IRemainderBandData
+    internal class RemainderBandData : InspectionRouteBandData, IRemainderBandData
     {
     
-        private RelativeBandProperties[] m_RBands = new RelativeBandProperties[0];
+        private InspectionRouteRelativeBandProperties[] m_RBands = new InspectionRouteRelativeBandProperties[0];
 
         internal RemainderBandData(UInt16 nBandID):base(nBandID)
         {        
@@ -215,7 +215,7 @@ namespace Zenledor.Astd3DataFiles
 
         internal IRelativeBandProperties _AddNewRelBandProperties()
         {
-            RelativeBandProperties band = new RelativeBandProperties();
+            InspectionRouteRelativeBandProperties band = new InspectionRouteRelativeBandProperties();
             int l = m_RBands.Length;
 
             System.Array.Resize(ref m_RBands, l + 1);
@@ -227,7 +227,7 @@ namespace Zenledor.Astd3DataFiles
         internal override void SetModifyFags(bool fCanModify, bool fCanAddNewEntity)
         {
             base.SetModifyFags(fCanModify, fCanAddNewEntity);
-            foreach (RelativeBandProperties band in m_RBands)
+            foreach (InspectionRouteRelativeBandProperties band in m_RBands)
                 band.SetModifyFags(fCanModify, fCanAddNewEntity);
         }
         #endregion
@@ -256,7 +256,7 @@ namespace Zenledor.Astd3DataFiles
     /// Tacho channel and relative properties for one entry in a remainder band; both setters
     /// respect the lock.
     /// </summary>
-    internal class RelativeBandProperties : InspectionRouteObjectBase, IRelativeBandProperties
+    internal class InspectionRouteRelativeBandProperties : InspectionRouteObjectBase, IRelativeBandProperties
     {
         #region IRelativeBandProperties members
 

@@ -52,7 +52,7 @@ namespace Zenledor.Astd3DataFiles
 
             System.Array.Resize(ref m_Bands, l + 1);
 
-            BandData band = new BandData(nBandID);
+            InspectionRouteBandData band = new InspectionRouteBandData(nBandID);
 
             m_Bands[l] = band;
 

@@ -2,7 +2,7 @@ using System;
 
 namespace Zenledor.Astd3DataFiles
 {
-    class Utils
+    partial class Utils
     {
         /// <summary>
         /// Returns local wall-clock time encoded as a FILETIME, with no time-zone offset applied

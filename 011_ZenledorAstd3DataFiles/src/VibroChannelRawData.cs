@@ -317,8 +317,8 @@ namespace Zenledor.Astd3DataFiles
             IRelativeBandData irelband = band as IRelativeBandData;
             IRemainderBandData iremband = band as IRemainderBandData;
             
-            // Throws InvalidCastException if the band is not a BandData.
-            BandID = ((BandData)band).BandID;
+            // Throws InvalidCastException if the band is not a InspectionRouteBandData.
+            BandID = ((InspectionRouteBandData)band).BandID;
             ValueType = (Byte)band.Properties.ParameterValueType;
             Unit = (ushort)band.Properties.UnitType;
             BandType = (Int16)band.Properties.BandType;

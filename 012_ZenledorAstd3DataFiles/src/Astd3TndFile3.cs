@@ -61,9 +61,9 @@ namespace Zenledor.Astd3DataFiles
 
             switch (type)
             {
-                case Astd3DataFileTypes.Tnd3: m_DataType = CheckFileTypeBase.Trend3;
+                case Astd3DataFileTypes.T3DataFile: m_DataType = CheckFileTypeBase.Trend3;
                     break;
-                case Astd3DataFileTypes.Bbx3: m_DataType = CheckFileTypeBase.BlackBox3;
+                case Astd3DataFileTypes.BlackBox3: m_DataType = CheckFileTypeBase.BlackBox3;
                     break;
                 default: throw new ArgumentException(String.Format("Class 'Astd3TndFile3' does not support the file type {0}", type.ToString()));
             }
@@ -260,10 +260,10 @@ namespace Zenledor.Astd3DataFiles
             {
                 throw new Astd3DataFileException(ResourceLoaderStr.GetString("InvalidFormat"));
             }
-            m_File.CurrentDataPosition = paramTag.ParamDescriptorOffset;
+            m_File.CurrentDataPosition = (uint)paramTag.ParamDescriptorOffset;
 
-            Byte[] buffer;
-            m_File.ReadData(paramTag.DataOffset - paramTag.ParamDescriptorOffset, out buffer);
+            Byte[] buffer = null;
+            m_File.ReadData((uint)(paramTag.DataOffset - paramTag.ParamDescriptorOffset), ref buffer);
 
             Astd3MemoryStream stream = new Astd3MemoryStream(buffer, CodePage);
             m_CurrentTrendDescriptor = TrendDescriptor3.ReadFromStream(stream, paramTag);
@@ -286,16 +286,16 @@ namespace Zenledor.Astd3DataFiles
 
             switch (m_OpenMode)
             {
-                case E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_NORMAL:
+                case E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ:
                     {
-                        m_File.CurrentDataPosition = paramTag.DataOffset;
-                        Byte[] buffer;
+                        m_File.CurrentDataPosition = (uint)paramTag.DataOffset;
+                        Byte[] buffer = null;
 
-                        m_File.ReadData(sizeof(UInt32), out buffer);
+                        m_File.ReadData(sizeof(UInt32), ref buffer);
                         UInt32 dataLength = BitConverter.ToUInt32(buffer, 0);
 
-                        byte[] itemDataBuffer;
-                        m_File.ReadData(dataLength, out itemDataBuffer);
+                        byte[] itemDataBuffer = null;
+                        m_File.ReadData(dataLength, ref itemDataBuffer);
 
                         Astd3MemoryStream stream = new Astd3MemoryStream(itemDataBuffer, CodePage);
 
@@ -315,7 +315,7 @@ namespace Zenledor.Astd3DataFiles
                         break;
                     }
 
-                case E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_APPEND:
+                case E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE:
                     {
                         m_CurrentTrendData = new TrendData3(trendDescriptor, paramTag, m_File);
                         break;
@@ -361,14 +361,14 @@ namespace Zenledor.Astd3DataFiles
                         SetModifyFags(true);
                         break;
 
-                    case E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_NORMAL:
+                    case E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ:
                         {
                             Astd3DataFileTypes fileType = CheckFileTypeBase.GetFileType(m_File.Header.DataType);
 
                             switch (fileType)
                             {
-                                case Astd3DataFileTypes.Tnd3:
-                                case Astd3DataFileTypes.Bbx3:
+                                case Astd3DataFileTypes.T3DataFile:
+                                case Astd3DataFileTypes.BlackBox3:
                                     {
                                         Astd3MemoryStream stream = new Astd3MemoryStream(m_File.MetaData, CodePage);
                                         ReadMetaData(stream);
@@ -381,14 +381,14 @@ namespace Zenledor.Astd3DataFiles
                             break;
                         }
 
-                    case E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_APPEND:
+                    case E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE:
                         {
                             Astd3DataFileTypes fileType = CheckFileTypeBase.GetFileType(m_File.Header.DataType);
 
                             switch (fileType)
                             {
-                                case Astd3DataFileTypes.Tnd3:
-                                case Astd3DataFileTypes.Bbx3:
+                                case Astd3DataFileTypes.T3DataFile:
+                                case Astd3DataFileTypes.BlackBox3:
                                     break;
 
                                 default:
@@ -416,7 +416,7 @@ namespace Zenledor.Astd3DataFiles
 
         protected override void OnBeforeClose()
         {
-            if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_NORMAL)
+            if (m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
             {
                 return;
             }

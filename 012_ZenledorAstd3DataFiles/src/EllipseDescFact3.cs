@@ -1,7 +1,6 @@
 using System.Text;
 using Zenledor.AstdFilesCommon;
-using Zenledor.AstdFilesCommon.ByteArrayToPrimitives;
-using Zenledor.Astd3DataFileLib;
+using Astd3DataFileLib;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.Astd3DataFiles

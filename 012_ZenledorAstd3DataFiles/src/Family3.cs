@@ -8,12 +8,12 @@ namespace Zenledor.Astd3DataFiles
   /// </summary>
   internal sealed class Family3 : IFamily3
   {
-    private readonly Family m_FamilyProperties = new Family();
+    private readonly DomainObjects.Family m_FamilyProperties = new DomainObjects.Family();
     private Tag1 [] m_FamilyMembers;
 
     #region IFamily3 Members
 
-    public Family FamilyProperties
+    public DomainObjects.Family FamilyProperties
     {
       get { return m_FamilyProperties; }
     }

@@ -14,7 +14,7 @@ namespace Zenledor.Astd3DataFiles {
         /// <summary>
         /// Свойства семейства
         /// </summary>
-        Family FamilyProperties { get; }
+        DomainObjects.Family FamilyProperties { get; }
 
         /// <summary>
         /// Все члены семейства

@@ -1,7 +1,6 @@
 using System;
 using Zenledor.AstdFilesCommon;
 using Zenledor.DomainObjects;
-using Zenledor.ParameterCRC32;
 using Zenledor.TagConversionUtilsLib;
 
 namespace Zenledor.Astd3DataFiles

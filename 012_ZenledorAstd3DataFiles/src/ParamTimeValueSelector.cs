@@ -10,7 +10,7 @@ namespace Zenledor.Astd3DataFiles
   /// </summary>
   public class ParamTimeValueSelector
   {
-    private static readonly long CT = TagConverter.MakeCommonIntTag(CommonTagIDs.CommonTag_CT);
+    private static readonly long CT = TagConverter.MakeCommonIntTag(CommonTagIDs.tidCommonDateTime);
 
     private TimeArrayWithRange m_BaseTimes;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Zenledor.Astd3DataFileLib;
-using Zenledor.TagConversionUtils;
+using Astd3DataFileLib;
+using Zenledor.TagConversionUtilsLib;
 using System.Security;
 
 namespace Zenledor.Astd3DataFiles

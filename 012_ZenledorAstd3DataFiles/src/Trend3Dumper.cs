@@ -12,23 +12,6 @@ using Astd3DataFileLib;
 namespace Zenledor.Astd3DataFiles
 {
     /// <summary>
-    /// Тип дампа файла.
-    /// </summary>
-    public enum DumpType
-    {
-        /// <summary>
-        /// Дамп заголовка.
-        /// </summary>
-        HeaderDump = 0,
-
-        /// <summary>
-        /// Деалировнный дамп файла, с значениями.
-        /// </summary>
-        FullDump = 2,
-
-        CSVDump = 3
-    }
-    /// <summary>
     /// Базовый класс для дампа файлов ПОР.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None)]
@@ -122,11 +105,11 @@ namespace Zenledor.Astd3DataFiles
                 // The file type is detected from the file itself before opening, and the reader is
                 // created for that type.
                 trendFile = new Astd3TndFile3(new CheckFileType().GetFileType(trendFileName));
-                trendFile.Open(trendFileName, E_ASTD3_FILE_OPEN_MODE.ASTD3_READ_FILE);
+                trendFile.Open(trendFileName, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
 
                 // The CSV dump replaces the whole text report: no source line, header, families or
                 // descriptions are written in that mode.
-                if (m_DumpType != DumpType.CSVDump)
+                if (m_DumpType != DumpType.DumpTypeCSVDump)
                 {
                     dumpTextWriter.WriteLine("Source trend file: " + trendFileName);
                     dumpTextWriter.WriteLine(GetFileTextHeader(trendFile));
@@ -224,7 +207,7 @@ namespace Zenledor.Astd3DataFiles
         {
             // The condition is always true, since a dump type cannot equal both FullDump and
             // CSVDump, so the builder always starts with a capacity of 10000.
-            StringBuilder sb = new StringBuilder((m_DumpType != DumpType.FullDump || m_DumpType != DumpType.CSVDump) ? 10000 : 3000000);
+            StringBuilder sb = new StringBuilder((m_DumpType != DumpType.DumpTypeFullDump || m_DumpType != DumpType.DumpTypeCSVDump) ? 10000 : 3000000);
 
             IParamTag3 paramTag = trendFile.ParamTags[trendIndex];
             ITrendDescriptor3 trendDescriptor = trendFile.GetTrendDescriptor(trendIndex);
@@ -332,7 +315,7 @@ namespace Zenledor.Astd3DataFiles
 
             // Header dumps stop after the descriptions. Every other type reads and prints the
             // values, which can be large.
-            if (m_DumpType != DumpType.HeaderDump)
+            if (m_DumpType != DumpType.DumpTypeMetaOnly)
             {
                 ITrendData3 trendData = trendFile.GetTrendData(trendIndex);
                 sb.AppendLine(GetValuesText(paramTag, trendDescriptor, trendData));
@@ -992,35 +975,35 @@ namespace Zenledor.Astd3DataFiles
             byte sourceChannelID = 0;
             switch (tagPrefix)
             {
-                case TagPrefixes.eCommon:
+                case TagPrefixes.TagPrefixCommon:
                     TagConverter.SplitCommonTag(tagID, ref commonTags);
                     if (commonTags == CommonTagIDs.eVibroRpmAuto)
                     {
                         return true;
                     }
                     break;
-                case TagPrefixes.eDevice:
+                case TagPrefixes.TagPrefixDevice:
                     TagConverter.SplitDeviceDataTag(tagID, ref objID, ref devTag);
                     if (devTag == DeviceTagIDs.eMachineRegime)
                     {
                         return true;
                     }
                     break;
-                case TagPrefixes.eRegimeParam:
+                case TagPrefixes.TagPrefixRegime:
                     TagConverter.SplitRegimeParameterTag(tagID, ref objID, ref paramTag);
-                    if (paramTag == ParameterTagIDs.eTime)
+                    if (paramTag == ParameterTagIDs.tidParameterTime)
                     {
                         return true;
                     }
                     break;
-                case TagPrefixes.eTachoParam:
+                case TagPrefixes.TagPrefixTacho:
                     TagConverter.SplitTachoParameterTag(tagID, ref objID, ref tachoParamTag);
                     if (tachoParamTag == ParameterTagIDs.eShapegetDataTime)
                     {
                         return true;
                     }
                     break;
-                case TagPrefixes.eVibroParam:
+                case TagPrefixes.TagPrefixVibro:
                     TagConverter.SplitVibroParameterTag(tagID, ref objID, ref vibroParamTag, ref channelID,
                                                         ref sourceChannelID);
                     if (vibroParamTag == ParameterTagIDs.eShapegetDataTime)

@@ -1,9 +1,8 @@
 using System;
 using Astd3DataFileLib;
 using Zenledor.AstdFilesCommon;
-using Zenledor.AstdFilesCommon.Interfaces;
 using Zenledor.DomainObjects;
-using LZ4Sharp;
+using K4os.Compression.LZ4;
 
 namespace Zenledor.Astd3DataFiles
 {
@@ -236,7 +235,7 @@ namespace Zenledor.Astd3DataFiles
             // file unchanged.
             CheckInsertSize(startIndex, values.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             // Reads the section header in place. Insert works only when the data section exists
             // and is stored uncompressed, because element offsets are computed as index times
             // element size.
@@ -296,7 +295,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, values.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -333,7 +332,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, values.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -438,7 +437,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, values.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -474,7 +473,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, values.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -510,7 +509,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, values.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -546,7 +545,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, values.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -583,7 +582,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, values.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -624,7 +623,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, validities.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -661,7 +660,7 @@ namespace Zenledor.Astd3DataFiles
         {
             CheckInsertSize(startIndex, states.Length);
 
-            var dataReader = new Astd3FileStream(m_File, encoding: 1251);
+            var dataReader = new Astd3FileStream(m_File, codePage: 1251);
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             dataReader.ReadUInt32(); // tag ID
             byte propMask = dataReader.ReadByte(); // get dataPrefix: flags
@@ -899,7 +898,7 @@ namespace Zenledor.Astd3DataFiles
         private void UpdateTrendParameterDescriptor()
         {
             m_File.CurrentDataPosition = (uint)m_ParamTag.ParamDescriptorOffset;
-            var dataWriter = new Astd3FileStream(m_File, encoding: 1251);
+            var dataWriter = new Astd3FileStream(m_File, codePage: 1251);
             m_TrendDescriptor.WriteToStream(dataWriter);
         }
 
@@ -1261,14 +1260,25 @@ namespace Zenledor.Astd3DataFiles
 
         private static void PackByteBuffer(byte[] src, out byte[] dst)
         {
-            ILZ4Compressor lz4C = new LZ4Compressor32();
-            dst = lz4C.Compress(src);
+            dst = new byte[LZ4Codec.MaximumOutputSize(src.Length)];
+            Array.Resize(ref dst, LZ4Codec.Encode(src, 0, src.Length, dst, 0, dst.Length));
         }
 
+        /// <summary>
+        /// An LZ4 block does not hold its unpacked length, so the buffer grows until the block fits.
+        /// </summary>
         private static void UnpackByteBuffer(byte[] src, out byte[] dst)
         {
-            LZ4Decompressor32 lz4D = new LZ4Decompressor32();
-            dst = lz4D.Decompress(src);
+            int length = Math.Max(src.Length, 1);
+            int decoded;
+            do
+            {
+                length *= 4;
+                dst = new byte[length];
+                decoded = LZ4Codec.Decode(src, 0, src.Length, dst, 0, dst.Length);
+            }
+            while (decoded < 0);
+            Array.Resize(ref dst, decoded);
         }
 
         /// <summary>
@@ -1723,14 +1733,14 @@ namespace Zenledor.Astd3DataFiles
         {
             m_File.CurrentDataPosition = (uint)(m_ParamTag.DataOffset);
             // tag total size
-            byte[] propBuffer, dBuffer;
-            m_File.ReadData(4, out propBuffer);
+            byte[] propBuffer = null, dBuffer = null;
+            m_File.ReadData(4, ref propBuffer);
 
             // tag data
-            m_File.ReadData(BitConverter.ToUInt32(propBuffer, 0), out dBuffer);
+            m_File.ReadData(BitConverter.ToUInt32(propBuffer, 0), ref dBuffer);
 
             // init tag
-            var mStream = new Astd3MemoryStream(dBuffer, encoding: 1251);
+            var mStream = new Astd3MemoryStream(dBuffer, codePage: 1251);
             
             ReadFromStream(mStream);
         }        

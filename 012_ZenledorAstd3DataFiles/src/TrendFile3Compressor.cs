@@ -2,10 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using Zenledor.DomainObjects;
 using Zenledor.AstdFilesCommon;
-using Zenledor.Astd3DataFileLib;
+using Astd3DataFileLib;
 using System.IO;
-using Zenledor.AstdFilesCommon.ByteArrayToPrimitives;
-using Zenledor.Astd3DataFileLib.ProcessData;
 
 
 namespace Zenledor.Astd3DataFiles
@@ -30,10 +28,10 @@ namespace Zenledor.Astd3DataFiles
 				Astd3DataFileTypes fileType = new CheckFileType().GetFileType(srcFileName);
 
 				srcFile = new Astd3TndFile3(fileType);
-				srcFile.Open(srcFileName, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_OPEN_READ_ONLY);
+				srcFile.Open(srcFileName, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
 
 				dstFile = new Astd3TndFile3(fileType);
-				dstFile.Open(dstFileName, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_ALWAYS_CREATE);
+				dstFile.Open(dstFileName, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
 
 				CopyMetaData(srcFile, dstFile);
 				CopyData(srcFile, dstFile);

@@ -30,7 +30,7 @@ namespace Zenledor.Astd3DataFiles
 
         #region Construction/Destruction
         public Astd3BBFile()
-            : base(Astd3DataFileTypes.BLACKBOX_DATAFILE)
+            : base(Astd3DataFileTypes.BlackBox)
         {
             m_DataType = CheckFileTypeBase.BlackBox;
             DATA_FORMAT_VERSION = 2;

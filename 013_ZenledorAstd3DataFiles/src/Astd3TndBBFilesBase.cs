@@ -118,7 +118,7 @@ namespace Zenledor.Astd3DataFiles
 
             // Opening an existing file for update is refused; files are either read or created
             // new.
-            if (openMode == E_ASTD3_FILE_OPEN_MODE.RW)
+            if (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE)
                 throw new NotSupportedException();
         }
 
@@ -130,13 +130,13 @@ namespace Zenledor.Astd3DataFiles
             {
                 SetModifyFags(true);
 
-                if (openMode == E_ASTD3_FILE_OPEN_MODE.RW_NEW)
+                if (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE)
                 {
                     WriteEmptyDataSection();
                     return;
                 }
 
-                if (openMode == E_ASTD3_FILE_OPEN_MODE.RO)
+                if (openMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
                     OnAfterOpenOnRead();
 
                 SetModifyFags(false);
@@ -163,7 +163,7 @@ namespace Zenledor.Astd3DataFiles
         protected override void OnBeforeClose()
         {
             // Read-only files have nothing to write back.
-            if (this.m_OpenMode == E_ASTD3_FILE_OPEN_MODE.RO)
+            if (this.m_OpenMode == E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ)
                 return;
 
             try

@@ -28,7 +28,7 @@ namespace Zenledor.Astd3DataFiles
 
         #region Construction/Destruction
         public Astd3TndFile()
-            : base(Astd3DataFileTypes.TREND_DATAFILE)
+            : base(Astd3DataFileTypes.Trend)
         {
             m_DataType = CheckFileTypeBase.Trend;
             DATA_FORMAT_VERSION = 2;
@@ -121,10 +121,10 @@ namespace Zenledor.Astd3DataFiles
             ms.Write((byte)paramData.TrendType);
             switch (paramData.TrendType)
             {
-                case TrendTypes.DISCRETTE_TREND:
+                case AstdFilesCommon.TrendTypes.DISCRETE:
                     WriteDiscretteTrendValues(trendData, ms);
                     break;
-                case TrendTypes.CONTINUOUS_TREND:
+                case AstdFilesCommon.TrendTypes.CONTINUOUS:
                     WriteContinuousTrendValues(trendData, ms);
                     break;
                 default:
@@ -157,10 +157,10 @@ namespace Zenledor.Astd3DataFiles
                 paramData.SetTrendType(ms.ReadByte());
                 switch (paramData.TrendType)
                 {
-                    case TrendTypes.DISCRETTE_TREND:
+                    case AstdFilesCommon.TrendTypes.DISCRETE:
                         ReadDiscretteTrendValues(trendData, ms);
                         break;
-                    case TrendTypes.CONTINUOUS_TREND:
+                    case AstdFilesCommon.TrendTypes.CONTINUOUS:
                         ReadContinuousTrendValues(trendData, ms);
                         break;
                     default:

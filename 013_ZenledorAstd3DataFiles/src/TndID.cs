@@ -12,6 +12,8 @@ namespace Zenledor.Astd3DataFiles
 		private int		m_MachineID;
 		private Guid	m_MachineUniqID;
 		private string	m_MachineName;
+		private uint	m_MachineModelID;
+		private string	m_MachineModelName;
 		private int		m_DeviceID;
 
 		/// <summary>
@@ -74,6 +76,32 @@ namespace Zenledor.Astd3DataFiles
 			{
 				CheckModify();
 				m_MachineName = value;
+			}
+		}
+
+		public uint MachineModelID
+		{
+			get
+			{
+				return m_MachineModelID;
+			}
+			set
+			{
+				CheckModify();
+				m_MachineModelID = value;
+			}
+		}
+
+		public string MachineModelName
+		{
+			get
+			{
+				return m_MachineModelName;
+			}
+			set
+			{
+				CheckModify();
+				m_MachineModelName = value;
 			}
 		}
 

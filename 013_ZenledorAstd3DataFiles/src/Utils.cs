@@ -19,7 +19,7 @@ namespace Zenledor.Astd3DataFiles
 		public ushort wMilliseconds;     
 	}
 
-	internal class Utils
+	internal partial class Utils
 	{
 		/// <summary>
 		/// Day of week follows DayOfWeek, where Sunday is 0.

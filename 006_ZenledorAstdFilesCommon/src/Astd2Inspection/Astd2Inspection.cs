@@ -119,7 +119,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection
 		/// <summary>
 		/// Returns loaded ASTD2 inspection file interface pointer
 		/// </summary>
-		public Zenledor.DomainObjects.IASTD2InspectionFile InspectionFile
+		public IASTD2InspectionFile InspectionFile
 		{
 			get
 			{

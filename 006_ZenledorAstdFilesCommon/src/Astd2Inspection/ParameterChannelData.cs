@@ -8,56 +8,6 @@ using Zenledor.AstdFilesCommon.Astd2Inspection.Raw;
 namespace Zenledor.AstdFilesCommon.Astd2Inspection
 {
     /// <summary>
-    /// Интерфейс для работы с параметрами для передачи в процессы
-    /// </summary>
-    interface IParameterChannelData
-    {
-        /// <summary>
-        /// Взять или установить номер (idx) для отдачи в каналы
-        /// </summary>
-        short ChannelNumber { get; set; }
-
-        /// <summary>
-        /// Взять или установить время измерения
-        /// </summary>
-        DateTime MeasurementTime { get; set; }
-
-        /// <summary>
-        /// Взять или установить свойства параметра
-        /// </summary>
-        ParameterProperties Properties { get; set; }
-
-        /// <summary>
-        /// Взять или установить значение параметра типа float
-        /// </summary>
-        float FloatValue { get; set; }
-
-        /// <summary>
-        /// Взять или установить значение параметра типа int
-        /// </summary>
-        ushort IntValue { get; set; }
-
-        /// <summary>
-        /// Взять или установить минимальное значение параметра типа int
-        /// </summary>
-        ushort MinInt { get; set; }
-
-        /// <summary>
-        /// Взять или установить максимальное значение параметра типа int
-        /// </summary>
-        ushort MaxInt { get; set; }
-
-        /// <summary>
-        /// Взять или установить признак того, что параметр хранит значение float
-        /// </summary>
-        bool IsFloatValue { get; set; }
-        /// <summary>
-        /// Взять или установить достовенность измерения
-        /// </summary>
-        ValidityDataTypes Validity { get; set; }
-    }
-
-    /// <summary>
     /// Класс - параметр для передачи в процессы
     /// </summary>
     sealed class ParameterChannelData : IParameterChannelData

@@ -4,6 +4,7 @@ using Zenledor.AstdFilesCommon.Raw;
 using Zenledor.DomainObjects;
 using System.Collections.Generic;
 using Zenledor.AstdFilesCommon.Astd2Inspection.Map;
+using Zenledor.AstdFilesCommon.Astd2Inspection.Raw;
 
 namespace Zenledor.AstdFilesCommon.Astd2Inspection
 {

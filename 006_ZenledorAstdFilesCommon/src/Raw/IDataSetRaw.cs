@@ -4,7 +4,6 @@ namespace Zenledor.AstdFilesCommon.Raw
     // ReSharper disable once UnusedImport
     using System.Runtime.InteropServices;
 
-    using Zenledor.AstdFilesCommon.CSharp.Interop;
 
     /// <summary>
     /// COM view of one block of samples. The DataFormat value selects which Data overload holds the

@@ -4,7 +4,6 @@ namespace Zenledor.AstdFilesCommon.Raw
     // ReSharper disable once UnusedImport
     using System.Runtime.InteropServices;
 
-    using Zenledor.AstdFilesCommon.CSharp.Interop;
 
     using Zenledor.DomainObjects;
 

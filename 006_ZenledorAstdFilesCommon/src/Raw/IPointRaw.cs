@@ -2,7 +2,6 @@ namespace Zenledor.AstdFilesCommon.Raw
 {
     using System;
     // ReSharper disable once UnusedImport
-    using Zenledor.AstdFilesCommon.CSharp.Interop;
     using Zenledor.DomainObjects;
     using System.Runtime.InteropServices;
 

@@ -3,7 +3,6 @@ namespace Zenledor.AstdFilesCommon.Raw
     using System;
     // ReSharper disable once UnusedImport
     using System.Runtime.InteropServices;
-    using Zenledor.AstdFilesCommon.CSharp.Interop;
 
     /// <summary>
     /// List of linked bands for a Type 1 band; indices refer to other bands.

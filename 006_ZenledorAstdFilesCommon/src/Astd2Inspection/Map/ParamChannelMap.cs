@@ -3,7 +3,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Map
     /// <summary>
     /// Класс подготавливает мэп для ParameterChannelData
     /// </summary>
-    interface IParamChannelMap
+    public interface IParamChannelMap
     {
         /// <summary>
         /// Взять индекс в рамках обхода

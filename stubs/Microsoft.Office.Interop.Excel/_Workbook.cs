@@ -1,0 +1,26 @@
+// Stand-in for the Excel primary interop assembly (Microsoft.Office.Interop.Excel), which no package
+// registry serves: only the members the callers use. No Excel is behind it.
+namespace Microsoft.Office.Interop.Excel
+{
+	/// <summary>
+	/// A workbook; nothing is written anywhere when it is closed.
+	/// </summary>
+	public class _Workbook
+	{
+		private readonly Sheets m_Worksheets = new Sheets();
+
+		public _Workbook()
+		{
+			m_Worksheets.Add(null, null, 1, XlSheetType.xlWorksheet);
+		}
+
+		internal Sheets Worksheets
+		{
+			get { return m_Worksheets; }
+		}
+
+		public void Close(object SaveChanges, object Filename, object RouteWorkbook)
+		{
+		}
+	}
+}
