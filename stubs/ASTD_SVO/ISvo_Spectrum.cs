@@ -1,0 +1,9 @@
+// Stand-in for the signal and spectrum view ActiveX type library (ASTD_SVO), whose interop
+// assembly is not here: only the members the callers use.
+namespace ASTD_SVO
+{
+	public interface ISvo_Spectrum : ISvo_Signal
+	{
+		IAstdDict_SpectrumProp settings { get; }
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for the signal and spectrum view ActiveX type library (ASTD_SVO), whose interop
+// assembly is not here: only the members the callers use.
+namespace ASTD_SVO
+{
+	/// <summary>
+	/// The synchronisation waves measured with a signal.
+	/// Indexes are 0-based and GetAt gives null past the end; Add appends a new item and hands
+	/// it back.
+	/// </summary>
+	public interface ISvo_SynchroArray
+	{
+		uint Count();
+		IAstdDict_SynhroWave_Data GetAt(uint nIndex);
+		void Add(out IAstdDict_SynhroWave_Data pSynhroWaveData);
+	}
+}

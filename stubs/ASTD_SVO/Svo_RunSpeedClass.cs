@@ -1,0 +1,10 @@
+// Stand-in for the signal and spectrum view ActiveX type library (ASTD_SVO), whose interop
+// assembly is not here: only the members the callers use.
+namespace ASTD_SVO
+{
+	public class Svo_RunSpeedClass : ISvo_RunSpeed
+	{
+		public int Ident { get; set; }
+		public float RunSpeed { get; set; }
+	}
+}

@@ -1,0 +1,14 @@
+// Stand-in for the signal and spectrum view ActiveX type library (ASTD_SVO), whose interop
+// assembly is not here: only the members the callers use.
+namespace ASTD_SVO
+{
+	public class Svo_RunSpeedPropClass : ISvo_RunSpeedProp
+	{
+		private readonly AstdDict_DescriptionClass m_Description = new AstdDict_DescriptionClass();
+
+		public IAstdDict_Description Description
+		{
+			get { return m_Description; }
+		}
+	}
+}

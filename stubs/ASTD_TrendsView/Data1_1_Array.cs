@@ -1,0 +1,11 @@
+// Stand-in for the trends view ActiveX type library (ASTD_TrendsView), whose interop assembly is
+// not here: only the members the callers use.
+namespace ASTD_TrendsView
+{
+	/// <summary>
+	/// The time trend data object.
+	/// </summary>
+	public interface Data1_1_Array : IOLEData1_1_Array
+	{
+	}
+}

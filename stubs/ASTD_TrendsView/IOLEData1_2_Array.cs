@@ -1,0 +1,15 @@
+// Stand-in for the trends view ActiveX type library (ASTD_TrendsView), whose interop assembly is
+// not here: only the members the callers use.
+namespace ASTD_TrendsView
+{
+	/// <summary>
+	/// Trend data against a value. OLE_Alloc empties the array and makes room for
+	/// lCount items; OLE_Add appends.
+	/// </summary>
+	public interface IOLEData1_2_Array
+	{
+		void OLE_Alloc(int lCount);
+		int OLE_GetCount();
+		void OLE_Add(tData1_2 value);
+	}
+}

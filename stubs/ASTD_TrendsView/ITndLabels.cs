@@ -1,0 +1,11 @@
+// Stand-in for the trends view ActiveX type library (ASTD_TrendsView), whose interop assembly is
+// not here: only the members the callers use.
+namespace ASTD_TrendsView
+{
+	public interface ITndLabels
+	{
+		void showLabelArg(bool fShow);
+		void showLabelValue(bool fShow);
+		void setLabelDirection(bool fHorizontal);
+	}
+}

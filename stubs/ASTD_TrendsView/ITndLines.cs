@@ -1,0 +1,11 @@
+// Stand-in for the trends view ActiveX type library (ASTD_TrendsView), whose interop assembly is
+// not here: only the members the callers use.
+namespace ASTD_TrendsView
+{
+	public interface ITndLines
+	{
+		void showLevelLines(bool fShow);
+		void showApproximationLine(bool fShow);
+		void showPrognosisLine(bool fShow);
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the trends view ActiveX type library (ASTD_TrendsView), whose interop assembly is
+// not here: only the members the callers use.
+namespace ASTD_TrendsView
+{
+	public interface IToolBarProp
+	{
+		void setBtnTextStyle(eBtnTextStyle style);
+		void setLargeImages(bool fLarge);
+		void showBtns(int nBtnSet);
+		void showToolBar(bool fShow);
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for the trends view ActiveX type library (ASTD_TrendsView), whose interop assembly is
+// not here: only the members the callers use.
+namespace ASTD_TrendsView
+{
+	/// <summary>
+	/// The user settings, kept in a storage.
+	/// </summary>
+	public interface IUserProp
+	{
+		void loadUserProp(object pStorage);
+		void saveUserProp(object pStorage);
+	}
+}

@@ -1,0 +1,35 @@
+// Stand-in for the trends view ActiveX type library (ASTD_TrendsView), whose interop assembly is
+// not here: only the members the callers use.
+using System.Collections.Generic;
+
+namespace ASTD_TrendsView
+{
+	/// <summary>
+	/// Keeps the items added to it, in order.
+	/// </summary>
+	public class TagID_ArrayClass : TagID_Array
+	{
+		private readonly List<uint> m_Items = new List<uint>();
+
+		public void OLE_Alloc(int lCount)
+		{
+			m_Items.Clear();
+			m_Items.Capacity = lCount;
+		}
+
+		public int OLE_GetCount()
+		{
+			return m_Items.Count;
+		}
+
+		public void OLE_Add(uint value)
+		{
+			m_Items.Add(value);
+		}
+
+		public uint get_OLE_GetAt(int Index)
+		{
+			return m_Items[Index];
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for the ActiveX wrappers of the signal and spectrum view (AxASTD_SVO), which no part
+// holds: only the members the callers use.
+namespace AxASTD_SVO
+{
+	/// <summary>
+	/// Handler for runSpeedValueChanged. sender is the host control.
+	/// </summary>
+	public delegate void _IAstd_SignalViewObjectEvents_runSpeedValueChangedEventHandler(object sender, _IAstd_SignalViewObjectEvents_runSpeedValueChangedEvent e);
+}

@@ -1,0 +1,12 @@
+// Stand-in for the view objects' data object type library (VO_DataObjects), whose interop
+// assembly is not here: only the members the callers use.
+namespace VO_DataObjects
+{
+	/// <summary>
+	/// A growing array of strings.
+	/// </summary>
+	public interface IOLEBSTRArray
+	{
+		void OLE_Add(string value);
+	}
+}
