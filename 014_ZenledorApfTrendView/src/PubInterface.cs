@@ -1,10 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 
-using Zenledor.ApfTrendView.DomainObj;
 using Zenledor.ApfTrendView.Tools;
 
-using TrendsRuntimeControlLib;
 
 namespace Zenledor.ApfTrendView {
 	/// <summary>
@@ -47,10 +45,8 @@ namespace Zenledor.ApfTrendView {
 		void LoadUserProp(UnsafeNativeMethods.IStorage storage);
 		void LoadScreenUserProp(UnsafeNativeMethods.IStorage storage);
 		void LoadPrinterUserProp(UnsafeNativeMethods.IStorage storage);
-		void SaveViewProp(UnsafeNativeMethods.IStorage storage);
 		void SaveScreenViewProp(UnsafeNativeMethods.IStorage storage);
 		void SavePrinterViewProp(UnsafeNativeMethods.IStorage storage);
-		void LoadViewProp(UnsafeNativeMethods.IStorage storage);
 		void LoadScreenViewProp(UnsafeNativeMethods.IStorage storage);
 		void LoadPrinterViewProp(UnsafeNativeMethods.IStorage storage);
 		void DeactivateControl();

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using ASTD_TrendsView;
 using SysaBex;
-using TrendsViewFamilyDataFunctions;
-using Astd_TndDO;
+using Zenledor.Astd_TndDO;
 using Zenledor.ApfTrendView.Model;
 using Zenledor.ApfTrendView.Model.TrendView;
 using Zenledor.ApfTrendView.Tools;
@@ -81,7 +80,7 @@ namespace Zenledor.ApfTrendView.Controller
                         continue;
 
                     uint unitId = trend.ParameterDescriptor.UnitId;
-                    if (unitId != (uint)EN_UNIT_TYPES_tag.EN_UNIT_HZ && unitId != (uint)EN_UNIT_TYPES_tag.EN_UNIT_RPM)
+                    if (unitId != (uint)EN_UNIT_TYPES_tag.EN_UNIT_TYPE_Hz && unitId != (uint)EN_UNIT_TYPES_tag.EN_UNIT_TYPE_rpm)
                         isFreqTrend = true;
 
                     DateTime[] time = trend.TimeArray;
@@ -199,14 +198,14 @@ namespace Zenledor.ApfTrendView.Controller
                         unitHeader.fields = 0;
                         unitHeader.fUnitMin = 0;
                         unitHeader.fUnitMax = 0;
-                        if ((unitDescriptor.DataRangeLimits.ActiveDataRangeLimits & DataRangeLimitsMask.Low) == DataRangeLimitsMask.Low)
+                        if ((unitDescriptor.DataRangeLimits.ActiveDataRangeLimits & ApftvUnitDataRangeLimits.FixedMin) == ApftvUnitDataRangeLimits.FixedMin)
                         {
                             // fields bit 1 marks fUnitMin as valid and bit 2 marks fUnitMax. When
                             // a bit is clear, its value stays 0.
                             unitHeader.fields  |= 1;
                             unitHeader.fUnitMin = (float)unitDescriptor.DataRangeLimits.DataRangeMin;
                         }
-                        if ((unitDescriptor.DataRangeLimits.ActiveDataRangeLimits & DataRangeLimitsMask.High) == DataRangeLimitsMask.High)
+                        if ((unitDescriptor.DataRangeLimits.ActiveDataRangeLimits & ApftvUnitDataRangeLimits.FixedMax) == ApftvUnitDataRangeLimits.FixedMax)
                         {
                             unitHeader.fields |= 2;
                             unitHeader.fUnitMax = (float)unitDescriptor.DataRangeLimits.DataRangeMax;
@@ -410,22 +409,22 @@ namespace Zenledor.ApfTrendView.Controller
                 data.fAlarmLevelLow = 0;
                 // Bits of fields: 1 is warning high, 2 is alarm high, 4 is warning low, 8 is alarm
                 // low. Inactive levels stay 0.
-                if ((regions.ActiveRegions & ActiveRegionType.AlarmHigh) == ActiveRegionType.AlarmHigh)
+                if ((regions.ActiveRegions & ApftvParameterRegions.HighAlarmLevel) == ApftvParameterRegions.HighAlarmLevel)
                 {
                     data.fAlarmLevelHigh = regions.AlarmLevelHigh;
                     data.fields |= 2;
                 }
-                if ((regions.ActiveRegions & ActiveRegionType.WarningHigh) == ActiveRegionType.WarningHigh)
+                if ((regions.ActiveRegions & ApftvParameterRegions.HighWarningLevel) == ApftvParameterRegions.HighWarningLevel)
                 {
                     data.fWarningLevelHigh = regions.WarningLevelHigh;
                     data.fields |= 1;
                 }
-                if ((regions.ActiveRegions & ActiveRegionType.WarningLow) == ActiveRegionType.WarningLow)
+                if ((regions.ActiveRegions & ApftvParameterRegions.LowWarningLevel) == ApftvParameterRegions.LowWarningLevel)
                 {
                     data.fWarningLevelLow = regions.WarningLevelLow;
                     data.fields |= 4;
                 }
-                if ((regions.ActiveRegions & ActiveRegionType.AlarmLow) == ActiveRegionType.AlarmLow)
+                if ((regions.ActiveRegions & ApftvParameterRegions.LowAlarmLevel) == ApftvParameterRegions.LowAlarmLevel)
                 {
                     data.fAlarmLevelLow = regions.AlarmLevelLow;
                     data.fields |= 8;
@@ -584,7 +583,7 @@ namespace Zenledor.ApfTrendView.Controller
 
             private const float m_MinStep = 1e-6f;
 
-            public static EN_UNIT_TYPES_tag FrequencyUnitID = EN_UNIT_TYPES_tag.EN_UNIT_HZ;
+            public static EN_UNIT_TYPES_tag FrequencyUnitID = EN_UNIT_TYPES_tag.EN_UNIT_TYPE_Hz;
             
             #endregion
 
@@ -710,7 +709,7 @@ namespace Zenledor.ApfTrendView.Controller
                     return null;
 
                 CoEN_UNIT_TYPES unit = new CoEN_UNIT_TYPESClass();
-                IEN_UNIT_TYPES unitInterface = (IEN_UNIT_TYPES)unit;
+                VO_DomainObjects.IEN_UNIT_TYPES unitInterface = (VO_DomainObjects.IEN_UNIT_TYPES)unit;
 
                 unitInterface.OLE_SetValue(paramDescr.UnitId);
                 unitInterface.OLE_SetDescription(m_DataModel.FamilyData.GetUnitDescriptor(paramDescr.UnitId).Name);
@@ -753,10 +752,10 @@ namespace Zenledor.ApfTrendView.Controller
 
                 // Only the high alarm and high warning levels go into the custom data. The low
                 // levels are not carried.
-                if ((paramDescr.Regions.ActiveRegions & ActiveRegionType.AlarmHigh) == ActiveRegionType.AlarmHigh)
+                if ((paramDescr.Regions.ActiveRegions & ApftvParameterRegions.HighAlarmLevel) == ApftvParameterRegions.HighAlarmLevel)
                     customData.SetAlarmLevel(paramDescr.Regions.AlarmLevelHigh);
 
-                if ((paramDescr.Regions.ActiveRegions & ActiveRegionType.WarningHigh) == ActiveRegionType.WarningHigh)
+                if ((paramDescr.Regions.ActiveRegions & ApftvParameterRegions.HighWarningLevel) == ApftvParameterRegions.HighWarningLevel)
                     customData.SetWarningLevel(paramDescr.Regions.WarningLevelHigh);
 
                 if (trackParams.DispersionRadius.Active)
@@ -1054,7 +1053,7 @@ namespace Zenledor.ApfTrendView.Controller
                 FrequencyUnitID = (EN_UNIT_TYPES_tag)freqTrend.ParameterDescriptor.UnitId;
 
                 // convert value from [Rpm] to [Hz]
-                if (freqTrend.ParameterDescriptor.UnitId != (uint)EN_UNIT_TYPES_tag.EN_UNIT_HZ)
+                if (freqTrend.ParameterDescriptor.UnitId != (uint)EN_UNIT_TYPES_tag.EN_UNIT_TYPE_Hz)
                     ValueConverter.ConvertRpmFreqToHzFreq(freqArrayResult);
 
                 return true;

@@ -5,9 +5,8 @@ using System.Linq;
 using TwFamData = ASTD_TrendsView.IOLEFamilyData;
 using Zenledor.ApfTrendView.Tools;
 using ASTD_TrendsView;                                       //ITrendsViewX, TagID_Array
-using ASTD_TVO;                                             //TrackData
 using VO_DomainObjects;                                     //IAstdDict_TrackData
-using Astd_TndDO;
+using Zenledor.Astd_TndDO;
 
 namespace Zenledor.ApfTrendView.Model
 {
@@ -673,15 +672,15 @@ namespace Zenledor.ApfTrendView.Model
                     // WarningLow of 0.5 below an AlarmLow of 1 throws. With only AlarmLow 5 and
                     // AlarmHigh 3 active, 5 > 3 throws. Equal levels pass because only a strict
                     // greater-than fails.
-                    if ((trend.ParameterDescriptor.Regions.ActiveRegions & ApftvRegions.AlarmLow) == ApftvRegions.AlarmLow)
+                    if ((trend.ParameterDescriptor.Regions.ActiveRegions & ApftvParameterRegions.LowAlarmLevel) == ApftvParameterRegions.LowAlarmLevel)
                         low = trend.ParameterDescriptor.Regions.AlarmLevelLow;
-                    if ((trend.ParameterDescriptor.Regions.ActiveRegions & ApftvRegions.WarningLow) == ApftvRegions.WarningLow)
+                    if ((trend.ParameterDescriptor.Regions.ActiveRegions & ApftvParameterRegions.LowWarningLevel) == ApftvParameterRegions.LowWarningLevel)
                     {
                         if (low > trend.ParameterDescriptor.Regions.WarningLevelLow)
                             throw new ApftvWrongParameterRegionsException(trend.ParameterDescriptor.ParameterId);
                         low = trend.ParameterDescriptor.Regions.WarningLevelLow;
                     }
-                    if ((trend.ParameterDescriptor.Regions.ActiveRegions & ApftvRegions.WarningHigh) == ApftvRegions.WarningHigh)
+                    if ((trend.ParameterDescriptor.Regions.ActiveRegions & ApftvParameterRegions.HighWarningLevel) == ApftvParameterRegions.HighWarningLevel)
                     {
                         if (low > trend.ParameterDescriptor.Regions.WarningLevelHigh)
                             throw new ApftvWrongParameterRegionsException(trend.ParameterDescriptor.ParameterId);
@@ -689,7 +688,7 @@ namespace Zenledor.ApfTrendView.Model
                     }
                     // AlarmHigh is the last level, so it is only compared and never becomes the
                     // new lower bound.
-                    if ((trend.ParameterDescriptor.Regions.ActiveRegions & ApftvRegions.AlarmHigh) == ApftvRegions.AlarmHigh)
+                    if ((trend.ParameterDescriptor.Regions.ActiveRegions & ApftvParameterRegions.HighAlarmLevel) == ApftvParameterRegions.HighAlarmLevel)
                         if (low > trend.ParameterDescriptor.Regions.AlarmLevelHigh)
                             throw new ApftvWrongParameterRegionsException(trend.ParameterDescriptor.ParameterId);
 

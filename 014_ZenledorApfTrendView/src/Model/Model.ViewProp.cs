@@ -1,6 +1,5 @@
 using System;
 
-using Zenledor.ApfTrendView.Model.Common;
 
 namespace Zenledor.ApfTrendView.Model
 {

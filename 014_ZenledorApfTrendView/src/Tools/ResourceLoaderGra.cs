@@ -26,7 +26,7 @@ using SysCom = System.ComponentModel;
         /// Returns null for a null IDS without touching the resource manager; a missing resource
         /// set still throws, unlike ResourceLoaderStr.
         /// </summary>
-        public static object GetGraphics(string IDS)
+        public static System.Drawing.Image GetGraphics(string IDS)
         {
             if (IDS == null)
             {
@@ -37,8 +37,8 @@ using SysCom = System.ComponentModel;
                 s_rm = new ResourceManager("Zenledor.APFTrendView.Resources.Graphics", Assembly.GetExecutingAssembly());
             }
 
-            // Result is untyped; callers must cast to the image type they expect.
-            return s_rm.GetObject(IDS, s_CultureInfo);
+            // Every graphics resource is an image.
+            return (System.Drawing.Image)s_rm.GetObject(IDS, s_CultureInfo);
         }
 
         /// <summary>

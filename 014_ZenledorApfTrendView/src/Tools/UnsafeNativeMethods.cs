@@ -157,6 +157,13 @@ namespace Zenledor.ApfTrendView.Tools
             UInt32 grfMode,
             IntPtr SNB,
             UInt32 reserved2);
+
+        /// <summary>
+        /// Gets and sets the floating point control word of the C runtime; returns the (new)
+        /// control word. A zero mask changes nothing.
+        /// </summary>
+        [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int _controlfp(int newControl, int mask);
     }
 }
 

@@ -77,11 +77,11 @@ namespace Zenledor.ApfTrendView.Tools
       switch (style)
         {
         case ApftvoButtonTextStyle.Bottom:
-          return _BTN_TEXT_STYLE.BTN_TEXT_STYLE_BOTTOM;
+          return _BTN_TEXT_STYLE.BTS_BOTTOM;
         case ApftvoButtonTextStyle.Right:
-          return _BTN_TEXT_STYLE.BTN_TEXT_STYLE_RIGHT;
+          return _BTN_TEXT_STYLE.BTS_RIGHT;
         default:
-          return _BTN_TEXT_STYLE.BTN_TEXT_STYLE_NONE;
+          return _BTN_TEXT_STYLE.BTS_NONE;
         }
       }
 
@@ -99,9 +99,9 @@ namespace Zenledor.ApfTrendView.Tools
     public static tag_FONT_STYLE FontTotag_FONT_STYLE(Font font)
       {
       // Only italic and bold exist in this style set, so strikeout and underline are dropped.
-      tag_FONT_STYLE flags = tag_FONT_STYLE.MENU_STYLE_NORMAL;
-      if (font.Italic) { flags |= tag_FONT_STYLE.MENU_STYLE_ITALIC; }
-      if (font.Bold) { flags |= tag_FONT_STYLE.MENU_STYLE_BOLD; }
+      tag_FONT_STYLE flags = 0;
+      if (font.Italic) { flags |= tag_FONT_STYLE._FONT_ITALYC; }
+      if (font.Bold) { flags |= tag_FONT_STYLE._FONT_BOLD; }
       return flags;
       }
 
@@ -110,18 +110,18 @@ namespace Zenledor.ApfTrendView.Tools
       switch (unit)
         {
         case ApftvoFrequencyUnits.rpm:
-          return EN_UNIT_TYPES_tag.EN_UT_RPM;
+          return EN_UNIT_TYPES_tag.EN_UNIT_TYPE_rpm;
         default:
           // Every unit other than rpm is treated as hertz.
-          return EN_UNIT_TYPES_tag.EN_UT_HERZ;
+          return EN_UNIT_TYPES_tag.EN_UNIT_TYPE_Hz;
         }
       }
 
     public static _LABEL_COMPOSITION LabelArgumentValueVisibilityTo_LABEL_COMPOSITION(bool argumentVisible, bool valueVisible)
       {
-      _LABEL_COMPOSITION flags = _LABEL_COMPOSITION.LBL_COMPOSITION_NONE;
-      if (argumentVisible) { flags |= _LABEL_COMPOSITION.LBL_COMPOSITION_COMPLEX; }
-      if (valueVisible) { flags |= _LABEL_COMPOSITION.LBL_COMPOSITION_VALUE_VISIBLE; }
+      _LABEL_COMPOSITION flags = 0;
+      if (argumentVisible) { flags |= _LABEL_COMPOSITION.LABEL_ARGUMENT; }
+      if (valueVisible) { flags |= _LABEL_COMPOSITION.LABEL_VALUE; }
       return flags;
       }
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Zenledor.ApfTrendView.Tools;
 using Zenledor.ApfTrendView.Model;
-using Zenledor.ApfTrendView.Model.Records;
 using System.Runtime.InteropServices;
 
 
@@ -15,7 +14,7 @@ namespace Zenledor.ApfTrendView.View
     /// setting models: configuration, view, user and init. Each model value is pushed to the chart
     /// once when the control is built, and again whenever the model raises its change event.
     /// </summary>
-    internal class ApftvoTrackView : UserControl, IApftvo_View
+    internal class ApftvoTrackView : UserControl
     {
         #region members
         #region fields
@@ -36,7 +35,7 @@ namespace Zenledor.ApfTrendView.View
         /// This is the chart's COM interface, taken from the host after EndInit. Every setter below
         /// goes through it, so it must be set before any model value is applied.
         /// </summary>
-        protected SysaBex.IAstd_TrackViewObject m_ViewObject = null;
+        protected SysaBex.IJalveno_TrackViewObject m_ViewObject = null;
 
         /// <summary>
         /// This is true only between ActivateControl and DeactivateControl. The storage save and
@@ -819,7 +818,7 @@ namespace Zenledor.ApfTrendView.View
                         
             // The creation is wrapped in BeginInit and EndInit. This defers the control's own
             // setup until its Dock and TabIndex are set and it has been added to the panel.
-            m_ActiveX = new AxSysaBex.AxASTD_TVOWrapper();
+            m_ActiveX = new AxSysaBex.AxQUAVADORWrapper();
             ((System.ComponentModel.ISupportInitialize)(m_ActiveX)).BeginInit();
 
             m_ActiveX.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -832,7 +831,7 @@ namespace Zenledor.ApfTrendView.View
             
             // The OCX is fetched only after EndInit and after the host is parented. Until then the
             // underlying COM object may not exist yet.
-            m_ViewObject = (SysaBex.IAstd_TrackViewObject)m_ActiveX.GetOcx();
+            m_ViewObject = (SysaBex.IJalveno_TrackViewObject)m_ActiveX.GetOcx();
         }
 
         /// <summary>
@@ -924,7 +923,7 @@ namespace Zenledor.ApfTrendView.View
             SysaBex.ITrackVO_Config Config = m_ViewObject.Configuration();
             // The panel flags are OR-ed together. Only the toolbar panel and the common axis panel
             // are enabled, and every other panel stays off.
-            Config.EnablePanels((uint)(SysaBex.tagTVO_VIEW_PANEL.TVO_PANEL_TOOLBAR | SysaBex.tagTVO_VIEW_PANEL.TVO_PANEL_AXIS_COMMON));
+            Config.EnablePanels((uint)(SysaBex.tagTVO_VIEW_PANEL.VP_TOOLBAR_PANEL | SysaBex.tagTVO_VIEW_PANEL.VP_GRAPH_PANEL));
             // Drag and drop is disabled both for adding and for deleting. Track data therefore
             // changes only through LoadData and ClearData.
             Config.EnableDragDropAdd(false);
@@ -1027,7 +1026,7 @@ namespace Zenledor.ApfTrendView.View
         /// </summary>        
         /// <param name="paramProp"></param>
         /// <param name="trackData"></param>
-        protected void LoadData(SysaBex.IAstdDict_ParamProp paramProp, VO_DomainObjects.IAstdDict_TrackData trackData)
+        protected void LoadData(VO_DomainObjects.IAstdDict_ParamProp paramProp, VO_DomainObjects.IAstdDict_TrackData trackData)
         {
             // Old data is cleared before the argument checks. A null argument therefore leaves the
             // view empty rather than showing the previous tracks.
@@ -1047,7 +1046,7 @@ namespace Zenledor.ApfTrendView.View
 
             // UnknownWrapper(null) passes a null COM IUnknown in place of custom parameter
             // properties. A bare null would not be marshalled as that type.
-            TrackViewData.DefineParameter(paramProp, new UnknownWrapper(null));
+            TrackViewData.DefineParameter((SysaBex.IJalvenoDict_ParamProp)paramProp, new UnknownWrapper(null));
             TrackViewData.Add(trackData);
             // A single Commit after both DefineParameter and Add redraws the chart once.
             TrackViewData.Commit();
@@ -1059,7 +1058,7 @@ namespace Zenledor.ApfTrendView.View
         /// <param name="paramProp"></param>
         /// <param name="paramCustomProp"></param>
         /// <param name="trackDatas"></param>
-        protected void LoadData(SysaBex.IAstdDict_ParamProp paramProp, object paramCustomProp, VO_DomainObjects.IAstdDict_TrackData[] trackDatas)
+        protected void LoadData(VO_DomainObjects.IAstdDict_ParamProp paramProp, object paramCustomProp, VO_DomainObjects.IAstdDict_TrackData[] trackDatas)
         {
             ClearData();
 
@@ -1082,7 +1081,7 @@ namespace Zenledor.ApfTrendView.View
 
             SysaBex.ITrackVO_Data TrackViewData = m_ViewObject.Data();
 
-            TrackViewData.DefineParameter(paramProp, paramCustomProp);
+            TrackViewData.DefineParameter((SysaBex.IJalvenoDict_ParamProp)paramProp, paramCustomProp);
             // An empty array defines only the parameter. The chart is then committed with no
             // tracks.
             foreach (VO_DomainObjects.IAstdDict_TrackData trackData in trackDatas)

@@ -122,12 +122,12 @@ namespace Zenledor.ApfTrendView.View
             LocalizeComponent();
 
             // задание параметров экранного объекта
-            SetWorkMode(_WORK_MODE.WM_TIME);
+            SetWorkMode(_WORK_MODE.WM_DYNAMIC);
             // Panel settings take effect only after Commit, so every EnablePanels change must come
             // before that call.
             ITrackVO_Config trackVoConfig = m_ViewObject.Configuration();
-            trackVoConfig.EnablePanels((uint)(tagTVO_VIEW_PANEL.TVVP_BEDGE_NAME |
-                                              tagTVO_VIEW_PANEL.TVVP_DATETIME));
+            trackVoConfig.EnablePanels((uint)(tagTVO_VIEW_PANEL.VP_PARAMETER_NAME_LIST |
+                                              tagTVO_VIEW_PANEL.VP_INFO_PANEL));
             // Only the name and date-time panels stay enabled; any panel not in this mask is
             // turned off by the same call.
             trackVoConfig.Commit();

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Zenledor.ApfTrendView.Model;
 using Zenledor.ApfTrendView.Tools;
 using UnsafeNativeMethods = Zenledor.ApfTrendView.Tools.UnsafeNativeMethods;
-using ViewObjects_DomainObjects;
 
 namespace Zenledor.ApfTrendView.View
 {

@@ -11,7 +11,6 @@ using Zenledor.ApfTrendView.Model.TrendView;
 using Zenledor.ApfTrendView.Tools;
 using Astd_TndVO;
 using Zenledor.Astd_TndDO;
-using AxAstd_TndVO;
 
 namespace Zenledor.ApfTrendView.View
 {
@@ -269,13 +268,13 @@ namespace Zenledor.ApfTrendView.View
         /// <summary>
         /// Вызывается после активации окна в качестве вторичного
         /// </summary>
-        void IApftvo_View.ActivateControl()
+        public void ActivateControl()
         {
         }
         /// <summary>
         /// Вызывается при деактивации окна как вторичного
         /// </summary>
-        void IApftvo_View.DeactivateControl()
+        public void DeactivateControl()
         {
         }
         /// <summary>
@@ -614,76 +613,76 @@ namespace Zenledor.ApfTrendView.View
             // Each action image must be loaded under the key of its own TrendsViewImage member.
             // The control draws these images itself, independently of the designer images on the
             // toolbar items.
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageZoomAutoXY, ResourceLoaderGra.GetGraphics("ZoomAutoXY"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageZoomAutoX, ResourceLoaderGra.GetGraphics("ZoomAutoX"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageZoomAutoY, ResourceLoaderGra.GetGraphics("ZoomAutoY"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageZoomInX, ResourceLoaderGra.GetGraphics("ZoomInX"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageZoomInY, ResourceLoaderGra.GetGraphics("ZoomInY"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageZoomOutX, ResourceLoaderGra.GetGraphics("ZoomOutX"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageZoomOutY, ResourceLoaderGra.GetGraphics("ZoomOutY"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageZoomShowOptions, ResourceLoaderGra.GetGraphics("ZoomShowOptions"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageCursor, ResourceLoaderGra.GetGraphics("Cursor"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageLabels, ResourceLoaderGra.GetGraphics("Labels"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageView, ResourceLoaderGra.GetGraphics("View"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImagePrnOptions, ResourceLoaderGra.GetGraphics("PrnOptions"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageScrOptions, ResourceLoaderGra.GetGraphics("ScrOptions"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImagePrint, ResourceLoaderGra.GetGraphics("Print"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageSave, ResourceLoaderGra.GetGraphics("Save"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageUndo, ResourceLoaderGra.GetGraphics("Undo"));
-            m_Control.LoadImages(TrendsViewImage.TrendsViewImageRedo, ResourceLoaderGra.GetGraphics("Redo"));
+            m_Control.LoadImages(TrendsViewImage.ZoomAutoXY, ResourceLoaderGra.GetGraphics("ZoomAutoXY"));
+            m_Control.LoadImages(TrendsViewImage.ZoomAutoX, ResourceLoaderGra.GetGraphics("ZoomAutoX"));
+            m_Control.LoadImages(TrendsViewImage.ZoomAutoY, ResourceLoaderGra.GetGraphics("ZoomAutoY"));
+            m_Control.LoadImages(TrendsViewImage.ZoomInX, ResourceLoaderGra.GetGraphics("ZoomInX"));
+            m_Control.LoadImages(TrendsViewImage.ZoomInY, ResourceLoaderGra.GetGraphics("ZoomInY"));
+            m_Control.LoadImages(TrendsViewImage.ZoomOutX, ResourceLoaderGra.GetGraphics("ZoomOutX"));
+            m_Control.LoadImages(TrendsViewImage.ZoomOutY, ResourceLoaderGra.GetGraphics("ZoomOutY"));
+            m_Control.LoadImages(TrendsViewImage.ZoomShowOptions, ResourceLoaderGra.GetGraphics("ZoomShowOptions"));
+            m_Control.LoadImages(TrendsViewImage.CursorOptions, ResourceLoaderGra.GetGraphics("Cursor"));
+            m_Control.LoadImages(TrendsViewImage.LabelsOptions, ResourceLoaderGra.GetGraphics("Labels"));
+            m_Control.LoadImages(TrendsViewImage.ViewOptions, ResourceLoaderGra.GetGraphics("View"));
+            m_Control.LoadImages(TrendsViewImage.PrnOptions, ResourceLoaderGra.GetGraphics("PrnOptions"));
+            m_Control.LoadImages(TrendsViewImage.ScrOptions, ResourceLoaderGra.GetGraphics("ScrOptions"));
+            m_Control.LoadImages(TrendsViewImage.Print, ResourceLoaderGra.GetGraphics("Print"));
+            m_Control.LoadImages(TrendsViewImage.Save, ResourceLoaderGra.GetGraphics("Save"));
+            m_Control.LoadImages(TrendsViewImage.Undo, ResourceLoaderGra.GetGraphics("Undo"));
+            m_Control.LoadImages(TrendsViewImage.Redo, ResourceLoaderGra.GetGraphics("Redo"));
 
             // Привязка элементов панели инструментов
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionUndo, tsbUndo);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionRedo, tsbRedo);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomAutoXY, tsbZoomAutoXY);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomAutoX, tsmiZoomAutoX);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomAutoY, tsmiZoomAutoY);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomInX, tsmiZoomInX);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomInY, tsmiZoomInY);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomOutX, tsmiZoomOutX);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomOutY, tsmiZoomOutY);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomShowOptionsX, tsmiZoomShowOptionsX);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionZoomShowOptionsY, tsmiZoomShowOptionsY);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionCursorSetFixed, tsmiCursorSetCommon);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionCursorSetDiff, tsmiCursorSetDiff);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionCursorShow, tsmiCursorSetShow);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionCursorSetShowLabels, tsmiCursorSetShowLabels);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionCursorSetShowValues, tsmiCursorSetFixed);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionCursorSetNonFixed, tsmiCursorSetNonFixed);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionCursorSearch, tsmiCursorSearch);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelAdd, tsmiLabelAdd);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelDelete, tsmiLabelDelete);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelDeleteAll, tsmiLabelDeleteAll);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelsShowExtremums, tsmiLabelShowExtremums);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelViewVertical, tsmiLabelViewVertical);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelViewHorizontal, tsmiLabelViewHorizontal);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelViewShowValue, tsmiLabelViewShowValue);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelViewShowArgument, tsmiLabelViewShowArgument);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelViewShowComments, tsmiLabelViewShowComments);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionLabelComments, tsmiLabelComments);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionShowApproximation, tsmiShowLongApproximation);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionShowApproximationShortTerm, tsmiShowShortApproximation);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionShowPrognosis, tsmiShowLongPrognosis);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionShowPrognosisShortTerm, tsmiShowShortPrognosis);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionShowApproximationDialog, tsmiShowApproximationDialog);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionShowApproximationDialog, tsmiShowPrognosisDialog);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionShowThresholds, tsmiShowThresholds);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewShowExternalEvents, tsmiViewShowExternalEvents);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewPanelsLayout, tsmiViewPanelsLayout);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewPanelsLayout1, tsmiViewPanelsLayout1);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewPanelsLayout2, tsmiViewPanelsLayout2);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewPanelsLayout3, tsmiViewPanelsLayout3);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewPanelsLayout4, tsmiViewPanelsLayout4);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewShowDiscreteTrends, tsmiViewShowDiscreteTrends);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewShowHistogram, tsmiViewShowHistogram);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewScrOptionsShowDialog, tsmiViewScrOptionsShowDialog);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionViewPrnOptionsShowDialog, tsmiViewPrnOptionsShowDialog);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionPrintPageSetup, tsmiPrintPageSetupShowDialog);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionPrintPreview, tsmiPrintPreviewShowDialog);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionPrint, tsmiPrintShowDialog);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionSaveToBmp, tsmiSaveToBMP);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionSaveToExcel, tsmiSaveToExcel);
-            m_Control.BindToAction(TrendsViewUserAction.TrendsViewUserActionSaveToCsv, tsmiSaveToCSV);
+            m_Control.BindToAction(TrendsViewUserAction.Undo, tsbUndo);
+            m_Control.BindToAction(TrendsViewUserAction.Redo, tsbRedo);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomAutoXY, tsbZoomAutoXY);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomAutoX, tsmiZoomAutoX);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomAutoY, tsmiZoomAutoY);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomInX, tsmiZoomInX);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomInY, tsmiZoomInY);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomOutX, tsmiZoomOutX);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomOutY, tsmiZoomOutY);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomShowOptionsX, tsmiZoomShowOptionsX);
+            m_Control.BindToAction(TrendsViewUserAction.ZoomShowOptionsY, tsmiZoomShowOptionsY);
+            m_Control.BindToAction(TrendsViewUserAction.CursorSetCommon, tsmiCursorSetCommon);
+            m_Control.BindToAction(TrendsViewUserAction.CursorSetDiff, tsmiCursorSetDiff);
+            m_Control.BindToAction(TrendsViewUserAction.CursorSetShow, tsmiCursorSetShow);
+            m_Control.BindToAction(TrendsViewUserAction.CursorSetShowLabels, tsmiCursorSetShowLabels);
+            m_Control.BindToAction(TrendsViewUserAction.CursorSetFixed, tsmiCursorSetFixed);
+            m_Control.BindToAction(TrendsViewUserAction.CursorSetNonFixed, tsmiCursorSetNonFixed);
+            m_Control.BindToAction(TrendsViewUserAction.CursorSearch, tsmiCursorSearch);
+            m_Control.BindToAction(TrendsViewUserAction.LabelAdd, tsmiLabelAdd);
+            m_Control.BindToAction(TrendsViewUserAction.LabelDelete, tsmiLabelDelete);
+            m_Control.BindToAction(TrendsViewUserAction.LabelDeleteAll, tsmiLabelDeleteAll);
+            m_Control.BindToAction(TrendsViewUserAction.LabelShowExtremums, tsmiLabelShowExtremums);
+            m_Control.BindToAction(TrendsViewUserAction.LabelViewVertical, tsmiLabelViewVertical);
+            m_Control.BindToAction(TrendsViewUserAction.LabelViewHorizontal, tsmiLabelViewHorizontal);
+            m_Control.BindToAction(TrendsViewUserAction.LabelViewShowValue, tsmiLabelViewShowValue);
+            m_Control.BindToAction(TrendsViewUserAction.LabelViewShowArgument, tsmiLabelViewShowArgument);
+            m_Control.BindToAction(TrendsViewUserAction.LabelViewShowComments, tsmiLabelViewShowComments);
+            m_Control.BindToAction(TrendsViewUserAction.LabelComments, tsmiLabelComments);
+            m_Control.BindToAction(TrendsViewUserAction.ShowLongApproximation, tsmiShowLongApproximation);
+            m_Control.BindToAction(TrendsViewUserAction.ShowShortApproximation, tsmiShowShortApproximation);
+            m_Control.BindToAction(TrendsViewUserAction.ShowLongPrognosis, tsmiShowLongPrognosis);
+            m_Control.BindToAction(TrendsViewUserAction.ShowShortPrognosis, tsmiShowShortPrognosis);
+            m_Control.BindToAction(TrendsViewUserAction.ShowPrognosisDialog, tsmiShowApproximationDialog);
+            m_Control.BindToAction(TrendsViewUserAction.ShowPrognosisDialog, tsmiShowPrognosisDialog);
+            m_Control.BindToAction(TrendsViewUserAction.ShowThresholds, tsmiShowThresholds);
+            m_Control.BindToAction(TrendsViewUserAction.ViewShowExternalEvents, tsmiViewShowExternalEvents);
+            m_Control.BindToAction(TrendsViewUserAction.ViewPanelsLayout, tsmiViewPanelsLayout);
+            m_Control.BindToAction(TrendsViewUserAction.ViewPanelsLayout1, tsmiViewPanelsLayout1);
+            m_Control.BindToAction(TrendsViewUserAction.ViewPanelsLayout2, tsmiViewPanelsLayout2);
+            m_Control.BindToAction(TrendsViewUserAction.ViewPanelsLayout3, tsmiViewPanelsLayout3);
+            m_Control.BindToAction(TrendsViewUserAction.ViewPanelsLayout4, tsmiViewPanelsLayout4);
+            m_Control.BindToAction(TrendsViewUserAction.ViewShowDiscreteTrends, tsmiViewShowDiscreteTrends);
+            m_Control.BindToAction(TrendsViewUserAction.ViewShowHistogram, tsmiViewShowHistogram);
+            m_Control.BindToAction(TrendsViewUserAction.ViewScrOptionsShowDialog, tsmiViewScrOptionsShowDialog);
+            m_Control.BindToAction(TrendsViewUserAction.ViewPrnOptionsShowDialog, tsmiViewPrnOptionsShowDialog);
+            m_Control.BindToAction(TrendsViewUserAction.PrintPageSetupShowDialog, tsmiPrintPageSetupShowDialog);
+            m_Control.BindToAction(TrendsViewUserAction.PrintPreviewShowDialog, tsmiPrintPreviewShowDialog);
+            m_Control.BindToAction(TrendsViewUserAction.PrintShowDialog, tsmiPrintShowDialog);
+            m_Control.BindToAction(TrendsViewUserAction.SaveToBmp, tsmiSaveToBMP);
+            m_Control.BindToAction(TrendsViewUserAction.SaveToExcel, tsmiSaveToExcel);
+            m_Control.BindToAction(TrendsViewUserAction.SaveToCsv, tsmiSaveToCSV);
 
             // Подготовка цветов графиков
             Color[] colorsContinueScr = new Color[16] { Color.Black, Color.Maroon, Color.Purple, Color.Orange, Color.Navy, Color.Green, Color.Teal, Color.Blue, Color.Red, Color.Lime, Color.Black, Color.Yellow, Color.Blue, Color.Fuchsia, Color.Aqua, Color.Purple };

@@ -131,7 +131,7 @@ namespace Zenledor.ApfTrendView.View
       {
       // Cursor mode is set before any data arrives. Parameters are loaded before the time range,
       // so the combo selection, which can raise ParameterChanged, happens first.
-      SetWorkMode(SysaBex._WORK_MODE.WM_CURSOR);
+      SetWorkMode(SysaBex._WORK_MODE.WM_STATIC);
 
       LoadParameters(m_DataModel.ParametersForStationaryTrack);
       UpdateTimeRange(m_DataModel.ActiveTimeRange);

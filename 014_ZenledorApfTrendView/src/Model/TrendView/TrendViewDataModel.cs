@@ -1,4 +1,4 @@
-using Zenledor.Astd_TndVO;
+using Astd_TndVO;
 
 namespace Zenledor.ApfTrendView.Model.TrendView
 {

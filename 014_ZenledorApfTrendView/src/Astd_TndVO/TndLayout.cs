@@ -1,0 +1,20 @@
+// Stand-in for the trends view control of part 018_AstdTndVO (Astd_TndVO.TrendsView), which cannot
+// be built: its native half is not in the tree. Only the members the callers use. It is kept in the
+// library, not in stubs/, because it implements the library's own interfaces (Zenledor.Astd_TndDO,
+// part 017). It draws nothing and keeps what is set on it.
+using Zenledor.Astd_TndDO;
+
+namespace Astd_TndVO
+{
+	/// <summary>
+	/// The panel layout of the trends view, as last set.
+	/// </summary>
+	internal class TndLayout : ITrendsViewLayout
+	{
+		public TrendsViewPanelsLayout PanelsLayout { get; set; }
+
+		public bool ShowDiscreteTrends { get; set; }
+
+		public bool ShowHistogram { get; set; }
+	}
+}

@@ -1,0 +1,72 @@
+// Stand-in for the trends view control of part 018_AstdTndVO (Astd_TndVO.TrendsView), which cannot
+// be built: its native half is not in the tree. Only the members the callers use. It is kept in the
+// library, not in stubs/, because it implements the library's own interfaces (Zenledor.Astd_TndDO,
+// part 017). It draws nothing and keeps what is set on it.
+using Zenledor.Astd_TndDO;
+
+namespace Astd_TndVO
+{
+	/// <summary>
+	/// The look of the trends view on one output device (screen or printer). The storage is
+	/// neither read nor written: the native format of these settings is not known here.
+	/// </summary>
+	internal class TndViewProp : ITrendsViewViewProp
+	{
+		private readonly TndPaneProp m_Panel = new TndPaneProp();
+		private readonly TndAxisProp m_Axis = new TndAxisProp();
+		private readonly TndLineProp m_LineContinueTrends = new TndLineProp();
+		private readonly TndLineProp m_LineDiscreteTrends = new TndLineProp();
+		private readonly TndLabelProp m_LabelHand = new TndLabelProp();
+		private readonly TndLabelProp m_LabelAuto = new TndLabelProp();
+		private readonly TndListProp m_List = new TndListProp();
+		private readonly TndDateTimeProp m_DateTime = new TndDateTimeProp();
+
+		public ITrendsViewPaneProp Panel
+		{
+			get { return m_Panel; }
+		}
+
+		public ITrendsViewAxisProp Axis
+		{
+			get { return m_Axis; }
+		}
+
+		public ITrendsViewLineProp LineContinueTrends
+		{
+			get { return m_LineContinueTrends; }
+		}
+
+		public ITrendsViewLineProp LineDiscreteTrends
+		{
+			get { return m_LineDiscreteTrends; }
+		}
+
+		public ITrendsViewLabelProp LabelHand
+		{
+			get { return m_LabelHand; }
+		}
+
+		public ITrendsViewLabelProp LabelAuto
+		{
+			get { return m_LabelAuto; }
+		}
+
+		public ITrendsViewListProp List
+		{
+			get { return m_List; }
+		}
+
+		public ITrendsViewDateTimeProp DateTime
+		{
+			get { return m_DateTime; }
+		}
+
+		public void LoadFromStorage(IStorage storage)
+		{
+		}
+
+		public void SaveToStorage(IStorage storage)
+		{
+		}
+	}
+}
