@@ -422,7 +422,7 @@ namespace Zenledor.DeviceTrendView.Controller
             continue;
 
           uint unitID = dtvTrend.ParameterDescriptor.UnitId;
-          if ( !( ( unitID == (uint)EN_UNIT_TYPES_tag.FREQ_VIB ) || ( unitID == (uint)EN_UNIT_TYPES_tag.FREQ_ROT ) ) )
+          if ( !( ( unitID == (uint)EN_UNIT_TYPES_tag.EN_UNIT_TYPE_Hz ) || ( unitID == (uint)EN_UNIT_TYPES_tag.EN_UNIT_TYPE_rpm ) ) )
             continue;
 
           // Same start/end search as the track loader. The end search starts at keyNdx, so a valid
@@ -539,13 +539,13 @@ namespace Zenledor.DeviceTrendView.Controller
 
           // Bit 0x01 of the limits marks the minimum as active and bit 0x02 the maximum. The same
           // bits go into fields so the chart knows which limit is set.
-          if ( ( dtvUnitDescriptor.DataRangeLimits.ActiveDataRangeLimits & 0x01 ) == 0x01 )
+          if ( ( (int)dtvUnitDescriptor.DataRangeLimits.ActiveDataRangeLimits & 0x01 ) == 0x01 )
           {
             newHeader.fields |= 0x01;
             newHeader.fUnitMin = dtvUnitDescriptor.DataRangeLimits.DataRangeMin;
           }
 
-          if ( ( dtvUnitDescriptor.DataRangeLimits.ActiveDataRangeLimits & 0x02 ) == 0x02 )
+          if ( ( (int)dtvUnitDescriptor.DataRangeLimits.ActiveDataRangeLimits & 0x02 ) == 0x02 )
           {
             newHeader.fields |= 0x02;
             newHeader.fUnitMax = dtvUnitDescriptor.DataRangeLimits.DataRangeMax;
@@ -768,22 +768,22 @@ namespace Zenledor.DeviceTrendView.Controller
 
         // The fields bits are 0x01 warning high, 0x02 alarm high, 0x04 warning low and 0x08 alarm
         // low. A level is written only when its region is active.
-        if ( ( regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.ALARM_HIGH ) == (byte)EN_PARAM_REGION_tag.ALARM_HIGH )
+        if ( ( (int)regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.ALARM_HIGH ) == (byte)EN_PARAM_REGION_tag.ALARM_HIGH )
         {
           header.fAlarmLevelHigh = regions.AlarmLevelHigh;
           header.fields |= 0x02;
         }
-        if ( ( regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.WARN_HIGH ) == (byte)EN_PARAM_REGION_tag.WARN_HIGH )
+        if ( ( (int)regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.WARN_HIGH ) == (byte)EN_PARAM_REGION_tag.WARN_HIGH )
         {
           header.fWarningLevelHigh = regions.WarningLevelHigh;
           header.fields |= 0x01;
         }
-        if ( ( regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.WARN_LOW ) == (byte)EN_PARAM_REGION_tag.WARN_LOW )
+        if ( ( (int)regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.WARN_LOW ) == (byte)EN_PARAM_REGION_tag.WARN_LOW )
         {
           header.fWarningLevelLow = regions.WarningLevelLow;
           header.fields |= 0x04;
         }
-        if ( ( regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.ALARM_LOW ) == (byte)EN_PARAM_REGION_tag.ALARM_LOW )
+        if ( ( (int)regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.ALARM_LOW ) == (byte)EN_PARAM_REGION_tag.ALARM_LOW )
         {
           header.fAlarmLevelLow = regions.AlarmLevelLow;
           header.fields |= 0x08;
@@ -1117,9 +1117,9 @@ namespace Zenledor.DeviceTrendView.Controller
 
         CUSTOM_DATA_StationaryRegime_Wrapper customData = new CUSTOM_DATA_StationaryRegime_Wrapper();
 
-        if ( ( dtvTrendDescriptor.Regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.ALARM_HIGH ) == (byte)EN_PARAM_REGION_tag.ALARM_HIGH )
+        if ( ( (int)dtvTrendDescriptor.Regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.ALARM_HIGH ) == (byte)EN_PARAM_REGION_tag.ALARM_HIGH )
           customData.SetAlarmLevel( dtvTrendDescriptor.Regions.AlarmLevelHigh );
-        if ( ( dtvTrendDescriptor.Regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.WARN_HIGH ) == (byte)EN_PARAM_REGION_tag.WARN_HIGH )
+        if ( ( (int)dtvTrendDescriptor.Regions.ActiveRegions & (byte)EN_PARAM_REGION_tag.WARN_HIGH ) == (byte)EN_PARAM_REGION_tag.WARN_HIGH )
           customData.SetWarningLevel( dtvTrendDescriptor.Regions.WarningLevelHigh );
 
         if ( dtvTrackParameters.DispersionRadius.Active )
@@ -1268,7 +1268,7 @@ namespace Zenledor.DeviceTrendView.Controller
 
       #region implementation helper methods
 
-      public static EN_UNIT_TYPES_tag FrequencyUnitID = EN_UNIT_TYPES_tag.FREQ_VIB;
+      public static EN_UNIT_TYPES_tag FrequencyUnitID = EN_UNIT_TYPES_tag.EN_UNIT_TYPE_Hz;
 
       /// <summary>
       /// Returns the first group in which idParameter is the amplitude, frequency or phase id, or
@@ -1386,7 +1386,7 @@ namespace Zenledor.DeviceTrendView.Controller
         // frequency unit as stored, before any conversion. The controller exposes it as
         // FrequencyUnitID.
         FrequencyUnitID = (EN_UNIT_TYPES_tag)dtvFreqTrend.ParameterDescriptor.UnitId;
-        if ( dtvFreqTrend.ParameterDescriptor.UnitId != (uint)EN_UNIT_TYPES_tag.FREQ_VIB )
+        if ( dtvFreqTrend.ParameterDescriptor.UnitId != (uint)EN_UNIT_TYPES_tag.EN_UNIT_TYPE_Hz )
         {
           // Only the copied slice is converted to Hz. The family data keeps its original values.
           ValueConverter.ConvertRpmFreqToHzFreq( freqArray );

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using ASTD_TrendsView;
 using VO_DomainObjects;
 using Zenledor.DeviceTrendView.Tools;
-using Zenledor.DeviceTrendView.Tools.Exceptions;
 
 namespace Zenledor.DeviceTrendView.Model
 {
@@ -712,12 +711,12 @@ namespace Zenledor.DeviceTrendView.Model
 
                     // Each region counts only if its bit is set in ActiveRegions. The comparison
                     // starts from float.MinValue, so the first active level is never rejected.
-                    if (((int)trend.ParameterDescriptor.Regions.ActiveRegions & (int)DtvParameterRegionBits.AlarmLow) == (int)DtvParameterRegionBits.AlarmLow)
+                    if (((int)trend.ParameterDescriptor.Regions.ActiveRegions & (int)DtvParameterRegions.LowAlarmLevel) == (int)DtvParameterRegions.LowAlarmLevel)
                     {
                             lastLevel = trend.ParameterDescriptor.Regions.AlarmLevelLow;                            
                     }
 
-                    if (((int)trend.ParameterDescriptor.Regions.ActiveRegions & (int)DtvParameterRegionBits.WarningLow) == (int)DtvParameterRegionBits.WarningLow)
+                    if (((int)trend.ParameterDescriptor.Regions.ActiveRegions & (int)DtvParameterRegions.LowWarningLevel) == (int)DtvParameterRegions.LowWarningLevel)
                     {
                         if (lastLevel > trend.ParameterDescriptor.Regions.WarningLevelLow)
                             throw new DtvWrongParameterRegionsException(trend.ParameterDescriptor.ParameterId);
@@ -725,7 +724,7 @@ namespace Zenledor.DeviceTrendView.Model
                         lastLevel = trend.ParameterDescriptor.Regions.WarningLevelLow;
                     }
 
-                    if (((int)trend.ParameterDescriptor.Regions.ActiveRegions & (int)DtvParameterRegionBits.WarningHigh) == (int)DtvParameterRegionBits.WarningHigh)
+                    if (((int)trend.ParameterDescriptor.Regions.ActiveRegions & (int)DtvParameterRegions.HighWarningLevel) == (int)DtvParameterRegions.HighWarningLevel)
                     {
                         if (lastLevel > trend.ParameterDescriptor.Regions.WarningLevelHigh)
                             throw new DtvWrongParameterRegionsException(trend.ParameterDescriptor.ParameterId);
@@ -734,7 +733,7 @@ namespace Zenledor.DeviceTrendView.Model
                     }
 
                     // AlarmHigh is the last level, so lastLevel is not updated after it.
-                    if (((int)trend.ParameterDescriptor.Regions.ActiveRegions & (int)DtvParameterRegionBits.AlarmHigh) == (int)DtvParameterRegionBits.AlarmHigh)
+                    if (((int)trend.ParameterDescriptor.Regions.ActiveRegions & (int)DtvParameterRegions.HighAlarmLevel) == (int)DtvParameterRegions.HighAlarmLevel)
                     {
                         if (lastLevel > trend.ParameterDescriptor.Regions.AlarmLevelHigh)
                             throw new DtvWrongParameterRegionsException(trend.ParameterDescriptor.ParameterId);

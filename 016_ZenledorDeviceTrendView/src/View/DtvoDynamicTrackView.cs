@@ -113,15 +113,15 @@ namespace Zenledor.DeviceTrendView.View
             LocalizeComponent();
 
             // The work mode is set before the panels are configured and committed below.
-            SetWorkMode(_WORK_MODE.wmDYNAMIC_TRACK);
+            SetWorkMode(_WORK_MODE.WM_DYNAMIC);
 
             ITrackVO_Config configuration = m_ViewObject.Configuration();
             Debug.Assert(configuration != null);
             // Panel flags are combined by addition, which equals a bitwise OR only while the two
             // flags share no bits.
             configuration.EnablePanels(
-                (uint)tagTVO_VIEW_PANEL.tvpDynamicTrackMenu +
-                (uint)tagTVO_VIEW_PANEL.tvpEditFields);
+                (uint)tagTVO_VIEW_PANEL.VP_PARAMETER_NAME_LIST +
+                (uint)tagTVO_VIEW_PANEL.VP_INFO_PANEL);
             configuration.Commit();
 
             m_ViewObject.UserProp().FrequencyUnit = DtvoDataController.FrequencyUnitID;
@@ -200,7 +200,7 @@ namespace Zenledor.DeviceTrendView.View
             // The parameter properties are read from the model at event time, not carried in the
             // event arguments.
             LoadData(
-                (SysaBex.IAstdDict_ParamProp)m_DataModel.DynamicTrackParamProp,
+                (SysaBex.IJalvenoDict_ParamProp)m_DataModel.DynamicTrackParamProp,
                 e.NewValue);
         }
 

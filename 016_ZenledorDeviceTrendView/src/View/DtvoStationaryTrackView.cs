@@ -155,7 +155,7 @@ namespace Zenledor.DeviceTrendView.View
 		{
 			// The work mode is set before the parameters and range are loaded, so the chart is in
 			// stationary mode when selecting a parameter raises ParameterChanged.
-			SetWorkMode(_WORK_MODE.WM_STATIONARY);
+			SetWorkMode(_WORK_MODE.WM_STATIC);
 			
 			this.LoadParameters(m_DataModel.ParametersForStationaryTrack);
 
@@ -176,7 +176,7 @@ namespace Zenledor.DeviceTrendView.View
 		{
 			// The parameter properties come from the model as it is now; only the track array
 			// comes from the event.
-			this.LoadData(m_DataModel.StationaryTrackParamProp, m_DataModel.StationaryTrackParamCustomProp, e.NewValue);
+			this.LoadData((IJalvenoDict_ParamProp)m_DataModel.StationaryTrackParamProp, m_DataModel.StationaryTrackParamCustomProp, e.NewValue);
 		}
 
 

@@ -31,7 +31,7 @@ namespace Zenledor.DeviceTrendView.View
         /// run.
         /// </summary>
         protected AxHost m_ActiveX;
-        protected IAstd_TrackViewObject m_ViewObject;
+        protected IJalveno_TrackViewObject m_ViewObject;
         /// <summary>
         /// Set only at the end of ActivateControl and cleared by DeactivateControl. The IDtvo_View
         /// storage members check it before touching the component.
@@ -458,7 +458,7 @@ namespace Zenledor.DeviceTrendView.View
             m_ViewObject = null;
 
             pnlActiveX.SuspendLayout();
-            m_ActiveX = new AxSysaBex.AxASTD_TVOWrapper();
+            m_ActiveX = new AxSysaBex.AxQUAVADORWrapper();
             ((System.ComponentModel.ISupportInitialize)(m_ActiveX)).BeginInit();
             // The wrapper fills the panel, and the panel fills the control, so the chart takes up
             // the whole view.
@@ -471,7 +471,7 @@ namespace Zenledor.DeviceTrendView.View
 
             // Every later call to the chart goes through this interface. If the cast fails, an
             // InvalidCastException is thrown from the constructor.
-            m_ViewObject = (IAstd_TrackViewObject)m_ActiveX.GetOcx();
+            m_ViewObject = (IJalveno_TrackViewObject)m_ActiveX.GetOcx();
         }
 
         /// <summary>
@@ -665,7 +665,7 @@ namespace Zenledor.DeviceTrendView.View
         /// Existing tracks are always cleared first. If either argument is null, the chart is left
         /// empty rather than keeping the old data.
         /// </summary>
-        protected void LoadData(IAstdDict_ParamProp paramProp, IAstdDict_TrackData trackData)
+        protected void LoadData(IJalvenoDict_ParamProp paramProp, IAstdDict_TrackData trackData)
         {
             ClearData();
             if (paramProp == null) return;
@@ -689,7 +689,7 @@ namespace Zenledor.DeviceTrendView.View
         /// Clears existing tracks first, and any null argument leaves the chart empty. An empty
         /// array still defines the parameter and commits it with no tracks.
         /// </summary>
-        protected void LoadData(IAstdDict_ParamProp paramProp, object paramCustomProp, IAstdDict_TrackData[] trackDatas)
+        protected void LoadData(IJalvenoDict_ParamProp paramProp, object paramCustomProp, IAstdDict_TrackData[] trackDatas)
         {
             ClearData();
             if (paramProp == null) return;

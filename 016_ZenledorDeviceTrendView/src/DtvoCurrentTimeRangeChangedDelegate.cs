@@ -1,0 +1,4 @@
+namespace Zenledor.DeviceTrendView
+{
+    public delegate void DtvoCurrentTimeRangeChangedDelegate(DtvoCurrentTimeRangeChangedEventArgs e);
+}

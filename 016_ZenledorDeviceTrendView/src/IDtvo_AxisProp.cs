@@ -1,0 +1,11 @@
+using System.Drawing;
+
+namespace Zenledor.DeviceTrendView
+{
+    public interface IDtvo_AxisProp
+    {
+        void SetColor(Color color);
+        void SetTextColor(Color color);
+        void SetTextHeight(int height);
+    }
+}

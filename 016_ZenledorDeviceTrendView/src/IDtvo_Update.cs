@@ -1,0 +1,11 @@
+namespace Zenledor.DeviceTrendView
+{
+    /// <summary>
+    /// Values set on a property group take effect on Commit; until then the group reads the old
+    /// ones.
+    /// </summary>
+    public interface IDtvo_Update
+    {
+        void Commit();
+    }
+}
