@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using Zenledor.DomainObjects;
-using Zenledor.BaseDataObjects;
 
 namespace Zenledor.VDEFacade
 {

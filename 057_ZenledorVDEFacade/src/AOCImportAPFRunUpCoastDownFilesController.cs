@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zenledor.Utility;
 
 namespace Zenledor.VDEFacade
 {
@@ -45,7 +44,7 @@ namespace Zenledor.VDEFacade
             // Built before the server call because the announced file count comes from this
             // collection.
             m_TransferCollection = new FileTransferCollection(DataFileNames);
-                Zenledor.VDMediator.IVDEFileOperations remInterface = ccontroller.RemoteType;
+                IVDEFileOperations remInterface = ccontroller.RemoteType;
             // The server is told the file count when the controller is constructed, before any
             // blocks are sent.
             remInterface.ImportAPFRunUpCoastDownPointsDataToDB(m_TransferCollection.TransferFilesCount, inspectionsSource);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Security.Principal;
 
 using Zenledor.DomainObjects;
-using Zenledor.BaseDataObjects;
 
 namespace Zenledor.VDEFacade
 {

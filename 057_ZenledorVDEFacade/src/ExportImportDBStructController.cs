@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading;
 using System.IO;
 using System.Runtime.Remoting;
-using Zenledor.Utility;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.VDEFacade

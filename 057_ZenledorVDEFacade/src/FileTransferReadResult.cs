@@ -12,7 +12,7 @@ namespace Zenledor.VDEFacade
 		/// <summary>
 		/// Reading has not reached the end; more data can be requested.
 		/// </summary>
-		DataRemain,
+		MustContinue,
 		/// <summary>
 		/// The transfer is complete and no further reads should be made.
 		/// </summary>

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Zenledor.DomainObjects;
-using Zenledor.VDEFacade.ServerInterface;
-using Zenledor.VDEFacade.WSInvokers;
 
 namespace Zenledor.VDEFacade
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using VARENUM = System.Runtime.InteropServices.VarEnum;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.VDEFacade

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using VARENUM = System.Runtime.InteropServices.VarEnum;
 
 namespace Zenledor.VDEFacade
 {

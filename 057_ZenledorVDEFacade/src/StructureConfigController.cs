@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 using System.Runtime.Remoting;
-using Zenledor.APFSASServices;
-using Zenledor.VDMediator;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.VDEFacade
