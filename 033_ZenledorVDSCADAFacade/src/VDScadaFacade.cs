@@ -16,7 +16,8 @@ namespace Zenledor.VD_SCADA_Facade
 		DWord,
 		Float,
 		DateTime,
-		FloatParam
+		FloatParam,
+		ArtificialTacho
 	}
 
     /// <summary>

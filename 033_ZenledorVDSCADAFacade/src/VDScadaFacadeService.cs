@@ -18,7 +18,13 @@ namespace Zenledor.VD_SCADA_Facade
 		Undefined = 0,
 		Running = 1,
 		Finished = 2,
-		Cancelled = 3
+		Cancelled = 3,
+		Executing = Running,
+		StateExecuted = Running,
+		STATE_SCADASERVER_RUNNING = Running,
+		Done = Finished,
+		StateFinished = Finished,
+		STATE_SCADASERVER_FINISHED = Finished
 	}
 
 	/// <summary>

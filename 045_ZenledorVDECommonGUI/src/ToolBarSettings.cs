@@ -8,6 +8,10 @@ namespace Zenledor.VDECommonGUI
     /// </summary>
     public class ToolBarSettings
     {
+        public const int SHOW_ICON = 0;
+        public const int SHOW_TEXT_ICON = 1;
+        public const int SHOW_TEXT = 2;
+
         public readonly bool SmallIcons;
         /// <summary>
         /// 0 hides button text. Any other value shows it: 2 places text beside the image, other

@@ -7,6 +7,16 @@ namespace Zenledor.VDECommonGUI
     public class ToolBarTools
     {
         /// <summary>
+        /// The text modes of ToolBarSettings.ShowText.
+        /// </summary>
+        public static class RedeckorTextShowing
+        {
+            public const int Hide = ToolBarSettings.SHOW_ICON;
+            public const int UnderIcon = ToolBarSettings.SHOW_TEXT_ICON;
+            public const int OnRight = ToolBarSettings.SHOW_TEXT;
+        }
+
+        /// <summary>
         /// Leaves ImageScalingSize unchanged.
         /// </summary>
         public static void SetupToolbar(ToolStrip toolStrip, int buttonTextWidth)

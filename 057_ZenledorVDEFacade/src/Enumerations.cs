@@ -10,7 +10,20 @@ namespace Zenledor.VDEFacade
     {
         EVENT_LOG = 1,
         MSG_BOX = 2,
-        ALL = 3
+        ALL = 3,
+        Miscellaneous = ALL,
+        Diagnostic = ALL,
+        Down = MSG_BOX,
+        INSPEKTTM_QUERY = MSG_BOX,
+        POException = ALL,
+        SevereToTraceFile = ALL,
+        Minimal = MSG_BOX,
+        BackgroundMsg = EVENT_LOG,
+        LOG_AND_SHOW = ALL,
+        NoReport = 0,
+        RT_ALWAYS = ALL,
+        Report = ALL,
+        Show = MSG_BOX
     }
 
     /// <summary>
@@ -21,7 +34,17 @@ namespace Zenledor.VDEFacade
     {
         INFORMATION = 1,
         WARNING = 2,
-        ERROR = 4
+        ERROR = 4,
+        Information = INFORMATION,
+        Warning = WARNING,
+        Error = ERROR,
+        POException = ERROR,
+        Critical = ERROR,
+        FatalError = ERROR,
+        MSG_ERROR = ERROR,
+        MSG_WARNING = WARNING,
+        MSG_INFO = INFORMATION,
+        TYPE_WARNING = WARNING
     }
 
     public enum SecureAction
@@ -59,7 +82,9 @@ namespace Zenledor.VDEFacade
         OnlineDeviceSource = 0x02,
         WorkshopDeviceSource = 0x04,
         ExternalSoftwareSource = 0x08,
-        FileSource = 0x10
+        FileSource = 0x10,
+        Portable = PortableDeviceSource, Online = OnlineDeviceSource, Workshop = WorkshopDeviceSource,
+        External = ExternalSoftwareSource, Import = FileSource
     }
 
 }

@@ -13,7 +13,17 @@ namespace Zenledor.VDEFacade
 	public enum DetailType
 	{
 		DETAILED,
-		SIMPLE
+		SIMPLE,
+		Miscellaneous = DETAILED,
+		NoDetail = SIMPLE,
+		UserAccess = DETAILED,
+		PathTooLongDS = DETAILED,
+		Message = SIMPLE,
+		PlainText = SIMPLE,
+		CurrentInfo = DETAILED,
+		DT_NONE = SIMPLE,
+		SimpleDetails = SIMPLE,
+		Standard = DETAILED
 	}
 
 	/// <summary>
@@ -74,6 +84,9 @@ namespace Zenledor.VDEFacade
 		{
 			m_strUserName = strUserName;
 			DBName =  strDBName;
+		}
+		public VDSrvException(Exception inner, string strUserName, string strDBName, string strOperationName, MessageType enMessageType, int iErrorCode, string strSource, string strMessage, string strReason, string strRecomendation, ReportType enReportType) : this(inner, strUserName, strDBName, strOperationName, enMessageType, iErrorCode, strSource, strMessage, strReason, strRecomendation, enReportType, DetailType.DETAILED)
+		{
 		}
 		public VDSrvException(string strUserName, string strDBName, string strOperationName, MessageType enMessageType, int iErrorCode, string strSource, string strMessage, string strReason, string strRecomendation, ReportType enReportType, DetailType enDetailType) : base(strOperationName, enMessageType , iErrorCode, strSource, strMessage, strReason, strRecomendation, enReportType, enDetailType)
 		{
