@@ -69,8 +69,8 @@ namespace Zenledor.VDEAppControllers
         protected override void GetOperationResult()
         {
             object res;
-            // The result is cast and stored only when GetOperationResult returns false.
-            if (!m_AsyncOperation.GetOperationResult(out res))
+            // The result is cast and stored only when GetOperationResult returns true.
+            if (m_AsyncOperation.GetOperationResult(out res))
             {
                 m_OperationResult = (T)res;
             }

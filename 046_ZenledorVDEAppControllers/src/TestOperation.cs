@@ -40,8 +40,7 @@ namespace Zenledor.VDEAppControllers
 
         public void ServerDisconnected(Object sender, EventArgs e)
         {
-            // The main controller reference is cleared too, and ServerConnected does not restore
-            // it. After a reconnect, StartTestOperation passes null to AsyncOperationController.
+            // The main controller reference is cleared too; ServerConnected restores it.
             m_TestOperation = null;
             m_MainController = null;
         }
@@ -50,6 +49,7 @@ namespace Zenledor.VDEAppControllers
         {
             VDEConnectionController conn = ((VDEConnectionController)sender);
             m_TestOperation = (ITestOperation) conn.RemoteType;
+            m_MainController = conn;
         }
     }
 }

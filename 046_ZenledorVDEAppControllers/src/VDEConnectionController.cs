@@ -571,7 +571,7 @@ namespace Zenledor.VDEAppControllers {
             m_ProgressForm.Activity = "";
 
             // ShowDialog blocks until the form closes, which EndProgress requests by setting its
-            // state to NeedClose.
+            // state to CanClose.
             m_ProgressForm.ShowDialog(DialogOwner);
         }
 
@@ -594,7 +594,7 @@ namespace Zenledor.VDEAppControllers {
             {
                 return;
             }
-            m_ProgressForm.State = OperationStateInProgressForm.NeedClose;
+            m_ProgressForm.State = OperationStateInProgressForm.CanClose;
         }
 
         #endregion

@@ -120,16 +120,16 @@ namespace Zenledor.VDEConnectivity
 
 			switch(action)
 			{
-				case SecureAction.ConnectionRegistration:
+				case SecureAction.SetupConnection:
 					retVal = MakeConnection(transactID, out responseMsg, out responseHeaders, out responseStream);
 					break;
-				case SecureAction.ConnectionDetails:
+				case SecureAction.SendingPublicKey:
 					if (PreviousTransactionWithClient(transactID))
 						retVal = MakeSharedKey(transactID, requestHeaders, out responseMsg, out responseHeaders, out responseStream);
 					else
 						retVal = SendEmptyResponseToClient(out responseMsg, out responseHeaders, out responseStream);
 					break;
-				case SecureAction.EncryptedMessage:
+				case SecureAction.SendingEncryptedMessage:
 					if (PreviousTransactionWithClient(transactID))
 					{
 						SetClientID(cID, true, ipAddr);
@@ -138,7 +138,7 @@ namespace Zenledor.VDEConnectivity
 					else
 						retVal = SendEmptyResponseToClient(out responseMsg, out responseHeaders, out responseStream);
 					break;
-				case SecureAction.NonEncryptedMessage:
+				case SecureAction.SendingMessage:
 					if (PreviousTransactionWithClient(transactID))
 					{
 						SetClientID(cID, false, ipAddr);
@@ -224,7 +224,7 @@ namespace Zenledor.VDEConnectivity
 			responseHeaders = new TransportHeaders();
 
 			// Send the sink ID back to the client
-			responseHeaders["sc_ActionType"] = ((int)SecureAction.ConnectionRegistrationResponse).ToString();
+			responseHeaders["sc_ActionType"] = ((int)SecureAction.ConfirmConnection).ToString();
             responseHeaders["sc_SinkID"]     = transactID.ToString();
          
 			responseMsg     = null;
@@ -271,7 +271,7 @@ namespace Zenledor.VDEConnectivity
 
 			responseHeaders = new TransportHeaders();
 			
-			responseHeaders["sc_ActionType"] = ((int) SecureAction.ConnectionDetailsResponse).ToString();
+			responseHeaders["sc_ActionType"] = ((int) SecureAction.SendingSharedKey).ToString();
 			
 			responseHeaders["sc_SharedKey"]  = Convert.ToBase64String(clientSharedKey);
 			responseHeaders["sc_SharedIV"]   = Convert.ToBase64String(clientSharedIv);
@@ -323,7 +323,7 @@ namespace Zenledor.VDEConnectivity
 				out responseStream);
 
 			// Encrypt the outgoing stream.
-			responseHeaders["sc_ActionType"] = ((int) SecureAction.EncryptedMessageResponse).ToString();
+			responseHeaders["sc_ActionType"] = ((int) SecureAction.SendingEncryptedResult).ToString();
 
 			Stream encyptedStream = CryptoWorker.GetEncryptedStream(responseStream, cci.Provider);
 			
@@ -369,7 +369,7 @@ namespace Zenledor.VDEConnectivity
 				out responseStream);
 
 			// Mark the outgoing stream as not encrypted.
-			responseHeaders["sc_ActionType"] = ((int)SecureAction.NonEncryptedMessageResponse).ToString();
+			responseHeaders["sc_ActionType"] = ((int)SecureAction.SendingResult).ToString();
 
 			return processing;
 		} // End ProcessNonEncryptedMessage(...)
@@ -409,7 +409,7 @@ namespace Zenledor.VDEConnectivity
 			
 			responseHeaders = new TransportHeaders();
 			
-			responseHeaders["sc_ActionType"] = ((int)SecureAction.WrongCommand).ToString();
+			responseHeaders["sc_ActionType"] = ((int)SecureAction.UnknownIdentifier).ToString();
 
 			return ServerProcessing.Complete;
 		} // End SendEmptyResponseToClient(...)

@@ -100,7 +100,7 @@ namespace Zenledor.VDEConnectivity
 
 		public override int GetCheckSum()
 		{
-            SharpZipLib.Checksums.Crc32 crc32 = new SharpZipLib.Checksums.Crc32();
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksum.Crc32();
 
             using (System.IO.MemoryStream buf = new System.IO.MemoryStream())
             using (System.IO.BinaryWriter wr = new System.IO.BinaryWriter(buf))
@@ -182,7 +182,7 @@ namespace Zenledor.VDEConnectivity
 
 		public override int GetCheckSum()
 		{
-			SharpZipLib.Checksums.Crc32 crc32 = new SharpZipLib.Checksums.Crc32();
+			ICSharpCode.SharpZipLib.Checksum.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksum.Crc32();
 
 			using (System.IO.MemoryStream buf = new System.IO.MemoryStream())
 			using (System.IO.BinaryWriter wr = new System.IO.BinaryWriter(buf))

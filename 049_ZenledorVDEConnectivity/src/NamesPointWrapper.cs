@@ -17,8 +17,8 @@ namespace Zenledor.VDEConnectivity
 
         public NamesPointWrapper()
         {
-            this.m_ShowModeNamesPointForTree = NamesPointsShowModes.AbsoluteValueOnly;
-            this.m_ShowModeNamesPointForTrend = NamesPointsShowModes.PercentOnly;
+            this.m_ShowModeNamesPointForTree = NamesPointsShowModes.NamesPointsShowModeName;
+            this.m_ShowModeNamesPointForTrend = NamesPointsShowModes.NamesPointsShowModeCode;
         }
 
         public NamesPointWrapper(NamesPointsShowModes smnpForTree, NamesPointsShowModes smnpForTrend) 

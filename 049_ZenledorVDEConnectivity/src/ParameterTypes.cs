@@ -11,5 +11,6 @@ namespace Zenledor.VDEConnectivity
         Undefined = 0,
         Discrete = 1,
         Continuous = 2,
+        TND = Continuous, DTD = Discrete, Cn = Continuous, Dn = Discrete,
     }
 }

@@ -22,7 +22,7 @@ namespace Zenledor.VDEConnectivity
         private int m_Regime = (int)MachineRegimeTypes.Unknown;
         private int m_State = (int)MachineStateTypes.Unknown;
         private List<ShaftCLED_DO> m_DataOfCenterLines = new List<ShaftCLED_DO>();
-        private int m_DeviceRegime = (int)RTOnlineDeviceRegimeStates.DR_NONE;
+        private int m_DeviceRegime = (int)RTOnlineDeviceRegimeStates.Undefined;
         private Dictionary<ushort, OnlineDeviceEDVibroChannelDO> m_VibroChannels = new Dictionary<ushort, OnlineDeviceEDVibroChannelDO>();
         private Dictionary<ushort, OnlineDeviceParamDO> m_TachoChannels = new Dictionary<ushort, OnlineDeviceParamDO>();
         private Dictionary<ushort, OnlineDeviceParamDO> m_RegimeParams = new Dictionary<ushort, OnlineDeviceParamDO>();
@@ -56,7 +56,7 @@ namespace Zenledor.VDEConnectivity
             m_Regime = (int)MachineRegimeTypes.Unknown;
             m_State = (int)MachineStateTypes.Unknown;
             m_BadChannelMask = 0;
-            m_DeviceRegime = (int)RTOnlineDeviceRegimeStates.DR_NONE;
+            m_DeviceRegime = (int)RTOnlineDeviceRegimeStates.Undefined;
             m_VibroChannels = new Dictionary<ushort, OnlineDeviceEDVibroChannelDO>();
             m_TachoChannels = new Dictionary<ushort, OnlineDeviceParamDO>();
             m_RegimeParams = new Dictionary<ushort, OnlineDeviceParamDO>();

@@ -8,5 +8,6 @@ namespace Zenledor.VDEConnectivity
         Unknown = 0,
         NormalExport = 1,
         NoData = 2,
+        HaveData = NormalExport, Impossible = Unknown,
     }
 }

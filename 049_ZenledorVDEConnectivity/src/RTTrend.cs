@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Zenledor.DomainObjects;
-using SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 namespace Zenledor.VDEConnectivity
 {
   /// <summary>

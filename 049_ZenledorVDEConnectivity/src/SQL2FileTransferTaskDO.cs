@@ -57,7 +57,7 @@ namespace Zenledor.VDEConnectivity
         {
             // The temp file names are taken from the cache here, so building a task touches the
             // file cache even if the task is never run.
-            VDECommon.FileCache fc = new VDECommon.FileCache(VDECommon.CacheMode.CachedOnly);
+            VDECommon.FileCache fc = new VDECommon.FileCache(VDECommon.CacheMode.Server);
             m_TransferTaskUID = Guid.NewGuid();
             m_TmpFileName = fc.GetTempFileNameInCache;
             // This asks for a second temp name and swaps its extension for ".zip", so the zip file
@@ -145,7 +145,7 @@ namespace Zenledor.VDEConnectivity
                 {
                     foreach (InspectionTag it in mt.Inspections.Values)
                     {
-                        if(it.Result != SQL2FileTransferResult.OK)
+                        if(it.Result != SQL2FileTransferResult.Successful)
                             return true;
                     }
                 }
@@ -252,15 +252,15 @@ namespace Zenledor.VDEConnectivity
 
                 switch (m_FileFormat)
                 {
-                    case VDEFacade.ExportDataFormat.Binary:
+                    case VDEFacade.ExportDataFormat.vdeDat:
                         {
                             fileExt = ".dat";
                         } break;
-                    case VDEFacade.ExportDataFormat.Zipped:
+                    case VDEFacade.ExportDataFormat.vdeDatZipped:
                         {
                             fileExt = ".zip";
                         } break;
-                    case VDEFacade.ExportDataFormat.Excel:
+                    case VDEFacade.ExportDataFormat.MSExcel:
                         {
                             fileExt = ".xls";
                         } break;
@@ -274,7 +274,7 @@ namespace Zenledor.VDEConnectivity
 
                 // EachInspection puts both the begin and end times in the name. The other options
                 // use only the begin time.
-                if (m_StorageOptions == VDEFacade.ExportStorageOption.EachInspection)
+                if (m_StorageOptions == VDEFacade.ExportStorageOption.oneInspOfMachinePerFile)
                 {
                     timeSpan = String.Format("{0}-{1}", TimeBegin.ToString("yyyyMMdd_HHmm"), TimeEnd.ToString("yyyyMMdd_HHmm"));
                 }
@@ -311,7 +311,7 @@ namespace Zenledor.VDEConnectivity
                 // If more machines are to be transferred... let it be the dir,
                 // where all the files should be transferred to.
                 if (
-                    (m_StorageOptions == VDEFacade.ExportStorageOption.Combined) || 
+                    (m_StorageOptions == VDEFacade.ExportStorageOption.allInOneFile) || 
                     (Machines.Count > 1)
                     )
                 {

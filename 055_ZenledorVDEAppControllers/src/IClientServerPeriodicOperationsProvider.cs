@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 
-using Zenledor.VDEConnectivity.PeriodicCommandDO;
+using static Zenledor.VDEConnectivity.PeriodicCommandDO;
 
 #endregion
 
@@ -30,7 +30,7 @@ namespace Zenledor.VDEAppControllers
         /// <summary>
         /// The Boolean reports whether the command was accepted for insertion.
         /// </summary>
-        bool InsertPeriodicCommandDO(VDEConnectivity.PeriodicCommandDO.PeriodicCommandDO command);
+        bool InsertPeriodicCommandDO(VDEConnectivity.PeriodicCommandDO command);
 
         void ResetServerDispatcher();
     }

@@ -298,7 +298,7 @@ namespace Zenledor.VDEAppControllers
                 // the dictionary's live key collection while it is being enumerated.
                 List<Guid> tmpListCommandKeys = new List<Guid>(m_PeriodicDataCache.Count);
                 tmpListCommandKeys.AddRange(m_PeriodicDataCache.Keys);
-                List<Guid> tmpMissingKeys = m_ServerProvider.GetMissingOperationKeysFor(tmpListCommandKeys);
+                IEnumerable<Guid> tmpMissingKeys = m_ServerProvider.GetMissingOperationKeysFor(tmpListCommandKeys);
 
                 foreach (Guid tmpMissingKey in tmpMissingKeys)
                 {

@@ -258,7 +258,7 @@ namespace Zenledor.VDEAppControllers
                     if (desc.m_Visualizer != null)
                     {
                         // The operation waits until the progress dialog has been shown. Otherwise
-                        // CloseVisualizer could mark the dialog Stopped before ShowDialog opens
+                        // CloseVisualizer could mark the dialog CanClose before ShowDialog opens
                         // it, and the dialog would stay open.
                         desc.m_Visualizer.WaitForShowVisualizer();
                     }
@@ -517,7 +517,7 @@ namespace Zenledor.VDEAppControllers
                 {
                     ShowProgressFormMarquee(ResourceLoaderStr.GetString("SaveTrendsToFileOperation"), false);
                 }
-                // ShowDialog returns once the worker marks the form Stopped. Join then makes sure
+                // ShowDialog returns once the worker marks the form CanClose. Join then makes sure
                 // m_LastException has been written before it is checked below.
                 saveTrendsThread.Join();
 
@@ -1742,13 +1742,13 @@ namespace Zenledor.VDEAppControllers
         {
             if (m_ProgressForm != null)
             {
-                // Setting the state to Stopped is what closes the modal dialog opened by
+                // Setting the state to CanClose is what closes the modal dialog opened by
                 // ShowProgressForm or ShowProgressFormMarquee.
-                m_ProgressForm.State = OperationStateInProgressForm.Stopped;
+                m_ProgressForm.State = OperationStateInProgressForm.CanClose;
             }
             if (m_ProgressFormMarquee != null)
             {
-                m_ProgressFormMarquee.State = OperationStateInProgressForm.Stopped;
+                m_ProgressFormMarquee.State = OperationStateInProgressForm.CanClose;
             }
         }
 

@@ -51,8 +51,8 @@ namespace Zenledor.VDEAppControllers
         {
             if (m_ProgressForm != null) 
             {	
-               // Marks the dialog completed rather than closing it directly.
-               m_ProgressForm.State = ASTDMessages.OperationStateInProgressForm.CompletedOk;
+               // Lets the modal dialog close, so BeginProgress returns.
+               m_ProgressForm.State = ASTDMessages.OperationStateInProgressForm.CanClose;
             }
         }
 

@@ -92,7 +92,8 @@ namespace Zenledor.VDEFacade
 				else
 				{
 					requestHeaders[ActionTypeHeader] = ((int)SecureAction.SendingMessage).ToString();
-					outgoing = new MemoryStream(request.ToArray());
+					// Publicly visible buffer: Mono's TCP transport reads it with GetBuffer.
+					outgoing = new MemoryStream(request.ToArray(), 0, (int)request.Length, false, true);
 				}
 
 				m_NextSink.ProcessMessage(msg, requestHeaders, outgoing, out responseHeaders, out responseStream);

@@ -23,6 +23,7 @@ namespace Zenledor.VDEFacade
         NoReport = 0,
         RT_ALWAYS = ALL,
         Report = ALL,
+        Controller = ALL,
         Show = MSG_BOX
     }
 
@@ -84,7 +85,9 @@ namespace Zenledor.VDEFacade
         ExternalSoftwareSource = 0x08,
         FileSource = 0x10,
         Portable = PortableDeviceSource, Online = OnlineDeviceSource, Workshop = WorkshopDeviceSource,
-        External = ExternalSoftwareSource, Import = FileSource
+        External = ExternalSoftwareSource, Import = FileSource,
+        CollectorDevice = 0x20,
+        MachinePoints = 0x40
     }
 
 }

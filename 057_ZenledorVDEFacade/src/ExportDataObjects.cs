@@ -88,7 +88,10 @@ namespace Zenledor.VDEFacade
 		/// MSExcel
 		/// </summary>
 		[Description("MSExcel")]
-		MSExcel
+		MSExcel,
+		SDFNObinary = vdeDat,
+		SDFNObinary3_0 = vdeDatZipped,
+		ConvertedASTD02_ASTD03 = MSExcel
 	}
 	
 	/// <summary>
@@ -127,6 +130,9 @@ namespace Zenledor.VDEFacade
 		/// <summary>
 		/// create one file for all inspection of machine
 		/// </summary>
-		allInspOfMachinePerFile
+		allInspOfMachinePerFile,
+		SingleFile = allInOneFile,
+		StoreToSingleFile = allInOneFile,
+		Zipped = allInOneFile
 	}
 }

@@ -3,6 +3,7 @@ using System.Text;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEAppControllers;
+using ResourceLoaderStr = Zenledor.VDEAppControllers.ResourceLoaderStr;
 
 namespace Zenledor.VDEDBConfigController
 {

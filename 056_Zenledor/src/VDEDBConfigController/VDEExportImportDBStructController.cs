@@ -55,7 +55,7 @@ namespace Zenledor.VDEDBConfigController
         {
             if (this.m_ProgressForm != null)
             {
-                this.m_ProgressForm.State = OperationStateInProgressForm.CANCELED;
+                this.m_ProgressForm.State = OperationStateInProgressForm.CanClose;
             }
         }
 

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Xunit;
+using Zenledor.VDEAppControllers;
+using Zenledor.VDEConnectivity;
+using Zenledor.VDEFacade;
+
+namespace Zenledor.Tests
+{
+	public class AppControllersSessionTests
+	{
+		private sealed class TestOperationSession : ScriptedOperationSession, ITestOperation
+		{
+			public int Started;
+			public void BeginOperation() { Started++; }
+		}
+
+		private sealed class EventLogSession : VDEFacadeImpl, IEventLog
+		{
+			public readonly List<VDEventLogRecord> Written = new List<VDEventLogRecord>();
+			public void WriteEvent(VDEventLogRecord evRecord) { Written.Add(evRecord); }
+			public SortedDictionary<int, VDEventLogRecord> ReadEvents(int count) { return new SortedDictionary<int, VDEventLogRecord>(); }
+			public void ClearEventLog() { Written.Clear(); }
+			public byte[] GetEventLogInFile() { return new byte[0]; }
+			public int GetCount() { return Written.Count; }
+		}
+
+		[Fact]
+		public void SingleResultOperationKeepsTheResultTheServerReports()
+		{
+			ScriptedOperationSession session = new ScriptedOperationSession { Result = 42 };
+			session.Then(ScriptedOperationSession.Finalised(true));
+			FakeSessionConnectionController connection = new FakeSessionConnectionController(session);
+
+			using (AOCSingleResult<int> operation = new AOCSingleResult<int>(connection))
+			{
+				operation.StateChanged += delegate { };
+				operation.WaitOperation();
+
+				Assert.Equal(42, operation.OperationResult);
+				Assert.Null(operation.Error);
+				Assert.Equal(1, session.EndOperationCalls);
+			}
+		}
+
+		[Fact]
+		public void TestOperationStartsOnTheNewSessionAfterAReconnect()
+		{
+			TestOperationSession first = new TestOperationSession();
+			FakeSessionConnectionController connection = new FakeSessionConnectionController(first);
+			TestOperation test = new TestOperation(connection);
+
+			TestOperationSession second = new TestOperationSession();
+			connection.Reconnect(second);
+
+			using (AsyncOperationController operation = test.StartTestOperation())
+			{
+				Assert.NotNull(operation);
+			}
+			Assert.Equal(0, first.Started);
+			Assert.Equal(1, second.Started);
+		}
+
+		[Fact]
+		public void EventLogIsRefusedWhileDisconnectedAndFollowsTheNewSession()
+		{
+			EventLogSession first = new EventLogSession();
+			FakeSessionConnectionController connection = new FakeSessionConnectionController(first);
+			EventLogController log = new EventLogController(connection);
+
+			connection.Disconnect();
+			Assert.Throws<VDENoConnectionException>(() => log.GetRecordsCount());
+
+			EventLogSession second = new EventLogSession();
+			connection.Reconnect(second);
+			log.WriteEvent(new VDEventLogRecord());
+			Assert.Empty(first.Written);
+			Assert.Equal(1, log.GetRecordsCount());
+		}
+	}
+}
