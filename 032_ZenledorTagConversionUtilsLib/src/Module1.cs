@@ -38,7 +38,12 @@ namespace Zenledor.TagConversionUtilsLib
 		RelayWarning = 13,
 		RelayControl = 12,
 		RelayWork = 11,
-		MachineHealth = 10
+		MachineHealth = 10,
+		eReadPowerStateCount = 25,
+		eMachineRegime = 26,
+		DeviceParam_AridTachoSensor1 = 208,
+		DeviceParam_AridTachoSensor2 = 209,
+		DeviceParam_AridTachoSensor3 = 210
 	}
 
 	public enum ElementTagIDs
@@ -61,7 +66,9 @@ namespace Zenledor.TagConversionUtilsLib
 	{
 		tidChannelValidity = 2,
 		tidParameterTime = 1,
-		tidParameterValue = 0
+		tidParameterValue = 0,
+		eShapegetDataTime = 3,
+		eLastDCValue = 4
 	}
 
 	public enum RPGTagIDs
@@ -72,7 +79,9 @@ namespace Zenledor.TagConversionUtilsLib
 	public enum CommonTagIDs
 	{
 		tidCommonRalrotixState = 83,
-		tidCommonDateTime = 84
+		tidCommonDateTime = 84,
+		eVibroRpmAuto = 86,
+		eMachineRunningState = 82
 	}
 
 	public class TagConverter
@@ -127,6 +136,85 @@ namespace Zenledor.TagConversionUtilsLib
 			// The device tag ID goes through as a plain ushort rather than an enum, so any value
 			// up to 65535 reaches Module1 unchanged.
 			return Module1.MakeDeviceDataIntTag(wDeviceModelID, (ushort)tagID);
+		}
+
+		/// <summary>
+		/// The Split methods undo the Make methods above: each returns false and leaves its
+		/// arguments as they were when the tag is of another family.
+		/// </summary>
+		public static bool SplitCommonTag(long nTag, ref CommonTagIDs tagID)
+		{
+			ushort wObjectNumber, wTagID, wSubNumber;
+			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixCommon, out wObjectNumber, out wTagID, out wSubNumber))
+				return false;
+			tagID = (CommonTagIDs)wTagID;
+			return true;
+		}
+
+		public static bool SplitMachineTag(long nTag, ref MachineTagIDs tagID, ref ushort parameterNumber)
+		{
+			ushort wObjectNumber, wTagID, wSubNumber;
+			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixMachine, out wObjectNumber, out wTagID, out wSubNumber))
+				return false;
+			tagID = (MachineTagIDs)wTagID;
+			parameterNumber = wSubNumber;
+			return true;
+		}
+
+		public static bool SplitVibroParameterTag(long nTag, ref ushort wPointNumber, ref ParameterTagIDs tagID, ref byte bDirection, ref byte bParameterNumber)
+		{
+			ushort wObjectNumber, wTagID, wSubNumber;
+			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixVibro, out wObjectNumber, out wTagID, out wSubNumber))
+				return false;
+			wPointNumber = wObjectNumber;
+			tagID = (ParameterTagIDs)wTagID;
+			bDirection = (byte)(wSubNumber >> 8);
+			bParameterNumber = (byte)wSubNumber;
+			return true;
+		}
+
+		public static bool SplitTachoParameterTag(long nTag, ref ushort wPointNumber, ref ParameterTagIDs tagID)
+		{
+			ushort wObjectNumber, wTagID, wSubNumber;
+			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixTacho, out wObjectNumber, out wTagID, out wSubNumber))
+				return false;
+			wPointNumber = wObjectNumber;
+			tagID = (ParameterTagIDs)wTagID;
+			return true;
+		}
+
+		public static bool SplitRegimeParameterTag(long nTag, ref ushort wPointNumber, ref ParameterTagIDs tagID)
+		{
+			ushort wObjectNumber, wTagID, wSubNumber;
+			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixRegime, out wObjectNumber, out wTagID, out wSubNumber))
+				return false;
+			wPointNumber = wObjectNumber;
+			tagID = (ParameterTagIDs)wTagID;
+			return true;
+		}
+
+		public static bool SplitDeviceDataTag(long nTag, ref ushort wDeviceModelID, ref DeviceTagIDs tagID)
+		{
+			ushort wObjectNumber, wTagID, wSubNumber;
+			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixDevice, out wObjectNumber, out wTagID, out wSubNumber))
+				return false;
+			wDeviceModelID = wObjectNumber;
+			tagID = (DeviceTagIDs)wTagID;
+			return true;
+		}
+
+		/// <summary>
+		/// The text form of a tag (prefix letter, object number, tag ID and sub-number, e.g.
+		/// "V12.0.258") and back; a text that does not convert gives Invalid_Tag_Value.
+		/// </summary>
+		public static string IntTag2StrTag(long nTag)
+		{
+			return Module1.IntTag2StrTag(nTag);
+		}
+
+		public static long StrTag2IntTag(string strTag)
+		{
+			return Module1.StrTag2IntTag(strTag);
 		}
 
 		/// <summary>

@@ -27,6 +27,18 @@ namespace Zenledor.TagConversionUtilsLib
 				((long)wTagID << TAG_ID_SHIFT) | wSubNumber;
 		}
 
+		/// <summary>
+		/// The inverse of MakeIntTag: false when the tag's prefix is not the one asked for, else the
+		/// object number, tag ID and sub-number as they were packed.
+		/// </summary>
+		public static bool SplitIntTag(long nTag, TagPrefixes prefix, out ushort wObjectNumber, out ushort wTagID, out ushort wSubNumber)
+		{
+			wObjectNumber = (ushort)((ulong)nTag >> OBJECT_NUMBER_SHIFT);
+			wTagID = (ushort)((ulong)nTag >> TAG_ID_SHIFT);
+			wSubNumber = (ushort)nTag;
+			return ExtractTagPrefix(nTag) == (byte)prefix;
+		}
+
 		public static long MakeCommonIntTag(eCommonTagIDs tagID)
 		{
 			return MakeIntTag(TagPrefixes.TagPrefixCommon, 0, (ushort)tagID, 0);
@@ -65,6 +77,39 @@ namespace Zenledor.TagConversionUtilsLib
 		public static long MakeDeviceDataIntTag(ushort wDeviceModelID, ushort wTagID)
 		{
 			return MakeIntTag(TagPrefixes.TagPrefixDevice, wDeviceModelID, wTagID, 0);
+		}
+
+		/// <summary>
+		/// The text form of a tag: the prefix letter, then the object number, tag ID and sub-number
+		/// in decimal, separated by dots; a vibro tag of point 12, tag ID 0, direction 1 and
+		/// parameter 2 reads "V12.0.258".
+		/// </summary>
+		public static string IntTag2StrTag(long nTag)
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}.{2}.{3}",
+				(char)ExtractTagPrefix(nTag), (ushort)((ulong)nTag >> OBJECT_NUMBER_SHIFT),
+				(ushort)((ulong)nTag >> TAG_ID_SHIFT), (ushort)nTag);
+		}
+
+		/// <summary>
+		/// Reads the text form back; a text not of that form, or whose letter names no tag family,
+		/// gives -1 (Invalid_Tag_Value).
+		/// </summary>
+		public static long StrTag2IntTag(string strTag)
+		{
+			if (string.IsNullOrEmpty(strTag))
+				return -1L;
+			TagPrefixes prefix = (TagPrefixes)strTag[0];
+			if (prefix == TagPrefixes.TagPrefixNone || !Enum.IsDefined(typeof(TagPrefixes), prefix))
+				return -1L;
+			string[] fields = strTag.Substring(1).Split('.');
+			ushort wObjectNumber, wTagID, wSubNumber;
+			if (fields.Length != 3
+				|| !ushort.TryParse(fields[0], System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out wObjectNumber)
+				|| !ushort.TryParse(fields[1], System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out wTagID)
+				|| !ushort.TryParse(fields[2], System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out wSubNumber))
+				return -1L;
+			return MakeIntTag(prefix, wObjectNumber, wTagID, wSubNumber);
 		}
 
 		/// <summary>
