@@ -15,7 +15,9 @@ namespace Zenledor.VDECommon
 		Incomplete	= 0x1,
 		UnitType	= 0x2,
 		Samples		= 0x4,
-		HighFreq	= 0x8
+		HighFreq	= 0x8,
+		WrongSignalType	= 0x10,
+		NoDevice	= 0x20
 	}
 
 	public class ConfigComparer

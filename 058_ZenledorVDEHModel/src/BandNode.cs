@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
-using Zenledor.VDEHModel.Events;
 
 namespace Zenledor.VDEHModel {
   /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
-using Zenledor.VDEHModel.Events;
 
 namespace Zenledor.VDEHModel {
   /// <summary>

@@ -293,6 +293,22 @@ namespace Zenledor.VDEHModel
             }
         }
 
+        public virtual ChannelNode AddChannel(ChannelProperties channelProperties, SignalProperties signalProperties, SignalDO signal)
+        {
+            // The base node is read-only; the editable subclass overrides the change methods.
+            throw new NotSupportedException();
+        }
+
+        public virtual void DeleteChannel(Guid ChannelID)
+        {
+            throw new NotSupportedException();
+        }
+
+        public virtual bool ContainsName(string Name, Guid Id)
+        {
+            throw new NotSupportedException();
+        }
+
         public virtual List<Guid> GetSyncroGroup(int SyncroId)
         {
             List<Guid> syncroGroup;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
 using Zenledor.DomainObjects;
-using Zenledor.VDECommonOperationController;
 
 namespace Zenledor.VDEHModel
 {

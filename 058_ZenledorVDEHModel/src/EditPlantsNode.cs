@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
-using Zenledor.VDECommon.Properties;
 
 namespace Zenledor.VDEHModel
 {

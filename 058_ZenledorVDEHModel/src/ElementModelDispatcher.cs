@@ -7,7 +7,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
-using VDEHierarchicalModel.operationController.planParameterTypes;
 
 namespace Zenledor.VDEHModel
 {
@@ -123,7 +122,7 @@ namespace Zenledor.VDEHModel
 		{
 			m_ElementModelDO = elementModelDO;
 
-			FileCache fileCache = new FileCache( VDECommon.CacheMode.Domain );
+			FileCache fileCache = new FileCache( VDECommon.CacheMode.Client );
 			m_TemporaryFileName = fileCache.GetTempFileNameInCache;
 			Trace.WriteLine( String.Format( "[Hmodel][Load/Unload] ElementModelDispatcher::TmpFileName = {0}", m_TemporaryFileName ) );
 

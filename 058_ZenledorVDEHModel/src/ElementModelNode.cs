@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 
-using ASTDMessages;
 
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDECommonOperationController;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
 
@@ -217,7 +215,7 @@ namespace Zenledor.VDEHModel
             // cached. Otherwise the bearing and gearing maps stay empty.
             if (dopoints.ModelPoints.Length == 0)
             { 
-                m_Controller.GetElementModelPoints(m_ElementModelDO.Properties.Identifier, ref dopoints);
+                m_Controller.GetElementModelPoints(m_ElementModelDO.Properties.Identifier, out dopoints);
                 slidebearings = m_Controller.GetElelementSlideBearings(m_ElementModelDO.Properties.Identifier);
                 rollingBearings = m_Controller.GetElementRollingBearings(m_ElementModelDO.Properties.Identifier);
                 gearings = m_Controller.GetElementGearings(m_ElementModelDO.Properties.Identifier);

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using ASTDMessages;
 
 using Zenledor.VDECommon;
 using Zenledor.VDEFacade;

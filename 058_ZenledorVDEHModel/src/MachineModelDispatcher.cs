@@ -113,7 +113,7 @@ namespace Zenledor.VDEHModel
 
             // Every dispatcher gets its own temporary file name, so caches of different models do
             // not overwrite each other.
-            FileCache FCache = new FileCache(CacheMode.Standard);
+            FileCache FCache = new FileCache(CacheMode.Client);
             m_TemporaryFileName = FCache.GetTempFileNameInCache;
             Trace.WriteLine(string.Format("[Hmodel][Load/Unload] MachineModelDispatcher::TmpFileName = {0}", m_TemporaryFileName));
             LinkDataForSaved();

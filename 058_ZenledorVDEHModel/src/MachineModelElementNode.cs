@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Zenledor.VDEFacade;
-using Zenledor.VDECommonOperationController;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
 using Zenledor.DomainObjects;
-using Zenledor.VDECommonOperationController;
 
 namespace Zenledor.VDEHModel
 {

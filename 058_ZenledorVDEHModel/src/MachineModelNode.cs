@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
 using Zenledor.DomainObjects;
-using Zenledor.VDECommonOperationController;
 using Zenledor.VDEConnectivity;
 
 namespace Zenledor.VDEHModel

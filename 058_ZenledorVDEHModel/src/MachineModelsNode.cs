@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Zenledor.VDECommonOperationController;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 

@@ -3,7 +3,6 @@ using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDECommon.Dispatcher;
 namespace Zenledor.VDEHModel
 {
     /// <summary>

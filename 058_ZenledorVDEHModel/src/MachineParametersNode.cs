@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommon;
-using Zenledor.VDECommon.Dispatcher;
 
 namespace Zenledor.VDEHModel
 {

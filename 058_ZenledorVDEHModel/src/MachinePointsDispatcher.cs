@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zenledor.DomainObjects;
-using Zenledor.DomainObjects.Consts;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDECommon;
 using Zenledor.VDEFacade;

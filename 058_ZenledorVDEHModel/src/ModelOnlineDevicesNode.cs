@@ -2,10 +2,8 @@ namespace Zenledor.VDEHModel {
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
-	using Zenledor.VDEHModel.ModelConfigurationControllerStructures;
 	using Zenledor.VDEFacade;
 	using Zenledor.DomainObjects;
-	using Zenledor.DomainObjects.Exceptions;
 	using Zenledor.VDEConnectivity;
 	using Zenledor.VDECommon;
 

@@ -157,7 +157,7 @@ namespace Zenledor.VDEHModel
         {
             m_AllSameTypeCodes.Clear();
             int intSerial;
-            foreach (var pair in devices)
+            foreach (KeyValuePair<Guid, PortableDeviceNode> pair in devices)
             {
                 if ((pair.Value.DeviceProperties.DeviceType == m_DeviceProperties.DeviceType) && (pair.Value.DeviceProperties.Identifier != m_DeviceProperties.Identifier))
                 {

@@ -1,7 +1,6 @@
 using System;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
-using Zenledor.VDEHModel.Events;
 
 namespace Zenledor.VDEHModel {
   /// <summary>

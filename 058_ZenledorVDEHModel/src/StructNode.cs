@@ -117,6 +117,42 @@ namespace Zenledor.VDEHModel
         {
             return NodeName;
         }
+        /// <summary>
+        /// Идентификатор узла: the identifier of the data object behind the node; a node without
+        /// one (a grouping node) has Guid.Empty.
+        /// </summary>
+        /// 
+        public virtual Guid Identifier { get { return Guid.Empty; } }
+        /// <summary>
+        /// Родительский узел; null for a root node.
+        /// </summary>
+        /// 
+        public virtual StructNode ParentNode { get { return null; } }
+        /// <summary>
+        /// Имя узла.
+        /// </summary>
+        /// 
+        public virtual string NodeName { get { return ""; } }
+        /// <summary>
+        /// Путь к узлу: the parent's path and this node's name joined by a backslash, or the name
+        /// alone for a root node.
+        /// </summary>
+        /// 
+        public virtual string FullPath
+        {
+            get
+            {
+                StructNode parent = ParentNode;
+                return (parent == null) ? NodeName : String.Format("{0}\\{1}", parent.FullPath, NodeName);
+            }
+        }
+        /// <summary>
+        /// Перезагрузка узла данных: takes the reloaded data object; the base node holds none.
+        /// </summary>
+        /// 
+        internal virtual void Reinitialize(Guid parentDOIdentifier, object dataObject)
+        {
+        }
 
         #region NodeDispatcher
 

@@ -6,7 +6,6 @@ using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
 using System.Threading;
 using Zenledor.ASTDMessages;
-using Zenledor.VDECommonOperationController;
 
 namespace Zenledor.VDEHModel
 {
@@ -98,7 +97,7 @@ namespace Zenledor.VDEHModel
 		private void OperationDone()
 		{
 			if (m_ProgressForm != null)
-				m_ProgressForm.State = OperationStateInProgressForm.Finalised;
+				m_ProgressForm.State = OperationStateInProgressForm.CanClose;
 		}
 		#endregion
 
@@ -171,7 +170,7 @@ namespace Zenledor.VDEHModel
 		{
 			if (m_ProgressFormMarquee != null)
 			{
-				m_ProgressFormMarquee.State = OperationStateInProgressForm.Finalised;
+				m_ProgressFormMarquee.State = OperationStateInProgressForm.CanClose;
 			}
 		}
 
@@ -2204,7 +2203,7 @@ namespace Zenledor.VDEHModel
 		private void ProgressForm_OperationCanceled(object sender, EventArgs e)
 		{
 			m_OperationIsCanceled = true;
-			m_StructureConfig.CancelOperation();
+			((ICommonAsyncOperation)m_StructureConfig).CancelOperation();
 		}
  
 		private void ThreadSetMachineFormulas(object args)

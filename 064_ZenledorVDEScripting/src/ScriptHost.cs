@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
+using EXCEPINFO = System.Runtime.InteropServices.ComTypes.EXCEPINFO;
 using System.Threading;
 using Zenledor.VDECommon;
 

@@ -121,16 +121,16 @@ namespace Zenledor.VdeTndVOCommon
                 {
                     FastTrend curT = m_Trends[j];
                     FastTrend preT = m_Trends[j - 1];
-                    bool bReverse = (curT.ParamDO.ParamType == ParameterTypes.FastTrend_Tendency &&
-                        preT.ParamDO.ParamType == ParameterTypes.FastTrend_Param);
+                    bool bReverse = (curT.ParamDO.ParamType == ParameterTypes.Continuous &&
+                        preT.ParamDO.ParamType == ParameterTypes.Discrete);
                     // Unit type is compared only when the earlier trend is a tendency; a tendency
                     // never moves ahead of another tendency through the TagID test.
-                    if (!bReverse && preT.ParamDO.ParamType == ParameterTypes.FastTrend_Tendency)
+                    if (!bReverse && preT.ParamDO.ParamType == ParameterTypes.Continuous)
                     {
                         bReverse = ((int)curT.ParamDO.ParamProps.UnitType < (int)preT.ParamDO.ParamProps.UnitType);
                     }
 
-                    if (!bReverse && preT.ParamDO.ParamType == ParameterTypes.FastTrend_Param)
+                    if (!bReverse && preT.ParamDO.ParamType == ParameterTypes.Discrete)
                     {
                         // This cast holds only if every FastTrend_Param parameter is a
                         // DiscreteFastTrendParamDO.
@@ -167,7 +167,7 @@ namespace Zenledor.VdeTndVOCommon
             m_LastError = null;
 
             // The export runs on a worker thread while ShowDialog blocks this thread, which stays
-            // responsive until the worker sets the form state to Completed.
+            // responsive until the worker sets the form state to CanClose.
             Thread thread = new Thread(ExportDataAsync);
             // The worker takes the installed culture so that number, list-separator and resource
             // formatting match the UI.
@@ -210,7 +210,7 @@ namespace Zenledor.VdeTndVOCommon
             }
 
             // This runs on success and on failure alike, so the dialog always closes.
-            m_ProgressForm.State = OperationStateInProgressForm.Completed;
+            m_ProgressForm.State = OperationStateInProgressForm.CanClose;
         }
 
         private void OperationCanceledEventHandler(object sender, EventArgs e)
@@ -283,7 +283,7 @@ namespace Zenledor.VdeTndVOCommon
         /// <returns>Unit name</returns>
         protected string GetTrendUnitName(FastTrend trend)
         {
-            if (trend.ParamDO.ParamType != ParameterTypes.FastTrend_Tendency)
+            if (trend.ParamDO.ParamType != ParameterTypes.Continuous)
             {
                 return string.Empty;
             }
@@ -324,8 +324,8 @@ namespace Zenledor.VdeTndVOCommon
                 return true;
             }
 
-            if (cur.ParamDO.ParamType == ParameterTypes.FastTrend_Param
-                && pre.ParamDO.ParamType == ParameterTypes.FastTrend_Param
+            if (cur.ParamDO.ParamType == ParameterTypes.Discrete
+                && pre.ParamDO.ParamType == ParameterTypes.Discrete
                 && ((DiscreteFastTrendParamDO)cur.ParamDO).TagID != ((DiscreteFastTrendParamDO)pre.ParamDO).TagID)
             {
                 return true;
@@ -371,13 +371,13 @@ namespace Zenledor.VdeTndVOCommon
 
             switch (trend.DataDO.ParamType)
             {
-                case ParameterTypes.FastTrend_Tendency:
+                case ParameterTypes.Continuous:
                     for (int i = 0; i < realCount; i++)
                     {
                         ret[i, 1] = ((ContinuousTrendRawDataDO)trend.DataDO).Values[i + startIndex];
                     }
                     break;
-                case ParameterTypes.FastTrend_Param:
+                case ParameterTypes.Discrete:
                     for (int i = 0; i < realCount; i++)
                     {
                         ret[i, 1] = ((DiscreteTrendRawDataDO)trend.DataDO).Values[i + startIndex];
@@ -409,10 +409,10 @@ namespace Zenledor.VdeTndVOCommon
             
             switch (trend.DataDO.ParamType)
             {
-                case ParameterTypes.FastTrend_Tendency:
+                case ParameterTypes.Continuous:
                     ret[1] = ((ContinuousTrendRawDataDO)trend.DataDO).Values[index];
                     break;
-                case ParameterTypes.FastTrend_Param:
+                case ParameterTypes.Discrete:
                     ret[1] = ((DiscreteTrendRawDataDO)trend.DataDO).Values[index];
                     break;
                 default:

@@ -220,7 +220,7 @@ namespace Zenledor.VdeTndVOCommon
 				// Each trend takes three columns (time, value, validity), so each header cell is
 				// padded with separators to that width.
 				row1 += trend.ParamDO.ParamProps.Name + m_ListSep + m_ListSep + m_ListSep;
-				if (trend.ParamDO.ParamType == ParameterTypes.FastTrend_Tendency)
+				if (trend.ParamDO.ParamType == ParameterTypes.Continuous)
 				{
 					ParamRegionProperties region = ((ContinuousFastTrendParamDO)trend.ParamDO).ParamRegion;
 					CheckNewUnit(i, ref row2);

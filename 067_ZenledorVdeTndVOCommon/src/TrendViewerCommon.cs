@@ -30,26 +30,26 @@ namespace Zenledor.VdeTndVOCommon
 		/// </summary>
 		public static DiscreteTrendRefTableIDs GetRefTableID(long discreteTagID)
 		{
-			MachineTagIDs machineTagID = MachineTagIDs.MOCI_1_1;
+			MachineTagIDs machineTagID = MachineTagIDs.tidMachineRegime;
 			UInt16 machineID = 0;
 
 			// A machine tag is tried first; if it splits, the parameter-tag split is never
 			// reached, even for the Undefined result.
-			if (TagConverter.SplitMachineTag(discreteTagID, out machineTagID, out machineID))
+			if (TagConverter.SplitMachineTag(discreteTagID, ref machineTagID, ref machineID))
 				switch (machineTagID)
 				{
-					case MachineTagIDs.MOCI_1_1: return DiscreteTrendRefTableIDs.SituationTrend;
-					case MachineTagIDs.MOCI_1_2: return DiscreteTrendRefTableIDs.FuelCodeTrend;
+					case MachineTagIDs.tidMachineRegime: return DiscreteTrendRefTableIDs.MachineRegime;
+					case MachineTagIDs.tidMachineState: return DiscreteTrendRefTableIDs.MachineState;
 					default: return DiscreteTrendRefTableIDs.Undefined;
 				}
 
 			UInt16 vmuID = 0;
-			ParameterTagIDs klasTagID = ParameterTagIDs.ALARM;
-			byte klasParamID, klasParamVariant;
-			if (TagConverter.SplitVibroParameterTag(discreteTagID, out vmuID, out klasTagID, out klasParamID, out klasParamVariant))
+			ParameterTagIDs klasTagID = ParameterTagIDs.tidChannelValidity;
+			byte klasParamID = 0, klasParamVariant = 0;
+			if (TagConverter.SplitVibroParameterTag(discreteTagID, ref vmuID, ref klasTagID, ref klasParamID, ref klasParamVariant))
 				switch (klasTagID)
 				{
-					case ParameterTagIDs.ALARM: return DiscreteTrendRefTableIDs.KlasAlarmTrend;
+					case ParameterTagIDs.tidChannelValidity: return DiscreteTrendRefTableIDs.ChannelValidity;
 					default: return DiscreteTrendRefTableIDs.Undefined;
 				}
 
@@ -73,7 +73,7 @@ namespace Zenledor.VdeTndVOCommon
 			// is filled independently.
 			for (int ndx = values.Length; ndx-- > 0; )
 			{
-				trendsViewValueStyles[ndx].ID = (uint)values[ndx];
+				trendsViewValueStyles[ndx].ID = (int)values[ndx];
 				GUIHandBooks.ColorsForTrendValueStyle(values[ndx], out trendsViewValueStyles[ndx].ForegroundColor,
 				                                      out trendsViewValueStyles[ndx].BackgroundColor);
 			}

@@ -150,7 +150,7 @@ namespace Zenledor.VdeTndVOCommon
 			m_ProgressForm.Operation = ResourceLoaderStr.GetString("ExportOperationName");
 			m_ProgressForm.Activity = String.Empty;
 
-			// Returns when the worker sets the state to Completed, including after an error or
+			// Returns when the worker sets the state to CanClose, including after an error or
 			// cancel.
 			m_ProgressForm.ShowDialog(m_DialogOwner);
 
@@ -176,7 +176,7 @@ namespace Zenledor.VdeTndVOCommon
 			}
 
 			// Set outside the try so the dialog always closes, even when the export throws.
-			m_ProgressForm.State = OperationStateInProgressForm.Completed;
+			m_ProgressForm.State = OperationStateInProgressForm.CanClose;
 		}
 		#endregion
 

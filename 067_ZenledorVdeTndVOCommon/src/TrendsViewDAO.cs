@@ -75,6 +75,66 @@ namespace Zenledor.VdeTndVOCommon
 			throw new ArgumentException("state = " + state);
 		}
 
+		/// <summary>
+		/// Turns the read data into the view's trend data, one entry per read item in its order (a
+		/// null item gives a null entry): times as DateTime, the values as they are, a value style
+		/// per point from its validity (and from its event state for continuous trends) and the
+		/// prognosis.
+		/// </summary>
+		private static ITrendData[] ConvertTrendData(System.Collections.Generic.ICollection<TrendDataBaseDO> trendsData)
+		{
+			ITrendData[] result = new ITrendData[trendsData.Count];
+			int ndx = 0;
+			foreach (TrendDataBaseDO data in trendsData)
+			{
+				if (data != null)
+				{
+					TrendData trendData = new TrendData();
+					trendData.Arguments = Array.ConvertAll<long, DateTime>(data.Times, Int64ToDateTimeConverter);
+
+					uint[] valueStyles = new uint[data.Validities.Length];
+					ContinuousTrendDataDO continuousData = data as ContinuousTrendDataDO;
+					DiscreteTrendDataDO discreteData = data as DiscreteTrendDataDO;
+					if (continuousData != null)
+					{
+						for (int i = 0; i < valueStyles.Length; i++)
+							valueStyles[i] = GetValueStyle((ValidityDataTypes)data.Validities[i], (EventStatusTypes)continuousData.States[i]);
+						trendData.FirstValues = continuousData.FirstValues;
+						trendData.LastValues = continuousData.LastValues;
+						trendData.MinValues = continuousData.MinValues;
+						trendData.MaxValues = continuousData.MaxValues;
+					}
+					else if (discreteData != null)
+					{
+						for (int i = 0; i < valueStyles.Length; i++)
+							valueStyles[i] = GetValueStyle((ValidityDataTypes)data.Validities[i]);
+						trendData.FirstValues = discreteData.FirstValues;
+						trendData.LastValues = discreteData.LastValues;
+						trendData.MinValues = discreteData.MinValues;
+						trendData.MaxValues = discreteData.MaxValues;
+					}
+					trendData.ValueStyles = valueStyles;
+
+					TrendPrognosis prognosis = new TrendPrognosis();
+					prognosis.ShortApproximBegin = data.Prognosis.ShortApproximBegin;
+					prognosis.ShortApproximEnd = data.Prognosis.ShortApproximEnd;
+					prognosis.ShortPrognosisValidTo = data.Prognosis.ShortPrognosisValidTo;
+					prognosis.ShortPrognosisA = data.Prognosis.ShortPrognosisA;
+					prognosis.ShortPrognosisB = data.Prognosis.ShortPrognosisB;
+					prognosis.LongApproximBegin = data.Prognosis.LongApproximBegin;
+					prognosis.LongApproximEnd = data.Prognosis.LongApproximEnd;
+					prognosis.LongPrognosisValidTo = data.Prognosis.LongPrognosisValidTo;
+					prognosis.LongPrognosisA = data.Prognosis.LongPrognosisA;
+					prognosis.LongPrognosisB = data.Prognosis.LongPrognosisB;
+					trendData.Prognosis = prognosis;
+
+					result[ndx] = trendData;
+				}
+				ndx++;
+			}
+			return result;
+		}
+
         /// <summary>
         /// Метод для чтения данных трендов
         /// </summary>

@@ -2,16 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Runtime.InteropServices;
-using Zenledor.Astd3TndBBFile;
-using Zenledor.Astd3DataFiles;
-using Zenledor.Astd3DataFiles.Tnd;
-using Zenledor.Astd3DataFiles.Tnd64;
 using Zenledor.DomainObjects;
 using Zenledor.TagConversionUtilsLib;
-using Zenledor.VdeMath;
-using Zenledor.ASTDCommonLib;
-using Zenledor.Astd3DataFiles.Common;
-using Zenledor.VbsStatistics.DomainObjects;
 
 namespace Zenledor.VDFObjects
 {

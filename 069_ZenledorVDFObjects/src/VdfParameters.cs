@@ -296,7 +296,7 @@ namespace Zenledor.VDFObjects
       VdfParameterProperties paramProps, float paramValue, EventStatusTypes paramState, ValidityDataTypes paramValidity)
     {
       bool bParameterAdded = ((paramProps.Tag == TagConverter.Invalid_Tag_Value) ||
-                              (TagConverter.ExtractTagPrefix(paramProps.Tag) == TagPrefixes.tagVDParam));
+                              (TagConverter.ExtractTagPrefix(paramProps.Tag) == TagPrefixes.TagPrefixVibro));
 
       if (bParameterAdded)
       {
@@ -340,7 +340,7 @@ namespace Zenledor.VDFObjects
       VdfParameterProperties paramProps, float paramValue, EventStatusTypes paramState, ValidityDataTypes paramValidity)
     {
       bool bParameterAdded = ((paramProps.Tag == TagConverter.Invalid_Tag_Value) ||
-                              ((TagConverter.ExtractTagPrefix(paramProps.Tag) == TagPrefixes.tagTAParam)));
+                              ((TagConverter.ExtractTagPrefix(paramProps.Tag) == TagPrefixes.TagPrefixTacho)));
 
       if (bParameterAdded)
       {
@@ -373,7 +373,7 @@ namespace Zenledor.VDFObjects
       VdfParameterProperties paramProps, float paramValue, EventStatusTypes paramState, ValidityDataTypes paramValidity)
     {
       bool bParameterAdded = ((paramProps.Tag == TagConverter.Invalid_Tag_Value) ||
-                              ((TagConverter.ExtractTagPrefix(paramProps.Tag) == TagPrefixes.tagRMParam)));
+                              ((TagConverter.ExtractTagPrefix(paramProps.Tag) == TagPrefixes.TagPrefixRegime)));
 
       if (bParameterAdded)
       {

@@ -504,7 +504,7 @@ namespace Zenledor.VDFObjects
           VdfParameterProperties paramProp = new VdfParameterProperties();
 
           TagPrefixes tagPrefix = TagConverter.ExtractTagPrefix(tag);
-          if (tagPrefix == TagPrefixes.Vibro)
+          if (tagPrefix == TagPrefixes.TagPrefixVibro)
           { 
             // Получим точку и направление
             if (!VdfUtils.GetPointNumberAndDirectionFromTag(tag, ref pf, ref df))
@@ -516,7 +516,7 @@ namespace Zenledor.VDFObjects
             fPointFound = true;
             wpt = VdfWordParamTypes.Vibro;
           }
-          else if (tagPrefix == TagPrefixes.Tacho)
+          else if (tagPrefix == TagPrefixes.TagPrefixTacho)
           { 
             // Получим точку
             if (!VdfUtils.GetTachoPointNumberFromTag(tag, ref pf))
@@ -526,7 +526,7 @@ namespace Zenledor.VDFObjects
             fPointFound = true;
             wpt = VdfWordParamTypes.Tacho;
           }
-          else if (tagPrefix == TagPrefixes.Regime)
+          else if (tagPrefix == TagPrefixes.TagPrefixRegime)
           {
             // Получим точку
             if (!VdfUtils.GetRegimePointNumberFromTag(tag, ref pf))
@@ -536,7 +536,7 @@ namespace Zenledor.VDFObjects
             fPointFound = true;
             wpt = VdfWordParamTypes.Regime;
           }
-          else if (tagPrefix == TagPrefixes.Device)
+          else if (tagPrefix == TagPrefixes.TagPrefixDevice)
           {
             // Признак того, что тег является тегом частоты тахо
             fPointFound = VdfUtils.IsDeviceFrequencyTag(tag);

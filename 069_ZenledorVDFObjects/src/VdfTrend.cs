@@ -6,8 +6,6 @@ using System.Runtime.InteropServices;
 using Zenledor.DomainObjects;
 
 using Zenledor.TagConversionUtilsLib;
-using Zenledor.Common.VdfSecurity;
-using Zenledor.Debugging;
 
 
 namespace Zenledor.VDFObjects
@@ -1285,13 +1283,13 @@ namespace Zenledor.VDFObjects
         /// Fixed DispIds keep script access to these constants stable if members are reordered.
         /// </summary>
         [DispId( 1 )]
-        public Int32 InspTypeAll { get { return (Int32)( VdfInspTypes.InspTypeAll ); } }
+        public Int32 InspTypeAll { get { return (Int32)( VdfInspTypes.inspTypeAll ); } }
 
         [DispId( 2 )]
-        public Int32 InspTypeScheduled { get { return (Int32)( VdfInspTypes.InspTypeScheduled ); } }
+        public Int32 InspTypeScheduled { get { return (Int32)( VdfInspTypes.inspTypeScheduled ); } }
 
         [DispId( 3 )]
-        public Int32 InspTypeByEvent { get { return (Int32)( VdfInspTypes.InspTypeByEvent ); } }
+        public Int32 InspTypeByEvent { get { return (Int32)( VdfInspTypes.inspTypeByEvent ); } }
         #endregion
     }
 
@@ -1303,13 +1301,13 @@ namespace Zenledor.VDFObjects
     {
         #region
         [DispId( 1 )]
-        public Int32 SideModeAll { get { return (Int32)( VdfSideModes.SideModeAll ); } }
+        public Int32 SideModeAll { get { return (Int32)( VdfSideModes.sideModeAll ); } }
 
         [DispId( 2 )]
-        public Int32 SideModeLeft { get { return (Int32)( VdfSideModes.SideModeLeft ); } }
+        public Int32 SideModeLeft { get { return (Int32)( VdfSideModes.sideModeLeft ); } }
 
         [DispId( 3 )]
-        public Int32 SideModeRight { get { return (Int32)( VdfSideModes.SideModeRight ); } }
+        public Int32 SideModeRight { get { return (Int32)( VdfSideModes.sideModeRight ); } }
         #endregion
     }
 }

@@ -89,7 +89,7 @@ namespace Zenledor.VDFObjects
 		{
 			ushort pointID = 0;
 			
-			ParameterTagIDs parameterTagID = ParameterTagIDs.Magnitude;
+			ParameterTagIDs parameterTagID = ParameterTagIDs.tidParameterValue;
 			byte paramDirection = 0, paramMeaning = 0;
 			var convOk = TagConverter.SplitVibroParameterTag
 				(tag, ref pointID, ref parameterTagID, ref paramDirection, ref paramMeaning);
@@ -115,7 +115,7 @@ namespace Zenledor.VDFObjects
 		{
 			ushort pointID = 0;
 
-			ParameterTagIDs parameterTagID = ParameterTagIDs.Magnitude;
+			ParameterTagIDs parameterTagID = ParameterTagIDs.tidParameterValue;
 			var convOk = TagConverter.SplitTachoParameterTag(tag, ref pointID, ref parameterTagID);
 
 			// we get amplitude from any tag
@@ -137,7 +137,7 @@ namespace Zenledor.VDFObjects
 		{
 			ushort pointID = 0;
 
-			ParameterTagIDs parameterTagID = ParameterTagIDs.Magnitude;
+			ParameterTagIDs parameterTagID = ParameterTagIDs.tidParameterValue;
 			var convOk = TagConverter.SplitRegimeParameterTag(tag, ref pointID, ref parameterTagID);
 
 			// we get amplitude from any tag
@@ -162,16 +162,16 @@ namespace Zenledor.VDFObjects
 			bool convOk = false;
 
 			ushort pointID = 0;
-			DeviceTagIDs deviceDataID = DeviceTagIDs.ShaftFrequency3;
+			DeviceTagIDs deviceDataID = DeviceTagIDs.Freq3;
 			// The initial DeviceTagIDs value is only a placeholder for the ref argument; a
 			// successful split always overwrites it.
 			convOk = TagConverter.SplitDeviceDataTag(tag, ref pointID, ref deviceDataID);
 
 			if (convOk)
 			{
-				convOk = (deviceDataID == DeviceTagIDs.ShaftFrequency1) ||
-						 (deviceDataID == DeviceTagIDs.ShaftFrequency2) ||
-						 (deviceDataID == DeviceTagIDs.ShaftFrequency3);
+				convOk = (deviceDataID == DeviceTagIDs.Freq1) ||
+						 (deviceDataID == DeviceTagIDs.Freq2) ||
+						 (deviceDataID == DeviceTagIDs.Freq3);
 			}
 
 			return convOk;

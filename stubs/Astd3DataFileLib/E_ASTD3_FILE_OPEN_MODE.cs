@@ -16,6 +16,7 @@ namespace Astd3DataFileLib
 		/// <summary>A new file, stamped with the default header when opened.</summary>
 		E_ASTD3_FILE_OPEN_CREATE = 3,
 		/// <summary>A new file whose header the caller sets.</summary>
-		E_ASTD3_FILE_OPEN_CREATE_ALWAYS = 4
+		E_ASTD3_FILE_OPEN_CREATE_ALWAYS = 4,
+		E_ASTD3_FOM_READ_ONLY = E_ASTD3_FILE_OPEN_READ
 	}
 }

@@ -6,5 +6,6 @@ namespace Microsoft.Office.Interop.Excel
 	{
 		public object Bold { get; set; }
 		public object Italic { get; set; }
+		public object Color { get; set; }
 	}
 }

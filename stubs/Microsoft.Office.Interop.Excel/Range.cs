@@ -15,6 +15,7 @@ namespace Microsoft.Office.Interop.Excel
 		public object HorizontalAlignment { get; set; }
 		public object VerticalAlignment { get; set; }
 		public object NumberFormat { get; set; }
+		public object ColumnWidth { get; set; }
 		public bool Merged { get; private set; }
 
 		public Borders Borders
@@ -40,6 +41,19 @@ namespace Microsoft.Office.Interop.Excel
 		public Range EntireColumn
 		{
 			get { return this; }
+		}
+
+		/// <summary>
+		/// The cell at the given row and column of the range.
+		/// </summary>
+		public object this[object RowIndex, object ColumnIndex]
+		{
+			get { return new Range(); }
+		}
+
+		public object BorderAround(object LineStyle, XlBorderWeight Weight, XlColorIndex ColorIndex, [System.Runtime.InteropServices.Optional] object Color)
+		{
+			return null;
 		}
 
 		public void Merge(object Across)

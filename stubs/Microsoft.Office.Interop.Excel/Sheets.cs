@@ -32,11 +32,17 @@ namespace Microsoft.Office.Interop.Excel
 			_Worksheet sheet = null;
 			for (int i = 0; i < count; i++)
 			{
-				sheet = new _Worksheet();
+				sheet = new Worksheet();
+				sheet.Parent = this;
 				sheet.Name = "Sheet" + (m_Sheets.Count + 1);
 				m_Sheets.Insert(position + i, sheet);
 			}
 			return sheet;
+		}
+
+		internal void Remove(_Worksheet sheet)
+		{
+			m_Sheets.Remove(sheet);
 		}
 	}
 }

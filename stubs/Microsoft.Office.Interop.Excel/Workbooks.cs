@@ -4,14 +4,14 @@ namespace Microsoft.Office.Interop.Excel
 {
 	public class Workbooks
 	{
-		internal _Workbook Active { get; private set; }
+		internal Workbook Active { get; private set; }
 
 		/// <summary>
 		/// A new workbook with one empty worksheet, which becomes the active one.
 		/// </summary>
-		public _Workbook Add(object Template)
+		public Workbook Add([System.Runtime.InteropServices.Optional] object Template)
 		{
-			Active = new _Workbook();
+			Active = new Workbook();
 			return Active;
 		}
 	}

@@ -4,6 +4,7 @@ namespace Microsoft.Office.Interop.Excel
 {
 	public enum XlBorderWeight
 	{
-		xlMedium = -4138
+		xlMedium = -4138,
+		xlThin = 2
 	}
 }

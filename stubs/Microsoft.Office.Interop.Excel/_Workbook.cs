@@ -19,6 +19,22 @@ namespace Microsoft.Office.Interop.Excel
 			get { return m_Worksheets; }
 		}
 
+		public Sheets Sheets
+		{
+			get { return m_Worksheets; }
+		}
+
+		public bool Saved { get; set; }
+
+		/// <summary>
+		/// Nothing is written: there is no Excel to write the file.
+		/// </summary>
+		public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword,
+			object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution,
+			object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
+		{
+		}
+
 		public void Close(object SaveChanges, object Filename, object RouteWorkbook)
 		{
 		}

@@ -9,6 +9,21 @@ namespace Microsoft.Office.Interop.Excel
 	{
 		public string Name { get; set; }
 
+		internal Sheets Parent { get; set; }
+
+		public Range Cells
+		{
+			get { return new Range(); }
+		}
+
+		/// <summary>
+		/// Takes the sheet out of its workbook.
+		/// </summary>
+		public void Delete()
+		{
+			Parent.Remove(this);
+		}
+
 		public Range UsedRange
 		{
 			get { return new Range(); }
