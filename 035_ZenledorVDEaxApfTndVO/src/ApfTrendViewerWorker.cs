@@ -100,8 +100,8 @@ namespace Zenledor.VDEaxApfTndVO {
             // The first 18 trends get solid lines and the next 18 get dash-dot, which covers all
             // s_MaxTrendCount (36) slots. Changing the limit requires changing the 18 as well.
             for (int i = 0; i < 18; i++) {
-                trendStyles[i]      = ApftvoPenStyle.ApftvoPenStyleSolid;
-                trendStyles[i + 18] = ApftvoPenStyle.ApftvoPenStyleDashDot;
+                trendStyles[i]      = ApftvoPenStyle.Solid;
+                trendStyles[i + 18] = ApftvoPenStyle.DashDot;
             }
 
             IApftvo_ViewProp prop = ((IApfTrendViewObject)m_ViewObject).ViewProp;
@@ -112,9 +112,9 @@ namespace Zenledor.VDEaxApfTndVO {
 
         private ApftvoButtonTextStyle GetButtonTextStyleFrom(int showText) {
             switch (showText) {
-                case ToolBarSettings.SHOW_ICON:        return ApftvoButtonTextStyle.ApftvoButtonTextStyleImage;
-                case ToolBarSettings.SHOW_TEXT_ICON:   return ApftvoButtonTextStyle.ApftvoButtonTextStyleLabel;
-                case ToolBarSettings.SHOW_TEXT:        return ApftvoButtonTextStyle.ApftvoButtonTextStyleText;
+                case ToolBarSettings.SHOW_ICON:        return ApftvoButtonTextStyle.None;
+                case ToolBarSettings.SHOW_TEXT_ICON:   return ApftvoButtonTextStyle.Bottom;
+                case ToolBarSettings.SHOW_TEXT:        return ApftvoButtonTextStyle.Right;
                 // Any ShowText value outside the three known constants throws, which stops toolbar
                 // setup.
                 default:                               throw new Exception("Unexpected current settings tollbar show text = " + showText);
@@ -152,7 +152,7 @@ namespace Zenledor.VDEaxApfTndVO {
             vProp.Screen.LineProp.SetTrendNonActiveWidth(1);
             vProp.Screen.LineProp.SetTrendLevelLineColor(Color.Silver);
             vProp.Screen.LineProp.SetTrendLevelLineWidth(4);
-            vProp.Screen.LineProp.SetTrendLevelLineStyle(ApftvoPenStyle.ApftvoPenStyleSolid);
+            vProp.Screen.LineProp.SetTrendLevelLineStyle(ApftvoPenStyle.Solid);
             vProp.Screen.AxisProp.SetColor(Color.White);
             vProp.Screen.AxisProp.SetTextColor(Color.White);
             vProp.Screen.AxisProp.SetTextHeight((int)fontSize + 9);
@@ -212,7 +212,7 @@ namespace Zenledor.VDEaxApfTndVO {
         private void SaveToCsvEventHandler(object sender, EventArgs e) {
             string fileName = string.Empty;
             try {
-                FastTrendViewerExportBase exporter = InitExport(TrendViewerExportForm.ExportType.CSV, out fileName);
+                FastTrendViewerExportBase exporter = InitExport(TrendViewerExportForm.ExportType.ExportTypeCSV, out fileName);
                 if (exporter == null) {
                     return;
                 }
@@ -243,7 +243,7 @@ namespace Zenledor.VDEaxApfTndVO {
         private void SaveToExcelEventHandler(object sender, EventArgs e) {
             string fileName = string.Empty;
             try {
-                FastTrendViewerExportBase exporter = InitExport(TrendViewerExportForm.ExportType.EXCEL, out fileName);
+                FastTrendViewerExportBase exporter = InitExport(TrendViewerExportForm.ExportType.ExportTypeXLS, out fileName);
                 if (exporter == null) {
                     return;
                 }
@@ -282,9 +282,9 @@ namespace Zenledor.VDEaxApfTndVO {
             // exported, and otherwise the selected ones. Likewise, when the full range is
             // displayed, the whole range is offered by default.
             TrendViewerExportForm.ExportSet exportSet = ((IApfTrendViewObject)m_ViewObject).Configuration.ShowCheckBoxes ?
-                TrendViewerExportForm.ExportSet.SET_CHECKED : TrendViewerExportForm.ExportSet.SET_SELECTED;
+                TrendViewerExportForm.ExportSet.SelectedTrends : TrendViewerExportForm.ExportSet.AllTrends;
             TrendViewerExportForm.ExportRange exportRange = ((IApftvo_TrendsView)m_ViewObject).Manager.GetArgRangeIsAll() ?
-                TrendViewerExportForm.ExportRange.RANGE_ALL : TrendViewerExportForm.ExportRange.RANGE_DISPLAYED;
+                TrendViewerExportForm.ExportRange.ExportRangeAll : TrendViewerExportForm.ExportRange.ExportRangeSelected;
 
             TrendViewerExportForm form = new TrendViewerExportForm(exportType, exportSet, exportRange, timeRangeText);
             if (form.ShowDialog(m_ViewObject) != DialogResult.OK) {
@@ -297,10 +297,10 @@ namespace Zenledor.VDEaxApfTndVO {
             // Only CSV and EXCEL create an exporter. Any other type leaves the exporter null, and
             // Init would then throw.
             switch (exportType) {
-                case TrendViewerExportForm.ExportType.CSV:
+                case TrendViewerExportForm.ExportType.ExportTypeCSV:
                     exporter = new FastTrendViewerExportCSV(m_ViewObject, m_RefTable);
                     break;
-                case TrendViewerExportForm.ExportType.EXCEL:
+                case TrendViewerExportForm.ExportType.ExportTypeXLS:
                     exporter = new FastTrendViewerExportExcel(m_ViewObject, m_RefTable);
                     break;
             }
@@ -356,7 +356,7 @@ namespace Zenledor.VDEaxApfTndVO {
 
                 TrendRawDataBaseDO trendRawValue;
                 switch (rawDada.Value.ParamType) {
-                    case ParameterTypes.PATYPE_CONTINUOUS: {
+                    case ParameterTypes.Continuous: {
                             ContinuousTrendRawDataDO continuousRawValue = (ContinuousTrendRawDataDO)rawDada.Value; 
                             List<long> times = new List<long>();
                             List<sbyte> states = new List<sbyte>();
@@ -383,7 +383,7 @@ namespace Zenledor.VDEaxApfTndVO {
                             };
                             break;
                         }
-                    case ParameterTypes.PATYPE_DISCRETE: {
+                    case ParameterTypes.Discrete: {
                             DiscreteTrendRawDataDO discreteRawValue = (DiscreteTrendRawDataDO)rawDada.Value;
                             List<long> times = new List<long>();
                             List<int> values = new List<int>();
@@ -512,7 +512,7 @@ namespace Zenledor.VDEaxApfTndVO {
 
             if (continuousParamEquation != null) {
                 foreach (FastTrendParamBaseDO param in parameters) {
-                    if (param.ParamType == ParameterTypes.PATYPE_CONTINUOUS &&
+                    if (param.ParamType == ParameterTypes.Continuous &&
                         continuousParamEquation.Equals((ContinuousFastTrendParamDO)param)) {
                         // The view identifies trends by OrderNumer, so the saved parameter is
                         // matched by properties and then turned into the current OrderNumer. The
@@ -525,7 +525,7 @@ namespace Zenledor.VDEaxApfTndVO {
 
             if (discreteActiveParam != null) {
                 foreach (FastTrendParamBaseDO param in parameters) {
-                    if (param.ParamType == ParameterTypes.PATYPE_DISCRETE &&
+                    if (param.ParamType == ParameterTypes.Discrete &&
                         CompareDiscreteParameters((DiscreteFastTrendParamDO)param, discreteActiveParam)) {
                             discrActiveParamId = (uint)param.ParamProps.OrderNumer;
                             break;
@@ -1028,9 +1028,9 @@ namespace Zenledor.VDEaxApfTndVO {
             }
 
             switch (param1.ParamType) {
-                case ParameterTypes.PATYPE_CONTINUOUS:
+                case ParameterTypes.Continuous:
                     return CompareContinuousParameters((ContinuousFastTrendParamDO)param1, (ContinuousFastTrendParamDO)param2);
-                case ParameterTypes.PATYPE_DISCRETE:
+                case ParameterTypes.Discrete:
                     return CompareDiscreteParameters((DiscreteFastTrendParamDO)param1, (DiscreteFastTrendParamDO)param2);
                 default:
                     throw new ArgumentException("ParamType = " + param1.ParamType);
@@ -1096,7 +1096,7 @@ namespace Zenledor.VDEaxApfTndVO {
                 TrendHeader header = null;
                 FastTrendParamBaseDO paramDO = trends.Parameters[id];
                 switch (paramDO.ParamType) {
-                    case ParameterTypes.PATYPE_CONTINUOUS: {
+                    case ParameterTypes.Continuous: {
                         ContinueTrendHeader continueTrendHeader = new ContinueTrendHeader();
                         header = continueTrendHeader;
                         continueTrendHeader.UnitType = (int)paramDO.ParamProps.UnitType;
@@ -1137,22 +1137,22 @@ namespace Zenledor.VDEaxApfTndVO {
                         continueTrendHeader.HighWarningLevel = paramRegion.HighWarningLevel;
                         continueTrendHeader.LowWarningLevel = paramRegion.LowWarningLevel;
 
-                        continueTrendHeader.ThresholdPresent = TrendsThresholdFields.TrendsThresholdNone;
+                        continueTrendHeader.ThresholdPresent = TrendsThresholdFields.None;
                         if (paramRegion.HaveHighAlarmLevel) {
-                            continueTrendHeader.ThresholdPresent |= TrendsThresholdFields.TrendsThresholdHighAlarm;
+                            continueTrendHeader.ThresholdPresent |= TrendsThresholdFields.HighAlarmLevel;
                         }
                         if (paramRegion.HaveLowAlarmLevel) {
-                            continueTrendHeader.ThresholdPresent |= TrendsThresholdFields.TrendsThresholdLowAlarm;
+                            continueTrendHeader.ThresholdPresent |= TrendsThresholdFields.LowAlarmLevel;
                         }
                         if (paramRegion.HaveHighWarningLevel) {
-                            continueTrendHeader.ThresholdPresent |= TrendsThresholdFields.TrendsThresholdHighWarning;
+                            continueTrendHeader.ThresholdPresent |= TrendsThresholdFields.HighWarningLevel;
                         }
                         if (paramRegion.HaveLowWarningLevel) {
-                            continueTrendHeader.ThresholdPresent |= TrendsThresholdFields.TrendsThresholdLowWarning;
+                            continueTrendHeader.ThresholdPresent |= TrendsThresholdFields.LowWarningLevel;
                         }
                         break;
                     }
-                    case ParameterTypes.PATYPE_DISCRETE: {
+                    case ParameterTypes.Discrete: {
                         DiscreteTrendHeader discreteTrendHeader = new DiscreteTrendHeader();
                         header = discreteTrendHeader;
                         long paramTagID = ((DiscreteFastTrendParamDO)paramDO).TagID;
@@ -1216,7 +1216,7 @@ namespace Zenledor.VDEaxApfTndVO {
             int num_trends = 0;
             foreach (uint key in trends.ParametersOrder) {
                 FastTrendParamBaseDO paramDO = trends.Parameters[key];
-                if (paramDO.ParamType != ParameterTypes.PATYPE_CONTINUOUS) {
+                if (paramDO.ParamType != ParameterTypes.Continuous) {
                     continue;
                 }
                 // Only the first s_MaxTrendCount (36) continuous parameters, in ParametersOrder,
@@ -1239,7 +1239,7 @@ namespace Zenledor.VDEaxApfTndVO {
             num_trends = 0;
             foreach (uint key in trends.ParametersOrder) {
                 FastTrendParamBaseDO paramDO = trends.Parameters[key];
-                if (paramDO.ParamType != ParameterTypes.PATYPE_CONTINUOUS) {
+                if (paramDO.ParamType != ParameterTypes.Continuous) {
                     continue;
                 }
 
@@ -1328,14 +1328,14 @@ namespace Zenledor.VDEaxApfTndVO {
             descriptor.Name = (refTableUnitType != null) ? refTableUnitType.UnitNameAbbrev : ((uint)unitType).ToString();
 
             IApftvUnitDataRangeLimits rangeLimits = descriptor.DataRangeLimits;
-            rangeLimits.ActiveDataRangeLimits = ApftvUnitDataRangeLimits.ApftvUnitDataRangeLimitsNone;
+            rangeLimits.ActiveDataRangeLimits = 0;
             if (limits.m_lowIsPresent) {
                 rangeLimits.DataRangeMin = limits.m_low;
-                rangeLimits.ActiveDataRangeLimits |= ApftvUnitDataRangeLimits.ApftvUnitDataRangeLimitsMin;
+                rangeLimits.ActiveDataRangeLimits |= ApftvUnitDataRangeLimits.FixedMin;
             }
             if (limits.m_highIsPresent) {
                 rangeLimits.DataRangeMax = limits.m_high;
-                rangeLimits.ActiveDataRangeLimits |= ApftvUnitDataRangeLimits.ApftvUnitDataRangeLimitsMax;
+                rangeLimits.ActiveDataRangeLimits |= ApftvUnitDataRangeLimits.FixedMax;
             }
             return descriptor;
         }
@@ -1348,19 +1348,19 @@ namespace Zenledor.VDEaxApfTndVO {
             IApftvParameterRegions regions = descriptor.Regions;
             if (paramDO.ParamRegion.HaveHighAlarmLevel) {
                 regions.AlarmLevelHigh =  paramDO.ParamRegion.HighAlarmLevel;
-                regions.ActiveRegions |= ApftvParameterRegions.ApftvParameterAlarmHigh;
+                regions.ActiveRegions |= ApftvParameterRegions.HighAlarmLevel;
             }
             if (paramDO.ParamRegion.HaveHighWarningLevel) {
                 regions.WarningLevelHigh =  paramDO.ParamRegion.HighWarningLevel;
-                regions.ActiveRegions |= ApftvParameterRegions.ApftvParameterWarningHigh;
+                regions.ActiveRegions |= ApftvParameterRegions.HighWarningLevel;
             }
             if (paramDO.ParamRegion.HaveLowWarningLevel) {
                 regions.WarningLevelLow =  paramDO.ParamRegion.LowWarningLevel;
-                regions.ActiveRegions |= ApftvParameterRegions.ApftvParameterWarningLow;
+                regions.ActiveRegions |= ApftvParameterRegions.LowWarningLevel;
             }
             if (paramDO.ParamRegion.HaveLowAlarmLevel) {
                 regions.AlarmLevelLow =  paramDO.ParamRegion.LowAlarmLevel;
-                regions.ActiveRegions |= ApftvParameterRegions.ApftvParameterAlarmLow;
+                regions.ActiveRegions |= ApftvParameterRegions.LowAlarmLevel;
             }
             return descriptor;
         }

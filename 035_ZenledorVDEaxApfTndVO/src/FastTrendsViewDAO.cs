@@ -95,11 +95,11 @@ namespace Zenledor.VDEaxApfTndVO
 
                 switch (rawData.ParamType)
                 {
-                    case ParameterTypes.PT_CONTINUOUS_SIGNAL:
+                    case ParameterTypes.Continuous:
                         result.Add(paramID, GetContinuousTrendValues((ContinuousTrendRawDataDO)rawData,
                             sourceIndexes, targetIndexes, targetBeginTime, targetStep));
                         break;
-                    case ParameterTypes.PT_DISCRETE_SIGNAL:
+                    case ParameterTypes.Discrete:
                         result.Add(paramID, GetDiscreteTrendValues((DiscreteTrendRawDataDO)rawData,
                             sourceIndexes, targetIndexes, targetBeginTime, targetStep));
                         break;

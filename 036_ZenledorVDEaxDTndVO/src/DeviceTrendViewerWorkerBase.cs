@@ -122,7 +122,7 @@ namespace Zenledor.VDEaxDTndVO
 		{
 			IDtvo_Configuration configuration = m_ViewObject.Configuration;
 			configuration.Toolbars.ButtonLargeImages = false;
-			configuration.Toolbars.ButtonTextStyle = DtvoButtonTextStyle.OnBottom;
+			configuration.Toolbars.ButtonTextStyle = DtvoButtonTextStyle.Bottom;
 			configuration.Commit();
 		}
 		/// <summary>
@@ -231,7 +231,7 @@ namespace Zenledor.VDEaxDTndVO
 			{
 				return;
 			}
-			m_ViewObject.DataState.GetCurrentTimeRange(ref begin, ref end);
+			m_ViewObject.DataState.GetCurrentTimeRange(out begin, out end);
 		}
 		public void SetCurrentTimeRange(System.DateTime begin, System.DateTime end)
 		{
@@ -246,7 +246,7 @@ namespace Zenledor.VDEaxDTndVO
 			index = -1;
 			if (m_ViewObject != null)
 			{
-				m_ViewObject.DataState.GetCursorPosition(ref index);
+				m_ViewObject.DataState.GetCursorPosition(out index);
 			}
 		}
 		/// <summary>
@@ -284,16 +284,16 @@ namespace Zenledor.VDEaxDTndVO
 			IDtvUnitDataRangeLimits limitsEntry = dtvUnitDescriptor.DataRangeLimits;
 			// Limits start cleared and each bound is switched on only when present, so a missing
 			// bound leaves that side without a limit.
-			limitsEntry.ActiveDataRangeLimits = DtvUnitDataRangeLimits.None;
+			limitsEntry.ActiveDataRangeLimits = 0;
 			if (limits.m_lowIsPresent)
 			{
 				limitsEntry.DataRangeMin = limits.m_low;
-				limitsEntry.ActiveDataRangeLimits |= DtvUnitDataRangeLimits.DataRangeMin;
+				limitsEntry.ActiveDataRangeLimits |= DtvUnitDataRangeLimits.FixedMin;
 			}
 			if (limits.m_highIsPresent)
 			{
 				limitsEntry.DataRangeMax = limits.m_high;
-				limitsEntry.ActiveDataRangeLimits |= DtvUnitDataRangeLimits.DataRangeMax;
+				limitsEntry.ActiveDataRangeLimits |= DtvUnitDataRangeLimits.FixedMax;
 			}
 			return dtvUnitDescriptor;
 		}
@@ -311,22 +311,22 @@ namespace Zenledor.VDEaxDTndVO
 			if (regionProperties.HaveHighAlarmLevel)
 			{
 				regionsEntry.AlarmLevelHigh = regionProperties.HighAlarmLevel;
-				regionsEntry.ActiveRegions |= DtvParameterRegions.HighAlarm;
+				regionsEntry.ActiveRegions |= DtvParameterRegions.HighAlarmLevel;
 			}
 			if (regionProperties.HaveHighWarningLevel)
 			{
 				regionsEntry.WarningLevelHigh = regionProperties.HighWarningLevel;
-				regionsEntry.ActiveRegions |= DtvParameterRegions.HighWarning;
+				regionsEntry.ActiveRegions |= DtvParameterRegions.HighWarningLevel;
 			}
 			if (regionProperties.HaveLowWarningLevel)
 			{
 				regionsEntry.WarningLevelLow = regionProperties.LowWarningLevel;
-				regionsEntry.ActiveRegions |= DtvParameterRegions.LowWarning;
+				regionsEntry.ActiveRegions |= DtvParameterRegions.LowWarningLevel;
 			}
 			if (regionProperties.HaveLowAlarmLevel)
 			{
 				regionsEntry.AlarmLevelLow = regionProperties.LowAlarmLevel;
-				regionsEntry.ActiveRegions |= DtvParameterRegions.LowAlarm;
+				regionsEntry.ActiveRegions |= DtvParameterRegions.LowAlarmLevel;
 			}
 			return dtvParameterDescriptor;
 		}

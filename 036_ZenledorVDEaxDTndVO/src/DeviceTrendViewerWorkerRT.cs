@@ -111,7 +111,7 @@ namespace Zenledor.VDEaxDTndVO
 				UncheckedTrendParams = new List<RTTrendHandler>();
 
 			int[] UncheckedParameterNumbers = null;
-			TrendViewerState.GetTrendsParameterState(ref UncheckedParameterNumbers);
+			TrendViewerState.GetTrendsParameterState(out UncheckedParameterNumbers);
 			foreach (RTTrendHandler handler in trends)
 			{
 				// Unchecked ends false when the view lists this trend's order number as hidden.
@@ -151,7 +151,7 @@ namespace Zenledor.VDEaxDTndVO
 			}
 
 			char[] chActiveParameterName = null;
-			TrendViewerState.GetActiveParameterName(ref chActiveParameterName);
+			TrendViewerState.GetActiveParameterName(out chActiveParameterName);
 			if (chActiveParameterName != null)
 			{
 				string ActiveParameterName = new string(chActiveParameterName);
@@ -303,7 +303,7 @@ namespace Zenledor.VDEaxDTndVO
 			}
 
 			char[] chActiveParam = null;
-			TrendViewerState.GetActiveParameterName(ref chActiveParam);
+			TrendViewerState.GetActiveParameterName(out chActiveParam);
 			string ActiveParamName = new string(chActiveParam);
 			activeParam = ActiveParamName;
 		}
@@ -482,12 +482,12 @@ namespace Zenledor.VDEaxDTndVO
 		private void SetupTrendStyles()
 		{
 			DeviceTrendView.DtvoPenStyle[] pst = new DeviceTrendView.DtvoPenStyle[32];
-			// Pens 0–15 get the UparShape3 style and pens 16–31 get the dash style. Both halves
+			// Pens 0–15 get the solid style and pens 16–31 get the dash style. Both halves
 			// are filled in one pass.
 			for (int i = 0; i < 16; i++)
 			{
-				pst[i] = DeviceTrendView.DtvoPenStyle.DtvoPenUparShape3;
-				pst[i + 16] = DeviceTrendView.DtvoPenStyle.DtvoPenDash;
+				pst[i] = DeviceTrendView.DtvoPenStyle.Solid;
+				pst[i + 16] = DeviceTrendView.DtvoPenStyle.Dash;
 			}
 			
 			m_ViewObject.ViewProp.Screen.LineProp.SetTrendStyles(pst);
@@ -541,7 +541,7 @@ namespace Zenledor.VDEaxDTndVO
 			m_ViewObject.ViewProp.Screen.LineProp.SetTrendNonActiveWidth(1);
 			m_ViewObject.ViewProp.Screen.LineProp.SetTrendLevelLineColor(System.Drawing.Color.Silver);
 			m_ViewObject.ViewProp.Screen.LineProp.SetTrendLevelLineWidth(4);
-			m_ViewObject.ViewProp.Screen.LineProp.SetTrendLevelLineStyle(DeviceTrendView.DtvoPenStyle.DtvoPenUparShape3);
+			m_ViewObject.ViewProp.Screen.LineProp.SetTrendLevelLineStyle(DeviceTrendView.DtvoPenStyle.Solid);
 			m_ViewObject.ViewProp.Screen.AxisProp.SetColor(System.Drawing.Color.White);
 			m_ViewObject.ViewProp.Screen.AxisProp.SetTextColor(System.Drawing.Color.White);
 			m_ViewObject.ViewProp.Screen.AxisProp.SetTextHeight((int)fontSize + 9);

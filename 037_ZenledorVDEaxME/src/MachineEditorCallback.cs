@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
-using Astd_MachineEditorLib;
+using Jalveno_MachineEditorLib;
 
 
 

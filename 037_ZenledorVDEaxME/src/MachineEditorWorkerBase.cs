@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 using Zenledor.VDEHModel;
 using Zenledor.VDECommonGUI;
-using Astd_MachineEditorLib;
+using Jalveno_MachineEditorLib;
 
 using VdeCommon = Zenledor.VDECommon;
 
@@ -16,7 +16,7 @@ namespace Zenledor.VDEaxME
 	public abstract class MachineEditorWorkerBase
 	{
 		private AxHost				m_ActiveX;
-		private IAstd_MachineEditor	m_Editor;
+		private IJalveno_MachineEditor	m_Editor;
 		private IMachineEditorGrid	m_Grid;
 		private MachineEditorCallback	m_Callback;
 
@@ -44,7 +44,7 @@ namespace Zenledor.VDEaxME
 			get { return m_ActiveX; }
 		}
 
-		public IAstd_MachineEditor Editor
+		public IJalveno_MachineEditor Editor
 		{
 			get { return m_Editor; }
 		}
@@ -89,7 +89,7 @@ namespace Zenledor.VDEaxME
 
 			// The OCX is only available after EndInit and adding to the parent, so this step must
 			// stay after them.
-			m_Editor = (IAstd_MachineEditor)m_ActiveX.GetOcx();
+			m_Editor = (IJalveno_MachineEditor)m_ActiveX.GetOcx();
             m_Grid = m_Editor.GetGrid();
 			m_Grid.Config().SetCallback(m_Callback = new MachineEditorCallback());
 		}
@@ -146,7 +146,7 @@ namespace Zenledor.VDEaxME
             VdeCommon.StorageWrapper	stg = new VdeCommon.StorageWrapper();
 
 			if (stg.LoadFromFile(cfgFileName))
-				m_Grid.Control().LoadConfig((Astd_MachineEditorLib.IStorage)stg.Storage);
+				m_Grid.Control().LoadConfig((Jalveno_MachineEditorLib.IStorage)stg.Storage);
 		}
 		/// <summary>
 		/// Does nothing when no grid exists.
@@ -158,7 +158,7 @@ namespace Zenledor.VDEaxME
 
 			VdeCommon.StorageWrapper	stg = new VdeCommon.StorageWrapper();
 
-			m_Grid.Control().SaveConfig((Astd_MachineEditorLib.IStorage)stg.Storage);
+			m_Grid.Control().SaveConfig((Jalveno_MachineEditorLib.IStorage)stg.Storage);
 
 			stg.SaveToFile(cfgFileName);
 		}

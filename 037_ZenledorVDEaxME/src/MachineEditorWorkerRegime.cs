@@ -1,8 +1,8 @@
 using System.Windows.Forms;
 
 using Zenledor.VDEHModel;
-using Astd_MachineEditorLib;
-using AxAstd_MachineEditorLib;
+using Jalveno_MachineEditorLib;
+using AxJalveno_MachineEditorLib;
 
 using VdeCommon = Zenledor.VDECommon;
 

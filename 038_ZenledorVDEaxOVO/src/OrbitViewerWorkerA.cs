@@ -108,7 +108,7 @@ namespace Zenledor.VDEaxOVO
             // to share one signal configuration. An empty key set fails here.
             IEnumerator<Guid> enChIDs = orbitChannels.GetEnumerator();
             enChIDs.MoveNext();
-            ModelNode model = pointNode.ModelPoint.Channels[enChIDs.Current].Signal;
+            ISignalParameterNode model = pointNode.ModelPoint.Channels[enChIDs.Current].Signal;
             // If the signal is not a WaveNode, null is passed to InitOvoWave, which throws on it.
             WaveNode waveNode = model as WaveNode;
             InitOvoWave(ovoWave, waveNode);

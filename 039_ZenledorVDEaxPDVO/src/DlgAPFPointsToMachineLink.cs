@@ -751,7 +751,7 @@ namespace Zenledor.VDEaxPDVO
                     try
                     {
                         file = new Astd3DataFiles.Astd3APFDeviceDataFile2();
-                        file.Open(m_FileNames[i], E_ASTD3_FILE_OPEN_MODE.READ_WRITE);
+                        file.Open(m_FileNames[i], E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE);
                         file.PointName = PointItem.Name;
                         // A real database point supplies its identifier directly.
                         if (PointItem.Node != null)

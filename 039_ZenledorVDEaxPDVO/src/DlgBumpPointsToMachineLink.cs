@@ -211,7 +211,7 @@ namespace Zenledor.VDEaxPDVO
 							{
 								leverDataFile = new Astd3BumpDeviceDataFile();
 								
-								leverDataFile.Open(m_DataFiles[rowCounter], Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.f3_OM_AppendData);
+								leverDataFile.Open(m_DataFiles[rowCounter], Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE);
 								// The file gets the number of the parent machine of the model
 								// machine, not of the workshop entry that matched.
 								leverDataFile.MachineID = (uint)selMachine.MachineProperties.Number;

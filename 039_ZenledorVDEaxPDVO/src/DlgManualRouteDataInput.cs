@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
+using Zenledor.DomainObjects;
 
 namespace Zenledor.VDEaxPDVO
 {

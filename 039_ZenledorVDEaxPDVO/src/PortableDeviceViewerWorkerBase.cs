@@ -124,7 +124,7 @@ namespace Zenledor.VDEaxPDVO
     {
       m_StructNodeLoaded  = currentNode;
       m_ConectionController = connController;
-      m_structCfgController = new VDEHModel.VDEStructureConfigController(m_ConectionController, Zenledor.VDEHModel.ClientMode.SimpleModeRW, Zenledor.VDEHModel.CurrentStructure.Long);
+      m_structCfgController = new VDEHModel.VDEStructureConfigController(m_ConectionController, Zenledor.VDEHModel.ClientMode.EditingMode, Zenledor.VDEHModel.CurrentStructure.PlantStructure);
       var invalidDeviceNodes = GetInvalidDeviceConfigurations();
       m_DeviceConfigInfo = LoadDevicesInfoDataWithoutRoutes(invalidDeviceNodes);
 
@@ -181,7 +181,7 @@ namespace Zenledor.VDEaxPDVO
       var deviceNodes = m_structCfgController.GetPortableDeviceList();
       // The capacity is the total device count, the most that can be invalid.
       var invalidDeviceNodes = new List<VDEHModel.PortableDeviceNode>(deviceNodes.Count); //На крайний случай
-      foreach (var nodePair in deviceNodes)
+      foreach (KeyValuePair<Guid, VDEHModel.PortableDeviceNode> nodePair in deviceNodes)
       {
         var deviceNode = nodePair.Value;
         uint deviceNumber;
@@ -270,7 +270,7 @@ namespace Zenledor.VDEaxPDVO
       // null or the index overruns. Example: 5 devices with 2 bad serials give an array of 3.
       var result = new PDObjects_DeviceInterfacesLib.AstdDict_PortableDeviceRouteList[deviceNodes.Count - invalidDeviceNodes.Count];
       int i = 0;
-      foreach (var nodePair in deviceNodes)
+      foreach (KeyValuePair<Guid, VDEHModel.PortableDeviceNode> nodePair in deviceNodes)
       {
         var deviceNode = nodePair.Value;
         uint deviceNumber;
@@ -298,7 +298,7 @@ namespace Zenledor.VDEaxPDVO
       // device list; changing one rule without the other breaks the array bounds.
       var result = new PDObjects_DeviceInterfacesLib.AstdDict_PortableDeviceRouteList[deviceNodes.Count - invalidDeviceNodes.Count];
       int i = 0;
-      foreach (var nodePair in deviceNodes)
+      foreach (KeyValuePair<Guid, VDEHModel.PortableDeviceNode> nodePair in deviceNodes)
       {
         var deviceNode = nodePair.Value;
 

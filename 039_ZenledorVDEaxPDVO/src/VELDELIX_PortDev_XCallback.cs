@@ -100,7 +100,7 @@ namespace Zenledor.VDEaxPDVO {
             m_DicDevType = devInfo.GetType();
             m_ProgramVersion = devInfo.GetProgramVersion();
 
-            DeviceCapabilities capability = DevicesCapabilitiesAll.Get(m_DicDevType);
+            DeviceCapabilities capability = DevicesCapabilitiesAll.Get((DataSourceTypes)m_DicDevType);
             UnitGroups[] uGroups = capability.UnitGroupsArray;
             m_Dicugs.Clear();
             int i = 0;
@@ -293,7 +293,7 @@ namespace Zenledor.VDEaxPDVO {
             foreach (KeyValuePair<Guid, MachineNode> machineNode in workShopNode.Machines) {
                 machineIdentifier = machineNode.Value.Identifier;
 
-                m_structCfgController.GetLSPoints(machineIdentifier, ref pointArrayForMachine);
+                m_structCfgController.GetLSPoints(machineIdentifier, out pointArrayForMachine);
                 lscPointCollection[machineIdentifier] = pointArrayForMachine;
             }
 
@@ -313,7 +313,7 @@ namespace Zenledor.VDEaxPDVO {
             foreach (KeyValuePair<Guid, MachineNode> machineNode in workShopNode.Machines) {
                 machineIdentifier = machineNode.Value.Identifier;
 
-                m_structCfgController.GetDeviceAPFPoints(machineIdentifier, ref pointArrayForMachine);
+                m_structCfgController.GetDeviceAPFPoints(machineIdentifier, out pointArrayForMachine);
                 lscPointCollection[machineIdentifier] = pointArrayForMachine;
             }
 
@@ -350,7 +350,7 @@ namespace Zenledor.VDEaxPDVO {
                 // A single reader object is reused and closed after each file. The last one read
                 // is passed to GetWorkShopNode.
                 for (int i = 0; i < rows.Length; i++) {
-                    apfFile.Open(rows[i], E_ASTD3_FILE_OPEN_MODE.ASTD3FOM_READONLY);
+                    apfFile.Open(rows[i], E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
                     machinesPoints[i] = new string[3];
                     machinesPoints[i][0] = rows[i];
                     machinesPoints[i][1] = apfFile.MachineName;
@@ -382,7 +382,7 @@ namespace Zenledor.VDEaxPDVO {
                     // returns, so an exception there leaves it false.
                     importSucceefull = false;
                     VDEImportInspectionController import = new VDEImportInspectionController((ConnectionController)m_ConectController);
-                    List<ImportFileResultDO> result = import.ImportInspectionData(Files, false, InspectionsSource.DEVICE);
+                    List<ImportFileResultDO> result = import.ImportInspectionData(Files, false, InspectionsSource.PortableDeviceSource);
                     importSucceefull = true;
                     if (result != null) {
                         // The loop stops at the first result with errors. A warning marks the
@@ -440,7 +440,7 @@ namespace Zenledor.VDEaxPDVO {
             try {
                 Astd3BumpDeviceDataFile bowFile = new Astd3BumpDeviceDataFile();
                 for (int i = 0; i < rows.Length; i++) {
-                    bowFile.Open(rows[i], E_ASTD3_FILE_OPEN_MODE.ASTD3FOM_READONLY);
+                    bowFile.Open(rows[i], E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
                     machinesPoints[i] = new string[3];
                     machinesPoints[i][0] = rows[i];
                     machinesPoints[i][1] = bowFile.MachineName;
@@ -465,7 +465,7 @@ namespace Zenledor.VDEaxPDVO {
                 }
                 else {
                     VDEImportInspectionController import = new VDEImportInspectionController((ConnectionController)m_ConectController);
-                    List<ImportFileResultDO> result = import.ImportInspectionData(Files, false, InspectionsSource.DEVICE);
+                    List<ImportFileResultDO> result = import.ImportInspectionData(Files, false, InspectionsSource.PortableDeviceSource);
 
                     // Only the first import result decides the status shown.
                     if (result != null && result.Count > 0) {
@@ -785,7 +785,7 @@ namespace Zenledor.VDEaxPDVO {
             try {
                 Astd3RouteFile ARF_File = new Astd3RouteFile();
                 m_RouteFileName = Route;
-                ARF_File.Open(m_RouteFileName, E_ASTD3_FILE_OPEN_MODE.ASTD3FOM_READWRITE);
+                ARF_File.Open(m_RouteFileName, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE);
                 Int32 rd;
 
                 // Only the first route in the file is imported.
@@ -850,7 +850,7 @@ namespace Zenledor.VDEaxPDVO {
                     File.Delete(corrFullFileName);
                     File.Move(fileName, corrFullFileName);
                     VDEImportInspectionController import = new VDEImportInspectionController((ConnectionController)m_ConectController);
-                    List<ImportFileResultDO> result = import.ImportInspectionData(corrFullFileName, manualDataFileName, true, InspectionsSource.DEVICE);
+                    List<ImportFileResultDO> result = import.ImportInspectionData(corrFullFileName, manualDataFileName, true, InspectionsSource.PortableDeviceSource);
 
                     if (result != null && result.Count > 0) {
                         str = ResourceLoaderStr.GetString("statusFinished_RouteFileImport");
@@ -1014,7 +1014,7 @@ namespace Zenledor.VDEaxPDVO {
                 return;
             }
 
-            DeviceCapabilities capabilities = DevicesCapabilitiesAll.Get(m_DicDevType);
+            DeviceCapabilities capabilities = DevicesCapabilitiesAll.Get((DataSourceTypes)m_DicDevType);
 
             // For non-plug-and-play sensors, every channel without its own transducer must use the
             // same unit as the device's first transducer. Otherwise the load stops with a message.
@@ -1651,7 +1651,7 @@ namespace Zenledor.VDEaxPDVO {
             if (inValueUnit == outValueUnit) {
                 return;
             }
-            int iRes = VdeMath.FunctionCallWrapper.ConvertUnitValue(inValue, (int)inValueUnit, (int)outValueUnit, ref outValue);
+            int iRes = VdeMath.FunctionCallWrapper.ConvertUnitValue(inValue, (int)inValueUnit, (int)outValueUnit, out outValue);
             if (iRes != S_OK) {
                 throw new Exception(ResourceLoaderStr.GetString("statusError_UnitIsNotConverted"));
             }
@@ -1671,7 +1671,7 @@ namespace Zenledor.VDEaxPDVO {
             if (m_CurrentNotation == CalcNotations.SI) return outUnit;
 
             if (!m_RefTableUnits.IsUnitNotation(CalcNotations.SI, inUnit)) {
-                m_RefTableUnits.ListOfConvertableUnits(inUnit, ref units);
+                m_RefTableUnits.ListOfConvertableUnits(inUnit, out units);
                 for (int i = 0; i < units.Count; i++) {
                     if (m_RefTableUnits.IsUnitNotation(CalcNotations.SI, units[i])) {
                         UnitTypes convertableUnitType = units[i];

@@ -42,7 +42,7 @@ namespace Zenledor.VDEaxShaftCLVO
 		int m_RefGraphEndIndex;
 
 		private AxHost m_ActiveX;
-		private IAstd_ShaftCLViewObject m_ViewObject;
+		private IJalveno_ShaftCLViewObject m_ViewObject;
 
 		private delegate  void SetGraphDataDelegate(IShaftCLVO_Data target, double[] times, float[] frequencies, float[] values1, float[] values2, int from, int to);
 
@@ -179,8 +179,8 @@ namespace Zenledor.VDEaxShaftCLVO
 
 			properties.set_ChannelAngle(1, (uint)channel1.ChProperties.Angle);
 			properties.set_ChannelAngle(2, (uint)channel2.ChProperties.Angle);
-			properties.set_ChannelDirection(1, (uint)channel1.ChProperties.Direction);
-			properties.set_ChannelDirection(2, (uint)channel2.ChProperties.Direction);
+			properties[1] = (uint)channel1.ChProperties.Direction;
+			properties[2] = (uint)channel2.ChProperties.Direction;
 			properties.set_ChannelRefValue(1, slidebearingDO.Properties.TrnsRefValue1);
 			properties.set_ChannelRefValue(2, slidebearingDO.Properties.TrnsRefValue2);
 
@@ -241,7 +241,7 @@ namespace Zenledor.VDEaxShaftCLVO
 		public event EventHandler<ModalStateChangedEventArg> ModalStateChanged;
 		public event EventHandler UserPropChanged;
 
-		private void ShaftCLView_OnModalStateChanged(object sender, AxQuaraTra.IAstd_ShaftCLViewObjectEvents_OnModalStateChangeEvent e)
+		private void ShaftCLView_OnModalStateChanged(object sender, AxQuaraTra.IJalveno_ShaftCLViewObjectEvents_OnModalStateChangeEvent e)
 		{
 			// The delegate is copied first, so an unsubscribe between the null check and the call
 			// cannot leave a null.
@@ -252,13 +252,13 @@ namespace Zenledor.VDEaxShaftCLVO
 
 		private void SubscribeToActiveXEvents()
 		{
-				((AxBriroTixWrapper)m_ActiveX).OnModalStateChange += new AxQuaraTra.IAstd_ShaftCLViewObjectEvents_OnModalStateChangeEventHandler(ShaftCLView_OnModalStateChanged);
+				((AxBriroTixWrapper)m_ActiveX).OnModalStateChange += new AxQuaraTra.IJalveno_ShaftCLViewObjectEvents_OnModalStateChangeEventHandler(ShaftCLView_OnModalStateChanged);
 				((AxBriroTixWrapper)m_ActiveX).OnUserPropChange += new EventHandler(ShaftCLView_OnUserPropChanged);
 		}
 
 		private void UnsubscribeToActiveXEvents()
 		{
-			((AxBriroTixWrapper)m_ActiveX).OnModalStateChange -= new AxQuaraTra.IAstd_ShaftCLViewObjectEvents_OnModalStateChangeEventHandler(ShaftCLView_OnModalStateChanged);
+			((AxBriroTixWrapper)m_ActiveX).OnModalStateChange -= new AxQuaraTra.IJalveno_ShaftCLViewObjectEvents_OnModalStateChangeEventHandler(ShaftCLView_OnModalStateChanged);
 			((AxBriroTixWrapper)m_ActiveX).OnUserPropChange -= new EventHandler(ShaftCLView_OnUserPropChanged);
 		}
 
@@ -291,7 +291,7 @@ namespace Zenledor.VDEaxShaftCLVO
 			((System.ComponentModel.ISupportInitialize)(this.m_ActiveX)).EndInit();
 			parentControl.ResumeLayout(true);
 
-			this.m_ViewObject = (IAstd_ShaftCLViewObject)m_ActiveX.GetOcx();
+			this.m_ViewObject = (IJalveno_ShaftCLViewObject)m_ActiveX.GetOcx();
 			#endregion
 			// The language is set before events are wired, so a language change does not raise
 			// handlers here.

@@ -561,9 +561,9 @@ namespace Zenledor.VDEaxSVO
             CommonRoutines.GetReferenceLevels
                 (
                     currentNotation,
-                    ref dbRefLev,
-                    ref velRefLev,
-                    ref accRefLev
+                    out dbRefLev,
+                    out velRefLev,
+                    out accRefLev
                 );
 
             // The dB reference levels come from the current unit system, so this must be called
@@ -992,7 +992,7 @@ namespace Zenledor.VDEaxSVO
                     // Only the first matching rotation that has a linked tacho channel is used. If
                     // the matching rotations have no channel, the bearing is skipped and gets no
                     // group.
-                    foreach (var rotation in pointNode.ParentMachineElement.LinkedRotations)
+                    foreach (KeyValuePair<Guid, LinkedRotationNode> rotation in pointNode.ParentMachineElement.LinkedRotations)
                     {
                         if (rotation.Value.ModelRotation.RtoProperties.Number == bearing.RotationNumber)
                         {
@@ -1052,7 +1052,7 @@ namespace Zenledor.VDEaxSVO
             {
                 foreach (var gearing in gearings)
                 {
-                    foreach (var rotation in pointNode.ParentMachineElement.LinkedRotations)
+                    foreach (KeyValuePair<Guid, LinkedRotationNode> rotation in pointNode.ParentMachineElement.LinkedRotations)
                     {
                         if (rotation.Value.ModelRotation.RtoProperties.Number == gearing.RotationNumber)
                         {
@@ -1326,7 +1326,7 @@ namespace Zenledor.VDEaxSVO
                 AxASTD_SVOWrapper obj = (AxASTD_SVOWrapper)m_ActiveX;
 
                 obj.activeSignalChanged +=
-                    new _IAstd_SignalViewObjectEvents_activeSignalChangedEventHandler(OnActiveSignalChanged);
+                    new AxASTD_SVO._IAstd_SignalViewObjectEvents_activeSignalChangedEventHandler(OnActiveSignalChanged);
 
                 obj.runSpeedValueChanged +=
                     new _IAstd_SignalViewObjectEvents_runSpeedValueChangedEventHandler(OnRunSpeedValueChanged);
@@ -1354,7 +1354,7 @@ namespace Zenledor.VDEaxSVO
                 // Handlers are removed with new delegates to the same methods, which works because
                 // delegate removal compares target and method.
                 obj.activeSignalChanged -=
-                    new _IAstd_SignalViewObjectEvents_activeSignalChangedEventHandler(OnActiveSignalChanged);
+                    new AxASTD_SVO._IAstd_SignalViewObjectEvents_activeSignalChangedEventHandler(OnActiveSignalChanged);
 
                 obj.runSpeedValueChanged -=
                     new _IAstd_SignalViewObjectEvents_runSpeedValueChangedEventHandler(OnRunSpeedValueChanged);
@@ -1454,7 +1454,7 @@ namespace Zenledor.VDEaxSVO
                         case BandTypes.Relative:
                             relBandNode = (scalarParameter as RelBandNode);
 
-                            foreach (var linkedRotation in pointNode.ParentMachineElement.LinkedRotations)
+                            foreach (KeyValuePair<Guid, LinkedRotationNode> linkedRotation in pointNode.ParentMachineElement.LinkedRotations)
                             {
                                 if (linkedRotation.Value.ModelRotation.RtoProperties.Number == relBandNode.RotationNumber)
                                 {

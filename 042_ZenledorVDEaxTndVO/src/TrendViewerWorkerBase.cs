@@ -282,7 +282,7 @@ namespace Zenledor.VDEaxTndVO
             {
                 double argBegin = 0;
                 double argEnd = 0;
-                m_Ctrl.TrendControl.GetCurrentArgRange(ref argBegin, ref argEnd);
+                m_Ctrl.TrendControl.GetCurrentArgRange(out argBegin, out argEnd);
                 begin = DateTime.FromOADate(argBegin);
                 end = DateTime.FromOADate(argEnd);
             }
@@ -546,8 +546,8 @@ namespace Zenledor.VDEaxTndVO
 
             try
             {
-                m_Ctrl.TrendControl.ScreenViewProp.LoadFromStorage(sw.Storage);
-                m_Ctrl.TrendControl.PrinterViewProp.LoadFromStorage(sw.Storage);
+                m_Ctrl.TrendControl.ScreenViewProp.LoadFromStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
+                m_Ctrl.TrendControl.PrinterViewProp.LoadFromStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
             }
             catch (Exception ex)
             {
@@ -564,8 +564,8 @@ namespace Zenledor.VDEaxTndVO
 
             StorageWrapper sw = new StorageWrapper();
 
-            m_Ctrl.TrendControl.ScreenViewProp.SaveToStorage(sw.Storage);
-            m_Ctrl.TrendControl.PrinterViewProp.SaveToStorage(sw.Storage);
+            m_Ctrl.TrendControl.ScreenViewProp.SaveToStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
+            m_Ctrl.TrendControl.PrinterViewProp.SaveToStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
 
             sw.SaveToFile(ViewPropFileName);
 
@@ -583,9 +583,9 @@ namespace Zenledor.VDEaxTndVO
             {
                 StorageWrapper sw = new StorageWrapper();
                 sw.AsByteArray = propArray;
-                m_Ctrl.TrendControl.UserProp.LoadFromStorage(sw.Storage);
-                m_Ctrl.TrendControl.ScreenUserProp.LoadFromStorage(sw.Storage);
-                m_Ctrl.TrendControl.PrinterUserProp.LoadFromStorage(sw.Storage);
+                m_Ctrl.TrendControl.UserProp.LoadFromStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
+                m_Ctrl.TrendControl.ScreenUserProp.LoadFromStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
+                m_Ctrl.TrendControl.PrinterUserProp.LoadFromStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
             }
             catch (Exception ex)
             {
@@ -625,9 +625,9 @@ namespace Zenledor.VDEaxTndVO
                 }
 
                 StorageWrapper sw = new StorageWrapper();
-                m_Ctrl.TrendControl.UserProp.SaveToStorage(sw.Storage);
-                m_Ctrl.TrendControl.ScreenUserProp.SaveToStorage(sw.Storage);
-                m_Ctrl.TrendControl.PrinterUserProp.SaveToStorage(sw.Storage);
+                m_Ctrl.TrendControl.UserProp.SaveToStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
+                m_Ctrl.TrendControl.ScreenUserProp.SaveToStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
+                m_Ctrl.TrendControl.PrinterUserProp.SaveToStorage((Zenledor.Astd_TndDO.IStorage)sw.Storage);
                 propArray = sw.AsByteArray;
             }
             catch (Exception ex)
@@ -650,22 +650,22 @@ namespace Zenledor.VDEaxTndVO
             {
                 if (paramRegion.HaveHighAlarmLevel)
                 {
-                    trendHeader.ThresholdPresent |= TrendsThresholdFields.HighAlarm;
+                    trendHeader.ThresholdPresent |= TrendsThresholdFields.HighAlarmLevel;
                     trendHeader.HighAlarmLevel = paramRegion.HighAlarmLevel;
                 }
                 if (paramRegion.HaveHighWarningLevel)
                 {
-                    trendHeader.ThresholdPresent |= TrendsThresholdFields.HighWarning;
+                    trendHeader.ThresholdPresent |= TrendsThresholdFields.HighWarningLevel;
                     trendHeader.HighWarningLevel = paramRegion.HighWarningLevel;
                 }
                 if (paramRegion.HaveLowAlarmLevel)
                 {
-                    trendHeader.ThresholdPresent |= TrendsThresholdFields.LowAlarm;
+                    trendHeader.ThresholdPresent |= TrendsThresholdFields.LowAlarmLevel;
                     trendHeader.LowAlarmLevel = paramRegion.LowAlarmLevel;
                 }
                 if (paramRegion.HaveLowWarningLevel)
                 {
-                    trendHeader.ThresholdPresent |= TrendsThresholdFields.LowWarning;
+                    trendHeader.ThresholdPresent |= TrendsThresholdFields.LowWarningLevel;
                     trendHeader.LowWarningLevel = paramRegion.LowWarningLevel;
                 }
 
@@ -746,7 +746,7 @@ namespace Zenledor.VDEaxTndVO
             List<DiscreteTrendRefTableIDs> discreteRefTableIDs = new List<DiscreteTrendRefTableIDs>();
             foreach (TrendParamBaseDO paramDO in m_trendsFDDO.Parameters)
             {
-                if (paramDO.ParamType == ParameterTypes.DiscreteParam)
+                if (paramDO.ParamType == ParameterTypes.Discrete)
                 {
                     DiscreteTrendParamDO discParamDO = (DiscreteTrendParamDO)paramDO;
                     DiscreteTrendRefTableIDs refID =
@@ -858,7 +858,7 @@ namespace Zenledor.VDEaxTndVO
                 {
                     #region ContinuousTrendHeader
 
-                    case ParameterTypes.ContinuousParam:
+                    case ParameterTypes.Continuous:
 
                         // A continuous parameter with no min/max statistics is skipped entirely
                         // and gets no header or ID, so it never appears in the control or in
@@ -910,7 +910,7 @@ namespace Zenledor.VDEaxTndVO
 
                     #region DiscreteTrendHeader
 
-                    case ParameterTypes.DiscreteParam:
+                    case ParameterTypes.Discrete:
                         DiscreteTrendParamDO discParamDO = (DiscreteTrendParamDO)paramDO;
                         DiscreteTrendHeader discTndHeader = new DiscreteTrendHeader();
                         header = discTndHeader;
@@ -1075,7 +1075,7 @@ namespace Zenledor.VDEaxTndVO
             TrendHandlerDO trendHandler = null;
             switch (trendParamDO.ParamType)
             {
-                case ParameterTypes.ContinuousParam:
+                case ParameterTypes.Continuous:
                     trendHandler = new TrendHandlerDO();
                     ContinuousTrendParamDO contTrendParamDO = (ContinuousTrendParamDO)trendParamDO;
                     trendHandler.SignalType = contTrendParamDO.SignalType;
@@ -1085,7 +1085,7 @@ namespace Zenledor.VDEaxTndVO
                     trendHandler.TrendValueCount = 0;
 
                     break;
-                case ParameterTypes.DiscreteParam:
+                case ParameterTypes.Discrete:
                     break;
             }
             return trendHandler;
@@ -1314,18 +1314,18 @@ namespace Zenledor.VDEaxTndVO
             TrendViewerExportForm.ExportSet exportSet;
             if (m_Ctrl.SingleTrendLayout)
             {
-                exportSet = TrendViewerExportForm.ExportSet.Single;
+                exportSet = TrendViewerExportForm.ExportSet.SingleTrend;
             }
             else
             {
                 exportSet = m_Ctrl.TrendControl.ShowCheckBoxes ?
-                                TrendViewerExportForm.ExportSet.SelectionOnly :
-                                TrendViewerExportForm.ExportSet.VisibleOnly;
+                                TrendViewerExportForm.ExportSet.SelectedTrends :
+                                TrendViewerExportForm.ExportSet.AllTrends;
             }
 
             TrendViewerExportForm exportForm = new TrendViewerExportForm(exportType, exportSet,
-                m_Ctrl.TrendControl.GetArgRangeIsAll() ? TrendViewerExportForm.ExportRange.All :
-                TrendViewerExportForm.ExportRange.Selection, timeRange);
+                m_Ctrl.TrendControl.GetArgRangeIsAll() ? TrendViewerExportForm.ExportRange.ExportRangeAll :
+                TrendViewerExportForm.ExportRange.ExportRangeSelected, timeRange);
             // Cancelling the dialog returns null, which the callers treat as an aborted export.
             if (exportForm.ShowDialog(m_Ctrl) != DialogResult.OK)
             {
@@ -1342,10 +1342,10 @@ namespace Zenledor.VDEaxTndVO
 
             switch (exportType)
             {
-                case TrendViewerExportForm.ExportType.CSV:
+                case TrendViewerExportForm.ExportType.ExportTypeCSV:
                     exporter = new TrendViewerExportCSV(m_Ctrl, m_refTable);
                     break;
-                case TrendViewerExportForm.ExportType.XLS:
+                case TrendViewerExportForm.ExportType.ExportTypeXLS:
                     exporter = new TrendViewerExportExcel(m_Ctrl, m_refTable);
                     break;
             }
@@ -1412,7 +1412,7 @@ namespace Zenledor.VDEaxTndVO
                 {
                     return;
                 }
-                if (!TrendViewerExportForm.ShowFileDialog(m_Ctrl.Parent, TrendViewerExportForm.ExportType.BMP, out fileName))
+                if (!TrendViewerExportForm.ShowFileDialog(m_Ctrl.Parent, TrendViewerExportForm.ExportType.ExportTypeBMP, out fileName))
                 {
                     return;
                 }
@@ -1453,7 +1453,7 @@ namespace Zenledor.VDEaxTndVO
             string fileName = string.Empty;
             try
             {
-                TrendViewerExportBase exporter = InitExport(TrendViewerExportForm.ExportType.CSV, out fileName);
+                TrendViewerExportBase exporter = InitExport(TrendViewerExportForm.ExportType.ExportTypeCSV, out fileName);
                 if (exporter == null)
                 {
                     return;
@@ -1497,7 +1497,7 @@ namespace Zenledor.VDEaxTndVO
             string fileName = string.Empty;
             try
             {
-                TrendViewerExportBase exporter = InitExport(TrendViewerExportForm.ExportType.XLS, out fileName);
+                TrendViewerExportBase exporter = InitExport(TrendViewerExportForm.ExportType.ExportTypeXLS, out fileName);
                 if (exporter == null)
                 {
                     return;

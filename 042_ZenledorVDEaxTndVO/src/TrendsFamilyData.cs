@@ -1,17 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDECommon.CommonTypes;
 using Zenledor.VdeTndVOCommon;
-using Zenledor.VDEHierarchicalModel.AnalysisContent;
-using Zenledor.VDEHierarchicalModel.SubstationItems;
 using Zenledor.VDEFacade;
 using Zenledor.VDEAppControllers;
-using Zenledor.VDECommonOperationController;
-using Zenledor.VDEDataAnalyzeController;
-using Zenledor.VDEHierarcicalViewElements;
-using Zenledor.VDEConnectivity.SimulationIO.Types;
-using Zenledor.VDEConnectivity.SimulationIO.ExportTypes;
 
 namespace Zenledor.VDEaxTndVO
 {

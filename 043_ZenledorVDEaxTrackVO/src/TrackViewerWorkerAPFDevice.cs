@@ -61,7 +61,7 @@ namespace Zenledor.VDEaxTrackVO
 
             DataGuids.Clear();
 
-            SysaBex.IAstdDict_ParamProp paramProp = (SysaBex.IAstdDict_ParamProp)GetParamProp((uint)unit.UnitID, unit.UnitNameAbbrev, paramName);
+            SysaBex.IJalvenoDict_ParamProp paramProp = (SysaBex.IJalvenoDict_ParamProp)GetParamProp((uint)unit.UnitID, unit.UnitNameAbbrev, paramName);
 
             // No levels are set here, so every level in the stream is marked not actual.
             object paramCustomProp = GetStationaryParamCustomProp();

@@ -143,6 +143,60 @@ namespace Zenledor.VDEaxTrackVO
             }
         }
 
+        /// <summary>
+        /// Hosts the track view control in parentControl (filling it) and takes its view object;
+        /// the view object's events are forwarded to ChangedActiveChartEvent and
+        /// ChangedCurrentParameterEvent.
+        /// </summary>
+        public void CreateActiveX(Control parentControl)
+        {
+            m_ActiveX = null;
+            m_ViewObject = null;
+
+            parentControl.SuspendLayout();
+            m_ActiveX = new AxSysaBex.AxQUAVADORWrapper();
+            ((System.ComponentModel.ISupportInitialize)(m_ActiveX)).BeginInit();
+            m_ActiveX.Dock = DockStyle.Fill;
+            m_ActiveX.TabIndex = 0;
+            parentControl.Controls.Add(m_ActiveX);
+            ((System.ComponentModel.ISupportInitialize)(m_ActiveX)).EndInit();
+            parentControl.ResumeLayout(true);
+
+            m_ViewObject = (SysaBex.IJalveno_TrackViewObject)m_ActiveX.GetOcx();
+            SubscribeToViewObjectEvents();
+            bAXCreated = true;
+        }
+
+        public void DestroyActiveX()
+        {
+            if (m_ActiveX == null)
+                return;
+
+            UnsubscribeFromViewObjectEvents();
+            m_ViewObject = null;
+
+            m_ActiveX.Parent.Controls.Remove(m_ActiveX);
+            m_ActiveX.Dispose();
+            m_ActiveX = null;
+            bAXCreated = false;
+        }
+
+        private void SubscribeToViewObjectEvents()
+        {
+            _IJalveno_TrackViewObjectEvents_Event events = (_IJalveno_TrackViewObjectEvents_Event)m_ViewObject;
+            events.add_ChangedActiveChart(ChangedActiveChartEventHandler);
+            events.add_ChangedFreqUnitType(ChangedFreqUnitTypeEventHandler);
+            events.add_ChangedCurrentParameter(ChangedCurrentParameterEventHandler);
+        }
+
+        private void UnsubscribeFromViewObjectEvents()
+        {
+            _IJalveno_TrackViewObjectEvents_Event events = (_IJalveno_TrackViewObjectEvents_Event)m_ViewObject;
+            events.remove_ChangedActiveChart(ChangedActiveChartEventHandler);
+            events.remove_ChangedFreqUnitType(ChangedFreqUnitTypeEventHandler);
+            events.remove_ChangedCurrentParameter(ChangedCurrentParameterEventHandler);
+        }
+
         public event EventHandler<TrackViewEventArgs<uint>> ChangedActiveChartEvent;
         public event EventHandler<TrackViewEventArgs<int>> ChangedCurrentParameterEvent;
 
@@ -158,7 +212,7 @@ namespace Zenledor.VDEaxTrackVO
             it_Data.RemoveAll();
             it_Data.Commit();
         }
-        public void LoadData(SysaBex.IAstdDict_ParamProp paramProp, Object paramCustomProp, IAstdDict_TrackData[] trackDatas)
+        public void LoadData(SysaBex.IJalvenoDict_ParamProp paramProp, Object paramCustomProp, IAstdDict_TrackData[] trackDatas)
         {
             // Old data is always cleared, even when a null argument below then stops the load and
             // leaves the chart empty.
@@ -231,7 +285,7 @@ namespace Zenledor.VDEaxTrackVO
         protected VO_DomainObjects.IAstdDict_ParamProp GetParamProp(uint unitID, string unitName, string paramName)
         {
             CoEN_UNIT_TYPESClass unitType = new CoEN_UNIT_TYPESClass();
-            IEN_UNIT_TYPES it_unitType = (IEN_UNIT_TYPES)unitType;
+            VO_DomainObjects.IEN_UNIT_TYPES it_unitType = (VO_DomainObjects.IEN_UNIT_TYPES)unitType;
             it_unitType.OLE_SetValue(unitID);
             it_unitType.OLE_SetDescription(unitName);
 
@@ -259,7 +313,7 @@ namespace Zenledor.VDEaxTrackVO
         protected bool bAXCreated;
         protected string ViewPropFileName;
 
-        protected SysaBex.IAstd_TrackViewObject m_ViewObject;
+        protected SysaBex.IJalveno_TrackViewObject m_ViewObject;
         protected bool m_Activated;
 
         protected RefTable m_RefTable;

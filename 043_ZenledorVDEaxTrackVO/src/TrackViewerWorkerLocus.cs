@@ -127,7 +127,7 @@ namespace Zenledor.VDEaxTrackVO
             }
 
             RefTableUnit unit = m_RefTable.UnitsTables.GetUnit(trendHandlerDO.Parameter.UnitType);
-            SysaBex.IAstdDict_ParamProp paramProp = (SysaBex.IAstdDict_ParamProp)GetParamProp((uint)unit.UnitID, unit.UnitNameAbbrev, trendHandlerDO.Parameter.Name);
+            SysaBex.IJalvenoDict_ParamProp paramProp = (SysaBex.IJalvenoDict_ParamProp)GetParamProp((uint)unit.UnitID, unit.UnitNameAbbrev, trendHandlerDO.Parameter.Name);
 
             // Carries the handler's high warning and alarm levels to the chart as a serialized
             // stream.
