@@ -310,7 +310,7 @@ namespace Zenledor.Astd3DataFiles
 
                   (short)channel.Properties.OrderNumer,
                   (uint)vibroPoint.MachinePoint.Number,
-                  (uint)UnitTypes.Vibro,
+                  (uint)ChannelTypes.Vibro,
                   inspection.InspectionID,
 
                   m_FileTimeConverter.ToFileTime(((IWave)channel.Signal).MeasurementTime),
@@ -348,7 +348,7 @@ namespace Zenledor.Astd3DataFiles
 
                   (short)channel.Properties.OrderNumer,
                   (uint)vibroPoint.MachinePoint.Number,
-                  (uint)UnitTypes.Vibro,
+                  (uint)ChannelTypes.Vibro,
                   inspection.InspectionID,
 
                   m_FileTimeConverter.ToFileTime(((IEnvelope)channel.Signal).MeasurementTime),
@@ -386,7 +386,7 @@ namespace Zenledor.Astd3DataFiles
 
               (short)channel.Properties.OrderNumer,
               (uint)tachoPoint.MachinePoint.Number,
-              (uint)UnitTypes.Tacho,
+              (uint)ChannelTypes.Tacho,
               inspection.InspectionID,
 
               m_FileTimeConverter.ToFileTime(channel.MeasurementTime),
@@ -410,7 +410,7 @@ namespace Zenledor.Astd3DataFiles
 
               (short)channel.Properties.OrderNumer,
               (uint)sauPoint.MachinePoint.Number,
-              (uint)UnitTypes.SAU,
+              (uint)ChannelTypes.SAU,
               inspection.InspectionID,
 
               m_FileTimeConverter.ToFileTime(channel.MeasurementTime),
@@ -458,7 +458,7 @@ namespace Zenledor.Astd3DataFiles
 
                   (short)channel.Properties.OrderNumer,
                   (uint)vibroPoint.MachinePoint.Number,
-                  (uint)UnitTypes.Vibro,
+                  (uint)ChannelTypes.Vibro,
                   inspection.InspectionID,
 
                   m_FileTimeConverter.ToFileTime(dt),
@@ -480,7 +480,7 @@ namespace Zenledor.Astd3DataFiles
 
                   (short)channel.Properties.OrderNumer,
                   (uint)vibroPoint.MachinePoint.Number,
-                  (uint)UnitTypes.Vibro,
+                  (uint)ChannelTypes.Vibro,
                   inspection.InspectionID,
 
                   m_FileTimeConverter.ToFileTime(dt),

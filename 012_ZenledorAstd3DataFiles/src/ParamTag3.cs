@@ -1,6 +1,7 @@
 using System;
 using Zenledor.AstdFilesCommon;
 using Zenledor.DomainObjects;
+using Zenledor.ParameterCRC32;
 using Zenledor.TagConversionUtilsLib;
 
 namespace Zenledor.Astd3DataFiles

@@ -31,7 +31,7 @@ namespace Zenledor.Astd3DataFiles
         TimeArrayWithRange timesWR = m_Times[timeTag];
         // An array is used only when its validity at this index is not OK; otherwise the next
         // source is tried.
-        if (timesWR.TimeValidities[index] != ValiditiesEx.Validity_OK)
+        if (timesWR.TimeValidities[index] != (sbyte)DomainObjects.ValidityDataTypes.ValidityOK)
         {
           return DateTime.FromFileTime(timesWR.TimeValues[index]);
         }
@@ -39,7 +39,7 @@ namespace Zenledor.Astd3DataFiles
       if (m_Times.ContainsKey(CT))
       {
         TimeArrayWithRange timesWR = m_Times[CT];
-        if (timesWR.TimeValidities[index] != ValiditiesEx.Validity_OK)
+        if (timesWR.TimeValidities[index] != (sbyte)DomainObjects.ValidityDataTypes.ValidityOK)
         {
           return DateTime.FromFileTime(timesWR.TimeValues[index]);
         }

@@ -147,7 +147,7 @@ namespace Zenledor.AstdFilesCommon
 			{
 			if (tag != null)
 				{
-				Write(tag.TagID);
+				Write((ushort)tag.TagID);
 				WriteStr(tag.TagPrefix);
 				}
 			else

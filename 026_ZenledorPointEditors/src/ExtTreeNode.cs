@@ -105,6 +105,12 @@ namespace Zenledor.PointEditors
 
         public virtual object ExternalDataObject
         {
+            get
+            {
+                List<object> array = GetSelfDataObjects();
+                if (array.Count > 0) return array[0];
+                return null;
+            }
             set
             {
                 // Wraps the single object in a one-element list so the list-based setter can be

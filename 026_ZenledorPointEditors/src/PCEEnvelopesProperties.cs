@@ -1,7 +1,5 @@
 using Zenledor.PointEditors;
-using Zenledor.Controller;
 using Zenledor.DomainObjects;
-using Zenledor.DefaultConstants;
 
 namespace Zenledor.PointEditors
 {

@@ -1,9 +1,7 @@
 #region Using directives
 
 using Zenledor.PointEditors;
-using Zenledor.Controller;
 using Zenledor.DomainObjects;
-using Zenledor.DefaultConstants;
 
 #endregion
 

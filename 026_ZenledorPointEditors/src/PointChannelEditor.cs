@@ -1783,11 +1783,11 @@ namespace Zenledor.PointEditors
             #region Properties
 
             public PEChannelBoundsAndDefaultsDO BoundsAndDefaults;
-            public Zenledor.DomainObjects.PERefTItem[] UnitsDictionary;
-            public Zenledor.DomainObjects.PERefTItem[] DirectionsDictionary;
-            public Zenledor.DomainObjects.PERefTItem[] AverageTypesDictionary;
-            public Zenledor.DomainObjects.PERefTItem[] SynchTypesDictionary;
-            public Zenledor.DomainObjects.PERefTItem[] WindowTypesDictionary;
+            public PointEditors.PERefTItem[] UnitsDictionary;
+            public PointEditors.PERefTItem[] DirectionsDictionary;
+            public PointEditors.PERefTItem[] AverageTypesDictionary;
+            public PointEditors.PERefTItem[] SynchTypesDictionary;
+            public PointEditors.PERefTItem[] WindowTypesDictionary;
 
             /// <summary>
             /// These accessors return null along the chain instead of throwing. Command update
@@ -1910,7 +1910,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.Wave;
+                return (int)PointChannelEditor.ImageIndex.Wave;
             }
 
             protected override string GetText()
@@ -2322,16 +2322,16 @@ namespace Zenledor.PointEditors
                         switch (this.Channel.Properties.Direction)
                         {
                             case DirectionTypes.Horizontal:
-                                return (int)ImageIndex.AsyncChannelH;
+                                return (int)PointChannelEditor.ImageIndex.AsyncChannelH;
                             case DirectionTypes.Vertical:
-                                return (int)ImageIndex.AsyncChannelV;
+                                return (int)PointChannelEditor.ImageIndex.AsyncChannelV;
                             case DirectionTypes.Axial:
-                                return (int)ImageIndex.AsyncChannelA;
+                                return (int)PointChannelEditor.ImageIndex.AsyncChannelA;
                         }
                     }
                     else if (this.Channel.Properties.SyncroId == SyncChannelSyncroId)
                     {
-                        return (int)ImageIndex.SyncChannel;
+                        return (int)PointChannelEditor.ImageIndex.SyncChannel;
                     }
                 }
 

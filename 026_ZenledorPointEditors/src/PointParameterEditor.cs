@@ -516,8 +516,9 @@ namespace Zenledor.PointEditors
                 m_ExpandedPropertiesList.Clear();
 
                 //проверяем параметры в буфере обмена
+                // Mono answers null for an empty clipboard.
                 DataObject dataObj = (DataObject)Clipboard.GetDataObject();
-                if(dataObj.GetDataPresent(typeof(ClipboardData)))
+                if(dataObj != null && dataObj.GetDataPresent(typeof(ClipboardData)))
                 {
                     Clipboard.Clear();
                 }
@@ -2110,7 +2111,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.ByWave;
+                return (int)PointParameterEditor.ImageIndex.ByWave;
             }
 
             protected override string GetText()
@@ -2224,7 +2225,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.BySpectrum;
+                return (int)PointParameterEditor.ImageIndex.BySpectrum;
             }
 
             protected override string GetText()
@@ -2354,7 +2355,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.ByEnvelope;
+                return (int)PointParameterEditor.ImageIndex.ByEnvelope;
             }
 
             protected override string GetText()
@@ -2495,7 +2496,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.ByEnvelopeSpectrum;
+                return (int)PointParameterEditor.ImageIndex.ByEnvelopeSpectrum;
             }
 
             protected override string GetText()
@@ -2883,7 +2884,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.CalcParameter;
+                return (int)PointParameterEditor.ImageIndex.CalcParameter;
             }
 
             public PEParameterDO ParameterDO
@@ -3155,7 +3156,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.MonitoringFormula;
+                return (int)PointParameterEditor.ImageIndex.MonitoringFormula;
             }
 
             public override void ShowProperties()
@@ -3319,7 +3320,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.CalcParameter;
+                return (int)PointParameterEditor.ImageIndex.CalcParameter;
             }
 
             protected override string GetText()
@@ -3894,7 +3895,7 @@ namespace Zenledor.PointEditors
 
             protected override int GetImageIndex()
             {
-                return (int)ImageIndex.CalcParameter;
+                return (int)PointParameterEditor.ImageIndex.CalcParameter;
             }
 
             protected override string GetText()

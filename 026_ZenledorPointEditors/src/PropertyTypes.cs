@@ -378,11 +378,11 @@ namespace Zenledor.PointEditors
     /// </summary>
     internal class PCEPropertyAngle : FixedListProperty<Int32>
     {
-        private const Int32 HAngleOne = 9;
-        private const Int32 VAngleFirst = 10;
-        private const Int32 RadialD = 11;
-        private const Int32 RadialX = 15;
-        private const Int32 RadialY = 16;
+        private const Int32 HAngleOne = (Int32)DirectionTypes.ZM;
+        private const Int32 VAngleFirst = (Int32)DirectionTypes.AP;
+        private const Int32 RadialD = (Int32)DirectionTypes.Rad;
+        private const Int32 RadialX = (Int32)DirectionTypes.X;
+        private const Int32 RadialY = (Int32)DirectionTypes.Y;
 
         public PCEPropertyAngle(string nameID, string descriptionID) : base(nameID, descriptionID, new List<Int32>()) { }
         public override TypeConverter Converter

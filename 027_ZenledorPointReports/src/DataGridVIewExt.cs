@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
-using Zenledor.NetworkMonitor.Domain;
 using Zenledor.PointReports;
 using Zenledor.PointReports.Properties;
 using VisualStyles = System.Windows.Forms.VisualStyles;

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Xml;
-using Zenledor.Utils;
-using Zenledor.NetworkMonitor.Domain;
 
 namespace Zenledor.PointReports
 {
@@ -75,7 +73,7 @@ namespace Zenledor.PointReports
         /// </summary>
         public void DoSplit(PRSplitType split)
         {
-            if (split == PRSplitType.NoSplit)
+            if (split == PRSplitType.None)
             {
                 if (m_Grid2 != null)
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Zenledor.DomainObjects.RBDomain;
 using System.Windows.Forms;
 using System.Data;
 

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace Zenledor.RBDatabaseProcessor
 {

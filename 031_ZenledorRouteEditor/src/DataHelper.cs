@@ -1,6 +1,5 @@
 #region Using directives
 
-using Zenledor.RouteEditor.Data;
 
 #endregion
 

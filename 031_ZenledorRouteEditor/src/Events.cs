@@ -1,4 +1,3 @@
-using Zenledor.RouteEditor.Data;
 
 namespace Zenledor.RouteEditor
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zenledor.DomainObjects;
-using Zenledor.Common;
 
 namespace Zenledor.RouteEditor
 {

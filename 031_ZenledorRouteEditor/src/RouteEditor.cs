@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Zenledor.DomainObjects;
-using Zenledor.Common;
 using System.Drawing.Imaging;
-using Zenledor.Framework.BusinessLayer;
 
 namespace Zenledor.RouteEditor
 {

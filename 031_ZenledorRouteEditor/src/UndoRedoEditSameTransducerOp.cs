@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Zenledor.DomainObjects;
-using Zenledor.Common;
 
 namespace Zenledor.RouteEditor
 {

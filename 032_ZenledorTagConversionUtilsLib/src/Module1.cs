@@ -15,7 +15,17 @@ namespace Zenledor.TagConversionUtilsLib
 		/// <summary>
 		/// Zero is the only prefix not tied to a tag family.
 		/// </summary>
-		TagPrefixNone = 0
+		TagPrefixNone = 0,
+		DEVICE_DATA_PREFIX = TagPrefixDevice,
+		ExtendedSAUParam = TagPrefixRegime,
+		ExtendedTachoParam = TagPrefixTacho,
+		SAU_PREFIX = TagPrefixRegime,
+		SINGLE_MACHINE_TAG = TagPrefixMachine,
+		SINGLE_TACHO_CH_PARAMETER = TagPrefixTacho,
+		T = TagPrefixTacho,
+		TACHO_PREFIX = TagPrefixTacho,
+		V = TagPrefixVibro,
+		VIBRO_PREFIX = TagPrefixVibro
 	}
 
 	public enum DeviceTagIDs
@@ -43,7 +53,13 @@ namespace Zenledor.TagConversionUtilsLib
 		eMachineRegime = 26,
 		DeviceParam_AridTachoSensor1 = 208,
 		DeviceParam_AridTachoSensor2 = 209,
-		DeviceParam_AridTachoSensor3 = 210
+		DeviceParam_AridTachoSensor3 = 210,
+		DEVICE_TAG_NONE_ID = 0,
+		TIME = DateTime,
+		SAU_CH0_SPEED_ID = Freq1,
+		SAU_CH1_SPEED_ID = Freq2,
+		SAU_CH2_SPEED_ID = Freq3,
+		MOBILITY = 211
 	}
 
 	public enum ElementTagIDs
@@ -59,7 +75,13 @@ namespace Zenledor.TagConversionUtilsLib
 		tidMachineAlarmExists = 65,
 		tidMachineWorkhours = 72,
 		tidMachineRegime = 82,
-		tidMachineState = 83
+		tidMachineState = 83,
+		MachineRegime = tidMachineRegime,
+		DiscretMachine64 = tidMachineState,
+		ExtendedDiscretMachine64 = tidMachineRegime,
+		VIBROSIGNAL_RMS_GENERAL = 71,
+		VIBROSIGNAL_RMS_VIBRO_CHANNEL = 86,
+		VIBROSIGNAL_40KHZ_FILTER_MOBILITY = 77
 	}
 
 	public enum ParameterTagIDs
@@ -68,7 +90,18 @@ namespace Zenledor.TagConversionUtilsLib
 		tidParameterTime = 1,
 		tidParameterValue = 0,
 		eShapegetDataTime = 3,
-		eLastDCValue = 4
+		eLastDCValue = 4,
+		RegimeParameterTime = tidParameterTime,
+		Time = tidParameterTime,
+		TIME = tidParameterTime,
+		RegimeParameterValue = tidParameterValue,
+		tpAbsoluteVal = tidParameterValue,
+		RMS_SIGNAL = tidParameterValue,
+		tpGap = eLastDCValue,
+		Undefined = tidParameterValue,
+		Unknown = tidParameterValue,
+		VIBRO_TAG_NONE_ID = tidParameterValue,
+		undefinedParameterTagID = tidParameterValue
 	}
 
 	public enum RPGTagIDs
@@ -81,7 +114,8 @@ namespace Zenledor.TagConversionUtilsLib
 		tidCommonRalrotixState = 83,
 		tidCommonDateTime = 84,
 		eVibroRpmAuto = 86,
-		eMachineRunningState = 82
+		eMachineRunningState = 82,
+		TIME = tidCommonDateTime
 	}
 
 	public class TagConverter

@@ -7,6 +7,8 @@ namespace Zenledor.TagConversionUtilsLib
 	internal enum eCommonTagIDs
 	{
 		tidCommonRalrotixState = 83,
-		tidCommonDateTime = 84
+		tidCommonDateTime = 84,
+		eVibroRpmAuto = 86,
+		eMachineRunningState = 82
 	}
 }

@@ -8,6 +8,8 @@ namespace Zenledor.TagConversionUtilsLib
 	{
 		tidChannelValidity = 2,
 		tidParameterTime = 1,
-		tidParameterValue = 0
+		tidParameterValue = 0,
+		eShapegetDataTime = 3,
+		eLastDCValue = 4
 	}
 }

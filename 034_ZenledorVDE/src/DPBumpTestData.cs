@@ -8,14 +8,12 @@ using Zenledor.VDEConnectivity;
 using Zenledor.VDEDatabaseStructXml;
 using Zenledor.VDEHModel;
 using Zenledor.VDERealtime;
-using Vdeax;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
-using Zenledor.RefTable;
 
 namespace Zenledor.VDE
 {

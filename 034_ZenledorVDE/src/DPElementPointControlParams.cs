@@ -16,7 +16,6 @@ using Zenledor.DomainObjects;
 using Description = Zenledor.DomainObjects.Description;
 
 using Zenledor.PointEditors;
-using Zenledor.AstdGUIControls;
 using Zenledor.VDECommonGUI;
 
 namespace Zenledor.VDE

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Zenledor.AstdGUITools;
-using Zenledor.BaseGUITools;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 using Zenledor.VDEHModel;
@@ -20,7 +19,7 @@ namespace Zenledor.VDE
 	{
 		private const string LOCAL_SERVER = "localhost";
 
-		private RBDatabaseProcessor m_RBDatabaseProcessor;
+		private Zenledor.RBDatabaseProcessor.RBDatabaseProcessor m_RBDatabaseProcessor;
 
 		public DPElementPointProp()
 		{
@@ -769,7 +768,7 @@ namespace Zenledor.VDE
 				// The catalogue processor is created on first use and lives until FreeDataLoaded
 				// disposes it.
 				if (m_RBDatabaseProcessor == null)
-					m_RBDatabaseProcessor = new RBDatabaseProcessor(System.Data.SqlClient.SqlClientFactory.Instance, 
+					m_RBDatabaseProcessor = new Zenledor.RBDatabaseProcessor.RBDatabaseProcessor(System.Data.SqlClient.SqlClientFactory.Instance, 
 						@"server=(local)\VDE_SQL_SERVER;Trusted_Connection=False;User ID=sa;Password=YOUR_PASSWORD" + ";database=VDERBCatalog");
 
 				FormSearch searchForm = m_RBDatabaseProcessor.CreateSearchForm(this);

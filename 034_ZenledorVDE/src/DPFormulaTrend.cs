@@ -3,24 +3,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zenledor.VDEaxME;
-using Zenledor.VDEDataAnalyzeController;
 
 using VDETreeNode = Zenledor.VDEHModel.StructNode;
-using BearingNode = Zenledor.VDEHModel.BearingNode;
 using MachineNode = Zenledor.VDEHModel.MachineNode;
 using PointNode = Zenledor.VDEHModel.PointNode;
-using OilSampleNode = Zenledor.VDEHModel.OilSampleNode;
-using MeasPlaneNode = Zenledor.VDEHModel.MeasPlaneNode;
-using EMotorSensorDefNode = Zenledor.VDEHModel.EMotorSensorDefNode;
-using ElectricMotorNode = Zenledor.VDEHModel.ElectricMotorNode;
-using ShaftNode = Zenledor.VDEHModel.ShaftNode;
-using SchemeNode = Zenledor.VDEHModel.SchemeNode;
-using PointMeasModel = Zenledor.VDEHModel.PointMeasModel;
-using CustomPropertyValNode = Zenledor.VDEHModel.CustomPropertyValNode;
-using CollReferenceNode = Zenledor.VDEHModel.CollReferenceNode;
 using MonitoringFormulaNode = Zenledor.VDEHModel.MonitoringFormulaNode;
 
-using VDEaxME;
 using Zenledor.VDEaxTndVO;
 
 namespace Zenledor.VDE {

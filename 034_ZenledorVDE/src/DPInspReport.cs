@@ -14,7 +14,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using Zenledor.VDEAppControllers;
 
-using Zenledor.VDEConnectivity.Exceptions;
 
 
 namespace Zenledor.VDE

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Astd3DomainObjects;
 using Zenledor.VDEHModel;
 using Zenledor.VDEFacade;
 using Zenledor.AstdGUITools;

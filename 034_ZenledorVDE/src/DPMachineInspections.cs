@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Zenledor.AstdGUITools;
 using Zenledor.Astd3DataFiles;
-using Zenledor.AstdGUIFormCtls;
 using Zenledor.DomainObjects;
 using Zenledor.VDEAppControllers;
 using Zenledor.VDECommon;

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Zenledor.AstdGUITools;
 using Zenledor.VDECommon;
 using Zenledor.VDECommonGUI;
-using Zenledor.VDEDataAnalyzeController;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
 using Zenledor.DomainObjects;

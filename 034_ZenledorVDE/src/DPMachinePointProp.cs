@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Zenledor.AstdGUITools;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEGraphics;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
 using Zenledor.VDEHModel;
@@ -14,7 +13,6 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using Zenledor.VDECommonGUI;
 using Zenledor.VDEDBConfigController;
-using Zenledor.VDEDataOperationController;
 
 namespace Zenledor.VDE
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
+using Astd_MachineEditorLib = Jalveno_MachineEditorLib;
 
 using Zenledor.VDEaxME;
-using Zenledor.Activate.Resources;
 using Zenledor.VDEHModel;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;

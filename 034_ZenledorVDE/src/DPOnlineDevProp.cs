@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Zenledor.VDECommonGUI;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
-using VDE_Client.VDE.Controls;
 using Zenledor.DomainObjects;
 
 #endregion

@@ -5,7 +5,6 @@ using System.Drawing;
 using Zenledor.VDE.Properties;
 using Zenledor.VDEHModel;
 using Zenledor.VDEFacade;
-using Zenledor.AstdGUICmdController;
 using Zenledor.VDEaxTndVO;
 using Zenledor.VDERealtime;
 using Zenledor.VDETrendCorrelations;

@@ -2,20 +2,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Zenledor.AstdGUICmdController;
-using Zenledor.AstdGUICmdController.Properties;
-using Zenledor.CdmHColl;
-using Zenledor.ChannelFilter;
 using Zenledor.DomainObjects;
-using Zenledor.RequestingController;
-using GData = Zenledor.RBDataProcessor.DataTable.GridData;
 
 using Zenledor.PointReports;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
-using Zenledor.VDEHModel.Properties;
-using Zenledor.VDEReports.CommonGUI.Helpers;
-using Zenledor.VDEscheduledTasksController;
 
 using Zenledor.VDE.Properties;
 

@@ -3,11 +3,9 @@ using System.Windows.Forms;
 
 using Zenledor.DomainObjects;
 using Zenledor.VDEaxME;
-using Zenledor.VDESVO;
 using Zenledor.VDEaxSVO;
 
 using Microsoft.Win32;
-using Zenledor.VDERoutemap;
 using Zenledor.VDEFacade;
 
 namespace Zenledor.VDE

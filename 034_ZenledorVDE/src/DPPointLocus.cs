@@ -4,13 +4,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Zenledor.VDECommon.ResourcesLoaders;
 using Zenledor.VDEHModel;
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
 using Zenledor.VDEAppControllers;
 using Zenledor.VDEaxTrackVO;
-using PointChannelTabs = Zenledor.VDE.PointChannelTabs<Zenledor.VDEAppControllers.NyquistTabData>;
 
 namespace Zenledor.VDE
 {

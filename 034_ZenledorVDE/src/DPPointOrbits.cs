@@ -5,16 +5,13 @@ using System.Drawing;
 
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEAppControllers.DatabaseProcessing;
 using Zenledor.VDECompare;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
 using Zenledor.VDEaxOVO;
 using Zenledor.VDECommon;
 using Zenledor.AstdGUITools;
-using Zenledor.VDE.Forms;
 using Zenledor.VDECommonGUI;
-using Zenledor.VDECommon.Velocitron;
 
 namespace Zenledor.VDE
 {

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEAppControllers.DatabaseProcessing;
 using Zenledor.VDEHModel;
 using Zenledor.VDECommon;
 using Zenledor.VDECommonGUI;

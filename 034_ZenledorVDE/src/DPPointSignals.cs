@@ -7,16 +7,12 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
 using Zenledor.AstdGUITools;
-using Zenledor.CommonAnalysis.Controllers;
-using Zenledor.CommonAnalysis.VDECompare;
-using Zenledor.CommonAnalysis.VDEGUISvo;
 using Zenledor.VDEAppControllers;
 using Zenledor.VDECommon;
 using Zenledor.VDECommonGUI;
 using Zenledor.VDECompare;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using Zenledor.VDEGUICmdController;
 using Zenledor.VDEHModel;
 
 using Dom = Zenledor.DomainObjects;

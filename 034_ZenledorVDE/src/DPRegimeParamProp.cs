@@ -6,7 +6,8 @@ using Zenledor.VDE;
 using Zenledor.VDEHModel;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
-using Astd_MachineEditorLib;
+using Jalveno_MachineEditorLib;
+using Astd_MachineEditorLib = Jalveno_MachineEditorLib;
 using Zenledor.VDEaxME;
 
 

@@ -4,21 +4,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using Zenledor.AstdGUITools;
 
-using Zenledor.AstdGUITools.IconTools;
 using Zenledor.DomainObjects;
 using Zenledor.VDEaxOVO;
 using Zenledor.VDECommon;
-using Zenledor.VDECommonOperationController;
 using Zenledor.VDECompare;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEDataOperationController;
-using Zenledor.VDEDataAnalyzeController;
 using Zenledor.VDEFacade;
-using Zenledor.VDEFacade.VDEModeWindow;
 using Zenledor.VDEHModel;
-using Zenledor.VDEHModel.VDEModeWindow;
 using Zenledor.VDERealtime;
-using ModeWindowRealtime;
+using IMachineDataSource = Zenledor.VDE.ModeWindowRealtime.IMachineDataSource;
 
 namespace Zenledor.VDE
 {

@@ -13,7 +13,7 @@ using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
 using Zenledor.VDERealtime;
-using ModeWindowRealtime;
+using IMachineDataSource = Zenledor.VDE.ModeWindowRealtime.IMachineDataSource;
 using Zenledor.VDEaxSVO;
 
 namespace Zenledor.VDE

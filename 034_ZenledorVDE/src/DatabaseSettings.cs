@@ -5,23 +5,12 @@ using System.Text;
 using System.Windows.Forms;
 using System.Resources;
 
-using Zenledor.GUICommand;
-using Zenledor.AstdRoutines;
-using Zenledor.AstdExceptions;
-using Zenledor.CommonController;
-using Zenledor.DataTransfer;
-using Zenledor.Facade;
 using Zenledor.DomainObjects;
-using Zenledor.DTO;
 
 using Zenledor.VDEConnectivity;
 using Zenledor.VDECommon;
 using Zenledor.VDECommonGUI;
-using Zenledor.DataOperationCTL;
 using Zenledor.VDERouteMap;
-using Zenledor.DomainObjects.APILib;
-using Zenledor.Inspection;
-using Zenledor.ScheduledTasks;
 
 
 namespace Zenledor.VDE

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Zenledor.VDEHModel;
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
-using Zenledor.GlobalObjClasses;
 
 namespace Zenledor.VDE
 {

@@ -7,9 +7,6 @@ using System.Windows.Forms;
 
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
-using Zenledor.VDEFacade.Nullables;
-using Zenledor.VDEDataOperationController;
-using Zenledor.Controller;
 
 namespace Zenledor.VDE
 {

@@ -7,7 +7,6 @@ namespace Zenledor.VDE
 	using System.Windows.Forms;
 	using System.ComponentModel;
 
-	using Astra.Core;
 
 	using Zenledor.VDEFacade;
     using Zenledor.VDEConnectivity;

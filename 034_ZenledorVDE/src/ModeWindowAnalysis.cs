@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using Zenledor.Windows.Forms;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEAppControllers;
 

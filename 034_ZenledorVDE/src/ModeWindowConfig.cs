@@ -10,8 +10,6 @@ namespace Zenledor.VDE
 	using Zenledor.VDECommonGUI;
 	using Zenledor.VDEHModel;
 	using Zenledor.VDEDBConfigController;
-	using Zenledor.VDEScheduledTasksController;
-	using Zenledor.VDEDataOperationController;
 
 	internal class ModeWindowConfig : ModeWindow1DB
 	{

@@ -21,7 +21,7 @@ namespace Zenledor.VDE {
 	using Zenledor.VDECommonGUI;
 	using Zenledor.VDE.Properties;
 	
-	using SharpZipLib.Zip;
+	using ICSharpCode.SharpZipLib.Zip;
 	
 	
 	/// <summary>

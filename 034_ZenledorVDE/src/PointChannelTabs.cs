@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
+using Zenledor.VDEHModel;
 
 namespace Zenledor.VDE
 {

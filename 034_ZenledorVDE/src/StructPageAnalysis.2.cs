@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Zenledor.AstdGUITools;
-using Zenledor.AstdGUITools.RouteMap;
-using Zenledor.VDE.RouteMap;
 using Zenledor.VDEHModel;
-using Zenledor.VDERouteMapModel;
 using Zenledor.DomainObjects;
 using Zenledor.VDEAppControllers;
 namespace Zenledor.VDE

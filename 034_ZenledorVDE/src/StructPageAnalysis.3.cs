@@ -3,20 +3,14 @@ using System.Collections.Generic;
 
 using System.Windows.Forms;
 using Zenledor.AstdGUITools;
-using Zenledor.CommandControllers.DataAnalyzeCommands;
 
 using Zenledor.DomainObjects;
-using Zenledor.DomainObjects.pfs;
-using Zenledor.DomainObjects.pfs.advenced;
 
 using Zenledor.VDEAppControllers;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEConnectivity.SqlServerTask;
 using Zenledor.VDECommonGUI;
-using Zenledor.VDEDataAnalyzeController;
 using Zenledor.VDEFacade;
-using Zenledor.VDEFacade.AdministeringDataDTO;
 using Zenledor.VDEHModel;
 using Zenledor.VDERealtime;
 using Zenledor.VDETrendCorrelations;

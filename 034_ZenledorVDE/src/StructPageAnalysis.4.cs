@@ -19,25 +19,8 @@ namespace Zenledor.VDE
     /// runs it and an _Update handler that sets its visibility and enabled state from the selection
     /// and the user's rights.
     /// </summary>
-    internal class StructPageAnalysis : StructPage
+    internal partial class StructPageAnalysis : StructPage
     {
-        protected override Object CurrentDataObject
-        {
-            get
-            {
-                return base.CurrentDataObject;
-            }
-        }
-
-        DBTreeControl dbTreeControl;
-
-        /// <summary>
-        /// Access map used for export. Key: workshop ID. Value: a map from machine ID to the IDs of
-        /// extra points the user may export for that machine. Export looks up the shop first and
-        /// then the machine. Without a shop or machine entry, no extra points are offered.
-        /// </summary>
-        private Dictionary<Guid, Dictionary<Guid, Guid[]>> m_lsShopMachinePointIDs; //Ключ - Guid ID цеха, значение - словарь: ID станка - ID измерительных точек
-
         /// <summary>
         /// Builds the export selection from the node selected in the tree and writes it to a zip
         /// file. A workshop selection exports without a point dialog. Every other selection fills

@@ -7,25 +7,13 @@ namespace Zenledor.VDE
 
     using Zenledor.AstdGUITools;
     using Zenledor.DomainObjects;
-    using Zenledor.VDCommon;
-    using Zenledor.VDCommonGUI;
     using Zenledor.VDECommon;
-    using Zenledor.VDEConfigurator.ControllersLogic;
     using Zenledor.VDEConnectivity;
-    using Zenledor.VDECore;
-    using Zenledor.VDECore.DocOutlook;
     using Zenledor.VDEFacade;
     using Zenledor.VDEHModel;
     using System.IO;
     using Zenledor.VDEAppControllers;
-    using Zenledor.VDCompare;
-    using Zenledor.VDCommon.DomainObject;
-    using Zenledor.VDCommon.ExportResult;
     using System.Text;
-    using Zenledor.Miscellanea;
-    using Zenledor.VDEConfiguratorLogs;
-    using Zenledor.VDEFacade.SCM;
-    using Zenledor.VDEFacade.SCM.VDSYN;
     using Zenledor.VDECommonGUI;
 
     internal partial class StructPageAnalysis : StructPage

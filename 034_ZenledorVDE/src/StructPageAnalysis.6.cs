@@ -8,18 +8,12 @@ namespace Zenledor.VDE
     using System.Windows.Forms;
     using Zenledor.DomainObjects;
     using Zenledor.VDEAppControllers;
-    using Zenledor.VDECommonOperationController;
     using Zenledor.VDECompare;
     using Zenledor.VDEConnectivity;
-    using Zenledor.VDEControl;
     using Zenledor.VDEDatabaseStructXml;
-    using Zenledor.VDEDataOperationController;
     using Zenledor.VDEFacade;
     using Zenledor.VDEHModel;
-    using Zenledor.VDEHModel.MachineEdit;
-    using Zenledor.VDERouteMap3D;
     using Zenledor.VDETrendCorrelations;
-    using VDEReports;
 
     /// <summary>
     /// Класс страницы анализа БД в графическом исполнении

@@ -4,31 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Astd.DomainConstants;
-using VALVAREX.VDE.VDECommon;
-using VALVAREX.VDE.VDECommon.Analyze;
-using VALVAREX.VDE.VDECommon.Colors;
-using VALVAREX.VDE.VDECommon.DataAnalyze;
-using VALVAREX.VDE.VDECommon.DBCommands;
-using VALVAREX.VDE.VDECommon.DBDataOperations;
-using VALVAREX.VDE.VDECommon.DBScheme;
-using VALVAREX.VDE.VDECommon.DomainObjects;
-using VALVAREX.VDE.VDECommon.DomainObjects.Analysis;
-using VALVAREX.VDE.VDECommon.DomainObjects.Config;
-using VALVAREX.VDE.VDECommon.DomainObjects.SignalConfigLimits;
-using VALVAREX.VDE.VDECommon.DomainObjects.SignalSpectras;
-using VALVAREX.VDE.VDECommon.Exceptions;
-using VALVAREX.VDE.VDECommon.Exchange;
-using VALVAREX.VDE.VDECommon.MachineLimits;
-using VALVAREX.VDE.VDECommon.PointFaultCauses;
-using VALVAREX.VDE.VDECommon.PointLimits;
-using VALVAREX.VDE.VDECommon.PointTypeMeass;
-using VALVAREX.VDE.VDECommon.PointTypes;
-using Science.Potok;
-using Science.Utility;
-using Astd.Graphics.Domain;
-using Astd.Graphics.PointTypes;
-using VALVAREX.VDE.VDECommon.DataPageControllers.DPAniLonger;
 
 #endregion Using directives
 

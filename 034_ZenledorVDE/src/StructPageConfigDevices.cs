@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 
-using Zenledor.VDE.Main.Form;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
 using Zenledor.DomainObjects;

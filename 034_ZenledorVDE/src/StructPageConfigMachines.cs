@@ -6,9 +6,7 @@ using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
 using Zenledor.DomainObjects;
 using Zenledor.AstdGUITools;
-using Zenledor.RatingCalculation;
 using Zenledor.VDECommon;
-using Zenledor.VDERouteMap.WorksheetExporting;
 
 namespace Zenledor.VDE
 {

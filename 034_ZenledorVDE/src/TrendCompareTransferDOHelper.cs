@@ -1,4 +1,3 @@
-using Zenledor.Utilities;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;

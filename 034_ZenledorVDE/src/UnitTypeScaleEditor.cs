@@ -6,8 +6,6 @@ using System.Windows.Forms;
 
 namespace Zenledor.VDE
 {
-  using DPRtCurrentData;
-  using DPRtCurrentData.TrendViewerInstalationData;
   using AssigningErrorTypes = UnitTypeVisualizationLimits.AssigningErrorTypes;
 
   /// <summary>

@@ -6,6 +6,18 @@ namespace Zenledor.VDECommon
     public enum CacheMode
     {
         Client = 0,
-        Server
+        Server,
+        AutoClose = Server,
+        CacheRemovableDisk = Server,
+        CreateFileInCacheToSave = Server,
+        Import = Server,
+        LocalMachineTemp = Server,
+        NotUniqueCache = Server,
+        OnlyManagedDataCache = Server,
+        ServiceDataTransfer = Server,
+        Temporar = Server,
+        Temporary = Server,
+        Wav = Server,
+        WebModule = Server
     }
 }

@@ -17,7 +17,8 @@ namespace Zenledor.VDECommon
 		Samples		= 0x4,
 		HighFreq	= 0x8,
 		WrongSignalType	= 0x10,
-		NoDevice	= 0x20
+		NoDevice	= 0x20,
+		None = Compleate
 	}
 
 	public class ConfigComparer

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using Zenledor.VDECommon;
-using Zenledor.VDECommon.IODataAccess;
-using Zenledor.VDECommon.ControlClasses;
 
 namespace Zenledor.VDECompare
 {

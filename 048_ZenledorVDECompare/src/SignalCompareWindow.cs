@@ -118,6 +118,34 @@ namespace Zenledor.VDECompare
 		#endregion
 
 		/// <summary>
+		/// Creates the signal viewer inside axPanel and the loader that feeds it. Any failure is
+		/// wrapped as an Initialization error.
+		/// </summary>
+		public void		InitForm(Form mainForm, uint formNumber, uint maxCount)
+		{
+			try
+			{
+				base.InitForm(mainForm, formNumber, maxCount);
+
+				m_Worker = new SVOWorker();
+				m_Worker.CreateActiveX(axPanel);
+				m_Worker.SetupLanguage();
+				m_Worker.DisableAxDragAndDrop();
+
+				m_DataLoader = new SVODataLoader();
+				m_Worker.SetActiveSignalChangedEvent(new ASTD_SVO._IAstd_SignalViewObjectEvents_activeSignalChangedEventHandler(m_DataLoader.ActiveSignalChangedEventHandler));
+
+				m_SVO = m_Worker.ViewObject;
+
+				CreateNewSet();
+			}
+			catch (Exception excp)
+			{
+				throw new VDECCompareWindowException(excp, OperationType.Initialization);
+			}
+		}
+
+		/// <summary>
 		/// Деинициализация формы.
 		/// </summary>
 		protected override void		DeInitForm()

@@ -226,6 +226,34 @@ namespace Zenledor.VDECompare
 			m_DataSource = dataSource;
 			m_TrendsCollection = sigColl;
 		}
+		/// <summary>
+		/// Creates the trends view inside axPanel and the loader that feeds it. Any failure is
+		/// wrapped as an Initialization error.
+		/// </summary>
+		public void InitForm(Form mainForm, uint formNumber, uint maxCount)
+		{
+			try
+			{
+				base.InitForm(mainForm, formNumber, maxCount);
+
+				m_Worker = new TndVOWorker();
+				m_Worker.CreateActiveX(axPanel);
+				m_Worker.InitControl(null, null);
+				m_Worker.SetControlSettings(Font.Size);
+				m_Worker.SetOnError(new ITrendsViewXEvents_OnErrorEventHandler(TrendsView_OnError));
+				m_Worker.DisableAxDragAndDrop();
+
+				m_DataLoader = new TndVODataLoader();
+
+				m_TndVO = m_Worker.ViewObject;
+
+				CreateNewSet();
+			}
+			catch (Exception excp)
+			{
+				throw new VDECCompareWindowException(excp, OperationType.Initialization);
+			}
+		}
 		protected override void DeInitForm()
 		{
 			m_TndVO = null;

@@ -626,8 +626,8 @@ namespace Zenledor.VDECompare
             refDataHeader.Data = refDataHeaderData;
             refDataHeader.ArgTag = refHeaderData;
 
-            ASTD_TrendsView.tFamilyHeader refHeaderData1 = new ASTD_TrendsView.tFamilyHeader();
             ASTD_TrendsView.FamilyHeader refHeader1 = new ASTD_TrendsView.FamilyHeaderClass();
+            ASTD_TrendsView.tFamilyHeader refHeaderData1 = refHeader1.Data;
             SetAxString(ref refHeaderData1.fFamilyName, m_txtFamilyName);
             refHeaderData1.fFamilyID = unchecked((uint)GetNewLongId());
             SetAxString(ref refHeaderData1.fMachineName, "");

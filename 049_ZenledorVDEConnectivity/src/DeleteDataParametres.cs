@@ -38,7 +38,20 @@ namespace Zenledor.VDEConnectivity
 
         DeleteDeviceAPFPoints,
 
-        DeleteBumpTestPoints
+        DeleteBumpTestPoints,
+        MMS = Database,
+        Trend = MachineModel,
+        AllAPF = Formulas,
+        OP = Point,
+        LP = RegimeParameters,
+        BMP = OutRoutePoints,
+        LSPoint = LongSignalPoints,
+        APFPoint = DeleteDeviceAPFPoints,
+        BumpTestPoint = DeleteBumpTestPoints,
+        AllPoints = AdditionalData,
+        DeleteBumpTestPoint = DeleteBumpTestPoints,
+        DeleteDevicePoint = DeleteDeviceAPFPoints,
+        PointDateDataRange = LongSignalPoints
 	}
 
 	/// <summary>
@@ -55,6 +68,17 @@ namespace Zenledor.VDEConnectivity
 		DeleteStopWaysData		= 16,
 		DeleteDiagReportsData	= 32,
         DeleteDeviceAPFPoint = 64,
-        DeleteBumpTestPoint = 128
+        DeleteBumpTestPoint = 128,
+        AllPointOperative = DeleteLongSignalsData,
+        BumpTest = DeleteBumpTestPoint,
+        DeviceAPF = DeleteDeviceAPFPoint,
+        DiagReports = DeleteDiagReportsData,
+        DisableReceiveAPFMeasurements = DeleteDeviceAPFPoint,
+        DisableReceiveMeasurements = DeleteBumpTestPoint,
+        FastTrends = DeleteFastTrendsData,
+        InspectionHistory = DeleteInspectionsData,
+        LongSignals = DeleteLongSignalsData,
+        OrtPoints = DeleteOrtPointsData,
+        StopWays = DeleteStopWaysData
 	}
 }

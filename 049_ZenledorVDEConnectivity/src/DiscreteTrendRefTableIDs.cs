@@ -8,6 +8,8 @@ namespace Zenledor.VDEConnectivity
 		Undefined,
 		MachineRegime,
 		MachineState,
-		ChannelValidity
+		ChannelValidity,
+		MachinRegime = MachineRegime,
+		MachinState = MachineState
 	}
 }

@@ -11,6 +11,15 @@ namespace Zenledor.VDEConnectivity
         FileFamily = 0,
         Database = 1,
         ParametersGroups = 2,
-        ChannelTrends = 3
+        ChannelTrends = 3,
+        VibroChannel = ChannelTrends,
+        ParameterGroup = ParametersGroups,
+        RegimeParams = Database,
+        MachineFromFile = FileFamily,
+        CustomMachine = Database,
+        TrendsFileFilter = ParametersGroups,
+        AnalogFamily = Database,
+        CalcAnalogVibroMain = FileFamily,
+        CalcAnalogRe = ParametersGroups
     }
 }

@@ -9,5 +9,8 @@ namespace Zenledor.VDEConnectivity
         Base = 1,
         Prev = 2,
         Date = 3,
+        CurrentAndPreviousInspections = Prev,
+        CurrentAndPreviousBasicInspections = Base,
+        CurrentAndPreviousByDate = Date
     }
 }

@@ -11,5 +11,8 @@ namespace Zenledor.VDEConnectivity
         InspectionsShowModeShowAll = 1,
         InspectionsShowModeShowRunning = 2,
         InspectionsShowModeShowStopped = 4,
+        ALL = InspectionsShowModeShowAll,
+        SUPERVISOR = InspectionsShowModeShowStopped,
+        NORMAL_USER = InspectionsShowModeShowRunning
     }
 }

@@ -7,5 +7,6 @@ namespace Zenledor.VDEConnectivity
     {
         Inspection = 0,
         Alarm = 1,
+        Inspections = Inspection
     }
 }

@@ -98,7 +98,12 @@ namespace Zenledor.VDEConnectivity
         {
             AsOrbitDO,
             AsOnlineDeviceInspectionDO,
-            AsOrbitCOM_DO
+            AsOrbitCOM_DO,
+            Default = AsOrbitDO,
+            Unknown = AsOrbitDO,
+            OA20OrSCU = AsOrbitDO,
+            Device1410 = AsOnlineDeviceInspectionDO,
+            SKF1410 = AsOnlineDeviceInspectionDO
         }
     }
 

@@ -12,5 +12,6 @@ namespace Zenledor.VDEConnectivity
         Discrete = 1,
         Continuous = 2,
         TND = Continuous, DTD = Discrete, Cn = Continuous, Dn = Discrete,
+        None = Undefined
     }
 }

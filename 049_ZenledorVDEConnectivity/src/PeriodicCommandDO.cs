@@ -52,7 +52,9 @@ namespace Zenledor.VDEConnectivity
             /// </summary>
             /// <CreatedDate>24.03.2020</CreatedDate>
             /// <OR>3428-00-009.020.001</OR>
-            GetExecutingSeanceMetaData = 4
+            GetExecutingSeanceMetaData = 4,
+            Empty = Undefined,
+            GetDeviceMemoryInfoData = GetDeviceMemoryInfo
         }
 
         /// <summary>
@@ -102,7 +104,12 @@ namespace Zenledor.VDEConnectivity
             /// </summary>
             /// <CreatedDate>24.03.2020</CreatedDate>
             /// <OR>3428-00-009.020.001</OR>
-            ResumeOperation
+            ResumeOperation,
+            New = CreateOperation,
+            Continued = ResumeOperation,
+            Suspended = SuspendOperation,
+            CancelPending = DestroyOperation,
+            Started = ResetData
         }
 
         /// <summary>

@@ -7,5 +7,7 @@ namespace Zenledor.VDEConnectivity
     {
         Unknown = -1,
         GetCurrentData = 1,
+        Undefined = Unknown,
+        Care = GetCurrentData
     }
 }

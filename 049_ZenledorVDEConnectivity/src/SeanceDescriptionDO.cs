@@ -22,6 +22,8 @@ namespace Zenledor.VDEConnectivity
             Undefined   =   -1,
             Inspection  =    0,
             Trend       =    1,
+            Regular = Trend,
+            Route = Inspection
         }
         #endregion
 

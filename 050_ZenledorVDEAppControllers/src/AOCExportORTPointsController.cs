@@ -5,6 +5,7 @@ using System.IO;
 using Zenledor.Astd3DataFiles;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
+using SharpZipLib = ICSharpCode.SharpZipLib;
 
 namespace Zenledor.VDEAppControllers
 {
@@ -203,9 +204,9 @@ namespace Zenledor.VDEAppControllers
                                             emptyFile = Path.GetTempPath() + Path.GetRandomFileName();
                                             inflate(source, emptyFile);
                                             db = new Astd3VDInspectionFile();
-                                            db.Open(emptyFile, Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.ASTD3_FILE_OPEN_READ);
+                                            db.Open(emptyFile, Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
                                             string errors;
-                                            db.DumpXLS(destination, DUMP_TARGET.DUMP_TARGET_FILE, DUMP_MODE.DUMP_MODE_ASTD02_XML, out errors);
+                                            db.DumpXLS(destination, DUMP_TARGET.ALL_INSPECTIONS_ONE_FILE, DUMP_MODE.Regular, out errors);
                                         }
                                     }
                                     finally

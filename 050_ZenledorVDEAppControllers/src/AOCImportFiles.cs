@@ -15,6 +15,22 @@ namespace Zenledor.VDEAppControllers
         Exception m_OpException;
         readonly FileTransferCollection m_TransferCollection;
 
+        /// <summary>
+        /// The server-side import starts inside the constructor, with the number of files to
+        /// transfer and the kinds of data to take from them.
+        /// </summary>
+        public AOCImportFiles(ConnectionController ccontroller, System.Collections.Generic.List<string> dataFileNames, bool importInspections, bool importFastTrends, bool importDiagReports)
+            : base(ccontroller)
+        {
+            m_ImportInspections = importInspections;
+            m_ImportFastTrends = importFastTrends;
+            m_ImportDiagReports = importDiagReports;
+            m_TransferCollection = new FileTransferCollection(dataFileNames);
+
+            VDEConnectivity.IImportFiles remote = (VDEConnectivity.IImportFiles)ccontroller.RemoteType;
+            remote.ImportFiles(m_TransferCollection.TransferFilesCount, m_ImportInspections, m_ImportFastTrends, m_ImportDiagReports);
+        }
+
         #region Methods
 
         public Exception Error

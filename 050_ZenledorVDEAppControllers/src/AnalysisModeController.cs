@@ -7,7 +7,6 @@ using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
 using Zenledor.ASTDMessages;
 using Zenledor.VDEFacade;
-using Zenledor.VDECommonOperationController;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.VDEAppControllers
@@ -512,15 +511,15 @@ namespace Zenledor.VDEAppControllers
         }
  
         /// <summary>
-        /// HideProgressForm sets both dialogs to Idle, so workers do not need to know which dialog
+        /// HideProgressForm sets both dialogs to CanClose, so workers do not need to know which dialog
         /// their caller showed.
         /// </summary>
         private void HideProgressForm()
         {
             if (m_ProgressForm != null)
-                m_ProgressForm.State = OperationStateInProgressForm.Idle;
+                m_ProgressForm.State = OperationStateInProgressForm.CanClose;
             if (m_ProgressFormMarquee != null)
-                m_ProgressFormMarquee.State = OperationStateInProgressForm.Idle;
+                m_ProgressFormMarquee.State = OperationStateInProgressForm.CanClose;
         }
 		#endregion
 
@@ -1263,7 +1262,7 @@ namespace Zenledor.VDEAppControllers
                 thr.Start(values);
 
                 // ShowDialog blocks here until the dialog closes. The worker calls
-                // HideProgressForm after its work, which sets the dialog state to Idle. Join then
+                // HideProgressForm after its work, which sets the dialog state to CanClose. Join then
                 // waits for the worker to finish its remaining steps.
                 if (m_ProgressForm != null)
                     ShowProgressForm(m_ActivityName);
@@ -1787,7 +1786,7 @@ namespace Zenledor.VDEAppControllers
         public void GetMinMaxEventTime(out DateTime minEventTime, out DateTime maxEventTime)
         {
             m_ActivityName = ResourceLoaderStr.GetString("GetMinMaxEventTime");
-            // The defaults span the widest range. The remote call narrows them through ref
+            // The defaults span the widest range. The remote call narrows them through out
             // parameters, and they stay unchanged if the call fails.
             minEventTime = DateTime.MinValue;
             maxEventTime = DateTime.MaxValue;
@@ -1795,7 +1794,7 @@ namespace Zenledor.VDEAppControllers
             m_ConnController.CheckConnectionException(m_ActivityName);
             try
             {
-                m_AnalysisMode.GetMinMaxEventTime(ref minEventTime, ref maxEventTime);
+                m_AnalysisMode.GetMinMaxEventTime(out minEventTime, out maxEventTime);
             }
             catch (Exception e)
             {

@@ -6,7 +6,6 @@ using System.Globalization;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
-using Zenledor.VDECommonOperationController;
 using Zenledor.ASTDMessages;
 using System.Collections.Generic;
 
@@ -127,7 +126,7 @@ namespace Zenledor.VDEAppControllers
 			// Check correctness of file name
 			if (!FileNameValidator.Validate(destination))
 			{
-                VDException exInvalidName = new VDException(ResourceLoaderStr.GetString("ExportInspectionOperation"), MessageType.Warning, (int)DIALOG.NONE, "ExportAPFRunUpCoastDownPointsController", ResourceLoaderStr.GetString("ExportInspectionOperation_InvalidFileName"), ReportType.INSPEKTTM_QUERY);
+                VDException exInvalidName = new VDException(ResourceLoaderStr.GetString("ExportInspectionOperation"), MessageType.Warning, -1, "ExportAPFRunUpCoastDownPointsController", ResourceLoaderStr.GetString("ExportInspectionOperation_InvalidFileName"), ReportType.INSPEKTTM_QUERY);
 				throw exInvalidName;
 			}
 
@@ -156,7 +155,7 @@ namespace Zenledor.VDEAppControllers
 					}
 					catch (System.UnauthorizedAccessException e1)
 					{
-                        VDException exInvalidDest = new VDException(e1, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, (int)DIALOG.NONE, "BackupDB",
+                        VDException exInvalidDest = new VDException(e1, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, -1, "BackupDB",
                             String.Format(ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorFolderAccessMessage"), destination),
 							ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorFolderAccessReason"),
 							ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorFolderAccessRecomendation"),
@@ -183,7 +182,7 @@ namespace Zenledor.VDEAppControllers
 					}
 					catch (System.UnauthorizedAccessException e2)
 					{
-						VDException exInvalidDest = new VDException(e2, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, (int)DIALOG.NONE, "BackupDB",
+						VDException exInvalidDest = new VDException(e2, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, -1, "BackupDB",
 							String.Format(ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileMessage"), tempFile),
 							ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileReason"),
 							ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileRecomendation"),
@@ -206,7 +205,7 @@ namespace Zenledor.VDEAppControllers
 					}
 					catch (System.UnauthorizedAccessException e1)
 					{
-						VDException exInvalidDest = new VDException(e1, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, (int)DIALOG.NONE, "BackupDB",
+						VDException exInvalidDest = new VDException(e1, ResourceLoaderStr.GetString("ExportInspectionOperation_Name"), MessageType.Error, -1, "BackupDB",
 							String.Format(ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileMessage"), tempFile),
 							ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileReason"),
 							ResourceLoaderStr.GetString("ExportInspectionOperation_ErrorDeleteFileRecomendation"),
@@ -247,7 +246,7 @@ namespace Zenledor.VDEAppControllers
                 // Start working thread
                 newThread.Start();
 
-                // ShowDialog blocks this thread until the worker marks the form FINISHED, which is
+                // ShowDialog blocks this thread until the worker marks the form CanClose, which is
                 // why Join normally returns at once.
                 ShowProgressForm(m_OperationName);
 
@@ -351,7 +350,7 @@ namespace Zenledor.VDEAppControllers
 		{
 			if (m_ProgressForm != null)
 			{
-				m_ProgressForm.State = OperationStateInProgressForm.FINISHED;
+				m_ProgressForm.State = OperationStateInProgressForm.CanClose;
 			}
 		}
 		#endregion

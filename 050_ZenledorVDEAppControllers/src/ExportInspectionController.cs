@@ -225,7 +225,7 @@ namespace Zenledor.VDEAppControllers {
         waiter.Start();
 
         // ShowDialog blocks this thread in a modal loop until the worker sets the form to
-        // Completed. Join then waits for the worker to finish writing its result fields.
+        // CanClose. Join then waits for the worker to finish writing its result fields.
         ShowProgressForm(m_OperationName);
         waiter.Join();
 
@@ -295,7 +295,7 @@ namespace Zenledor.VDEAppControllers {
         m_ProgressForm.Operation = OperatioName;
         m_ProgressForm.Progress = 0;
         m_ProgressForm.Activity = "";
-        // Modal call. It returns only after the form's State is set to Completed by the worker.
+        // Modal call. It returns only after the form's State is set to CanClose by the worker.
         m_ProgressForm.ShowDialog(m_ConnectController.DialogOwner);
       }
     }
@@ -303,7 +303,7 @@ namespace Zenledor.VDEAppControllers {
     /// <summary>Hides the progress bar</summary>
     private void HideProgressForm() {
       if(m_ProgressForm != null)
-        m_ProgressForm.State = OperationStateInProgressForm.Completed;
+        m_ProgressForm.State = OperationStateInProgressForm.CanClose;
     }
 
     /// <summary>Sets the event to signal the progress is available</summary>

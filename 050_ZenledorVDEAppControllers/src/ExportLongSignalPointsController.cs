@@ -236,7 +236,7 @@ namespace Zenledor.VDEAppControllers {
           m_ProgressShownEvent.Reset();
         waiter.Start();
 
-        // ShowDialog blocks here until the worker marks the form Completed. Join then guarantees
+        // ShowDialog blocks here until the worker marks the form CanClose. Join then guarantees
         // the result and error fields are final.
         ShowProgressForm(m_OperationName);
         waiter.Join();
@@ -306,7 +306,7 @@ namespace Zenledor.VDEAppControllers {
         m_ProgressForm.Operation = OperatioName;
         m_ProgressForm.Progress = 0;
         m_ProgressForm.Activity = "";
-        // Modal call. It returns only once the worker sets State to Completed.
+        // Modal call. It returns only once the worker sets State to CanClose.
         m_ProgressForm.ShowDialog(m_ConnectController.DialogOwner);
       }
     }
@@ -314,7 +314,7 @@ namespace Zenledor.VDEAppControllers {
     /// <summary>Hides the progress bar</summary>
     private void HideProgressForm() {
       if(m_ProgressForm != null)
-        m_ProgressForm.State = OperationStateInProgressForm.Completed;
+        m_ProgressForm.State = OperationStateInProgressForm.CanClose;
     }
 
     /// <summary>Sets the event to signal the progress is available</summary>

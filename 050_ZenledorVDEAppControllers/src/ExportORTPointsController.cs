@@ -232,7 +232,7 @@ namespace Zenledor.VDEAppControllers {
           m_ProgressShownEvent.Reset();
         waiter.Start();
 
-        // The modal ShowDialog returns only after the worker sets the form to Completed. Join then
+        // The modal ShowDialog returns only after the worker sets the form to CanClose. Join then
         // makes the worker's result and error visible here.
         ShowProgressForm(m_OperationName);
         waiter.Join();
@@ -300,7 +300,7 @@ namespace Zenledor.VDEAppControllers {
         m_ProgressForm.Operation = OperatioName;
         m_ProgressForm.Progress = 0;
         m_ProgressForm.Activity = "";
-        // Modal call. It returns once the worker sets State to Completed.
+        // Modal call. It returns once the worker sets State to CanClose.
         m_ProgressForm.ShowDialog(m_ConnectController.DialogOwner);
       }
     }
@@ -308,7 +308,7 @@ namespace Zenledor.VDEAppControllers {
     /// <summary>Hides the progress bar</summary>
     private void HideProgressForm() {
       if(m_ProgressForm != null)
-        m_ProgressForm.State = OperationStateInProgressForm.Completed;
+        m_ProgressForm.State = OperationStateInProgressForm.CanClose;
     }
 
     /// <summary>Sets the event to signal the progress is available</summary>

@@ -57,8 +57,8 @@ namespace Zenledor.VDEAppControllers
         {
             if (m_ProgressForm != null)
             {
-                // Marks the window complete rather than closing it.
-                m_ProgressForm.State = OperationStateInProgressForm.OperationComplete;
+                // Lets the modal dialog close, so BeginProgress returns.
+                m_ProgressForm.State = OperationStateInProgressForm.CanClose;
             }
         }
     }

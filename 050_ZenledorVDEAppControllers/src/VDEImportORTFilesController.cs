@@ -53,8 +53,8 @@ namespace Zenledor.VDEAppControllers
         {
             if (m_ProgressForm != null)
             {
-                // Sets the complete state only; the window stays open.
-                m_ProgressForm.State = OperationStateInProgressForm.OperationComplete;
+                // Lets the modal dialog close, so BeginProgress returns.
+                m_ProgressForm.State = OperationStateInProgressForm.CanClose;
             }
         }
     }

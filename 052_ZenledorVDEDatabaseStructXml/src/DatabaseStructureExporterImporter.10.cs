@@ -8,8 +8,6 @@ using System.Xml.Schema;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEDatabaseStructXml.Exporter;
-using Zenledor.VDEDatabaseStructXml.Importer;
-using Zenledor.VDEDatabaseStructXml.Validation;
 using Zenledor.VDEFacade;
 
 #endregion

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 
-using Zenledor.Cryptography;
 using Zenledor.VDEFacade;
-using Zenledor.VDEHandler.Db;
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
 
@@ -425,8 +423,8 @@ namespace Zenledor.VDEDatabaseStructXml
             writer.WriteAttributeString("Order", plant.Properties.OrderNumer.ToString());
             // set plant name attribute
             writer.WriteAttributeString("Name", plant.Properties.Name);
-            // set plant comment attribute
-            writer.WriteAttributeString("Comment", plant.Properties.Comments);
+            // write <Comment> (read back as a child element, like the other levels)
+            writer.WriteElementString("Comment", plant.Properties.Comments);
 
             // lookup for root Divisions
             foreach (Exporter.DivisionData division in plant.Divisions.Values)

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Xml;
 
-using Zenledor.Globals;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 using Zenledor.VDEDatabaseStructXml.Exporter;

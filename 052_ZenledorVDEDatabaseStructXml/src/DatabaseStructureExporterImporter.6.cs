@@ -5,14 +5,9 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 
-using Zenledor.Common;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEConnectivityServices;
-using Zenledor.VDEConnectivityServices.SQL;
-using Zenledor.VDEDataAccess;
-using Zenledor.VDEDataAccess.SQL;
 
 using System.Xml;
 using System.Xml.Serialization;

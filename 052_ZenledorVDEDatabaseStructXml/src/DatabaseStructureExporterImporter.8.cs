@@ -5,7 +5,6 @@ using System.Xml;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using Zenledor.VDEDatabaseAccess;
 using System.Xml.Schema;
 
 namespace Zenledor.VDEDatabaseStructXml

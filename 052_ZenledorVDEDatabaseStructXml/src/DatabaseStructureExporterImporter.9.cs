@@ -5,8 +5,6 @@ using System.Xml;
 
 namespace Zenledor.VDEDatabaseStructXml {
 	public partial class DatabaseStructureExporterImporter {
-		private readonly SqlConnection m_dbConn;
-
 		#region Element Models
 
 		private void WriteElementModels(XmlWriter writer, List<Guid> elementModelIDs,

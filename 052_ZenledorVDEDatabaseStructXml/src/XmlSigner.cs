@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using System.DirectoryServices;
 using System.IO;
 using Microsoft.Win32;
 using System.Security.Permissions;

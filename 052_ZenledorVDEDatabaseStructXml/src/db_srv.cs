@@ -2,18 +2,8 @@ using System;
 using System.Text;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using agg = Zenledor.VDEConnectivity.Aggregates;
-using dec = Zenledor.DomainObjects.Declarations;
-using eos_a = Zenledor.DomainObjects.EOSRoot.Aggregates;
-using eos_ec = Zenledor.DomainObjects.EOSRoot.EventClasses;
-using ehe = Zenledor.DomainObjects.EnterpriseHierarchy;
-using eiemd = Zenledor.DomainObjects.EnterpriseIndependentModelData;
-using eie = Zenledor.DomainObjects.EnterpriseIndependentEntities;
-using vs = Zenledor.DomainObjects.Schema;
-using em_ec = Zenledor.VDEConnectivity.EventClasses;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
-using ServerAPIHelpers;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using Zenledor.VDECommonSrv;
@@ -21,7 +11,6 @@ using System.Resources;
 using System.Security.Cryptography.X509Certificates;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using Zenledor.VDECommon.Utils;
 
 namespace Zenledor.VDEDatabaseStructXml
 {

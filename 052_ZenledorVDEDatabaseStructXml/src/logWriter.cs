@@ -336,7 +336,7 @@ namespace Zenledor.VDEDatabaseStructXml
                                             DateTime.Now,
                                             String.Empty,
                                             getOperationName(ot),
-                                            logType,
+                                            (MessageType)logType,
                                             -1,
                                             ex.Source,
                                             ex.Message,

@@ -6,7 +6,6 @@ using Zenledor.DeviceDataConverters;
 using Zenledor.DeviceDataConverters1410Adapter;
 using Zenledor.OnlineDevices;
 using Zenledor.VDEConnectivity;
-using Zenledor.Astd3InspectionRouteFile;
 
 namespace Zenledor.DeviceDataConverters1410
 {

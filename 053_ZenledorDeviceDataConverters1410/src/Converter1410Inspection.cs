@@ -7,7 +7,6 @@ using Zenledor.DeviceDataConverters1410Adapter;
 using Zenledor.DomainObjects;
 using Zenledor.OnlineDevices;
 using Zenledor.VDEConnectivity;
-using Zenledor.Astd3InspectionRouteFile;
 
 namespace Zenledor.DeviceDataConverters1410
 {

@@ -7,7 +7,6 @@ using Zenledor.DomainObjects;
 using Zenledor.OnlineDevices;
 using Zenledor.VDEConnectivity;
 using System.Xml;
-using Zenledor.Astd3InspectionRouteFile;
 
 namespace Zenledor.DeviceDataConverters1410
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using TCS.TCL.CommunicationsBusTypes;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.DeviceDataConverters;
@@ -245,13 +244,13 @@ namespace Zenledor.DeviceDataConverters1410Adapter
         private string GetVibroPointCode(uint pointIndex)
         {
             string stPointCode = null;
-            m_ConverterConfig.GetVibroPointCode(pointIndex, ref stPointCode);
+            m_ConverterConfig.GetVibroPointCode(pointIndex, out stPointCode);
             return stPointCode;
         }
         private string GetTachoPointName(uint pointIndex)
         {
             string stTachoPointName = null;
-            m_ConverterConfig.GetTachoPointName(pointIndex, ref stTachoPointName);
+            m_ConverterConfig.GetTachoPointName(pointIndex, out stTachoPointName);
             return stTachoPointName;
         }
         /// <summary>

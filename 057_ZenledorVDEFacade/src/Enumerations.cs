@@ -80,7 +80,9 @@ namespace Zenledor.VDEFacade
         rtFatal = ALL,
         rtInformation = MSG_BOX,
         rtLocal = EVENT_LOG,
-        rtRemote = MSG_BOX
+        rtRemote = MSG_BOX,
+        rptNone = NoReport,
+        technologist = MSG_BOX
     }
 
     /// <summary>
@@ -155,7 +157,11 @@ namespace Zenledor.VDEFacade
         ImportDatabase,
         ImportMachineModels,
         ImportElementModels,
-        ImportPortableDevices
+        ImportPortableDevices,
+        Database = ImportDatabase,
+        ElementModels = ImportElementModels,
+        MachineModels = ImportMachineModels,
+        PDModels = ImportPortableDevices
     }
 
     /// <summary>
@@ -174,7 +180,11 @@ namespace Zenledor.VDEFacade
         Portable = PortableDeviceSource, Online = OnlineDeviceSource, Workshop = WorkshopDeviceSource,
         External = ExternalSoftwareSource, Import = FileSource,
         CollectorDevice = 0x20,
-        MachinePoints = 0x40
+        MachinePoints = 0x40,
+        ShopMonitor = WorkshopDeviceSource, Imported = FileSource,
+        ActualFile = FileSource,
+        OnlineVibro = OnlineDeviceSource,
+        TachoAU = WorkshopDeviceSource
     }
 
 }

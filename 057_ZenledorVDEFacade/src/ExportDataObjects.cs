@@ -65,7 +65,8 @@ namespace Zenledor.VDEFacade
 		/// PortableDevices
 		/// </summary>
 		[Description("PortableDevices")]
-		ExportPortableDevices
+		ExportPortableDevices,
+		WholeDatabase = ExportDatabase
 	}
 	
 	/// <summary>
@@ -91,7 +92,11 @@ namespace Zenledor.VDEFacade
 		MSExcel,
 		SDFNObinary = vdeDat,
 		SDFNObinary3_0 = vdeDatZipped,
-		ConvertedASTD02_ASTD03 = MSExcel
+		ConvertedASTD02_ASTD03 = MSExcel,
+		Astd3File = vdeDat,
+		BinaryFormat = vdeDat,
+		MIW = vdeDat,
+		VibroInfo = vdeDat
 	}
 	
 	/// <summary>
@@ -111,7 +116,12 @@ namespace Zenledor.VDEFacade
 		/// <summary>
 		/// range
 		/// </summary>
-		Range
+		Range,
+		AllRange = Latest,
+		AllFileRange = All,
+		SelectedRange = Range,
+		CreationDefault = All,
+		AllMachineDeviceAPFMeasurements = All
 	}
 	/// <summary>
 	/// Options for saving data in different files
@@ -133,6 +143,9 @@ namespace Zenledor.VDEFacade
 		allInspOfMachinePerFile,
 		SingleFile = allInOneFile,
 		StoreToSingleFile = allInOneFile,
-		Zipped = allInOneFile
+		Zipped = allInOneFile,
+		InOneFile = allInOneFile,
+		InFilesPerMachine = allInspOfMachinePerFile,
+		InAllFiles = oneInspOfMachinePerFile
 	}
 }

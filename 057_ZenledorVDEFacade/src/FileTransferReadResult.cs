@@ -16,6 +16,8 @@ namespace Zenledor.VDEFacade
 		/// <summary>
 		/// The transfer is complete and no further reads should be made.
 		/// </summary>
-		DataBeOver
+		DataBeOver,
+		TransferReadReceivedLast = DataBeOver,
+		TransferReadReceivedNotLast = MustContinue
 	}
 }

@@ -58,7 +58,8 @@ namespace Zenledor.VDEFacade
 		Unknown = SIMPLE,
 		WITH_EXCEPTION_INFO = DETAILED,
 		dtNone = SIMPLE,
-		normal = DETAILED
+		normal = DETAILED,
+		dtLastInStack = SIMPLE
 	}
 
 	/// <summary>

@@ -58,7 +58,7 @@ namespace Zenledor.VDERealtime
 
         public bool WrongConfig
         {
-            get { return m_ConfigDiffs != RTConfigDiffs.NoDifferences; }
+            get { return m_ConfigDiffs != RTConfigDiffs.Compleate; }
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Zenledor.VDERealtime
         /// </summary>
         public virtual void RemoveDeviceConfig()
         {
-            m_ConfigDiffs = RTConfigDiffs.NoDifferences;
+            m_ConfigDiffs = RTConfigDiffs.Compleate;
             m_DeviceNode = default(D);
         }
 
@@ -142,7 +142,7 @@ namespace Zenledor.VDERealtime
         {
             // Starts from NoDifferences so that a null programmed node, or a combination not
             // handled below, counts as matching.
-            m_ConfigDiffs = RTConfigDiffs.NoDifferences;
+            m_ConfigDiffs = RTConfigDiffs.Compleate;
             if (m_ProgrammNode != null)
             {
                 if (m_DeviceNode != null)
@@ -212,7 +212,7 @@ namespace Zenledor.VDERealtime
 
         protected override void CompareConfigs()
         {
-            m_ConfigDiffs = RTConfigDiffs.NoDifferences;
+            m_ConfigDiffs = RTConfigDiffs.Compleate;
             if (m_ProgrammNode != null)
             {
                 if (m_DeviceNode != null)

@@ -12,50 +12,6 @@ using System.IO;
 
 namespace Zenledor.VDERealtime
 {
-    #region EventArgs
-
-    public class RTMachineConnectionStateArgs : EventArgs
-    {
-        public RTMachineConnectionStateArgs(RTMachineConnectionStates state)
-        {
-            this.State = state;
-        }
-
-        public readonly RTMachineConnectionStates State;
-    }
-
-    public class RTMachineRegimeStateArgs : EventArgs
-    {
-        public RTMachineRegimeStateArgs(RTMachineRegimeStates state)
-        {
-            this.State = state;
-        }
-
-        public readonly RTMachineRegimeStates State;
-    }
-
-    public class RTMachineRegimeArgs : EventArgs
-    {
-        public RTMachineRegimeArgs(MachineRegimeTypes regime)
-        {
-            this.Regime = regime;
-        }
-
-        public readonly MachineRegimeTypes Regime;
-    }
-
-    public class RTMachineStateArgs : EventArgs
-    {
-        public RTMachineStateArgs(MachineStateTypes state)
-        {
-            this.State = state;
-        }
-
-        public readonly MachineStateTypes State;
-    }
-
-    #endregion EventArgs
-
     /// <summary>
     /// Представляет тип данных "машинный отсек" на реврмени
     /// </summary>
@@ -205,7 +161,7 @@ namespace Zenledor.VDERealtime
             // inspections; this same filter is used when saving and when checking for unsaved
             // items.
             foreach (var value in this.m_OnlineDevices.Values)
-                foreach (var item in value.GetOrbitDataItemsWhere(x => (x.OrbitChecked || x.SignalChecked) && x.OrbitsData.SuccessorType.Equals(OrbitDO.ConversionTypes.RawToAnalyzerConv)))
+                foreach (var item in value.GetOrbitDataItemsWhere(x => (x.OrbitChecked || x.SignalChecked) && x.OrbitsData.SuccessorType.Equals(OrbitDO.ConversionTypes.AsOrbitCOM_DO)))
                     orbits.Add(item);
             return orbits;
         }
@@ -213,7 +169,7 @@ namespace Zenledor.VDERealtime
         public bool ContainsNotSavedInspections()
         {
             foreach (var value in this.m_OnlineDevices.Values)
-                foreach (var item in value.GetOrbitDataItemsWhere(x => (x.OrbitChecked || x.SignalChecked) && x.OrbitsData.SuccessorType.Equals(OrbitDO.ConversionTypes.RawToAnalyzerConv)))
+                foreach (var item in value.GetOrbitDataItemsWhere(x => (x.OrbitChecked || x.SignalChecked) && x.OrbitsData.SuccessorType.Equals(OrbitDO.ConversionTypes.AsOrbitCOM_DO)))
                 {
                     if (!m_SavedInspections.ContainsKey(value.DeviceNode.Identifier))
                         return true;
@@ -228,7 +184,7 @@ namespace Zenledor.VDERealtime
             Dictionary<Guid, Dictionary<OrbitDataItem, bool>> orbitDataItemsToSave = new Dictionary<Guid, Dictionary<OrbitDataItem, bool>>();
             foreach (var value in this.m_OnlineDevices.Values)
             {
-                foreach (var item in value.GetOrbitDataItemsWhere(x => (x.OrbitChecked || x.SignalChecked) && x.OrbitsData.SuccessorType.Equals(OrbitDO.ConversionTypes.RawToAnalyzerConv)))
+                foreach (var item in value.GetOrbitDataItemsWhere(x => (x.OrbitChecked || x.SignalChecked) && x.OrbitsData.SuccessorType.Equals(OrbitDO.ConversionTypes.AsOrbitCOM_DO)))
                 {
                     if (!this.m_SavedInspections.ContainsKey(value.DeviceNode.Identifier))
                         this.m_SavedInspections.Add(value.DeviceNode.Identifier, new List<DateTime>());
@@ -908,7 +864,7 @@ namespace Zenledor.VDERealtime
             // overwrites the whole file on every save.
             if (!File.Exists(m_DataCacheFileName))
             {
-                FileCache dataCache = new FileCache(CacheMode.AutoDelete);
+                FileCache dataCache = new FileCache(CacheMode.Client);
                 m_DataCacheFileName = dataCache.GetTempFileNameInCache;
             }
 
@@ -1311,7 +1267,7 @@ namespace Zenledor.VDERealtime
                 if (paramsED.ContainsKey(deviceProperties.Identifier))
                 {
                     //состояние работы виброустройства
-                    this.RTRegimeState = paramsED[deviceProperties.Identifier].DeviceRegime;
+                    this.RTRegimeState = (RTMachineRegimeStates)paramsED[deviceProperties.Identifier].DeviceRegime;
 
                     // The executing-seance check is made only once per Running period:
                     // m_IsSeanceTested is cleared below whenever the regime leaves Running, or
@@ -1364,7 +1320,7 @@ namespace Zenledor.VDERealtime
                         && m_SeanceSupportedByDefault
                         && !m_SeanceSupportedByOnlineTest
                         && this.RTRegimeState.Equals(RTMachineRegimeStates.Running))
-                        paramsEDItem.setVibroProtection(-1);
+                        ((IAstdDevParamsED_DO)paramsEDItem).setVibroProtection(-1);
                     //-----------
                     //данные по работе виброустройства
                     rtDeviceNode.OnParamsEDChanged(paramsEDItem);

@@ -274,7 +274,7 @@ namespace Zenledor.VDERealtime
             // is taken from the cache. Later saves overwrite the same file.
             if (!File.Exists(m_TrendFamilyDataCacheFileName))
             {
-                FileCache cache = new FileCache(CacheMode.Temp);
+                FileCache cache = new FileCache(CacheMode.Client);
 
                 m_TrendFamilyDataCacheFileName = cache.GetTempFileNameInCache;
             }
@@ -743,10 +743,10 @@ namespace Zenledor.VDERealtime
             // The handler is detached before the delete request is sent, so results from the
             // removed command are no longer processed.
             this.RTClientDispatcher.OnResultsReceived -= new EventHandler<RealTimeClientDispatcher.ValidResultKeysEventArgs>(OnPeriodicResult);
-            // A copy of the command is marked NeedToDelete and sent to the dispatcher, which
+            // A copy of the command is marked DestroyOperation and sent to the dispatcher, which
             // removes the running operation.
             PeriodicCommandDO c = PeriodicCommandDO.CreateNewCommandFrom(m_GetDeviceFileMetaDataCommand);
-            c.OperationStatus = PeriodicCommandDO.OperationStatuses.NeedToDelete;
+            c.OperationStatus = PeriodicCommandDO.OperationStatuses.DestroyOperation;
             this.RTClientDispatcher.CreateOrModifyOperation(c);
             m_GetDeviceFileMetaDataCommand = null;
         }
@@ -789,15 +789,15 @@ namespace Zenledor.VDERealtime
         // Фабрика регулярной команды
         PeriodicCommandDO FactoryCommand()
         {
-            PeriodicCommandDO ret = new PeriodicCommandDO(PeriodicCommandDO.OperationTypes.GetData);
-            ret.OperationStatus = PeriodicCommandDO.OperationStatuses.NeedToExecute;
+            PeriodicCommandDO ret = new PeriodicCommandDO(PeriodicCommandDO.OperationTypes.GetDeviceFileMetaData);
+            ret.OperationStatus = PeriodicCommandDO.OperationStatuses.CreateOperation;
             // An IterationCount of -1 with a 3000 ms period makes the command poll every 3 seconds
             // until it is deleted.
             ret.IterationCount = -1;
             ret.ExecutingPeriod = 3000;
             List<SeanceDescriptionDO.InspectionDataTypes> types = new List<SeanceDescriptionDO.InspectionDataTypes>();
-            types.Add(SeanceDescriptionDO.InspectionDataTypes.WavBuffers);
-            // The query asks only for WavBuffers files of the session that belongs to this device
+            types.Add(SeanceDescriptionDO.InspectionDataTypes.Inspection);
+            // The query asks only for inspection (wave buffer) files of the session that belongs to this device
             // and the parent machine's system.
             DeviceFileMetaDataQueryDO data = new DeviceFileMetaDataQueryDO(types, this.DeviceNode.DeviceProperties.Identifier, m_ParentMachine.GetSystemIdForSeance());
             ret.OperationData = data;
@@ -853,7 +853,7 @@ namespace Zenledor.VDERealtime
                 // received config to every remaining channel.
                 if (configurationOk)
                 {
-                    configurationOk = channel.ConfigDiffs == RTConfigDiffs.Compare;
+                    configurationOk = channel.ConfigDiffs == RTConfigDiffs.Compleate;
                 }
             }
             return configurationOk;
@@ -875,7 +875,7 @@ namespace Zenledor.VDERealtime
 
                 if (configurationOk)
                 {
-                    configurationOk = channel.ConfigDiffs == RTConfigDiffs.Compare;
+                    configurationOk = channel.ConfigDiffs == RTConfigDiffs.Compleate;
                 }
             }
             return configurationOk;
@@ -923,10 +923,10 @@ namespace Zenledor.VDERealtime
         {
             switch (state)
             {
-                case RTOnlineDeviceRegimeStates.Idle:
+                case RTOnlineDeviceRegimeStates.Stopped:
                     this.m_OrbitsFromDeviceStorage.Clear();
                     break;
-                case RTOnlineDeviceRegimeStates.SeanceActive:
+                case RTOnlineDeviceRegimeStates.Running:
                     this.m_OrbitsFromDeviceStorage.Clear();
                     // The cache is cleared before the new session key is stored, so orbits from an
                     // older session never mix with the new one.

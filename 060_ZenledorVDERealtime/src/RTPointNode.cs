@@ -757,7 +757,7 @@ namespace Zenledor.VDERealtime
             {
                 if (pair.Key == this.Device.DeviceNode.Identifier)
                 {
-                    List<IShaftCLED_DO> shaftCLED = pair.Value.DataOfCenterLines;
+                    List<ShaftCLED_DO> shaftCLED = pair.Value.DataOfCenterLines;
                     foreach (IShaftCLED_DO obj in shaftCLED)
                     {
                         if (IsVibroChannelIndexOk(obj))

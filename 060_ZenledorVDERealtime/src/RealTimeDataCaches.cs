@@ -1360,7 +1360,7 @@ namespace Zenledor.VDERealtime
       {
          // Packets received outside the Work regime are ignored entirely, and no trends are
          // updated.
-         if (!e.paramsED.DeviceRegime.Equals(VDECommonInterface.RTOnlineDeviceRegimeStates.Work))
+         if (!e.paramsED.DeviceRegime.Equals(VDECommonInterface.RTOnlineDeviceRegimeStates.Running))
          {
             return;
          }

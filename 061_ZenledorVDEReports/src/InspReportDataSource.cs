@@ -598,15 +598,15 @@ namespace Zenledor.VDEReports
 
                 switch (m_filter.IncrementType)
                 {
-                    case InspRepIncrementType.SpecificIncrement:
+                    case InspRepIncrementType.Date:
                         incrementPrefix += ResourceLoaderStr.GetString("IDS_PARAMREPORT_INCREMENTDATE2").ToLower() +
                                           " <B>" + CommonRoutines.DateTimeToString(m_filter.IncrementDate) + "</B>";
                         break;
-                    case InspRepIncrementType.BaseWorkDay:
+                    case InspRepIncrementType.Base:
                         incrementPrefix += ResourceLoaderStr.GetString("IDS_PARAMREPORT_INCREMENTBASE").ToLower() +
                                         " <B>" + CommonRoutines.DateTimeToString(machinesData.IncrementDate) + "</B>";
                         break;
-                    case InspRepIncrementType.PreviousInspection:
+                    case InspRepIncrementType.Prev:
                         incrementPrefix += ResourceLoaderStr.GetString("IDS_PARAMREPORT_INCREMENTPREV").ToLower();
                         break;
                 }

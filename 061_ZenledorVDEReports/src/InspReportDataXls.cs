@@ -486,15 +486,15 @@ namespace Zenledor.VDEReports
                     string sIncrement = (m_filter.IncrementType != InspRepIncrementType.None) && m_filter.IncrementDate != DateTime.MinValue ? " " + ResourceLoaderStr.GetString("IDS_PARAMREPORT_INCREMENT") + " " : "";
                     switch (m_filter.IncrementType)
                     {
-                        case InspRepIncrementType.SetDate:
+                        case InspRepIncrementType.Date:
                             sIncrement += ResourceLoaderStr.GetString("IDS_PARAMREPORT_INCREMENTDATE2").ToLower() + 
                                           " <B>" + CommonRoutines.DateTimeToString(m_filter.IncrementDate) + "</B>";
                             break;
-                        case InspRepIncrementType.Baseline:
+                        case InspRepIncrementType.Base:
                             sIncrement += ResourceLoaderStr.GetString("IDS_PARAMREPORT_INCREMENTBASE").ToLower() + 
                                           " <B>" + CommonRoutines.DateTimeToString(machineDO.IncrementDate) + "</B>";
                             break;
-                        case InspRepIncrementType.Previous:
+                        case InspRepIncrementType.Prev:
                             sIncrement += ResourceLoaderStr.GetString("IDS_PARAMREPORT_INCREMENTPREV").ToLower();
                             break;
                     }

@@ -8,10 +8,9 @@ using System.IO;
 using System.Threading;
 using System.Xml;
 using Zenledor.VDEFacade;
-using SharpZipLib.Zip;
-using SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Core;
 using Zenledor.VDECommon;
-using DomainObjects.General;
 
 namespace Zenledor.VDESrv
 {

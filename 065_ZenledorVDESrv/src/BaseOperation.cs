@@ -4,7 +4,6 @@ using System.Threading;
 using Zenledor.VDECommon;
 using System.Data.SqlClient;
 using Zenledor.VDFObjects;
-using Zenledor.VDEDataConverters;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDESrv.RT;

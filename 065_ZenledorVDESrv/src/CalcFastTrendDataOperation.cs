@@ -15,6 +15,7 @@ using Zenledor.Astd3DataFiles;
 using Astd3DataFileLib;
 using Zenledor.TagConversionUtilsLib;
 using Zenledor.AstdFilesCommon;
+using TrendTypes = Zenledor.Astd3DataFiles.TrendTypes;
 
 namespace Zenledor.VDESrv
 {

@@ -8,7 +8,6 @@ using VdeMathLib;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommon;
 using Zenledor.VDEFacade;
-using Zenledor.VDEFacade.Operations;
 using Zenledor.VDEScripting;
 
 namespace Zenledor.VDESrv

@@ -10,7 +10,6 @@ using System.Data.SqlClient;
 using Zenledor.DomainObjects;
 
 using Zenledor.VDECommon;
-using Zenledor.VDECommon.DatabaseObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEScripting;
 

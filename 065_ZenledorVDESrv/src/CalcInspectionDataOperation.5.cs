@@ -4,14 +4,11 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using Zenledor.DomainObjects;
-using Zenledor.DatabaseProcessor;
-using Zenledor.IO;
 using Zenledor.VDEFacade;
 using Zenledor.VdeMath;
 using System.Collections;
-using Zenledor.Astd.OnlineSystem.Base;
 using Zenledor.VDESrv.CalcInspectionDataOperationNameSpace;
-using Zenledor.Utils.GuidUtils;
+using ValueUnits = Zenledor.DomainObjects.UnitTypes;
 
 namespace Zenledor.VDESrv
 {

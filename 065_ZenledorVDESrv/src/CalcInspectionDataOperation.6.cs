@@ -14,17 +14,14 @@ using Zenledor.VdeMath;
 
 using Zenledor.VDEScripting;
 using Zenledor.VDECommon;
-using Zenledor.VDECommon.Tags;
-using Zenledor.VDECommon.TagValues;
 
 using Formulas = Zenledor.VDECommon.Formulas;
 
 using Zenledor.VDEDataArrayFilesManager;
 
 using Zenledor.VDEFacade;
-using Zenledor.AstdStreamConverter;
 using Zenledor.VDEConnectivity;
-using TagConversionUtilsLib;
+using Zenledor.TagConversionUtilsLib;
 
 #endregion
 

@@ -4,20 +4,16 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Text;
 
-using AstdFilesCommon;
+using Zenledor.AstdFilesCommon;
 
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDECommon;
 using Zenledor.VDEFacade;
-using Zenledor.VDEDataConverters;
 using Zenledor.VDESrv.CalcInspectionDataOperationNameSpace;
 using Zenledor.VDESrv.FormulasNS;
-using Zenledor.VDEFacade.DataObjects;
-using Zenledor.VDE.ScriptEngine.Shared;
 using Zenledor.VDESrv;
 
-using VDEScripting;
 
 // ===============================================================================================
 namespace Zenledor.VDESrv
@@ -580,7 +576,7 @@ namespace Zenledor.VDESrv
             List<Guid> machineEventsIDs = new List<Guid>();
             //SortedList<machineID, List<machineEventID>>
             SortedDictionary<Guid, List<Guid>> machineEventIDsInMachines = new SortedDictionary<Guid, List<Guid>>();
-            m_sqlSelectInspectionEvents.Parameters["TypeEventID"].Value = (int)EventTypes.EV_InspectionEnd;
+            m_sqlSelectInspectionEvents.Parameters["TypeEventID"].Value = (int)MachineEventTypes.Inspection;
             using (SqlDataReader dr = m_sqlSelectInspectionEvents.ExecuteReader())
             {
                 Guid machineID = Guid.Empty;

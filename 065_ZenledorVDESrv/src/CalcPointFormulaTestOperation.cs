@@ -46,7 +46,7 @@ namespace Zenledor.VDESrv
             this.m_ActivityName = this.m_OperationName;
 
             this.m_OperationAction = OperationActionType.DataRead;
-            this.m_CurrentHandler.RequestedBlockState = Handlers.BlockState.BlockForRead;
+            this.m_CurrentHandler.RequestedBlockState = BlockState.BlockForRead;
             this.m_CurrentHandler.Rights = ReqRights.R;
             this.m_UseSQL = true;
 

@@ -22,7 +22,7 @@ namespace Zenledor.VDESrv
             this.m_ActivityName = this.m_OperationName;
 
             this.m_OperationAction = OperationActionType.DataRead;
-            this.m_CurrentHandler.RequestedBlockState = Handlers.BlockState.BlockNone;
+            this.m_CurrentHandler.RequestedBlockState = BlockState.BlockNone;
             this.m_CurrentHandler.Rights = ReqRights.R;
             this.m_UseSQL = false;
 

@@ -4,7 +4,6 @@ using System.Resources;
 using Zenledor.VDEFacade;
 
 
-using Zenledor.VDESrv.ServiceFiles;
 using System.Diagnostics;
 using System.ComponentModel;
 

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Resources;
 
 using Zenledor.VDEFacade;
-using Zenledor.VDESrv.ServiceFiles;
 using System.Collections.Generic;
 
 

@@ -3,12 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
-using VDF.Objects;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
-using Zenledor.VDEFacade.DbFacade;
-using Zenledor.VDEObjects;
-using Zenledor.VDEObjects.Manager;
 using System.Data.SqlClient;
 using Zenledor.VDECommon;
 using System.IO;
@@ -16,11 +12,10 @@ using System.Xml;
 using System.Data;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDECommonSrv;
-using Zenledor.VDEDataConverters.XML;
-using Zenledor.VDEDataConverters.XMLSchemas;
 using Zenledor.VDESrv.RT.Cache;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using Timer = System.Threading.Timer;
+using SharpZipLib = ICSharpCode.SharpZipLib;
 
 namespace Zenledor.VDESrv
 {

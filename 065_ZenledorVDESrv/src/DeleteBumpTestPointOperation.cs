@@ -28,7 +28,7 @@ namespace Zenledor.VDESrv
             this.m_PointID = pointID;
 
             this.m_OperationAction = OperationActionType.StructWrite;
-            this.m_CurrentHandler.RequestedBlockState = Handlers.BlockState.BlockForStructWrite;
+            this.m_CurrentHandler.RequestedBlockState = BlockState.BlockForStructWrite;
             this.m_CurrentHandler.Rights = ReqRights.E;
             this.m_CurrentHandler.OperationWriteEventLog = OperationWriteEventLogType.WriteAll;
             this.m_UseSQL = true;

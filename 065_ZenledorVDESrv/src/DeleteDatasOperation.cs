@@ -1,7 +1,6 @@
 namespace Zenledor.VDESrv {
     using System;
     using System.Text;
-    using Zenledor.DBToolFacade;
     using System.Data;
     using System.Data.SqlClient;
 
@@ -181,8 +180,8 @@ namespace Zenledor.VDESrv {
 
             m_OperationAction = OperationActionType.DataWrite;
             
-            m_CurrentHandler.RequestedBlockState = VDEScripting.BlockState.BlockForWrite;
-            m_CurrentHandler.Rights = VDEScripting.ReqRights.W; 
+            m_CurrentHandler.RequestedBlockState = BlockState.BlockForWrite;
+            m_CurrentHandler.Rights = ReqRights.W; 
             m_CurrentHandler.OperationWriteEventLog = OperationWriteEventLogType.WriteAll;
             m_UseSQL = true;
         }

@@ -759,24 +759,24 @@ namespace Zenledor.VDESrv
             string inEventTypes = string.Empty;
             if ((m_DeleteMode & DeleteDataModes.InspectionHistory) != 0)
             {
-                inEventTypes += ((int)MachineEvent.EventType.Inspection).ToString() + ",";
+                inEventTypes += ((int)MachineEventTypes.Inspection).ToString() + ",";
             }
             if ((m_DeleteMode & DeleteDataModes.LongSignals) != 0)
             {
-                inEventTypes += ((int)MachineEvent.EventType.LongSignalsData).ToString() + ",";
+                inEventTypes += ((int)MachineEventTypes.LongSignalsData).ToString() + ",";
             }
             if ((m_DeleteMode & DeleteDataModes.DeviceAPF) != 0)
             {
-                inEventTypes += ((int)MachineEvent.EventType.StopWaysChartData).ToString() + ",";
-                inEventTypes += ((int)MachineEvent.EventType.StopWaysCurveData).ToString() + ",";
+                inEventTypes += ((int)MachineEventTypes.StopWaysChartData).ToString() + ",";
+                inEventTypes += ((int)MachineEventTypes.StopWaysCurveData).ToString() + ",";
             }
             if ((m_DeleteMode & DeleteDataModes.BumpTest) != 0)
             {
-                inEventTypes += ((int)MachineEvent.EventType.FastTrend).ToString() + ",";
+                inEventTypes += ((int)MachineEventTypes.FastTrend).ToString() + ",";
             }
             if ((m_DeleteMode & DeleteDataModes.OrtPoints) != 0)
             {
-                inEventTypes += ((int)MachineEvent.EventType.OpShortTermData).ToString() + ",";
+                inEventTypes += ((int)MachineEventTypes.OpShortTermData).ToString() + ",";
             }
             // вырезаем последнюю запятую
             if (!string.IsNullOrEmpty(inEventTypes))

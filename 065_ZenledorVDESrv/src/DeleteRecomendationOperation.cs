@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Text;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
-using VDE2Structures;
 
 namespace Zenledor.VDESrv
 {

@@ -3,10 +3,7 @@ using System.ComponentModel.Design;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
-using Zenledor.VDEOnlineDev.CommonData;
 using Zenledor.VDESrv.TrendsBBFile;
-using Zenledor.AstdFilesCommon.Exceptions;
-using Zenledor.AstdFilesCommon.CustomResourceAccess;
 
 namespace Zenledor.VDESrv
 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Security;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;

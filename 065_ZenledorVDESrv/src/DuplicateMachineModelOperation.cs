@@ -1,10 +1,7 @@
 using System;
 using System.EnterpriseServices;
 using System.Runtime.Serialization.Formatters;
-using Zenledor.Serialization;
-using VDFObjects;
-using Zenledor.VDEDataConverters;
-using Zenledor.DomainObjects.Model;
+using Zenledor.VDFObjects;
 
 namespace Zenledor.VDESrv
 {

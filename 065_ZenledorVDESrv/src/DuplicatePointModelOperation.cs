@@ -4,11 +4,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.EnterpriseServices;
 using System.Runtime.Serialization.Formatters;
-using Zenledor.Serialization;
 
-using VDFObjects;
-using Zenledor.VDEDataConverters;
-using Zenledor.DomainObjects.Model;
+using Zenledor.VDFObjects;
 
 namespace Zenledor.VDESrv
 {

@@ -5,6 +5,6 @@ namespace Zenledor.VDESrv
     /// </summary>
     internal enum ElementEntityType
     {
-        ElementModel, MachineElementModel, MachineModel
+        ElementModel, MachineElementModel, MachineModel, MachineModelElement = MachineElementModel
     }
 }

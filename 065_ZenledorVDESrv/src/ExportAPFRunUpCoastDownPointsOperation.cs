@@ -5,13 +5,11 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Threading;
 
-using Astd3DataFilesBase;
-using Astd2TndBBFile;
 
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
 using Zenledor.VDEScripting;
 

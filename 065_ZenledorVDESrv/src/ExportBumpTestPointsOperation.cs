@@ -7,10 +7,9 @@ using System.IO;
 
 using System.ComponentModel;
 using System.Threading;
-using Zenledor.VDEDataConverters;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 namespace Zenledor.VDESrv
 {
     /// <summary>

@@ -13,7 +13,7 @@ using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEDatabaseStructXml;
 
-using VDFObjects;
+using Zenledor.VDFObjects;
 
 
 #endregion

@@ -7,7 +7,7 @@ namespace Zenledor.VDESrv
     using System.Threading;
     using Zenledor.VDEConnectivity;
     using Zenledor.VDEFacade;
-    using SharpZipLib.Zip;
+    using ICSharpCode.SharpZipLib.Zip;
     using System.Text;
 
 

@@ -8,10 +8,9 @@ using System.IO;
 using System.ComponentModel;
 using System.Threading;
 using Zenledor.DomainObjects;
-using Zenledor.VDEDataConverters;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 namespace Zenledor.VDESrv
 {
     /// <summary>

@@ -8,9 +8,8 @@ namespace Zenledor.VDESrv
     using System.IO;
     using System.Text;
     using System.Threading;
-    using VDEConnectivity;
-    using SharpZipLib.Zip;
-    using Zenledor.VDESrv.Properties;
+    using Zenledor.VDEConnectivity;
+    using ICSharpCode.SharpZipLib.Zip;
     using Zenledor.DomainObjects;
     using Zenledor.VDEFacade;
     using System.Collections;

@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Zenledor.VDEFacade;
-using Zenledor.VDEDataConverters;
 using Zenledor.VDEConnectivity;
 using System.Security.Principal;
 using System.Runtime.Remoting.Lifetime;
 using Zenledor.DomainObjects;
-using VDECommon;
+using Zenledor.VDECommon;
 
 namespace Zenledor.VDESrv
 {

@@ -3,14 +3,11 @@ namespace Zenledor.VDESrv {
     using System.Collections.Generic;
     using System.Windows.Forms;
     using Zenledor.VDEFacade;
-    using Zenledor.VDEDataConverters;
     using Zenledor.VDECommon;
     using System.Resources;
     using Zenledor.VDECommonSrv;
-    using Zenledor.VDESRV.Internal;
     using System.Runtime.Remoting.Messaging;
     using Zenledor.VDEConnectivity;
-    using VDEServerCore;
     using System.Reflection;
 
     // This object is used by the clients to interact with the VDE Service's facace implementations

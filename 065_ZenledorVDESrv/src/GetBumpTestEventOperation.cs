@@ -7,7 +7,6 @@ namespace Zenledor.VDESrv
     using Zenledor.VDEConnectivity;
     using Zenledor.DomainObjects;
     using Zenledor.VDEFacade;
-    using Zenledor.VDESrv.Properties;
     using Zenledor.Astd3DataFiles;
     using Astd3DataFileLib;
 

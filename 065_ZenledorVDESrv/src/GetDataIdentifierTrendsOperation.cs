@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 
-using Zenledor.Utilities;
 using Zenledor.DomainObjects;
 
 using Zenledor.VDECommon;

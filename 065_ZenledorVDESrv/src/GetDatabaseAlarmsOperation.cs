@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using DataFileLib;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEScripting;
@@ -10,11 +9,7 @@ using System.Data.SqlClient;
 using System.Data;
 using Zenledor.VDFObjects;
 using Zenledor.VDECommon;
-using AuthSettings;
-using astdConfigurationSection;
 using Zenledor.VDEOldDatabaseImport;
-using VDECommonSrv;
-using VD_SCADA_Facade;
 
 namespace Zenledor.VDESrv
 {
@@ -32,7 +27,7 @@ namespace Zenledor.VDESrv
             m_OperationName = ResourceLoaderStr.GetString("OpGetDatabaseAlarmsName");
             m_OperationAction = OperationActionType.DataRead;
             m_CurrentHandler.RequestedBlockState = BlockState.BlockForRead;
-            m_CurrentHandler.Rights = Zenledor.VDEConnectivity.ReqRights.R;
+            m_CurrentHandler.Rights = ReqRights.R;
             m_UseSQL = true;
         }
 

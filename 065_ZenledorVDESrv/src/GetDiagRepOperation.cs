@@ -6,8 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 
-using Astd.Licensing.DomainObjects.ManagementClasses;
-using Zenledor.VDEDataArrayFiles;
 using Zenledor.VDESrv;
 
 using Zenledor.VDEConnectivity;

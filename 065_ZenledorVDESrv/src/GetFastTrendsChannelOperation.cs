@@ -5,7 +5,6 @@ using System.Data;
 using Zenledor.VDFObjects;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
-using XmlLib=Zenledor.VDEDatabaseStructXml.XmlLib;
 using Zenledor.VDEDatabaseStructXml;
 using Zenledor.VDESrv.TrendsBBFile;
 

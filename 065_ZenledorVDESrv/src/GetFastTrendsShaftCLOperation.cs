@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Design;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using Zenledor.VDEOnlineDev.CommonData;
 using Zenledor.DomainObjects;
 using Zenledor.VDESrv.TrendsBBFile;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using Zenledor.VDEAccess;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;

@@ -231,7 +231,7 @@ namespace Zenledor.VDESrv
                 TMACHINE_EVENTS me,
                 " + m_TempTableNameWithEventsID + @" tmp
               WHERE 
-                me.TYPE_EVENT_ID = " + (int)MachineEventType.Inspection + @" AND
+                me.TYPE_EVENT_ID = " + (int)MachineEventTypes.Inspection + @" AND
                 tmp.tmpIdentifier = ms.MEASUREMENT_ID AND
                 me.MACHINE_EVENT_ID = ms.MACHINE_EVENT_ID
 

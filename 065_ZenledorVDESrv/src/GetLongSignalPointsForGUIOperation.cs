@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Zenledor.VDEFacade;
 using System.Data.SqlClient;
-using Zenledor.AstdOnlineDev.Common;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.VDESrv

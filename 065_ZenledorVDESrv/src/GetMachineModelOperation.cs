@@ -6,16 +6,6 @@ using System.Data;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 using ParameterProps = Zenledor.DomainObjects.ParameterProperties;
-using HWElemParamsProps = Zenledor.DomainObjects.HWElemParamsProperties;
-using ElemParamsLinksProps = Zenledor.DomainObjects.ElemParamsLinksProperties;
-using RoutePatternElemProps = Zenledor.DomainObjects.RoutePatternElemProperties;
-using DbPropsArr_IdentifyProps = ObjectsPropertsArray<Zenledor.DomainObjects.DatabaseProperties>;
-using AtchPropsArr_IdentifyProps = ObjectsPropertsArray<Zenledor.DomainObjects.AttachmentProperties>;
-using arrParamsProps = ObjectsPropertsArray<Zenledor.DomainObjects.ParameterProperties>;
-using ElemWeakPropsArr_IdentifyProps = ObjectsPropertsArray<Zenledor.DomainObjects.ElementProperties>;
-using arrHWElemParamsProps = ObjectsPropertsArray<Zenledor.DomainObjects.HWElemParamsProperties>;
-using arrElemParamsLinksProps = ObjectsPropertsArray<Zenledor.DomainObjects.ElemParamsLinksProperties>;
-using arrRoutePatternElemProps = ObjectsPropertsArray<Zenledor.DomainObjects.RoutePatternElemProperties>;
 
 namespace Zenledor.VDESrv
 {

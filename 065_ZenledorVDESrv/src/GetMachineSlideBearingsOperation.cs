@@ -18,7 +18,7 @@ namespace Zenledor.VDESrv
         private readonly Guid m_MachineID;
         private readonly Guid m_MachineElementID;
 
-        public GetMachineSlideBearingsOperation(BaseOperation parentOperation, DomainObjects.IDCObject_MainProperties contextObject, Guid machineID, Guid machineElementID)
+        public GetMachineSlideBearingsOperation(BaseOperation parentOperation, IDCObject_MainProperties contextObject, Guid machineID, Guid machineElementID)
             : base(parentOperation, contextObject)
         {
             m_OperationName = ResourceLoaderStr.GetString("GetMachineSlideBearingsOperation");

@@ -3,21 +3,13 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
-using Zenledor.Diagnostics;
-using Zenledor.Configuration;
 using System.Resources;
 using System.Data;
 
 using Zenledor.DomainObjects;
-using Zenledor.VDEDatabaseDO.ASTD3;
-using Zenledor.VDEDatabaseDO.ASTD3.ChannelsSettingParameters;
-using Zenledor.VDEDatabaseDO.ASTD3.ChannelsSettingParameters.Data;
-using Zenledor.VDEDatabaseDO.ASTD3.SignalDatas;
 using Zenledor.VDEDataArrayFilesManager;
 using Zenledor.VDECommon;
 using Zenledor.VDEFacade;
-using DomainObjects.ASTD3.Files;
-using VDEDatabaseDO.ASTD3;
 
 namespace Zenledor.VDESrv
 {

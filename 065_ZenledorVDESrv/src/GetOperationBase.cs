@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEConnectivity.Enums;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 
@@ -15,6 +14,8 @@ namespace Zenledor.VDESrv
     /// </summary>
     static class GetOperationBase
     {
+        public const string EMPTY_STR = "";
+
         public static void LoadCache(SQLTransactConnection connection)
         {
         }

@@ -2,9 +2,6 @@ using System;
 using System.Text;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
-using OperationServer;
-using OperationServer.Engine.ProtocolImplementation;
-using DBHandler;
 using System.Data.SqlClient;
 
 namespace Zenledor.VDESrv

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Text;
 using Zenledor.VDEFacade;
 using System.Resources;
-using Zenledor.UtilObjects;
 using System.Data;
 using Zenledor.VDEConnectivity;
 

@@ -4,7 +4,6 @@ namespace Zenledor.VDESrv
     using System.Collections.Generic;
     using System.Data;
     using System.Data.SqlClient;
-    using Zenledor.DataLayer;
     using Zenledor.DomainObjects;
     using Zenledor.VDECommon;
     using Zenledor.VDEConnectivity;

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEConnectivity.Classes;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
 using Zenledor.DomainObjects;

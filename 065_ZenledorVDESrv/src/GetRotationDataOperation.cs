@@ -101,7 +101,7 @@ namespace Zenledor.VDESrv
                         // The conversion writes straight into m_Result, and any status other than
                         // OK is treated as a failure.
                         int res = FunctionCallWrapper.ConvertUnitValue(valueRot, (int)unitTypeRot, (int)UnitTypes.utRPM, out m_Result);
-                        if (res != (int)MessageType.OK)
+                        if (res != (int)eRC.RC_SUCCESS)
                         {
                             throw new VDSrvException(new Exception("IsUnitsConvertable = false"));
                         }

@@ -3,8 +3,6 @@ using Zenledor.VDEConnectivity;
 using System.Data.SqlClient;
 using System.Data;
 using Zenledor.DomainObjects;
-using Zenledor.DBProcessing;
-using Zenledor.Utility;
 
 namespace Zenledor.VDESrv
 {

@@ -8,12 +8,9 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.XPath;
-using Zenledor.AstdServices;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEConnectivity.Connector10;
 using Zenledor.VDEOldDatabaseImport;
-using FactoryDA;
 using System.Linq;
 using Zenledor.DomainObjects;
 

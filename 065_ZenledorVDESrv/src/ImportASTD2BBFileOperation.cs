@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEConnectivity.Providers;
 using Zenledor.VDEFacade;
 
 namespace Zenledor.VDESrv

@@ -6,7 +6,6 @@ using Zenledor.VDECommon;
 using Zenledor.VDEDatabaseStructXml;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEConnectivity.Providers;
 
 namespace Zenledor.VDESrv
 {
@@ -113,7 +112,7 @@ namespace Zenledor.VDESrv
                 }
                 fileName = m_TransferOperation.ReceivedFileNames[0];
 
-                Zenledor.VDECommonSrv.IVDEventLog log = Zenledor.VDECommonSrv.VDEventLogsProvider.EventLogs.OpenLog(m_ContextObject.DBName);
+                IVDEventLog log = VDEventLogsProvider.EventLogs.OpenLog(m_ContextObject.DBName);
                 DatabaseStructureExporterImporter importer = new DatabaseStructureExporterImporter(m_SQLConnection, m_ContextObject.DBName, (Zenledor.VDECommonSrv.IVDEventLogWriter)log);
                 importer.ProgressChanged += ImportProgressChanged;
                 // A mode not listed here imports nothing but still runs the restore script.

@@ -6,9 +6,8 @@ using System.IO;
 using System.Threading;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEConnectivity.Providers;
 using Zenledor.VDEFacade;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace Zenledor.VDESrv
 {

@@ -5,10 +5,9 @@ using System.IO;
 using System.Threading;
 using System.ComponentModel;
 using Zenledor.VDECommon;
-using Zenledor.VDESrv.DomainObjects;
 using Zenledor.VDESrv.Operations.StoreInspection2DB;
 using Zenledor.VDEFacade;
-using Zenledor.VDESrv.Database;
+using SharpZipLib = ICSharpCode.SharpZipLib;
 
 namespace Zenledor.VDESrv
 {

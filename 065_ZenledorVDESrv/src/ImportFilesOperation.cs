@@ -8,7 +8,7 @@ using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommon;
 using Zenledor.AstdFilesCommon;
-using Zenledor.AstdDiagRepFile;
+using SharpZipLib = ICSharpCode.SharpZipLib;
 
 namespace Zenledor.VDESrv {
     /// <summary>

@@ -9,7 +9,6 @@ using System.ComponentModel;
 
 using Zenledor.DomainObjects;
 
-using Resources.VDESrv;
 
 using VDESrv = Zenledor.VDESrv;
 
@@ -19,9 +18,7 @@ using AstdMailer = Zenledor.AstdMailer;
 
 using Zenledor.VDESrv.TrendsBBFile;
 
-using Zenledor.DomainObjects.VDESrv;
 
-using HexStringTools = Zenledor.TagConversionUtilsLib.HexStringTools;
 
 namespace Zenledor.VDESrv
 {

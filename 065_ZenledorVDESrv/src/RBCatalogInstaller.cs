@@ -10,7 +10,6 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Security.Principal;
 using System.Diagnostics.Eventing.Reader;
-using Astd.NetCommon;
 
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;

@@ -12,17 +12,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Lifetime;
 using System.Xml.Serialization;
 using Zenledor.DomainObjects;
-using Zenledor.VDESrv.RT.Connectivity;
-using Zenledor.VDEFacade.Wrappers;
-using Zenledor.VDEFacade.Wrappers.BumpTest;
-using Zenledor.VDEFacade.Wrappers.Inspection;
-using Zenledor.VDEFacade.Wrappers.ORT;
-using Zenledor.VDEFacade.Wrappers.LongSignal;
 using System.Xml.Schema;
-using Zenledor.VDEFacade.Wrappers.SqlConnectivity;
-using Zenledor.VDEFacade.DataObjects.Arguments;
-using Zenledor.VDEFacade.Wrappers.APFRunUpCoastDown;
-using Zenledor.VDEFacade.CommonTypes.Interfaces;
 
 namespace Zenledor.VDESrv
 {

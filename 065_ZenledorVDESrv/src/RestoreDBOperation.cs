@@ -10,6 +10,7 @@ using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Threading;
 using Zenledor.VDEOldDatabaseImport;
+using SharpZipLib = ICSharpCode.SharpZipLib;
 
 namespace Zenledor.VDESrv
 {

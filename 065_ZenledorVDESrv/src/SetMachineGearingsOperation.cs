@@ -19,7 +19,7 @@ namespace Zenledor.VDESrv
         private readonly Guid m_PointSettingID;
         private readonly List<GearingDO> m_Gearings;
 
-        public SetMachineGearingsOperation(BaseOperation parentOperation, DomainObjects.IDCObject_MainProperties contextObject, Guid machineID, Guid machineElementID, Guid pointSettingID, List<GearingDO> gearings)
+        public SetMachineGearingsOperation(BaseOperation parentOperation, IDCObject_MainProperties contextObject, Guid machineID, Guid machineElementID, Guid pointSettingID, List<GearingDO> gearings)
             : base(parentOperation, contextObject)
         {
             m_OperationName = ResourceLoaderStr.GetString("SetMachineGearingsOperation");

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.IO;
 using Astd3DataFileLib;
 using Zenledor.Astd3DataFiles;
-using Zenledor.Common;
 using Zenledor.TagConversionUtilsLib;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommon;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
-using Zenledor.VDEServiceLib;
 
 namespace Zenledor.VDESrv
 {

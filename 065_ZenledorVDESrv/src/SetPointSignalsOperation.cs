@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Zenledor.VDEFacade;
-using Zenledor.VDEFacade.Interface;
 using Zenledor.DomainObjects;
 using System.Data.SqlClient;
-using Zenledor.VDEFacade.Collections;
-using Zenledor.VDEFacade.Criterions;
 
 
 namespace Zenledor.VDESrv

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Threading;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
-using Zenledor.DBProcessing;
 
 namespace Zenledor.VDESrv
 {

@@ -5,11 +5,8 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Zenledor.VDEFacade;
 
-using VDFObjects;
-using VDFObjects.IDataControllerTypes;
-using Zenledor.StringCasting;
+using Zenledor.VDFObjects;
 using Zenledor.VDESrv.Operations;
-using Zenledor.VDESrv.Operations.ServerCommonOperations;
 
 namespace Zenledor.VDESrv
 {

@@ -8,7 +8,6 @@ using System.Data.SqlTypes;
 using System.IO;
 using Zenledor.VDEFacade;
 using Zenledor.VDEDataArrayFilesManager;
-using Zenledor.VDEDataConverters;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDFObjects;
 using Zenledor.Astd3DataFiles;

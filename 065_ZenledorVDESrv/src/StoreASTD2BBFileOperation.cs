@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using Zenledor.AstdFilesCommon;
 using Zenledor.Astd2DataFiles;
 using Zenledor.Astd3DataFiles;

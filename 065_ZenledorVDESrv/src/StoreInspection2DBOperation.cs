@@ -6,12 +6,9 @@ using Astd3DataFileLib;
 using Zenledor.AstdFilesCommon;
 using Zenledor.AstdFilesCommon.Astd2Inspection;
 using Zenledor.Astd3DataFiles;
-using Zenledor.Base;
 using Zenledor.DomainObjects;
-using Zenledor.Utils;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEDataArrayFilesManager;
-using Zenledor.VDEDataConverters;
 using Zenledor.VDEFacade;
 using Zenledor.VDESrv.Operations.StoreInspection2DB;
 

@@ -9,8 +9,8 @@ using Zenledor.VDECommon;
 using Zenledor.DomainObjects;
 
 using Astd3DataFileLib;
-using SharpZipLib.Zip;
-using SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Core;
 
 namespace Zenledor.VDESrv
 {

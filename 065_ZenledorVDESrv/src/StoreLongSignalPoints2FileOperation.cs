@@ -2,30 +2,21 @@ using System;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.ComponentModel;
-using VdeMathLib.Funct;
-using VDFObjects;
+using Zenledor.VDFObjects;
 using Zenledor.VDEFacade;
 using System.Collections.Generic;
 
 using Zenledor.DomainObjects;
-using AcqConversionFacade;
 using Zenledor.AstdFilesCommon;
 using VdeMathLib;
 using Zenledor.VDEConnectivity;
 
-using Zenledor.Astd3DataFileLib;
 using Astd3DataFileLib;
-using Zenledor.Astd3TndBBFile;
-using Zenledor.Astd3APFDeviceFile;
-using Zenledor.Astd3BumpDeviceDataFile;
-using Zenledor.Astd2InspectionFile;
-using Zenledor.DatatFormat2;
-using Zenledor.Astd2TndBBFile;
+using Astd3DataFileLib;
 using Zenledor.VDEDataArrayFilesManager;
 
 using Zenledor.Astd3DataFiles;
 
-using Zenledor.Astd3InspectionRouteFile;
 using System.IO;
 using System.Text;
 

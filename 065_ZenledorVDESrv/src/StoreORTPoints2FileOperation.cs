@@ -11,7 +11,6 @@ using Zenledor.DomainObjects;
 using Zenledor.VDEScripting;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using Zenledor.VDECommon.Logging;
 using Zenledor.AstdFilesCommon;
 using Zenledor.Astd3DataFiles;
 using Astd3DataFileLib;

@@ -556,7 +556,7 @@ ORDER BY ORDER_ID, EVENT_TIME {1}
                 // Timestamps go back to FILETIME, matching the long values the caller used to give
                 // the range.
                 item.pftTimeStamps[i] = dates[i].ToFileTime();
-                item.pdwQualities[i] = Zenledor.VDEFacade.Constants.OPC_QUALITY_GOOD;
+                item.pdwQualities[i] = Zenledor.VDEFacade.OPC_QualityFlags.OPC_QUALITY_GOOD;
 
                 // Отметить, что первое/последнее найдено
                 if (firstValueAdded && i == 0)

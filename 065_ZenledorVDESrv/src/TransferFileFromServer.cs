@@ -13,6 +13,8 @@ namespace Zenledor.VDESrv
     /// </summary>
     class TransferFileFromServer : BaseOperation
     {
+        /// <summary>Upper end of the progress range when the transfer is the whole job.</summary>
+        public const int ONE_HUNDRED = 100;
         protected OperationAsyncCompletedEventArgs m_OperationResult;
         protected AsyncOperation m_Operation;
 

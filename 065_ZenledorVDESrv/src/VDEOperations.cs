@@ -8,19 +8,11 @@ using System.Xml.Serialization;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using VDEDataConverters.Compression;
-using VDFObjects;
-using VDEFacade;
-using BBFE.NormalBB;
-using Zenledor.DomainObjects;
-using VDEDataConverters.Converters;
-using SQLStore;
+using Zenledor.VDFObjects;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
-using Zenledor.IO;
-using Zenledor.Common;
-using VDEScripting;
-using VDE.Exceptions;
+using Zenledor.VDEFacade;
+using Zenledor.DomainObjects;
 
 namespace Zenledor.VDESrv
 {

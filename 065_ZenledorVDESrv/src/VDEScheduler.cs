@@ -11,7 +11,7 @@ using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
 using System.Timers;
-using DomainObjects;
+using Zenledor.DomainObjects;
 using System.Collections;
 using System.Net.NetworkInformation;
 

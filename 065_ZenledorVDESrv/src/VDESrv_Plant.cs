@@ -4,7 +4,7 @@ using System;
 
  using Zenledor.VDEFacade;
  using Zenledor.DomainObjects;
- using AstdFilesCommon;
+ using Zenledor.AstdFilesCommon;
 
 
 namespace Zenledor.VDESrv

@@ -1,5 +1,5 @@
 using System;
-using Zenledor.Astd_TndVO;
+using Astd_TndVO;
 using Astd_TndDO = Zenledor.Astd_TndDO;
 using System.Drawing;
 using System.Windows.Forms;
@@ -43,7 +43,7 @@ namespace Zenledor.VDETndVO
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ZoomShowOptionsY, tsiZoomShowOptionsY);
 
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.CursorSetCommon, tsiCursorSetCommon);
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.CursorSetDifference, tsiCursorSetDiff);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.CursorSetDiff, tsiCursorSetDiff);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.CursorSetShow, tsiCursorSetShow);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.CursorSetShowLabels, tsiCursorSetShowLabels);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.CursorSetFixed, tsiCursorSetFixed);
@@ -65,18 +65,18 @@ namespace Zenledor.VDETndVO
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowShortApproximation, tsiShowShortApproximation);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowLongPrognosis, tsiShowLongPrognosis);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowShortPrognosis, tsiShowShortPrognosis);
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowApproximationDialog, tsiShowApproximationDialog);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowPrognosisDialog, tsiShowApproximationDialog);
 			// The prognosis dialog item is bound to the same action as the approximation dialog,
 			// so both menu items run one action.
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowApproximationDialog, tsiShowPrognosisDialog);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowPrognosisDialog, tsiShowPrognosisDialog);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowThresholds, tsiShowThresholds);
 
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ShowTrendList, tsiTrendList);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelsLayout, tsiTrendList);
 
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelLayout1, tsiViewPanelsLayout1);
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelLayout2, tsiViewPanelsLayout2);
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelLayout3, tsiViewPanelsLayout3);
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelLayout4, tsiViewPanelsLayout4);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelsLayout1, tsiViewPanelsLayout1);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelsLayout2, tsiViewPanelsLayout2);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelsLayout3, tsiViewPanelsLayout3);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPanelsLayout4, tsiViewPanelsLayout4);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewShowDiscreteTrends, tsiViewShowDiscreteTrends);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewScrOptionsShowDialog, tsiViewScrOptionsShowDialog);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.ViewPrnOptionsShowDialog, tsiViewPrnOptionsShowDialog);
@@ -85,7 +85,7 @@ namespace Zenledor.VDETndVO
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.PrintPreviewShowDialog, tsiPrintPreviewShowDialog);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.PrintShowDialog, tsiPrintShowDialog);
 			
-			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.SaveToBitmap, tsiSaveToBMP);
+			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.SaveToBmp, tsiSaveToBMP);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.SaveToExcel, tsiSaveToExcel);
 			m_Ctrl.BindToAction(Astd_TndDO.TrendsViewUserAction.SaveToCsv, tsiSaveToCSV);
 
@@ -104,13 +104,13 @@ namespace Zenledor.VDETndVO
 			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ZoomInY, this.tsiZoomInY.Image);
 			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ZoomOutX, this.tsiZoomOutX.Image);
 			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ZoomOutY, this.tsiZoomOutY.Image);
-			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ZoomShowOptionsX, this.tsiZoomShowOptionsX.Image);
+			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ZoomShowOptions, this.tsiZoomShowOptionsX.Image);
 			
-			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.SetupCursor, this.tsdCursor.Image);
-			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.SetupLabels, this.tsdLabels.Image);
-			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.View, this.tsdView.Image);
-			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ViewPrnOptions, this.tsiViewPrnOptionsShowDialog.Image);
-			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ViewScrOptions, this.tsiViewScrOptionsShowDialog.Image);
+			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.CursorOptions, this.tsdCursor.Image);
+			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.LabelsOptions, this.tsdLabels.Image);
+			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ViewOptions, this.tsdView.Image);
+			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.PrnOptions, this.tsiViewPrnOptionsShowDialog.Image);
+			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.ScrOptions, this.tsiViewScrOptionsShowDialog.Image);
 			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.Print, this.tsdPrint.Image);
 			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.Save, this.tsdSave.Image);
 			m_Ctrl.LoadImages(Astd_TndDO.TrendsViewImage.Undo, this.tsbUndo.Image);
@@ -174,7 +174,7 @@ namespace Zenledor.VDETndVO
 		public void UpdateToolBarLook()
 		{
 			this.tbrTndVOToolbar.SuspendLayout();
-			ToolBarTools.SetupToolbar(this.tbrTndVOToolbar, ToolBarViewStyle.Normal, false);
+			ToolBarTools.SetupToolbar(this.tbrTndVOToolbar, 0, false);
 			this.tbrTndVOToolbar.ResumeLayout();
 		}
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zenledor.DomainObjects;
 using Zenledor.Astd3DataFiles;
 using Zenledor.AstdFilesCommon;
+using TrendTypes = Zenledor.Astd3DataFiles.TrendTypes;
 using Zenledor.TagConversionUtilsLib;
 using Astd3DataFileLib;
 
@@ -430,7 +431,7 @@ namespace Zenledor.VDFObjects
         float m = 0;
 
         // Если есть тренд и тип не враш.зазор
-        if ((tt != TrendTypes.Unknown) &&
+        if ((tt != TrendTypes.TrendTypeUndefined) &&
             (dt != DataTypes.IEC104Values))
         {
           // Время
@@ -1333,7 +1334,7 @@ namespace Zenledor.VDFObjects
       for (UInt32 i = 0; i < rc; i++)
       {
         IDataRecord dr = null;
-        tf.GetRecord(i, ref dr);
+        tf.GetRecord(i, out dr);
 
         DateTime dt = dr.RecordTime;
 

@@ -67,6 +67,11 @@ namespace Zenledor.DomainObjects
 		RegimeSliceOTFD = 24,
 		Resource = 25,
 		SpectrumMeasurement = 26,
-		meOnline = 27
+		meOnline = 27,
+		LongSignalsData = LongSignal,
+		StopWaysChartData = APF_Run_Up,
+		StopWaysCurveData = APF_Coast_Down,
+		FastTrend = BumpTest,
+		OpShortTermData = OutOfRoute
 	}
 }

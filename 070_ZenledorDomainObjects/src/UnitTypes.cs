@@ -230,6 +230,8 @@ namespace Zenledor.DomainObjects
 		/// <summary>Velocity, mm/s, shaft 3.</summary>
 		MillimetersPerSecondShaft3 = 642,
 		/// <summary>Velocity, mm/s, spacing.</summary>
-		MillimetersPerSecondSpacing = 643
+		MillimetersPerSecondSpacing = 643,
+		Revolution = RPM,
+		percentg = UnitTypePercent
 	}
 }

@@ -6,7 +6,6 @@ using Zenledor.VDEScripting;
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommonSrv;
-using Zenledor.VDESrv.EventsNameSpace;
 using Zenledor.Astd3DataFiles;
 using Zenledor.AstdFilesCommon;
 

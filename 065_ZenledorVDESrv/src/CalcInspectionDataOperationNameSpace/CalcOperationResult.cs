@@ -3,5 +3,5 @@ namespace Zenledor.VDESrv.CalcInspectionDataOperationNameSpace
 	/// <summary>
 	/// Outcome of an inspection calculation.
 	/// </summary>
-	enum CalcOperationResult {WasErrors, Calculated, NotCalculated}
+	enum CalcOperationResult {WasErrors, Calculated, NotCalculated, Error = WasErrors}
 }

@@ -6,14 +6,11 @@ using System.Text;
 
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
-using Zenledor.DomainObjects.UAG.RecipeParameterDO;
-using Zenledor.VDEOldDBImport;
 using Zenledor.VDEScripting;
 using Zenledor.VdeMath;
 using Zenledor.TagConversionUtilsLib;
-using VDFObjects.QueryPart;
 using VdeMathLib;
-using AstdFilesCommon;
+using Zenledor.AstdFilesCommon;
 
 
 namespace Zenledor.VDESrv.CalcInspectionDataOperationNameSpace

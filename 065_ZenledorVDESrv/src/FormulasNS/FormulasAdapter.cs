@@ -17,6 +17,7 @@ using Zenledor.VDECommon;
 using Zenledor.Astd3DataFiles;
 using Zenledor.AstdFilesCommon;
 using Zenledor.TagConversionUtilsLib;
+using TrendTypes = Zenledor.Astd3DataFiles.TrendTypes;
 
 namespace Zenledor.VDESrv.FormulasNS
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Zenledor.Utils;
 using Zenledor.DomainObjects;
 using Zenledor.VDEScripting;
 using Zenledor.VDFObjects;

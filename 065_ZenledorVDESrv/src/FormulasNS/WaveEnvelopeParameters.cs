@@ -4,17 +4,9 @@ using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.VDFObjects;
-using SDOMain = Zenledor.VDESrv.DataScriptingSDOMain;
 using Zenledor.VDEScripting;
-using Zenledor.VDESrv.VDFConversion;
 using Zenledor.VDEDatabaseStructXml;
-using XmlLib=Zenledor.VDEDatabaseStructXml.XmlLib;
 using Zenledor.VDESrv.TrendsBBFile;
-using Zenledor.VDESrv.WaveBBFile;
-using Zenledor.VDESrv.Tasks;
-using Zenledor.VDESrv.ExpertRulesExecuter;
-using Zenledor.VDESrv.ExpertRulesOffLine;
-using Zenledor.VDESrv.TNDBBFile;
 
 
 namespace Zenledor.VDESrv.FormulasNS

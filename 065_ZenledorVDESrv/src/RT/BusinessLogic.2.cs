@@ -24,9 +24,12 @@ namespace Zenledor.VDESrv.RT
     using Zenledor.VDEFacade;
     using Zenledor.VDESrv.RT.SCADADrivers;
 
-    using VDESrv;
 using System.IO;
 using Zenledor.DeviceDataConverters;
+using ResourceLoaderStr = Zenledor.VDESrv.ResourceLoaderStr;
+using DriEm = Zenledor.OnlineDevices.E_ASTDDEV_OPERATION_IDS;
+using DeviceInspectionStatus = Astd3DataFileLib.InspectionStatusType;
+using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 
 	 internal sealed partial class BusinessLogic
 	{

@@ -12,46 +12,16 @@ using System.Security;
 using System.ServiceProcess;
 using System.Data;
 
-using Zenledor.Solutions.ZipLib.Zip;
-using MailMan = Zenledor.Solutions.Mailer;
 
-using Zenledor.VDESrv.Scripting;
-using Zenledor.VDESrv.Scripting.VDSScript;
 
-using Zenledor.Common;
 using Zenledor.VDFObjects;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEDataConverters;
-using Zenledor.VDEDataConverters_class;
-using Zenledor.VDEDatabaseStruct.Database;
-using Zenledor.VDEDatabaseStruct.Xml;
-using Zenledor.VDEDatabaseStruct.BBFormat;
 using Zenledor.OnlineDevices;
 using Zenledor.OnlineDevices.CTD_1410Lib;
-using Zenledor.OnlineDevices.ParamsCore;
-using Zenledor.ShowMediaMsg;
-using Zenledor.VDEDataArraysManager;
 using Zenledor.RBDatabaseProcessor;
-using Zenledor.DevicesFilesBase;
-using Zenledor.DevicesFilesBase.FileAbstractParser;
-using Zenledor.Tnd64FileWorker;
 using Zenledor.VDESrv.RT.SCADADrivers;
-using Zenledor.TagConversionLib;
-using Zenledor.FlashCA;
-using Zenledor.Astd2InspectionFile;
-using Zenledor.Astd3BumpDeviceDataFile;
-using Zenledor.Astd3BumpDeviceDataFileNet;
-using Zenledor.Astd3InspectionRouteFile;
-using Zenledor.Astd3InspectionRouteFileNet;
-using Zenledor.Astd2DiagRepFile;
-using Zenledor.Astd2DiagRepFileNet;
-using Zenledor.Astd3APFDeviceFile;
-using Zenledor.Astd3APFDeviceFileNet;
-using Zenledor.Astd3DataFileNet;
-using Zenledor.Astd3Tnd64NetFile;
 
-using DatabaseStructXmlType = Zenledor.VDEDatabaseStruct.Xml.DatabaseStruct;
 using Zenledor.DomainObjects;
 namespace Zenledor.VDESrv.RT
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zenledor.DomainObjects;
 using Zenledor.OnlineDevices;
 using Zenledor.VDEConnectivity;
+using Zenledor.VDEFacade;
 
 namespace Zenledor.VDESrv.RT {
     #region Создание фильтров на основе опроса одного прибора

@@ -19,19 +19,6 @@ using Zenledor.AstdFilesCommon;
 
 namespace Zenledor.VDESrv.RT
 {
-    enum BLActionType
-    {
-        BLActionInspection = 0,
-        BLActionTrend = 1,
-
-    }
-
-    delegate void BLProgressChangedEventHandler(
-        int percent);
-
-    delegate void BLToCancelOperationEventHandler(
-        out bool fCancel);
-
     delegate void BLEmbedDataTrendsTransformationEventHandler(
         string transformationSource,
         out string transformationTarget,

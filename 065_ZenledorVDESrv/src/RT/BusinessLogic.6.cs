@@ -11,18 +11,13 @@ using Zenledor.VDFObjects;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
 using Zenledor.OnlineDevices;
-using Zenledor.VDEDataConverters;
 using Zenledor.DeviceDataConverters;
 using Zenledor.VDEConnectivity;
 using Zenledor.RBDatabaseProcessor;
-using Zenledor.AstdFileTypes;
-using Zenledor.AstdDataFile;
 using Astd3DataFileLib;
 using Zenledor.VDESrv.RT.SCADADrivers;
 using Zenledor.VDEScripting;
 using Zenledor.VDECommon;
-using Zenledor.HomungousDBInterface;
-using Zenledor.TagConvInfo;
 
 namespace Zenledor.VDESrv.RT
 {

@@ -1,8 +1,6 @@
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
 using Zenledor.OnlineDevices;
-using Zenledor.VDESrv.DAL;
-using Zenledor.VDESrv.SCADAController;
 
 
 using Zenledor.DomainObjects;

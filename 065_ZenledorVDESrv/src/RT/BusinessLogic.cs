@@ -5,31 +5,21 @@ using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
 using Zenledor.VDFObjects;
-using Astd2DiagRepFile;
 using System.Data.SqlClient;
 using System.Data;
 using Zenledor.VDESrv.RT.SCADADrivers;
 using Zenledor.OnlineDevices;
-using Astd3InspectionRouteFile;
-using Zenledor.KTD.VDEDataConverters;
-using Zenledor.VibroData.Common.Translators;
 using System.Collections;
-using Zenledor.VDESrv.Scripting;
 using System.Text;
-using Zenledor.VDESrv.RT.ValueConverters;
-using Zenledor.OnlineDevices.CTD_1041;
-using Zenledor.OnlineDevices.CTD_1032Lib;
 using Zenledor.OnlineDevices.CTD_1410Lib;
 using System.Xml;
 using System.Xml.Xsl;
 using System.Threading;
-using Zenledor.OnlineDevices.Ethernet.CTD_1041Lib;
-using SharpZipLib.Core;
-using SharpZipLib.Zip;
-using Zenledor.VDESrv.VDFObjects;
-using VDECommonSrv;
-using Asset_DatabaseStructXmlWorker;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
+using Zenledor.VDFObjects;
 using Zenledor.VDEOldDatabaseImport;
+using E_OperationName = Zenledor.OnlineDevices.E_ASTDDEV_OPERATION_IDS;
 
 namespace Zenledor.VDESrv.RT
 {
@@ -86,9 +76,9 @@ namespace Zenledor.VDESrv.RT
         private Executor_GetTrendConverterCfgOperation m_GetTrendConverterCfgExec;
         private IDeviceFileMetaDataReader m_DeviceFileMetaDataReader;
         private readonly PeriodicOperationsWorkController m_PeriodicOperationsWorkController;
-        private BLProgressChangedEventHandler m_ProgressChanged;
-        private BLToCancelOperationEventHandler m_ToCancelOperation;
-        private EventHandler<ParamsEDEventArgs> m_ParamsEDChanged;
+        private BLProgressChangedEventHandler bb;
+        private BLToCancelOperationEventHandler bc;
+        private EventHandler<ParamsEDEventArgs> bd;
 
         public IDeviceFileMetaDataReader FileMetaDataReader
         {
@@ -173,10 +163,10 @@ namespace Zenledor.VDESrv.RT
                 if (parPercent != null && percent != null)
                 {
                     parPercent.SetCurrentPercent(percent.Value);
-                    m_ProgressChanged(parPercent.Percent);
+                    bb(parPercent.Percent);
                 }
                 // Проверяем, не нужно ли прервать действие
-                m_ToCancelOperation(out fCancelled);
+                bc(out fCancelled);
             } while (!fCancelled && !m_fStop);
 
             return rv;

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenledor.VDEConnectivity;
 
-using Zenledor.VDEConnectivity.Commands.DataReaders;
-using Zenledor.VDEConnectivity.Commands.DataWriters;
-using Zenledor.VDEConnectivity.Commands.CommandReplies;
 
 
 namespace Zenledor.VDESrv.RT

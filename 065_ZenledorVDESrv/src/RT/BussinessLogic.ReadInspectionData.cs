@@ -6,7 +6,6 @@ namespace Zenledor.VDESrv.RT {
     using global::Zenledor.VDECommon;
     using global::Zenledor.VDEConnectivity;
     using global::Zenledor.VDEFacade;
-    using global::Zenledor.VDESrv.DAL;
     using System;
     using System.Collections.Generic;
 
@@ -24,7 +23,7 @@ namespace Zenledor.VDESrv.RT {
 
             // Successor types below OnlineDevice are not OnlineDeviceInspectionDO, so the cast
             // below would yield null.
-            if (orbitToConvert.SuccessorType < SuccessorTypes.OnlineDevice) { return; }
+            if (orbitToConvert.SuccessorType < OrbitDO.ConversionTypes.AsOnlineDeviceInspectionDO) { return; }
 
             OnlineDeviceInspectionDO onlineDeviceInspection = orbitToConvert as OnlineDeviceInspectionDO;
 

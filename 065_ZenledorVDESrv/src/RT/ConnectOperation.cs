@@ -1,16 +1,10 @@
 using System;
 
-using Zenledor.MMSystems;
 using Zenledor.DomainObjects;
-using Zenledor.VDEStructs;
 using System.Collections.Generic;
-using Zenledor.VDE_BoardDevices.Operation;
-using Zenledor.VDE_BoardDevices.Family;
 
 using VDEConnectivity = Zenledor.VDEConnectivity;
-using Zenledor.VDESrv.Exceptions;
 using Zenledor.VDESrv.RT.Cache;
-using Zenledor.Utils;
 using Zenledor.VDEConnectivity;
 namespace Zenledor.VDESrv.RT
 {

@@ -80,22 +80,22 @@ namespace Zenledor.VDESrv.RT {
             /// Unlike the other converters, unknown device modes map to Undefined instead of
             /// throwing.
             /// </summary>
-            public static RTOnlineDeviceRegimeStates ConvertOnlineDeviceModeToDeviceModes(CTD_1410Lib.DeviceModes deviceModes) {
+            public static RTOnlineDeviceRegimeStates ConvertOnlineDeviceModeToDeviceModes(Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes deviceModes) {
                 switch (deviceModes) {
-                    case CTD_1410Lib.DeviceModes.DevMode_Stop:
-                        return RTOnlineDeviceRegimeStates.Stop;
-                    case CTD_1410Lib.DeviceModes.DevMode_Play:
-                        return RTOnlineDeviceRegimeStates.Working;
-                    case CTD_1410Lib.DeviceModes.DevMode_InspMeasure:
-                        return RTOnlineDeviceRegimeStates.MeasurementSeance;
-                    case CTD_1410Lib.DeviceModes.DevMode_TestMeasure:
-                        return RTOnlineDeviceRegimeStates.TestSeance;
-                    case CTD_1410Lib.DeviceModes.DevMode_Test:
-                        return RTOnlineDeviceRegimeStates.ContactTesting;
-                    case CTD_1410Lib.DeviceModes.DevMode_Status:
-                        return RTOnlineDeviceRegimeStates.ChannelStatus;
-                    case CTD_1410Lib.DeviceModes.DevMode_Service:
-                        return RTOnlineDeviceRegimeStates.Service;
+                    case Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.Initialization:
+                        return RTOnlineDeviceRegimeStates.Initialization;
+                    case Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.Stopped:
+                        return RTOnlineDeviceRegimeStates.Stopped;
+                    case Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.Running:
+                        return RTOnlineDeviceRegimeStates.Running;
+                    case Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.RunPreparation:
+                        return RTOnlineDeviceRegimeStates.RunPreparation;
+                    case Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.StopPreparation:
+                        return RTOnlineDeviceRegimeStates.StopPreparation;
+                    case Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.WaitRestart:
+                        return RTOnlineDeviceRegimeStates.WaitRestart;
+                    case Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.Error:
+                        return RTOnlineDeviceRegimeStates.Error;
                     default:
                         return RTOnlineDeviceRegimeStates.Undefined;
                 }

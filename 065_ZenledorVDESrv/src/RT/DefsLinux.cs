@@ -11,53 +11,14 @@ using System.ServiceProcess;
 
 using Zenledor.VDEConnectivity;
 using Zenledor.VDECommon;
-using Zenledor.VDECommon.Diagnostic;
-using Zenledor.VDECommon.Interop;
 using Zenledor.VDECommonSrv;
-using Zenledor.VDEDataConverters.Signal.Converters;
-using Zenledor.VDEDataConverters.ED.Converters;
-using Zenledor.VDEDataConverters.Parameters.Converters;
-using Zenledor.VDEDataConverters.RBDs.Converters;
-using Zenledor.VDEDataConverters.RBLs.Converters;
-using Zenledor.VDEDataConverters.Reports.Converters;
-using Zenledor.VDEDataConverters.Machine.Converters;
-using Zenledor.VDEDataConverters.CalcParameters.Converters;
-using Zenledor.VDEDataConverters.InspectionRoute.Converters;
-using Zenledor.VDEDataConverters.ChannelPassBands.Converters;
-using Zenledor.VDEDataConverters.ProtectoGraf.Converters;
-using Zenledor.VDEDataConverters.Phases.Converters;
-using Zenledor.VDEDataConverters.SAUs.Converters;
-using Zenledor.VDEDataConverters.SAU.Converters;
-using Zenledor.VDEDataConverters.ProtectionModes.Converters;
-using Zenledor.VDEDataConverters.ProtectionParams.Converters;
-using Zenledor.VDEDataConverters.ProtectionChannels.Converters;
-using Zenledor.VDEDataConverters.ProtectoGraf.Converters.Dump;
-using Zenledor.VDECommonSrv.Data;
-using Zenledor.VDECommonSrv.Data.Sequence;
-using CSSystem;
-using Zenledor.VDESrv.Alarming;
-using Zenledor.VDEAnyDataDM.Cache;
-using Zenledor.VDEConnectivity.ProtoGrafObjects;
 
 using Zenledor.DomainObjects;
 using Zenledor.VDESrv.Operations;
-using Zenledor.VDEDataConverters.Alarming.Converters;
 using System.Net.Mail;
-using Zenledor.VDEAnyDataDM.TND16;
-using Zenledor.VDESrv.TND16.Operations;
-using Zenledor.DomainObjects.XMLSearializationing;
-using Zenledor.VDESrv.Parallel;
-using AstdFilesCommon.DeviceFiles.APF;
-using AstdOnlineDev_Interop;
-using AstdFilesCommon.DeviceFiles.TDF;
-using Zenledor.DomainObjects.EndPoint;
-using Zenledor.VDESrv.RT.Connection;
-using DSSP;
-using Zenledor.DomainObjects.Extensions;
 using ICSharpCode.SharpZipLib.BZip2;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 using ICSharpCode.SharpZipLib.Zip.Compression;
-using VDEMath;
 
 namespace Zenledor.VDESrv.RT
 {

@@ -2,7 +2,6 @@ using System;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using System.Text;
-using Zenledor.VDESrv.DataConverters;
 
 namespace Zenledor.VDESrv.RT
 {

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 
-using VDFObjects;
-using VDFObjects.IDataControllerTypes;
+using Zenledor.VDFObjects;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDESrv.Cache;
+using Zenledor.VDESrv.RT.Cache;
 using Zenledor.VDESrv.Operations.StoreInspection2DB;
-using Zenledor.StringCasting;
 using Zenledor.OnlineDevices;
 using System.Data.SqlClient;
 

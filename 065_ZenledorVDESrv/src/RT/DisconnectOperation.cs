@@ -1,14 +1,9 @@
 using System;
 
-using Zenledor.MMSystems;
 using Zenledor.DomainObjects;
-using Zenledor.VDEStructs;
 
-using Zenledor.VDE_BoardDevices.Operation;
-using Zenledor.VDE_BoardDevices.Family;
 
 using VDEConnectivity = Zenledor.VDEConnectivity;
-using Zenledor.VDESrv.Exceptions;
 
 namespace Zenledor.VDESrv.RT
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDESrv.DataConverters;
 
 namespace Zenledor.VDESrv.RT
 {

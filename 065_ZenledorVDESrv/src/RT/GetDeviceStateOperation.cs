@@ -4,7 +4,6 @@ using Zenledor.VDECommon;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDESrv.DAL;
 
 
 namespace Zenledor.VDESrv.RT {

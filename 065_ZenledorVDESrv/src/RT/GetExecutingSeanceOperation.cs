@@ -2,7 +2,6 @@ using System;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using System.Text;
-using Zenledor.VDESrv.DataConverters;
 using SeanceDescriptionDO = Zenledor.VDEConnectivity.SeanceDescriptionDO;
 
 namespace Zenledor.VDESrv.RT

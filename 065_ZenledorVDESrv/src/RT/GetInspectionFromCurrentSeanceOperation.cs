@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zenledor.VDECommon;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDESrv.DAL;
 
 
 namespace Zenledor.VDESrv.RT {

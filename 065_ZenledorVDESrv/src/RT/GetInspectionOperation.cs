@@ -8,7 +8,6 @@ using System.IO;
 
 using Zenledor.VDEFacade;
 using Zenledor.VDESrv.Operations.StoreInspection2DB;
-using Zenledor.VDEDataConverters;
 using Zenledor.DomainObjects;
 #endregion
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Text;
-using Zenledor.CommonSrv;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.VDESrv.RT

@@ -1,21 +1,9 @@
 using System;
 using System.Data;
 using Zenledor.DomainObjects;
-using Zenledor.VDECommonSrv.CommonClasses;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDEDataConvertersNET.VDEDataCSharp;
-using Zenledor.VDEDataConvertersNET.VDEDataCSharp.ArraysDataObjects;
 using Zenledor.VDEFacade;
-using Zenledor.VDEOnlineDev.CommonData;
-using Zenledor.VDEOnlineDev.CommonData.ShaftsRelatedData;
-using Zenledor.EthernetConnectionLib;
-using ShaftMode = Zenledor.VDEConnectivity.ShaftMode;
 using System.Data.SqlClient;
-using Zenledor.VDEDataConvertersNET.VDEDataCSharp.ServiceItems;
-using Zenledor.VDEDataArraysManager;
-using Zenledor.AstdFilesCommon.Exceptions;
-using Zenledor.AstdFilesCommon.CustomResourceAccess;
-using Zenledor.DiafileData;
 
 namespace Zenledor.VDESrv.RT
 {

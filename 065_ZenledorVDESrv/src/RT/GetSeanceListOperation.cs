@@ -3,7 +3,6 @@ using System.Text;
 
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
-using Zenledor.FilesCommon;
 
 namespace Zenledor.VDESrv.RT
 {

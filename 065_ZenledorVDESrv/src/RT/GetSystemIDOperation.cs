@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using Zenledor.VDEFacade;
 
 using Astd3DataFileLib;
-using Zenledor.DomainObjects.Structs;
 #endregion
 
 namespace Zenledor.VDESrv.RT

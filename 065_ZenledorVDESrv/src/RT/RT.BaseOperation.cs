@@ -6,7 +6,6 @@ using System.ComponentModel;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDECommon;
 using Zenledor.VDEFacade;
-using Zenledor.VDESrv.DAL;
 
 
 namespace Zenledor.VDESrv.RT {

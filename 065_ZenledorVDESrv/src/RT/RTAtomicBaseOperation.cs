@@ -1,12 +1,7 @@
 using System;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDESrv.RT.ManagedObjects.OperationHandlers;
-using VDFObjects;
-using VDFObjects.DAO;
-using Zenledor.VDESrv.RT.ManagedObjects.DomainObjectConcreteImplementor;
-using Zenledor.VDESrv.RT.Operations;
-using Zenledor.VDESrv.BLExceptions;
 using Zenledor.DeviceDataConverters;
+using Zenledor.VDFObjects;
 
 namespace Zenledor.VDESrv.RT
 {

@@ -1,13 +1,8 @@
 using System;
 using Zenledor.VDEConnectivity;
 using System.Collections.Generic;
-using Zenledor.VDESrv.RT.ManagedObjects.OperationHandlers;
-using VDFObjects;
-using VDFObjects.DAO;
-using Zenledor.VDESrv.RT.ManagedObjects.DomainObjectConcreteImplementor;
-using Zenledor.VDESrv.RT.Operations;
-using Zenledor.VDESrv.BLExceptions;
 using Zenledor.DeviceDataConverters;
+using Zenledor.VDFObjects;
 
 namespace Zenledor.VDESrv.RT
 {

@@ -6,12 +6,6 @@ using Astd3DataFileLib;
 
 namespace Zenledor.VDESrv.RT
 {
-  struct ReadInspectionDataOperationResult
-  {
-    public string FileName;
-    public bool ErrorExists;
-  }
-
   /// <summary>
   /// Reads inspection data from the device in the Windows-1251 code page and keeps the result file
   /// name and error flag for GetResult.

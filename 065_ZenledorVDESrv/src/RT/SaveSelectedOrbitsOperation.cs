@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using VDFObjects;
-using VDFObjects.IDataControllerTypes;
+using Zenledor.VDFObjects;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
 using System.Threading;

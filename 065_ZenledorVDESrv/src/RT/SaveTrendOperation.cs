@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using VDFObjects;
-using VDFObjects.IDataControllerTypes;
+using Zenledor.VDFObjects;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
-using Zenledor.VDESrv.Cache;
+using Zenledor.VDESrv.RT.Cache;
 using Zenledor.VDESrv.TrendsBBFile;
-using Zenledor.VDESrv.BlockChanges;
 using Zenledor.VDESrv.RT.Cache;
 
 namespace Zenledor.VDESrv.RT

@@ -1,10 +1,9 @@
 using System;
 using System.Data.SqlClient;
-using VDFObjects;
-using VDFObjects.IDataControllerTypes;
+using Zenledor.VDFObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using Zenledor.VDESrv.Cache;
+using Zenledor.VDESrv.RT.Cache;
 using Astd3DataFileLib;
 
 namespace Zenledor.VDESrv.RT

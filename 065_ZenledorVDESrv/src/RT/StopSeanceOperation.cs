@@ -1,5 +1,4 @@
-using VDFObjects;
-using VDFObjects.IDataControllerTypes;
+using Zenledor.VDFObjects;
 
 using Zenledor.VDEFacade;
 

@@ -5,7 +5,7 @@ using System.Text;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDECommon;
 using Zenledor.VDEFacade;
-using DomainObjects;
+using Zenledor.DomainObjects;
 
 
 namespace Zenledor.VDESrv.RT

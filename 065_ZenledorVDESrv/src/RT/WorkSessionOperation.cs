@@ -7,12 +7,7 @@ using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.VDECommon;
 using Zenledor.OnlineDevices;
-using DomainObjects;
-using DomainObjects.ModifiableDictionary;
-using DomainObjects.ModifiableDataContainer;
-using DomainObjects.ModifiableSignalValue;
-using DomainObjects.ModifiableSignalContainer;
-using Zenledor.OnlineDevices.Device;
+using Zenledor.DomainObjects;
 
 namespace Zenledor.VDESrv.RT
 {
@@ -93,7 +88,7 @@ namespace Zenledor.VDESrv.RT
         {
             lock (m_ParamsEDLock)
             {
-                if (e.DataType == ParamsEDEventArgs.ItemType.ParamsEDRead)
+                if (e.DataType == ParamsEDArgsType.Data)
                 {
                     // A null data object means the device has no ParamsED now, so its entry is
                     // dropped.

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using Zenledor.VDEDataConverters.Machine.Converters;
 using Zenledor.VDECommonSrv;
 using Zenledor.DomainObjects;
 

@@ -1,7 +1,7 @@
 #region using
 
 using System.Collections.Generic;
-using Zenledor.Astd3DataFileLib;
+using Astd3DataFileLib;
 using Zenledor.DomainObjects;
 using Zenledor.TagConversionUtilsLib;
 

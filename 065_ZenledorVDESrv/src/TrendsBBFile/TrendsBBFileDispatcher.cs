@@ -7,16 +7,10 @@ using Astd3DataFileLib;
 using Zenledor.Astd3DataFiles;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using Zenledor.Astd2BBFile;
 using Zenledor.DomainObjects;
-using Zenledor.Astd3TndBBFile;
-using Zenledor.VDESrv.XmlDB;
-using Zenledor.VDOMath;
 using Zenledor.VDESrv.RT.Cache;
-using Zenledor.VDESrv.CommonSrv;
 using Zenledor.AstdFilesCommon;
 using Expression = System.Linq.Expressions.Expression;
-using Zenledor.VDESrv.XmlDB.Definition;
 using System.Runtime.InteropServices;
 
 namespace Zenledor.VDESrv.TrendsBBFile

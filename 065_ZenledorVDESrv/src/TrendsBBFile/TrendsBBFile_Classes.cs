@@ -5,8 +5,6 @@ using Zenledor.AstdFilesCommon;
 using Zenledor.DomainObjects;
 using Zenledor.VDEFacade;
 using Zenledor.VDESrv.RT.Cache;
-using Zenledor.VDESrv.Archieve;
-using Zenledor.VDESrv.Logic;
 
 namespace Zenledor.VDESrv.TrendsBBFile
 {
@@ -85,12 +83,10 @@ namespace Zenledor.VDESrv.TrendsBBFile
                         case Zenledor.TagConversionUtilsLib.ParameterTagIDs.tpGap:
                             return true;
 
-                        case Zenledor.TagConversionUtilsLib.ParameterTagIDs.tpFixedAlertLevel:                        
                         default:
                             return false;
                     }
 
-                case Zenledor.TagConversionUtilsLib.TagPrefixes.TV:
                 default:
                     return false;
             }

@@ -3,11 +3,9 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using Zenledor.VDEFacade;
-using Zenledor.PersistenceDO;
 using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
-using Zenledor.Logging.AppLog;
 
 
 namespace Zenledor.VDESrv.Operations.RT

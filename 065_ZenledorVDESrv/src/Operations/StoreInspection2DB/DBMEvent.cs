@@ -5,8 +5,7 @@ using System.Data.SqlTypes;
 using Zenledor.VDEFacade;
 using Zenledor.VDEDataArrayFilesManager;
 using Zenledor.DomainObjects;
-using VDECommon;
-using VDECommon.IoC;
+using Zenledor.VDECommon;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 {

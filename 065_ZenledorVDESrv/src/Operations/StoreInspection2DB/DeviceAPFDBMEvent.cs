@@ -4,8 +4,6 @@ using Zenledor.VDEDataArrayFilesManager;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 {
-    namespace Zenledor.VDESrv.Operations.StoreInspection2DB
-    {
         /// <summary>
         /// Event that writes one APF measurement for a single machine and links its point through
         /// the TAPFPOINT_MACHINE_LINKS table given to the base class.
@@ -119,5 +117,4 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                 return false;
             }
         }
-    }
 }

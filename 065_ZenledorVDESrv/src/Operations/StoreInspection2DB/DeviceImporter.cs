@@ -8,6 +8,7 @@ using Zenledor.DomainObjects;
 using mtImpMathMeasDecorated = Zenledor.AstdFilesCommon;
 using Zenledor.Astd3DataFiles;
 using Zenledor.VDEDataArrayFilesManager;
+using UnitType = Zenledor.DomainObjects.UnitTypes;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 {

@@ -1,4 +1,4 @@
-using VDFObjects;
+using Zenledor.VDFObjects;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 {

@@ -1,5 +1,5 @@
 using System;
-using VDFObjects;
+using Zenledor.VDFObjects;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB

@@ -1,5 +1,5 @@
 using Zenledor.DomainObjects;
-using VDFObjects;
+using Zenledor.VDFObjects;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 {

@@ -1,4 +1,4 @@
-using VDFObjects;
+using Zenledor.VDFObjects;
 using Zenledor.DomainObjects;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB

@@ -6,16 +6,17 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
     using System.Data.SqlClient;
     using Zenledor.Astd3DataFiles;
     using Zenledor.AstdFilesCommon;
-    using Zenledor.AstdOnlineDev_Interop;
-    using Zenledor.DataConverters;
     using Zenledor.DomainObjects;
     using Zenledor.VDEConnectivity;
     using Zenledor.VDEDataArrayFilesManager;
     using Zenledor.VDEFacade;
+    using ResourceLoaderStr = Zenledor.VDESrv.ResourceLoaderStr;
+    using InspFullIDDO = InspParameterFullIDDO;
+    using MeasureUnitTypes = Zenledor.DomainObjects.UnitTypes;
 
 	internal sealed class InspImporter : ImporterBase
 	{
-		public InspImporter(SQLTransactConnection sqlConnection, DBMetaProvider dbMetaProvider, RefTableUnits refTableUnits, RefTableDirections refTableDirections, MessageWriter mWriter, Zenledor.VDESrv.Operations.StoreInspection2DBOperation thisOperation, IFloatDataArrayFileManager fm)
+		public InspImporter(SQLTransactConnection sqlConnection, DBMetaProvider dbMetaProvider, RefTableUnits refTableUnits, RefTableDirections refTableDirections, MessageWriter mWriter, StoreInspection2DBOperation thisOperation, IFloatDataArrayFileManager fm)
 			:base(sqlConnection, dbMetaProvider, refTableUnits, refTableDirections, mWriter, thisOperation, fm)
 		{
 		}

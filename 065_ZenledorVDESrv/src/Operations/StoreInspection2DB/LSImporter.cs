@@ -5,13 +5,12 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
     using System.Data;
 
     using Zenledor.VDEConnectivity;
-    using Zenledor.VDEConnectivity.SQL;
     using Zenledor.VDEDataArrayFilesManager;
     using Zenledor.VDEFacade;
-    using Zenledor.VDEFacade.Internal;
     using Zenledor.AstdFilesCommon;
     using Zenledor.Astd3DataFiles;
     using Zenledor.DomainObjects;
+    using ResourceLoaderStr = Zenledor.VDESrv.ResourceLoaderStr;
 
     internal sealed class LSDBMEvent : MachinePointsDBMEvent
     {

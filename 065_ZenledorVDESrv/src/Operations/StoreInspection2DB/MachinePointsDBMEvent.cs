@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 
 
 using Zenledor.DomainObjects;
-using Zenledor.Utils.Exceptions;
 
 using Zenledor.VDEDataArrayFilesManager;
 using Zenledor.Astd3DataFiles;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zenledor.DomainObjects;
 using Zenledor.VDECommon;
 using Zenledor.VDEFacade;
-using Zenledor.VDEDataConverters;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 {
@@ -471,7 +470,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
         /// </summary>
         public override int GetHashCode()
         {
-            Zenledor.SharpZipLib.Checksums.Crc32 crc32 = new SharpZipLib.Checksums.Crc32();
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksum.Crc32();
             System.IO.MemoryStream mem = new System.IO.MemoryStream();
             System.IO.BinaryWriter bwr = new System.IO.BinaryWriter(mem);
             crc32.Reset();
@@ -668,7 +667,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             convertableUnits.Add(this.Properties.UnitType);
             convertableUnits.Sort();
 
-            Zenledor.SharpZipLib.Checksums.Crc32 crc32 = new SharpZipLib.Checksums.Crc32();
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksum.Crc32();
             System.IO.MemoryStream mem = new System.IO.MemoryStream();
             System.IO.BinaryWriter bwr = new System.IO.BinaryWriter(mem);
             crc32.Reset();
@@ -750,7 +749,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
         #endregion
         public override int GetHashCode()
         {
-            Zenledor.SharpZipLib.Checksums.Crc32 crc32 = new SharpZipLib.Checksums.Crc32();
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc32 = new ICSharpCode.SharpZipLib.Checksum.Crc32();
             System.IO.MemoryStream mem = new System.IO.MemoryStream();
             System.IO.BinaryWriter bwr = new System.IO.BinaryWriter(mem);
             crc32.Reset();

@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Zenledor.DomainObjects;
 using Zenledor.VDEDataArrayFilesManager;
-using Zenledor.VDEDataConverters;
-using Zenledor.Database;
 
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 {

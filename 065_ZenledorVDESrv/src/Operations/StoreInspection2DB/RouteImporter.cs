@@ -9,6 +9,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 	using Zenledor.VDEDataArrayFilesManager;
 	using Zenledor.VDEFacade;
 	using Zenledor.VdeMath;
+	using ResourceLoaderStr = Zenledor.VDESrv.ResourceLoaderStr;
 
 	/// <summary>
 	/// Imports a single route from a portable device file, writing one machine event per machine

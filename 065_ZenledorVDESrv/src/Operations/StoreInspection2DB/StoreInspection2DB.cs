@@ -3,10 +3,6 @@ using ICSharpCode;
 
 using Zenledor.VDECommon;
 using Zenledor.DomainObjects;
-using Zenledor.DomainObjects.EndPoint;
-using Zenledor.DomainObjects.Extensions;
-using Zenledor.VDEFacade.Interfaces;
-using Zenledor.VDESrv.Parallel;
 
 using System.Xml.Schema;
 using System.IO.Compression;
@@ -15,8 +11,7 @@ using Zenledor.VDECommonSrv;
 using Zenledor.VDESrv.RT;
 
 using Astd3DataFileLib;
-using AstdFilesCommon;
-using Astd3DataFilesBase;
+using Zenledor.AstdFilesCommon;
 namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 {
 	/// <summary>
@@ -27,7 +22,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
     /// <summary>
     /// Undefined is -1 so that Other starts at 0 and the remaining members follow as 1 and 2.
     /// </summary>
-    enum RouteType { Undefined = -1, Other, OurRegular, OurLongSignals };
+    enum RouteType { Undefined = -1, Other, OurRegular, OurLongSignals, OurLongSignalsMultiplex };
 
     /// <summary>
     /// Column positions in a band-setting result row; BandSettingID is column 0.

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Zenledor.DomainObjects;
-using Zenledor.DomainObjects.Common;
 
 #endregion
 

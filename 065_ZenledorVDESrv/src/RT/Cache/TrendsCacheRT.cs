@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 
-using Zenledor.Scripting;
 using Zenledor.DomainObjects;
 using Zenledor.VDESrv.TrendsBBFile;
 using Zenledor.VDECommon;

@@ -4,9 +4,7 @@ using System.Data.SqlClient;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
-using Zenledor.VDESrv.Types;
 using Zenledor.VDESrv.RT;
-using Zenledor.VDE_BoardDevices.Family;
 using Zenledor.VDESrv.RT.Cache;
 
 namespace Zenledor.VDESrv.RT.Cache

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zenledor.VDE_BoardDevices.Family;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDESrv.RT.Cache;

@@ -4,7 +4,7 @@ using Zenledor.DeviceDataConverters;
 using Zenledor.VDECommon;
 using Zenledor.Astd3DataFiles;
 using Zenledor.VDEConnectivity;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using Zenledor.VD_SCADA_Facade;
 
 namespace Zenledor.VDESrv.RT.SCADADrivers {

@@ -5,6 +5,7 @@ using Zenledor.DomainObjects;
 using Zenledor.OnlineDevices;
 using Zenledor.VD_SCADA_Facade;
 using Zenledor.VDEConnectivity;
+using SyncWaveData = Zenledor.VD_SCADA_Facade.SyncWaveData;
 
 namespace Zenledor.VDESrv.RT.SCADADrivers
 {

@@ -10,6 +10,8 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
     using Zenledor.VD_SCADA_Facade;
     using Zenledor.VDEConnectivity;
     using Zenledor.VDEFacade;
+    using OperationState = Zenledor.VD_SCADA_Facade.OperationState;
+    using ResourceLoaderStr = Zenledor.VDESrv.ResourceLoaderStr;
 
     class OperationTrends : BaseOperation
     {

@@ -1,0 +1,22 @@
+// Stand-in for the ScintillaNET editor control (ScintillaNet.dll, version 2 API), which no package
+// registry serves: only the members the formula editor uses. The editor is a plain multi-line
+// text box; styling, lexing and markers are kept as set but not drawn.
+namespace ScintillaNet
+{
+	using System;
+
+	public class NativeScintillaEventArgs : EventArgs
+	{
+		private readonly SCNotification m_SCNotification;
+
+		public NativeScintillaEventArgs(SCNotification notification)
+		{
+			m_SCNotification = notification;
+		}
+
+		public SCNotification SCNotification
+		{
+			get { return m_SCNotification; }
+		}
+	}
+}

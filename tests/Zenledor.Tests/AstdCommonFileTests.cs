@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Text;
+using Xunit;
+using Zenledor.AstdFilesCommon;
+using Zenledor.AstdFilesCommon.Astd2Inspection;
+using Zenledor.AstdFilesCommon.Raw;
+using Zenledor.DomainObjects;
+
+namespace Zenledor.Tests
+{
+	// 006: AstdCommonFile signs a file with a trailing CRC-32 and refuses to open one whose
+	// checksum does not match; Astd2Inspection reads an ASTD2 inspection file built byte by byte
+	// from the layout its reader defines and signed through AstdCommonFile.
+	public class AstdCommonFileTests
+	{
+		static void WriteSigned(string path, byte[] content)
+		{
+			IASTDCommonFile file = new AstdCommonFile();
+			file.Open(path, ASTD_FILE_OPEN_MODE.omWrite);
+			file.WriteBlock(ref content, (uint)content.Length);
+			Assert.True(file.Sign());
+			file.Close();
+		}
+
+		[Fact]
+		public void SignedFile_ReadsBack_AndAChangedByteIsRejected()
+		{
+			string path = Path.GetTempFileName();
+			try
+			{
+				byte[] content = new byte[12];
+				BitConverter.GetBytes(0xCAFEu).CopyTo(content, 0);
+				BitConverter.GetBytes(-7L).CopyTo(content, 4);
+				WriteSigned(path, content);
+
+				IASTDCommonFile read = new AstdCommonFile();
+				read.Open(path, ASTD_FILE_OPEN_MODE.omRead);
+				Assert.Equal(16L, read.Size);
+				read.Position = 0;
+				Assert.Equal(0xCAFEu, read.ReadUInt32());
+				Assert.Equal(-7L, read.ReadInt64());
+				read.Close();
+
+				byte[] bytes = File.ReadAllBytes(path);
+				bytes[5] ^= 0x40;
+				File.WriteAllBytes(path, bytes);
+				IASTDCommonFile changed = new AstdCommonFile();
+				Assert.Throws<AstdCommonFileException>(() => changed.Open(path, ASTD_FILE_OPEN_MODE.omRead));
+				Assert.False(changed.Opened);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		static void Str(BinaryWriter w, string s)
+		{
+			byte[] b = Encoding.GetEncoding(1251).GetBytes(s);
+			w.Write((byte)b.Length);
+			w.Write(b);
+		}
+
+		[Fact]
+		public void Astd2Inspection_ReadsBuiltFile()
+		{
+			DateTime t0 = new DateTime(2018, 2, 3, 4, 5, 6);
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			w.Write(new byte[] { 0x53, 0x44, 0x4B, 0x4F, 0x2D, 0x32, 0x1A, 0x00 });
+			w.Write(4);	// version
+			w.Write(1251);	// code page
+			w.Write(60);	// time bias, minutes
+			w.Write(11u); w.Write(12u); w.Write(13u);	// company, plant, workshop
+			w.Write((ushort)1);	// one machine
+			w.Write(DateTime.SpecifyKind(t0, DateTimeKind.Utc).AddHours(1).ToFileTimeUtc());
+			w.Write(DateTime.SpecifyKind(t0, DateTimeKind.Utc).AddHours(1).AddMinutes(20).ToFileTimeUtc());
+			w.Write((ushort)42);	// machine number
+			w.Write(0); w.Write(4095); w.Write(0); w.Write(4095);
+			w.Write((ushort)0);	// inspection status: done
+			w.Write((ushort)1);	// connected
+			w.Write((short)MachineRegimeTypes.Undefined);
+			Str(w, "Compressor 42"); Str(w, "ok"); Str(w, "on line"); Str(w, "-");
+			w.Write((ushort)0); w.Write((ushort)0); w.Write((ushort)0); w.Write((ushort)0);	// no waves, spectra, parameters, bands
+			w.Write(0u);	// wave data block
+			w.Write(0u);	// sync data block
+			Str(w, "Company"); Str(w, "Plant"); Str(w, "Workshop");
+
+			string path = Path.GetTempFileName();
+			Astd2Inspection inspection = new Astd2Inspection();
+			try
+			{
+				WriteSigned(path, ms.ToArray());
+				inspection.Load(path);
+				IASTD2InspectionFile file = inspection.InspectionFile;
+				Assert.Equal(12u, file.SystemID.PlantCode);
+				Assert.Equal("Workshop", file.SystemID.WorkShopName);
+				IMachineData machine = Assert.Single(file.MachinesData);
+				Assert.Equal(42u, machine.MachineNumber);
+				Assert.Equal(t0, machine.BeginInspectionTime);	// the bias is taken off
+				Assert.Equal(t0.AddMinutes(20), machine.EndInspectionTime);
+				Assert.True(machine.InspectionState);
+				Assert.True(machine.DeviceConnectionState);
+				Assert.Empty(machine.InpectionVibroPoints);
+			}
+			finally
+			{
+				inspection.UnLoad();
+				File.Delete(path);
+			}
+		}
+	}
+}
