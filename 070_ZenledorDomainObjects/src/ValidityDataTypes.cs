@@ -65,6 +65,7 @@ namespace Zenledor.DomainObjects
 		VDT_LOW_PROC = 24,
 		VDT_LOW_PROX = 25,
 		ValidityInaccuratePhases = 26,
-		vdt_Execute = 27
+		vdt_Execute = 27,
+		NotExists = Absent
 	}
 }

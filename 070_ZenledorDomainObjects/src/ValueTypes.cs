@@ -255,6 +255,7 @@ namespace Zenledor.DomainObjects
 		vtModulationSpectrum = 162,
 		vtMonitoringResult = 163,
 		vtSpeed = 164,
-		vtValue = 165
+		vtValue = 165,
+		RawAverage = Average
 	}
 }
