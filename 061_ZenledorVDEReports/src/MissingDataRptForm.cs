@@ -118,6 +118,23 @@ namespace Zenledor.VDEReports {
             UpdateControlElements();
         }
         #endregion
+        #region GetDataSource
+        /// <summary>
+        /// One row per parameter without a measurement, in the order of m_Data's lists, and the
+        /// single ReportPics row FillReportParams writes the logo into.
+        /// </summary>
+        private MissingDataDS GetDataSource() {
+            MissingDataDS ret = new MissingDataDS();
+            ret.ReportPics.AddReportPicsRow(null);
+            foreach (InspectionParameter param in m_Data.VibroChannels)
+                ret.Vibro.AddParametersRow(param.Name);
+            foreach (InspectionParameter param in m_Data.TachoChannels)
+                ret.Tacho.AddParametersRow(param.Name);
+            foreach (InspectionParameter param in m_Data.RegimeParameters)
+                ret.Regime.AddParametersRow(param.Name);
+            return ret;
+        }
+        #endregion
         #region FillReportParams
         private void FillReportParams() {
 

@@ -348,8 +348,7 @@ namespace Zenledor.VDERouteMap
 			//					other
 			//================================================================
 			dataRow[m_HeadTblRouteTabCnt]		= Tables[m_RoutePointsTable].Rows.Count;
-			// Both counts are taken from the RoutePoints table.
-			dataRow[m_HeadTblTRTabCnt]			= Tables[m_RoutePointsTable].Rows.Count;
+			dataRow[m_HeadTblTRTabCnt]			= Tables[m_TachoRegimePointsTable].Rows.Count;
 
 			//................................................................
 			//					add the row
@@ -621,6 +620,58 @@ namespace Zenledor.VDERouteMap
 			dataRowHeader[m_TRPntValue]			= ResourceLoaderStr.GetString("IDS_ROUTEMAP_TAB_VALUE");
 			
 			table.Rows.Add(dataRowHeader);
+		}
+
+		/// <summary>
+		/// For each machine of the route, in the order met in the route points, writes its caption
+		/// row and then one row per tacho point (PoiintTypeId 1) when rotations are input and one
+		/// per regime point (PoiintTypeId 2) when regime parameters are input. Value is left blank
+		/// for the reading written on the printed map.
+		/// </summary>
+		private void FillTachoAndRegimePontsTable()
+		{
+			if (!m_RouteNode.RProperties.IsRotationsInput && !m_RouteNode.RProperties.IsRegimeInput)
+			{
+				return;
+			}
+
+			DataTable table					= Tables[m_TachoRegimePointsTable];
+			foreach (MachineNode machineNode in m_MachinesNodes)
+			{
+				Machine machine				= machineNode.MachineProperties;
+				AddTachoAndRegimePontsTableHeader(machine.OrderNumer);
+
+				if (m_RouteNode.RProperties.IsRotationsInput)
+				{
+					foreach (PointNode point in machineNode.ModelMachine.TachoPoints.PointNodes)
+					{
+						TachoParameterNode tNode = point.ModelPoint.Channels[-1].Signal as TachoParameterNode;
+						AddTachoAndRegimePontsRow(table, machine, 1, point, tNode.ParamProperties.UnitType);
+					}
+				}
+				if (m_RouteNode.RProperties.IsRegimeInput)
+				{
+					foreach (PointNode point in machineNode.ModelMachine.RegimePoints.PointNodes)
+					{
+						RegimeParameterNode rNode = point.ModelPoint.Channels[-1].Signal as RegimeParameterNode;
+						AddTachoAndRegimePontsRow(table, machine, 2, point, rNode.ParamProperties.UnitType);
+					}
+				}
+			}
+		}
+
+		private void AddTachoAndRegimePontsRow(DataTable table, Machine machine, int pointTypeId, PointNode point, UnitTypes unitType)
+		{
+			DataRow dataRow					= table.NewRow();
+
+			dataRow[m_TRPntMachineGroupId]	= machine.OrderNumer;
+			dataRow[m_TRPntPoiintTypeId]	= pointTypeId;
+			dataRow[m_TRPntMachine]			= string.Format(ResourceLoaderStr.GetString("IDS_ROUTEMAP_AGREGATENAME"), machine.Name);
+			dataRow[m_TRPntPntNum]			= point.Properties.Number;
+			dataRow[m_TRPntParameter]		= point.ModelPoint.MPointProperties.Name;
+			dataRow[m_TRPntUnitType]		= GetUnitType(unitType);
+
+			table.Rows.Add(dataRow);
 		}
 		#endregion
 

@@ -43,6 +43,24 @@ namespace Microsoft.Office.Interop.Excel
 			get { return this; }
 		}
 
+		public Range EntireRow
+		{
+			get { return this; }
+		}
+
+		public object Insert([System.Runtime.InteropServices.Optional] object Shift, [System.Runtime.InteropServices.Optional] object CopyOrigin)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// The cells keep no values, so nothing is ever found.
+		/// </summary>
+		public Range Find(object What)
+		{
+			return null;
+		}
+
 		/// <summary>
 		/// The cell at the given row and column of the range.
 		/// </summary>

@@ -14,5 +14,15 @@ namespace Microsoft.Office.Interop.Excel
 			Active = new Workbook();
 			return Active;
 		}
+
+		/// <summary>
+		/// Opens a workbook file; with no Excel behind it, nothing is read from the file: the
+		/// workbook holds one empty worksheet, and becomes the active one.
+		/// </summary>
+		public Workbook Open(string Filename)
+		{
+			Active = new Workbook();
+			return Active;
+		}
 	}
 }
