@@ -219,7 +219,9 @@ namespace Zenledor.Astd3DataFiles
 		/// <summary>
 		/// Maximum value, not less
 		/// </summary>
-		APFValueTypeMax = 2
+		APFValueTypeMax = 2,
+		vtAveraged = APFValueTypeAvg,
+		APF_SUM = APFValueTypeAvg
 	}
 	/// <summary>
 	/// Формат вывода данных

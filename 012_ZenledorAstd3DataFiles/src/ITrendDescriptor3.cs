@@ -123,6 +123,10 @@ namespace Zenledor.Astd3DataFiles {
 		/// <summary>
 		/// Used for trends that record flag values.
 		/// </summary>
-		TrendTypeFlag = 2		// Цепочка создана для записи значений флага. 
+		TrendTypeFlag = 2,		// Цепочка создана для записи значений флага. 
+		Float = TrendTypeParameter,
+		Int = TrendTypeState,
+		Bool = TrendTypeFlag,
+		DoublePrecise = TrendTypeParameter
     }
 }

@@ -41,7 +41,12 @@ namespace Zenledor.PointReports
         Wave,
         Envelope,
         Parameter,
-        Formula
+        Formula,
+        MachineElement = Element,
+        VibroAcc = Point1C,
+        VibroSVel = Point2C,
+        WaveChannel = Wave,
+        MonitoringFormula = Formula,
     }
 
     public enum PRSplitType

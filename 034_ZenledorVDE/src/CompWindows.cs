@@ -59,6 +59,73 @@ namespace Zenledor.VDE
         public static CompWindowClass LastViewedWindow { get { return m_LastViewedWindow; } }
 
         /// <summary>
+        /// Opens a new window of this type with the lowest number not in use, lists it in the
+        /// windows menu given (below "new window" and its separator) and follows its activation,
+        /// its errors and its closing, which takes it off the list and the menu.
+        /// </summary>
+        public static void OpenNewWindow(ToolStripMenuItem windowsMenu)
+        {
+            if (!CanOpenNewOne)
+                return;
+
+            uint number = 1;
+            bool numberInUse = true;
+            while (numberInUse)
+            {
+                numberInUse = false;
+                foreach (CompWindowClass cwc in m_CompWindows)
+                {
+                    if (cwc.FormNumber == number)
+                    {
+                        numberInUse = true;
+                        number++;
+                        break;
+                    }
+                }
+            }
+
+            CompWindowClass window = new CompWindowClass();
+            window.InitForm(MainForm.TheForm, number, window.MaxCount);
+
+            ToolStripMenuItem item = new ToolStripMenuItem(window.Text);
+            item.Click += delegate
+            {
+                window.Restore();
+                window.Activate();
+            };
+            window.TextChanged += delegate { item.Text = window.Text; };
+            window.Activated += frm_Activated;
+            window.UnhandledException += window_VDExceptionOccured;
+            window.FormClosed += delegate
+            {
+                m_CompWindows.Remove(window);
+                windowsMenu.DropDownItems.Remove(item);
+                item.Dispose();
+                if (ReferenceEquals(m_LastViewedWindow, window))
+                    m_LastViewedWindow = default(CompWindowClass);
+            };
+
+            m_CompWindows.Add(window);
+            windowsMenu.DropDownItems.Add(item);
+            window.Show();
+        }
+
+        /// <summary>
+        /// Closes every window of this type; false as soon as one refuses to close (it keeps
+        /// unsaved data the user chose not to lose), the others after it staying open.
+        /// </summary>
+        public static bool TryCloseAll()
+        {
+            foreach (CompWindowClass cwc in m_CompWindows.ToArray())
+            {
+                cwc.Close();
+                if (m_CompWindows.Contains(cwc))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// The sender is cast to the type parameter, so this handler should be attached only to
         /// windows of that type.
         /// </summary>

@@ -351,7 +351,7 @@ namespace Zenledor.VDE
             m_SVO = CreateSignalViewerWorker();
             m_SVO.CreateActiveX(pointChannelTabs.panViewer);
             m_SVO.SetupGUI();
-            m_SVO.SetSoUAndRefLev(UnitsTables.GetCurrentNotation());
+            m_SVO.SetSoUAndRefLev(RefTable.UnitsTables.GetCurrentNotation());
             m_SVO.SetSignalListOrder(m_IsInspListSortOrderAscending);
             m_SVO.SignalSortChanged += new EventHandler<SignalSortChangedEventArgs>(SvoSignalSortChanged);
         }

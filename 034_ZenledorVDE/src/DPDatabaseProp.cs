@@ -300,7 +300,7 @@ namespace Zenledor.VDE
             this.lblDataIntervalValue = new System.Windows.Forms.Label();
             this.uscNameValue = new Zenledor.VDE.ToolTipLabel();
             this.uscFileValue = new Zenledor.VDE.ToolTipLabel();
-            this.uscServerValue = new Zenledor.VDECommonGUI.ScrollableLabel();
+            this.uscServerValue = new ScrollableLabel();
             this.lblShortDescription = new System.Windows.Forms.Label();
             this.txtComment = new System.Windows.Forms.TextBox();
             this.lblCreationDateCaption = new System.Windows.Forms.Label();
@@ -317,7 +317,7 @@ namespace Zenledor.VDE
             this.colDataSize = new System.Windows.Forms.ColumnHeader();
             this.colDataFilesCount = new System.Windows.Forms.ColumnHeader();
             this.label11 = new System.Windows.Forms.Label();
-            this.uscComment = new Zenledor.VDECommonGUI.ScrollableLabel();
+            this.uscComment = new ScrollableLabel();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();
             // 

@@ -400,7 +400,7 @@ namespace Zenledor.VDE
             {
                 foreach (KeyValuePair<Guid, ModelPointNode> modelPointItem in modelPoint.ElementModel.Points)
                 {
-                    foreach (var t in modelPointItem.Value.Channels)
+                    foreach (KeyValuePair<Guid, ChannelNode> t in modelPointItem.Value.Channels)
                     {
                         WaveNode waveSignal = t.Value.Signal as WaveNode;
                         if (waveSignal != null) waveProperties = waveSignal.WProperties;

@@ -167,7 +167,7 @@ namespace Zenledor.VDE
             dgvFreqs.Rows.Add(rotations.Count);
             DataGridViewTools.AlignDataGridViewHeightToRowsHeight(dgvFreqs);
 
-            foreach (var rotationInfo in rotations)
+            foreach (KeyValuePair<Guid, RotationNode> rotationInfo in rotations)
             {
                 RotationProperties propVal = rotationInfo.Value.RtoProperties;
                 // Rotation numbers are 1-based and used directly as row indices. For example,
@@ -188,7 +188,7 @@ namespace Zenledor.VDE
             InitializeTachoChannelSelection(modelElement.ParentMachineModel);
 
             //Перебираем привязки оборотных к каналам
-            foreach (var valuePair in modelElement.LinkedRotations)
+            foreach (KeyValuePair<Guid, LinkedRotationNode> valuePair in modelElement.LinkedRotations)
             {
                 // Rotations with no linked channel keep an empty cell, which SaveDataTo saves back
                 // as null.
@@ -224,7 +224,7 @@ namespace Zenledor.VDE
                 return true;
             }
 
-            foreach (var valuePair in modelElement.LinkedRotations)
+            foreach (KeyValuePair<Guid, LinkedRotationNode> valuePair in modelElement.LinkedRotations)
             {
                 int i = valuePair.Value.ModelRotation.RtoProperties.Number - 1;
                 // Each link is taken from the Tag of the row its rotation number points to. An

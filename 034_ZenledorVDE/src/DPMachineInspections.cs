@@ -374,9 +374,9 @@ namespace Zenledor.VDE
                 Guid eventId = (Guid)dgvInspections.SelectedRows[0].Tag;
                 InspectionMissingDataDO missingData =
                     m_AnalysisModeController.GetInspectionMissingData(eventId);
-                DlgInspectionMissingData dlg =
-                    new DlgInspectionMissingData (m_MachineNode, missingData,
-                    m_Inspections.InspectionsDetail[eventId]);
+                Zenledor.VDEReports.MissingDataRptForm dlg =
+                    new Zenledor.VDEReports.MissingDataRptForm (missingData, m_MachineNode,
+                    m_Inspections.InspectionsDetail[eventId], RefTable);
                 dlg.ShowDialog(this);
             }
         }

@@ -121,8 +121,8 @@ namespace Zenledor.VDE
             this.lblDescription = new System.Windows.Forms.Label();
             this.txtDescription = new System.Windows.Forms.TextBox();
             this.ofdModelScheme = new System.Windows.Forms.OpenFileDialog();
-            this.uscModelScheme = new Zenledor.TorusVibrationDiagnosticExpert.DataUserControls.ModelScheme();
-            this.uscModel = new Zenledor.TorusVibrationDiagnosticExpert.GlobalDefinitions.ToolTipLabel();
+            this.uscModelScheme = new ModelScheme();
+            this.uscModel = new ToolTipLabel();
             this.lblHorzLine1 = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();
@@ -189,14 +189,14 @@ namespace Zenledor.VDE
             // 
             this.uscModel.BackColor = System.Drawing.Color.Transparent;
             this.uscModel.Caption = "uscModel";
-            this.uscModel.Ellipsis = Zenledor.TorusVibrationDiagnosticExpert.GlobalDefinitions.ToolTipLabel.enumEllipsisValue.EndEllipsis;
+            this.uscModel.Ellipsis = ToolTipLabel.enumEllipsisValue.EndEllipsis;
             this.uscModel.Location = new System.Drawing.Point(103, 11);
             this.uscModel.Name = "uscModel";
             this.uscModel.ShowToolTip = true;
             this.uscModel.Size = new System.Drawing.Size(311, 13);
             this.uscModel.TabIndex = 14;
             this.uscModel.TabStop = false;
-            this.uscModel.VerticalAlign = Zenledor.TorusVibrationDiagnosticExpert.GlobalDefinitions.ToolTipLabel.enumVerticalAlign.AlignCenter;
+            this.uscModel.VerticalAlign = ToolTipLabel.enumVerticalAlign.AlignCenter;
             // 
             // lblHorzLine1
             // 

@@ -189,7 +189,7 @@ namespace Zenledor.VDE
       for (i = 0; i < gridPoints.GetSize(); i++)
       {
         gridPoint = gridPoints.GetAt(i);
-        m_ME.GetGridItemGuid(gridPoint, ref gridGuid);
+        m_ME.GetGridItemGuid(gridPoint, out gridGuid);
         // A grid row with no stored Guid was added in the editor, so a new model point is created
         // for it. Rows that have a Guid are matched back to existing points further down.
         if (gridGuid == Guid.Empty)

@@ -219,7 +219,7 @@ namespace Zenledor.VDE
       {
           Astd_MachineEditorLib.IPoint aPoint = arrPoints.GetAt(i);
           Guid guidID = Guid.Empty;
-          m_ME.GetGridItemGuid(aPoint, ref guidID);
+          m_ME.GetGridItemGuid(aPoint, out guidID);
         // Rows carrying a GUID came from the model during loading; rows without one were added in
         // the grid and become new points right away.
         if (guidID != Guid.Empty){

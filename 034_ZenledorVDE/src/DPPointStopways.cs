@@ -110,12 +110,12 @@ namespace Zenledor.VDE
 		{
 			get
 			{
-				Dictionary<Guid, Guid> lastStopways = ModeWindow1DB.CurrentDBUserSettings.StopWaysLastEvents;
+				GuidUserPropsForNodes lastStopways = ModeWindow1DB.CurrentDBUserSettings.StopWaysLastEvents;
 				return lastStopways[( (StructNode)m_Point.ParentMachine ).Identifier];
 			}
 			set
 			{
-				Dictionary<Guid, Guid> lastStopways = ModeWindow1DB.CurrentDBUserSettings.StopWaysLastEvents;
+				GuidUserPropsForNodes lastStopways = ModeWindow1DB.CurrentDBUserSettings.StopWaysLastEvents;
 				lastStopways[( (StructNode)m_Point.ParentMachine ).Identifier] = value;
 			}
 		}
@@ -127,12 +127,12 @@ namespace Zenledor.VDE
 		{
 			get
 			{
-				Dictionary<Guid, byte[]> DTVOProps = ModeWindow1DB.CurrentDBUserSettings.StopwaysVOUserProps;
+				BinaryUserPropsForNodes DTVOProps = ModeWindow1DB.CurrentDBUserSettings.StopwaysVOUserProps;
 				return DTVOProps[( (StructNode)m_Point.ParentMachineModelNode ).Identifier];
 			}
 			set
 			{
-				Dictionary<Guid, byte[]> DTVOProps = ModeWindow1DB.CurrentDBUserSettings.StopwaysVOUserProps;
+				BinaryUserPropsForNodes DTVOProps = ModeWindow1DB.CurrentDBUserSettings.StopwaysVOUserProps;
 				DTVOProps[( (StructNode)m_Point.ParentMachineModelNode ).Identifier] = value;
 			}
 		}
@@ -141,14 +141,14 @@ namespace Zenledor.VDE
 		{
 			get
 			{
-				Dictionary<string, List<int>> uncheckedTrendHash = ModeWindow1DB.CurrentDBUserSettings.StopWayTrendsUncheckedHash;
-				string id = DatabaseUserSettings.MachinePointUniqueIdGenerator( m_Point );
+				IntListUserPropsForNodes uncheckedTrendHash = ModeWindow1DB.CurrentDBUserSettings.StopWayTrendsUncheckedHash;
+				Guid id = DatabaseUserSettings.MachinePointUniqueIdGenerator( m_Point );
 				return uncheckedTrendHash[id];
 			}
 			set
 			{
-				Dictionary<string, List<int>> uncheckedTrendHash = ModeWindow1DB.CurrentDBUserSettings.StopWayTrendsUncheckedHash;
-				string id = DatabaseUserSettings.MachinePointUniqueIdGenerator( m_Point );
+				IntListUserPropsForNodes uncheckedTrendHash = ModeWindow1DB.CurrentDBUserSettings.StopWayTrendsUncheckedHash;
+				Guid id = DatabaseUserSettings.MachinePointUniqueIdGenerator( m_Point );
 				uncheckedTrendHash[id] = value;
 			}
 		}
@@ -169,12 +169,12 @@ namespace Zenledor.VDE
 		{
 			get
 			{
-				Dictionary<Guid, ShaftCLRefSliceProps> RefSlices = ModeWindow1DB.CurrentDBUserSettings.StopwaysRefSlices;
+				ShaftCLRefSlicePropsForNodes RefSlices = ModeWindow1DB.CurrentDBUserSettings.StopwaysRefSlices;
 				return RefSlices[( (StructNode)m_Point.ParentMachine ).Identifier];
 			}
 			set
 			{
-				Dictionary<Guid, ShaftCLRefSliceProps> RefSlices = ModeWindow1DB.CurrentDBUserSettings.StopwaysRefSlices;
+				ShaftCLRefSlicePropsForNodes RefSlices = ModeWindow1DB.CurrentDBUserSettings.StopwaysRefSlices;
 				RefSlices[( (StructNode)m_Point.ParentMachine ).Identifier] = value;
 			}
 		}
@@ -701,7 +701,7 @@ namespace Zenledor.VDE
 				{
 					m_RefSliceItem = item;
 					item.BackColor = Color.LightBlue;
-					item.ToolTipText = this.ResourceLoaderStr.GetString("BaseGraph");
+					item.ToolTipText = ResourceLoaderStr.GetString("BaseGraph");
 					return;
 				}
 			}
@@ -1127,7 +1127,7 @@ namespace Zenledor.VDE
 
 			if ( m_RefSliceItem != null )
 			{
-				m_RefSliceItem.ToolTipText = this.ResourceLoaderStr.GetString("BaseGraph");
+				m_RefSliceItem.ToolTipText = ResourceLoaderStr.GetString("BaseGraph");
 				m_RefSliceItem.BackColor = Color.LightBlue;
 			}
 
@@ -1180,7 +1180,7 @@ namespace Zenledor.VDE
 			tsbShowCascade.ImageKey = "Cascade";
 
 			lstvDates.Columns[0].Text = ResourceLoaderStr.GetString( "DPPointSignals_DateTime" );
-			mnuRefGraph.Text = this.ResourceLoaderStr.GetString("BaseGraph");
+			mnuRefGraph.Text = ResourceLoaderStr.GetString("BaseGraph");
 			mnuDelete.Text = ResourceLoaderStr.GetString( "mnuEditDeleteText" );
 			mnuDelete.Image = ResourceLoaderGra.GetBitmap( "Delete-Blue_16x16" );
 		}

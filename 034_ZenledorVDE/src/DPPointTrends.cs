@@ -262,7 +262,7 @@ namespace Zenledor.VDE
                         DateTime begin;
                         DateTime end;
                         m_tv.GetCurrentTimeRange(out begin, out end);
-                        ShaftCLWindow.ShowAndLoadAllGraphs(m_PointNodeLoaded, m_tv.ShaftCentralLine, begin, end);
+                        ShaftCLWindow.ShowAndLoadMainGraph(m_PointNodeLoaded, m_tv.ShaftCentralLine, begin, end, false);
                     }
                     else
                     {
@@ -328,7 +328,7 @@ namespace Zenledor.VDE
             m_tv.GetCurrentTrend(out currentTrend);
             if (currentTrend == null)
                 return false;
-            Parameter parameter = currentTrend.Parameter;
+            ParameterProperties parameter = currentTrend.Parameter;
 
             // Only these value types have a matching spectrum; for any other parameter, going to
             // the spectrum stays disabled.
@@ -376,7 +376,7 @@ namespace Zenledor.VDE
                 DateTime begin;
                 DateTime end;
                 m_tv.GetCurrentTimeRange(out begin, out end);
-                ShaftCLWindow.ShowAndLoadAllGraphs(m_PointNodeLoaded, m_tv.ShaftCentralLine, begin, end);
+                ShaftCLWindow.ShowAndLoadMainGraph(m_PointNodeLoaded, m_tv.ShaftCentralLine, begin, end, false);
             }
             catch (VDException ex)
             {
@@ -404,7 +404,7 @@ namespace Zenledor.VDE
                 DateTime begin;
                 DateTime end;
                 m_tv.GetCurrentTimeRange(out begin, out end);
-                ShaftCLWindow.ShowAndLoadAllGraphs(m_PointNodeLoaded, m_tv.ShaftCentralLine, begin, end);
+                ShaftCLWindow.ShowAndLoadMainGraph(m_PointNodeLoaded, m_tv.ShaftCentralLine, begin, end, false);
             }
         }
         private void VDExceptionEventHandler(Object sender, TrendViewerWorkerBase.VDExceptionEventArgs e)

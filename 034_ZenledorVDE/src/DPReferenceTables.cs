@@ -219,7 +219,7 @@ namespace Zenledor.VDE
 					string toolTip = string.Empty;
 					// The tooltip text comes from the node's delete check, so users can see why a
 					// row cannot be removed.
-					m_recomsNode.IsCanDelete(m_recomsNode[i].Code, ref toolTip);
+					m_recomsNode.IsCanDelete(m_recomsNode[i].Code, out toolTip);
 					dgvRecom.Rows[i].Cells[0].ToolTipText = toolTip;
 					dgvRecom.Rows[i].Cells[1].ToolTipText = toolTip;
 				}

@@ -351,7 +351,7 @@ namespace Zenledor.VDE
 				byte[] userProp = null;
 				// The worker fills the byte array; it is stored under the identifier of the parent
 				// machine, so settings are saved per machine.
-				m_Worker.SaveUserProp(ref userProp);
+				m_Worker.SaveUserProp(out userProp);
 				m_CurrentUserProp = userProp;
 			}
 		}

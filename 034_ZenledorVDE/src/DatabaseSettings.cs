@@ -212,15 +212,15 @@ namespace Zenledor.VDE
             get
             {
                 if (rbNamePointsTreeName.Checked)
-                    return VDECommon.NamesPointsShowModes.npsmNames;
+                    return VDECommon.NamesPointsShowModes.NamesPointsShowModeName;
                 if (rbNamePointsTreeCode.Checked)
-                    return VDECommon.NamesPointsShowModes.npsmPoints;
+                    return VDECommon.NamesPointsShowModes.NamesPointsShowModeCode;
                 if (rbNamePointsTreeNameCode.Checked)
-                    return VDECommon.NamesPointsShowModes.npsmNamesPoints;
+                    return VDECommon.NamesPointsShowModes.NamesPointsShowModeNameCode;
                 if (rbNamePointsTreeCodeName.Checked)
-                    return VDECommon.NamesPointsShowModes.npsmPointsNames;
+                    return VDECommon.NamesPointsShowModes.NamesPointsShowModeCodeName;
 
-                return VDECommon.NamesPointsShowModes.npsmNames;
+                return VDECommon.NamesPointsShowModes.NamesPointsShowModeName;
             }
 
             set
@@ -228,16 +228,16 @@ namespace Zenledor.VDE
                 // Unknown values leave the previous radio selection in place.
                 switch (value)
                 {
-                case VDECommon.NamesPointsShowModes.npsmNames:
+                case VDECommon.NamesPointsShowModes.NamesPointsShowModeName:
                     this.rbNamePointsTreeName.Checked = true;
                     break;
-                case VDECommon.NamesPointsShowModes.npsmPoints:
+                case VDECommon.NamesPointsShowModes.NamesPointsShowModeCode:
                     this.rbNamePointsTreeCode.Checked = true;
                     break;
-                case VDECommon.NamesPointsShowModes.npsmNamesPoints:
+                case VDECommon.NamesPointsShowModes.NamesPointsShowModeNameCode:
                     this.rbNamePointsTreeNameCode.Checked = true;
                     break;
-                case VDECommon.NamesPointsShowModes.npsmPointsNames:
+                case VDECommon.NamesPointsShowModes.NamesPointsShowModeCodeName:
                     this.rbNamePointsTreeCodeName.Checked = true;
                     break;
                 }
@@ -246,20 +246,20 @@ namespace Zenledor.VDE
 
         public VDECommon.NamesPointsShowModes ShowModeNamesPointsForTrend
         {
-            // Unlike the tree, the trend fallback is codes (npsmPoints), which matches
+            // Unlike the tree, the trend fallback is codes (NamesPointsShowModeCode), which matches
             // rbNamePointsTrendCode being the designer default here.
             get
             {
                 if (rbNamePointsTrendName.Checked)
-                    return VDECommon.NamesPointsShowModes.npsmNames;
+                    return VDECommon.NamesPointsShowModes.NamesPointsShowModeName;
                 if (rbNamePointsTrendCode.Checked)
-                    return VDECommon.NamesPointsShowModes.npsmPoints;
+                    return VDECommon.NamesPointsShowModes.NamesPointsShowModeCode;
                 if (rbNamePointsTrendNameCode.Checked)
-                    return VDECommon.NamesPointsShowModes.npsmNamesPoints;
+                    return VDECommon.NamesPointsShowModes.NamesPointsShowModeNameCode;
                 if (rbNamePointsTrendCodeName.Checked)
-                    return VDECommon.NamesPointsShowModes.npsmPointsNames;
+                    return VDECommon.NamesPointsShowModes.NamesPointsShowModeCodeName;
 
-                return VDECommon.NamesPointsShowModes.npsmPoints;
+                return VDECommon.NamesPointsShowModes.NamesPointsShowModeCode;
             }
 
             set
@@ -267,16 +267,16 @@ namespace Zenledor.VDE
                 // Unknown values leave the previous radio selection in place.
                 switch (value)
                 {
-                case VDECommon.NamesPointsShowModes.npsmNames:
+                case VDECommon.NamesPointsShowModes.NamesPointsShowModeName:
                     this.rbNamePointsTrendName.Checked = true;
                     break;
-                case VDECommon.NamesPointsShowModes.npsmPoints:
+                case VDECommon.NamesPointsShowModes.NamesPointsShowModeCode:
                     this.rbNamePointsTrendCode.Checked = true;
                     break;
-                case VDECommon.NamesPointsShowModes.npsmNamesPoints:
+                case VDECommon.NamesPointsShowModes.NamesPointsShowModeNameCode:
                     this.rbNamePointsTrendNameCode.Checked = true;
                     break;
-                case VDECommon.NamesPointsShowModes.npsmPointsNames:
+                case VDECommon.NamesPointsShowModes.NamesPointsShowModeCodeName:
                     this.rbNamePointsTrendCodeName.Checked = true;
                     break;
                 }

@@ -513,10 +513,10 @@ namespace Zenledor.VDE
 
             m_ApfTndVOUserProps.Clear();
 
-            // These defaults differ from each other (OnlyCustom for the tree, Subsidiary for the
+            // These defaults differ from each other (names for the tree, codes for the
             // trend) and apply whenever the record lacks the names-point entry.
-            m_ShowModeNamesPointForTree = NamesPointsShowModes.OnlyCustom;
-            m_ShowModeNamesPointForTrend = NamesPointsShowModes.Subsidiary;
+            m_ShowModeNamesPointForTree = NamesPointsShowModes.NamesPointsShowModeName;
+            m_ShowModeNamesPointForTrend = NamesPointsShowModes.NamesPointsShowModeCode;
 
             m_DontShowRepairDbSqlPropertiesDialog.Clear();
 

@@ -201,7 +201,7 @@ namespace Zenledor.VDE
         private static void _Fill_AllowedMenuItemList()
         {
             s_AllowedMenuItemList.Clear();
-            RefTableDeviceTypes deviceTypes = Zenledor.VDEFacade.ModeWindow1DB.RefTable.DeviceTypes;
+            RefTableDeviceTypes deviceTypes = ModeWindow1DB.RefTable.DeviceTypes;
             bool isAllowedType = false;
             foreach (RefTableDeviceGroup group in deviceTypes.GetGroups())
             {
@@ -242,7 +242,7 @@ namespace Zenledor.VDE
 
             DeviceCapabilitiesFactory deviceCapabilitiesFactory = new DeviceCapabilitiesFactory();
 
-            Collection<object> deviceCapabilitiesCollection = thisReftable.DataObjects.CreateInstancesFor(
+            IEnumerable<object> deviceCapabilitiesCollection = thisReftable.DataObjects.CreateInstancesFor(
                     deviceCapabilitiesType, deviceCapabilitiesFactory);
 
             foreach (DeviceCapabilities device in deviceCapabilitiesCollection)

@@ -125,7 +125,7 @@ namespace Zenledor.VDE
                     // Only the first online device's type is read; the loop breaks after one
                     // entry, so mixed device types on one machine are judged by whichever device
                     // the dictionary yields first.
-                    foreach (var elemPair in m_MainStructPage.CurrentMachine.MachineNode.OnlineDevices)
+                    foreach (KeyValuePair<Guid, OnlineDeviceNode> elemPair in m_MainStructPage.CurrentMachine.MachineNode.OnlineDevices)
                     {
                         var onlineDeviceNode = elemPair.Value;
                         deviceType = onlineDeviceNode.ModelDevice.DevModelProperties.DeviceType;

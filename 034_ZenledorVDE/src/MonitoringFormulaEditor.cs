@@ -600,7 +600,7 @@ namespace Zenledor.VDE
 			if (m_ReadOnly)
 			{
 				uscEditor.UseBackColor = true;
-				uscEditor.BackColor = DataPage.ColorReadOnlyCell;
+				uscEditor.BackColor = DataPage.get_ColorReadOnlyCell();
 			}
 
 			byte[] configuration = m_StructConfigController.GetFormulaEditorConfiguration();

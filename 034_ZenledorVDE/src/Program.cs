@@ -116,7 +116,7 @@ namespace Zenledor.VDE
 
         private static AstdReg_Tools.TProductRegistrationData NewProductInfo()
         {
-            Version version = new Version(Application.ProductVersion);
+            Version version = typeof(Program).Assembly.GetName().Version;
             return new AstdReg_Tools.TProductRegistrationData(CommonConstants.VDEProductCode,
                 CommonLocaleInfo.GetVdeRunningLanguage(),
                 (byte)version.Major, (byte)version.Minor, (byte)version.Build, (byte)version.Revision);

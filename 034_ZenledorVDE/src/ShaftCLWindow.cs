@@ -50,7 +50,7 @@ namespace Zenledor.VDE
 			if(m_CurrentPointLoaded!= null)
 			{
 				byte[] prop = null;
-				m_Worker.SaveUserProp(ref prop);
+				m_Worker.SaveUserProp(out prop);
 				m_CurrentUserProp = prop;
 			}
 			m_CurrentPointLoaded = pointNode;
@@ -152,7 +152,7 @@ namespace Zenledor.VDE
 			if (m_CurrentPointLoaded != null)
 			{
 				byte[] prop = null;
-				m_Worker.SaveUserProp(ref prop);
+				m_Worker.SaveUserProp(out prop);
 				m_CurrentUserProp = prop;
 			}
 			m_CurrentPointLoaded = null;

@@ -100,7 +100,7 @@ namespace Zenledor.VDE
                 return false;
             }
 
-            if (!checker.CheckCalcNotation(db.CalcNotation))
+            if (!checker.CheckCalcNotation(ModeWindow1DB.RefTable.UnitsTables.GetCurrentNotation()))
             {
                 MessageBox.Show(MainForm.TheForm,
                     ResourceLoaderStr.GetString("StructExpImp_Import_NotationError"),

@@ -176,7 +176,7 @@ namespace Zenledor.VDE
                 // Collects every machine under the selected node. For a single machine the array
                 // has one entry, and for a workshop it covers all of its machines.
                 System.Collections.Generic.List<MachineNode> iterI =
-                    this.GetMachinesForNode(this.CurrentDataObject as StructNode);
+                    GetMachinesForNode(this.CurrentDataObject as StructNode);
                 Guid[] machineIDs = new Guid[iterI.Count];
                 for (int i = 0; i < machineIDs.Length; i++)
                 {
@@ -340,7 +340,7 @@ namespace Zenledor.VDE
                         // A single selected point lists all points of its parent machine, so the
                         // user can widen the selection in the dialog.
                         machineFullPath = tmpPointNode.ParentMachine.FullPath;
-                        machineId = this.ParentMachine(tmpPointNode).Identifier;
+                        machineId = ParentMachine(tmpPointNode).Identifier;
                         foreach (PointNode pointNode in tmpPointNode.ParentMachine.ORTPoints.PointNodes)
                         {
                             pArOrtPointNode.Add(pointNode as OutRoutePointNode);
@@ -350,7 +350,7 @@ namespace Zenledor.VDE
                     {
                         var tmpPointsNode = this.CurrentDataObject as OutRoutePointsNode;
                         machineFullPath = tmpPointsNode.ParentMachine.FullPath;
-                        machineId = this.ParentMachine(tmpPointsNode).Identifier;
+                        machineId = ParentMachine(tmpPointsNode).Identifier;
                         // For the points folder node, the list is taken from the node's own
                         // children.
                         foreach (PointNode pointNode in tmpPointsNode.PointNodes)
@@ -362,7 +362,7 @@ namespace Zenledor.VDE
                     {
                         AdditionalDataNode tmpAddDataNode = this.CurrentDataObject as AdditionalDataNode;
                         machineFullPath = tmpAddDataNode.ParentMachine.FullPath;
-                        machineId = this.ParentMachine(tmpAddDataNode).Identifier;
+                        machineId = ParentMachine(tmpAddDataNode).Identifier;
                         foreach (PointNode pointNode in tmpAddDataNode.OrtPoints.PointNodes)
                         {
                             pArOrtPointNode.Add(pointNode as OutRoutePointNode);
@@ -651,7 +651,7 @@ namespace Zenledor.VDE
                     {
                         var tmpPointNode = this.CurrentDataObject as BumpTestPointNode;
                         machineFullPath = tmpPointNode.ParentMachine.FullPath;
-                        machineId = this.ParentMachine(tmpPointNode).Identifier;
+                        machineId = ParentMachine(tmpPointNode).Identifier;
                         // A single selected point lists all impact-test points of its parent
                         // machine for the dialog.
                         foreach (PointNode pointNode in tmpPointNode.ParentMachine.BumpTestPoints.PointNodes)
@@ -663,7 +663,7 @@ namespace Zenledor.VDE
                     {
                         var tmpPointsNode = this.CurrentDataObject as BumpTestPointsNode;
                         machineFullPath = tmpPointsNode.ParentMachine.FullPath;
-                        machineId = this.ParentMachine(tmpPointsNode).Identifier;
+                        machineId = ParentMachine(tmpPointsNode).Identifier;
                         foreach (PointNode pointNode in tmpPointsNode.PointNodes)
                         {
                             pArBTPointNode.Add(pointNode as BumpTestPointNode);
@@ -673,7 +673,7 @@ namespace Zenledor.VDE
                     {
                         var tmpAddDataNode = this.CurrentDataObject as AdditionalDataNode;
                         machineFullPath = tmpAddDataNode.ParentMachine.FullPath;
-                        machineId = this.ParentMachine(tmpAddDataNode).Identifier;
+                        machineId = ParentMachine(tmpAddDataNode).Identifier;
                         foreach (PointNode pointNode in tmpAddDataNode.BumpTestPoints.PointNodes)
                         {
                             pArBTPointNode.Add(pointNode as BumpTestPointNode);

@@ -378,7 +378,7 @@ internal class StructPage : UserControl
 				treeNode.TreeView.ImageList = m_Images16x16;
 
 			if (m_Images16x16.Images.ContainsKey(structNode.IconName) == false)
-				m_Images16x16.Images.Add(structNode.IconName, structNode.NodeIcon);
+				m_Images16x16.Images.Add(structNode.IconName, (Icon)structNode.NodeIcon);
 
 			treeNode.ImageKey = structNode.IconName;
 			treeNode.SelectedImageKey = structNode.IconName;

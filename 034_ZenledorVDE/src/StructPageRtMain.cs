@@ -86,7 +86,7 @@ namespace Zenledor.VDE
           // The image list is static and shared by every tree node, keyed by icon name. The
           // ContainsKey guard keeps one image per key and renders it only once, however many nodes
           // share that icon.
-          if (!m_Images16x16.Images.ContainsKey(node.IconName)) m_Images16x16.Images.Add(node.IconName, node.NodeIcon);
+          if (!m_Images16x16.Images.ContainsKey(node.IconName)) m_Images16x16.Images.Add(node.IconName, (Icon)node.NodeIcon);
           IconName = node.IconName;
         }
       }
@@ -177,7 +177,7 @@ namespace Zenledor.VDE
         string iconName = string.Format("{0}_{1}_{2}_{3}", m_Node.IconName, stateName, disabled, warning);
         if (!m_Images16x16.Images.ContainsKey(iconName))
         {
-          Icon icon = m_Node.NodeIcon;
+          Icon icon = (Icon)m_Node.NodeIcon;
           if (disabled) icon = IconTools.DisableIcon(icon);
           // Order matters: the warning triangle goes onto the (possibly greyed) icon first, and
           // the state circle is drawn last so it stays on top.
@@ -380,7 +380,7 @@ namespace Zenledor.VDE
         string iconName = string.Format("{0}_{1}", m_Node.IconName, "TriangelWarning");
         if (!m_Images16x16.Images.ContainsKey(iconName))
         {
-          Icon icon = IconTools.CombineIcons(new[] { m_Node.NodeIcon, ResourceLoaderGra.GetIcon("TriangelWarning") }, m_Node.NodeIcon.Size);
+          Icon icon = IconTools.CombineIcons(new[] { ((Icon)m_Node.NodeIcon), ResourceLoaderGra.GetIcon("TriangelWarning") }, ((Icon)m_Node.NodeIcon).Size);
           m_Images16x16.Images.Add(iconName, icon);
         }
       }
@@ -390,7 +390,7 @@ namespace Zenledor.VDE
         string iconName = string.Format("{0}_{1}", m_Node.IconName, stateName);
         if (!m_Images16x16.Images.ContainsKey(iconName))
         {
-          Icon icon = IconTools.CombineIcons(new[] { m_Node.NodeIcon, ResourceLoaderGra.GetIcon(stateName) }, m_Node.NodeIcon.Size);
+          Icon icon = IconTools.CombineIcons(new[] { ((Icon)m_Node.NodeIcon), ResourceLoaderGra.GetIcon(stateName) }, ((Icon)m_Node.NodeIcon).Size);
           m_Images16x16.Images.Add(iconName, icon);
           
           // The warning variant is created only in the same pass that adds the plain state icon.
@@ -399,7 +399,7 @@ namespace Zenledor.VDE
           string iconNameWarning = string.Format("{0}_{1}", iconName, "TriangelWarning");
           if(!m_Images16x16.Images.ContainsKey(iconNameWarning))
           {
-            Icon iconWarning = IconTools.CombineIcons(new[] { icon, ResourceLoaderGra.GetIcon("TriangelWarning") }, m_Node.NodeIcon.Size);
+            Icon iconWarning = IconTools.CombineIcons(new[] { icon, ResourceLoaderGra.GetIcon("TriangelWarning") }, ((Icon)m_Node.NodeIcon).Size);
             m_Images16x16.Images.Add(iconNameWarning, iconWarning);
           }
         }
@@ -577,8 +577,8 @@ namespace Zenledor.VDE
           if (!m_Images16x16.Images.ContainsKey(nameAlarm))
           {
 
-            var iconGray = IconTools.DisableIcon(node.NodeIcon);
-            var iconCombine = IconTools.CombineIcons(new[] { iconGray, ResourceLoaderGra.GetIcon("TriangelWarning") } , node.NodeIcon.Size);
+            var iconGray = IconTools.DisableIcon((Icon)node.NodeIcon);
+            var iconCombine = IconTools.CombineIcons(new[] { iconGray, ResourceLoaderGra.GetIcon("TriangelWarning") } , ((Icon)node.NodeIcon).Size);
             m_Images16x16.Images.Add(nameAlarm, iconCombine);
             m_Images16x16.Images.Add(nameGray, iconGray);
           }

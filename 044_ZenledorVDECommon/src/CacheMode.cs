@@ -18,6 +18,7 @@ namespace Zenledor.VDECommon
         Temporar = Server,
         Temporary = Server,
         Wav = Server,
-        WebModule = Server
+        WebModule = Server,
+        System = Client,
     }
 }

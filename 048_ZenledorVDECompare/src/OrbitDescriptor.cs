@@ -7,6 +7,14 @@ namespace Zenledor.VDECompare {
 	[Serializable]
 	public class OrbitDescriptor : ICloneable, IEquatable<OrbitDescriptor> {
 		/// <summary>
+		/// The slot of a channel in Waves (and in the transfer object's channels): horizontal first.
+		/// </summary>
+		public enum EnumOrbitDir {
+			Horz = 0,
+			Vert = 1
+		}
+
+		/// <summary>
 		/// Two wave ids, one per orbit channel; the array exists from construction and its slots
 		/// are writable.
 		/// </summary>

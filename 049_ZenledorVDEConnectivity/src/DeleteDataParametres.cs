@@ -51,7 +51,16 @@ namespace Zenledor.VDEConnectivity
         AllPoints = AdditionalData,
         DeleteBumpTestPoint = DeleteBumpTestPoints,
         DeleteDevicePoint = DeleteDeviceAPFPoints,
-        PointDateDataRange = LongSignalPoints
+        PointDateDataRange = LongSignalPoints,
+        Workshop = Shop,
+        MachineElement = MachineModel,
+        Parameters = RegimeParameters,
+        CalculatedPoint = Parameter,
+        CalculatedPoints = Formulas,
+        OutRoutePoint = OutRoutePoints,
+        LongSignalPoint = LongSignalPoints,
+        DeviceAPFPoint = DeleteDeviceAPFPoints,
+        AdditionalDataPoint = AdditionalData,
 	}
 
 	/// <summary>
@@ -79,6 +88,9 @@ namespace Zenledor.VDEConnectivity
         InspectionHistory = DeleteInspectionsData,
         LongSignals = DeleteLongSignalsData,
         OrtPoints = DeleteOrtPointsData,
-        StopWays = DeleteStopWaysData
+        StopWays = DeleteStopWaysData,
+        None = DeleteNoneData,
+        Inspections = DeleteInspectionsData,
+        ORTPoints = DeleteOrtPointsData,
 	}
 }

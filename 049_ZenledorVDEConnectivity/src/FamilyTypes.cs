@@ -20,6 +20,14 @@ namespace Zenledor.VDEConnectivity
         TrendsFileFilter = ParametersGroups,
         AnalogFamily = Database,
         CalcAnalogVibroMain = FileFamily,
-        CalcAnalogRe = ParametersGroups
+        CalcAnalogRe = ParametersGroups,
+        LOCAL_FILE = FileFamily,
+        File = FileFamily,
+        DB = Database,
+        DataBase = Database,
+        PARAM_GROUP = ParametersGroups,
+        ParametersGroup = ParametersGroups,
+        CHANNELS = ChannelTrends,
+        Channels = ChannelTrends,
     }
 }

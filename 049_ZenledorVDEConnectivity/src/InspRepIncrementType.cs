@@ -11,6 +11,7 @@ namespace Zenledor.VDEConnectivity
         Date = 3,
         CurrentAndPreviousInspections = Prev,
         CurrentAndPreviousBasicInspections = Base,
-        CurrentAndPreviousByDate = Date
+        CurrentAndPreviousByDate = Date,
+        Week = Date,
     }
 }

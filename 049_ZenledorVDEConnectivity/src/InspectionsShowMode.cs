@@ -13,6 +13,13 @@ namespace Zenledor.VDEConnectivity
         InspectionsShowModeShowStopped = 4,
         ALL = InspectionsShowModeShowAll,
         SUPERVISOR = InspectionsShowModeShowStopped,
-        NORMAL_USER = InspectionsShowModeShowRunning
+        NORMAL_USER = InspectionsShowModeShowRunning,
+        imAll = InspectionsShowModeShowAll,
+        AllRecords = InspectionsShowModeShowAll,
+        InspectionsAndPoints = InspectionsShowModeShowAll,
+        imRun = InspectionsShowModeShowRunning,
+        Running = InspectionsShowModeShowRunning,
+        imStop = InspectionsShowModeShowStopped,
+        Stopped = InspectionsShowModeShowStopped,
     }
 }

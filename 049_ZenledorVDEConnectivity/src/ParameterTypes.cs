@@ -12,6 +12,7 @@ namespace Zenledor.VDEConnectivity
         Discrete = 1,
         Continuous = 2,
         TND = Continuous, DTD = Discrete, Cn = Continuous, Dn = Discrete,
-        None = Undefined
+        None = Undefined,
+        CONTINUOUS = Continuous,
     }
 }

@@ -54,7 +54,9 @@ namespace Zenledor.VDEConnectivity
             /// <OR>3428-00-009.020.001</OR>
             GetExecutingSeanceMetaData = 4,
             Empty = Undefined,
-            GetDeviceMemoryInfoData = GetDeviceMemoryInfo
+            GetDeviceMemoryInfoData = GetDeviceMemoryInfo,
+            GetDeviceCurrentSeanceInfo = GetExecutingSeanceMetaData,
+            GetSeanceList = GetSeanceMetaDataList,
         }
 
         /// <summary>
@@ -109,7 +111,9 @@ namespace Zenledor.VDEConnectivity
             Continued = ResumeOperation,
             Suspended = SuspendOperation,
             CancelPending = DestroyOperation,
-            Started = ResetData
+            Started = ResetData,
+            NewOperation = CreateOperation,
+            ExcludeFromPeriodicExecution = DestroyOperation,
         }
 
         /// <summary>

@@ -9,5 +9,7 @@ namespace Zenledor.VDEConnectivity
         NormalExport = 1,
         NoData = 2,
         HaveData = NormalExport, Impossible = Unknown,
+        PROCESS_XLS_OK = NormalExport,
+        PROCESS_XLS_NO_DATA = NoData,
     }
 }

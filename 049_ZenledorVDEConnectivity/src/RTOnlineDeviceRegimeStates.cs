@@ -18,5 +18,8 @@ namespace Zenledor.VDEConnectivity
         StopPreparation = 5,
         WaitRestart = 6,
         Error = 7,
+        Seance = Running,
+        Listening = Stopped,
+        Reconnected = Initialization,
     }
 }

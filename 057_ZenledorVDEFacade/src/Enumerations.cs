@@ -82,7 +82,11 @@ namespace Zenledor.VDEFacade
         rtLocal = EVENT_LOG,
         rtRemote = MSG_BOX,
         rptNone = NoReport,
-        technologist = MSG_BOX
+        technologist = MSG_BOX,
+        Standart = ALL,
+        stack = ALL,
+        rtDisplay = MSG_BOX,
+        rtLogInDB = EVENT_LOG,
     }
 
     /// <summary>
@@ -134,7 +138,8 @@ namespace Zenledor.VDEFacade
         mtException = ERROR,
         mtInformation = INFORMATION,
         mtWarning = WARNING,
-        unknown_error = ERROR
+        unknown_error = ERROR,
+        Interaction = WARNING,
     }
 
     public enum SecureAction
@@ -184,7 +189,10 @@ namespace Zenledor.VDEFacade
         ShopMonitor = WorkshopDeviceSource, Imported = FileSource,
         ActualFile = FileSource,
         OnlineVibro = OnlineDeviceSource,
-        TachoAU = WorkshopDeviceSource
+        TachoAU = WorkshopDeviceSource,
+        DB = FileSource,
+        LongSignalFiles = FileSource,
+        OATS = FileSource,
     }
 
 }

@@ -96,7 +96,16 @@ namespace Zenledor.VDEFacade
 		Astd3File = vdeDat,
 		BinaryFormat = vdeDat,
 		MIW = vdeDat,
-		VibroInfo = vdeDat
+		VibroInfo = vdeDat,
+		DAT = vdeDat,
+		VD = vdeDat,
+		ZIP = vdeDatZipped,
+		VDZip = vdeDatZipped,
+		XLS = MSExcel,
+		MicrosoftExcel = MSExcel,
+		Csv = vdeDat,
+		Encoded = vdeDatZipped,
+		OnePointIntoFile = vdeDat,
 	}
 	
 	/// <summary>
@@ -121,7 +130,14 @@ namespace Zenledor.VDEFacade
 		AllFileRange = All,
 		SelectedRange = Range,
 		CreationDefault = All,
-		AllMachineDeviceAPFMeasurements = All
+		AllMachineDeviceAPFMeasurements = All,
+		AllData = All,
+		AllInspections = All,
+		WithoutRestriction = All,
+		NoSplit = All,
+		Select = All,
+		LastInspection = Latest,
+		RangeInspections = Range,
 	}
 	/// <summary>
 	/// Options for saving data in different files
@@ -146,6 +162,12 @@ namespace Zenledor.VDEFacade
 		Zipped = allInOneFile,
 		InOneFile = allInOneFile,
 		InFilesPerMachine = allInspOfMachinePerFile,
-		InAllFiles = oneInspOfMachinePerFile
+		InAllFiles = oneInspOfMachinePerFile,
+		AllMachineInspToOneFile = allInspOfMachinePerFile,
+		SingleMachineInspToOneFile = oneInspOfMachinePerFile,
+		AsIAS = allInOneFile,
+		UseZip = allInOneFile,
+		WithoutFiltering = allInOneFile,
+		ZipFile = allInOneFile,
 	}
 }

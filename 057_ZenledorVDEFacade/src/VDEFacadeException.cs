@@ -59,7 +59,8 @@ namespace Zenledor.VDEFacade
 		WITH_EXCEPTION_INFO = DETAILED,
 		dtNone = SIMPLE,
 		normal = DETAILED,
-		dtLastInStack = SIMPLE
+		dtLastInStack = SIMPLE,
+		minimal = SIMPLE,
 	}
 
 	/// <summary>
@@ -73,7 +74,11 @@ namespace Zenledor.VDEFacade
 		StructRead,
 		StructWrite,
 		DataRead,
-		DataWrite
+		DataWrite,
+		DataReadLock = DataRead,
+		P2LockRead = StructRead,
+		PLockStructRW = StructWrite,
+		ReadWriteData = DataWrite,
 	}
 
 	#region New Exceptions

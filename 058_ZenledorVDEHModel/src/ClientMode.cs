@@ -12,6 +12,15 @@ namespace Zenledor.VDEHModel
         UnknownMode = -1,
         EditingMode = 1,
         AnalyseMode = 2,
-        RTMode = 3
+        RTMode = 3,
+        AnalysisMode = AnalyseMode,
+        VDE = AnalyseMode,
+        VDEG2 = AnalyseMode,
+        GUI = RTMode,
+        NewModes = EditingMode,
+        Offline = EditingMode,
+        VDEAdmin = EditingMode,
+        Work = EditingMode,
+        Undefined = UnknownMode,
     }
 }

@@ -12,6 +12,15 @@ namespace Zenledor.VDEHModel
 		DevicesStructure   = 1,
 		ElementModelsStructure = 2,
 		MachineModelsStructure = 3,
-		PlantStructure = 4
+		PlantStructure = 4,
+		All = PlantStructure,
+		AllCurrentStructure = PlantStructure,
+		Hierarchy = PlantStructure,
+		PLAN_SHOP_MACHINECONFIG = PlantStructure,
+		VDETree = PlantStructure,
+		CfgMachineModels = MachineModelsStructure,
+		EditedActual = ElementModelsStructure,
+		VDEDB = DevicesStructure,
+		stCount = UnknownStructure,
 	}
 }

@@ -7,7 +7,14 @@ namespace Zenledor.VDERealtime
   {
     Disconnected,
     Connected,
-    Inoperable
+    Inoperable,
+    ODCS_Online = Connected,
+    ODCS_Offline = Disconnected,
+    NotConnected = Disconnected,
+    ConnectionError = Inoperable,
+    Connecting,
+    Undefined,
+    UnsupportedFirmware,
   }
 
   /// <summary>
@@ -18,7 +25,8 @@ namespace Zenledor.VDERealtime
     Undefined = -1,
     Initialization,
     Stopped,
-    Running
+    Running,
+    Seance = Running,
   }
 
   public enum RTMachineConnectionStates
@@ -26,6 +34,12 @@ namespace Zenledor.VDERealtime
     Disconnected,
     Connected,
     Inoperable,
-    WrongConfig
+    WrongConfig,
+    Online = Connected,
+    Offline = Disconnected,
+    ErrorConnect = Inoperable,
+    WrongCfg = WrongConfig,
+    StartWork,
+    Working,
   }
 }

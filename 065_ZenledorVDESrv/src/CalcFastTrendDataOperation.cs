@@ -113,7 +113,7 @@ namespace Zenledor.VDESrv
 
         VBScriptExecutor _vbScriptExecutor = null;
 
-        FormulaExecutionInfo _formulaExecutionInfo = null;
+        FormulaExecutionInfo _formulaExecutionInfo;
         bool _scriptExecutingIsInterrupted = false;
         string _scriptInterruptReason = "";
         ScriptResultInfo _scriptResultInfo;

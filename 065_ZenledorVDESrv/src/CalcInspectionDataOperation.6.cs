@@ -22,6 +22,7 @@ using Zenledor.VDEDataArrayFilesManager;
 using Zenledor.VDEFacade;
 using Zenledor.VDEConnectivity;
 using Zenledor.TagConversionUtilsLib;
+using Status = VdeMathLib.ROTATION_VALUE_VALIDITY;
 
 #endregion
 

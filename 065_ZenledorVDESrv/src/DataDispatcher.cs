@@ -208,7 +208,7 @@ namespace Zenledor.VDESrv
                         throw new NullReferenceException("pair.Value.OperationAction");
                     ExceptionOperationDescription operationDescription = new ExceptionOperationDescription();
                     operationDescription.OperationName = pair.Value.OperationName;
-                    operationDescription.ActionType = pair.Value.OperationAction.Value;
+                    operationDescription.ActionType = (ExceptionOperationActionType)pair.Value.OperationAction.Value;
                     stringList.Add(operationDescription);
                 }
             }

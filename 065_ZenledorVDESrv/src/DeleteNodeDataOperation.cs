@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
+using Zenledor.DomainObjects;
 
 namespace Zenledor.VDESrv
 {

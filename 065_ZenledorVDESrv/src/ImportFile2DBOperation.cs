@@ -667,9 +667,9 @@ namespace Zenledor.VDESrv
 				newOP = new StoreInspection2DBOperation(this, m_ContextObject,
 					inspectionFileName: inspectionFileName,
 					followUpFileName: followUpFileName,
-					machineEventIDList: out machineEventsIDList,
-					progressBegin: saveBegin,
-					progressEnd: saveEnd);
+					machineEventsIDList: out machineEventsIDList,
+					progressLvlBegin: saveBegin,
+					progressLvlEnd: saveEnd);
 
 				//subscribe for operation complete event
 				newOP.OperationCompleted += OnStoreInspection2DBCompleted;

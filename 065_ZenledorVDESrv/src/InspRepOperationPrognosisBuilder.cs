@@ -211,7 +211,7 @@ namespace Zenledor.VDESrv
                     {
                         // Seconds are turned into ticks. The result is trusted only when the
                         // crossing lies within the trust interval's share of this period.
-                        result.Alarm = Convert.ToUInt32(modelResult.CrossAt * scale) * 10000000;
+                        result.Alarm = (long)Convert.ToUInt32(modelResult.CrossAt * scale) * ETCTIMEConstants.Second; // long product: a uint one wraps past 429 s
                         result.AlarmTrusted = modelResult.CrossAt <= (((double)ETCTIMEConstants.PrognosisPeriods[prognosisPeriod] / (double)ETCTIMEConstants.Second) / scale) * trustInterval;
                     }
                     return true;

@@ -1450,7 +1450,7 @@ namespace Zenledor.VDESrv
 
                 if (relInfo != null)
                 {
-                    newFile.CreateParameter(relInfo.RBProperties.BandType, ref newParam);
+                    newFile.CreateParameter(relInfo.RBProperties.BandType, out newParam);
                     Zenledor.Astd3DataFiles.IRelBandASTD3Data newRelParam = newParam as Zenledor.Astd3DataFiles.IRelBandASTD3Data;
                     if (newRelParam != null)
                     {
@@ -1473,7 +1473,7 @@ namespace Zenledor.VDESrv
                 }
                 else if (remainInfo != null)
                 {
-                    newFile.CreateParameter(remainInfo.BProperties.BandType, ref newParam);
+                    newFile.CreateParameter(remainInfo.BProperties.BandType, out newParam);
                     var newRemainParam = newParam as Zenledor.Astd3DataFiles.IRemainBandASTD3Data;
                     if (newRemainParam != null)
                     {
@@ -1507,7 +1507,7 @@ namespace Zenledor.VDESrv
                 }
                 else if (bandInfo != null)
                 {
-                    newFile.CreateParameter(bandInfo.BProperties.BandType, ref newParam);
+                    newFile.CreateParameter(bandInfo.BProperties.BandType, out newParam);
                     var newBandParam = newParam as Zenledor.Astd3DataFiles.IBandASTD3Data;
                     if (newBandParam != null)
                     {
@@ -1519,7 +1519,7 @@ namespace Zenledor.VDESrv
                 }
                 else
                 {
-                    newFile.CreateParameter(BandTypes.StandardBand, ref newParam);
+                    newFile.CreateParameter(BandTypes.StandardBand, out newParam);
                 }
 
                 var srcParameter = oldFile.BBMetaData[srcIndex];
@@ -1559,8 +1559,8 @@ namespace Zenledor.VDESrv
 
             for (uint i = 0; i < oldFile.RecordsCount; i++)
             {
-                newFile.CreateRecord(ref newRecord);
-                oldFile.GetRecord(i, ref srcRecord);
+                newFile.CreateRecord(out newRecord);
+                oldFile.GetRecord(i, out srcRecord);
 
                 newRecord.RecordTime = srcRecord.RecordTime;
 

@@ -31,6 +31,9 @@ namespace Zenledor.VDFObjects
 		, ArcTrends = 1
 		, FastTrends = 2
 		, BlackBoxes = 3
+		, ArcTrend = ArcTrends
+		, Tnd = FastTrends
+		, BBox = BlackBoxes
 	}
 
 	public enum VdfWordParamTypes
@@ -46,6 +49,8 @@ namespace Zenledor.VDFObjects
 		paramOwnerNone = 0
 		, paramOwnerWave = 1
 		, paramOwnerEnvelope = 2
+		, WaveSpectrum = paramOwnerWave
+		, EnvelopeSpectrum = paramOwnerEnvelope
 	}
 
 	#endregion

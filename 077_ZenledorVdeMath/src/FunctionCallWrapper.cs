@@ -8,7 +8,7 @@ namespace Zenledor.VdeMath
 	/// reference to their first element and a count; the result goes to the last argument and the
 	/// return value is an eRC code.
 	/// </summary>
-	public static class FunctionCallWrapper
+	public static partial class FunctionCallWrapper
 	{
 		/// <summary>
 		/// Pearson correlation coefficient of the series x[0..count-1] and y[0..count-1]. Fewer

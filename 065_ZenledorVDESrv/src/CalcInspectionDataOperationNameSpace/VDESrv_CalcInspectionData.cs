@@ -138,6 +138,11 @@ namespace Zenledor.VDESrv.CalcInspectionDataOperationNameSpace
             Formula = formula;
             NamesToRegister = namesToRegister;
         }
+
+        public FormulaExecutionInfo(string formula, params string[] namesToRegister)
+            : this(formula, (IList<string>)namesToRegister)
+        {
+        }
     }
 
     /// <summary>

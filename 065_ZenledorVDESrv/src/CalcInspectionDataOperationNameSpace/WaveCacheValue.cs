@@ -9,5 +9,11 @@ namespace Zenledor.VDESrv.CalcInspectionDataOperationNameSpace
     {
         public uint SampleCount;
         public IVdeCalculatedParameters Data;
+
+        public WaveCacheValue(IVdeCalculatedParameters data)
+        {
+            Data = data;
+            SampleCount = ((IVdeChannelDataInit)data).SamplesCount;
+        }
     }
 }

@@ -614,7 +614,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			// On an unknown name vdfKey becomes 0, not -1, because TryGetValue always writes its
 			// out argument.
 			m_CurrentMachineItem.MachineModelInfo.OldSyntaxScriptObjectNames.TryGetValue(e.Name.ToUpper(), out vdfKey);
-			VdfUtils.ParseInt64Key(vdfKey, ref pointNumber, ref channelDirection);
+			VdfUtils.ParseInt64Key(vdfKey, out pointNumber, out channelDirection);
 			//
 			if (m_CalcMode == MachineFormulasCalcModes.Real)
 			{
@@ -1049,7 +1049,7 @@ namespace Zenledor.VDESrv.FormulasNS
 				WaveDataItem waveDataItem = item.Value;
 				int popID = 0;
 				int channelDirection = 0;
-				VdfUtils.ParseInt64Key(popIdDirID, ref popID, ref channelDirection);
+				VdfUtils.ParseInt64Key(popIdDirID, out popID, out channelDirection);
 				// The indexer throws if the measured point and direction have no channel in the
 				// machine model.
 				WaveInfoItem waveInfoItem = machineDataItem.MachineModelInfo.VibroChannels[popIdDirID].WaveInfoItem;
@@ -1084,7 +1084,7 @@ namespace Zenledor.VDESrv.FormulasNS
 				EnvelopeDataItem envelopeDataItem = item.Value;
 				int popID = 0;
 				int channelDirection = 0;
-				VdfUtils.ParseInt64Key(popIdDirID, ref popID, ref channelDirection);
+				VdfUtils.ParseInt64Key(popIdDirID, out popID, out channelDirection);
 				EnvelopeInfoItem envelopeInfoItem = machineDataItem.MachineModelInfo.VibroChannels[popIdDirID].EnvelopeInfoItem;
 				VdfEnvelope vdfEnvelope = new VdfEnvelope();
 				vdfEnvelope.Initialize(this,
@@ -1249,7 +1249,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			object channelData = Activator.CreateInstance(Type.GetTypeFromCLSID(typeof(VdeMathLib.VdeWaveChannelDataClass).GUID));
 			VdeMathLib.IVdeChannelDataInit initializer = channelData as VdeMathLib.IVdeChannelDataInit;
 			initializer.LoadWave(samples, (uint)waveProperties.Unit, waveProperties.LowFrequency, waveProperties.HighFrequency);
-			initializer.LoadSpectrumProps((uint)spectrumProperties.Lines,
+			initializer.LoadSpectrumProps((int)spectrumProperties.Lines,
 										  (uint)spectrumProperties.WindowType,
 										  (uint)spectrumProperties.AverageType,
 										  (uint)spectrumProperties.AverageNumber,
@@ -1327,7 +1327,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			object channelData = Activator.CreateInstance(Type.GetTypeFromCLSID(typeof(VdeMathLib.VdeEnvelopeChannelDataClass).GUID));
 			VdeMathLib.IVdeChannelDataInit initializer = channelData as VdeMathLib.IVdeChannelDataInit;
 			initializer.LoadWave(samples, (uint)envelopeProperties.Unit, envelopeProperties.LowFrequency, envelopeProperties.HighFrequency);
-			initializer.LoadSpectrumProps((uint)spectrumProperties.Lines,
+			initializer.LoadSpectrumProps((int)spectrumProperties.Lines,
 										  (uint)spectrumProperties.WindowType,
 										  (uint)spectrumProperties.AverageType,
 										  (uint)spectrumProperties.AverageNumber,
@@ -2956,7 +2956,7 @@ namespace Zenledor.VDESrv.FormulasNS
 					int trendIndex = 0;
 					int timeTrendIndex = 0;
 					VdfFileParamIdentifier paramIdentifier = allParamItem.Key;
-					VdfUtils.ParseInt64Key(allParamItem.Value, ref trendIndex, ref timeTrendIndex);
+					VdfUtils.ParseInt64Key(allParamItem.Value, out trendIndex, out timeTrendIndex);
 					//
 					WriteFileParamIdentifierToBebugFile(sw, paramIdentifier, @"");
 					sw.WriteLine(@"Индексы в файле трендов:");
@@ -3107,7 +3107,7 @@ namespace Zenledor.VDESrv.FormulasNS
 						}//if (!isFound)
 						TndBBFileLink curFileLink = new TndBBFileLink();
 						curFileLink.FileInfoItem = fileItem;
-						VdfUtils.ParseInt64Key(trendIndexes, ref curFileLink.TrendIndex, ref curFileLink.TimeTrendIndex);
+						VdfUtils.ParseInt64Key(trendIndexes, out curFileLink.TrendIndex, out curFileLink.TimeTrendIndex);
 						currentFileLinks.Insert(0, curFileLink);
 					}//foreach (KeyValuePair<VdfFileParamIdentifier, long> item in currentFileParams)
 				}//if (isFound)
@@ -3223,7 +3223,7 @@ namespace Zenledor.VDESrv.FormulasNS
 							long trendIndexes = currentFileParams.Values[j];
 							TndBBFileLink curFileLink = new TndBBFileLink();
 							curFileLink.FileInfoItem = fileItem;
-							VdfUtils.ParseInt64Key(trendIndexes, ref curFileLink.TrendIndex, ref curFileLink.TimeTrendIndex);
+							VdfUtils.ParseInt64Key(trendIndexes, out curFileLink.TrendIndex, out curFileLink.TimeTrendIndex);
 							BlackBoxParamItem reqParamItem = new BlackBoxParamItem();
 							reqParamItem.VdfFileParamIdentifier = curParamID;
 							reqParamItem.Link = curFileLink;

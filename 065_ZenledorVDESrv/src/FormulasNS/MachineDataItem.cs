@@ -6,6 +6,7 @@ using Zenledor.DomainObjects;
 using Zenledor.VDFObjects;
 
 using VdeMathLib;
+using VDFEventValidityTypes = Zenledor.DomainObjects.ValidityDataTypes;
 
 namespace Zenledor.VDESrv.FormulasNS
 {

@@ -7,6 +7,9 @@ using Zenledor.VDFObjects;
 using Zenledor.VDEScripting;
 using Zenledor.VDEDatabaseStructXml;
 using Zenledor.VDESrv.TrendsBBFile;
+using VdfParameterType = Zenledor.DomainObjects.ValueTypes;
+using VdfBandTypes = Zenledor.DomainObjects.BandTypes;
+using ParameterValidities = Zenledor.DomainObjects.ValidityDataTypes;
 
 
 namespace Zenledor.VDESrv.FormulasNS

@@ -45,7 +45,7 @@ namespace Zenledor.VDESrv.RT
 	/// </summary>
 	class ExceptionSubstitutionOperation : PeriodicOperationsWorkSpace.PeriodicOperation
 	{
-		public ExceptionSubstitutionOperation( PeriodicCommandDO commandDO, IPeriodicOperationDispatcher operationDispatcher, object[] interactionData )
+		public ExceptionSubstitutionOperation( PeriodicCommandDO commandDO, IPeriodicOperationDispatcher operationDispatcher, params object[] interactionData )
 			: base( commandDO, operationDispatcher, interactionData )
 		{
 			// The first element of interactionData is taken as the error text; an empty array

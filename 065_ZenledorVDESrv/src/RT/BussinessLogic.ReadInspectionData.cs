@@ -8,6 +8,7 @@ namespace Zenledor.VDESrv.RT {
     using global::Zenledor.VDEFacade;
     using System;
     using System.Collections.Generic;
+    using IRelativeBandPhaseData = global::Zenledor.AstdFilesCommon.ICalcParameterData;
 
     partial class BusinessLogic {
         /// <summary>

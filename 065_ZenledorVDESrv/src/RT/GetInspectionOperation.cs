@@ -237,7 +237,6 @@ namespace Zenledor.VDESrv.RT
 		/// 83. The value is clamped to 0-100.
 		/// </summary>
 		private	void	OnChildProgressChanged(	
-			object sender, 
 			OperationProgressChangedEventArgs e		
 			)
 		{

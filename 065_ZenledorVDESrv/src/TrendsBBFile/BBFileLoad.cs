@@ -418,7 +418,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
             }
             for (uint record = 0; record < recordNumber; record++)
             {
-                trendsFile.GetRecord(record, ref dataRecord);
+                trendsFile.GetRecord(record, out dataRecord);
                 /// <summary>
                 /// Dates are stored as OLE Automation dates, which are days since 1899-12-30.
                 /// </summary>
@@ -558,7 +558,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
                 trends.Times = new DateTime[recordCount];
                 for (uint record = 0; record < recordCount; record++)
                 {
-                    trendFile.GetRecord(record, ref dataRecord);
+                    trendFile.GetRecord(record, out dataRecord);
                     trends.Times[record] = dataRecord.RecordTime;
                 }
             }
@@ -698,7 +698,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
 
             for (uint record = 0; record < recordCount; record++)
             {
-                trendFile.GetRecord(record, ref dataRecord);
+                trendFile.GetRecord(record, out dataRecord);
                 trendData.Data[record] = ConvertDWordToSingle(dataRecord.GetValue(fileTrendIndex), minIAge, maxIAge, minFAge, maxFAge);
                 /// <summary>
                 /// Any non-zero validity value counts as valid.
@@ -720,7 +720,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
 
             for (uint record = 0; record < recordCount; record++)
             {
-                trendFile.GetRecord(record, ref dataRecord);
+                trendFile.GetRecord(record, out dataRecord);
                 shaftArray[record] = ConvertDWordToSingle(dataRecord.GetValue(fileTrendIndex), minIAge, maxIAge, minFAge, maxFAge);
             }
         }

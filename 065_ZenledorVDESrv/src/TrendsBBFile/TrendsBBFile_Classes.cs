@@ -73,7 +73,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
                     Zenledor.TagConversionUtilsLib.TagConverter.SplitVibroParameterTag(tagID,
                         ref pointNum, ref paramTag, ref directionID, ref measUnitID);
                     if (m_VibroChannel.PointNumber != pointNum ||
-                        m_VibroChannel.DirectionID != directionID)
+                        m_VibroChannel.DirectionID != (DirectionTypes)directionID)
                     {
                         return false;
                     }

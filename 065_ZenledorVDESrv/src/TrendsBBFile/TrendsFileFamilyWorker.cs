@@ -283,7 +283,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
             try
             {
                 fileTnd = new Astd3TndFile();
-                fileTnd.Open(fileName);
+                fileTnd.Open(fileName, Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
 
                 foreach (IFamily family in fileTnd.Families)
                 {
@@ -350,7 +350,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
             {
                 // 64-bit trend files of both kinds are opened with the group file type.
                 fileTnd = new Astd3TndFile3(Astd3DataFileTypes.Astd3TndM4GroupFile);
-                fileTnd.Open(fileName);
+                fileTnd.Open(fileName, Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
 
                 foreach (IFamily3 family in fileTnd.Families)
                 {
@@ -1527,9 +1527,9 @@ namespace Zenledor.VDESrv.TrendsBBFile
 
             // The DB keeps tacho and point references as plain numbers. They are turned into
             // 64-bit tags here so they can be compared with file tags.
-            long tachoTag = TagConverter.MakeTachoParameterIntTag((ushort)paramDecriptor.TachoParamReference);
-            long tachoChannelTag = TagConverter.MakeTachoParameterIntTag((ushort)paramDecriptor.PointNumber);
-            long regimeTag = TagConverter.MakeRegimeParameterIntTag((ushort)paramDecriptor.PointNumber);
+            long tachoTag = TagConverter.MakeTachoParameterIntTag((ushort)paramDecriptor.TachoParamReference, ParameterTagIDs.tidParameterValue);
+            long tachoChannelTag = TagConverter.MakeTachoParameterIntTag((ushort)paramDecriptor.PointNumber, ParameterTagIDs.tidParameterValue);
+            long regimeTag = TagConverter.MakeRegimeParameterIntTag((ushort)paramDecriptor.PointNumber, ParameterTagIDs.tidParameterValue);
 
             // если это отн. вибро описание из БД - не нужно обрабатывать тренды напряжения
             if (paramDecriptor.ValueType == ValueTypes.RelativeVibro)
@@ -1669,7 +1669,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
                             if (Math.Abs(currentDesc.HighBandRange).AccuracyEquals(Math.Abs(relBand.RBProperties.HighBandRange))
                                 && Math.Abs(currentDesc.LowBandRange).AccuracyEquals(Math.Abs(relBand.RBProperties.LowBandRange))
                                 && currentDesc.Koefficient.AccuracyEquals(relBand.RBProperties.Multiplier)
-                                && TagConverter.MakeTachoParameterIntTag((ushort)currentDesc.TachoParamReference) == relBand.TachoParameterTag.TagID)
+                                && TagConverter.MakeTachoParameterIntTag((ushort)currentDesc.TachoParamReference, ParameterTagIDs.tidParameterValue) == relBand.TachoParameterTag.TagID)
                             {
                                 ok = false;
                                 break;

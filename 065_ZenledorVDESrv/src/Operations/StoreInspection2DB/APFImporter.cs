@@ -55,8 +55,8 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             }
 
             // создаем подія для АРЧХ вимірювання
-            global::Zenledor.VDESrv.Operations.StoreInspection2DB.Zenledor.VDESrv.Operations.StoreInspection2DB.DeviceAPFDBMEvent deviceAPFDBEvent =
-                new global::Zenledor.VDESrv.Operations.StoreInspection2DB.Zenledor.VDESrv.Operations.StoreInspection2DB.DeviceAPFDBMEvent(m_dbConnection, currentMachineDO.Properties.Identifier,
+            DeviceAPFDBMEvent deviceAPFDBEvent =
+                new DeviceAPFDBMEvent(m_dbConnection, currentMachineDO.Properties.Identifier,
                 apfFile.FirstTime, m_MetaProvider, m_MWriter, m_WaveDataManager, apfFile.EventType);
 
             // ищем точку

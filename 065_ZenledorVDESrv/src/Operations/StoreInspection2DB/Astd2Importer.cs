@@ -152,7 +152,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                                     }
 
                                     InspWaveDO vibroWave = new InspWaveDO();
-                                    vibroWave.Properties = vibroPoint.VibroChannels[0].Signal.Properties.Clone() as WaveProperties;
+                                    vibroWave.Properties = ((AstdFilesCommon.IWave)vibroPoint.VibroChannels[0].Signal).Properties.Clone() as WaveProperties;
                                     InspPointDO avPointMeta;
                                     
                                     // The lookup decides whether the vibro point is stored as an
@@ -591,7 +591,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                                 // The properties are not cloned, so setting the band type below
                                 // also changes the object that came from the file.
                                 remBandMeta.Properties = wBandData.Properties;
-                                remBandMeta.Properties.BandType = BandTypes.Remainder;
+                                ((BandProperties)remBandMeta.Properties).BandType = BandTypes.Remainder;
                                 remBandMeta.RBands = new List<InspRelBandDO>();
                                 foreach (AstdFilesCommon.IBandData bandData in remBand.Bands)
                                 {

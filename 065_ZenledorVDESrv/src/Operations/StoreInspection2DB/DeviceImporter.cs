@@ -52,9 +52,9 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                 m_ThisOperation.ReportProgress(0, m_MWriter.Source);
                 Astd3DataFileLib.ASTD3_SYSTEM_ID systemId = data.SystemID;
                 InspWShopDO objWShop = new InspWShopDO();
-                objWShop.ParentOrganization.Code = systemId.OrganizationCode;
-                objWShop.ParentPlant.Code = systemId.PlantCode;
-                objWShop.Properties.Code = systemId.WorkShopCode;
+                objWShop.ParentOrganization.Code = (int)systemId.OrganizationCode;
+                objWShop.ParentPlant.Code = (int)systemId.PlantCode;
+                objWShop.Properties.Code = (int)systemId.WorkShopCode;
                 // Each failed context step returns false before any event exists, so nothing is
                 // written for this file.
                 if (!m_dbImportContext.SetCurrentWShop(objWShop))
@@ -121,7 +121,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                     for (int i = 0; i < data.Devices.Length; i++)
                     {
                         Astd3DataFiles.IDeviceData device = data.Devices[i];
-                        int devNumber = device.DeviceNumber;
+                        int devNumber = (int)device.DeviceNumber;
 
                         Dictionary<int, astdWaveDataFile.IParameterChannelData> tchannelsDict =
                             new Dictionary<int, astdWaveDataFile.IParameterChannelData>();
@@ -357,7 +357,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             InspChannelDO channel, 
             IDictionary<int, astdWaveDataFile.IParameterChannelData> tchannelsDict)
         {
-            astdWaveDataFile.IWave wave = vibroChannel.Signal;
+            astdWaveDataFile.IWave wave = (astdWaveDataFile.IWave)vibroChannel.Signal;
 
             if (!CheckValidity(wave.Validity))
             {
@@ -616,7 +616,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 
             for (int i = 0; i < devices.Count; i++)
             {
-                Guid findingMachineId = m_dbDeviceFinder.QueryMachine(devices[i].DeviceNumber);
+                Guid findingMachineId = m_dbDeviceFinder.QueryMachine((int)devices[i].DeviceNumber);
                 // An empty result from the first devices is not a conflict, so a later device can
                 // still set the id. An empty result after a found id counts as a mismatch.
                 if (machineId != Guid.Empty && machineId != findingMachineId)

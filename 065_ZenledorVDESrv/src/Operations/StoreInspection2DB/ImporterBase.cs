@@ -221,7 +221,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
         /// </summary>
         protected bool VectorConvertUnits(float[] values, UnitTypes srcUnit, UnitTypes dstUnit)
         {
-            if (Array.Exists(m_ParamFromVibroGroupUnits, item => item.UnitID == (int)srcUnit || item.UnitID == (int)dstUnit))
+            if (Array.Exists(m_ParamFromVibroGroupUnits, item => item.UnitID == srcUnit || item.UnitID == dstUnit))
             {
                 return true;
             }

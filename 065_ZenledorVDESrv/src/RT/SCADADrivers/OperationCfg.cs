@@ -126,7 +126,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers {
 
           try
           {
-            dataObtained = m_FacadeCfg.GetConfigurationDO(ref data);
+            dataObtained = m_FacadeCfg.GetConfigurationDO(out data);
           }
           catch (Exception ex)
           {

@@ -167,7 +167,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers {
             {
               // The first call of a download passes true; all later calls pass false so the facade
               // continues the same transfer.
-              zipObtained = m_FacadeInspection.GetInspectionData(m_FirstBlock, ref data, MAX_BUF_SIZE, ref hasMore);
+              zipObtained = m_FacadeInspection.GetInspectionData(m_FirstBlock, out data, MAX_BUF_SIZE, out hasMore);
             }
             catch (Exception ex)
             {

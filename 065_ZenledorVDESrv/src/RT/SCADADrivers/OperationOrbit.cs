@@ -144,7 +144,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
 			if ( eCmdStep == E_ASTDDEV_CMD_STEP_TYPE.E_ASTDDEV_CMD_STEP_TYPE_BEGIN )
 			{
 				// очистка
-				m_DataObject.Clear();
+				((IOrbitCOM_DO)m_DataObject).Clear();
 				// Resetting both flags makes the next OnGetData fetch a new recording rather than
 				// return the previous one.
 				m_DataObjectCreated = false;
@@ -215,19 +215,19 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
 						// копируются данные по осциллограммам 
 						foreach ( KeyValuePair<ushort, float[]> data in orbits.WaveAsFloat )
 						{
-							m_DataObject.setWaveData( data.Key, data.Value );
+							((IOrbitCOM_DO)m_DataObject).setWaveData( data.Key, data.Value );
 						}
 
 						// копируются данные по синхронным осциллограммам 
 						foreach ( KeyValuePair<ushort, SyncWaveData> data in orbits.SyncWave )
 						{
-							m_DataObject.setSyncWaveData( data.Key, data.Value.Resolution, data.Value.Data );
+							((IOrbitCOM_DO)m_DataObject).setSyncWaveData( data.Key, data.Value.Resolution, data.Value.Data );
 						}
 
 						// копируются данные по частоте вращения
 						foreach ( KeyValuePair<ushort, float> data in orbits.RP_Hz )
 						{
-							m_DataObject.setRotationFrequencies( data.Key, data.Value );
+							((IOrbitCOM_DO)m_DataObject).setRotationFrequencies( data.Key, data.Value );
 						}
 
 						m_DataObjectCreated = true;

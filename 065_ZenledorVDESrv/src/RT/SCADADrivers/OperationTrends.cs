@@ -634,7 +634,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
                 TagInfo tag = m_TagList[dataValue.tagNumber];
                 string tagName = dataValue.tagName ?? tag.Parameter.Name;
 
-                m_DataObject.AddHandler(dataValue.tagNumber, tagName,
+                ((IDeviceTrendFamilyCOM_DO)m_DataObject).AddHandler(dataValue.tagNumber, tagName,
                                         (uint)tag.Parameter.ParameterValueType,
                                         (uint)tag.Parameter.UnitType,
                                         tag.Regions.HighAlarmLevel,
@@ -742,7 +742,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
 
                 // The index list is passed only when some sample in the row was invalid; a null
                 // list means every tag has a value in this row.
-                m_DataObject.AddData(fileTimeValue, values.ToArray(), aTrendIsNaN ? nanValues.ToArray() : null);
+                ((IDeviceTrendFamilyCOM_DO)m_DataObject).AddData(fileTimeValue, values.ToArray(), aTrendIsNaN ? nanValues.ToArray() : null);
             }
 
             // process phase links
@@ -756,7 +756,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
 
                     if (m_TagList.ContainsKey(phaseParameterID) && m_TagList.ContainsKey(freqParameterID))
                     {
-                        m_DataObject.AddAPFLink(pair.Key, phaseParameterID, freqParameterID);
+                        ((IDeviceTrendFamilyCOM_DO)m_DataObject).AddAPFLink(pair.Key, phaseParameterID, freqParameterID);
                     }
                 }
             }
@@ -882,7 +882,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
                 case E_ASTDDEV_CMD_STEP_TYPE.V_step_COLLECT_DATA:
                     {
                         // reset data object
-                        m_DataObject.Clear();
+                        ((IDeviceTrendFamilyCOM_DO)m_DataObject).Clear();
                         m_TimeValuesReceived = false;
 
                         foreach (uint key in m_TagList.Keys)
@@ -939,7 +939,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
                     //timevalues
                     try
                     {
-                        m_TimeValuesReceived = m_FacadeTrends.GetTrendTimeValues(ref m_TimeValues);
+                        m_TimeValuesReceived = m_FacadeTrends.GetTrendTimeValues(out m_TimeValues);
                     }
                     catch (Exception e)
                     {
@@ -953,7 +953,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
                 // trend pieces
                 try
                 {
-                    bRes = m_FacadeTrends.GetTrendDataValues(ref tmpDataTrendTag);
+                    bRes = m_FacadeTrends.GetTrendDataValues(out tmpDataTrendTag);
                 }
                 catch (Exception e)
                 {
