@@ -29,7 +29,16 @@ namespace Zenledor.PointReports
         ParamThrsHA,
         ParamThrsD,
         ParamThrsS,
-        ParamThrsT
+        ParamThrsT,
+        EnvelopePeak,
+        EnvelopePeakNumber,
+        EnvelopeRMS,
+        Tacho,
+        Direct,
+        EnvelopeWaveformBuffering,
+        EnvelopeWindowing,
+        WaveWindowing,
+        Synchronization
     }
 
     public enum PRImage

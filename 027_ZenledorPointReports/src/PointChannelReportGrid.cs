@@ -69,6 +69,15 @@ namespace Zenledor.PointReports
             Additional,
             SyncType,
             SpectrumProps,
+            EnvelopePeak,
+            EnvelopePeakNumber,
+            EnvelopeRMS,
+            Tacho,
+            Direct,
+            EnvelopeWaveformBuffering,
+            EnvelopeWindowing,
+            WaveWindowing,
+            Synchronization,
         }
 
         //**************************************************************************
@@ -105,6 +114,8 @@ namespace Zenledor.PointReports
             dataGridView.AddTextColumn(180);
             dataGridView.AddTextColumn(130);
             dataGridView.AddTextColumn(180);
+            for (int i = (int)Columns.EnvelopePeak; i <= (int)Columns.Synchronization; i++)
+                dataGridView.AddTextColumn(60);
 
             dataGridView.BackgroundColor = dataGridView.Parent.BackColor;
 
@@ -129,6 +140,8 @@ namespace Zenledor.PointReports
             dataGridView.Columns[(int)Columns.Additional].Name = ResourceLoaderStr.GetString("ColChNameAdd");
             dataGridView.Columns[(int)Columns.SyncType].Name = ResourceLoaderStr.GetString("ColChNameSyncType");
             dataGridView.Columns[(int)Columns.SpectrumProps].Name = ResourceLoaderStr.GetString("ColChNameSpectrumProps");
+            for (int i = (int)Columns.EnvelopePeak; i <= (int)Columns.Synchronization; i++)
+                dataGridView.Columns[i].Name = ResourceLoaderStr.GetString("ColChName" + ((Columns)i).ToString());
         }
 
         //**************************************************************************
@@ -904,6 +917,33 @@ namespace Zenledor.PointReports
 
                 case PRColumns.SpectrumProps:
                     return Columns.SpectrumProps;
+
+                case PRColumns.EnvelopePeak:
+                    return Columns.EnvelopePeak;
+
+                case PRColumns.EnvelopePeakNumber:
+                    return Columns.EnvelopePeakNumber;
+
+                case PRColumns.EnvelopeRMS:
+                    return Columns.EnvelopeRMS;
+
+                case PRColumns.Tacho:
+                    return Columns.Tacho;
+
+                case PRColumns.Direct:
+                    return Columns.Direct;
+
+                case PRColumns.EnvelopeWaveformBuffering:
+                    return Columns.EnvelopeWaveformBuffering;
+
+                case PRColumns.EnvelopeWindowing:
+                    return Columns.EnvelopeWindowing;
+
+                case PRColumns.WaveWindowing:
+                    return Columns.WaveWindowing;
+
+                case PRColumns.Synchronization:
+                    return Columns.Synchronization;
 
                 default:
                     throw new InvalidEnumArgumentException();

@@ -1,0 +1,13 @@
+// The entry of VDE.exe (proposed as build/VDE/VDEMain.cs): Zenledor.VDE.Program is compiled into
+// the library, because the client's own code reads Program.WorkLevel and the registration.
+namespace Zenledor.VDE.Start
+{
+    static class VDEMain
+    {
+        [System.STAThread]
+        static void Main()
+        {
+            Zenledor.VDE.Program.Main();
+        }
+    }
+}

@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using System.Xml;
+using System.Xml.Serialization;
+using Xunit;
+using Zenledor.AstdGUITools;
+using Zenledor.VDE;
+
+namespace Zenledor.Tests
+{
+	public class VDEProgramRegistrationTests
+	{
+		[Fact]
+		public void WithoutTheRegistrationLibraryTheCopyRunsUnregistered()
+		{
+			// AstdReg_Tools.dll is not there: the native call fails and the copy reads as unregistered.
+			typeof(Program).GetMethod("ReadRegistration", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+			Assert.Equal(0, Program.WorkLevel);
+			Assert.All(Program.LicenseKeys, key => Assert.True(string.IsNullOrEmpty(key)));
+			Assert.All(Program.LicenseUser.InstallIds, id => Assert.True(string.IsNullOrEmpty(id)));
+		}
+	}
+
+	public class VDEMainFormCommandTests
+	{
+		/// <summary>
+		/// A main form with the state the update handlers read, without connecting to a server.
+		/// </summary>
+		private static MainForm NewForm(string mode, string userRights, string dbName, string dbServer)
+		{
+			MainForm form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+			GC.SuppressFinalize(form);
+			Type dbControllerType = typeof(MainForm).Assembly.GetType("Zenledor.VDE.DBController");
+			object dbController = FormatterServices.GetUninitializedObject(dbControllerType);
+			dbControllerType.GetField("strCurDatabaseName").SetValue(dbController, dbName);
+			dbControllerType.GetField("strCurDatabaseServer").SetValue(dbController, dbServer);
+			SetField(form, "m_dbController", dbController);
+			SetField(form, "m_userRights", userRights);
+			SetField(form, "m_strCurrentMode", mode);
+			return form;
+		}
+
+		private static void SetField(object target, string name, object value)
+		{
+			typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+		}
+
+		private static Command Update(MainForm form, string handler)
+		{
+			Command cmd = new Command("Test", null, null);
+			typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { cmd });
+			return cmd;
+		}
+
+		[Fact]
+		public void AnUnregisteredCopyMayOnlyAnalyse()
+		{
+			// WorkLevel 0: configuration, database management and real time are closed even to a
+			// user with every right and no database open.
+			MainForm form = NewForm("ModeAnalysis", "EM", "", "");
+
+			Assert.True(Update(form, "ChangeModeToAnalysis_CmdUpdateHandler").Enabled);
+			Assert.False(Update(form, "ChangeModeToConfig_CmdUpdateHandler").Enabled);
+			Assert.False(Update(form, "ChangeModeToManageDB_CmdUpdateHandler").Enabled);
+			Assert.False(Update(form, "ChangeModeToRealtime_CmdUpdateHandler").Enabled);
+		}
+
+		[Fact]
+		public void CreatingADatabaseIsOfferedInConfigurationModeOnly()
+		{
+			Command inConfig = Update(NewForm("ModeConfiguration", null, "", ""), "FileCreateDB_CmdUpdateHandler");
+			Command inAnalysis = Update(NewForm("ModeAnalysis", null, "", ""), "FileCreateDB_CmdUpdateHandler");
+
+			Assert.True(inConfig.Visible && inConfig.Enabled);
+			Assert.False(inAnalysis.Visible || inAnalysis.Enabled);
+		}
+
+		[Fact]
+		public void TheEditMenuIsHiddenInRealTimeAndTheSettingsMenuOutsideAnalysisAndManagement()
+		{
+			MainForm realtime = NewForm("ModeRealtime", null, "", "");
+			MainForm manageDb = NewForm("ModeManageDB", null, "", "");
+
+			Assert.False(Update(realtime, "EditMenu_CmdUpdateHandler").Visible);
+			Assert.False(Update(realtime, "SettingsMenu_CmdUpdateHandler").Visible);
+			Assert.True(Update(manageDb, "EditMenu_CmdUpdateHandler").Visible);
+			Assert.True(Update(manageDb, "SettingsMenu_CmdUpdateHandler").Visible);
+		}
+	}
+
+	public class DatabaseTreeStateTests
+	{
+		private static string Write(DatabaseTreeState state)
+		{
+			// Written as DatabaseUserSettings writes it, through an XmlTextWriter.
+			StringWriter text = new StringWriter();
+			XmlTextWriter writer = new XmlTextWriter(text);
+			((IXmlSerializable)state).WriteXml(writer);
+			writer.Flush();
+			return text.ToString();
+		}
+
+		private static DatabaseTreeState Read(string elementName, string xml)
+		{
+			DatabaseTreeState state = new DatabaseTreeState(elementName);
+			((IXmlSerializable)state).ReadXml(XmlReader.Create(new StringReader(xml)));
+			return state;
+		}
+
+		[Fact]
+		public void ExpandedNodesAndThePathToTheSelectionAreReadBack()
+		{
+			DatabaseTreeState state = new DatabaseTreeState("DBTreeStatePlants");
+			state.NamesOfExpandedNodes.Add("Plant A");
+			state.NamesOfExpandedNodes.Add("Shop 1");
+			state.NamesToSelectedNode.Add("Plant A");
+			state.NamesToSelectedNode.Add("Shop 1");
+			state.NamesToSelectedNode.Add("Machine 7");
+
+			DatabaseTreeState read = Read("DBTreeStatePlants", Write(state));
+
+			Assert.Equal(new[] { "Plant A", "Shop 1" }, read.NamesOfExpandedNodes);
+			Assert.Equal(new[] { "Plant A", "Shop 1", "Machine 7" }, read.NamesToSelectedNode);
+		}
+
+		[Fact]
+		public void AnEmptyStateReadsBackEmpty()
+		{
+			DatabaseTreeState read = Read("DBTreeStateElementModels", Write(new DatabaseTreeState("DBTreeStateElementModels")));
+
+			Assert.Empty(read.NamesOfExpandedNodes);
+			Assert.Empty(read.NamesToSelectedNode);
+		}
+
+		[Fact]
+		public void TheStateOfAnotherTreeIsRejected()
+		{
+			string xml = Write(new DatabaseTreeState("DBTreeStatePlants"));
+
+			Assert.Throws<XmlException>(() => Read("DBTreeStateMachineModels", xml));
+		}
+	}
+
+	public class DlgQueryNameWithCommentTests
+	{
+		[Fact]
+		public void OkNeedsANameThatIsNotBlankAndNotInUseIgnoringCase()
+		{
+			using (DlgQueryNameWithComment dlg = (DlgQueryNameWithComment)Activator.CreateInstance(typeof(DlgQueryNameWithComment), true))
+			{
+				Type type = typeof(DlgQueryNameWithComment);
+				type.GetField("m_ExceptNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dlg, new[] { "Pump 1" });
+				type.GetField("m_WarningMessage", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dlg, "in use");
+				TextBox txtName = (TextBox)type.GetField("txtName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+				Button butOk = (Button)type.GetField("butOk", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+
+				txtName.Text = " pump 1 ";
+				Assert.False(butOk.Enabled);
+				txtName.Text = "   ";
+				Assert.False(butOk.Enabled);
+				txtName.Text = "Pump 2";
+				Assert.True(butOk.Enabled);
+			}
+		}
+	}
+}
