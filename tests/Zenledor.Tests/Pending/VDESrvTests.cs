@@ -1,0 +1,164 @@
+using System;
+using System.Runtime.InteropServices;
+using Xunit;
+using Zenledor.DomainObjects;
+using Zenledor.VDEConnectivity;
+using Zenledor.VDESrv;
+using Zenledor.VDESrv.FormulasNS;
+using Zenledor.VDESrv.RT;
+using Zenledor.VDFObjects;
+
+namespace Zenledor.Tests
+{
+	// 065 VDESrv: the jobs that need no database: the alarm prognosis of the inspection report,
+	// the parameter lookups formulas make, the device/seance converters, the regime SQL filter
+	// and the settings crypting.
+	public class VDESrvPrognosisTests
+	{
+		const long Day = 864000000000L;
+		static readonly long Now = new DateTime(2020, 6, 1).ToFileTime();
+
+		// Daily samples over the last year, newest first (the order the report query gives).
+		static void Series(Func<int, double> valueDaysAgo, out long[] times, out double[] values)
+		{
+			int count = 364;
+			times = new long[count];
+			values = new double[count];
+			for (int d = 0; d < count; d++)
+			{
+				times[d] = Now - d * Day;
+				values[d] = valueDaysAgo(d);
+			}
+		}
+
+		[Fact]
+		public void FewerThanThreeSamplesGiveNoPrognosis()
+		{
+			MachineAlarmPrognosisResult r;
+			Assert.False(new GetInspRepOperationPrognosisBuilder().Prognose(Now, 7, new long[] { Now, Now - Day }, new double[] { 1, 1 }, out r));
+		}
+
+		[Fact]
+		public void RisingTrendCrossesTheAlarmInFiveDays()
+		{
+			long[] t; double[] v;
+			// 0.01 a day up, 5.00 now, alarm at 5.05: five days ahead.
+			Series(d => 5.0 - 0.01 * d, out t, out v);
+			MachineAlarmPrognosisResult r;
+			Assert.True(new GetInspRepOperationPrognosisBuilder().Prognose(Now, 5.05, t, v, out r));
+			Assert.InRange(r.AlarmFar, 5 * Day - 10000000, 5 * Day + 10000000);
+			Assert.Equal(r.AlarmFar, r.AlarmNear);
+		}
+
+		[Fact]
+		public void FlatTrendHasNoTrustedCrossing()
+		{
+			long[] t; double[] v;
+			Series(d => 5.0, out t, out v);
+			MachineAlarmPrognosisResult r;
+			Assert.True(new GetInspRepOperationPrognosisBuilder().Prognose(Now, 7, t, v, out r));
+			Assert.Equal(-1, r.AlarmFar);
+			// Near is capped at a quarter of the longest prognosis period.
+			long cap = (long)(ETCTIMEConstants.PrognosisPeriods[2] / ETCTIMEConstants.Second * 0.25) * ETCTIMEConstants.Second;
+			Assert.Equal(cap, r.AlarmNear);
+		}
+
+		[Fact]
+		public void ValueAboveTheAlarmIsAnAlarmNow()
+		{
+			long[] t; double[] v;
+			Series(d => 8.0 - 0.001 * d, out t, out v);
+			MachineAlarmPrognosisResult r;
+			Assert.True(new GetInspRepOperationPrognosisBuilder().Prognose(Now, 7, t, v, out r));
+			Assert.Equal(0, r.AlarmNear);
+			Assert.Equal(0, r.AlarmFar);
+		}
+	}
+
+	public class VDESrvFormulaParameterTests
+	{
+		static VdfParameters OneParameter(float value, UnitTypes unit, ValidityDataTypes validity)
+		{
+			var props = new VdfParameterProperties();
+			props.Initialize(-1L, "RMS", unit, false, SignalTypes.Vibration, ValueTypes.RMS, BandTypes.Undefined,
+				10, 1000, 0, 0, false, false);
+			var parameters = new VdfParameters();
+			Assert.True(parameters.AddVibroParameter(3, DirectionTypes.Axial, VdfParameterOwners.paramOwnerWave, props, value,
+				EventStatusTypes.Normal, validity));
+			return parameters;
+		}
+
+		[Fact]
+		public void BandWidthParameterReadsTheValue()
+		{
+			var p = new WaveEnvelopeParameters();
+			p.Initialize(MachineFormulasCalcModes.Test, 3, DirectionTypes.Axial, VdfParameterOwners.paramOwnerWave,
+				OneParameter(4.5f, UnitTypes.UnitTypeMMPerSecond, ValidityDataTypes.Valid));
+			Assert.Equal(4.5f, p.BandWidthParameter((uint)ValueTypes.RMS, (uint)UnitTypes.UnitTypeMMPerSecond));
+		}
+
+		[Fact]
+		public void OtherUnitIsMissingAndGivesZeroInTestMode()
+		{
+			var p = new WaveEnvelopeParameters();
+			p.Initialize(MachineFormulasCalcModes.Test, 3, DirectionTypes.Axial, VdfParameterOwners.paramOwnerWave,
+				OneParameter(4.5f, UnitTypes.UnitTypeMMPerSecond, ValidityDataTypes.Valid));
+			Assert.Equal(0f, p.BandWidthParameter((uint)ValueTypes.RMS, (uint)UnitTypes.UnitTypeMPerSecond2));
+		}
+
+		[Fact]
+		public void MissingParameterInterruptsARealCalculation()
+		{
+			var p = new WaveEnvelopeParameters();
+			p.Initialize(MachineFormulasCalcModes.Real, 4, DirectionTypes.Axial, VdfParameterOwners.paramOwnerWave,
+				OneParameter(4.5f, UnitTypes.UnitTypeMMPerSecond, ValidityDataTypes.Valid));
+			Assert.Throws<COMException>(() => p.BandWidthParameter((uint)ValueTypes.RMS, (uint)UnitTypes.UnitTypeMMPerSecond));
+		}
+	}
+
+	public class VDESrvConverterTests
+	{
+		[Fact]
+		public void DeviceModesMapByName()
+		{
+			Assert.Equal(RTOnlineDeviceRegimeStates.Running,
+				BusinessLogic.ConverterTypes.ConvertOnlineDeviceModeToDeviceModes(Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.Running));
+			Assert.Equal(RTOnlineDeviceRegimeStates.Error,
+				BusinessLogic.ConverterTypes.ConvertOnlineDeviceModeToDeviceModes(Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes.Error));
+			Assert.Equal(RTOnlineDeviceRegimeStates.Undefined,
+				BusinessLogic.ConverterTypes.ConvertOnlineDeviceModeToDeviceModes((Zenledor.OnlineDevices.CTD_1410Lib.DeviceModes)0x80));
+		}
+
+		[Fact]
+		public void FileName1401GivesItsTime()
+		{
+			Assert.Equal(new DateTime(2024, 3, 15, 12, 30, 45, 12),
+				BusinessLogic.ConverterTypes.ConvertFileName1401ToString("240315_1230450123"));
+		}
+
+		[Fact]
+		public void SeanceFileTypesRoundTrip()
+		{
+			var t = BusinessLogic.ConverterTypes.ConvertInspectionDataTypesToDevFileType(SeanceDescriptionDO.InspectionDataTypes.Trend);
+			Assert.Equal(SeanceDescriptionDO.InspectionDataTypes.Trend, BusinessLogic.ConverterTypes.ConvertDevFileTypeToInspectionDataTypes(t));
+			Assert.Equal("inspections", BusinessLogic.ConverterTypes.ConvertInspectionDataTypesToString(SeanceDescriptionDO.InspectionDataTypes.Inspection));
+		}
+
+		[Fact]
+		public void RegimeFilterPerShowMode()
+		{
+			Assert.Equal(" ISNULL(ME.REGIME, 0) = 0 ", GetOperationBase.GetSQLFilterForRegime("ME", InspectionsShowMode.SUPERVISOR));
+			Assert.Equal(" ISNULL(ME.REGIME, 0) = 1 ", GetOperationBase.GetSQLFilterForRegime("ME", InspectionsShowMode.NORMAL_USER));
+			Assert.Contains("= ISNULL(ME.REGIME, 0)", GetOperationBase.GetSQLFilterForRegime("ME", InspectionsShowMode.ALL));
+		}
+
+		[Fact]
+		public void CryptoDataRoundTrips()
+		{
+			string secret = "Строка 123";
+			string encrypted = CryptoData.EncryptData(secret);
+			Assert.NotEqual(secret, encrypted);
+			Assert.Equal(secret, CryptoData.DecryptData(encrypted));
+		}
+	}
+}
