@@ -1,146 +1,29 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace Zenledor.RBDatabaseProcessor
 {
 	/// <summary>
 	/// Adds or renames a bearing manufacturer. On OK the record is written to the catalogue: a new
 	/// record gets the next free MANUFACTURER_ID, which the caller reads back from the record.
 	/// </summary>
-	internal class FormManufacturerParams : Form
+	internal class FormManufacturerParams : NameParamsForm
 	{
-		private DbHelper			m_DbHelper;
-		private Mode				m_Mode;
 		private ManufacturerRecordV1	m_Record;
 
-		private Label				lblName;
-		private TextBox				txtName;
-		private Button				butOK;
-		private Button				butCancel;
-
 		public FormManufacturerParams(DbHelper dbHelper, Mode mode, ManufacturerRecordV1 record)
+			: base(dbHelper, mode, "FormManufacturerAdd", "FormManufacturerEdit", "EditManufacturer", record.MANUFACTURER_NAME)
 		{
-			this.InitializeComponent();
-
-			m_DbHelper = dbHelper;
-			m_Mode = mode;
 			m_Record = record;
-
-			switch (m_Mode)
-			{
-				case Mode.Add:	this.Text = ResourceLoaderStr.GetString("FormManufacturerAdd");		break;
-				case Mode.Edit:	this.Text = ResourceLoaderStr.GetString("FormManufacturerEdit");	break;
-			}
-
-			lblName.Text = ResourceLoaderStr.GetString("EditManufacturer");
-			butOK.Text = ResourceLoaderStr.GetString("OK");
-			butCancel.Text = ResourceLoaderStr.GetString("Cancel");
-
-			txtName.MaxLength = 128;
-			txtName.Text = m_Record.MANUFACTURER_NAME;
 		}
 
-		private void butOK_Click(object sender, EventArgs e)
+		protected override void SaveRecord(string name)
 		{
-			try
+			m_Record.MANUFACTURER_NAME = name;
+			if (m_Mode == Mode.Add)
 			{
-				m_DbHelper.BeginTransaction();
-				try
-				{
-					m_Record.MANUFACTURER_NAME = txtName.Text;
-					if (m_Mode == Mode.Add)
-					{
-						m_Record.MANUFACTURER_ID = m_DbHelper.GetRBManufacturersNextId();
-						m_DbHelper.InsertRBManufacturer(m_Record);
-					}
-					else
-						m_DbHelper.UpdateRBManufacturer(m_Record);
-
-					m_DbHelper.IncDatabaseVersion();
-					m_DbHelper.TransactionCommit();
-				}
-				catch (Exception)
-				{
-					m_DbHelper.TransactionRollback();
-					throw;
-				}
+				m_Record.MANUFACTURER_ID = m_DbHelper.GetRBManufacturersNextId();
+				m_DbHelper.InsertRBManufacturer(m_Record);
 			}
-			catch (Exception ex)
-			{
-				// Keeps the dialog open, as FormBearingParams does after a failed save.
-				this.DialogResult = DialogResult.None;
-				MessageBoxHelper.Show(this, this.Text, ex, MessageBoxIcon.Warning);
-			}
+			else
+				m_DbHelper.UpdateRBManufacturer(m_Record);
 		}
-
-		private void InitializeComponent()
-		{
-			this.lblName = new System.Windows.Forms.Label();
-			this.txtName = new System.Windows.Forms.TextBox();
-			this.butOK = new System.Windows.Forms.Button();
-			this.butCancel = new System.Windows.Forms.Button();
-			this.SuspendLayout();
-			// 
-			// lblName
-			// 
-			this.lblName.Location = new System.Drawing.Point(12, 15);
-			this.lblName.Name = "lblName";
-			this.lblName.Size = new System.Drawing.Size(120, 13);
-			// 
-			// txtName
-			// 
-			this.txtName.Location = new System.Drawing.Point(138, 12);
-			this.txtName.Name = "txtName";
-			this.txtName.Size = new System.Drawing.Size(240, 20);
-			this.txtName.TabIndex = 0;
-			// 
-			// butOK
-			// 
-			this.butOK.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.butOK.Location = new System.Drawing.Point(222, 45);
-			this.butOK.Name = "butOK";
-			this.butOK.Size = new System.Drawing.Size(75, 23);
-			this.butOK.TabIndex = 1;
-			this.butOK.Click += new System.EventHandler(this.butOK_Click);
-			// 
-			// butCancel
-			// 
-			this.butCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.butCancel.Location = new System.Drawing.Point(303, 45);
-			this.butCancel.Name = "butCancel";
-			this.butCancel.Size = new System.Drawing.Size(75, 23);
-			this.butCancel.TabIndex = 2;
-			// 
-			// FormManufacturerParams
-			// 
-			this.AcceptButton = this.butOK;
-			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.CancelButton = this.butCancel;
-			this.ClientSize = new System.Drawing.Size(390, 80);
-			this.Controls.Add(this.butOK);
-			this.Controls.Add(this.butCancel);
-			this.Controls.Add(this.txtName);
-			this.Controls.Add(this.lblName);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
-			this.Name = "FormManufacturerParams";
-			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.ResumeLayout(false);
-			this.PerformLayout();
-		}
-
-		#region Public enum Mode
-
-		public enum Mode
-		{
-			Add,
-			Edit
-		}
-
-		#endregion
 	}
 }

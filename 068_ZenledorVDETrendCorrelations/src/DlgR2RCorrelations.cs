@@ -1,60 +1,18 @@
 using System;
-using System.Drawing;
-using System.Windows.Forms;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
 
 namespace Zenledor.VDETrendCorrelations
 {
     /// <summary>
-    /// Floating window with the table of correlations (dgvCorrelations), filled by
-    /// TrendCorrelations: column 0 holds the parameter names, the other columns the coefficients.
+    /// The table of correlations between the regime parameters of a machine.
     /// </summary>
-    internal class DlgR2RCorrelations : BaseForm
+    internal class DlgR2RCorrelations : CorrelationsTableForm
     {
-        public DataGridView dgvCorrelations;
-
         public DlgR2RCorrelations(MachineNode machineNode, RefTableUnits units,
                                   DateTime from, DateTime to)
-            : base(machineNode, CorrType.RR, units, from, to)
+            : base(machineNode, CorrType.RR, units, from, to, "DlgR2RCorrelations")
         {
-            dgvCorrelations = new DataGridView();
-            ((System.ComponentModel.ISupportInitialize)(dgvCorrelations)).BeginInit();
-            SuspendLayout();
-
-            dgvCorrelations.AllowUserToAddRows = false;
-            dgvCorrelations.AllowUserToDeleteRows = false;
-            dgvCorrelations.AllowUserToResizeRows = false;
-            dgvCorrelations.BackgroundColor = SystemColors.Control;
-            dgvCorrelations.ClipboardCopyMode = DataGridViewClipboardCopyMode.Disable;
-            dgvCorrelations.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            dgvCorrelations.Dock = DockStyle.Fill;
-            dgvCorrelations.MultiSelect = false;
-            dgvCorrelations.Name = "dgvCorrelations";
-            dgvCorrelations.ReadOnly = true;
-            dgvCorrelations.RowHeadersVisible = false;
-            dgvCorrelations.SelectionMode = DataGridViewSelectionMode.CellSelect;
-            dgvCorrelations.TabIndex = 0;
-            panelGrid.Controls.Add(dgvCorrelations);
-
-            AcceptButton = butClose;
-            CancelButton = butClose;
-            ClientSize = new Size(592, 366);
-            MaximizeBox = false;
-            MinimumSize = new Size(400, 300);
-            Name = "DlgR2RCorrelations";
-            ShowIcon = false;
-            ShowInTaskbar = false;
-            ((System.ComponentModel.ISupportInitialize)(dgvCorrelations)).EndInit();
-            ResumeLayout(false);
-
-            Text = ResourceLoaderStr.GetString("DlgR2RCorrelationsText");
-            butClose.Text = ResourceLoaderStr.GetString("butCloseText");
-        }
-
-        protected override DataGridView Dgv
-        {
-            get { return dgvCorrelations; }
         }
     }
 }
