@@ -12,7 +12,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
     /// Represents a base data converter for data blocks.
     /// Provide the implementation of most common tasks related with the data block.
     /// </summary>
-    public abstract class ConverterBase
+    public abstract partial class ConverterBase
     {
         #region const values
 

@@ -2,6 +2,7 @@ using System;
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
 using Zenledor.DeviceDataConverters;
+using Zenledor.AstdDeviceLib.t1410;
 
 namespace Zenledor.DeviceDataConverters1410Adapter
 {

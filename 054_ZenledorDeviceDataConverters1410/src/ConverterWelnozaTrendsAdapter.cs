@@ -4,6 +4,7 @@ using System.Diagnostics;
 using Zenledor.VDEConnectivity;
 using Zenledor.DomainObjects;
 using Zenledor.DeviceDataConverters;
+using Zenledor.AstdDeviceLib.t1410;
 
 namespace Zenledor.DeviceDataConverters1410Adapter
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Zenledor.AstdDeviceLib.t1410;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.DeviceDataConverters;
@@ -113,7 +114,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             float* pVal = pParamValues;
             // The limits sit 2 bytes into the tacho channel record, the same offset
             // GetTachoParamTagInfo reads them from.
-            bool isNormalized = !Module1.IsRegionEmpty((_REGION*)((uint)tci + 2));
+            bool isNormalized = !Module1.IsRegionEmpty((_REGION*)((byte*)tci + 2));
 
             uint tagIndex;
             ValidityDataTypes validity = ConvertParameterValidity(*pVal, state, isNormalized);
@@ -163,7 +164,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                 (ValueTypes)pi->nParamType, paramUnitType, (BandTypes)(-1), 0, 0, 0, "", 0);
 
             // The region block starts 4 bytes into the wave parameter record.
-            pTagInfo = new TagInfoDO(stParamName, (ValueTypes)pi->nParamType, paramUnitType, GetRegionProperties((_REGION*)((uint)pi + 4)));
+            pTagInfo = new TagInfoDO(stParamName, (ValueTypes)pi->nParamType, paramUnitType, GetRegionProperties((_REGION*)((byte*)pi + 4)));
 
             return pTagInfo;
         }
@@ -180,7 +181,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
 
             // The region block starts 14 bytes into the band record; the relative and remaining
             // band builders use the same offset.
-            pTagInfo = new TagInfoDO(stParamName, (ValueTypes)pi->nParamType, paramUnitType, GetRegionProperties((_REGION*)((uint)pi + 14)));
+            pTagInfo = new TagInfoDO(stParamName, (ValueTypes)pi->nParamType, paramUnitType, GetRegionProperties((_REGION*)((byte*)pi + 14)));
 
             return pTagInfo;
         }
@@ -195,7 +196,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                 paramUnitType, (BandTypes)pi->nBandType, pi->fRelBegin, pi->fRelEnd, pi->wTachoChannelNumber,
                 GetTachoPointName(pi->wTachoChannelNumber), pi->fBNumber);
 
-            pTagInfo = new TagInfoDO(stParamName, (ValueTypes)pi->nParamType, paramUnitType, GetRegionProperties((_REGION*)((uint)pi + 14)));
+            pTagInfo = new TagInfoDO(stParamName, (ValueTypes)pi->nParamType, paramUnitType, GetRegionProperties((_REGION*)((byte*)pi + 14)));
 
             return pTagInfo;
         }
@@ -214,7 +215,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             // A phase parameter always gets the evUDeg value and unit, whatever the band's own
             // unit. Its limits come from offset 44, not from the amplitude limits at offset 14.
             pTagInfo = new TagInfoDO(stParamName, ValueTypes.evUDeg, UnitTypes.evUdeg,
-                GetRegionProperties((_REGION*)((uint)bandInfo + 44)));
+                GetRegionProperties((_REGION*)((byte*)bandInfo + 44)));
 
             return pTagInfo;
         }
@@ -229,7 +230,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                 paramUnitType, BandTypes.btRemaining, bandInfo->fRelBegin,
                 bandInfo->fRelEnd, 0, "", 0);
 
-            pTagInfo = new TagInfoDO(stParamName, (ValueTypes)bandInfo->nParamType, paramUnitType, GetRegionProperties((_REGION*)((uint)bandInfo + 14)));
+            pTagInfo = new TagInfoDO(stParamName, (ValueTypes)bandInfo->nParamType, paramUnitType, GetRegionProperties((_REGION*)((byte*)bandInfo + 14)));
 
             return pTagInfo;
         }
@@ -238,7 +239,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             TagInfoDO pTagInfo = null;
             // A tacho tag is named after its point and typed evReserved; its unit comes straight
             // from the device record.
-            pTagInfo = new TagInfoDO(stTachoPointName, ValueTypes.evReserved, (UnitTypes)tci->wTachoUnitType, GetRegionProperties((_REGION*)((uint)tci + 2)));
+            pTagInfo = new TagInfoDO(stTachoPointName, ValueTypes.evReserved, (UnitTypes)tci->wTachoUnitType, GetRegionProperties((_REGION*)((byte*)tci + 2)));
             return pTagInfo;
         }
         private string GetVibroPointCode(uint pointIndex)
