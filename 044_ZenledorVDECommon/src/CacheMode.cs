@@ -20,5 +20,6 @@ namespace Zenledor.VDECommon
         Wav = Server,
         WebModule = Server,
         System = Client,
+        OpenEmpty = Server,
     }
 }

@@ -231,6 +231,15 @@ namespace Zenledor.VDEConnectivity
 		DataError_VibroPointIsAbsentInElementModel			= 7,
 		DataError_PointWithoutConnectedDataSetting			= 8,
         DataError_BandTypeIdNull = 9,
+		CantCreateTempFiles						= TempDirectoryCreationError,
+		CantExtractZipFile						= UnzipError,
+		CantFindMDBFileInZipFile				= UnzipError_DbBackupFileNotFound,
+		CantRestoreDB							= DbRestoreError,
+		InvalidSegmentTypeError					= DataError_InvalidSegmentTypeId,
+		GroupOfPointsDirectionTypeError			= DataError_InvalidDirectionTypeId,
+		NoElementModelPointSettingForGroupOfPoints	= DataError_VibroPointIsAbsentInElementModel,
+		MachineModelPointParametersAreMissingError	= DataError_PointWithoutConnectedDataSetting,
+		InvalidMeasureError						= DataError_BandTypeIdNull,
 	}
 	#endregion
 

@@ -140,6 +140,7 @@ namespace Zenledor.VDEFacade
         mtWarning = WARNING,
         unknown_error = ERROR,
         Interaction = WARNING,
+        eWarning = WARNING,
     }
 
     public enum SecureAction

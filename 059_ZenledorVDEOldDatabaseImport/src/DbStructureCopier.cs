@@ -8,6 +8,7 @@ using Zenledor.DomainObjects;
 using Zenledor.VDECommonSrv;
 using Zenledor.VDEFacade;
 using System.Threading;
+using DeviceTypes = Zenledor.DomainObjects.DataSourceTypes;
 
 namespace Zenledor.VDEOldDatabaseImport
 {

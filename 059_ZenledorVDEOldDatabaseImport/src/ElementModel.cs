@@ -10,11 +10,11 @@ namespace Zenledor.VDEOldDatabaseImport {
                 base.OnRowDeleted(e);
                 // The row change event is raised only when someone has subscribed; the base
                 // handler runs first either way.
-                if (this.r != null)
+                if (this.TCHANNEL_SETTINGSRowDeleted != null)
                 {
                     // e.Row is cast to the typed row; rows in this table are always created
                     // through NewRowFromBuilder.
-                    this.r(this, new TCHANNEL_SETTINGSRowChangeEvent(((TCHANNEL_SETTINGSRow)(e.Row)), e.Action));
+                    this.TCHANNEL_SETTINGSRowDeleted(this, new TCHANNEL_SETTINGSRowChangeEvent(((TCHANNEL_SETTINGSRow)(e.Row)), e.Action));
                 }
             }
 
@@ -22,9 +22,9 @@ namespace Zenledor.VDEOldDatabaseImport {
             protected override void OnRowDeleting(global::System.Data.DataRowChangeEventArgs e)
             {
                 base.OnRowDeleting(e);
-                if (this.q != null)
+                if (this.TCHANNEL_SETTINGSRowDeleting != null)
                 {
-                    this.q(this, new TCHANNEL_SETTINGSRowChangeEvent(((TCHANNEL_SETTINGSRow)(e.Row)), e.Action));
+                    this.TCHANNEL_SETTINGSRowDeleting(this, new TCHANNEL_SETTINGSRowChangeEvent(((TCHANNEL_SETTINGSRow)(e.Row)), e.Action));
                 }
             }
 

@@ -154,6 +154,7 @@ namespace Zenledor.VDEOldDatabaseImport
 		ImportOldDatabase_Finish = 2,
 		ImportOldDatabase_Abort = 3,
 		DataError_InvalidRelBandSettings_WrongCentralFrequency = 4,
+		WarningBandRotationPoint = DataError_InvalidRelBandSettings_WrongCentralFrequency,
 	}
 
 	/// <summary>

@@ -7,7 +7,6 @@ namespace Zenledor.VDEOldDatabaseImport {
         /// <summary>
         ///Represents strongly named DataRow class.
         ///</summary>
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "2.0.0.0")]
         public partial class TMACHINE_RECOMRow : global::System.Data.DataRow {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public int ENUM_ID {

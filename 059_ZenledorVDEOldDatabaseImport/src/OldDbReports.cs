@@ -160,32 +160,32 @@ namespace Zenledor.VDEOldDatabaseImport {
                 base.OnRowChanged(e);
                 // The typed event is raised only when a handler is attached; the row is cast
                 // because every row in this table is created by NewRowFromBuilder.
-                if ((this.iw != null)) {
-                    this.iw(this, new TMACHINE_STATERowChangeEvent(((TMACHINE_STATERow)(e.Row)), e.Action));
+                if ((this.TMACHINE_STATERowChanged != null)) {
+                    this.TMACHINE_STATERowChanged(this, new TMACHINE_STATERowChangeEvent(((TMACHINE_STATERow)(e.Row)), e.Action));
                 }
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected override void OnRowChanging(global::System.Data.DataRowChangeEventArgs e) {
                 base.OnRowChanging(e);
-                if ((this.iv != null)) {
-                    this.iv(this, new TMACHINE_STATERowChangeEvent(((TMACHINE_STATERow)(e.Row)), e.Action));
+                if ((this.TMACHINE_STATERowChanging != null)) {
+                    this.TMACHINE_STATERowChanging(this, new TMACHINE_STATERowChangeEvent(((TMACHINE_STATERow)(e.Row)), e.Action));
                 }
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected override void OnRowDeleted(global::System.Data.DataRowChangeEventArgs e) {
                 base.OnRowDeleted(e);
-                if ((this.iy != null)) {
-                    this.iy(this, new TMACHINE_STATERowChangeEvent(((TMACHINE_STATERow)(e.Row)), e.Action));
+                if ((this.TMACHINE_STATERowDeleted != null)) {
+                    this.TMACHINE_STATERowDeleted(this, new TMACHINE_STATERowChangeEvent(((TMACHINE_STATERow)(e.Row)), e.Action));
                 }
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected override void OnRowDeleting(global::System.Data.DataRowChangeEventArgs e) {
                 base.OnRowDeleting(e);
-                if ((this.ix != null)) {
-                    this.ix(this, new TMACHINE_STATERowChangeEvent(((TMACHINE_STATERow)(e.Row)), e.Action));
+                if ((this.TMACHINE_STATERowDeleting != null)) {
+                    this.TMACHINE_STATERowDeleting(this, new TMACHINE_STATERowChangeEvent(((TMACHINE_STATERow)(e.Row)), e.Action));
                 }
             }
             

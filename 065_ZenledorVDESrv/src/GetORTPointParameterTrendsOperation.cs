@@ -490,7 +490,7 @@ namespace Zenledor.VDESrv
                         trendHandlerDO.Parameter.DataType = dataTypesParamDataType;
                         trendHandlerDO.Parameter.Identifier = guidParameterId;
                         trendHandlerDO.Parameter.IsCalculated = bnParamIsCalculated;
-                        trendHandlerDO.Parameter.Name = VDE.CommonRoutines.MakeParamName(sParamName, valueParamValueType, signalParamSignalType,
+                        trendHandlerDO.Parameter.Name = VDECommon.CommonRoutines.MakeParamName(sParamName, valueParamValueType, signalParamSignalType,
                             nPointNumber, sDirectionTypeSymbol, sSuffix);
                         trendHandlerDO.Parameter.OrderNumer = nOrderId;
                         trendHandlerDO.Parameter.ParameterValueType = valueParamValueType;

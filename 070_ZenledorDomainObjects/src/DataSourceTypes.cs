@@ -139,6 +139,7 @@ namespace Zenledor.DomainObjects
 		eVibroSpeed = 114,
 		uniPROF = 115,
 		uniREX = 116,
-		uniWAVE = 117
+		uniWAVE = 117,
+		eEnvelopeType = eEnvelopeAmplitude
 	}
 }
