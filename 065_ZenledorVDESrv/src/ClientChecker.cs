@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
+using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
 
 namespace Zenledor.VDESrv
 {
     /// <summary>
-    /// The server's IClientChecker. The store of the users, the groups and their passwords, and
-    /// the password of the server's SQL login, are held by no part of this build, so every user
-    /// and password is refused: no user logs on, no account is added or changed, and no SQL login
-    /// is handed out. Rights are granted only to handlers this checker issued, from the rights
+    /// The server's IClientChecker. The store of the users, the groups and their passwords is held
+    /// by no part of this build, so every user and password is refused: no user logs on, and no
+    /// account is added or changed. The server's own SQL login is the one CommonConstants names
+    /// (the login the setup tool creates). Rights are granted only to handlers this checker issued, from the rights
     /// recorded for them; the internal (scheduler) connection is issued with no rights.
     /// </summary>
     internal class ClientChecker : IClientChecker
@@ -79,7 +80,8 @@ namespace Zenledor.VDESrv
 
         public void GetSQLServerAccessParameters(out string Name, out string Password)
         {
-            throw new InvalidOperationException(NoStoreMessage);
+            Name = CommonConstants.DBUser;
+            Password = CommonConstants.DefAcc;
         }
 
         public List<GroupInfoDO> GetGroupsList()

@@ -338,7 +338,7 @@ namespace Zenledor.VDESrv
 
       // The file name comes straight from the database name, so the log path follows the database
       // name.
-      m_LogFileName = CommonConstants.LogDirectory + @"\" + strDBName + ".xml";
+      m_LogFileName = Path.Combine(CommonConstants.LogDirectory, strDBName + ".xml");
       m_LogRecords = new Queue<VDEventLogRecord>(8192 + 1);
       ReadLogFile();
     }

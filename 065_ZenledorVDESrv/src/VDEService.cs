@@ -100,6 +100,14 @@ namespace Zenledor.VDESrv
         /// </summary>
         private void WaitForPreviousProcessesExits()
         {
+            // Under Mono the main module of every managed program is the runtime itself, so other
+            // Mono programs would be taken for older copies; mono-service's lock file keeps a
+            // second copy out.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return;
+            }
+
             Process currentProcess = Process.GetCurrentProcess();
             string currentProcessName = Path.GetFileNameWithoutExtension(currentProcess.MainModule.FileName);
 
@@ -210,7 +218,7 @@ namespace Zenledor.VDESrv
                     VDEScheduler.InitScheduller();
 
                     string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                    string configFile = baseDirectory + "VDESrv.exe.config";
+                    string configFile = Path.Combine(baseDirectory, "VDESrv.exe.config");
 
                     Trace.WriteLine("VDEService:: Configuration File : " + configFile);
 
@@ -338,6 +346,13 @@ namespace Zenledor.VDESrv
         /// </summary>
         static void CheckSQLService()
         {
+            // Without the Windows service control manager (Mono on Unix) ServiceController throws
+            // NotImplementedException: the instance is then reached through its connection only.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return;
+            }
+
             var timeout = new TimeSpan(0, 0, 0, 0, 500);  // 0.50 sec
 
             using (var sc = new ServiceController("SQL Server (VDE_SQL_SERVER)"))
