@@ -99,10 +99,15 @@ namespace Zenledor.Tests
 
         private static object ConvertFrame(IAstdDevConverter converter, byte[] frame)
         {
+            return ConvertFrame(converter, frame, frame.Length);
+        }
+
+        private static object ConvertFrame(IAstdDevConverter converter, byte[] frame, int size)
+        {
             GCHandle handle = GCHandle.Alloc(frame, GCHandleType.Pinned);
             try
             {
-                tagAstdDev_DataBlock block = new tagAstdDev_DataBlock { pData = handle.AddrOfPinnedObject(), m_dwDataSize = (uint)frame.Length };
+                tagAstdDev_DataBlock block = new tagAstdDev_DataBlock { pData = handle.AddrOfPinnedObject(), m_dwDataSize = (uint)size };
                 byte percent;
                 object result;
                 converter.Convert(1, ref block, out percent);
@@ -220,6 +225,64 @@ namespace Zenledor.Tests
             Array.Resize(ref frame, frame.Length - 4);
 
             Assert.Throws<ArgumentException>(() => ConvertFrame(converter, frame));
+        }
+
+        // Vibration channel 1: peak #0 with a high alarm (so it has limits), peak-peak #1.
+        private const string WelnozaCfg =
+            "<Device><VibroChannels><wave_settings fmin='10' fmax='1000' samples='1024'/>" +
+            "<VibroChannel number='1' unit='102'><Peak number='0' high_alarm='7.1'/><PeakPeak number='1'/></VibroChannel>" +
+            "</VibroChannels><TachoChannels><TachoChannel number='1' unit='201'/></TachoChannels></Device>";
+
+        [Fact]
+        public void ConverterWelnozaTrends_ConvertsSlowTrendFrame_AndClearDataStartsNextFileEmpty()
+        {
+            RTWelnozaTrendsDO target = new RTWelnozaTrendsDO();
+            ConverterWelnozaTrends converter = new ConverterWelnozaTrends();
+            ((IWelnozaTrendsConverterInit)converter).Initialize(target, WelnozaCfg);
+
+            // STND record: vibration channel 0 (= 1) peak #0 with normal state, peak-peak #1 invalid.
+            SDateTime time = new SDateTime { nYear = 24, nMonth = 5, nDay = 17, nHour = 10, nMinute = 30, nSecond = 15, wMilliSec = 250 };
+            byte[] frame = Chunk("STND", Bytes(new STrendSlowHeader { dtTrendTime = time, nTrendCount = 2 }),
+                Chunk("DATA", Concat(
+                    Bytes(new SParamSlow { Channel = 0, Parameter = 0, MinValue = 1.5f, MaxValue = 4.5f, State = 1 }),
+                    Bytes(new SParamSlow { Channel = 0, Parameter = 1, MinValue = 2f, MaxValue = 8f, State = 8 }))));
+
+            RTWelnozaTrendsDO first = (RTWelnozaTrendsDO)ConvertFrame(converter, frame, frame.Length);
+
+            Assert.Same(target, first);
+            Assert.Equal(new[] { new DateTime(2024, 5, 17, 10, 30, 15, 250, DateTimeKind.Utc).ToFileTimeUtc() }, first.Times);
+            OnlineDeviceWelnozaTrendsVibroChannelDO ch1 = first.VibroChannels[1];
+            Assert.Equal(new ushort[] { 0, 1 }, ch1.ParameterNumbers);
+            Assert.Equal(new[] { 1.5f }, ch1.Params[0].Value.MinValues);
+            Assert.Equal(new[] { 4.5f }, ch1.Params[0].Value.MaxValues);
+            Assert.Equal(new[] { (byte)ValidityDataTypes.Valid }, ch1.Params[0].Value.Validities);
+            Assert.Equal(new[] { (byte)ValidityDataTypes.INVALID }, ch1.Params[1].Value.Validities);
+
+            // Next file: the series start empty again, the parameters are kept.
+            converter.ClearData();
+            RTWelnozaTrendsDO second = (RTWelnozaTrendsDO)ConvertFrame(converter, frame, frame.Length);
+
+            Assert.NotSame(first, second);
+            Assert.Single(second.Times);
+            Assert.Same(ch1.Params[0].Key, second.VibroChannels[1].Params[0].Key);
+            Assert.Equal(new[] { 1.5f }, second.VibroChannels[1].Params[0].Value.MinValues);
+            Assert.Equal(new[] { 4.5f }, second.VibroChannels[1].Params[0].Value.MaxValues);
+            Assert.Equal(new[] { 4.5f }, first.VibroChannels[1].Params[0].Value.MaxValues);
+        }
+
+        [Fact]
+        public void Converter1410Cfg_StoresProgrammingFrameAsConfigurationText()
+        {
+            DeviceConfiguration_DO cfg = new DeviceConfiguration_DO();
+            Converter1410Cfg converter = new Converter1410Cfg();
+            ((ICfgConverterInit)converter).Initialize(cfg);
+            // Bytes past the block size are not part of the frame.
+            byte[] frame = Encoding.ASCII.GetBytes(WelnozaCfg + "JUNK");
+
+            object result = ConvertFrame(converter, frame, WelnozaCfg.Length);
+
+            Assert.Same(cfg, result);
+            Assert.Equal(WelnozaCfg, cfg.DeviceConfigurationData);
         }
     }
 }
