@@ -1533,6 +1533,18 @@ namespace Zenledor.VDESrv
 			return operation;
 		}
 
+		public BaseOperation BeginSetElementModelPoints( ClientHandler currentClientHandler, Guid elementModelId,
+													ModelPointsDO arrModelPoints, bool allCreateNew )
+		{
+			CheckDBStatusForExecute( currentClientHandler );
+			CheckClientOperation( currentClientHandler );
+
+			SetElementModelPointsOperation operation =
+							new SetElementModelPointsOperation( null, this, elementModelId, arrModelPoints, allCreateNew );
+			InitializeOperation( operation, currentClientHandler );
+			return operation;
+		}
+
 		public MonitoringFormulaDO[] GetMachineModelMonitoringFormulas( ClientHandler currentClientHandler,
 											 Guid MachineModelId )
 		{

@@ -1346,6 +1346,20 @@ namespace Zenledor.VDESrv
         }
 
         /// <summary>
+        /// Добавляет, обновляет и удаляет точки модели элемента.
+        /// </summary>
+        /// <param name="ElementModelId">Идентификатор модели элемента</param>
+        /// <param name="arrModelPoints">Список точек модели элемента</param>
+        public override void BeginSetElementModelPoints(Guid ElementModelId, ModelPointsDO arrModelPoints, bool allCreateNew)
+        {
+            this.CheckDBOpened("SetElementModelPointsOperation");
+            this.m_CurrentOperation = this.CurrentDBControlObject.BeginSetElementModelPoints(this.m_CurrentHandler, ElementModelId, arrModelPoints, allCreateNew);
+            this.RegisterOperationEvents(this.m_CurrentOperation);
+
+            this.m_CurrentOperation.Start(null);
+        }
+
+        /// <summary>
         /// Возвращает пользовательские формулы для машины.
         /// </summary>
         /// <param name="MachineModelId">Идентификатор модели машины</param>
