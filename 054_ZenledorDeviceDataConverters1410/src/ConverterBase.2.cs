@@ -53,7 +53,16 @@ namespace Zenledor.DeviceDataConverters1410Adapter
         /// </summary>
         protected static unsafe int VibroRecordSize(SHeaderVC* header)
         {
-            return 4 + 4 * ((header->wParamCount + 7) / 8) + 4 * header->wParamCount;
+            return VibroValuesOffset(header->wParamCount) + 4 * header->wParamCount;
+        }
+
+        /// <summary>
+        /// Offset of the parameter values in a channel record: after the state register and the
+        /// parameter states.
+        /// </summary>
+        protected static int VibroValuesOffset(ushort paramCount)
+        {
+            return 4 + 4 * ((paramCount + 7) / 8);
         }
 
         /// <summary>
@@ -241,37 +250,6 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                     }
                     return remBand;
                 }
-            }
-            return null;
-        }
-
-        /// <summary>
-        /// The region of the configured parameter with this number, or null when the channel has
-        /// none.
-        /// </summary>
-        protected static unsafe _REGION* GetVibroParamRegion(_VIBRO_CHANNEL_INFO_MV03M* vci, ushort paramNumber)
-        {
-            for (uint i = 0; i < vci->nCalcParamCount; i++)
-            {
-                if (vci->pCalcParams[i].wParamNumber == paramNumber)
-                    return &vci->pCalcParams[i].region;
-            }
-            for (uint i = 0; i < vci->nBandCount; i++)
-            {
-                if (vci->pBands[i].wParamNumber == paramNumber)
-                    return &vci->pBands[i].region;
-            }
-            for (uint i = 0; i < vci->nRelBandCount; i++)
-            {
-                if (vci->pRelBands[i].wParamNumber == paramNumber)
-                    return &vci->pRelBands[i].region;
-                if (vci->pRelBands[i].wPhaseNumber == paramNumber)
-                    return &vci->pRelBands[i].phaseRegion;
-            }
-            for (uint i = 0; i < vci->nRemBandCount; i++)
-            {
-                if (vci->pRemBands[i].wParamNumber == paramNumber)
-                    return &vci->pRemBands[i].region;
             }
             return null;
         }

@@ -48,7 +48,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                 }
                 byte state = (byte)*(uint*)pRecord;
                 uint* pStates = (uint*)(pRecord + 4);
-                float* pValues = (float*)(pRecord + 4 + 4 * ((paramCount + 7) / 8));
+                float* pValues = (float*)(pRecord + VibroValuesOffset(paramCount));
                 pRecord += recordSize;
 
                 if (IsChannelInvalid(state))

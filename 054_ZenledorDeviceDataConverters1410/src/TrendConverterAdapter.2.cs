@@ -34,7 +34,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                     continue;
                 }
                 uint* pStates = (uint*)(pRecord + 4);
-                float* pValues = (float*)(pRecord + 4 + 4 * ((paramCount + 7) / 8));
+                float* pValues = (float*)(pRecord + VibroValuesOffset(paramCount));
                 pRecord += recordSize;
 
                 _VIBRO_CHANNEL_INFO_MV03M* vci = NativeMethods.FindVibroChannel(m_pVibroChannelsInfo, channel);

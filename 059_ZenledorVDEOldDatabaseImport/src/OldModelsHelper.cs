@@ -16,7 +16,7 @@ namespace Zenledor.VDEOldDatabaseImport {
         /// "Old]Db" becomes "[Old]]Db]". A name that already starts with "[" and ends with "]" is
         /// returned unchanged. Null or empty input is returned as is.
         /// </summary>
-        private static string QuoteDbName(string name) {
+        internal static string QuoteDbName(string name) {
             if (string.IsNullOrEmpty(name))
                 return name;
             if (name.StartsWith("[") && name.EndsWith("]"))

@@ -11,14 +11,6 @@ namespace Zenledor.VDEOldDatabaseImport {
             m_dbConn = dbConn;
         }
 
-        private static string QuoteDbName(string name) {
-            if (string.IsNullOrEmpty(name))
-                return name;
-            if (name.StartsWith("[") && name.EndsWith("]"))
-                return name;
-            return "[" + name.Replace("]", "]]") + "]";
-        }
-
         /// <summary>
         /// Loads the old plants, segments, machines and sub-machines into a new OldOrganization
         /// data set, reporting progress across the given interval.
@@ -27,7 +19,7 @@ namespace Zenledor.VDEOldDatabaseImport {
             InitProgress(percentInterval, 4);
 
             OldOrganization oorgs = new OldOrganization();
-            string dbPrefix = QuoteDbName(m_oldDbName) + ".dbo.";
+            string dbPrefix = OldModelsHelper.QuoteDbName(m_oldDbName) + ".dbo.";
 
             OldOrganizationTableAdapters.TPLANTSTableAdapter tplantTA = new Zenledor.VDEOldDatabaseImport.OldOrganizationTableAdapters.TPLANTSTableAdapter();
             tplantTA.Connection = m_dbConn;

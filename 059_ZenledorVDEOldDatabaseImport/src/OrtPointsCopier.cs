@@ -46,22 +46,13 @@ namespace Zenledor.VDEOldDatabaseImport
 			m_WavesDataManager = WavesDataManager;
 		}
 
-		private static string QuoteDbName(string name)
-		{
-			if (string.IsNullOrEmpty(name))
-				return name;
-			if (name.StartsWith("[") && name.EndsWith("]"))
-				return name;
-			return "[" + name.Replace("]", "]]") + "]";
-		}
-
 		/// <summary>
 		/// Copies the ORT points of the old machine under the new machine, in old point number
 		/// order, numbering them 1, 2, ... Points without wave settings are not copied.
 		/// </summary>
 		public void CopyMachineOrtPoints(int oldMachineId, Guid newMachineId)
 		{
-			string dbPrefix = QuoteDbName(m_oldDbName) + ".dbo.";
+			string dbPrefix = OldModelsHelper.QuoteDbName(m_oldDbName) + ".dbo.";
 			int pointNumber = 1;
 			foreach (OldOrtPoint oldPoint in LoadOldOrtPoints(dbPrefix, oldMachineId))
 			{

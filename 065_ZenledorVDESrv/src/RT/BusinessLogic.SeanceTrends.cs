@@ -111,10 +111,10 @@ namespace Zenledor.VDESrv.RT
 			}
 			foreach (KeyValuePair<ushort, OnlineDeviceWelnozaTrendsVibroChannelDO> channel in first.VibroChannels)
 			{
+				ushort channelNumber = channel.Key;
 				for (int i = 0; i < channel.Value.Params.Count; i++)
 				{
 					int index = i;
-					ushort channelNumber = channel.Key;
 					ParameterProperties param = channel.Value.Params[i].Key;
 					long tag = -1;
 					if (channel.Value.ParameterNumbers != null && i < channel.Value.ParameterNumbers.Count)
