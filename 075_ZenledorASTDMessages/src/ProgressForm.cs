@@ -112,8 +112,8 @@ namespace Zenledor.ASTDMessages
 		}
 
 		/// <summary>
-		/// Setting CanClose closes the form if it is shown. A form that is shown again starts in
-		/// InProgress.
+		/// Setting CanClose closes the form if it is shown; a form shown in CanClose (its operation
+		/// ended first) closes at once. A closed form goes back to InProgress for its next operation.
 		/// </summary>
 		public OperationStateInProgressForm State
 		{
@@ -136,9 +136,13 @@ namespace Zenledor.ASTDMessages
 
 		protected override void OnVisibleChanged(EventArgs e)
 		{
-			if (Visible)
+			if (!Visible)
 			{
 				m_State = OperationStateInProgressForm.InProgress;
+			}
+			else if (m_State == OperationStateInProgressForm.CanClose)
+			{
+				BeginInvoke(new MethodInvoker(Close));
 			}
 			base.OnVisibleChanged(e);
 		}
@@ -166,11 +170,11 @@ namespace Zenledor.ASTDMessages
 
 		/// <summary>
 		/// Runs the method on the form's thread without waiting for it, or at once when the form
-		/// has no window yet or the caller is on its thread.
+		/// has no window (not yet, or no more once closed) or the caller is on its thread.
 		/// </summary>
 		private void RunOnFormThread(MethodInvoker method)
 		{
-			if (InvokeRequired)
+			if (InvokeRequired && IsHandleCreated)
 			{
 				BeginInvoke(method);
 			}
