@@ -6,10 +6,11 @@ using System.Windows.Forms;
 
 using Zenledor.DeviceTrendView.Controller;
 using Zenledor.DeviceTrendView.Model;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 using Zenledor.DeviceTrendView.View;
 
 namespace Zenledor.DeviceTrendView {
+    using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
     public partial class DeviceTrendViewControl : UserControl, IDeviceTrendViewObject {
         /// <summary>
         /// Order matters: the views and forms take the models in their constructors, and the

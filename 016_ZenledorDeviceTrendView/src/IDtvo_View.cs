@@ -1,4 +1,4 @@
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView
 {

@@ -344,6 +344,20 @@ namespace Zenledor.RouteEditor
             DataGridViewAdvancedBorderStyle advancedBorderStyle,
             DataGridViewPaintParts paintParts)
         {
+            PaintExtCell(this, graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText,
+                cellStyle, advancedBorderStyle, paintParts, BorderWidths(advancedBorderStyle),
+                parts => base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, parts));
+        }
+
+        /// <summary>
+        /// Paints an ext cell (this one, DataGridViewGridCell): cell is the cell painted,
+        /// borderWidths its BorderWidths, paintBase its base class's Paint.
+        /// </summary>
+        internal static void PaintExtCell(DataGridViewCell cell, Graphics graphics, Rectangle clipBounds, Rectangle cellBounds,
+            int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText,
+            DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle,
+            DataGridViewPaintParts paintParts, Rectangle borderWidths, Action<DataGridViewPaintParts> paintBase)
+        {
             if ((cellState & DataGridViewElementStates.Selected) == 0)
             {
                 if ((paintParts & DataGridViewPaintParts.Background) != 0)
@@ -369,19 +383,19 @@ namespace Zenledor.RouteEditor
             // such as borders and the error icon.
             basePaintParts = paintParts & (~basePaintParts);
 
-            base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, basePaintParts);
+            paintBase(basePaintParts);
             if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0)
             {
-                Rectangle contentBounds = DataGridViewDrawHelper.GetCellContentBouns(cellBounds, BorderWidths(advancedBorderStyle));
-                DataGridViewDrawHelper.PaintContentForeground(this, graphics, clipBounds, contentBounds, rowIndex, cellState,
+                Rectangle contentBounds = DataGridViewDrawHelper.GetCellContentBouns(cellBounds, borderWidths);
+                DataGridViewDrawHelper.PaintContentForeground(cell, graphics, clipBounds, contentBounds, rowIndex, cellState,
                                            value, formattedValue, errorText, cellStyle,
                                            advancedBorderStyle);
             }
             // Focus is drawn only for the current cell, even when the grid asks for the Focus
             // part.
-            if (((paintParts & DataGridViewPaintParts.Focus) != 0) && (DataGridView.CurrentCell == this))
+            if (((paintParts & DataGridViewPaintParts.Focus) != 0) && (cell.DataGridView.CurrentCell == cell))
             {
-                DataGridViewDrawHelper.PaintFocusRectangle(graphics, cellBounds, BorderWidths(advancedBorderStyle));
+                DataGridViewDrawHelper.PaintFocusRectangle(graphics, cellBounds, borderWidths);
             }
         }
     }

@@ -84,43 +84,9 @@ namespace Zenledor.RouteEditor
             DataGridViewAdvancedBorderStyle advancedBorderStyle,
             DataGridViewPaintParts paintParts)
         {
-            // Paints as DataGridViewTextBoxExtCell does: background, the stacked parts and focus
-            // here, borders and the error icon by the base class.
-            if ((cellState & DataGridViewElementStates.Selected) == 0)
-            {
-                if ((paintParts & DataGridViewPaintParts.Background) != 0)
-                {
-                    DataGridViewDrawHelper.PaintBackground(graphics, cellBounds, cellStyle);
-                }
-            }
-            else
-            {
-                if ((paintParts & DataGridViewPaintParts.SelectionBackground) != 0)
-                {
-                    DataGridViewDrawHelper.PaintSelectionBackground(graphics, cellBounds, cellStyle);
-                }
-            }
-
-            DataGridViewPaintParts basePaintParts =
-                         DataGridViewPaintParts.Background
-                       | DataGridViewPaintParts.ContentBackground
-                       | DataGridViewPaintParts.ContentForeground
-                       | DataGridViewPaintParts.Focus
-                       | DataGridViewPaintParts.SelectionBackground;
-            basePaintParts = paintParts & (~basePaintParts);
-
-            base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, basePaintParts);
-            if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0)
-            {
-                Rectangle contentBounds = DataGridViewDrawHelper.GetCellContentBouns(cellBounds, BorderWidths(advancedBorderStyle));
-                DataGridViewDrawHelper.PaintContentForeground(this, graphics, clipBounds, contentBounds, rowIndex, cellState,
-                                           value, formattedValue, errorText, cellStyle,
-                                           advancedBorderStyle);
-            }
-            if (((paintParts & DataGridViewPaintParts.Focus) != 0) && (DataGridView.CurrentCell == this))
-            {
-                DataGridViewDrawHelper.PaintFocusRectangle(graphics, cellBounds, BorderWidths(advancedBorderStyle));
-            }
+            DataGridViewTextBoxExtCell.PaintExtCell(this, graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue,
+                errorText, cellStyle, advancedBorderStyle, paintParts, BorderWidths(advancedBorderStyle),
+                parts => base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, parts));
         }
 
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)

@@ -272,8 +272,8 @@ namespace Zenledor.VDEConnectivity
 
                 String timeSpan;
 
-                // EachInspection puts both the begin and end times in the name. The other options
-                // use only the begin time.
+                // oneInspOfMachinePerFile puts both the begin and end times in the name. The other
+                // options use only the begin time.
                 if (m_StorageOptions == VDEFacade.ExportStorageOption.oneInspOfMachinePerFile)
                 {
                     timeSpan = String.Format("{0}-{1}", TimeBegin.ToString("yyyyMMdd_HHmm"), TimeEnd.ToString("yyyyMMdd_HHmm"));
@@ -298,8 +298,8 @@ namespace Zenledor.VDEConnectivity
             }//get
         }//GenerateDestFileName
         /// <summary>
-        /// Only with one or zero machines and a storage option other than Combined is this a full
-        /// file path. In every other case it is the stored value returned as is.
+        /// Only with one or zero machines and a storage option other than allInOneFile is this a
+        /// full file path. In every other case it is the stored value returned as is.
         /// </summary>
         public String Destination
         {

@@ -1358,15 +1358,15 @@ namespace Zenledor.VDERealtime
       /// <param name="e"></param>
       public void ParamsEDChanged(object sender, RTParamsEDArgs e)
       {
-         // Packets received outside the Work regime are ignored entirely, and no trends are
+         // Packets received outside the Running regime are ignored entirely, and no trends are
          // updated.
          if (!e.paramsED.DeviceRegime.Equals(VDECommonInterface.RTOnlineDeviceRegimeStates.Running))
          {
             return;
          }
 
-         // Binding is attempted on every Work packet until it succeeds. Then both repositories get
-         // the phase order numbers once.
+         // Binding is attempted on every Running packet until it succeeds. Then both repositories
+         // get the phase order numbers once.
          if (!m_FamilyMetaData_Cache.IsPhaseDataChained && m_ED_Parameters_Repository.ChainPhasesByED(e.paramsED))
          {
             m_ED_Parameters_Repository.UpdatePhasesFrom(m_FamilyMetaData_Cache.ParameterPhaseChains);

@@ -117,8 +117,8 @@ namespace Zenledor.VDERouteMap
 		}
 
 		/// <summary>
-		/// Order matters: the point tables are filled before the header, because the header reads
-		/// the RoutePoints row count.
+		/// Order matters: the route points table first (it collects the machines the tacho and
+		/// regime points table walks), the header last, because it reads the row counts of both.
 		/// </summary>
 		public RouteDataSource(RouteNode routeNode, RefTable refTable)
 		{

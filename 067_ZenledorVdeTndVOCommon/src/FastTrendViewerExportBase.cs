@@ -123,8 +123,8 @@ namespace Zenledor.VdeTndVOCommon
                     FastTrend preT = m_Trends[j - 1];
                     bool bReverse = (curT.ParamDO.ParamType == ParameterTypes.Continuous &&
                         preT.ParamDO.ParamType == ParameterTypes.Discrete);
-                    // Unit type is compared only when the earlier trend is a tendency; a tendency
-                    // never moves ahead of another tendency through the TagID test.
+                    // Unit type is compared only when the earlier trend is Continuous; a Continuous
+                    // trend never moves ahead of another Continuous one through the TagID test.
                     if (!bReverse && preT.ParamDO.ParamType == ParameterTypes.Continuous)
                     {
                         bReverse = ((int)curT.ParamDO.ParamProps.UnitType < (int)preT.ParamDO.ParamProps.UnitType);
@@ -132,7 +132,7 @@ namespace Zenledor.VdeTndVOCommon
 
                     if (!bReverse && preT.ParamDO.ParamType == ParameterTypes.Discrete)
                     {
-                        // This cast holds only if every FastTrend_Param parameter is a
+                        // This cast holds only if every Discrete parameter is a
                         // DiscreteFastTrendParamDO.
                         bReverse = ((DiscreteFastTrendParamDO)curT.ParamDO).TagID < ((DiscreteFastTrendParamDO)preT.ParamDO).TagID;
                     }

@@ -1,5 +1,5 @@
-// The entry of VDE.exe (proposed as build/VDE/VDEMain.cs): Zenledor.VDE.Program is compiled into
-// the library, because the client's own code reads Program.WorkLevel and the registration.
+// The entry of VDE.exe: Zenledor.VDE.Program is compiled into the library, because the
+// client's own code reads Program.WorkLevel and the registration.
 namespace Zenledor.VDE.Start
 {
     static class VDEMain

@@ -129,7 +129,7 @@ namespace Zenledor.Tests
 		{
 			typeof(DtvoDataController)
 				.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-				.Invoke(controller, new object[] { null, new ValueChangedEventArgs<uint>(parameter) });
+				.Invoke(controller, new object[] { null, new Zenledor.ApfTrendView.Tools.ValueChangedEventArgs<uint>(parameter) });
 		}
 
 		[Fact]

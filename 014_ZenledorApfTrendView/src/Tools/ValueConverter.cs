@@ -11,7 +11,7 @@ using _LABEL_COMPOSITION = SysaBex._LABEL_COMPOSITION;
 
 namespace Zenledor.ApfTrendView.Tools
   {
-  internal static class ValueConverter
+  internal class ValueConverter
     {
     /// <summary>
     /// This returns the unmanaged byte layout of T. The buffer is pinned so that StructureToPtr

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 using ASTD_TrendsView;
 using Zenledor.DeviceTrendView.Model;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 using Zenledor.DeviceTrendView.View;
 using SysaBex;
 
@@ -18,6 +18,7 @@ using SysaBex;
 
 namespace Zenledor.DeviceTrendView.Controller
 {
+  using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
   internal class DtvoDataController
   {
 #region fields

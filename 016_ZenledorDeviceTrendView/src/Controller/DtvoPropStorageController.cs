@@ -4,7 +4,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Zenledor.DeviceTrendView.Model;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.Controller
 {

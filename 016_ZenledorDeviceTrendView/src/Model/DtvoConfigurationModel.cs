@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.Model
 {

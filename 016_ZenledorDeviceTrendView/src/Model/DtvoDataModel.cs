@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using ASTD_TrendsView;
 using VO_DomainObjects;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.Model
 {

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.Model
 {

@@ -4,10 +4,11 @@ using System.Windows.Forms;
 using SysaBex;
 
 using Zenledor.DeviceTrendView.Model;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.View
 {
+    using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
     /// <summary>
     /// Форма для отображения окна динамического анализа, открываемая при выборе
     /// соответствующего меню в окне DtvoCommonTrackView.

@@ -8,10 +8,11 @@ using SysaBex;
 
 using Zenledor.DeviceTrendView.Controller;
 using Zenledor.DeviceTrendView.Model;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.View
 {
+    using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
     internal partial class DtvoDynamicTrackView : DtvoTrackView
     {
         /// <summary>

@@ -5,11 +5,12 @@ using System.Diagnostics;
 using System.Collections.Generic;
 
 using ASTD_TrendsView;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 
 namespace Zenledor.DeviceTrendView.View
 {
+	using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
 	/// <summary>
 	/// Trend view that plots a chosen parameter against a chosen frequency argument. Both ids and
 	/// the active time range come from the data model.

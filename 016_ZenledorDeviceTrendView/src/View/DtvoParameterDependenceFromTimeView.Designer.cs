@@ -134,7 +134,7 @@ namespace Zenledor.DeviceTrendView.View
         /// <summary>
         /// returns the user prop storage
         /// </summary>
-        protected override Tools.UnsafeNativeMethods.IStorage UserPropStorage
+        protected override ApfTrendView.Tools.UnsafeNativeMethods.IStorage UserPropStorage
         {
             get
             {
@@ -148,7 +148,7 @@ namespace Zenledor.DeviceTrendView.View
         /// <summary>
         /// returns the view props storage
         /// </summary>
-        protected override Tools.UnsafeNativeMethods.IStorage ViewPropStorage
+        protected override ApfTrendView.Tools.UnsafeNativeMethods.IStorage ViewPropStorage
         {
             get
             {
@@ -164,12 +164,12 @@ namespace Zenledor.DeviceTrendView.View
         #region Event Handler
 
         void DataModel_ParameterDependenceFromTimeChanged(object sender,
-                Zenledor.DeviceTrendView.Tools.ValueChangedEventArgs<ASTD_TrendsView.IOLEFamilyData> e)
+                ApfTrendView.Tools.ValueChangedEventArgs<ASTD_TrendsView.IOLEFamilyData> e)
         {
             LoadData(e.NewValue);
         }
 
-        void DataModel_FamilyDataChanged(object sender, Zenledor.DeviceTrendView.Tools.ValueChangedEventArgs<IDtvFamilyData> e)
+        void DataModel_FamilyDataChanged(object sender, ApfTrendView.Tools.ValueChangedEventArgs<IDtvFamilyData> e)
         {
             System.Collections.Generic.KeyValuePair<DateTime, DateTime> l_ActiveTimeRange;
 
@@ -302,7 +302,7 @@ namespace Zenledor.DeviceTrendView.View
 
         void SetCursorPosition(DateTime currDate)
         {
-            int l_Index = Tools.SearchUtils<DateTime>.BinaryApproxSearch(m_DataModel.FamilyData.TimeArray, 0, m_DataModel.FamilyData.TimeArray.Length, currDate, new Tools.ApproxDateTimeComparer(-1));
+            int l_Index = ApfTrendView.Tools.SearchUtils<DateTime>.BinaryApproxSearch(m_DataModel.FamilyData.TimeArray, 0, m_DataModel.FamilyData.TimeArray.Length, currDate, new ApfTrendView.Tools.ApproxDateTimeComparer(-1));
 
             if (l_Index < 0 || m_CursorPosIndex == l_Index)
                 return;
@@ -314,27 +314,27 @@ namespace Zenledor.DeviceTrendView.View
 
         void OnActiveTimeRangeChanged(KeyValuePair<DateTime, DateTime> range)
         {
-            EventHandler<Tools.ValueChangedEventArgs<KeyValuePair<DateTime, DateTime>>> eh = ActiveTimeRangeChanged;
+            EventHandler<ApfTrendView.Tools.ValueChangedEventArgs<KeyValuePair<DateTime, DateTime>>> eh = ActiveTimeRangeChanged;
             if (eh != null)
             {
-                eh(this, new Tools.ValueChangedEventArgs<KeyValuePair<DateTime, DateTime>>(range));
+                eh(this, new ApfTrendView.Tools.ValueChangedEventArgs<KeyValuePair<DateTime, DateTime>>(range));
             }
         }
 
         void OnCursorPositionChanged(int index)
         {
-            EventHandler<Tools.ValueChangedEventArgs<int>> eh = CursorPositionChanged;
+            EventHandler<ApfTrendView.Tools.ValueChangedEventArgs<int>> eh = CursorPositionChanged;
             if (eh != null)
-                eh(this, new Tools.ValueChangedEventArgs<int>(index));
+                eh(this, new ApfTrendView.Tools.ValueChangedEventArgs<int>(index));
 
         }
 
         /// <summary>
         /// Event when the active time range is changed
         /// </summary>
-        internal event EventHandler<Tools.ValueChangedEventArgs<KeyValuePair<DateTime, DateTime>>> ActiveTimeRangeChanged;
+        internal event EventHandler<ApfTrendView.Tools.ValueChangedEventArgs<KeyValuePair<DateTime, DateTime>>> ActiveTimeRangeChanged;
 
-        internal event EventHandler<Tools.ValueChangedEventArgs<int>> CursorPositionChanged;
+        internal event EventHandler<ApfTrendView.Tools.ValueChangedEventArgs<int>> CursorPositionChanged;
 
         KeyValuePair<DateTime,DateTime> m_ActiveTimeRange;
         int m_CursorPosIndex;

@@ -2,11 +2,12 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 using SysaBex;
 
 namespace Zenledor.DeviceTrendView.View
 {
+	using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
 	/// <summary>
 	/// Toolbar view over a stationary track: a combo box picks one measured parameter, and a label
 	/// shows the data model's active time range.

@@ -1,3 +1,5 @@
+using Zenledor.ApfTrendView.Tools; // part 014's; this part's own Tools, used inside, come first
+
 namespace Zenledor.DeviceTrendView.View
 {
     using System;

@@ -4,10 +4,11 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using ASTD_TrendsView;
 using Zenledor.DeviceTrendView.Model;
-using Zenledor.DeviceTrendView.Tools;
+using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.View
 {
+	using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
 	/// <summary> 
 	/// Implementation of trend view of parameter dependence from time.
 	/// </summary>	
