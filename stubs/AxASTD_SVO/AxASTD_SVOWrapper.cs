@@ -8,12 +8,13 @@ namespace AxASTD_SVO
 {
 	/// <summary>
 	/// Hosts the signal view ActiveX control; its view object (GetOcx) is an
-	/// ASTD_SVO.IAstd_SignalViewObject. The native control's CLSID is not known here: the one
-	/// below is the stand-in's own, so no control is created from it and the events are not raised.
+	/// ASTD_SVO.Astd_SignalViewObjectClass made with it. The native control's CLSID is not known
+	/// here: the one below is the stand-in's own, so no control is created from it. The events are
+	/// not raised, as the view object raises none.
 	/// </summary>
 	[AxHost.Clsid("{40540ea7-677e-441c-8190-0af18ff5eb26}")]
 	[System.ComponentModel.DesignTimeVisible(true)]
-	public class AxASTD_SVOWrapper : AxHost
+	public class AxASTD_SVOWrapper : Stubs.ViewObjectHost
 	{
 		private _IAstd_SignalViewObjectEvents_activeSignalChangedEventHandler m_ActiveSignalChanged;
 		private _IAstd_SignalViewObjectEvents_runSpeedValueChangedEventHandler m_RunSpeedValueChanged;
@@ -24,7 +25,7 @@ namespace AxASTD_SVO
 		/// <summary>
 		/// The CLSID passed to the base must match the ClsidAttribute on the class.
 		/// </summary>
-		public AxASTD_SVOWrapper() : base("40540ea7-677e-441c-8190-0af18ff5eb26")
+		public AxASTD_SVOWrapper() : base("40540ea7-677e-441c-8190-0af18ff5eb26", new ASTD_SVO.Astd_SignalViewObjectClass())
 		{
 		}
 

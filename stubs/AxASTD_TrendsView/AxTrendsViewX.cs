@@ -8,12 +8,13 @@ namespace AxASTD_TrendsView
 {
 	/// <summary>
 	/// Hosts the trends view ActiveX control; its view object (GetOcx) is an
-	/// ASTD_TrendsView.TrendsViewX. The native control's CLSID is not known here: the one below is
-	/// the stand-in's own, so no control is created from it and the events are not raised.
+	/// ASTD_TrendsView.TrendsViewXClass made with it. The native control's CLSID is not known here:
+	/// the one below is the stand-in's own, so no control is created from it. The events are not
+	/// raised, as the view object raises none.
 	/// </summary>
 	[AxHost.Clsid("{0502c822-4ca0-4b94-9c2a-f8d6285405ac}")]
 	[System.ComponentModel.DesignTimeVisible(true)]
-	public class AxTrendsViewX : AxHost
+	public class AxTrendsViewX : Stubs.ViewObjectHost
 	{
 		private ITrendsViewXEvents_OnScaleXEventHandler m_OnScaleX;
 		private ITrendsViewXEvents_TrendDataChangeEventHandler m_TrendDataChange;
@@ -21,7 +22,7 @@ namespace AxASTD_TrendsView
 		/// <summary>
 		/// The CLSID passed to the base must match the ClsidAttribute on the class.
 		/// </summary>
-		public AxTrendsViewX() : base("0502c822-4ca0-4b94-9c2a-f8d6285405ac")
+		public AxTrendsViewX() : base("0502c822-4ca0-4b94-9c2a-f8d6285405ac", new ASTD_TrendsView.TrendsViewXClass())
 		{
 		}
 

@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Runtime.Serialization;
 using ASTD_TrendsView;
 using Xunit;
 using Zenledor.ApfTrendView;
@@ -9,14 +8,12 @@ namespace Zenledor.Tests
 {
 	public class ApftvoTrendViewTests
 	{
-		// The AxHost of the view needs the registered ActiveX control, which is not here: the view's
-		// own logic is reached on an instance made without its constructor, with the trends view
-		// stand-in attached as its view object.
+		// The view builds its ActiveX host in its constructor and takes the chart from it.
 		private class TrendViewProbe : ApftvoTrendView
 		{
-			public void Attach(ITrendsViewX chart)
+			public TrendsViewXClass Chart
 			{
-				m_ViewObject = chart;
+				get { return (TrendsViewXClass)m_ActiveX.GetOcx(); }
 			}
 
 			public void Load(IOLEFamilyData family)
@@ -28,13 +25,6 @@ namespace Zenledor.Tests
 			{
 				SetViewPropModelScreenLineTrendColorsAndStyles(colors, styles);
 			}
-		}
-
-		private static TrendViewProbe NewProbe(TrendsViewXClass chart)
-		{
-			TrendViewProbe probe = (TrendViewProbe)FormatterServices.GetUninitializedObject(typeof(TrendViewProbe));
-			probe.Attach(chart);
-			return probe;
 		}
 
 		private static IOLEFamilyData NewFamily(params uint[] tagIds)
@@ -67,8 +57,8 @@ namespace Zenledor.Tests
 		[Fact]
 		public void ReloadingKeepsShownOnlyTheTrendsThatWereShownBefore()
 		{
-			TrendsViewXClass chart = new TrendsViewXClass();
-			TrendViewProbe view = NewProbe(chart);
+			TrendViewProbe view = new TrendViewProbe();
+			TrendsViewXClass chart = view.Chart;
 
 			view.Load(NewFamily(3, 5));
 			Assert.Equal(new uint[] { 3, 5 }, Showing(chart));
@@ -86,8 +76,8 @@ namespace Zenledor.Tests
 		[Fact]
 		public void LoadingNoFamilyClearsTheChart()
 		{
-			TrendsViewXClass chart = new TrendsViewXClass();
-			TrendViewProbe view = NewProbe(chart);
+			TrendViewProbe view = new TrendViewProbe();
+			TrendsViewXClass chart = view.Chart;
 			view.Load(NewFamily(1));
 
 			view.Load(null);
@@ -100,8 +90,8 @@ namespace Zenledor.Tests
 		[Fact]
 		public void TrendPensGoToTheChartAsColorrefsAndGdiPenStyles()
 		{
-			TrendsViewXClass chart = new TrendsViewXClass();
-			TrendViewProbe view = NewProbe(chart);
+			TrendViewProbe view = new TrendViewProbe();
+			TrendsViewXClass chart = view.Chart;
 
 			view.SetPens(null, new ApftvoPenStyle[] { ApftvoPenStyle.Dash });
 			Assert.Null(chart.GetSetting("setTrendsProp_scr"));

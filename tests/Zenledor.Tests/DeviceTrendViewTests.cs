@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Runtime.Serialization;
 using Xunit;
 using ASTD_TrendsView;
 using VO_DomainObjects;
@@ -98,22 +97,18 @@ namespace Zenledor.Tests
 							 UnitHz);
 		}
 
-		// The controller's views are ActiveX hosts that cannot be created here; the controller only
-		// subscribes to their events, so instances made without their constructors serve.
-		private static T Blank<T>()
-		{
-			T view = (T)FormatterServices.GetUninitializedObject(typeof(T));
-			GC.SuppressFinalize(view);
-			return view;
-		}
-
+		// The controller's time view and dialogs as the control builds them, but for the init props
+		// model: it opens OLE storages (ole32), which Mono does not have.
 		private static DtvoDataController NewController(DtvoDataModel model, out DtvoParameterDependenceFromTimeView timeView)
 		{
-			timeView = Blank<DtvoParameterDependenceFromTimeView>();
+			DtvoConfigurationModel configuration = new DtvoConfigurationModel();
+			DtvoViewPropModel viewProp = new DtvoViewPropModel();
+			DtvoUserPropModel userProp = new DtvoUserPropModel();
+			timeView = new DtvoParameterDependenceFromTimeView(null, configuration, viewProp, userProp, model);
 			return new DtvoDataController(model, timeView,
-										  Blank<DtvoParameterDependenceFromFreqForm>(),
-										  Blank<DtvoStationaryTrackForm>(),
-										  Blank<DtvoDynamicTrackForm>());
+										  new DtvoParameterDependenceFromFreqForm(null, configuration, viewProp, userProp, model),
+										  new DtvoStationaryTrackForm(null, configuration, viewProp, userProp, model),
+										  new DtvoDynamicTrackForm(null, configuration, viewProp, userProp, model));
 		}
 
 		// The time view reports a new range as the user scrolls the chart.
@@ -242,6 +237,9 @@ namespace Zenledor.Tests
 			ScrollTimeView(timeView, T0, T0.AddMinutes(6));
 
 			Assert.Equal(3u, timeChart.TagCount);
+			object shown;
+			((ITrendsFamily)timeView.getTrendsViewX()).getFamily(out shown);
+			Assert.Same(timeChart, shown);
 			Assert.Equal(new uint[] { AmplId }, stationary);
 			Assert.Equal(new uint[] { FreqId }, byFreq);
 			Assert.Equal(new uint[] { AmplId }, dynamic);

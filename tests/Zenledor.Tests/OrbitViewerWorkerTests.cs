@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using VO_DataObjects;
 using Xunit;
 using Zenledor.VDEaxOVO;
@@ -23,6 +24,19 @@ namespace Zenledor.Tests
 			Assert.Equal(3u, target.OLE_GetAt(0));
 			Assert.Equal(0u, target.OLE_GetAt(1));
 			Assert.Equal(4000000000u, target.OLE_GetAt(2));
+		}
+
+		[Fact]
+		public void OrbitViewIsCreatedOnItsPanelWithTheViewObjectOfItsHost()
+		{
+			OrbitViewerWorkerRT worker = new OrbitViewerWorkerRT();
+			Panel panel = new Panel();
+
+			worker.CreateActiveX(panel);
+
+			Assert.Same(worker.ActiveX, panel.Controls[0]);
+			Assert.NotNull(worker.ViewObject);
+			Assert.Same(worker.ViewObject, worker.ActiveX.GetOcx());
 		}
 	}
 }
