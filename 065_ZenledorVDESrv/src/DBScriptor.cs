@@ -29,7 +29,7 @@ namespace Zenledor.VDESrv
         {
             m_Connection = connection;
             m_BaseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            m_ScriptFileName = m_BaseDirectory + "\\SqlScripts\\" + scriptFileName;           
+            m_ScriptFileName = Path.Combine(m_BaseDirectory, "SqlScripts", scriptFileName);           
             using (StreamReader sr = File.OpenText(m_ScriptFileName))
             {
                 String line;
@@ -50,7 +50,7 @@ namespace Zenledor.VDESrv
 
         private void ExecuteScript(int index)
         {
-            string name = m_BaseDirectory + "\\SqlScripts\\" + m_ScriptsNames[index];
+            string name = Path.Combine(m_BaseDirectory, "SqlScripts", m_ScriptsNames[index]);
 
             SqlCommand query = null;
             FileStream scriptStream = null;

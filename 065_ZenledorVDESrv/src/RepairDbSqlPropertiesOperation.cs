@@ -55,7 +55,7 @@ namespace Zenledor.VDESrv
                 // The script is loaded from a folder next to the running executable, so it must be
                 // deployed along with the service.
                 string scriptSqlFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                                                       @"SqlScripts\alter_database_auto_close_off.sql"); 
+                                                       "SqlScripts", "alter_database_auto_close_off.sql");
                 string nonQuery;
                 using (var snScriptSqlStream = new FileStream(
                     scriptSqlFileName,
