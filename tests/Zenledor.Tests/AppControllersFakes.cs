@@ -8,7 +8,8 @@ namespace Zenledor.Tests
 {
 	/// <summary>
 	/// The client's connection controller with the remote session replaced: RemoteType returns the
-	/// given object, and the connection events can be raised as a login or a lost session does.
+	/// given object, which also serves the database calls as after a login, and the connection
+	/// events can be raised as a login or a lost session does.
 	/// </summary>
 	internal sealed class FakeSessionConnectionController : VDEConnectionController
 	{
@@ -18,6 +19,7 @@ namespace Zenledor.Tests
 			: base(RemotingConfigFile(), null)
 		{
 			m_Remote = remote;
+			m_DBManager = remote;
 		}
 
 		public override VDEFacadeImpl RemoteType

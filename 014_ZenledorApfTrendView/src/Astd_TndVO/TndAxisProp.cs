@@ -10,6 +10,7 @@ namespace Astd_TndVO
 	/// <summary>
 	/// The axes' colours and text height, as last set.
 	/// </summary>
+	[System.Serializable]
 	internal class TndAxisProp : ITrendsViewAxisProp
 	{
 		public Color AxisColor { get; set; }

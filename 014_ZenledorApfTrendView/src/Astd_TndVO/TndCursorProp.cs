@@ -9,6 +9,7 @@ namespace Astd_TndVO
 	/// <summary>
 	/// The cursor options, as last set.
 	/// </summary>
+	[System.Serializable]
 	internal class TndCursorProp : ITrendsViewCursorProp
 	{
 		public bool ShowCursor { get; set; }

@@ -7,14 +7,22 @@ using Zenledor.Astd_TndDO;
 namespace Astd_TndVO
 {
 	/// <summary>
-	/// The date and time formats of the argument axis, as last set.
+	/// The date and time formats of the argument axis, as last set. A view always has a date and time
+	/// format: until one is set it is the culture's general one ("G").
 	/// </summary>
+	[System.Serializable]
 	internal class TndDateTimeProp : ITrendsViewDateTimeProp
 	{
 		public string DateFormat { get; set; }
 
 		public string TimeFormat { get; set; }
 
-		public string DateTimeFormat { get; set; }
+		private string m_DateTimeFormat = "G";
+
+		public string DateTimeFormat
+		{
+			get { return m_DateTimeFormat; }
+			set { m_DateTimeFormat = value; }
+		}
 	}
 }

@@ -7,19 +7,16 @@ using Zenledor.Astd_TndDO;
 namespace Astd_TndVO
 {
 	/// <summary>
-	/// The user settings of one output device (screen or printer). The storage is neither read nor
-	/// written: the native format of these settings is not known here.
+	/// The user settings of one output device (screen or printer).
 	/// </summary>
-	internal class TndDevUserProp : ITrendsViewDevUserProp
+	[System.Serializable]
+	internal class TndDevUserProp : TndStoredProp, ITrendsViewDevUserProp
 	{
+		public TndDevUserProp(string place)
+			: base(place)
+		{
+		}
+
 		public int MaxCountAxeY { get; set; }
-
-		public void LoadFromStorage(IStorage storage)
-		{
-		}
-
-		public void SaveToStorage(IStorage storage)
-		{
-		}
 	}
 }

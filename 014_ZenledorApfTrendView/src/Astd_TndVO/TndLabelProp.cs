@@ -10,6 +10,7 @@ namespace Astd_TndVO
 	/// <summary>
 	/// The look of one kind of labels (hand-set or automatic), as last set.
 	/// </summary>
+	[System.Serializable]
 	internal class TndLabelProp : ITrendsViewLabelProp
 	{
 		public Color TextColor { get; set; }

@@ -9,6 +9,7 @@ namespace Astd_TndVO
 	/// <summary>
 	/// The panel layout of the trends view, as last set.
 	/// </summary>
+	[System.Serializable]
 	internal class TndLayout : ITrendsViewLayout
 	{
 		public TrendsViewPanelsLayout PanelsLayout { get; set; }

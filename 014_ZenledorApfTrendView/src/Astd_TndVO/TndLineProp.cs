@@ -12,6 +12,7 @@ namespace Astd_TndVO
 	/// The pens of one kind of trends (continuous or discrete), as last set; the arrays are kept as
 	/// given.
 	/// </summary>
+	[System.Serializable]
 	internal class TndLineProp : ITrendsViewLineProp
 	{
 		public Color[] GraphColor { get; set; }

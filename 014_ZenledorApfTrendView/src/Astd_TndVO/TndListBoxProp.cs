@@ -9,6 +9,7 @@ namespace Astd_TndVO
 	/// <summary>
 	/// Whether the trend lists show unchecked trends, as last set.
 	/// </summary>
+	[System.Serializable]
 	internal class TndListBoxProp : ITrendsViewListBoxProp
 	{
 		public bool ShowUncheckedContinueTrends { get; set; }

@@ -11,6 +11,7 @@ namespace Astd_TndVO
 	/// The fonts of the trend list. Each font is kept as the arguments of its last setter call (see
 	/// GetSetting).
 	/// </summary>
+	[System.Serializable]
 	internal class TndListProp : ITrendsViewListProp
 	{
 		private readonly Dictionary<string, object[]> m_Settings = new Dictionary<string, object[]>();

@@ -10,6 +10,7 @@ namespace Astd_TndVO
 	/// <summary>
 	/// The plot area's grid, background and frame, as last set.
 	/// </summary>
+	[System.Serializable]
 	internal class TndPaneProp : ITrendsViewPaneProp
 	{
 		public bool VisibleGrid { get; set; }

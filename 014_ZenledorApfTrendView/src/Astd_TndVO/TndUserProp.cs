@@ -7,14 +7,19 @@ using Zenledor.Astd_TndDO;
 namespace Astd_TndVO
 {
 	/// <summary>
-	/// The user settings of the trends view: layout, trend lists and cursor. The storage is neither
-	/// read nor written: the native format of these settings is not known here.
+	/// The user settings of the trends view: layout, trend lists and cursor.
 	/// </summary>
-	internal class TndUserProp : ITrendsViewUserProp
+	[System.Serializable]
+	internal class TndUserProp : TndStoredProp, ITrendsViewUserProp
 	{
 		private readonly TndLayout m_Layout = new TndLayout();
 		private readonly TndListBoxProp m_ListBox = new TndListBoxProp();
 		private readonly TndCursorProp m_Cursor = new TndCursorProp();
+
+		public TndUserProp()
+			: base("UserProp")
+		{
+		}
 
 		public ITrendsViewLayout Layout
 		{
@@ -29,14 +34,6 @@ namespace Astd_TndVO
 		public ITrendsViewCursorProp Cursor
 		{
 			get { return m_Cursor; }
-		}
-
-		public void LoadFromStorage(IStorage storage)
-		{
-		}
-
-		public void SaveToStorage(IStorage storage)
-		{
 		}
 	}
 }

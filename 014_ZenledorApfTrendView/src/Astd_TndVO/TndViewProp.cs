@@ -7,10 +7,10 @@ using Zenledor.Astd_TndDO;
 namespace Astd_TndVO
 {
 	/// <summary>
-	/// The look of the trends view on one output device (screen or printer). The storage is
-	/// neither read nor written: the native format of these settings is not known here.
+	/// The look of the trends view on one output device (screen or printer).
 	/// </summary>
-	internal class TndViewProp : ITrendsViewViewProp
+	[System.Serializable]
+	internal class TndViewProp : TndStoredProp, ITrendsViewViewProp
 	{
 		private readonly TndPaneProp m_Panel = new TndPaneProp();
 		private readonly TndAxisProp m_Axis = new TndAxisProp();
@@ -20,6 +20,11 @@ namespace Astd_TndVO
 		private readonly TndLabelProp m_LabelAuto = new TndLabelProp();
 		private readonly TndListProp m_List = new TndListProp();
 		private readonly TndDateTimeProp m_DateTime = new TndDateTimeProp();
+
+		public TndViewProp(string place)
+			: base(place)
+		{
+		}
 
 		public ITrendsViewPaneProp Panel
 		{
@@ -59,14 +64,6 @@ namespace Astd_TndVO
 		public ITrendsViewDateTimeProp DateTime
 		{
 			get { return m_DateTime; }
-		}
-
-		public void LoadFromStorage(IStorage storage)
-		{
-		}
-
-		public void SaveToStorage(IStorage storage)
-		{
 		}
 	}
 }

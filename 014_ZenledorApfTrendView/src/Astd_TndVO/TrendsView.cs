@@ -2,6 +2,7 @@
 // be built: its native half is not in the tree. Only the members the callers use. It is kept in the
 // library, not in stubs/, because it implements the library's own interfaces (Zenledor.Astd_TndDO,
 // part 017). It draws nothing and keeps what is set on it.
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -12,21 +13,27 @@ namespace Astd_TndVO
 	/// <summary>
 	/// A trends view that draws nothing. It keeps the family, the DAO, the ranges, the active and
 	/// unchecked trends, the reference tables, the images and bound actions and every other setting
-	/// given to it (see GetSetting). It raises no events, as nobody works in it.
+	/// given to it (see GetSetting). It asks its DAO for the data of the family's trends and keeps it
+	/// (see GetTrendData). A click on a bound button raises the event of its action where the work is
+	/// the caller's (saving, playing); the actions that only change the drawing do nothing.
 	/// </summary>
 	public class TrendsView : UserControl, ITrendsView, ITrendsViewEvents, ITrendsViewUISetup,
 		ITrendsViewRefTables, ITrendsViewValueStyles
 	{
 		private readonly TndUserProp m_UserProp = new TndUserProp();
-		private readonly TndDevUserProp m_ScreenUserProp = new TndDevUserProp();
-		private readonly TndDevUserProp m_PrinterUserProp = new TndDevUserProp();
-		private readonly TndViewProp m_ScreenViewProp = new TndViewProp();
-		private readonly TndViewProp m_PrinterViewProp = new TndViewProp();
+		private readonly TndDevUserProp m_ScreenUserProp = new TndDevUserProp("ScreenUserProp");
+		private readonly TndDevUserProp m_PrinterUserProp = new TndDevUserProp("PrinterUserProp");
+		private readonly TndViewProp m_ScreenViewProp = new TndViewProp("ScreenViewProp");
+		private readonly TndViewProp m_PrinterViewProp = new TndViewProp("PrinterViewProp");
 
 		private readonly Dictionary<string, object[]> m_Settings = new Dictionary<string, object[]>();
 		private readonly Dictionary<TrendsViewUserAction, object> m_BoundActions = new Dictionary<TrendsViewUserAction, object>();
 		private readonly Dictionary<TrendsViewImage, Image> m_Images = new Dictionary<TrendsViewImage, Image>();
 		private readonly Dictionary<int, TrendsViewRefTableItem[]> m_DiscreteRefTables = new Dictionary<int, TrendsViewRefTableItem[]>();
+		private readonly Dictionary<uint, ITrendData> m_TrendsData = new Dictionary<uint, ITrendData>();
+		private readonly Dictionary<uint, TndHistogramMask> m_HistogramMasks = new Dictionary<uint, TndHistogramMask>();
+		private object m_AcquiredWith;
+		private bool m_Updating;
 
 		private double m_ArgBegin;
 		private double m_ArgEnd;
@@ -95,9 +102,121 @@ namespace Astd_TndVO
 			return items;
 		}
 
+		/// <summary>
+		/// The data the DAO gave for the trend, or null.
+		/// </summary>
+		public ITrendData GetTrendData(uint trendID)
+		{
+			ITrendData data;
+			m_TrendsData.TryGetValue(trendID, out data);
+			return data;
+		}
+
 		private void Remember(string name, params object[] args)
 		{
 			m_Settings[name] = args;
+		}
+
+		/// <summary>
+		/// Asks the DAO, as 018's view object does (TrendViewObject.AcquireData), for the data of the
+		/// family's trends that have none kept or that were got over another range, with other
+		/// prognosis depths or another histogram choice, and keeps it. The histogram masks sent are
+		/// the bars of each trend's last histogram. Nothing is asked between BeginUpdate and
+		/// EndUpdate, nor without a DAO or a family.
+		/// </summary>
+		private void AcquireData()
+		{
+			if (m_Updating || TndViewDAO == null || TrendsFamily == null || TrendsFamily.TrendHeaders == null)
+			{
+				return;
+			}
+			TrendsViewArgRange range = new TrendsViewArgRange();
+			range.Begin = m_ArgBegin;
+			range.End = m_ArgEnd;
+			// One point a pixel of the view's width.
+			range.PointCount = Math.Max(1, Width);
+			bool histogram = m_UserProp.Layout.ShowHistogram;
+			// There is no prognosis dialog here: the depths are the most the callers allow (0: none).
+			object acquireWith = Tuple.Create(range, MaxShortPrognosisDepth, MaxLongPrognosisDepth, histogram);
+			if (!acquireWith.Equals(m_AcquiredWith))
+			{
+				m_TrendsData.Clear();
+				m_AcquiredWith = acquireWith;
+			}
+
+			List<uint> ids = new List<uint>();
+			List<ITrendHistogramMask> masks = new List<ITrendHistogramMask>();
+			foreach (ITrendHeader header in TrendsFamily.TrendHeaders)
+			{
+				if (header != null && !m_TrendsData.ContainsKey(header.ID))
+				{
+					TndHistogramMask mask;
+					m_HistogramMasks.TryGetValue(header.ID, out mask);
+					ids.Add(header.ID);
+					masks.Add(histogram ? mask : null);
+				}
+			}
+			if (ids.Count == 0)
+			{
+				return;
+			}
+			ITrendData[] data = TndViewDAO.GetTrendsData(ids.ToArray(), ref range, masks.ToArray(), MaxShortPrognosisDepth, MaxLongPrognosisDepth);
+			ITrendHistogram[] histograms = histogram ? TndViewDAO.GetHistograms(ids.ToArray(), ref range) : null;
+			// Trends the DAO gave no data for are asked for again next time.
+			for (int i = 0; data != null && i < Math.Min(ids.Count, data.Length); i++)
+			{
+				m_TrendsData[ids[i]] = data[i];
+				ITrendHistogram bars = histograms != null && i < histograms.Length ? histograms[i] : null;
+				if (bars == null || bars.Bars == null || bars.Bars.Length == 0)
+				{
+					m_HistogramMasks.Remove(ids[i]);
+				}
+				else if (!m_HistogramMasks.ContainsKey(ids[i]) || !m_HistogramMasks[ids[i]].Fits(bars))
+				{
+					m_HistogramMasks[ids[i]] = new TndHistogramMask(bars);
+				}
+			}
+		}
+
+		private void BoundItemClick(object sender, EventArgs e)
+		{
+			foreach (KeyValuePair<TrendsViewUserAction, object> bound in m_BoundActions)
+			{
+				if (bound.Value != sender)
+				{
+					continue;
+				}
+				switch (bound.Key)
+				{
+					case TrendsViewUserAction.SaveToBmp:
+						if (SaveToBmp != null)
+						{
+							Bitmap bitmap = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
+							DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+							SaveToBmp(this, new TrendsViewSaveToBmpEventArgs(new Bitmap[] { bitmap }));
+						}
+						break;
+					case TrendsViewUserAction.SaveToExcel:
+						if (SaveToExcel != null)
+						{
+							SaveToExcel(this, EventArgs.Empty);
+						}
+						break;
+					case TrendsViewUserAction.SaveToCsv:
+						if (SaveToCsv != null)
+						{
+							SaveToCsv(this, EventArgs.Empty);
+						}
+						break;
+					case TrendsViewUserAction.PlayStart:
+					case TrendsViewUserAction.PlayStop:
+						if (PlayStateChanged != null)
+						{
+							PlayStateChanged(this, new TrendsViewPlayStateChangedEventArgs(bound.Key == TrendsViewUserAction.PlayStart));
+						}
+						break;
+				}
+			}
 		}
 
 		#region ITrendsView
@@ -139,12 +258,16 @@ namespace Astd_TndVO
 		public void SetTrendsFamily(ITrendsFamilyHeader familyHeader)
 		{
 			TrendsFamily = familyHeader;
+			m_TrendsData.Clear();
+			m_HistogramMasks.Clear();
+			AcquireData();
 		}
 
 		public void SetArgRange(double begin, double end)
 		{
 			m_ArgBegin = begin;
 			m_ArgEnd = end;
+			AcquireData();
 		}
 
 		public void GetArgRange(out double begin, out double end)
@@ -239,10 +362,13 @@ namespace Astd_TndVO
 
 		public void BeginUpdate()
 		{
+			m_Updating = true;
 		}
 
 		public void EndUpdate()
 		{
+			m_Updating = false;
+			AcquireData();
 		}
 
 		#endregion
@@ -279,6 +405,12 @@ namespace Astd_TndVO
 			else
 			{
 				m_BoundActions[actionID] = button;
+				ToolStripItem item = button as ToolStripItem;
+				if (item != null)
+				{
+					item.Click -= BoundItemClick;
+					item.Click += BoundItemClick;
+				}
 			}
 		}
 
