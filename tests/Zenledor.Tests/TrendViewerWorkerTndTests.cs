@@ -165,7 +165,6 @@ namespace Zenledor.Tests
 				// The export dialog: all data to the file. The part's string table is not in the
 				// tree: its loader asks whether to go on, answered yes as a user would; the closing
 				// message is closed too.
-				int progressTicks = 0;
 				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 				timer.Tick += delegate
 				{
@@ -178,16 +177,7 @@ namespace Zenledor.Tests
 							((RadioButton)export.Controls.Find("rdoAllData", true)[0]).Checked = true;
 							export.AcceptButton.PerformClick();
 						}
-						else if (open is ProgressForm)
-						{
-							// An export that ends before its progress shows leaves it up (issue
-							// 17): closed after a second, as its end would close it.
-							if (++progressTicks > 20)
-							{
-								((ProgressForm)open).State = OperationStateInProgressForm.CanClose;
-							}
-						}
-						else
+						else if (!(open is ProgressForm))
 						{
 							open.AcceptButton.PerformClick();
 						}
