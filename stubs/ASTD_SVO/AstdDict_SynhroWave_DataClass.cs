@@ -2,8 +2,13 @@
 // assembly is not here: only the members the callers use.
 namespace ASTD_SVO
 {
-	public class AstdDict_SynhroWave_DataClass : IAstdDict_SynhroWave_Data
+	public class AstdDict_SynhroWave_DataClass : Stubs.ComObject, IAstdDict_SynhroWave_Data
 	{
+		static AstdDict_SynhroWave_DataClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly IntArrayClass m_Val = new IntArrayClass();
 
 		public int TachoNum { get; set; }

@@ -5,8 +5,13 @@ namespace ASTD_SVO
 	/// <summary>
 	/// Keeps the value set on it; 0 until one is set.
 	/// </summary>
-	public class OLEIntEnumClass : IEN_DIRECTION_TYPES
+	public class OLEIntEnumClass : Stubs.ComObject, IEN_DIRECTION_TYPES
 	{
+		static OLEIntEnumClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private uint m_Value;
 
 		public OLEIntEnumClass()

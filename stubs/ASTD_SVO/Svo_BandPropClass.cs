@@ -2,8 +2,13 @@
 // assembly is not here: only the members the callers use.
 namespace ASTD_SVO
 {
-	public class Svo_BandPropClass : ISvo_BandProp
+	public class Svo_BandPropClass : Stubs.ComObject, ISvo_BandProp
 	{
+		static Svo_BandPropClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly AstdDict_DescriptionClass m_Description = new AstdDict_DescriptionClass();
 		private readonly OLEIntEnumClass m_BandType = new OLEIntEnumClass();
 		private readonly OLEIntEnumClass m_UnitType = new OLEIntEnumClass();

@@ -4,8 +4,13 @@ using System.Collections.Generic;
 
 namespace ASTD_SVO
 {
-	public class Svo_ElementArrayClass : ISvo_ElementArray
+	public class Svo_ElementArrayClass : Stubs.ComObject, ISvo_ElementArray
 	{
+		static Svo_ElementArrayClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly List<ISvo_Element> m_Items = new List<ISvo_Element>();
 
 		public uint Count()

@@ -2,8 +2,13 @@
 // assembly is not here: only the members the callers use.
 namespace ASTD_SVO
 {
-	public class Svo_ElementClass : ISvo_Element
+	public class Svo_ElementClass : Stubs.ComObject, ISvo_Element
 	{
+		static Svo_ElementClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly AstdDict_MachinePropClass m_Settings = new AstdDict_MachinePropClass();
 		private readonly Svo_RunSpeedPropArrayClass m_RunSpeeds = new Svo_RunSpeedPropArrayClass();
 		private readonly Svo_FeatureFreqCollectionClass m_FeatureFreqs = new Svo_FeatureFreqCollectionClass();

@@ -7,6 +7,11 @@ namespace ASTD_SVO
 	/// </summary>
 	public class Svo_EnvelopeClass : Svo_SignalClass, ISvo_Envelope
 	{
+		static Svo_EnvelopeClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly AstdDict_EnvelopePropClass m_Settings;
 		private readonly Svo_SynchroArrayClass m_Synchro = new Svo_SynchroArrayClass();
 

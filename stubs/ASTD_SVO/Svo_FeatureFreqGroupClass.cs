@@ -5,8 +5,13 @@ namespace ASTD_SVO
 	/// <summary>
 	/// Keeps the group's name, visibility and frequencies; a new group is visible.
 	/// </summary>
-	public class Svo_FeatureFreqGroupClass : ISvo_FeatureFreqGroup
+	public class Svo_FeatureFreqGroupClass : Stubs.ComObject, ISvo_FeatureFreqGroup
 	{
+		static Svo_FeatureFreqGroupClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly Svo_FeatureFreqArrayClass m_Freqs = new Svo_FeatureFreqArrayClass();
 
 		public Svo_FeatureFreqGroupClass()

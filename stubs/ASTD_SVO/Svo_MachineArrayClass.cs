@@ -4,8 +4,13 @@ using System.Collections.Generic;
 
 namespace ASTD_SVO
 {
-	public class Svo_MachineArrayClass : ISvo_MachineArray
+	public class Svo_MachineArrayClass : Stubs.ComObject, ISvo_MachineArray
 	{
+		static Svo_MachineArrayClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly List<ISvo_Machine> m_Items = new List<ISvo_Machine>();
 
 		public uint Count()

@@ -2,8 +2,13 @@
 // assembly is not here: only the members the callers use.
 namespace ASTD_SVO
 {
-	public class Svo_MachineClass : ISvo_Machine
+	public class Svo_MachineClass : Stubs.ComObject, ISvo_Machine
 	{
+		static Svo_MachineClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly AstdDict_MachinePropClass m_Settings = new AstdDict_MachinePropClass();
 		private readonly Svo_ElementArrayClass m_Elements = new Svo_ElementArrayClass();
 

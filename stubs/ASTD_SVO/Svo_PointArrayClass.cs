@@ -4,8 +4,13 @@ using System.Collections.Generic;
 
 namespace ASTD_SVO
 {
-	public class Svo_PointArrayClass : ISvo_PointArray
+	public class Svo_PointArrayClass : Stubs.ComObject, ISvo_PointArray
 	{
+		static Svo_PointArrayClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly List<ISvo_Point> m_Items = new List<ISvo_Point>();
 
 		public uint Count()

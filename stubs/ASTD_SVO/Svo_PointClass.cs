@@ -8,8 +8,13 @@ namespace ASTD_SVO
 	/// Keeps the point's settings and data. A channel's signal array is made when it is first
 	/// asked for.
 	/// </summary>
-	public class Svo_PointClass : ISvo_Point
+	public class Svo_PointClass : Stubs.ComObject, ISvo_Point
 	{
+		static Svo_PointClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly AstdDict_PointPropClass m_Settings = new AstdDict_PointPropClass();
 		private readonly Svo_BandPropArrayClass m_Bands = new Svo_BandPropArrayClass();
 		private readonly Svo_TrendsForCascadeClass m_TrendsForCascade = new Svo_TrendsForCascadeClass();

@@ -4,8 +4,13 @@ using System.Collections.Generic;
 
 namespace ASTD_SVO
 {
-	public class Svo_SignalArrayClass : ISvo_SignalArray
+	public class Svo_SignalArrayClass : Stubs.ComObject, ISvo_SignalArray
 	{
+		static Svo_SignalArrayClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		/// <summary>
 		/// The signal kinds the callers add.
 		/// </summary>

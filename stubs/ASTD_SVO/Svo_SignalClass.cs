@@ -7,8 +7,13 @@ namespace ASTD_SVO
 	/// Add is its SignalType until one is set. SignalSettings is the signal's own settings object,
 	/// which the wave, spectrum and envelope signals also hand out as settings.
 	/// </summary>
-	public class Svo_SignalClass : ISvo_Signal
+	public class Svo_SignalClass : Stubs.ComObject, ISvo_Signal
 	{
+		static Svo_SignalClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly OLEIntEnumClass m_SignalType;
 		private readonly AstdDict_DataAttributesClass m_Attributes = new AstdDict_DataAttributesClass();
 		private readonly AstdDict_SignalPropClass m_Settings;

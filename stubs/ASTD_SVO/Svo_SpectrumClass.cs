@@ -7,6 +7,11 @@ namespace ASTD_SVO
 	/// </summary>
 	public class Svo_SpectrumClass : Svo_SignalClass, ISvo_Spectrum
 	{
+		static Svo_SpectrumClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly AstdDict_SpectrumPropClass m_Settings;
 
 		public Svo_SpectrumClass() : this(new AstdDict_SpectrumPropClass())

@@ -7,8 +7,13 @@ namespace ASTD_SVO
 	/// <summary>
 	/// Keeps the series given to it. Setting DataSize to 0 drops them all.
 	/// </summary>
-	public class Svo_TrendsForCascadeClass : ISvo_TrendsForCascade
+	public class Svo_TrendsForCascadeClass : Stubs.ComObject, ISvo_TrendsForCascade
 	{
+		static Svo_TrendsForCascadeClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private int m_DataSize;
 		private double[] m_Times;
 		private readonly Dictionary<int, KeyValuePair<uint, float[]>> m_RunSpeeds = new Dictionary<int, KeyValuePair<uint, float[]>>();

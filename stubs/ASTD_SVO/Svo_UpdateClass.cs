@@ -5,8 +5,13 @@ namespace ASTD_SVO
 	/// <summary>
 	/// An update of a view that draws nothing: Commit has nothing to redraw.
 	/// </summary>
-	public class Svo_UpdateClass : ISvo_Update
+	public class Svo_UpdateClass : Stubs.ComObject, ISvo_Update
 	{
+		static Svo_UpdateClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		public void Commit()
 		{
 		}

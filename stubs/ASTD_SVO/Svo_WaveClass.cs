@@ -7,6 +7,11 @@ namespace ASTD_SVO
 	/// </summary>
 	public class Svo_WaveClass : Svo_SignalClass, ISvo_Wave
 	{
+		static Svo_WaveClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly AstdDict_WavePropClass m_Settings;
 		private readonly Svo_SynchroArrayClass m_Synchro = new Svo_SynchroArrayClass();
 
