@@ -8,8 +8,13 @@ namespace ASTD_TrendsView
 	/// Keeps the header, units and trends set on it; until they are set it holds an empty header
 	/// and no units.
 	/// </summary>
-	public class FamilyDataClass : FamilyData
+	public class FamilyDataClass : Stubs.ComObject, FamilyData
 	{
+		static FamilyDataClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		private readonly List<Trend> m_Trends = new List<Trend>();
 
 		public FamilyDataClass()

@@ -5,8 +5,13 @@ namespace ASTD_TrendsView
 	/// <summary>
 	/// Keeps the header and data set on it; until the header is set it holds an empty one.
 	/// </summary>
-	public class TrendClass : Trend
+	public class TrendClass : Stubs.ComObject, Trend
 	{
+		static TrendClass()
+		{
+			System.Runtime.InteropServices.ExtensibleClassFactory.RegisterObjectCreationCallback(Stubs.ComObject.NewIdentity);
+		}
+
 		public TrendClass()
 		{
 			Header = new TagHeaderClass();

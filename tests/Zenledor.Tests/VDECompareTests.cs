@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
+using ASTD_TrendsView;
 using Xunit;
+using Zenledor.DomainObjects;
 using Zenledor.VDECompare;
 
 namespace Zenledor.Tests
@@ -13,6 +16,71 @@ namespace Zenledor.Tests
 			sdo.SignalDescriptor.WaveId = wave;
 			sdo.SignalDescriptor.DataSource = db;
 			return sdo;
+		}
+
+		private static TrendTransferDO Trend(string parameter, UnitTypes unit, DateTime start, params float[] values)
+		{
+			TrendTransferDO tdo = new TrendTransferDO();
+			tdo.TrendDescriptor.DataSource = Guid.NewGuid();
+			tdo.TrendDescriptor.Guid4 = Guid.NewGuid();
+			tdo.TrendHeader.MachinePath.OrganizationName = "Org";
+			tdo.TrendHeader.MachinePath.PlantName = "Plant";
+			tdo.TrendHeader.MachinePath.WorkShopName = "Shop";
+			tdo.TrendHeader.Machine.Name = "Pump";
+			tdo.TrendHeader.ParameterInfo.Name = parameter;
+			tdo.TrendHeader.ParameterInfo.UnitName = unit.ToString();
+			tdo.TrendHeader.ParameterInfo.UnitType = unit;
+			tdo.TrendHeader.ParameterInfo.ParamRegions = new ParamRegionProperties();
+			tdo.TrendData = new TrendTransferDO.TrendOneValue[values.Length];
+			for (int i = 0; i < values.Length; i++)
+			{
+				tdo.TrendData[i].Arg = start.AddHours(i);
+				tdo.TrendData[i].Val = values[i];
+			}
+			return tdo;
+		}
+
+		private static string Text(ushort[] text)
+		{
+			return new string(Array.ConvertAll(text, c => (char)c)).TrimEnd('\0');
+		}
+
+		[Fact]
+		public void TrendCompareViewShowsTheTrendsLoadedOneByOneAndAsASet()
+		{
+			// As TrendCompareWindow.InitForm sets up its view and AddDataToCompare loads trends.
+			TndVOWorker worker = new TndVOWorker();
+			worker.CreateActiveX(new Panel());
+			worker.InitControl(null, null);
+			worker.SetControlSettings(8.25f);
+			worker.SetOnError((type, operation, hrCode, message) => { });
+			worker.DisableAxDragAndDrop();
+			TndVODataLoader.LoadLocalizationData();
+			TndVODataLoader loader = new TndVODataLoader();
+			DateTime start = new DateTime(2024, 3, 1, 8, 0, 0, DateTimeKind.Utc);
+
+			Assert.True(loader.LoadTrendToTrendsView(Trend("Velocity", UnitTypes.MillimetersPerSecond, start, 1.5f, 2.5f), worker.ViewObject));
+			Assert.True(loader.LoadTrendSetToTrendsView(new[]
+			{
+				Trend("Displacement", UnitTypes.Microns, start, 40f),
+				Trend("Velocity 2", UnitTypes.MillimetersPerSecond, start, 3f)
+			}, worker.ViewObject));
+
+			object family;
+			((ITrendsFamily)worker.ActiveX.GetOcx()).getFamily(out family);
+			FamilyData fd = (FamilyData)family;
+			Assert.Equal(3u, fd.TagCount);
+			Assert.Equal(@"Org\Plant\Shop\Pump\Velocity", Text(fd.get_TrendByIndex(0).Header.Data.fTagName));
+			Assert.Equal(@"Org\Plant\Shop\Pump\Displacement", Text(fd.get_TrendByIndex(1).Header.Data.fTagName));
+			Assert.Equal(@"Org\Plant\Shop\Pump\Velocity 2", Text(fd.get_TrendByIndex(2).Header.Data.fTagName));
+			Assert.Equal(2, fd.UnitArray.OLE_GetCount());
+			Assert.Equal((uint)UnitTypes.MillimetersPerSecond, fd.UnitArray.get_OLE_GetAt(0).fUnitID);
+			Assert.Equal((uint)UnitTypes.Microns, fd.UnitArray.get_OLE_GetAt(1).fUnitID);
+			Data1_1_Array data = (Data1_1_Array)fd.get_TrendByIndex(0).Data;
+			Assert.Equal(2, data.OLE_GetCount());
+			tData1_1 second = data.get_OLE_GetAt(1);
+			Assert.Equal(2.5f, second.fData);
+			Assert.Equal(start.AddHours(1), DateTime.FromFileTimeUtc(((long)second.fArg.dwHighDateTime << 32) | second.fArg.dwLowDateTime));
 		}
 
 		[Fact]
