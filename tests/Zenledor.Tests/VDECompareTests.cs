@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
+using ASTD_SVO;
 using Xunit;
+using Zenledor.DomainObjects;
 using Zenledor.VDECompare;
 
 namespace Zenledor.Tests
@@ -59,6 +62,95 @@ namespace Zenledor.Tests
 			copy.UserSettings[0] = 9;
 			Assert.False(copy == set);
 			Assert.Equal(1, set.UserSettings[0]);
+		}
+
+		private static SignalTransferDO PointSignal(DirectionTypes direction, float value)
+		{
+			SignalTransferDO sdo = Signal(Guid.NewGuid(), Guid.NewGuid());
+			sdo.DateTime = new DateTime(2024, 5, 6, 7, 8, 9);
+			sdo.Point.MachinePath.WorkShopFullName = "Plant/Shop 3";
+			sdo.Point.MachinePath.OrganizationNumber = 1;
+			sdo.Point.MachinePath.PlantNumber = 2;
+			sdo.Point.MachinePath.WorkShopNumber = 3;
+			sdo.Point.Machine.Name = "Pump 7";
+			sdo.Point.Machine.Number = 7;
+			sdo.Point.MachineElement.Name = "Motor";
+			sdo.Point.MachineElement.OrderNumer = 4;
+			sdo.Point.MachinePoint.Name = "Bearing 1";
+			sdo.Point.MachinePoint.Number = 11;
+			sdo.Channel.Properties.Direction = direction;
+			sdo.Channel.Wave.Properties.Name = "Wave " + direction;
+			sdo.Channel.Wave.Properties.Samples = 2;
+			sdo.Channel.Wave.Properties.HighFrequency = 1000f;
+			sdo.Channel.Wave.Properties.Spectrum.Lines = 400;
+			sdo.Channel.Wave.WaveData = new WaveData();
+			sdo.Channel.Wave.WaveData.AsFloat = new float[] { value, -value };
+
+			WaveOrbitTransferBaseDO.RotationInfo rotation = new WaveOrbitTransferBaseDO.RotationInfo();
+			rotation.RotationNumber = 5;
+			rotation.RotationName = "Shaft";
+			rotation.RotationValue = 24.5f;
+			rotation.SynchroWaveData = new SynchroWaveData();
+			rotation.SynchroWaveData.Values = new uint[] { 10u, 20u };
+			sdo.RotationInfoCollection.Add(rotation);
+
+			SignalTransferDO.AbsBandProp band = new SignalTransferDO.AbsBandProp();
+			band.Properties.OrderNumer = 1;
+			band.AlarmLevel = 7.1f;
+			sdo.BandPropCollection.Add(band);
+			SignalTransferDO.RelBandProp relBand = new SignalTransferDO.RelBandProp(true);
+			relBand.Properties.OrderNumer = 2;
+			relBand.Properties.Multiplier = 1f;
+			relBand.RotationNumber = 5;
+			sdo.BandPropCollection.Add(relBand);
+			SignalTransferDO.RollingBearingProp bearing = new SignalTransferDO.RollingBearingProp();
+			bearing.Properties.BPFO = 3.05f;
+			sdo.BearingPropCollection.Add(bearing);
+			return sdo;
+		}
+
+		[Fact]
+		public void SignalCompareWindowShowsTheAddedSignalsUnderOneMachineElementAndPoint()
+		{
+			SignalCompareWindow window = new SignalCompareWindow();
+			window.InitForm(new Form(), 1, 50);
+			SignalTransferDO vertical = PointSignal(DirectionTypes.Vertical, 1.5f);
+			window.AddDataToCompare(vertical);
+			// A second signal of the same point, in another direction.
+			window.AddDataToCompare(PointSignal(DirectionTypes.Horizontal, 2.5f));
+			Assert.True(window.CheckDataComparing(vertical.SignalDescriptor));
+
+			AxHost host = (AxHost)window.Controls.Find("axPanel", true)[0].Controls[0];
+			IAstd_SignalViewObject view = (IAstd_SignalViewObject)host.GetOcx();
+			ISvo_MachineArray machines = view.getData();
+			Assert.Equal(1u, machines.Count());
+			ISvo_Machine machine = machines.GetAt(0);
+			Assert.Equal("Pump 7", machine.settings.Description.VisibleName);
+			Assert.Equal("Plant/Shop 3", machine.ShopName);
+			Assert.Equal(new uint[] { 1, 2, 3, 7 }, new[] { machine.PlantCode, machine.StationCode, machine.ShopCode, machine.MachineCode });
+			Assert.Equal(1u, machine.Elements.Count());
+			ISvo_Element element = machine.Elements.GetAt(0);
+			Assert.Equal("Motor", element.settings.Description.Name);
+			Assert.Equal(1u, element.RunSpeeds.Count());
+			Assert.Equal(5, element.RunSpeeds.GetAt(0).Description.Ident);
+			Assert.Equal(3.05f, element.FeatureFreqs.Groups.GetAt(0).Freqs.GetAt(1).freqCoeff);
+			Assert.Equal(1u, element.Points.Count());
+			ISvo_Point point = element.Points.GetAt(0);
+			Assert.Equal("Bearing 1", point.settings.Description.VisibleName);
+			Assert.Equal(2u, point.Bands.Count());
+			Assert.Equal(7.1f, point.Bands.GetAt(0).alarmLevel);
+			Assert.Equal(3u, point.Bands.GetAt(1).BandType.OLE_GetValue());
+			Assert.Equal(2, point.settings.Channels);
+			Assert.Equal((uint)DirectionTypes.Horizontal, point.settings.get_Direction(1).OLE_GetValue());
+
+			ISvo_Wave wave = (ISvo_Wave)point.get_Signals(1).GetAt(0);
+			Assert.Equal("Wave Horizontal", wave.settings.Description.Name);
+			Assert.Equal(vertical.DateTime, wave.Attributes.DataTime);
+			Assert.Equal(2, wave.Data.OLE_GetCount());
+			Assert.Equal(-2.5f, wave.Data.OLE_GetAt(1));
+			Assert.Equal(24.5f, wave.RunSpeeds.GetAt(0).RunSpeed);
+			Assert.Equal(20u, wave.Synchro.GetAt(0).Val.OLE_GetAt(1));
+			Assert.Equal(new[] { 2, 400, 0, 0, 0 }, ((Astd_SignalViewObjectClass)view).DefaultFourierProps);
 		}
 	}
 }
