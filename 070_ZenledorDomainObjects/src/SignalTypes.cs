@@ -110,7 +110,7 @@ namespace Zenledor.DomainObjects
 		Displacement = 30,
 		Dynamics = 31,
 		EnvInDisp = 32,
-		FFT = 33,
+		FFT = Wave,
 		Generated = 34,
 		IDEN_FULLSPECTR = 35,
 		IMPULSE = 36,

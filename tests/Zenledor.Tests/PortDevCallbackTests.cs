@@ -33,12 +33,12 @@ namespace Zenledor.Tests
 		/// The part's string table is not in the first commit: answer the loader's "missing string
 		/// resource, continue?" question with Yes, as a user would, so the texts show as ##ID##.
 		/// </summary>
-		private static void ContinueOnMissingStrings()
+		internal static void ContinueOnMissingStrings(string partNamespace)
 		{
-			Type loader = typeof(PortDevCallback).Assembly.GetType("Zenledor.VDEaxPDVO.ResourceLoaderStr");
+			Type loader = typeof(PortDevCallback).Assembly.GetType(partNamespace + ".ResourceLoaderStr");
 			FieldInfo rm = loader.GetField("s_rm", BindingFlags.NonPublic | BindingFlags.Static);
 			if (rm.GetValue(null) == null)
-				rm.SetValue(null, new ResourceManager("Zenledor.VDEaxPDVO.Resources.Strings", loader.Assembly));
+				rm.SetValue(null, new ResourceManager(partNamespace + ".Resources.Strings", loader.Assembly));
 			FieldInfo action = loader.GetField("s_action", BindingFlags.NonPublic | BindingFlags.Static);
 			action.SetValue(null, Enum.ToObject(action.FieldType, (int)DialogResult.Yes));
 		}
@@ -54,7 +54,7 @@ namespace Zenledor.Tests
 			SortedList<int, string> names = new SortedList<int, string> { { 1, "A" }, { 2, "B" }, { 3, "C" }, { 4, "D" } };
 			Set(callback, "m_NamedPointParams", new SortedList<int, SortedList<int, string>> { { 1, names } });
 			Set(callback, "m_PhasedPointParams", new SortedList<int, SortedList<int, bool>>());
-			ContinueOnMissingStrings();
+			ContinueOnMissingStrings("Zenledor.VDEaxPDVO");
 
 			RecordingReporter reporter = new RecordingReporter();
 			IExceptionReporter saved = VDException.ms_reporter;
