@@ -57,7 +57,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Map
 
         bool IVibroChannelMap.AnyBand
         {
-            get { return m_Bands.Count.Equals(0); }
+            get { return !m_Bands.Count.Equals(0); }
         }
 
         /// <summary>
