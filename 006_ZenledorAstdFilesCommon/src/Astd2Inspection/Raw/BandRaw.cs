@@ -335,13 +335,12 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
             sb.Append(String.Format("MeasureUnitType: \t\t{0}\r\n", _MeasureUnitType().ToString()));
             sb.Append(String.Format("MeasureUnitName: \t\t{0}\r\n", _MeasureUnitName()));
 
-            // Only the exact values 1 or 2 print the optional parts; when both bits are set (3),
-            // neither is shown.
-            if (_Flags() == 1)
+            // Each flag bit prints its own optional part, so both are shown when both bits are set.
+            if ((_Flags() & (0x0001)) == 0x0001)
             {
                 sb.Append(String.Format("\r\nССЫЛКИ НА ОТНОСИТЕЛЬНЫЕ ПОЛОСЫ: \r\n{0}\r\n", _RelativeBandsRaw().ToString()));
             }
-            else if (_Flags() == 2)
+            if ((_Flags() & (0x0002)) == 0x0002)
             {
                 StringBuilder sb_phase = new StringBuilder();
                 sb_phase.Append(String.Format("Value: \t\t\t{0}\r\n", _PhaseRaw().Value.ToString()));
@@ -485,9 +484,8 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
             }
 
             UInt16 Flags = BitConverter.ToUInt16(m_RawData, idx_Flags);
-            // An exact match is needed, so flags of 3 give null even when relative bands are
-            // present.
-            if (Flags != 1)
+            // Only bit 0 is checked, so other flag bits do not hide the relative bands.
+            if ((Flags & (0x0001)) != 0x0001)
             {
                return null;
             }
@@ -511,8 +509,8 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
             }
 
             UInt16 Flags = BitConverter.ToUInt16(m_RawData, idx_Flags);
-            // As with relative bands, only a flags value of exactly 2 exposes the phase data.
-            if (Flags != 2)
+            // As with relative bands, only bit 1 is checked to expose the phase data.
+            if ((Flags & (0x0002)) != 0x0002)
             {
                 return null;
             }
