@@ -145,10 +145,20 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
 				sb.Append(string.Format("\r\n"));
 			}
 
-			float[] _Values;
-			Data(out _Values);
-			for (uint i=0; i<_Values.Length; i++)
-				sb.Append(string.Format("Value: \t\t\t{0}{1}",_Values[i].ToString(),(i==0)?"\r\n":""));
+			if (DataFormat() == 0)
+			{
+				ushort[] _Words;
+				Data(out _Words);
+				for (uint i=0; i<_Words.Length; i++)
+					sb.Append(string.Format("Value: \t\t\t{0}{1}",_Words[i].ToString(),(i==0)?"\r\n":""));
+			}
+			else
+			{
+				float[] _Values;
+				Data(out _Values);
+				for (uint i=0; i<_Values.Length; i++)
+					sb.Append(string.Format("Value: \t\t\t{0}{1}",_Values[i].ToString(),(i==0)?"\r\n":""));
+			}
 			
 			return sb.ToString();
 		}
