@@ -235,16 +235,20 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw  {
 		}
 
 		/// <summary>
-		/// Always reads 4 bytes. For versions below 6 the field is 2 bytes wide, so the upper half
-		/// comes from the next field.
+		/// Reads 4 bytes. For versions below 6 the field is 2 bytes wide, so only 2 bytes are
+		/// read.
 		/// </summary>
 		private uint	_WaveSamples()
 		{
+			if( m_Version<6 )
+				return BitConverter.ToUInt16(this.m_RawData,idx_WaveSamples);
 			return BitConverter.ToUInt32(this.m_RawData,idx_WaveSamples);
 		}
 
 		private uint	_WaveSamplesSys()
 		{
+			if( m_Version<6 )
+				return BitConverter.ToUInt16(this.m_RawData,idx_WaveSamplesSys);
 			return BitConverter.ToUInt32(this.m_RawData,idx_WaveSamplesSys);
 		}
 
