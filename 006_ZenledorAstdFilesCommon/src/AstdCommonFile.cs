@@ -281,7 +281,7 @@ namespace Zenledor.AstdFilesCommon
 			Crc32 crc32 = new Crc32();
 			long readBytes = 0;
 			byte[] Buffer = new byte[CRC_CALC_BLOCK_SIZE];
-			int length = 0;
+			long length = 0;
 			try
 			{
 				m_File.Seek(0, SeekOrigin.Begin);
@@ -522,7 +522,10 @@ namespace Zenledor.AstdFilesCommon
 				while (pos < nLength)
 				{
 					copyLength = (int)Math.Min(COPY_BLOCK_SIZE, nLength - pos);
-					pos += (uint)m_File.Read(Buffer, 0, copyLength);
+					copyLength = m_File.Read(Buffer, 0, copyLength);
+					if (copyLength == 0)
+						break;
+					pos += (uint)copyLength;
 					dstFile.Write(Buffer, 0, copyLength);
 				}
 			}
