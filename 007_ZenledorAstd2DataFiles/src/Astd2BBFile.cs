@@ -188,9 +188,9 @@ namespace Zenledor.Astd2DataFiles
 			param.PRegion.HighWarningLevel = ConvertWordToFloat (param, stream.ReadUInt16());
 			// A level counts as present only when above the range minimum; a level equal to the
 			// minimum means none.
-			param.PRegion.HaveHighWarningLevel = param.PRegion.HighWarningLevel > param.m_IAges.m_MinInt;
+			param.PRegion.HaveHighWarningLevel = param.PRegion.HighWarningLevel > param.m_FAges.m_MinFloat;
 			param.PRegion.HighAlarmLevel = ConvertWordToFloat (param, stream.ReadUInt16());
-			param.PRegion.HaveHighAlarmLevel = param.PRegion.HighAlarmLevel > param.m_IAges.m_MinInt;
+			param.PRegion.HaveHighAlarmLevel = param.PRegion.HighAlarmLevel > param.m_FAges.m_MinFloat;
 			// Format 1 has no value-type fields, so the type is set to -1 and the name stays
 			// empty.
 			if(m_TndFileHeader.m_Format == 1)
@@ -205,9 +205,9 @@ namespace Zenledor.Astd2DataFiles
 			if(m_TndFileHeader.m_Format >= 3)
 			{
 				param.PRegion.LowWarningLevel = ConvertWordToFloat (param, stream.ReadUInt16());
-				param.PRegion.HaveLowWarningLevel = param.PRegion.LowWarningLevel > param.m_IAges.m_MinInt;
+				param.PRegion.HaveLowWarningLevel = param.PRegion.LowWarningLevel > param.m_FAges.m_MinFloat;
 				param.PRegion.LowAlarmLevel = ConvertWordToFloat (param, stream.ReadUInt16());
-				param.PRegion.HaveLowAlarmLevel = param.PRegion.LowAlarmLevel > param.m_IAges.m_MinInt;
+				param.PRegion.HaveLowAlarmLevel = param.PRegion.LowAlarmLevel > param.m_FAges.m_MinFloat;
 			}
 		}
 		private static void CheckCount(uint count, byte[] buf)
