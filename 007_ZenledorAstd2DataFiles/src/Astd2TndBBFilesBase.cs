@@ -80,6 +80,7 @@ namespace Zenledor.Astd2DataFiles
                     throw new Astd2DataFileException(ResourceLoaderStr.GetString("IncorrectData"));
 
                 case 0:    // General
+                    bandType = declaredBandType;
                     break;
 
                 case 1:    // NoCompare vs Direct
@@ -108,6 +109,10 @@ namespace Zenledor.Astd2DataFiles
                     }
                     bandType = declaredBandType;
                     break;
+
+                case 4:    // Band For Remain
+                    bandType = declaredBandType;
+                    break;
             }
 
             // Creating
@@ -115,6 +120,7 @@ namespace Zenledor.Astd2DataFiles
 
             switch ((int)bandType)
             {
+                case 0:    // General
                 case 1:    // NoCompare
                     {
                         BandDataTndBB band = new BandDataTndBB(this);
@@ -246,7 +252,7 @@ namespace Zenledor.Astd2DataFiles
                         break;
             }
 
-                m_File = new FileStream(FileName, FileMode.Open);
+                m_File = new FileStream(FileName, FileMode.Open, FileAccess.Read);
                 OnAfterOpen();
                 foreach (IParamASTD2Data param in m_ParamData)
                 {
