@@ -51,7 +51,16 @@ namespace Zenledor.Astd2DataFiles
         internal void Read(uint count, out byte[] aData)
         {
             aData = new byte[count];
-            m_Stream.Read(aData, 0, aData.Length);
+            int offset = 0;
+            while (offset < aData.Length)
+            {
+                int n = m_Stream.Read(aData, offset, aData.Length - offset);
+                if (n <= 0)
+                {
+                    throw new Astd2DataFileException(ResourceLoaderStr.GetString("InvalidFormat"));
+                }
+                offset += n;
+            }
         }
 
         internal byte ReadByte()
