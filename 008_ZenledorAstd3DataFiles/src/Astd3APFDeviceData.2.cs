@@ -121,8 +121,8 @@ namespace Zenledor.Astd3DataFiles
 			m_PhaseMin = new float[channelsCount][];
 			m_PhaseAvg = new float[channelsCount][];
 			m_PhaseMax = new float[channelsCount][];
-			m_Averaging = new ushort[channelsCount];
-			m_Frequency = new ushort[channelsCount];
+			m_Averaging = new ushort[m_File.ValuesCount];
+			m_Frequency = new ushort[m_File.ValuesCount];
 
 			for (int i = 0; i < channelsCount; ++i)
 			{
@@ -142,8 +142,7 @@ namespace Zenledor.Astd3DataFiles
                 ((m_File.ValuesCount % (Byte.MaxValue - 1) == 0)?0:1));
 			valuesIsUse = new byte[count];
 			
-			int position = (channelNumber * m_File.ValuesCount) / (Byte.MaxValue - 1) * 
-                Byte.MaxValue;
+			int position = channelNumber * (count + m_File.ValuesCount * sizeof(float));
 			streamData.Position = position;
 			streamData.ReadSection(valuesIsUse, 0, count);
 
@@ -154,7 +153,7 @@ namespace Zenledor.Astd3DataFiles
 				valuesIsUse[i] = 0xFF;
 			}
 
-			return apfValues[channelNumber] = streamData.ReadFloatArray(m_File.ValuesCount);
+			return streamData.ReadFloatArray(m_File.ValuesCount);
 		}
 
 		private ushort[] ReadArrayUshort(Astd3Stream streamData, out byte[] valuesIsUse)
@@ -163,7 +162,7 @@ namespace Zenledor.Astd3DataFiles
                 ((m_File.ValuesCount % (Byte.MaxValue - 1) == 0)?0:1));
 			valuesIsUse = new byte[count];
 			
-            streamData.Position = 0;
+            streamData.Position = 6 * (count + m_File.ValuesCount * sizeof(float));
 			streamData.ReadSection(valuesIsUse, 0, count);
 
 			int valuesCount = m_File.ValuesCount;
@@ -180,7 +179,7 @@ namespace Zenledor.Astd3DataFiles
 		{
 			int section = (channelNumber * m_File.ValuesCount) / (Byte.MaxValue - 1);
 			int position = section * Byte.MaxValue;
-			streamData.Position = position;
+			streamData.Position += position;
 			valuesIsUse = new byte[Byte.MaxValue];
 			streamData.ReadSection(valuesIsUse, 0, Byte.MaxValue);
 
@@ -245,7 +244,7 @@ namespace Zenledor.Astd3DataFiles
 		{
 			int section = (channelNumber * m_File.ValuesCount) / (Byte.MaxValue - 1);
 			int position = section * Byte.MaxValue;
-			streamData.Position = position;
+			streamData.Position += position;
 			byte[] valuesIsUse = new byte[Byte.MaxValue];
 			int j = 0;
 			for (j = 0; j < Byte.MaxValue - 1 && j < m_File.ValuesCount; ++j)
