@@ -290,6 +290,7 @@ namespace Zenledor.Astd3DataFiles
 			m_ValuesCount = stream.ReadInt32();
 			if (m_ValuesCount < 0)
 				throw new Astd3DataFileException("InvalidFormat");
+			stream.ReadInt32();//many surveys = one channel
 			m_ChannelsCount = 1;//many surveys = one channel
 			CreateChannelArrays();
 			m_Direction[0] = (DirectionTypes)stream.ReadUInt16();
@@ -640,6 +641,7 @@ namespace Zenledor.Astd3DataFiles
 
 			m_ChannelsCount = channelsCount;
 			m_ValuesCount = valuesCount;
+			CreateChannelArrays();
 			m_Data = new Astd3APFDeviceData(this);
 		}
 		#endregion
