@@ -129,7 +129,7 @@ namespace Zenledor.Astd3DataFiles
                 }
                 for (int i = file.SpectrumAmpl.Length ; i < file.ResponseWave.Length ; i++)
                 {
-                    dumpTextWriter.WriteLine ("; ; ; ; ; ;{0};{1};{2}" , i  , file.ResponseWave[i] , file.HummerWave[i]) ;
+                    dumpTextWriter.WriteLine ("; ; ; ; ; ; ;{0};{1};{2}" , i  , file.ResponseWave[i] , file.HummerWave[i]) ;
                 }
 
             }
