@@ -583,10 +583,10 @@ namespace Zenledor.Astd3DataFiles
 				msMetaData.Write(BitConverter.GetBytes((ushort)vcrd.FilterSettings.Count));
 				for(int i = 0; i < vcrd.FilterSettings.Count; ++i)
 				{
-					// The pair is written high first and then low, while
-					// ReadVibroChannelDataEnvelope reads low first and then high.
-					msMetaData.Write(BitConverter.GetBytes(vcrd.FilterSettings[i].HighFrequency));
+					// The pair is written low first and then high, matching
+					// ReadVibroChannelDataEnvelope.
 					msMetaData.Write(BitConverter.GetBytes(vcrd.FilterSettings[i].LowFrequency));
+					msMetaData.Write(BitConverter.GetBytes(vcrd.FilterSettings[i].HighFrequency));
 				}
 			}
 		}
@@ -955,7 +955,8 @@ namespace Zenledor.Astd3DataFiles
 				System.Diagnostics.Debug.Assert(remBand != null);
 
 				// RelBands is null unless flag 0x01 was read, and ReadBandData allows that flag
-				// only for REMAINDER, so this relies on brd having come from ReadBandData.
+				// only for REMAINDER, so a REMAINDER band without that flag has no entries to add.
+				if (brd.RelBands != null)
 				foreach(RelBandPropRawData relBandProp in brd.RelBands)
 				{
 					IRelativeBandProperties relProps = remBand.AddNewRelBandProperties();
