@@ -574,7 +574,8 @@ namespace Zenledor.Astd3DataFiles
                 #endregion
 
                 #region Огибающие каналы
-                stream.Write(BitConverter.GetBytes(nEnvelopesCount));
+                if (m_CurrentVersion != 1 && m_CurrentVersion != 2)
+                    stream.Write(BitConverter.GetBytes(nEnvelopesCount));
 
                 foreach (var routeData in m_Routes)
                 {
@@ -582,7 +583,7 @@ namespace Zenledor.Astd3DataFiles
                     {
                         foreach (var channelData in pointData.VibroChannels)
                         {
-                            if (channelData.Signal.SignalType == SignalTypes.Envelope)
+                            if (channelData.Signal.SignalType == SignalTypes.Envelope && m_CurrentVersion != 1 && m_CurrentVersion != 2)
                             {
                                 // Запись через интфейс !!!
                                 MeasurementID measurementID = new MeasurementID((routeData as RouteData).RouteNumber, (Int16)channelData.Properties.OrderNumer, (pointData as VibroPointData).PointNumber, (UInt32)((IEnvelope)channelData.Signal).Properties.OrderNumer, (Int16)channelData.Properties.SyncroId, ((IEnvelope)channelData.Signal).Validity);
