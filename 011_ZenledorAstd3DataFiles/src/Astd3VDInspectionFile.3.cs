@@ -562,9 +562,8 @@ namespace Zenledor.Astd3DataFiles
 
                                     #region Сброс информации синхроВолн
 
-                                    // The synchronous waves here are taken from the waveform
-                                    // variable, not from the envelope.
-                                    ISynchroWave[] swx = wave.SynchroWaves;
+                                    // The synchronous waves here are taken from the envelope.
+                                    ISynchroWave[] swx = envelope.SynchroWaves;
                                     if (swx != null)
                                     {
                                         System.Text.StringBuilder sb = new System.Text.StringBuilder(512);
