@@ -840,12 +840,11 @@ namespace Zenledor.Astd3DataFiles
                         else
                             subject[j, 23] = prop_obj.DataSize.ToString();
 
-                        // Column Y sits under the "DataType" header, yet it is filled from
-                        // ParameterValueType, the same value as column V.
+                        // Column Y sits under the "DataType" header and is filled from DataType.
                         if (bStrictSubj)
-                            subject[j, 24] = (int)prop_obj.ParameterValueType;
+                            subject[j, 24] = (int)prop_obj.DataType;
                         else
-                            subject[j, 24] = prop_obj.ParameterValueType.ToString();
+                            subject[j, 24] = prop_obj.DataType.ToString();
 
                         subject[j, 25] = prop_obj.Name;
                         subject[j, 26] = prop_obj.Comments;
