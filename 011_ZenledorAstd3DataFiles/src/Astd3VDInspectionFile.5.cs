@@ -83,7 +83,7 @@ namespace Zenledor.Astd3DataFiles
 						sauData[row, colCount++] = (isStrict) ? (object)(int)parProp.ParameterValueType : parProp.ParameterValueType.ToString();
 						sauData[row, colCount++] = (isStrict) ? (object)(int)parProp.UnitType : parProp.UnitType.ToString();
 						sauData[row, colCount++] = (isStrict) ? (object)(int)parProp.DataSize : parProp.DataSize.ToString();
-						sauData[row, colCount++] = (isStrict) ? (object)(int)parProp.ParameterValueType : parProp.ParameterValueType.ToString();
+						sauData[row, colCount++] = (isStrict) ? (object)(int)parProp.DataType : parProp.DataType.ToString();
 						sauData[row, colCount++] = parProp.Name;
 						sauData[row, colCount++] = parProp.Comments;
 					}
@@ -468,9 +468,8 @@ namespace Zenledor.Astd3DataFiles
 			{
 				dataValues[rowIdx, 0] = calcPara.MeasurementTime.ToString();
 				dataValues[rowIdx, 1] = (object)calcPara.Value;
-				// This reads Properties before the null check below, so a parameter without
-				// properties throws here instead of leaving its property columns empty.
-				dataValues[rowIdx, 2] = calcPara.Properties.ParameterValueType.ToString();
+				// A parameter without properties leaves its type and property columns empty.
+				dataValues[rowIdx, 2] = (calcPara.Properties != null) ? calcPara.Properties.ParameterValueType.ToString() : null;
 				// Parameter properties
 				ParameterProperties parProp = null;
 				if( (parProp = calcPara.Properties) != null)
@@ -480,7 +479,7 @@ namespace Zenledor.Astd3DataFiles
 					dataValues[rowIdx, 5] = (isStrict) ? (object)(int)parProp.ParameterValueType : parProp.ParameterValueType.ToString();
 					dataValues[rowIdx, 6] = (isStrict) ? (object)(int)parProp.UnitType : parProp.UnitType.ToString();
 					dataValues[rowIdx, 7] = (isStrict) ? (object)(int)parProp.DataSize : parProp.DataSize.ToString();
-					dataValues[rowIdx, 8] = (isStrict) ? (object)(int)parProp.ParameterValueType : parProp.ParameterValueType.ToString();
+					dataValues[rowIdx, 8] = (isStrict) ? (object)(int)parProp.DataType : parProp.DataType.ToString();
 					dataValues[rowIdx, 9] = parProp.Name;
 					dataValues[rowIdx, 10] = parProp.Comments;
 				}
