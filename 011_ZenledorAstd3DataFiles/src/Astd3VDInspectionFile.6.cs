@@ -200,10 +200,10 @@ namespace Zenledor.Astd3DataFiles
             waveSheetName = string.Empty;
             bool strict = mode == DUMP_MODE.Strict;
 
-            // A single row with room for 60 values. currIndex advances only for the sections
+            // A single row with room for 61 values. currIndex advances only for the sections
             // present, so a missing section shifts every later value left rather than leaving
             // blank cells.
-            Object[,] ioaData = new object[1, 60];
+            Object[,] ioaData = new object[1, 61];
             object[,] ioaWave = null;
 
             int currIndex = 0;
@@ -251,7 +251,7 @@ namespace Zenledor.Astd3DataFiles
                 // When all inspections go to one file, the inspection sheet name is prefixed so
                 // wave sheets from different inspections get distinct names. Otherwise the name is
                 // just Wave(point number-direction code), for example "Wave(12-1)".
-                waveSheetName = String.Format("{0}Wave({1}-{2})",how == DUMP_TARGET.ALL_INSPECTIONS_ONE_FILE ? inspSheetName : "", machPoint.Number, (int)channel.Direction);
+                waveSheetName = String.Format("{0}Wave({1}-{2})",how == DUMP_TARGET.ALL_INSPECTIONS_ONE_FILE ? inspSheetName : "", machPoint != null ? (object)machPoint.Number : "", channel != null ? (object)(int)channel.Direction : "");
                 waveWorksheet.Name = waveSheetName;
                 IWave wave = null;
                 if ((wave = vibroChannels[channelIdx].Signal as IWave) != null)
@@ -317,9 +317,9 @@ namespace Zenledor.Astd3DataFiles
                         {
                             ioaWave[mI, 0] = measurements[mI];
                         }
-                        // Records the number of synchro waves. It is only written when sample data
-                        // exists.
-                        ioaData[0, currIndex++] = wave.SynchroWaves.Length;
+                        // Records the number of synchro waves in BI3 under SyncCount, next to the
+                        // sample column BH. It is only written when sample data exists.
+                        ioaData[0, 60] = wave.SynchroWaves.Length;
                     }
                 }
             }
@@ -329,7 +329,7 @@ namespace Zenledor.Astd3DataFiles
             Excel.Range usedRange = null;
             try
             {
-                // A3:BI3 is one row spanning columns A to BI.
+                // A3:BI3 is one row spanning columns A to BI, 61 cells like ioaData.
                 range = waveWorksheet.get_Range("A3", "BI3");
                 range.Value2 = ioaData;
                 usedRange = waveWorksheet.UsedRange;
