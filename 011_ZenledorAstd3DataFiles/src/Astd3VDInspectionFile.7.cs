@@ -23,10 +23,11 @@ namespace Zenledor.Astd3DataFiles
 		{
 			waveSheetName = String.Empty;
 			bool isStrict = ( mode == DUMP_MODE.Strict );
-			// The header is one row of 60 cells written to A3:BI3, which is exactly 60 columns.
-			// Every field appended below advances colIndex, so adding fields past 60 throws
-			// IndexOutOfRangeException, and cells left unfilled stay empty.
-			object[,] pointData = new object[ 1, 60 ];
+			// The header is one row of 61 cells written to A3:BI3, which is exactly 61 columns; the
+			// last cell, BI3, holds the synchro count. Every field appended below advances colIndex,
+			// so adding fields past 60 throws IndexOutOfRangeException, and cells left unfilled stay
+			// empty.
+			object[,] pointData = new object[ 1, 61 ];
 			object[,] valueData = null;
 			int colIndex = 0;
 			pointData[ 0, colIndex++ ] = vibroPoint.MeasurementTime.ToString();
@@ -80,13 +81,16 @@ namespace Zenledor.Astd3DataFiles
 					pointData[ 0, colIndex++ ] = channelProp.Name; 
 					pointData[ 0, colIndex++ ] = channelProp.Comments;
 				}
-				// The sheet is named from mpObj.Number and channelProp.Direction, so this line
-				// needs both MachinePoint and the channel Properties to be non-null even though
-				// the header fields above tolerate null. In one-file mode the inspection sheet
+				// The sheet is named from mpObj.Number and channelProp.Direction, so it is only
+				// named when both MachinePoint and the channel Properties are non-null; otherwise
+				// it keeps Excel's default name. In one-file mode the inspection sheet
 				// name prefixes it, so sheet names stay distinct across inspections, e.g.
 				// "Insp(2)Envelope(7-1)".
-				waveSheetName = String.Format( "{0}Envelope({1}-{2})", ( how == DUMP_TARGET.ALL_INSPECTIONS_ONE_FILE ? inspSheetName : "" ), mpObj.Number, (int)channelProp.Direction );
-				waveWorksheet.Name = waveSheetName;
+				if( mpObj != null && channelProp != null )
+				{
+					waveSheetName = String.Format( "{0}Envelope({1}-{2})", ( how == DUMP_TARGET.ALL_INSPECTIONS_ONE_FILE ? inspSheetName : "" ), mpObj.Number, (int)channelProp.Direction );
+					waveWorksheet.Name = waveSheetName;
+				}
 				IEnvelope waveData = null;
 				if( ( waveData = channels[ channelIdx ].Signal as IEnvelope ) != null )
 				{
@@ -264,8 +268,8 @@ namespace Zenledor.Astd3DataFiles
 							valueData[ i, 0 ] = values[ i ];
 						}
 						// This requires SynchroWaves to be non-null on every envelope that has
-						// data.
-						pointData[ 0, colIndex++ ] = waveData.SynchroWaves.Length;
+						// data. It goes to BI3 under SyncCount, next to the sample column BH.
+						pointData[ 0, 60 ] = waveData.SynchroWaves.Length;
 					}
 				}
 			}
@@ -276,7 +280,7 @@ namespace Zenledor.Astd3DataFiles
 			try
 			{
 				// Writing the whole 2-D array at once assigns position by position. The array
-				// width has to equal the range width, which is 60 here.
+				// width has to equal the range width, which is 61 here.
 				headerCells = waveWorksheet.get_Range( "A3", "BI3" );
 				headerCells.Value2 = pointData;
 				usedRange = waveWorksheet.UsedRange;
