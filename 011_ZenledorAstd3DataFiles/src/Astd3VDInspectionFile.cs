@@ -47,11 +47,14 @@ namespace Zenledor.Astd3DataFiles {
         throw new Astd3DataFileException(ResourceLoaderStr.GetString("InvalidFormat"));
       }
 
-      // UTC files switch the converter for every timestamp read below; other files keep the local
-      // converter set in the constructor.
+      // UTC files switch the converter for every timestamp read below; other files use the local
+      // converter.
       bool isUtcInspection = CheckFileTypeBase.IsEqual(m_File.Header.DataType, CheckFileTypeBase.VDEUtcInspection);
       if (isUtcInspection) {
         m_FileTimeConverter = m_UtcTimeConverter;
+      }
+      else {
+        m_FileTimeConverter = m_LocalTimeConverter;
       }
       // Versions 1 and 2 pass an explicit section layout, while later versions use the default
       // one.
