@@ -243,10 +243,11 @@ namespace Zenledor.Astd3DataFiles
         }
 
         /// <summary>
-        /// Adds an entry without calling CheckAddNewEntity.
+        /// Adds an entry after calling CheckAddNewEntity.
         /// </summary>
         public IRelativeBandProperties AddNewRelBandProperties()
         {
+            CheckAddNewEntity();
             return _AddNewRelBandProperties();
         }
         #endregion
