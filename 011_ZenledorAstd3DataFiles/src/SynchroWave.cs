@@ -31,8 +31,7 @@ namespace Zenledor.Astd3DataFiles
 
 
         /// <summary>
-        /// The index can be changed after construction, but m_Data keeps the index it was given
-        /// when created.
+        /// The index can be changed after construction; m_Data is given the new index too.
         /// </summary>
         internal int Index
 		{
@@ -43,6 +42,7 @@ namespace Zenledor.Astd3DataFiles
 			set
 			{
 				m_Index = value;
+				(m_Data as SynchroWaveData).SetIndex(value);
 			}
 		}
 
@@ -87,12 +87,17 @@ namespace Zenledor.Astd3DataFiles
 	internal class SynchroWaveData : InspectionRouteObjectBase, ISynchroWaveData
 	{
 		private readonly Astd3InspectionRouteFilesBase m_File;
-		private readonly int m_Index;
+		private int m_Index;
 
 
 		internal SynchroWaveData(Astd3InspectionRouteFilesBase file, int index)
 		{
 			m_File = file;
+			m_Index = index;
+		}
+
+		internal void SetIndex(int index)
+		{
 			m_Index = index;
 		}
 
