@@ -82,12 +82,12 @@ namespace Zenledor.Astd3DataFiles
     }
 
     /// <summary>
-    /// Skips rows that are empty or only whitespace, for example when every item in the row was
+    /// Skips rows that hold only separators or whitespace, for example when every item in the row was
     /// outside the date range, and resets the buffer either way.
     /// </summary>
     public void WriteRow(TextWriter dumpTextWriter)
     {
-      if (!string.IsNullOrEmpty(m_Row.Trim()))
+      if (!string.IsNullOrEmpty(m_Row.Replace(";", "").Trim()))
       {
         dumpTextWriter.WriteLine(m_Row);
       }
@@ -95,8 +95,8 @@ namespace Zenledor.Astd3DataFiles
     }
 
     /// <summary>
-    /// Appends three cells for one trend at one index. If the time is outside the range nothing is
-    /// added, so later cells in that row move to the left.
+    /// Appends three cells for one trend at one index. If the time is outside the range three empty
+    /// cells are added, so later cells in that row stay under their headers.
     /// </summary>
     public void AddTrendItem(IParamTag3 paramTag3, ITrendDescriptor3 trendDescriptor, 
       ITrendData3 trendData, ParamTimeValueSelector timeValueSelector, int index)
@@ -112,6 +112,7 @@ namespace Zenledor.Astd3DataFiles
       if ((m_DateFrom != DateTime.MinValue && timeValue < m_DateFrom) ||
           (m_DateTo != DateTime.MaxValue && timeValue > m_DateTo))
       {
+        m_Row += ";;;";
         return;
       }
       m_Row += timeValue.ToOADate() + ";";
