@@ -101,8 +101,8 @@ namespace Zenledor.Astd3DataFiles
         /// <summary>
         /// Replaces the whole series. CheckSetCompatibility allocates a fresh zeroed array of
         /// MaxValuesCount, so slots past values.Length are zero. WriteValuesCount becomes
-        /// values.Length. With a UINT16 trend, only the float array is kept here, and GetDataBuffer
-        /// then writes its zeroed UInt16 buffer.
+        /// values.Length. With a UINT16 trend, the floats are also scaled into the UInt16 array
+        /// that GetDataBuffer writes.
         /// </summary>
         public void SetValues(float[] values)
         {
@@ -111,6 +111,10 @@ namespace Zenledor.Astd3DataFiles
             CheckSize(values.Length);
             // The byte count is 4 per float; for example, 10 values copy 40 bytes.
             Buffer.BlockCopy(values, 0, m_SingleValues, 0, 4 * values.Length);
+            if (m_TrendDescriptor.TrendDataType == DataTypes.UINT16)
+            {
+                m_UInt16Values = ConvertSingleToUInt16Values();
+            }
             m_TrendDescriptor.WriteValuesCount = values.Length;
         }
 
@@ -975,17 +979,18 @@ namespace Zenledor.Astd3DataFiles
 
             quals = 0;
             states = 0;
+            sbyte[] validitiesBuffer = m_Validities;
+            sbyte[] statesBuffer = m_States;
             if (m_Validities != null)
             {
                 if (m_UseDataCompression)
                 {
                     properties |= 2;
                     sbyte[] sourceBuffer = m_Validities;
-                    // This replaces m_Validities with its compressed form. Calling WriteToStream
-                    // twice with compression on would pack the already packed bytes.
-                    PackByteBuffer(sourceBuffer, out m_Validities);
+                    // The compressed form goes to a local buffer; m_Validities keeps the raw codes.
+                    PackByteBuffer(sourceBuffer, out validitiesBuffer);
                 }
-                quals = (uint)m_Validities.Length;
+                quals = (uint)validitiesBuffer.Length;
             }
             if (m_States != null)
             {
@@ -993,10 +998,10 @@ namespace Zenledor.Astd3DataFiles
                 {
                     properties |= 4;
                     sbyte[] sourceBuffer = m_States;
-                    // Same as above for states: after this call m_States holds compressed bytes.
-                    PackByteBuffer(sourceBuffer, out m_States);
+                    // Same as above for states: m_States keeps the raw codes.
+                    PackByteBuffer(sourceBuffer, out statesBuffer);
                 }
-                states = (uint)m_States.Length;
+                states = (uint)statesBuffer.Length;
             }
             /*Общий размер блока без места, занимаемого самой записью размера*/
             /*1 байт - свойства*/
@@ -1021,11 +1026,11 @@ namespace Zenledor.Astd3DataFiles
             stream.Write(dataBuffer);
             if (m_Validities != null)
             {
-                stream.Write(m_Validities);                
+                stream.Write(validitiesBuffer);                
             }
             if (m_States != null)
             {
-                stream.Write(m_States);
+                stream.Write(statesBuffer);
             }
         }
 
@@ -1079,14 +1084,14 @@ namespace Zenledor.Astd3DataFiles
 
             UInt16[] uint16Result = new UInt16[m_SingleValues.Length];
             float scale = 0;
-            // Scale stays 0 when the int range has zero width.
+            // Scale stays 0 when the int range has zero width; every value then maps to MinInt.
             if (m_TrendDescriptor.IntBoundaries.MaxInt != m_TrendDescriptor.IntBoundaries.MinInt)
             {
                 scale = (m_TrendDescriptor.FloatBoundaries.MaxFloat - m_TrendDescriptor.FloatBoundaries.MinFloat) / (m_TrendDescriptor.IntBoundaries.MaxInt - m_TrendDescriptor.IntBoundaries.MinInt);
             }
             for (int i = 0; i < m_SingleValues.Length; i++)
             {
-                float converted = m_TrendDescriptor.IntBoundaries.MinInt + (m_SingleValues[i] - m_TrendDescriptor.FloatBoundaries.MinFloat) / scale;
+                float converted = m_TrendDescriptor.IntBoundaries.MinInt + (scale == 0 ? 0 : (m_SingleValues[i] - m_TrendDescriptor.FloatBoundaries.MinFloat) / scale);
                 uint16Result[i] = (ushort)Math.Round(converted);
             }
             return uint16Result;
@@ -1114,6 +1119,10 @@ namespace Zenledor.Astd3DataFiles
                     if (m_Int32Values == null)
                     {
                         m_Int32Values = new int[m_MaxValuesCount];
+                        if (m_UInt32Values != null)
+                        {
+                            Buffer.BlockCopy(m_UInt32Values, 0, m_Int32Values, 0, 4 * Math.Min(m_UInt32Values.Length, m_MaxValuesCount));
+                        }
                     }
                     // 8 значений в 1 байт
                     buffer = new byte[GetBufferSize(m_Int32Values.Length)];
@@ -1196,13 +1205,11 @@ namespace Zenledor.Astd3DataFiles
                     {
                         return new byte[GetBufferSize(m_MaxValuesCount)];
                     }
-                    // When 16-bit values are held, they are written in place of floats at 2 bytes
-                    // each. The floats are written only when no 16-bit array exists.
-                    if (m_UInt16Values != null)
+                    // When only 16-bit values are held, they are first scaled to floats, so the
+                    // section always holds 4 bytes per value.
+                    if (m_UInt16Values != null && m_SingleValues == null)
                     {
-                        buffer = new byte[GetBufferSize(m_UInt16Values.Length)];
-                        Buffer.BlockCopy(m_UInt16Values, 0, buffer, 0, buffer.Length);
-                        return buffer;
+                        GetFloatValues();
                     }
                     
                     buffer = new byte[4 * m_SingleValues.Length];
