@@ -404,6 +404,7 @@ namespace Zenledor.Astd3DataFiles
       // Because WriteValuesCount only grows, this works only on a new descriptor whose count
       // starts at 0.
       descr.WriteValuesCount = writeValuesCount;
+      descr.OrderNumber = orderNumber;
       descr.TimeStep = timeStep;
       descr.PProperties.Name = name;
       descr.PProperties.OrderNumer = orderNumber;
