@@ -94,7 +94,7 @@ namespace Zenledor.Astd3DataFiles
                 }
                 for (int i = 0; i < m_FloatValues.Length; ++i)
                 {
-                    float value = m_paramData.IAges.MinInt + ((m_FloatValues[i] - m_paramData.FAges.MinFloat) / multiplyFactor);
+                    float value = m_paramData.IAges.MinInt + (multiplyFactor == 0 ? 0 : ((m_FloatValues[i] - m_paramData.FAges.MinFloat) / multiplyFactor));
                     m_WordValues[i] = (UInt16)Math.Round(value);
                 }
             }
