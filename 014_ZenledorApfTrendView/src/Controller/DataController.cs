@@ -866,7 +866,8 @@ namespace Zenledor.ApfTrendView.Controller
                     ApftvTrendData[] freqArray;
                     ApftvTrendData[] phaseArray;
 
-                    if (GetDynamicTrackDataArrays(trackParameters.AmplParameterId, ref timeRange, out timeArray,
+                    KeyValuePair<DateTime, DateTime> trackTimeRange = timeRange;
+                    if (GetDynamicTrackDataArrays(trackParameters.AmplParameterId, ref trackTimeRange, out timeArray,
                                                   out amplArray, out freqArray, out phaseArray))
                     {
                         res.Add(trackParameters.AmplParameterId);
@@ -1356,16 +1357,16 @@ namespace Zenledor.ApfTrendView.Controller
                     return;
                 }
 
-                DateTime[] tempTime = new DateTime[resolution];
-                ApftvTrendData[] tempAmpl = new ApftvTrendData[resolution];
-                ApftvTrendData[] tempFreq = new ApftvTrendData[resolution];
-                ApftvTrendData[] tempPhase = new ApftvTrendData[resolution];
+                DateTime[] tempTime = new DateTime[resolution + 1];
+                ApftvTrendData[] tempAmpl = new ApftvTrendData[resolution + 1];
+                ApftvTrendData[] tempFreq = new ApftvTrendData[resolution + 1];
+                ApftvTrendData[] tempPhase = new ApftvTrendData[resolution + 1];
 
                 // The bin size is the frequency span divided by the resolution. Example:
                 // frequencies from 10 Hz to 60 Hz with a resolution of 10000 give a bin of 0.005
-                // Hz. Each bin holds at least one sample, and values are compared against the
-                // boundary with a strict "<", so the number of bins stays at or below the
-                // resolution, which the fixed-size temp arrays depend on.
+                // Hz. Each bin holds at least one sample, and the top value opens a bin of its
+                // own, so there are at most resolution + 1 bins, which the fixed-size temp arrays
+                // depend on.
                 double dBinSize = (freq[indirectArray[indirectArray.Length - 1]].m_Data - freq[indirectArray[0]].m_Data) / resolution;
                 if (dBinSize < m_MinStep)
                     dBinSize = m_MinStep;
@@ -1534,7 +1535,6 @@ namespace Zenledor.ApfTrendView.Controller
                     // create resulting arrays
                     if (!tempParamElem.m_OK)
                     {
-                        ++curr;
                         continue;
                     }
 
@@ -1746,12 +1746,14 @@ namespace Zenledor.ApfTrendView.Controller
                     {
                         if (nCount == 0)
                         {
+                            timeTemp[trueCount] = timeTemp[i - 1];
                             freqTemp[trueCount] = freqTemp[i - 1];
                             amplTemp[trueCount] = amplTemp[i - 1];
                             phaseTemp[trueCount] = phaseTemp[i - 1];
                         }
                         else
                         {
+                            timeTemp[trueCount] = timeTemp[i - nCount];
                             freqTemp[trueCount].m_Data = origValue;
                             amplTemp[trueCount].m_Data = (float) (sumAmpl/nCount);
 
@@ -1773,12 +1775,14 @@ namespace Zenledor.ApfTrendView.Controller
                 // remain in all.
                 if (nCount == 0)
                 {
+                    timeTemp[trueCount] = timeTemp[i - 1];
                     freqTemp[trueCount] = freqTemp[i - 1];
                     amplTemp[trueCount] = amplTemp[i - 1];
                     phaseTemp[trueCount] = phaseTemp[i - 1];
                 }
                 else
                 {
+                    timeTemp[trueCount] = timeTemp[i - nCount];
                     freqTemp[trueCount].m_Data = origValue;
                     amplTemp[trueCount].m_Data = (float) (sumAmpl/nCount);
                     amplTemp[trueCount].m_OK = amplTemp[i - nCount].m_OK;
@@ -1786,8 +1790,8 @@ namespace Zenledor.ApfTrendView.Controller
                     phaseTemp[trueCount].m_OK = phaseTemp[i - nCount].m_OK;
                 }
 
-                // timeTemp is only truncated, never compacted, so after merges its entries no
-                // longer line up one-to-one with the merged values.
+                // timeTemp is compacted together with the values, each point keeping the time of
+                // its first sample.
                 Array.Resize(ref timeTemp, trueCount + 1);
                 Array.Resize(ref freqTemp, trueCount + 1);
                 Array.Resize(ref amplTemp, trueCount + 1);
