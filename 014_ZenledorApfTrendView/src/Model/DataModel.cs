@@ -119,6 +119,8 @@ namespace Zenledor.ApfTrendView.Model
         /// Automation dates.
         /// </summary>
         public void SetCurrentTimeRange(DateTime begin, DateTime end) {
+            if (m_TrendsViewX == null)
+                return;
             m_TrendsViewX.SetArgRange((double)begin.ToOADate(), (double)end.ToOADate());
         }
 
