@@ -137,9 +137,8 @@ namespace Zenledor.ApfTrendView.Model.TrendView
             EventHandler<UpdateEventArgs> dlg = this.AfterUpdateEvent;
             if (dlg != null)
             {
-                // Reports ViewProp as the model type, unlike BeforeUpdate, which reports
-                // DevUserProp.
-                dlg(this, new UpdateEventArgs(ApftvoModelType.ViewProp));
+                // Reports this model as DevUserProp, like BeforeUpdate.
+                dlg(this, new UpdateEventArgs(ApftvoModelType.DevUserProp));
             }
         }
 
