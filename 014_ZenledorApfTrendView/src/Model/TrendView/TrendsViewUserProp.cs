@@ -147,7 +147,7 @@ namespace Zenledor.ApfTrendView.Model.TrendView
 
             if (afterUpdate != null)
             {
-                afterUpdate(this, new UpdateEventArgs(ApftvoModelType.ViewProp));
+                afterUpdate(this, new UpdateEventArgs(ApftvoModelType.UserProp));
             }
         }
 
