@@ -108,6 +108,8 @@ namespace Zenledor.ApfTrendView.Model.TrendView
         // Обновление элемента управления
         void IApftvo_Update.Commit()
         {
+            OnBeforeUpdate();
+
             // Обновление секций
             ((IApftvo_Update)m_Panel).Commit();
             ((IApftvo_Update)m_Axis).Commit();
@@ -117,6 +119,8 @@ namespace Zenledor.ApfTrendView.Model.TrendView
             ((IApftvo_Update)m_LabelAuto).Commit();
             ((IApftvo_Update)m_List).Commit();
             ((IApftvo_Update)m_DateTime).Commit();
+
+            OnAfterUpdate();
         }
 
         #endregion
