@@ -136,7 +136,23 @@ namespace Zenledor.ApfTrendView.Tools
           {
               if (lo == hi)
               {
-                  return lo;
+                  int edgeResult = comparer.Compare(array[lo], value);
+                  if (edgeResult == 0)
+                  {
+                      return lo;
+                  }
+                  if (edgeResult < 0)
+                  {
+                      lo++;
+                  }
+                  else
+                  {
+                      hi--;
+                  }
+                  if (hi < index || lo > index + length - 1)
+                  {
+                      return -1;
+                  }
               }
 
               int minIndex, maxIndex;
