@@ -49,12 +49,23 @@ namespace Zenledor.ApfTrendView.Tools
             {
                 throw new ArgumentNullException();
             }
-            // The buffer is sized by cb, so cb must fit in an int and in memory.
-            var buffer = new Byte[cb];
-            ((IStream) this).Read(buffer, (int) cb, pcbRead);
-            // Read reports through the caller's pcbRead, so the byte count written is only what
-            // was actually read.
-            int count = (int) Marshal.ReadInt64(pcbRead);
+            // The buffer is sized by cb, limited to what remains in the stream.
+            long available = Math.Max(0, m_Stream.Length - m_Stream.Position);
+            if ((ulong) cb < (ulong) available)
+            {
+                available = cb;
+            }
+            var buffer = new Byte[available];
+            // The byte count written is only what was actually read.
+            int count = m_Stream.Read(buffer, 0, buffer.Length);
+            if (pcbRead != IntPtr.Zero)
+            {
+                Marshal.WriteInt64(pcbRead, count);
+            }
+            if (pcbWritten != IntPtr.Zero)
+            {
+                Marshal.WriteInt64(pcbWritten, 0);
+            }
             pstm.Write(buffer, count, pcbWritten);
         }
 
@@ -70,7 +81,7 @@ namespace Zenledor.ApfTrendView.Tools
             int nRead = m_Stream.Read(pv, 0, cb);
             if (pcbRead != IntPtr.Zero)
             {
-                Marshal.WriteInt64(pcbRead, nRead);
+                Marshal.WriteInt32(pcbRead, nRead);
             }
         }
 
@@ -111,17 +122,11 @@ namespace Zenledor.ApfTrendView.Tools
 
         void IStream.Write(Byte[] pv, Int32 cb, IntPtr pcbWritten)
         {
-            // Writes never extend the stream: with Length 100 and Position 90, a 20-byte write
-            // stores only 10 bytes and reports 10.
-            long remaining = m_Stream.Length - m_Stream.Position;
-            if (remaining < cb)
-            {
-                cb = (int) remaining;
-            }
+            // The whole block is written, growing the stream when needed.
             m_Stream.Write(pv, 0, cb);
             if (pcbWritten != IntPtr.Zero)
             {
-                Marshal.WriteInt64(pcbWritten, cb);
+                Marshal.WriteInt32(pcbWritten, cb);
             }
         }
 
