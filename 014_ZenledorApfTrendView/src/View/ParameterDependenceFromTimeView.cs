@@ -406,7 +406,8 @@ namespace Zenledor.ApfTrendView.View
             // Refresh forces an immediate repaint, so the label keeps up with the cursor while the
             // user is dragging it.
             lbCursorDateTime.Refresh();
-            OnCursorPositionChanged((DateTime)e.Argument);
+            if (e.Argument is DateTime)
+                OnCursorPositionChanged((DateTime)e.Argument);
         }
         private void CheckDateTimeFormat()
         {
@@ -1349,7 +1350,7 @@ namespace Zenledor.ApfTrendView.View
         }
         private void SetScreenViewPropListValueFont(Font value)
         {
-            m_Control.ScreenViewProp.List.SetNameFont(value.Name, Convert.ToInt32(value.Size), value.Bold, value.Italic, value.Underline);
+            m_Control.ScreenViewProp.List.SetValueFont(value.Name, Convert.ToInt32(value.Size), value.Bold, value.Italic, value.Underline);
         }
         private void ScreenViewProp_List_ValueFontChanged(object sender, ValueChangedEventArgs<Font> e)
         {
@@ -1357,7 +1358,7 @@ namespace Zenledor.ApfTrendView.View
         }
         private void SetScreenViewPropListUnitFont(Font value)
         {
-            m_Control.ScreenViewProp.List.SetNameFont(value.Name, Convert.ToInt32(value.Size), value.Bold, value.Italic, value.Underline);
+            m_Control.ScreenViewProp.List.SetUnitFont(value.Name, Convert.ToInt32(value.Size), value.Bold, value.Italic, value.Underline);
         }
         private void ScreenViewProp_List_UnitFontChanged(object sender, ValueChangedEventArgs<Font> e)
         {
@@ -1600,7 +1601,7 @@ namespace Zenledor.ApfTrendView.View
         }
         private void SetPrinterViewPropListValueFont(Font value)
         {
-            m_Control.PrinterViewProp.List.SetNameFont(value.Name, Convert.ToInt32(value.Size), value.Bold, value.Italic, value.Underline);
+            m_Control.PrinterViewProp.List.SetValueFont(value.Name, Convert.ToInt32(value.Size), value.Bold, value.Italic, value.Underline);
         }
         private void PrinterViewProp_List_ValueFontChanged(object sender, ValueChangedEventArgs<Font> e)
         {
@@ -1608,7 +1609,7 @@ namespace Zenledor.ApfTrendView.View
         }
         private void SetPrinterViewPropListUnitFont(Font value)
         {
-            m_Control.PrinterViewProp.List.SetNameFont(value.Name, Convert.ToInt32(value.Size), value.Bold, value.Italic, value.Underline);
+            m_Control.PrinterViewProp.List.SetUnitFont(value.Name, Convert.ToInt32(value.Size), value.Bold, value.Italic, value.Underline);
         }
         private void PrinterViewProp_List_UnitFontChanged(object sender, ValueChangedEventArgs<Font> e)
         {
