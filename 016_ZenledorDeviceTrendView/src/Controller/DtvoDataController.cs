@@ -473,7 +473,7 @@ namespace Zenledor.DeviceTrendView.Controller
         if ( m_dtvFamilyData == null )
           return null;
 
-        if ( !( m_dtvFamilyData.ContainsTrend( idArgument ) ) )
+        if ( !( m_dtvFamilyData.ContainsTrend( idArgument ) ) || !( m_dtvFamilyData.ContainsTrend( idParameter ) ) )
           return null;
 
         FamilyHeaderClass familyHeader = GetFamilyHeader( ArgumentType.Parameter );
@@ -1200,8 +1200,8 @@ namespace Zenledor.DeviceTrendView.Controller
       }
 
       /// <summary>
-      /// Lists amplitude ids whose run-down can be built. Each call may narrow the local copy of
-      /// timeRange through ref, so later groups are checked against the range left by earlier ones.
+      /// Lists amplitude ids whose run-down can be built. Each group is checked against the whole
+      /// timeRange, on its own copy, since a build narrows the range through ref.
       /// </summary>
       public ICollection<uint> GetAmplParametersForDynamicTrack( KeyValuePair<DateTime, DateTime> timeRange )
       {
@@ -1220,7 +1220,8 @@ namespace Zenledor.DeviceTrendView.Controller
           DtvTrendData[] amplArray,
                          freqArray,
                          phaseArray;
-          if ( !( GetDynamicTrackDataArrays( dtvTrackParameters.AmplParameterId, ref timeRange, out timeArray, out amplArray, out freqArray, out phaseArray ) ) )
+          KeyValuePair<DateTime, DateTime> trackTimeRange = timeRange;
+          if ( !( GetDynamicTrackDataArrays( dtvTrackParameters.AmplParameterId, ref trackTimeRange, out timeArray, out amplArray, out freqArray, out phaseArray ) ) )
             continue;
 
           list.Add( dtvTrackParameters.AmplParameterId );
@@ -1495,10 +1496,10 @@ namespace Zenledor.DeviceTrendView.Controller
           return;
         }
 
-        DateTime[] timeSliceArray = new DateTime[ resolution ];
-        DtvTrendData[] amplSliceArray = new DtvTrendData[ resolution ];
-        DtvTrendData[] freqSliceArray = new DtvTrendData[ resolution ];
-        DtvTrendData[] phaseSliceArray = new DtvTrendData[ resolution ];
+        DateTime[] timeSliceArray = new DateTime[ resolution + 1 ];
+        DtvTrendData[] amplSliceArray = new DtvTrendData[ resolution + 1 ];
+        DtvTrendData[] freqSliceArray = new DtvTrendData[ resolution + 1 ];
+        DtvTrendData[] phaseSliceArray = new DtvTrendData[ resolution + 1 ];
 
         // If every frequency is equal the span is zero. The floor of m_MinStep stops the position
         // loop below from spinning forever.
@@ -1559,7 +1560,7 @@ namespace Zenledor.DeviceTrendView.Controller
           freqSliceArray[ sliceArrayNdx++ ].m_Data = (float)( sum / count );
         }
 
-        // The slice buffers are sized by resolution. Only the filled prefix is returned.
+        // The slice buffers are sized by resolution plus one. Only the filled prefix is returned.
         timeResult = new DateTime[ sliceArrayNdx ];
         Array.Copy( timeSliceArray, 0, timeResult, 0, sliceArrayNdx );
 
@@ -1600,9 +1601,9 @@ namespace Zenledor.DeviceTrendView.Controller
           return;
         }
 
-        DateTime[] timeSliceArray = new DateTime[ resolution ];
-        DtvTrendData[] paramSliceArray = new DtvTrendData[ resolution ];
-        DtvTrendData[] freqSliceArray = new DtvTrendData[ resolution ];
+        DateTime[] timeSliceArray = new DateTime[ resolution + 1 ];
+        DtvTrendData[] paramSliceArray = new DtvTrendData[ resolution + 1 ];
+        DtvTrendData[] freqSliceArray = new DtvTrendData[ resolution + 1 ];
 
         double step = ( (double)freq[ indexArray[ indexArray.Length - 1 ] ].m_Data - freq[ indexArray[ 0 ] ].m_Data ) / resolution;
         if ( step < m_MinStep )
@@ -1749,6 +1750,7 @@ namespace Zenledor.DeviceTrendView.Controller
           {
             if ( averageFrom == 0 )
             {
+              timeArray[ copyToNdx ] = timeArray[ copyFromNdx - 1 ];
               freqArray[ copyToNdx ] = freqArray[ copyFromNdx - 1 ];
               amplArray[ copyToNdx ] = amplArray[ copyFromNdx - 1 ];
               phaseArray[ copyToNdx ] = phaseArray[ copyFromNdx - 1 ];
@@ -1757,6 +1759,7 @@ namespace Zenledor.DeviceTrendView.Controller
             {
               // The group is reported at the frequency that opened it, not at the mean frequency.
               freqArray[ copyToNdx ].m_Data = maxX;
+              timeArray[ copyToNdx ] = timeArray[ copyFromNdx - averageFrom ];
 
               amplArray[ copyToNdx ].m_Data = (float)( sumAmpl / averageFrom );
               // copyFromNdx - averageFrom is the group's first sample. Its m_OK stands for the
@@ -1780,6 +1783,7 @@ namespace Zenledor.DeviceTrendView.Controller
         // post-process
         if ( averageFrom == 0 )
         {
+          timeArray[ copyToNdx ] = timeArray[ copyFromNdx - 1 ];
           freqArray[ copyToNdx ] = freqArray[ copyFromNdx - 1 ];
           amplArray[ copyToNdx ] = amplArray[ copyFromNdx - 1 ];
           phaseArray[ copyToNdx ] = phaseArray[ copyFromNdx - 1 ];
@@ -1787,6 +1791,7 @@ namespace Zenledor.DeviceTrendView.Controller
         else
         {
           freqArray[ copyToNdx ].m_Data = maxX;
+          timeArray[ copyToNdx ] = timeArray[ copyFromNdx - averageFrom ];
 
           amplArray[ copyToNdx ].m_Data = (float)( sumAmpl / averageFrom );
           amplArray[ copyToNdx ].m_OK = amplArray[ copyFromNdx - averageFrom ].m_OK;
@@ -1888,12 +1893,14 @@ namespace Zenledor.DeviceTrendView.Controller
           {
             if ( averageFrom == 0 )
             {
+              timeArray[ copyToNdx ] = timeArray[ copyFromNdx - 1 ];
               freqArray[ copyToNdx ] = freqArray[ copyFromNdx - 1 ];
               paramArray[ copyToNdx ] = paramArray[ copyFromNdx - 1 ];
             }
             else
             {
               freqArray[ copyToNdx ].m_Data = maxX;
+              timeArray[ copyToNdx ] = timeArray[ copyFromNdx - averageFrom ];
 
               paramArray[ copyToNdx ].m_Data = (float)( sumParam / averageFrom );
               paramArray[ copyToNdx ].m_OK = paramArray[ copyFromNdx - averageFrom ].m_OK;
@@ -1911,12 +1918,14 @@ namespace Zenledor.DeviceTrendView.Controller
         // post-process
         if ( averageFrom == 0 )
         {
+          timeArray[ copyToNdx ] = timeArray[ copyFromNdx - 1 ];
           freqArray[ copyToNdx ] = freqArray[ copyFromNdx - 1 ];
           paramArray[ copyToNdx ] = paramArray[ copyFromNdx - 1 ];
         }
         else
         {
           freqArray[ copyToNdx ].m_Data = maxX;
+          timeArray[ copyToNdx ] = timeArray[ copyFromNdx - averageFrom ];
 
           paramArray[ copyToNdx ].m_Data = (float)( sumParam / averageFrom );
           paramArray[ copyToNdx ].m_OK = paramArray[ copyFromNdx - averageFrom ].m_OK;
