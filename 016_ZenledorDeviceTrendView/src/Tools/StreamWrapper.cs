@@ -48,18 +48,24 @@ namespace Zenledor.DeviceTrendView.Tools
 		{
 			if(pstm == null) throw new ArgumentNullException();
 
-			var buffer = new byte[cb];
+			var buffer = new byte[(int) Math.Min((ulong) cb, 81920)];
+			long totalRead = 0;
 
-			// The cast limits one call to int range, and a single Read may return fewer than cb
-			// bytes.
-			int bytesRead = m_Stream.Read(buffer, 0, (int) cb);
+			// Data is copied in blocks until cb bytes are done or the source ends. cb is unsigned,
+			// so the largest count (-1 here) means the whole rest of the stream.
+			while((ulong) totalRead < (ulong) cb)
+			{
+				int bytesRead = m_Stream.Read(buffer, 0, (int) Math.Min((ulong) buffer.Length, (ulong) cb - (ulong) totalRead));
+				if(bytesRead <= 0) break;
+				pstm.Write(buffer, bytesRead, IntPtr.Zero);
+				totalRead += bytesRead;
+			}
 
 			if(pcbRead != IntPtr.Zero)
-				Marshal.WriteInt64(pcbRead, bytesRead);
+				Marshal.WriteInt64(pcbRead, totalRead);
 
-			// Only the bytes actually read are passed on, so a short read writes a shorter block
-			// to pstm.
-			pstm.Write(buffer, bytesRead, pcbWritten);
+			if(pcbWritten != IntPtr.Zero)
+				Marshal.WriteInt64(pcbWritten, totalRead);
 		}
 
 		void ComIStream.LockRegion(long libOffset, long cb, int dwLockType)
@@ -71,7 +77,7 @@ namespace Zenledor.DeviceTrendView.Tools
 			int bytesRead = m_Stream.Read(pv, 0, cb);
 
 			if(pcbRead != IntPtr.Zero)
-				Marshal.WriteInt64(pcbRead, bytesRead);
+				Marshal.WriteInt32(pcbRead, bytesRead);
 		}
 
 		void ComIStream.Revert()
@@ -105,17 +111,11 @@ namespace Zenledor.DeviceTrendView.Tools
 
 		void ComIStream.Write(byte[] pv, int cb, IntPtr pcbWritten)
 		{
-			// A write is cut off at the current length, so this wrapper never grows the stream and
-			// bytes past the end are dropped.
-			long bytesToEnd = m_Stream.Length - m_Stream.Position;
-
-			if(bytesToEnd < cb)
-				cb = (int) bytesToEnd;
-
+			// The whole block is written, growing the stream when needed.
 			m_Stream.Write(pv, 0, cb);
 
 			if(pcbWritten != IntPtr.Zero)
-				Marshal.WriteInt64(pcbWritten, cb);
+				Marshal.WriteInt32(pcbWritten, cb);
 		}
 
 		public Stream Stream
