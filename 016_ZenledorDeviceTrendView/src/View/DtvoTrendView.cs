@@ -565,7 +565,7 @@ namespace Zenledor.DeviceTrendView.View
 			// model, because the OCX has no separate color setter for the arg zone.
 			view.setArgFont(
 				m_ConfigurationModel.Fonts.TrendArgZoneFont.Name,
-				m_ConfigurationModel.Fonts.TrendArgZoneFont.Height,
+				unchecked((int)m_ConfigurationModel.Fonts.TrendArgZoneFont.Size),
 				unchecked((byte)ValueConverter.FontToeFontStyle(m_ConfigurationModel.Fonts.TrendArgZoneFont)),
 				System.Drawing.ColorTranslator.ToWin32(color)
 				);
