@@ -30,8 +30,9 @@ namespace Zenledor.Astd_TndDO
         int Reset();
 
         /// <summary>
-        /// Without PreserveSig a failing HRESULT is thrown as an exception.
+        /// PreserveSig returns the raw HRESULT, so callers must check it.
         /// </summary>
+        [PreserveSig]
         int Clone(out IEnumSTATSTG newEnum);
 
     } //IEnumSTATSTG
