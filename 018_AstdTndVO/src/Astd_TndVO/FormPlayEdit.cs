@@ -58,13 +58,15 @@ namespace Astd_TndVO
 
                 TPlayParams* pParams = Module1.lpn(m_pUserAttr);
 
-                nudPlayInterval.Value = (decimal)(*(double*)pParams);
+                decimal playInterval = Math.Max(nudPlayInterval.Minimum, (decimal)(*(double*)pParams));
                 // Maximum is raised before a stored value could exceed it, since setting Value
                 // above Maximum throws.
-                nudPlayInterval.Maximum = Math.Max(nudPlayInterval.Maximum, nudPlayInterval.Value);
+                nudPlayInterval.Maximum = Math.Max(nudPlayInterval.Maximum, playInterval);
+                nudPlayInterval.Value = playInterval;
 
-                nudPlayStep.Value = (decimal)(*(double*)((nint)pParams + 8));
-                nudPlayStep.Maximum = Math.Max(nudPlayStep.Maximum, nudPlayStep.Value);
+                decimal playStep = Math.Max(nudPlayStep.Minimum, (decimal)(*(double*)((nint)pParams + 8)));
+                nudPlayStep.Maximum = Math.Max(nudPlayStep.Maximum, playStep);
+                nudPlayStep.Value = playStep;
 
                 // An out-of-range stored unit index falls back to index 0 (seconds).
                 if (cbPlayStepUnit.Items.Count > *(int*)((nint)pParams + 16))
