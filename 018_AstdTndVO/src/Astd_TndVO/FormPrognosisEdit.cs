@@ -54,7 +54,7 @@ namespace Astd_TndVO
 
 				nudShortPrognosisDepth.Maximum = nMax;
 				nudShortPrognosisDepth.Enabled = ( pExtraLines->m_nFutTimeDepth > 0 );
-				nudShortPrognosisDepth.Value = nNearestGap;
+				nudShortPrognosisDepth.Value = Math.Max( nNearestGap, nudShortPrognosisDepth.Minimum );
 
 				construction_completed = true;
 			}
