@@ -188,7 +188,9 @@ namespace Astd_TndVO
             topIndex = TopIndex;
             if (Items.Count > visibleCount && rect.Height >= itemHeight)
             {
-                if (topIndex > 0)
+                Rectangle client = this.ClientRectangle;
+                bool alignToEnd = Items.Count <= TopIndex + client.Height / ItemHeight;
+                if (topIndex > 0 || alignToEnd)
                 {
                     Rectangle topRect = rect;
                     topRect.Height = itemHeight;
@@ -197,10 +199,9 @@ namespace Astd_TndVO
                     rect.Height = rect.Height - itemHeight;
                     visibleCount = rect.Height / itemHeight;
                 }
-                Rectangle client = this.ClientRectangle;
                 // When the list is scrolled to the end on screen, the printout is aligned to the
                 // last item. For example, 20 items with 8 rows gives topIndex 12.
-                if (Items.Count <= TopIndex + client.Height / ItemHeight)
+                if (alignToEnd)
                 {
                     topIndex = Items.Count - visibleCount;
                 }
