@@ -80,8 +80,8 @@ namespace Astd_TndVO
       set
       {
         // Assigning new data disposes the previous wrapper first, so its pinned arrays are
-        // released; assigning the same instance again would dispose it while it is still kept.
-        if (m_TrendData != null)
+        // released; assigning the same instance again keeps it as it is.
+        if (m_TrendData != null && !ReferenceEquals (m_TrendData, value))
           (m_TrendData as IDisposable)?.Dispose ();
         m_TrendData = value;
       }
