@@ -1844,6 +1844,8 @@ namespace ElreRix
 
 		private unsafe void lbGraphs_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if (lbGraphs.SelectedIndex < 0)
+				return;
 			grpGraph.Text = lbGraphs.SelectedItem.ToString();
 
 			TndVO_LineAttr* pLineAttr = GetLineAttr();
