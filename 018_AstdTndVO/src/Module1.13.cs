@@ -710,7 +710,7 @@ internal partial class Module1
                 if (label != (CLabel*)0x0)
                 {
                     double distance = fabs(GetLabelValue(label) - rArg);
-                    if ((index == 0) || (distance < minDistance))
+                    if ((nearest == (CLabel*)0x0) || (distance < minDistance))
                     {
                         nearest = label;
                         minDistance = distance;
