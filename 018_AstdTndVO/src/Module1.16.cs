@@ -35,7 +35,7 @@ unsafe partial class Module1
         {
             // Each pass consumes one notch of 120 units, and the window is repainted after every
             // step so intermediate positions are drawn.
-            for (short dZoom = 0; dZoom < zoomAmountToProcess; dZoom += 120)
+            for (int dZoom = 0; dZoom < zoomAmountToProcess; dZoom += 120)
             {
                 DoScroll((ScrollState*)((byte*)window + 36), 1, c, (int*)((byte*)@this + 4), *(int*)((byte*)@this + 12), *(int*)((byte*)@this + 28), *(int*)((byte*)@this + 20));
                 UpdateWindowContent((ATL.CWindow*)((byte*)window + 4));
@@ -45,7 +45,7 @@ unsafe partial class Module1
         {
             // Without a vertical scrollbar the wheel scrolls horizontally, using the horizontal
             // position and the horizontal content, page and line sizes.
-            for (short dZoom = 0; dZoom < zoomAmountToProcess; dZoom += 120)
+            for (int dZoom = 0; dZoom < zoomAmountToProcess; dZoom += 120)
             {
                 DoScroll((ScrollState*)((byte*)window + 36), 0, c, (int*)@this, *(int*)((byte*)@this + 8), *(int*)((byte*)@this + 24), *(int*)((byte*)@this + 16));
                 UpdateWindowContent((ATL.CWindow*)((byte*)window + 4));
