@@ -21,10 +21,9 @@ internal partial class Module1
         }
         else
         {
-            // This subtracts the first pointer from the one at offset 20, the end of the
-            // allocation, so the result is the allocated slot count rather than the count of
-            // constructed bars.
-            num = (int)(*(byte**)((byte*)b + 20) - *(byte**)((byte*)b + 12) >> 5);
+            // This subtracts the first pointer from the one at offset 16, the end of the
+            // used range, so the result is the count of constructed bars.
+            num = (int)(*(byte**)((byte*)b + 16) - *(byte**)((byte*)b + 12) >> 5);
         }
         uint result = (uint)num;
         return result;
