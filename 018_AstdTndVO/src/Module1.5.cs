@@ -933,7 +933,7 @@ unsafe internal partial class Module1
     internal static void InstallParamsPict(CTndVO_ParamsPict* b)
     {
         *(sbyte*)((nint)b + 216) = 1;
-        LayoutHistogram(b, (CTndVO_HistogramPict*)*(int*)((nint)b + 196), (WTL.CRect*)((nint)b + 200), true);
+        LayoutHistogram(b, (CTndVO_HistogramPict*)*(int*)((nint)b + 192), (WTL.CRect*)((nint)b + 200), true);
     }
     internal static WTL.CSize* GetParamsPictSize(CTndVO_ParamsPict* b, WTL.CSize* c)
     {
