@@ -28,7 +28,7 @@ return(b);
 internal static void UpdateTrendListFonts(TndVO_TrendListAttr* b)
 {
 InitLogFont((CLogFont*)((byte*)b+40),GetFontFaceName((ATL.AtlFontRef*)((byte*)b+24)),*(int*)((byte*)b+28),0u,*(byte*)((byte*)b+32)!=0,*(byte*)((byte*)b+33)!=0,*(byte*)((byte*)b+34)!=0,false,0);
-InitLogFont((CLogFont*)((byte*)b+168),GetFontFaceName((ATL.AtlFontRef*)((byte*)b+152)),*(int*)((byte*)b+28),0u,*(byte*)((byte*)b+160)!=0,*(byte*)((byte*)b+161)!=0,*(byte*)((byte*)b+162)!=0,false,0);
+InitLogFont((CLogFont*)((byte*)b+168),GetFontFaceName((ATL.AtlFontRef*)((byte*)b+152)),*(int*)((byte*)b+156),0u,*(byte*)((byte*)b+160)!=0,*(byte*)((byte*)b+161)!=0,*(byte*)((byte*)b+162)!=0,false,0);
 InitLogFont((CLogFont*)((byte*)b+296),GetFontFaceName((ATL.AtlFontRef*)((byte*)b+280)),*(int*)((byte*)b+284),0u,*(byte*)((byte*)b+288)!=0,*(byte*)((byte*)b+289)!=0,*(byte*)((byte*)b+290)!=0,false,0);
 InitLogFont((CLogFont*)((byte*)b+424),GetFontFaceName((ATL.AtlFontRef*)((byte*)b+408)),*(int*)((byte*)b+412),0u,*(byte*)((byte*)b+416)!=0,*(byte*)((byte*)b+417)!=0,*(byte*)((byte*)b+418)!=0,false,0);
 }
