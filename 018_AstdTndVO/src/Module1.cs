@@ -45,7 +45,7 @@ internal partial class Module1 {
         if (first == null) {
             count = 0;
         } else {
-            count = (int)((*(byte**)((byte*)vector + 20) - first) / 144);
+            count = (int)((*(byte**)((byte*)vector + 16) - first) / 144);
         }
         uint result = (uint)count;
         return result;
