@@ -78,6 +78,11 @@ namespace Zenledor.OnlineDevices
         /// </summary>
         protected virtual void StartOperation()
         {
+            // A worker that still runs is kept; a later step starts a new one only after it ended.
+            if (m_OpThread != null && m_OpThread.IsAlive)
+            {
+                return;
+            }
             #region Init Data Obj with 0
             // A 0 percent object is published before the thread starts, so GetData never finds a
             // null object while the worker runs.
