@@ -255,8 +255,9 @@ namespace Zenledor.OnlineDevices
         }
 
         /// <summary>
-        /// Polls every 500 ms with no timeout, so it blocks forever if the device never reaches the
-        /// requested mode. A GetState failure ends the wait with an exception.
+        /// Polls every 500 ms with no timeout. It ends with an exception if the device enters the
+        /// error mode, otherwise it waits for the requested mode. A GetState failure ends the wait
+        /// with an exception.
         /// </summary>
         private void WaitDeviceMode(DeviceModes deviceModes)
         {
@@ -268,6 +269,8 @@ namespace Zenledor.OnlineDevices
                 GetState(out curMode, out curState, out curStageProgress);
                 if (deviceModes == curMode)
                     break;
+                if (curMode == DeviceModes.Error)
+                    throw new COMException("WaitDeviceMode()");
                 Thread.Sleep(500);
             }
         }
