@@ -818,6 +818,9 @@ namespace Zenledor.PointEditors
                     m_ComData.WaveTreeNode, valueType);
                 PEParameterDO defaultDO = SignalParameterTreeNode.GetDefaultProperties(m_ComData,
                     TreeNodesGroup.ByWave, valueType, valueIsPresent);
+                if(defaultDO == null && !valueIsPresent)
+                    defaultDO = SignalParameterTreeNode.GetDefaultProperties(m_ComData,
+                        TreeNodesGroup.ByWave, valueType, true);
                 if(defaultDO is PECalcParameterDO)
                 {
                     AddUserCalcParameterToTreeView(TreeNodesGroup.ByWave, defaultDO as PECalcParameterDO, valueType);
@@ -838,7 +841,7 @@ namespace Zenledor.PointEditors
                 PEParameterDO defaultDO = SignalParameterTreeNode.GetDefaultProperties(m_ComData,
                     TreeNodesGroup.ByEnvelope, valueType, valueIsPresent);
                 // In the envelope group, a missing plain default falls back to the in-band
-                // default. The wave branch above has no such fallback.
+                // default. The wave branch above does the same.
                 if(defaultDO == null && !valueIsPresent)
                     defaultDO = SignalParameterTreeNode.GetDefaultProperties(m_ComData,
                         TreeNodesGroup.ByEnvelope, valueType, true);
