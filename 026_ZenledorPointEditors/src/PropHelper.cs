@@ -81,8 +81,14 @@ namespace Zenledor.PointEditors
                 }
                 else if (item.PropertyDescriptor != null && item.PropertyDescriptor.Name == nextName)
                 {
-                    // Name matched on a row with children: the rest of the path is searched below
-                    // it.
+                    // Name matched on a row with children: the row itself is the result when this
+                    // was the last segment, else the rest of the path is searched below it.
+                    if (path == propertyPath)
+                    {
+                        result = item;
+                        break;
+                    }
+
                     result = FindGridItem(path, item.GridItems);
 
                     if (result != null)
