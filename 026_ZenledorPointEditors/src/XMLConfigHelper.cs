@@ -172,7 +172,7 @@ namespace Zenledor.PointEditors
                     // name.
                     XmlNode xmlPropertyNode = GetNodeByName(xmlNode.ChildNodes, xmlProperty, i);
                     string value;
-                    if (GetNodeValue(xmlPropertyNode, xmlName, out value))
+                    if (xmlPropertyNode != null && GetNodeValue(xmlPropertyNode, xmlName, out value))
                     {
                         names.Add(value);
                     }
