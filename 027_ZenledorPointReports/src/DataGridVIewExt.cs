@@ -425,7 +425,11 @@ namespace Zenledor.PointReports
             }
 
             if (cacheImage != null)
+            {
                 graphics.DrawImageUnscaled(cacheImage, cellBounds);
+                cellGraphics.Dispose();
+                cacheImage.Dispose();
+            }
 
             if ((paintParts & DataGridViewPaintParts.Focus) != 0)
             {
