@@ -132,13 +132,9 @@ namespace Zenledor.PointReports
 
                     if (value > 1)
                     {
-                        // Reads the private row list by reflection and removes the range in one
-                        // call. Removal starts at value - 1, so one extra row goes; base.RowCount
-                        // then adds it back. Example: 10 rows to 4 removes rows 3 to 9, then one
-                        // row is added back.
-                        System.Reflection.FieldInfo fieldInfo = Rows.GetType().GetField("items", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                        System.Collections.ArrayList items = fieldInfo.GetValue(Rows) as System.Collections.ArrayList;
-                        items.RemoveRange(value - 1, RowCount - value + 1);
+                        // Lets the base class remove the trailing rows while the batch update
+                        // holds painting back, so its row bookkeeping stays consistent.
+                        base.RowCount = value;
                     }
                     else
                         Rows.Clear();
@@ -146,8 +142,8 @@ namespace Zenledor.PointReports
                     EndUpdate();
                 }
 
-                // Applying the count after the batch removal means the base class only adds or
-                // removes the last few rows.
+                // Applying the count after the batch removal means the base class only adds rows
+                // or has nothing left to remove.
                 base.RowCount = value;
 
                 if (firstDisplayedRowIndex != -1)
