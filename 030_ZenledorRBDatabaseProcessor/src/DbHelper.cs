@@ -128,6 +128,10 @@ namespace Zenledor.RBDatabaseProcessor
             dbCommand.Connection = dbConnection;
             m_BearingDataAdapter.UpdateCommand = dbCommand;
             InitBearingCommandParameters(dbCommand);
+            // The id placeholder comes last in the UPDATE, so its parameter is moved to the end.
+            DbParameter idParameter = dbCommand.Parameters[fn_ROLLING_BEARING_ID];
+            dbCommand.Parameters.Remove(idParameter);
+            dbCommand.Parameters.Add(idParameter);
             dbCommand.CommandText = @"
 UPDATE
     TROLLING_BEARINGS
@@ -872,8 +876,7 @@ AND
         }
 
         /// <summary>
-        /// The type table is listed in FROM but has no join condition on it, so one row comes back
-        /// per type.
+        /// The type table is joined on ROLLING_BEARING_TYPE_ID, so one row comes back per bearing.
         /// </summary>
         public DbCommand CreateSelectByIdRollingBearingCommand()
         {
@@ -904,6 +907,8 @@ FROM
 	TROLLING_BEARINGS, TROLLING_BEARING_MANUFACTURERS, TROLLING_BEARING_TYPES
 WHERE
 	TROLLING_BEARINGS.MANUFACTURER_ID=TROLLING_BEARING_MANUFACTURERS.MANUFACTURER_ID
+AND
+	TROLLING_BEARINGS.ROLLING_BEARING_TYPE_ID=TROLLING_BEARING_TYPES.ROLLING_BEARING_TYPE_ID
 AND
 	TROLLING_BEARINGS.ROLLING_BEARING_ID=@ROLLING_BEARING_ID
 ";
