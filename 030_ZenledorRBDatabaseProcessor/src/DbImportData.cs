@@ -99,8 +99,8 @@ namespace Zenledor.RBDatabaseProcessor
           if (!lastDoOk && isFound)
           {
             MessageBoxEx.Parameters p = new MessageBoxEx.Parameters();
-            // When the owner has no caption, the active form's caption is used.
-            p.Caption = (String.IsNullOrEmpty(owner.Text) ? Form.ActiveForm.Text : owner.Text);
+            // When the owner has no caption, the active form's caption is used, if a form is active.
+            p.Caption = (String.IsNullOrEmpty(owner.Text) && Form.ActiveForm != null ? Form.ActiveForm.Text : owner.Text);
             p.Text = String.Format(ResourceLoaderStr.GetString("BearingAlreadyExistsInDB"), bearing.NAME);
             p.Buttons = MessageBoxEx.Btns_YesNoCancel;
             p.ButtonIndex = 0;
