@@ -409,6 +409,7 @@ namespace Zenledor.RBDatabaseProcessor
             }
 
             DataGridViewSelectedRowCollection col = dataGridView.SelectedRows;
+            List<DataRow> deletedRows = new List<DataRow>();
             bool result = false;
             using (WaitCursor waitCursor = new WaitCursor(Owner))
             {
@@ -421,7 +422,10 @@ namespace Zenledor.RBDatabaseProcessor
                     {
                         DataRowView dataRowView = col[i].DataBoundItem as DataRowView;
                         if (dataRowView != null && dataRowView.Row != null)
+                        {
+                            deletedRows.Add(dataRowView.Row);
                             dataRowView.Row.Delete();
+                        }
                     }
 
                     m_DbHelper.BeginTransaction();
@@ -435,12 +439,8 @@ namespace Zenledor.RBDatabaseProcessor
                 catch (Exception ex)
                 {
                     // On failure the deletions are undone, so the grid shows the rows again.
-                    for (int i = 0; i < col.Count; i++)
-                    {
-                        DataRowView dataRowView = col[i].DataBoundItem as DataRowView;
-                        if (dataRowView != null && dataRowView.Row != null)
-                            dataRowView.Row.RejectChanges();
-                    }
+                    foreach (DataRow deletedRow in deletedRows)
+                        deletedRow.RejectChanges();
                     m_DbHelper.TransactionRollback();
                     ExceptionHandler(ex);
                 }
@@ -678,14 +678,15 @@ namespace Zenledor.RBDatabaseProcessor
 
         /// <summary>
         /// RBException goes to the events sink when one is set. Everything else is shown in a
-        /// warning box captioned with the active form's text.
+        /// warning box captioned with the active form's text, or the owner's when no form is
+        /// active.
         /// </summary>
         private void ExceptionHandler(Exception exception)
         {
             if (exception is RBException && m_Events != null)
                 m_Events.OnUnhandledException(exception);
             else
-                MessageBoxHelper.Show(Owner, Form.ActiveForm.Text, exception, MessageBoxIcon.Warning);
+                MessageBoxHelper.Show(Owner, Form.ActiveForm != null ? Form.ActiveForm.Text : Owner.Text, exception, MessageBoxIcon.Warning);
         }
         #endregion
     }
