@@ -176,7 +176,8 @@ namespace Zenledor.VDE
                 {
                     var csv = new SignalOrbitPoint(FindPointNode(arFoundPoint));
 
-                    result.Add(MakeOrbitTransferDO(idInsp, csv));
+                    var odo = MakeOrbitTransferDO(idInsp, csv);
+                    if (odo != null) result.Add(odo);
                 }
             }
         }
@@ -274,7 +275,7 @@ namespace Zenledor.VDE
                                                                    point.CommonPoint.Identifier);
             }
             OrbitTransferDO odo = MakeOrbitTransferDO(lstOrbitPoints[0], point.CommonPoint);
-            if (point.AsElementPoint == null)
+            if (point.AsElementPoint == null && odo != null)
             {
                 // This must follow the build, because the builder sets DataSource to m_DatabaseId.
                 odo.OrbitDescriptor.DataSource = Guid.Empty;
