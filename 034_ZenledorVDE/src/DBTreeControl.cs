@@ -391,9 +391,9 @@ namespace Zenledor.VDE
 		// Node stepping (over regular selection)
 		protected override void OnBeforeSelect(TreeViewCancelEventArgs e) {
 			base.OnBeforeSelect(e);
-			if (e.Cancel) return;
-			if (!CanLeaveCurrentNode(e.Action)) {
+			if (e.Cancel || !CanLeaveCurrentNode(e.Action)) {
 				e.Cancel = true;
+				m_NodeHistoryNavigationDir = 0;
 				return;
 			}
 			// Every selection step moves the direction one unit toward 0, e.g. 2 → 1 for a
@@ -536,7 +536,7 @@ namespace Zenledor.VDE
 
 		private struct NMHDR {
 			public IntPtr hwndFrom;
-			public Int32 idFrom;
+			public IntPtr idFrom;
 			public Int32 code;
 		}
 
