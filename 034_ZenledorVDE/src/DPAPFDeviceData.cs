@@ -38,6 +38,8 @@ namespace Zenledor.VDE
 			new Dictionary<Guid, Dictionary<int, Dictionary<DirectionTypes, TrendsAPFDataDO>>>();
 		private readonly SortedDictionary<int, RelBandProperties>	m_RelBands			=
 			new SortedDictionary<int, RelBandProperties>();
+		private readonly Dictionary<TrendsAPFDataDO, Array>		m_OrigAmplitudes	=
+			new Dictionary<TrendsAPFDataDO, Array>();
 		private int					 m_CurrentRelBandID;
 
 		private System.ComponentModel.IContainer	components;
@@ -138,6 +140,8 @@ namespace Zenledor.VDE
 
 		private void LoadSignalsInViewer()
 		{
+			RestoreSignalData();
+
 			bool					isShowWarning	= false;
 			List<TrendsAPFDataDO>	dataDOs			= new List<TrendsAPFDataDO>();
 			bool					isCurfocus		= false;
@@ -189,8 +193,8 @@ namespace Zenledor.VDE
                                 ValueTypes inType = relbandData[pointChannelTabs.CurrentTabData.DirType].ParamProps.ParameterValueType;
 
                                 // UpdateSignalData multiplies AvgAmplitudes in place on the object
-                                // cached in m_APFData. Each reload that reaches this branch
-                                // applies the factor again to the already-scaled array.
+                                // cached in m_APFData. The original values are restored at the
+                                // start of each reload, so the factor is applied only once.
                                 UpdateSignalData(relbandData[pointChannelTabs.CurrentTabData.DirType],
                                                 inType, m_RelBands[m_CurrentRelBandID].ValueType);
                             }
@@ -364,6 +368,11 @@ namespace Zenledor.VDE
                 return;
             }
 
+            if (!m_OrigAmplitudes.ContainsKey(data))
+            {
+                m_OrigAmplitudes.Add(data, (Array)data.AvgAmplitudes.Clone());
+            }
+
             // An inType other than the three handled cases leaves coef at 1, so the array is
             // multiplied by 1 and stays the same.
             float coef = 1.0f;
@@ -410,6 +419,14 @@ namespace Zenledor.VDE
                 data.AvgAmplitudes[i] *= coef;
             }
         }
+
+		private void RestoreSignalData()
+		{
+			foreach(KeyValuePair<TrendsAPFDataDO, Array> pair in m_OrigAmplitudes)
+			{
+				Array.Copy(pair.Value, pair.Key.AvgAmplitudes, pair.Value.Length);
+			}
+		}
 
 		private bool TryLoadStartStopWaysDates()
 		{
@@ -859,6 +876,7 @@ namespace Zenledor.VDE
 		public override void LoadDataFrom(object dataObject)
 		{
 			m_APFData.Clear();
+			m_OrigAmplitudes.Clear();
 			m_RelBands.Clear();
 			// -1 marks the band as not chosen yet, until UpdateSignalsInViewer picks one.
 			m_CurrentRelBandID						= -1;
@@ -908,6 +926,7 @@ namespace Zenledor.VDE
 
 			m_RelBands.Clear();
 			m_APFData.Clear();
+			m_OrigAmplitudes.Clear();
 
 			ModeWindow1DB.CurrentDBUserSettings.TimeIntervalChanged	-= TimeIntervalChangedEventHandler;
 			Application.Idle							-= ApplicationIdleEventHandler;
