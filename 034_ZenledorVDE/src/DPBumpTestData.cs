@@ -167,6 +167,7 @@ namespace Zenledor.VDE
             if (m_NeedUpdate && lstvSignals.SelectedItems.Count > 0)
             {
                 try { UpdateSignalsInViewer(); }
+                catch (System.Runtime.InteropServices.COMException ex) { ShowHideMessageLabel(pointChannelTabs.panViewer, ex.Message); }
                 catch (VDException ex) { MainForm.TreatVDException(ex); }
             }
             else if (lstvSignals.SelectedItems.Count == 0)
@@ -389,8 +390,10 @@ namespace Zenledor.VDE
                 LoadViewerUserProp();
             }
 
-            // Callers must ensure an item is selected; the idle handler checks this, while the
-            // tab-shown path relies on the list having been filled.
+            // The list can be empty (after a delete or for a time interval with no data); then
+            // there is no signal to show.
+            if (lstvSignals.SelectedItems.Count == 0)
+                return;
             BumpTestDataDO bumpTest = (BumpTestDataDO)lstvSignals.SelectedItems[0].Tag;
             m_SVO.SetViewUnitType((int)bumpTest.UnitType);
             m_SVO.RefreshSpectrumSignals(bumpTest);
