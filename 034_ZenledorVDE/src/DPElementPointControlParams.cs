@@ -1624,11 +1624,10 @@ namespace Zenledor.VDE
                                                                             new ChannelControlParametersDO();
                 sourceControlParametersChannel.SignalType = signalType;
                 result.ControlParameters[loop] = sourceControlParametersChannel;
-                // A channel missing from the editor gets an empty object here, so its Bands list
-                // is null, and the foreach over currentControlParametersChannel.Bands below then
-                // throws.
+                // A channel missing from the editor gets an empty object here with empty lists,
+                // so every stored item of that channel is marked for deletion below.
                 ChannelControlParametersDO currentControlParametersChannel = FindChannel(currentControlParameters, signalType) ??
-                                                                             new ChannelControlParametersDO();
+                                                                             new ChannelControlParametersDO { Bands = new List<BandDO>(), CalcParameters = new List<CalcParameterDO>(), Formulas = new List<MonitoringFormulaDO>() };
                 currentControlParametersChannel.SignalType = signalType;
 
                 // Bands
@@ -1812,12 +1811,12 @@ namespace Zenledor.VDE
 
         /// <summary>
         /// Updates the stored regions in place by identifier, and marks the ones the editor no
-        /// longer has as IsToDelete. If any editor region has an empty identifier, the stored set
-        /// is cleared and only that new region stays. With several new regions, only the last one
-        /// survives.
+        /// longer has as IsToDelete. Every editor region with an empty identifier is added as a
+        /// new region; new regions left from an earlier save are dropped first.
         /// </summary>
-        private static void ProcessRegions(ICollection<ParamRegionDO> oldRegions, IEnumerable<ParamRegionDO> editorRegions)
+        private static void ProcessRegions(List<ParamRegionDO> oldRegions, IEnumerable<ParamRegionDO> editorRegions)
         {                      
+            oldRegions.RemoveAll(delegate(ParamRegionDO a) { return a.Properties.Identifier.Equals(Guid.Empty); });
             foreach (ParamRegionDO oldRegion in oldRegions)
             {
                 bool needToDelete = true;
@@ -1838,7 +1837,6 @@ namespace Zenledor.VDE
             {
                 if (editorRegion.Properties.Identifier == Guid.Empty)
                 {
-                    oldRegions.Clear();
                     oldRegions.Add(editorRegion);
                 }
             }
