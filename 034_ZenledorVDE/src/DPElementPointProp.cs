@@ -860,7 +860,7 @@ namespace Zenledor.VDE
 				for (int i = 0; i < dgvGearing.RowCount; i++)
 				{
 					DataGridViewRow row = dgvGearing.Rows[i];
-					if (row.Cells[colGearingName.Index].Value.ToString() == defGearingName)
+					if (Convert.ToString(row.Cells[colGearingName.Index].Value) == defGearingName)
 					{
 						isExist = true;
 						break;
