@@ -99,6 +99,10 @@ namespace Zenledor.VDE
         /// </summary>
         private void TimeIntervalChangedEventHandler(object sender, EventArgs e)
         {
+            if (m_tv == null || m_MonFormulasNode == null)
+            {
+                return;
+            }
             ShowContent(m_tv as TrendViewerWorkerFormulas, 
                 ModeWindow1DB.CurrentDBUserSettings.TimeInterval.Begin, ModeWindow1DB.CurrentDBUserSettings.TimeInterval.End);
         }
