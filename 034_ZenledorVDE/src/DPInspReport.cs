@@ -288,7 +288,7 @@ namespace Zenledor.VDE
                             }
                             catch (IOException ex)
                             {
-                                if (ex.Message.Contains("не найден"))
+                                if (ex is FileNotFoundException || ex.Message.Contains("не найден"))
                                 {
                                     ExcelDocument ped = new ExcelDocument();
                                     ped.SaveAs(path);
@@ -311,6 +311,11 @@ namespace Zenledor.VDE
 
                         if (noIoErrorsInTemplateFile)
                         {
+                            var savedTimeFrom = uscInspReport.Filter.TimeFrom;
+                            var savedTimeTo = uscInspReport.Filter.TimeTo;
+                            var savedTimeInterval = uscInspReport.Filter.TimeInterval;
+                            var savedPointNamesFilter = uscInspReport.Filter.PointNamesFilter;
+                            var savedTachoParameters = uscInspReport.Filter.TachoParametersInParametersFilter;
                             bool trig = false;
                             ExcelDocument ped = new ExcelDocument(path);
 
@@ -349,6 +354,11 @@ namespace Zenledor.VDE
                                 MessageBox.Show(ex.Message);
                                 ped.Close(false);
                             }
+                            uscInspReport.Filter.TimeFrom = savedTimeFrom;
+                            uscInspReport.Filter.TimeTo = savedTimeTo;
+                            uscInspReport.Filter.TimeInterval = savedTimeInterval;
+                            uscInspReport.Filter.PointNamesFilter = savedPointNamesFilter;
+                            uscInspReport.Filter.TachoParametersInParametersFilter = savedTachoParameters;
                     }
                     }
                 }
