@@ -746,7 +746,7 @@ namespace Zenledor.VDE
             }
 
             dgvInspections.Rows[rowIndex].Selected = true;
-            dgvInspections.CurrentCell = dgvInspections.Rows[rowIndex].Cells[e.ColumnIndex];
+            dgvInspections.CurrentCell = dgvInspections.Rows[rowIndex].Cells[Math.Max(e.ColumnIndex, 0)];
         }
 
         /// <summary>
@@ -888,6 +888,8 @@ namespace Zenledor.VDE
                     object tempTag = dgvInspections.Rows[i].Tag;
                     dgvInspections.Rows[i].Tag = dgvInspections.Rows[n - 1 - i].Tag;
                     dgvInspections.Rows[n - 1 - i].Tag = tempTag;
+                    SetRowStatus(m_Inspections.InspectionsDetail[(Guid)dgvInspections.Rows[i].Tag], dgvInspections.Rows[i]);
+                    SetRowStatus(m_Inspections.InspectionsDetail[(Guid)dgvInspections.Rows[n - 1 - i].Tag], dgvInspections.Rows[n - 1 - i]);
                 }
                 if (dgvInspections.CurrentRow != null)
                 {
