@@ -426,9 +426,9 @@ namespace Zenledor.VDE
 		{
 			try
 			{
-				m_Parameters = m_AnalysisModeController.GetMachineParamValues(m_MachineParametersNode.ParentMachine.Identifier);
+				Dictionary<Guid, MachineEventParametersValuesDO> parameters = m_AnalysisModeController.GetMachineParamValues(m_MachineParametersNode.ParentMachine.Identifier);
 
-				if (m_Parameters.Count == 0)
+				if (parameters.Count == 0)
 				{
 					string emptyTableMessage;
 
@@ -447,6 +447,8 @@ namespace Zenledor.VDE
 
 					return;
 				}
+
+				m_Parameters = parameters;
 
 				lstvEvents.BeginUpdate();
 
@@ -746,7 +748,7 @@ namespace Zenledor.VDE
 				return;
 
 			// Значения для параметров
-			if (e.ColumnIndex > 1)
+			if (e.ColumnIndex > 1 && e.RowIndex >= 0)
 			{
 				Guid eventValuesKey = (Guid)dgvParameters.Columns[e.ColumnIndex].Tag;
 				Guid settingKey = (Guid)dgvParameters.Rows[e.RowIndex].Cells[e.ColumnIndex].Tag;
@@ -925,6 +927,7 @@ namespace Zenledor.VDE
 				column.MinimumWidth = 40;
 				column.Width = Settings.Default.DPMachineParamValues_ColumnWidth_Value;
 				column.SortMode = DataGridViewColumnSortMode.NotSortable;
+				column.ReadOnly = m_ReadOnly;
 				dgvParameters.Columns.Add(column);
 			}
 
