@@ -271,12 +271,18 @@ namespace Zenledor.VDE
             if (m_Point.ElementPointSlideBearing != null)
             {
                 SlideBearingProperties slideBearingProps = new SlideBearingProperties();
-                // The text must parse as a float at this point. Convert.ToSingle throws
-                // FormatException otherwise, because txtValue_TextChanged only flags bad input and
-                // does not block it.
-                slideBearingProps.Clearance = Convert.ToSingle(txtClearance.Text);
-                slideBearingProps.TrnsRefValue1 = Convert.ToSingle(txtTrnsValue1.Text);
-                slideBearingProps.TrnsRefValue2 = Convert.ToSingle(txtTrnsValue2.Text);
+                // The text may not parse as a float, because txtValue_TextChanged only flags bad
+                // input and does not block it. Such input makes the save return false.
+                float clearance, trnsValue1, trnsValue2;
+                if (!float.TryParse(txtClearance.Text, out clearance)
+                    || !float.TryParse(txtTrnsValue1.Text, out trnsValue1)
+                    || !float.TryParse(txtTrnsValue2.Text, out trnsValue2))
+                {
+                    return false;
+                }
+                slideBearingProps.Clearance = clearance;
+                slideBearingProps.TrnsRefValue1 = trnsValue1;
+                slideBearingProps.TrnsRefValue2 = trnsValue2;
                 slideBearingProps.TheNearerShaftTheGreaterTrnsValue = chkInverseTrnsValue.Checked;
                 m_Point.SetBearingProperties(slideBearingProps);
             }
