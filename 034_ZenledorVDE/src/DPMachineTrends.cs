@@ -251,6 +251,7 @@ namespace Zenledor.VDE
 					return false;
 				
 				m_tv.PrepareControl(panTndVO, CurrentTndvoUserProp, null);
+				m_tv.VDExceptionHandler -= VDExceptionEventHandler;
 				m_tv.VDExceptionHandler += VDExceptionEventHandler;
 				m_TrendCorrelations = new Zenledor.VDETrendCorrelations.TrendCorrelations(tv.TrendsDO, GetCurrentMachine(), RefTable.UnitsTables);
 				return true;
@@ -268,6 +269,8 @@ namespace Zenledor.VDE
 
 		private void TimeIntervalChangedEventHandler(object sender, EventArgs e)
 		{
+			if (m_MachNode == null || m_tv == null || cboFamilies.SelectedItem == null)
+				return;
 			bool dataExisted = ShowContent((TrendViewerWorkerMachine)m_tv, ModeWindow1DB.CurrentDBUserSettings.TimeInterval.Begin,
 				ModeWindow1DB.CurrentDBUserSettings.TimeInterval.End);
 			SetFamiliesComboVisibility(dataExisted);
