@@ -1958,7 +1958,8 @@ namespace Zenledor.VDE
             // already holds it. The cell then reverts to the text saved in CellBeginEdit.
             if (!CheckAvailabilityNumber(pointNumber, chNode.ParentModelPoint.ParentPoint.Identifier))
 			{
-                chNode.ASTD2PointNumber = -1;
+                Int32 prevPointNumber;
+                chNode.ASTD2PointNumber = int.TryParse(m_PrevASTD2PointNumber, out prevPointNumber) ? prevPointNumber : -1;
                 dgvVibroChannels.Rows[e.RowIndex].Cells[3].Value = m_PrevASTD2PointNumber;
 				return;
 			}
@@ -2053,7 +2054,7 @@ namespace Zenledor.VDE
 
             if (!CheckAvailabilityNumber(pointNumber, chNode.ParentModelPoint.ParentPoint.Identifier))
 			{
-				chNode.ASTD2PointNumber = -1;
+				chNode.ASTD2PointNumber = int.TryParse(m_PrevASTD2PointNumber, out pointNumber) ? pointNumber : -1;
                 dgvTachoChannels.Rows[e.RowIndex].Cells[2].Value = m_PrevASTD2PointNumber;
 			}
 		}
@@ -2061,7 +2062,7 @@ namespace Zenledor.VDE
         private void dgvParamChannels_CellEndEdit(Object sender, DataGridViewCellEventArgs e)
         {
             ChannelNode chNode = dgvParamChannels.Rows[e.RowIndex].Cells[0].Tag as ChannelNode;
-            if (!(dgvParamChannels is DataGridView))
+            if (chNode == null)
             {
 
                 dgvParamChannels.Rows[e.RowIndex].Cells[4].Value = -1;
@@ -2084,7 +2085,7 @@ namespace Zenledor.VDE
 
             if (!CheckAvailabilityNumber(pointNumber,chNode.ParentModelPoint.ParentPoint.Identifier))
             {
-                chNode.ASTD2PointNumber = -1;
+                chNode.ASTD2PointNumber = int.TryParse(m_PrevASTD2PointNumber, out pointNumber) ? pointNumber : -1;
                 dgvParamChannels.Rows[e.RowIndex].Cells[4].Value = m_PrevASTD2PointNumber;
                 return;
             }
