@@ -344,7 +344,7 @@ namespace Zenledor.VDE
 
 			UpdateRefGraphRange();
 			
-			if (lstvDates.FocusedItem != null)
+			if (lstvDates.FocusedItem != null && m_ApfTVO != null)
 			{
 				UpdateAdditionalWindows(false);
 			}
@@ -367,7 +367,7 @@ namespace Zenledor.VDE
 
 			// When the menu is opened from the keyboard it is shown under the focused row, offset
 			// 16 px right and 2 px up, instead of at the mouse position.
-			if (!m_IsCmnuInvokedByMouse)
+			if (!m_IsCmnuInvokedByMouse && lstvDates.FocusedItem != null)
 			{
 				Rectangle refRectangle = lstvDates.FocusedItem.Bounds;
 				cmnuFastTrends.Show(lstvDates, new Point(refRectangle.Left + 16, refRectangle.Bottom - 2));
@@ -678,7 +678,7 @@ namespace Zenledor.VDE
 		private void UpdateRefGraphRange()
 		{
 			ShaftCLRefSliceProps refSlice = ShaftCLRefSlice;
-			if (lstvDates.FocusedItem != null && refSlice != null && refSlice.Identifier ==
+			if (m_ApfTVO != null && lstvDates.FocusedItem != null && refSlice != null && refSlice.Identifier ==
 				(Guid)lstvDates.FocusedItem.Tag)
 			{
 				if (ShaftCLWindow.IsShowing())
@@ -904,7 +904,7 @@ namespace Zenledor.VDE
 			// find the nearest index.
 			Double time = e.Time.ToOADate();
 
-			if (ShaftCLWindow.IsShowing())
+			if (ShaftCLWindow.IsShowing() && m_ShaftCentralLineDO != null)
 			{
 				int nIndex = CommonRoutines.GetSortedArrayIndex(m_ShaftCentralLineDO.Date, time);
 				ShaftCLWindow.SetCursorPosition(nIndex, m_ShaftCentralLineDO == m_ShaftCentralLineRefDO);
