@@ -286,10 +286,12 @@ namespace Zenledor.VDE
 
 			m_ChannelLocusDO =  m_AnalysisModeController.GetAPFDataTrends(m_PointNodeLoaded.ParentMachine.Identifier, m_PointNodeLoaded.Identifier, e.TabData.СhannelId);
 
-			// With no bands the method stops before creating the viewer and leaves the list as it
-			// was, showing only the no-data message.
+			// With no bands the method empties the list and stops before creating the viewer,
+			// showing only the no-data message.
 			if (m_ChannelLocusDO.APFLinks.Count == 0)
 			{
+				lstvRelBands.Items.Clear();
+				m_LoadedItemIdx = -1;
 				TimeIntervalForDataAnalysis interval = ModeWindow1DB.CurrentDBUserSettings.TimeInterval;
 				ShowHideMessageLabel(this, interval.IntervalType == TimeIntervalForDataAnalysisTypes.All ? ResourceLoaderStr.GetString("MsgNoDataAtAll") :
 					string.Format(ResourceLoaderStr.GetString("MsgNoDataForInterval"), interval.Begin.ToShortDateString(), interval.End.ToShortDateString()));
