@@ -317,7 +317,10 @@ namespace Zenledor.VDE
             foreach (ListViewItem item in lstvSignals.SelectedItems)
             {
                 SignalInspectionHandlerDO dto = (SignalInspectionHandlerDO)item.Tag;
-                Guid dataId = dto.ChannelsData[channelTabData.СhannelId].DataId;
+                ChannelDataHandlerDO cdto;
+                if (!dto.ChannelsData.TryGetValue(channelTabData.СhannelId, out cdto))
+                    continue;
+                Guid dataId = cdto.DataId;
                 if (m_SignalDictionary.ContainsKey(dataId) && m_SignalDictionary[dataId] == e.SignalId)
                 {
                     inspId = dto.InspectionId;
