@@ -245,7 +245,9 @@ namespace Zenledor.VDE
                 DataPage.ShowHideMessageLabel(pointChannelTabs.panViewer, "");
 
                 m_tv.PrepareControl(pointChannelTabs.panViewer, CurrentTndvoUserProp, CurrentTndvoCheckboxes);
+                m_tv.CurrentTimeRangeChanged -= new EventHandler<TrendViewerWorkerBase.CurrentTimeRangeChangedEventArgs>(TVCurrentTimeRangeChangedEventHandler);
                 m_tv.CurrentTimeRangeChanged += new EventHandler<TrendViewerWorkerBase.CurrentTimeRangeChangedEventArgs>(TVCurrentTimeRangeChangedEventHandler);
+                m_tv.VDExceptionHandler -= new EventHandler<TrendViewerWorkerBase.VDExceptionEventArgs>(VDExceptionEventHandler);
                 m_tv.VDExceptionHandler += new EventHandler<TrendViewerWorkerBase.VDExceptionEventArgs>(VDExceptionEventHandler);
 
                 m_TrendCorrelations = new TrendCorrelations(m_tv.TrendsDO, GetCurrentMachine(), RefTable.UnitsTables);
