@@ -101,6 +101,9 @@ namespace Zenledor.VDE
 
 		private void DeleteRecomendation()
 		{
+			if (dgvRecom.SelectedRows.Count <= 0)
+				return;
+
 			RecomendationDO docIt = (RecomendationDO)dgvRecom.SelectedRows[0].Tag;
 			if (docIt != null)
 			{
@@ -250,6 +253,8 @@ namespace Zenledor.VDE
 
 			#region Try to ged last update
 			// The row still being edited was never left, so it is written back here before Commit.
+			if (dgvRecom.CurrentRow != null)
+				rowLeave = dgvRecom.CurrentRow.Index;
 			TryUpdateRow();
 			#endregion
 
