@@ -199,6 +199,7 @@ namespace Zenledor.VDE
             // The caption text is kept and "-" is appended in place of the number.
             lblDeviceConnectionInfoProgrammSerialNumber.Text = ResourceLoaderStr.GetString("lblDeviceConnectionInfoDeviceSerialNumber") + "-";
             lblDeviceConnectionInfo.Text = "-";
+            errorProvider.SetError(lblDeviceConnectionInfo, "");
 
             // Going through UpdateConnectionState resets the status text and colour and hides the
             // data panel in one step.
@@ -252,7 +253,10 @@ namespace Zenledor.VDE
             }
             else
             {
-                UpdateParamsED(e.paramsED);
+                if (m_device != null)
+                {
+                    UpdateParamsED(e.paramsED);
+                }
             }
         }
 
