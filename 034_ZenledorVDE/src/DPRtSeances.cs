@@ -415,7 +415,10 @@ namespace Zenledor.VDE
             dispatcher.CreateOrModifyOperation(periodicCommand);
             // The command is recorded only after the dispatcher has accepted it. If
             // CreateOrModifyOperation throws, the type is not marked as running.
-            m_PeriodicCommands.Add(operationType, periodicCommand);
+            lock (m_PeriodicCommands)
+            {
+                m_PeriodicCommands.Add(operationType, periodicCommand);
+            }
         }
 
         /// <summary>
@@ -448,7 +451,10 @@ namespace Zenledor.VDE
             PeriodicCommandDO periodicCommand = PeriodicCommandDO.CreateNewCommandFrom(m_PeriodicCommands[operationType]);
             periodicCommand.OperationStatus = PeriodicCommandDO.OperationStatuses.ExcludeFromPeriodicExecution;
             dispatcher.CreateOrModifyOperation(periodicCommand);
-            m_PeriodicCommands.Remove(operationType);
+            lock (m_PeriodicCommands)
+            {
+                m_PeriodicCommands.Remove(operationType);
+            }
             // After the last command is removed, the handler is detached so the dispatcher no
             // longer calls back into this page.
             if (m_PeriodicCommands.Count.Equals(0))
@@ -481,7 +487,12 @@ namespace Zenledor.VDE
             }
 
             bool isNeedDisplayCurrentInfo = false;
-            foreach (KeyValuePair<Zenledor.VDEConnectivity.PeriodicCommandDO.OperationTypes, Zenledor.VDEConnectivity.PeriodicCommandDO> pc in m_PeriodicCommands)
+            List<KeyValuePair<Zenledor.VDEConnectivity.PeriodicCommandDO.OperationTypes, Zenledor.VDEConnectivity.PeriodicCommandDO>> commands;
+            lock (m_PeriodicCommands)
+            {
+                commands = new List<KeyValuePair<Zenledor.VDEConnectivity.PeriodicCommandDO.OperationTypes, Zenledor.VDEConnectivity.PeriodicCommandDO>>(m_PeriodicCommands);
+            }
+            foreach (KeyValuePair<Zenledor.VDEConnectivity.PeriodicCommandDO.OperationTypes, Zenledor.VDEConnectivity.PeriodicCommandDO> pc in commands)
             {
                 // Only commands whose operation IDs appear in this batch are read. A batch may
                 // hold results for several types at once.
