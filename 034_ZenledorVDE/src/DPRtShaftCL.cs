@@ -63,6 +63,7 @@ namespace Zenledor.VDE
 		private object m_ObjLock = new Object();
 
 		private bool m_AutoRefreshOn = false;
+		private bool m_ResumeAfterModal = false;
 
 		private event EventHandler m_CacheChanged;
 
@@ -217,9 +218,18 @@ namespace Zenledor.VDE
 			// Live updates are paused while the worker shows a modal state and resume when that
 			// state ends.
 			if(e.Modal)
-				StopReceiveData();
-			else	
+			{
+				if(m_AutoRefreshOn)
+				{
+					StopReceiveData();
+					m_ResumeAfterModal = true;
+				}
+			}
+			else if(m_ResumeAfterModal)
+			{
+				m_ResumeAfterModal = false;
 				StartReceiveData();
+			}
 		}
 
 		private bool ShowRefShaftCLGraph()
