@@ -205,6 +205,8 @@ namespace Zenledor.VDE
                 desc = ws.Comments;
             }
 
+            // No node is cached while the fields are filled, so the code check does not run here.
+            m_StructNode = null;
             uscName.Caption = name;
             // Both the edit and read-only controls are filled, so switching modes needs no reload.
             txtCodeValue.Text = code;
