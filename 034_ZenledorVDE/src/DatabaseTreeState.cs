@@ -99,6 +99,7 @@ namespace Zenledor.VDE {
                 r.Read();
             }
             
+            r.Read();
             // Moves past the root end tag so the caller's reader continues after this element.
             r.Read();
         }
