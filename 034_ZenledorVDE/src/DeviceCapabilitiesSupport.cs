@@ -188,9 +188,9 @@ namespace Zenledor.VDE
             string uniqueName = Enum.GetName(typeof (DataSourceTypes), source.DeviceTypeID).Replace("DataSource", "");
             string choiceName = uniqueName.Replace("STD", "").Replace("CTD", "");
             ToolStripMenuForDevicesCompatible menuPiece = new ToolStripMenuForDevicesCompatible(
-                (int)source.DeviceGroupID, (int)source.DeviceTypeID, choiceName,
+                (int)source.DeviceGroupID, (int)source.DeviceTypeID, uniqueName,
                 source.Icon,
-                uniqueName, source.DeviceTypeName, source.DeviceTypeShortName);
+                choiceName, source.DeviceTypeName, source.DeviceTypeShortName);
             return menuPiece;
         }
 
