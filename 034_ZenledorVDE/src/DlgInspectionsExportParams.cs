@@ -147,6 +147,11 @@ namespace Zenledor.VDE
 				Properties.Settings.Default.ExportInspections_Storage_File = Path.GetFileName(m_txtFileName.Text);
 			}
 			Properties.Settings.Default.ExportInspections_Storage_Folder = m_txtFolderName.Text;
+			if (m_rdoSingleFile.Checked && !string.IsNullOrEmpty(m_txtFileName.Text) &&
+				!string.IsNullOrEmpty(Path.GetDirectoryName(m_txtFileName.Text)))
+			{
+				Properties.Settings.Default.ExportInspections_Storage_Folder = Path.GetDirectoryName(m_txtFileName.Text);
+			}
 
 			Properties.Settings.Default.ExportInspections_Storage_MakeMonthlyFolders = m_chkMakeMonthlySubFolders.Checked;
 
