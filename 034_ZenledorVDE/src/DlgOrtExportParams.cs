@@ -356,6 +356,21 @@ namespace Zenledor.VDE
         private void ORTPointsList_Click(object sender, System.EventArgs e)
         {
             m_NeedUpdate = true;
+
+            int checkedCount = chklstORTPointsList.CheckedIndices.Count;
+            if (checkedCount == 0)
+            {
+                chkSelectAllBox.CheckState = CheckState.Unchecked;
+            }
+            else if (checkedCount == chklstORTPointsList.Items.Count)
+            {
+                chkSelectAllBox.CheckState = CheckState.Checked;
+            }
+            else
+            {
+                chkSelectAllBox.CheckState = CheckState.Indeterminate;
+            }
+            EnforceRules();
         }
 
         protected override void Dispose(bool disposing)
