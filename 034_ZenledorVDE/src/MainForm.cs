@@ -653,7 +653,8 @@ namespace Zenledor.VDE
 
         private void SettingsMenu_CmdUpdateHandler(Command cmd)
         {
-            cmd.Enabled = m_strCurrentMode == "ModeManageDB" || m_strCurrentMode == "ModeAnalysis";
+            cmd.Enabled = m_strCurrentMode == "ModeManageDB" || m_strCurrentMode == "ModeAnalysis" ||
+                          m_strCurrentMode == "ModeConfiguration";
             cmd.Visible = cmd.Enabled;
         }
 
