@@ -182,12 +182,12 @@ namespace Zenledor.VDE.ModeConfig
             int index = 0, index2 = 0;
             // Start-up selection is 0 ("-") unless a stored sensor's model identifier matches one
             // in trsModels. Matches are looked up for both slots in one pass.
-            if (transdusers.Count > 0 && transdusers[0] != null)
+            if (transdusers.Count > 0)
 			{ 
                 for (int i = 0; i < trsModels.Count; i++)
                 {
 					Guid id = trsModels[i].Identifier;
-                    if (id.Equals(transdusers[0].Model.Identifier))
+                    if (transdusers[0] != null && id.Equals(transdusers[0].Model.Identifier))
                     {
                         index = i + 1;
                     }
