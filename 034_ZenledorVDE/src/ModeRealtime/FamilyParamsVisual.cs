@@ -160,15 +160,18 @@ public void ClearVisualizationCriteriesMap() {
 /// the host. AutoScroll stays off until ShowMetaData recomputes it.
 /// </summary>
 public void ClearData() {
+	List<ParamVisual> Removed = new List<ParamVisual>(m_ParamVisuals.Keys);
 	m_ParamVisuals.Clear();
 	flowLayoutPanel1.SuspendLayout();
 	foreach(Control c in flowLayoutPanel1.Controls) {
 		if (c is ParamVisual) {
 			 ((ParamVisual) c).OnParamVisualSelected -= new EventHandler<System.EventArgs>(_ParamVisualSelected);
 			((ParamVisual) c).OnParamVisualDeselected -= new EventHandler<System.EventArgs>(_ParamVisualDeselected);
+			if (!Removed.Contains((ParamVisual) c)) Removed.Add((ParamVisual) c);
 		}
 	}
 	flowLayoutPanel1.Controls.Clear();
+	foreach (ParamVisual p in Removed) p.Dispose();
 	flowLayoutPanel1.AutoScroll = false;
 	m_ParamVisuals.Clear();
 	flowLayoutPanel1.Refresh();
