@@ -952,6 +952,7 @@ namespace Zenledor.VDE {
 			// from disk.
 			if (!string.IsNullOrEmpty(fileName) || !File.Exists(archiveName)) {
 				RefreshArchiveFileList();
+				m_VDStandartArchiveFormat = false;
 			}
 			
 			ArchiveInfoReader reader = new ArchiveInfoReader(archiveName);
