@@ -837,6 +837,7 @@ namespace Zenledor.VDE
                 }
 
                 m_RTMachineNode.Connect();
+                m_ConnectionLost = false;
                 m_MainStructPage.UpdateNodesStates();
                 SetTooltipsForButtons();
                 MainForm.UpdateEventLogIcon();
