@@ -248,9 +248,9 @@ namespace Zenledor.VDE
 				},
 				delegate(Command cmd0)
 				{
-					// Save is enabled from the editor's Modified state. In read-only mode the text
+					// Save is enabled from the editor's IsDirty state. In read-only mode the text
 					// cannot change, so Save stays disabled.
-					cmd0.Enabled = uscEditor.Modified;
+					cmd0.Enabled = uscEditor.IsDirty;
 				});
 			m_CmdController.Commands.Add(cmd);
 			cmd.CommandInstances.Add(tsbSave);
