@@ -286,11 +286,14 @@ namespace Zenledor.VDE
             if (tabChannels.SelectedTab == null)
             {
                 tabChannels.SelectedTab = tabChannels.TabPages[0];
+                if (_tabPageShown != null)
+                {
+                    _tabPageShown(tabChannels, new ChannelTabEventArgs(tabChannels.SelectedTab));
+                }
             }
             else
             {
-                // TabPageShown is raised only when an existing page was kept. A newly selected
-                // first page goes through the Selected and MouseDown handlers instead.
+                // TabPageShown is raised both for a kept page and for a newly selected first page.
                 if (_tabPageShown != null)
                 {
                     _tabPageShown(tabChannels, new ChannelTabEventArgs(tabChannels.SelectedTab));
