@@ -20,7 +20,7 @@ namespace Zenledor.VDE
             str += " - ";
             str += ResourceLoaderStr.GetString("PointsForm_Channels");
 
-            this.Name = str;
+            this.Text = str;
             CloseButton.Text = ResourceLoaderStr.GetString("PointsForm_Close");
 			PointReportsCommon.InitElementModelReportTabs(pointReportTabs.GetTabControl());
 			
