@@ -52,8 +52,8 @@ namespace Zenledor.VDE
     		CalculateSpace();
 
             mnuCopy.Text = this.DesignMode ? "&Копировать" : ResourceLoaderStr.GetString("mnuEditCopyText");
-            // This stays disabled until Caption is set to non-empty text.
-            mnuCopy.Enabled = false; // Copy to clipboard will be available only for non empty text in label.
+            // This follows the current Caption, which may already have been set.
+            mnuCopy.Enabled = !string.IsNullOrEmpty(m_Caption); // Copy to clipboard will be available only for non empty text in label.
 		}
 
 		private void CalculateSpace()
@@ -79,6 +79,8 @@ namespace Zenledor.VDE
             }
             if (sz2.Height > ClientRectangle.Height)
             {
+                sz2 = TextRenderer.MeasureText(m_Caption, this.Font,
+                    new Size(ClientRectangle.Width - vScrollBar.Width, ClientRectangle.Height), m_TextFormatFlags);
                 int delta = sz2.Height - ClientRectangle.Height;
                 vScrollBar.Minimum = 0;
                 // Value is reset to 0 on every recalculation, so a resize scrolls back to the top.
@@ -125,9 +127,9 @@ namespace Zenledor.VDE
                 base.OnMouseWheel(e);
                 return;
             }
-            // Only a delta of exactly 120 moves up one line. Every other delta moves down one
+            // A positive delta moves up one line. Every other delta moves down one
             // line. The bound checks keep Value within 0..Maximum.
-            if (e.Delta == 120)
+            if (e.Delta > 0)
             {
                 if (vScrollBar.Value > 0)
                     vScrollBar.Value -= 1;
