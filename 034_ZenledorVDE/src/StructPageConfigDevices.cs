@@ -536,6 +536,7 @@ namespace Zenledor.VDE
             catch (VDException ex)
             {
                 MainForm.TreatVDException(ex);
+                m_AskInProcess = false;
             }
         }
 
