@@ -669,6 +669,8 @@ namespace Zenledor.VDE
             MainForm.UseWaitCursorForLongOperation();
             try
             {
+                if (dbTreeControl.SelectedNode != null)
+                    dbTreeControl.SelectedNode.Expand();
                 CopyStructNodeToNewParent(copynode, dbTreeControl.SelectedNode);
             }
             catch (VDException e)
@@ -1194,8 +1196,10 @@ namespace Zenledor.VDE
         {
             Point pnt = dbTreeControl.PointToClient(new Point(e.X, e.Y));
             TreeNode nodeKeyOver = dbTreeControl.GetNodeAt(pnt);
-            // If the drop lands on empty space, nodeKeyOver is null and CopyStructNodeToNewParent
-            // does nothing. After a Move, the source is still deleted in that case.
+            // If the drop lands on empty space, nodeKeyOver is null and nothing is copied or
+            // deleted.
+            if (nodeKeyOver == null)
+                return;
             TreeNode copynode = (TreeNode)e.Data.GetData(typeof(TreeNode));
             MainForm.UseWaitCursorForLongOperation();
             try
