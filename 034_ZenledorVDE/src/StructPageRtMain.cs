@@ -869,8 +869,8 @@ namespace Zenledor.VDE
         RTPointNode rtPoint = null; 
 
         // Finds the realtime point with the same identifier. The whole dictionary is scanned and
-        // the last match wins. rtPoint stays null if there is no match, and that null is passed on
-        // to the data-source factories.
+        // the last match wins. rtPoint stays null if there is no match, and the point then gets no
+        // tree node.
         foreach (var kv in rtMachine.MachinePoints)
         {
           if (point.Identifier == kv.Value.PointNode.Identifier)
@@ -933,9 +933,9 @@ namespace Zenledor.VDE
 
     public static TreeNode AddPointNodeToTree(PointNode node, TreeNodeCollection nodes, Action<TreeNode> del, RTPointNode rtPoint)
     {
-      // Points without channels, or without properties, get no tree node at all, and null is
-      // returned.
-      if (node == null || node.Properties == null || nodes == null || node.ModelPoint.Channels.Count == 0) return null;
+      // Points without channels, without properties or without a realtime point get no tree node
+      // at all, and null is returned.
+      if (node == null || node.Properties == null || nodes == null || node.ModelPoint.Channels.Count == 0 || rtPoint == null) return null;
 
       // The three data sources are built once here and cached on the node. The tree-node overload
       // of LoadPointDataToDataPage reuses them.
