@@ -172,10 +172,14 @@ namespace Zenledor.VDE {
 			}
 			// Rebinding through null makes the combo reread the changed TypeName values. The
 			// selected item is identified by TypeId, which is unchanged.
+			object selected = cboRecent.SelectedValue;
 			cboRecent.DataSource = null;
 			cboRecent.DataSource = ar;
 			cboRecent.DisplayMember = "TypeName";
 			cboRecent.ValueMember = "TypeId";
+			if (selected != null) {
+				cboRecent.SelectedValue = selected;
+			}
 		}
 
 		private void nudRecent_ValueChanged(object sender, EventArgs e) {
