@@ -274,7 +274,7 @@ namespace Zenledor.VDE
 
                 // Text equal to "##" + resID + "##", for example "##PUVS2Text##", marks a missing
                 // resource, and the item is dropped.
-                if (!tsmi.Text.Equals("##" + resID + "##"))
+                if (!("##" + resID + "##").Equals(tsmi.Text))
                 {
                     if (firstItemIndex < 0)
                     {
