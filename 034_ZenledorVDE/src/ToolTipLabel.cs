@@ -95,10 +95,10 @@ namespace Zenledor.VDE
         {
             SetToolTip();
 
-            // The resource loader is bypassed in the designer. Copy stays disabled until Caption
-            // is next set to non-empty text.
+            // The resource loader is bypassed in the designer. Copy is enabled only for non-empty
+            // text.
             mnuCopy.Text = ( this.DesignMode ) ? "&Копировать" : ResourceLoaderStr.GetString("mnuEditCopyText");
-            mnuCopy.Enabled = false;
+            mnuCopy.Enabled = !string.IsNullOrEmpty(m_Caption);
         }
 
         /// <summary> При изменении формы надо обновить ToolTip. </summary>
