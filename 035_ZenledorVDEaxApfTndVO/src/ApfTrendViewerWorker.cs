@@ -876,7 +876,7 @@ namespace Zenledor.VDEaxApfTndVO {
             }
 
             uncheckedTrendParams = new List<FastTrendParamBaseDO>(parameters.Length);
-            uint[] uncheckedTrends = manager.GetUncheckedTrends();
+            uint[] uncheckedTrends = manager.GetUncheckedTrends() ?? new uint[0];
             foreach (FastTrendParamBaseDO param in parameters) {
                 // The list starts empty, so parameters are only ever added as deep copies. Copies
                 // let the saved state live apart from the current parameter objects.
