@@ -108,7 +108,7 @@ namespace Zenledor.VDEaxME
 			// Kept because Parent can't be read after Dispose.
 			Control	cntrManager = m_ActiveX.ContainingControl;	// can't call m_ActiveX.Parent after Dispose
 			m_ActiveX.Dispose();
-			m_ActiveX.ContainingControl.Controls.Remove(m_ActiveX);
+			cntrManager.Controls.Remove(m_ActiveX);
 			m_ActiveX = null;
 
 			Clipboard.Clear();
