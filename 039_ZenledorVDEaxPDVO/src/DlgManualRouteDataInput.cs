@@ -79,8 +79,7 @@ namespace Zenledor.VDEaxPDVO
                         // A unit type of -1 or an unknown unit shows an empty unit cell.
                         var unitAbbreviation = unitType == (UnitTypes) (-1) || unit == null ? String.Empty : unit.UnitNameAbbrev;
                         // Values of unit type 202 are shown multiplied by 60, e.g. 25 becomes
-                        // 1500. The shown text is never divided back, so OK stores the multiplied
-                        // value.
+                        // 1500. OK divides the shown value back by 60 before storing it.
                         if ((int)unitType == 202)
                         {
                             value = value * 60;    
@@ -285,6 +284,8 @@ namespace Zenledor.VDEaxPDVO
                     // Convert.ToSingle takes a float from a restored row, a double from a rounded
                     // row, or a string in the current culture.
                     dataDO.Value = Convert.ToSingle(this.dgwMachineParamsData.Rows[iCounter].Cells[2].Value);
+                    if ((int)(UnitTypes)dataDO.MeasuredUnits == 202)
+                        dataDO.Value = dataDO.Value / 60;
                     dataDO.IsHaveData = true;
                 }
             }
