@@ -70,9 +70,10 @@ namespace Zenledor.VDEaxPDVO
 		
 		public override int GetHashCode()
 		{
-			// Stays reference-based, so items that Equals calls equal can still land in different
-			// hash buckets.
-			return base.GetHashCode();
+			// Follows Equals: node items hash by node identifier, default items by name.
+			if (Node == null)
+				return m_DefaultName == null ? 0 : m_DefaultName.GetHashCode();
+			return Node.Identifier.GetHashCode();
 		}
 	}
 }
