@@ -42,9 +42,12 @@ namespace Zenledor.VDECommonGUI
 
         private void TreeViewSelector_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Cancelling the close keeps the form alive for reuse.
-            e.Cancel = true;
-            Hide();
+            // Cancelling a user close keeps the form alive for reuse.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                Hide();
+            }
         }
 
         /// <summary>
