@@ -960,7 +960,7 @@ namespace Zenledor.VDECompare
 			}
 
 			/// <summary>
-			/// Selection reloads are suppressed during the loop. The chart is not reloaded for the
+			/// Selection reloads are suppressed during the loop. The chart is reloaded once for the
 			/// row that ends up selected here.
 			/// </summary>
 			private void RemoveOrbitsFromList(IEnumerable<OrbitDescriptor> odList)
@@ -978,6 +978,8 @@ namespace Zenledor.VDECompare
 					m_DataLoader.Clear(m_OVO);
 					dgvOrbits.Enabled = false;
 				}
+				else if (dgvOrbits.SelectedRows.Count == 1)
+					m_DataLoader.LoadOrbit((OrbitTransferDO)dgvOrbits.SelectedRows[0].Tag, m_OVO);
 			}
 
 			private void RemoveAllOrbitsFromList()
