@@ -168,7 +168,7 @@ namespace Zenledor.VDECompare
 			if ( m_MapOfSignalsByLong.TryGetValue( m_nCurrentSignalId, out si ) )
 			{
 				InternalSaveSignalFromSVO( si, svo, out wdo );
-				return true;
+				return wdo != null;
 			}
 			else
 			{
@@ -253,9 +253,8 @@ namespace Zenledor.VDECompare
 
 				LoadPointProp( wdo, svoPoint.settings );
 				LoadPointBandPropArray( wdo, svoPoint.Bands );
-				// Feature frequencies are stored on the element, yet they are only loaded when a
-				// new point is created. A second point on the same element therefore adds another
-				// set of bearing groups and gear frequencies.
+				// Feature frequencies are stored on the element; a new point adds only the bearing
+				// groups and gear frequencies that the element does not hold yet.
 				LoadPointFeatureFreqs( wdo, svoElement.FeatureFreqs );
 			}
 			else
@@ -909,6 +908,8 @@ namespace Zenledor.VDECompare
 			
 			foreach ( SignalTransferDO.RollingBearingProp rbProp in wdo.BearingPropCollection )
 			{
+				if ( HasFeatureFreqGroup( ffc.Groups, rbProp.Properties.Name, rbProp.RotationNumber ) )
+					continue;
 				// The same ffg and ff variables are reused by reference for each Add, and the
 				// added objects are never released here.
 				ffc.Groups.Add( ref ffg );
@@ -937,12 +938,38 @@ namespace Zenledor.VDECompare
 
 			foreach ( SignalTransferDO.GearingProp gProp in wdo.GearingPropCollection )
 			{
+				if ( HasFeatureFreq( ffc.Freqs, gProp.Properties.Name, gProp.RotationNumber ) )
+					continue;
 				ffc.Freqs.Add( ref ff );
 				ff.freqName					=	gProp.Properties.Name;
 				ff.freqCoeff				=	gProp.Properties.TeethNumber;
 				ff.freqRunSpeedIdent		=	gProp.RotationNumber;
 			}
 		}	//	LoadPointFeatureFreqs
+
+		/// <summary>
+		/// A bearing group is matched by its name and the run speed of its first frequency.
+		/// </summary>
+		private static bool HasFeatureFreqGroup( ASTD_SVO.ISvo_FeatureFreqGroupArray groups, string groupName, int runSpeedIdent )
+		{
+			for ( UInt32 i = 0, im = groups.Count();  i < im;  i++ )
+			{
+				ASTD_SVO.ISvo_FeatureFreqGroup	ffg	= groups.GetAt( i );
+				if ( ffg.groupName == groupName  &&  ffg.Freqs.Count() > 0  &&  ffg.Freqs.GetAt( 0 ).freqRunSpeedIdent == runSpeedIdent )
+					return true;
+			}
+			return false;
+		}	//	HasFeatureFreqGroup
+
+		private static bool HasFeatureFreq( ASTD_SVO.ISvo_FeatureFreqArray freqs, string freqName, int runSpeedIdent )
+		{
+			for ( UInt32 i = 0, im = freqs.Count();  i < im;  i++ )
+			{
+				if ( freqs.GetAt( i ).freqName == freqName  &&  freqs.GetAt( i ).freqRunSpeedIdent == runSpeedIdent )
+					return true;
+			}
+			return false;
+		}	//	HasFeatureFreq
 
 		private void SaveBands( SignalTransferDO wdo, ASTD_SVO.ISvo_BandPropArray svoBandPropArray )
 		{
