@@ -554,9 +554,9 @@ namespace Zenledor.VDECompare
             SetAxString(ref headerData.fUnitName, paramInfo.UnitName);
             headerData.fUnitID = (uint)paramInfo.UnitType;
             ParamRegionProperties prp = paramInfo.ParamRegions;
-            // Limits are passed only for this region type; for every other type fields is zeroed
+            // Limits are passed for every region type but this one; for it fields is zeroed
             // and the level values are left as TagHeader created them.
-            if (prp.ParamRegionType == ParamRegionTypes.SingleValuedWithoutLimits)
+            if (prp.ParamRegionType != ParamRegionTypes.SingleValuedWithoutLimits)
             {
                 headerData.fAlarmLevelHigh = prp.HighAlarmLevel;
                 headerData.fAlarmLevelLow = prp.LowAlarmLevel;
