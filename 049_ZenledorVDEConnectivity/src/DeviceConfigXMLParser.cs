@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 using Zenledor.DomainObjects;
@@ -105,9 +106,9 @@ namespace Zenledor.VDEConnectivity
 
             XmlNode nodeWaveSettings = m_deviceConfigNode.SelectSingleNode("CTD-Device/VibroChannels/wave_settings");
             XmlAttribute attrHighFreq = nodeWaveSettings.Attributes["fmax"];
-            properties.HighFrequency = float.Parse(attrHighFreq.Value);
+            properties.HighFrequency = float.Parse(attrHighFreq.Value.Replace(',', '.'), CultureInfo.InvariantCulture);
             XmlAttribute attrLowFreq = nodeWaveSettings.Attributes["fmin"];
-            properties.LowFrequency = float.Parse(attrLowFreq.Value);
+            properties.LowFrequency = float.Parse(attrLowFreq.Value.Replace(',', '.'), CultureInfo.InvariantCulture);
             XmlAttribute attrSamples = nodeWaveSettings.Attributes["samples"];
             properties.Samples = int.Parse(attrSamples.Value);
 
