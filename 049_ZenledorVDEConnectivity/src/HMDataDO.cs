@@ -179,6 +179,7 @@ namespace Zenledor.VDEConnectivity
         }
 
         private HMDataDO[] m_ArrayOfThis;
+        private static readonly object s_ArrayLock = new object();
         /// <summary>
         /// Number of elements in the array this instance holds.
         /// </summary>
@@ -196,7 +197,7 @@ namespace Zenledor.VDEConnectivity
                 if (value < 0)
                     throw new ArgumentOutOfRangeException("value");
 
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(s_ArrayLock))
                 {
                     // Shrinking drops trailing elements. Growing keeps the existing ones and fills
                     // the new slots with blank elements, for example 2 -> 4 keeps elements 0 and 1
@@ -228,7 +229,7 @@ namespace Zenledor.VDEConnectivity
             {
                 IHMDataDO data = null;
 
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(s_ArrayLock))
                 {
                     if ((index < 0) || (index > m_ArrayOfThis.Length))
                         throw new IndexOutOfRangeException("ErrorOnly(N+1)IndexAllowedWhenAdd");
@@ -251,7 +252,7 @@ namespace Zenledor.VDEConnectivity
 
             set
             {
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(s_ArrayLock))
                 {
                     if ((index < 0) || (index > m_ArrayOfThis.Length))
                         throw new IndexOutOfRangeException("ErrorOnly(N+1)IndexAllowedWhenAdd");
