@@ -123,7 +123,7 @@ namespace Zenledor.VDEConnectivity
                 if (value < 0)
                     throw new ArgumentOutOfRangeException("value");
 
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(this))
                 {
                     // Existing elements keep their position; new slots get blank groups, for
                     // example 1 -> 3 adds indices 1 and 2.
@@ -152,7 +152,7 @@ namespace Zenledor.VDEConnectivity
             {
                 IHMDataGroupDO data = null;
 
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(this))
                 {
                     if ((index < 0) || (index > m_ArrayOfThis.Length))
                         throw new IndexOutOfRangeException("ErrorOnly(N+1)IndexAllowedWhenAdd");
@@ -174,7 +174,7 @@ namespace Zenledor.VDEConnectivity
 
             set
             {
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(this))
                 {
                     if ((index < 0) || (index > m_ArrayOfThis.Length))
                         throw new IndexOutOfRangeException("ErrorOnly(N+1)IndexAllowedWhenAdd");
