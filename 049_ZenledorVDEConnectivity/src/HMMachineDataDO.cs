@@ -130,6 +130,8 @@ namespace Zenledor.VDEConnectivity
         }
 
 
+        private static readonly object s_ArrayLock = new object();
+
         private HMMachineDataDO[] m_ArrayOfThis;
         int IHMMachineDataDO.Entrys
         {
@@ -144,7 +146,7 @@ namespace Zenledor.VDEConnectivity
                 if (value < 0)
                     throw new ArgumentOutOfRangeException("value");
 
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(s_ArrayLock))
                 {
                     // Growing keeps the existing elements and adds blank machines; shrinking drops
                     // the tail.
@@ -172,7 +174,7 @@ namespace Zenledor.VDEConnectivity
             {
                 IHMMachineDataDO data = null;
 
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(s_ArrayLock))
                 {
                     if ((index < 0) || (index > m_ArrayOfThis.Length))
                         throw new IndexOutOfRangeException("ErrorOnly(N+1)IndexAllowedWhenAdd");
@@ -194,7 +196,7 @@ namespace Zenledor.VDEConnectivity
 
             set
             {
-                using (TimedLock.Lock(m_ArrayOfThis.SyncRoot))
+                using (TimedLock.Lock(s_ArrayLock))
                 {
                     if ((index < 0) || (index > m_ArrayOfThis.Length))
                         throw new IndexOutOfRangeException("ErrorOnly(N+1)IndexAllowedWhenAdd");
