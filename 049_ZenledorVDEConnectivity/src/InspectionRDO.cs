@@ -601,9 +601,10 @@ namespace Zenledor.VDEConnectivity
             }
             set
             {
-                // Setting true ORs the bit in. Setting false ORs in 0, so the bit is never cleared
-                // once it is set.
-                m_ParametersFilter |= value ? (InspRepParametersFilter)TACHO_PARAMETERS : 0;
+                // Setting true ORs the bit in. Setting false clears the bit.
+                m_ParametersFilter = value
+                    ? m_ParametersFilter | (InspRepParametersFilter)TACHO_PARAMETERS
+                    : m_ParametersFilter & ~(InspRepParametersFilter)TACHO_PARAMETERS;
             }
         }
 
