@@ -68,8 +68,9 @@ namespace Zenledor.VDEConnectivity
                 throw new XmlException("'ShowModeNamesPointForTrend' node expected");
             }
             // ReadElementContentAsString moves past the end tag, so after the last child the
-            // reader is left on the NamesPoints end tag, which is not consumed.
+            // reader is left on the NamesPoints end tag, which is consumed here.
             this.m_ShowModeNamesPointForTrend = (NamesPointsShowModes)Enum.Parse(m_ShowModeNamesPointForTrend.GetType(), reader.ReadElementContentAsString());
+            reader.ReadEndElement();
         }
 
         public void WriteXml(XmlWriter writer)
