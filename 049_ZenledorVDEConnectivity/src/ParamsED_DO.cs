@@ -63,12 +63,12 @@ namespace Zenledor.VDEConnectivity
         }
 
         /// <summary>
-        /// The time crosses COM as a FILETIME in 100 ns ticks since 1601 UTC. ToFileTimeUtc throws
-        /// for times before 1601, which includes the tick-0 initial value.
+        /// The time crosses COM as a FILETIME in 100 ns ticks since 1601 UTC. A time before 1601,
+        /// such as the tick-0 initial value or the one Clear sets, gives 0.
         /// </summary>
         void IAstdDevParamsED_DO.getTime(out long ftValue)
         {
-            ftValue = m_DeviceTime.ToFileTimeUtc();
+            ftValue = m_DeviceTime.Ticks < DateTime.FromFileTimeUtc(0).Ticks ? 0 : m_DeviceTime.ToFileTimeUtc();
         }
         void IAstdDevParamsED_DO.setTime(long ftValue)
         {
@@ -129,10 +129,11 @@ namespace Zenledor.VDEConnectivity
                     if (tc.Value != null)
                         clone.m_TachoChannels.Add(tc.Key, (OnlineDeviceParamDO)tc.Value.Clone());
 
-            // Unlike the tacho loop, a null value here throws on Clone.
+            // As in the tacho loop, null values are left out of the clone.
             if (m_RegimeParams != null)
                 foreach (var rp in m_RegimeParams)
-                    clone.m_RegimeParams.Add(rp.Key, (OnlineDeviceParamDO)rp.Value.Clone());
+                    if (rp.Value != null)
+                        clone.m_RegimeParams.Add(rp.Key, (OnlineDeviceParamDO)rp.Value.Clone());
 
             return clone;
         }
