@@ -49,6 +49,9 @@ namespace Zenledor.VDEConnectivity
             out UInt64 lpOutputBuffer, 
             uint nOutputBufferSize );
 
+        [DllImport("kernel32.dll")]
+        static extern UInt64 GetTickCount64();
+
         /// <summary>
         /// Метод определяет интервал последнего перехода системы в "спящий режим".
         /// </summary>
@@ -86,7 +89,7 @@ namespace Zenledor.VDEConnectivity
                 return false;
 
             // Из количества тиков последнего состояния определяем тики от старта прцесса до текущего моменномента времени.
-            DateTime initialMoment = DateTime.Now.AddMilliseconds(-Environment.TickCount);
+            DateTime initialMoment = DateTime.Now.AddMilliseconds(-(double)GetTickCount64());
 
             // Вычисляем момент последнего перехода в "спящий режим".
             lastSleepMoment = initialMoment.AddTicks((long) curMomentDbl);
