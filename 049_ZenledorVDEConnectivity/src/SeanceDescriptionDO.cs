@@ -387,12 +387,10 @@ namespace Zenledor.VDEConnectivity
             // hasErrors is true when the summary has not been refreshed, and in that case it is
             // invalidated again; the result depends only on the given key.
             var hasErrors = m_SeanceStartTime.Equals(s_InvalidDateTime);
-            // Only s_InvalidDateTime counts as failure here, while parse errors give
-            // UndefinedStartTime, so malformed keys also return true; only an empty seanceKey
-            // throws, through the converter's null dereference.
+            // A failed conversion gives UndefinedStartTime, so malformed keys return false.
             var hasErrors2 =
                 new SeanceDescriptionConverter().ConvertFrom(converterKey, seanceKey).SeanceStartTime.Equals(
-                    s_InvalidDateTime);
+                    UndefinedStartTime);
             if (hasErrors) 
             {
                 _Invalidate();
