@@ -21,12 +21,17 @@ namespace Zenledor.VDEConnectivity
 
 
         /// <summary>
-        /// Only the device id is compared; a null other throws. GetHashCode is not overridden to
+        /// Only the device id is compared; a null other throws. GetHashCode is overridden to
         /// match.
         /// </summary>
         public bool Equals(SeanceMetaDataBaseDO other)
         {
             return DeviceID.Equals(other.DeviceID);
+        }
+
+        public override int GetHashCode()
+        {
+            return m_DeviceID.GetHashCode();
         }
 
         #endregion
