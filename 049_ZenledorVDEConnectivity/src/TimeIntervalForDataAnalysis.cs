@@ -243,6 +243,8 @@ namespace Zenledor.VDEConnectivity
 			}
 			// Read straight into the field, which keeps the parsed interval type unchanged.
 			m_UseForAlarmsDisplay = bool.Parse(r.ReadElementContentAsString());
+
+			r.ReadEndElement(); // TimeIntervalForDataAnalysis
 		}
 
 		/// <summary>
