@@ -141,6 +141,34 @@ namespace Zenledor.VDEConnectivity
 
             return ChannelNumber.Equals(other.ChannelNumber);
         }
+
+        public override Int32 CompareTo(VDEFacade.DataIdentifierDO other)
+        {
+            int result = base.CompareTo(other);
+            ExtendedDataIdentifierDO ext = other as ExtendedDataIdentifierDO;
+            if (result != 0 || ext == null)
+                return result;
+            return ChannelNumber.CompareTo(ext.ChannelNumber);
+        }
+
+        public override bool Equals(VDEFacade.DataIdentifierDO other)
+        {
+            bool result = base.Equals(other);
+            ExtendedDataIdentifierDO ext = other as ExtendedDataIdentifierDO;
+            if (!result || ext == null)
+                return result;
+            return ChannelNumber.Equals(ext.ChannelNumber);
+        }
+
+        public override Boolean Equals(Object obj)
+        {
+            return Equals(obj as VDEFacade.DataIdentifierDO);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode() ^ ChannelNumber.GetHashCode();
+        }
     }// end class ExtendedDataIdentifierDO
 
 
