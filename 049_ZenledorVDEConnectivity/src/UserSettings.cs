@@ -34,7 +34,7 @@ namespace Zenledor.VDEConnectivity
 		}
 
 		/// <summary>
-		/// Reads the single child element and leaves the reader on whatever follows it.
+		/// Reads the single child element and the end tag, leaving the reader on whatever follows.
 		/// </summary>
 		public void ReadXml(XmlReader reader)
 		{
@@ -53,6 +53,7 @@ namespace Zenledor.VDEConnectivity
 			// Enum.Parse throws on names the enum does not define.
 			m_InspectionShowMode = (InspectionsShowMode)
 								   Enum.Parse(m_InspectionShowMode.GetType(), reader.ReadElementContentAsString());
+			reader.ReadEndElement(); // [m_SettingName]
 		}
 		
 		public void WriteXml(XmlWriter writer)
