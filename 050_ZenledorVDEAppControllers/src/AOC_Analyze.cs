@@ -30,8 +30,8 @@ namespace Zenledor.VDEAppControllers
 
 		
 		/// <summary>
-		/// Reads the server result only once. The cast throws if the operation returns anything
-		/// other than a boolean, including null.
+		/// Reads the server result only once. A result other than a boolean, including null,
+		/// leaves the stored result unset.
 		/// </summary>
 		protected override void GetOperationResult()
 		{			
@@ -39,8 +39,11 @@ namespace Zenledor.VDEAppControllers
 			if (!m_ResultHasSet)
 			{
 				m_AsyncOperation.GetOperationResult(out operationResult);												
-				m_Result=(bool)operationResult;
-				m_ResultHasSet=true;								
+				if (operationResult is bool)
+				{
+					m_Result=(bool)operationResult;
+					m_ResultHasSet=true;
+				}
 			}
 		}
 		
@@ -70,8 +73,8 @@ namespace Zenledor.VDEAppControllers
         }
 
         /// <summary>
-        /// Reads the server result only once. The cast throws if the operation returns anything
-        /// other than a boolean, including null.
+        /// Reads the server result only once. A result other than a boolean, including null,
+        /// leaves the stored result unset.
         /// </summary>
         protected override void GetOperationResult()
         {
@@ -79,8 +82,11 @@ namespace Zenledor.VDEAppControllers
             if (!m_ResultHasSet)
             {
                 m_AsyncOperation.GetOperationResult(out operationResult);
-                m_Result = (bool)operationResult;
-                m_ResultHasSet = true;
+                if (operationResult is bool)
+                {
+                    m_Result = (bool)operationResult;
+                    m_ResultHasSet = true;
+                }
             }
         }
     }
