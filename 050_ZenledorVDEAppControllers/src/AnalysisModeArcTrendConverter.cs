@@ -434,9 +434,9 @@ namespace Zenledor.VDEAppControllers
       List<int> ordState = new List<int>(trendData.Values.Length);
 
       int startIndex = 0;
-      while (startIndex < m_FamilyDataDO.Data.Count)
+      while (startIndex < trendData.Times.Length)
       {
-        DateTime stamp = m_FamilyDataDO.Data[startIndex].TimeStamp;
+        DateTime stamp = trendData.Times[startIndex];
         if (stamp == beginDateTime)
         {
           break;
@@ -457,8 +457,8 @@ namespace Zenledor.VDEAppControllers
       {
         reachedEnd = trendData.Times[j] >= endDateTime;
 
-        time[j] = DateTime.SpecifyKind(trendData.Times[j], DateTimeKind.Utc).ToFileTimeUtc();
-        validities[j] = 0;
+        time[ordState.Count] = DateTime.SpecifyKind(trendData.Times[j], DateTimeKind.Utc).ToFileTimeUtc();
+        validities[ordState.Count] = 0;
 
         double stateValue = trendData.Values[j];
         // Scales the value onto 0..1 and rounds it to a state. Example: min 2, max 6, value 5
@@ -471,8 +471,8 @@ namespace Zenledor.VDEAppControllers
         ordState.Add((int)Math.Round(stateValue));
       }
 
-      tdd.Times = time;
-      tdd.Validities = validities;
+      tdd.Times = time.Take(ordState.Count).ToArray();
+      tdd.Validities = validities.Take(ordState.Count).ToArray();
       tdd.FirstValues = ordState.ToArray();
       tdd.LastValues = tdd.FirstValues;
       tdd.MaxValues = tdd.FirstValues;
