@@ -1086,14 +1086,15 @@ namespace Zenledor.VDEAppControllers
                 if (m_ProgressFormMarquee != null)
                     ShowProgressFormMarquee(m_ActivityName);
 
-                // Errors from the worker stay in m_LastException, because this method does not
-                // call CheckLastException after Join.
+                // Errors from the worker stay in m_LastException and are raised after Join.
                 thr.Join();
             }
             catch (Exception e)
             {
                 m_ConnController.CheckException(e, m_ActivityName);
             }
+
+            CheckLastException(m_ActivityName);
         }
         /// <summary>
         /// Unlike DeleteDatas, this calls the server directly on the calling thread and shows no
@@ -1457,6 +1458,7 @@ namespace Zenledor.VDEAppControllers
                 if (m_ProgressFormMarquee != null)
                     m_ProgressShownEvent.Reset();
 
+                m_Result = null;
                 Thread thr = new Thread(ThreadGetDatabaseAlarms);
                 thr.Name = @"ThreadGetDatabaseAlarms";
                 thr.CurrentCulture = Application.CurrentCulture;
@@ -1477,6 +1479,7 @@ namespace Zenledor.VDEAppControllers
             {
                 m_ConnController.CheckException(e, ResourceLoaderStr.GetString("GetDatabaseAlarms"));
             }
+            CheckLastException(m_ActivityName);
             return result;
         }
 
@@ -1599,6 +1602,7 @@ namespace Zenledor.VDEAppControllers
                 args.TimeTo = timeTo;
                 args.DeleteDataMode = deleteDataMode;
 
+                m_Result = null;
                 Thread thr = new Thread(ThreadDeleteNodeData);
                 thr.Name = @"ThreadDeleteNodeData";
                 thr.CurrentCulture = Application.CurrentCulture;
