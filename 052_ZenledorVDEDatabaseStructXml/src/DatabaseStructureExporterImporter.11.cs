@@ -526,9 +526,11 @@ namespace Zenledor.VDEDatabaseStructXml
                         rb.Properties.RollingElementsNumber = -1;
                     }
                     // ROTATION_NUMBER comes from a LEFT JOIN, so it can be DBNull when the link
-                    // has no rotation setting; unlike the geometry columns it is cast without a
-                    // DBNull check, and such a row ends the read with an exception.
-                    rb.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    // has no rotation setting; in that case RotationNumber keeps its default.
+                    if (!(reader["ROTATION_NUMBER"] is DBNull))
+                    {
+                        rb.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    }
 
                     pointRollingBetrings.Add(rb);
                 }
