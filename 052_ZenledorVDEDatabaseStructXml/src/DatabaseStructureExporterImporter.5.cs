@@ -345,7 +345,7 @@ namespace Zenledor.VDEDatabaseStructXml
 			XmlAttribute pointIdAttrib = attributes["PointID"];
 			XmlAttribute gapAttrib = attributes["Gap"];
 			XmlAttribute TransducerValue1 = attributes["TransducerValue1"];
-			XmlAttribute TransducerValue2 = attributes["TransducerValue1"];
+			XmlAttribute TransducerValue2 = attributes["TransducerValue2"];
 			XmlAttribute inverseValue = attributes["InverseValue"];
 
 			m_CmdAddMachineBearings.Parameters.Clear();
