@@ -301,9 +301,12 @@ namespace Zenledor.VDEDatabaseStructXml
                         rollingBearingDO.Properties.RollingElementsNumber = -1;
                     }
 
-                    // ROTATION_NUMBER comes from a LEFT JOIN, and the value is cast directly to
-                    // int.
-                    rollingBearingDO.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    // ROTATION_NUMBER comes from a LEFT JOIN and may be NULL. In that case the
+                    // property keeps whatever value the new object was created with.
+                    if (!(reader["ROTATION_NUMBER"] is System.DBNull))
+                    {
+                        rollingBearingDO.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    }
 
                     listOfCurPoint.Add(rollingBearingDO);
                 }
@@ -394,7 +397,10 @@ namespace Zenledor.VDEDatabaseStructXml
                     GearingDO gearingDO = new GearingDO();
                     ((Description)gearingDO.Properties).Name = (string)reader["GEARING_NAME"];
                     gearingDO.Properties.TeethNumber = (int)reader["TEETH_NUMBER"];
-                    gearingDO.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    if (!(reader["ROTATION_NUMBER"] is System.DBNull))
+                    {
+                        gearingDO.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    }
 
                     listOfCurPoint.Add(gearingDO);
                 }
