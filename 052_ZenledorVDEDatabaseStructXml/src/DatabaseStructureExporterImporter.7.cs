@@ -122,7 +122,8 @@ namespace Zenledor.VDEDatabaseStructXml
           modelPointsProps.PointOrderNumber = readerSelect.GetInt32(0);
         
           // A non-null GAP is the only sign that a slide bearing exists. Once it is present,
-          // columns 6 to 9 are read without null checks, so they must be non-null too.
+          // columns 6 to 8 are read without null checks, so they must be non-null too; the
+          // left-joined rotation number (column 9) may be NULL and then keeps its default.
           if (!readerSelect.IsDBNull(5))
           {
             SlideBearingDO slideBearing = new SlideBearingDO();
@@ -132,7 +133,8 @@ namespace Zenledor.VDEDatabaseStructXml
             slideBearing.Properties.TheNearerShaftTheGreaterTrnsValue = 
               (readerSelect.GetInt16(8) == 0 ? false : true);
 
-              slideBearing.RotationNumber = readerSelect.GetInt32(9);    
+              if (!readerSelect.IsDBNull(9))
+                slideBearing.RotationNumber = readerSelect.GetInt32(9);    
                 // A point can own at most one slide bearing. If the joins return a second bearing
                 // row for the same point, Add throws on the duplicate key.
                 slideBearings.Add(modelPointsProps.Identifier, slideBearing);
@@ -732,13 +734,13 @@ namespace Zenledor.VDEDatabaseStructXml
             }
 
             // The single | operator evaluates every comparison, which gives the same result as ||
-            // here. ValueTypes.MF is sent as a query parameter but is absent from this list. Such
-            // rows skip the calc-parameter branch and continue into the band code.
+            // here. Rows of other value types skip the calc-parameter branch and continue into
+            // the band code.
             if (valueType==ValueTypes.Average | valueType==ValueTypes.Peak 
               | valueType==ValueTypes.PeakPeak | valueType == ValueTypes.Crest
               | valueType == ValueTypes.Kurtosis | valueType == ValueTypes.Skewness
               | valueType == ValueTypes.EqPeak | valueType == ValueTypes.EqPeakPeak
-              | valueType == ValueTypes.VECT)
+              | valueType == ValueTypes.VECT | valueType == ValueTypes.MF)
             {
                 if (bandType == unchecked((BandTypes)(-1)))
                 {
@@ -943,9 +945,8 @@ namespace Zenledor.VDEDatabaseStructXml
             Guid paramSettingID=readerSelect.GetGuid(1);
             int orderNumber=readerSelect.GetInt32(2);
             string name=readerSelect.GetString(3);
-            // Unlike the other comment columns, this one has no IsDBNull check. A NULL comment
-            // here throws SqlNullValueException.
-            string comments=readerSelect.GetString(4);
+            // A NULL comment falls back to an empty string, as with the other comment columns.
+            string comments=readerSelect.IsDBNull(4)?"":readerSelect.GetString(4);
             bool isCalculated=readerSelect.GetInt16(5)==0?false:true;
             DataTypes dataType=(DataTypes)readerSelect.GetInt32(6);
             DataSizes dataSize=(DataSizes)readerSelect.GetInt32(7);
