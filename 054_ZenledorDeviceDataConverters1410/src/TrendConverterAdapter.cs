@@ -290,7 +290,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
         {
             // 32 = 4 bits (tetrad) * word
             // Address = sizeof(word)*paramIndex /*word in array*/ + paramNumber % 8
-            int nState = (int)(0xFF & (*(pStates + (paramNumber >> 3)) >> ((paramNumber & 0x0007) << 2)));
+            int nState = (int)(0x0F & (*(pStates + (paramNumber >> 3)) >> ((paramNumber & 0x0007) << 2)));
             return nState;
         }
         public unsafe ConverterTrendsAdapter()
