@@ -523,7 +523,10 @@ namespace Zenledor.VDEAppControllers
 
                 // m_ShownEvent is set by the Shown handler whenever a dialog was displayed, so
                 // this wait returns once it has fired.
-                m_ShownEvent.WaitOne();
+                if (m_DialogOwner != null)
+                {
+                    m_ShownEvent.WaitOne();
+                }
             }
             catch (Exception ex)
             {
@@ -542,7 +545,10 @@ namespace Zenledor.VDEAppControllers
 
         public void WaitForShowVisualizer()
         {
-            m_ShownEvent.WaitOne();
+            if (m_ProgressForm != null)
+            {
+                m_ShownEvent.WaitOne();
+            }
         }
 
         public void CloseVisualizer()
@@ -720,6 +726,11 @@ namespace Zenledor.VDEAppControllers
 
                 m_ConnController.CheckConnectionException(operation.m_Name);
 
+                if (m_ProgressForm != null)
+                {
+                    m_ShownEvent.Reset();
+                }
+
                 if (!m_OperationProcessor.AddOperation(operation))
                 {
                     return false;
@@ -754,6 +765,11 @@ namespace Zenledor.VDEAppControllers
                 data = default(T);
 
                 m_ConnController.CheckConnectionException(operation.m_Name);
+
+                if (m_ProgressForm != null)
+                {
+                    m_ShownEvent.Reset();
+                }
 
                 if (!m_OperationProcessor.AddOperation(operation))
                 {
@@ -875,6 +891,7 @@ namespace Zenledor.VDEAppControllers
 
         void BeginParamsEDPolling()
         {
+            StopParamsEDPolling(false);
             m_RealTimeClientDispatcher.ResetAll();
 
             m_ParamsEDPolled = false;
@@ -935,6 +952,10 @@ namespace Zenledor.VDEAppControllers
 
                             m_ParamsEDPollingTimer.Change(correction > 0 ? correction : 0, m_ParamsEDPollingTime);
                         }
+                    }
+                    else if (m_ParamsEDPollingTimer != null)
+                    {
+                        m_ParamsEDPollingTimer.Change(m_ParamsEDPollingTime, m_ParamsEDPollingTime);
                     }
                 }
                 catch (Exception ex)
