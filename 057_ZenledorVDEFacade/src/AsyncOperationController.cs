@@ -108,8 +108,8 @@ namespace Zenledor.VDEFacade
 		/// </summary>
 		public void WaitOperation()
 		{
-			// Blocks until a poll sees a finalised state or fails; the event is manual-reset and
-			// never reset after construction, so later calls return at once.
+			// Blocks until a poll sees a finalised state or fails, or the server disconnects; the
+			// event is manual-reset and never reset after construction, so later calls return at once.
 			m_EventOperationBusy.WaitOne();
 		}
 
@@ -167,14 +167,14 @@ namespace Zenledor.VDEFacade
 						this.m_MaximalProgress = arrOpSt[i].ProgressPercentage;
 					}
 
-					OnStateChanged(serverArgs);
-
 					if (arrOpSt[i].IsHaveData)
 					{
 						// Results are fetched before the finalised check below, so a final state
 						// carrying data is collected before the operation ends.
 						GetOperationResult();
 					}
+
+					OnStateChanged(serverArgs);
 
 					if (arrOpSt[i].ReadyForNext)
 					{
@@ -271,6 +271,7 @@ namespace Zenledor.VDEFacade
 					m_Timer = null;
 				}
 				m_AsyncOperation = null;
+				m_EventOperationBusy.Set();
 			}
 		}
 
