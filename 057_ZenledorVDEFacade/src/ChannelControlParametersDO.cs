@@ -113,7 +113,7 @@ namespace Zenledor.VDEFacade
             }
             set
             {
-                m_SignalType = (int)value;
+                m_SignalType = (int)value; m_IsGlobalChanged = true;
             }
         }
 
