@@ -85,13 +85,11 @@ namespace Zenledor.VDEFacade
                 }
                 catch (Exception ex)
                 {
-                    // The error is stored only under a name already present in the exception map.
-                    if (transferBlock != null &&
-                       !string.IsNullOrEmpty(transferBlock.FileName) &&
-                       m_FileExceptionCorrespondences.ContainsKey(transferBlock.FileName))
+                    // The error is stored under the name of the file that was being read.
+                    string failedName = m_FileIndex < m_FileNames.Count ? m_FileNames[m_FileIndex] : null;
+                    if (!string.IsNullOrEmpty(failedName))
                     {
-                        CreateFileCorrespondences(transferBlock.FileName);
-                        m_FileExceptionCorrespondences[transferBlock.FileName] = ex;
+                        m_FileExceptionCorrespondences[failedName] = ex;
                     }
 
                     // The failing file is skipped either way, so it is not retried within this
@@ -163,7 +161,7 @@ namespace Zenledor.VDEFacade
                 // Local path is "<dir><index+1> - <name>", e.g. "C:\Temp\1 - data.bin".
                 string filePath = String.Format("{0}{1} - {2}",
                                             m_StorageDirectory,
-                                            m_FileIndex + 1,
+                                            m_FileNamesCorrespondences.Count + 1,
                                             Path.GetFileName(fileName));
                 // Clears any old file at that path. Writes append, so a leftover file would
                 // otherwise be extended. File.Delete does not throw when the file is absent.
