@@ -21,9 +21,9 @@ namespace Zenledor.VDEFacade
         {
             get
             {
-                // m_Points has no initial value, so this loop throws NullReferenceException until
+                // m_Points has no initial value, so this loop is skipped until
                 // Points has been set.
-                for (int i = 0; i < m_Points.Length; i++)
+                for (int i = 0; m_Points != null && i < m_Points.Length; i++)
                 {
                     if (m_Points[i].IsGlobalChanged)
                         return true;
