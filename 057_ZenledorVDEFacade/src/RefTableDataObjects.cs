@@ -207,8 +207,11 @@ namespace Zenledor.VDEFacade
         [NonSerialized]
         private static int s_CurrentID = 0;
         /// <summary>
-        /// Each instance gets its own lock object, so the static counter and the registry are not
-        /// serialized between different instances.
+        /// Shared lock guarding the static counter and the registry across all instances.
+        /// </summary>
+        private static readonly object s_KeysLock = new object();
+        /// <summary>
+        /// Each instance gets its own lock object.
         /// </summary>
         private readonly object m_ThreadLock;
         /// <summary>
@@ -257,9 +260,9 @@ namespace Zenledor.VDEFacade
                 throw new ArgumentNullException("RefTableDataObject: fullNameOfType is Empty");
             }
             m_ThreadLock = new object();
-            int currentKey = _GetCurrentKey(fullNameOfType, m_ThreadLock);
+            int currentKey = _GetCurrentKey(fullNameOfType, s_KeysLock);
             TypeKeys = new List<int>(1) { currentKey };
-            m_ID = _GetID(m_ThreadLock);
+            m_ID = _GetID(s_KeysLock);
             // Default description, for example "RefTableDataObject #5" for the sixth instance
             // created in the process.
             m_Text = "RefTableDataObject #" + m_ID.ToString();
@@ -324,7 +327,7 @@ namespace Zenledor.VDEFacade
             {
                 throw new ArgumentNullException("RefTableDataObject: fullNameOfType is Empty");
             }
-            int key = _GetCurrentKey(fullNameOfType, m_ThreadLock);
+            int key = _GetCurrentKey(fullNameOfType, s_KeysLock);
             if (!TypeKeys.Contains(key))
             {
                 TypeKeys.Add(key);
