@@ -205,13 +205,16 @@ namespace Zenledor.VDEFacade
 		}
 	}
 	/// <summary>
-	/// Wraps errors raised in the facade layer itself. It has no serialization constructor of its
-	/// own.
+	/// Wraps errors raised in the facade layer itself. It adds no fields, so the serialized form is
+	/// the same as VDException's.
 	/// </summary>
 	[Serializable]
 	public class VDEFacadeException : VDException
 	{
 		#region Constructors
+		protected VDEFacadeException(SerializationInfo info, StreamingContext context) : base (info, context) 
+		{
+		}
 		public VDEFacadeException(Exception ex) : base(ex)
 		{
 		}
