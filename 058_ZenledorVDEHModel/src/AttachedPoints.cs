@@ -59,7 +59,11 @@ namespace Zenledor.VDEHModel
 				// Points at or after the removed position shift down by one. With order numbers
 				// 1,2,3 and point 2 deleted, the point at 3 becomes 2 and the list stays gapless.
 				if (item.Value.Properties.OrderNumer >= numOrder)
-					item.Value.Properties.OrderNumer--;
+				{
+					MachinePoint mp = item.Value.Properties;
+					mp.OrderNumer--;
+					item.Value.Properties = mp;
+				}
 			}
 		}
 
@@ -562,6 +566,7 @@ namespace Zenledor.VDEHModel
 		{
 			get
 			{
+				this.LoadData();
 				return m_Controller.GetPointExistingAdditionalData(m_ParentMachineModelNode.ParentMachine.Identifier,
 					m_PointDOBase.Properties.Identifier);
 			}
