@@ -131,10 +131,15 @@ namespace Zenledor.VDEHModel {
     internal override void Reinitialize( Guid parentModelPointODGuid, object dataObject ) {
       m_ParentModelPointODGuid = parentModelPointODGuid;
       BandDO data = dataObject as BandDO;
-      // Assumes an ElementModelDispatcher; with a MachinePointsDispatcher active, emd is null and
-      // this call throws.
-      ElementModelDispatcher emd = m_FStruct.CurrentNodeDispatcher as ElementModelDispatcher;
-      m_BandDO = emd.SetBand( ((ChannelNode)m_ParentChannel).Signal.SignalType, m_ParentModelPointODGuid, data );
+      // The stored band object comes from the current dispatcher, as in the factory.
+      if( m_FStruct.CurrentNodeDispatcher is MachinePointsDispatcher ) {
+        MachinePointsDispatcher mpd = m_FStruct.CurrentNodeDispatcher as MachinePointsDispatcher;
+        m_BandDO = mpd.SetBand( m_ParentModelPointODGuid, data );
+      }
+      else {
+        ElementModelDispatcher emd = m_FStruct.CurrentNodeDispatcher as ElementModelDispatcher;
+        m_BandDO = emd.SetBand( ((ChannelNode)m_ParentChannel).Signal.SignalType, m_ParentModelPointODGuid, data );
+      }
       base.Reinitialize( m_BandDO.DOIdentifier, data.ParamRegion );
       m_DOIdentifier = m_BandDO.DOIdentifier;
     }
