@@ -194,9 +194,9 @@ namespace Zenledor.Astd2DataFiles
             param.m_FAges.m_MaxFloat = stream.ReadFloat();
             //Reg 
             param.PRegion.HighWarningLevel = ConvertWordToFloat( param, stream.ReadUInt16() );
-            param.PRegion.HaveHighWarningLevel = param.PRegion.HighWarningLevel > param.m_IAges.m_MinInt;
+            param.PRegion.HaveHighWarningLevel = param.PRegion.HighWarningLevel > param.m_FAges.m_MinFloat;
             param.PRegion.HighAlarmLevel = ConvertWordToFloat(param, stream.ReadUInt16());
-            param.PRegion.HaveHighAlarmLevel = param.PRegion.HighAlarmLevel > param.m_IAges.m_MinInt;
+            param.PRegion.HaveHighAlarmLevel = param.PRegion.HighAlarmLevel > param.m_FAges.m_MinFloat;
             //Prop:2
             param.PProperties.ParameterValueType = (ValueTypes)(int)stream.ReadUInt32();
             param.m_ValueTypeName = stream.ReadStr();
@@ -204,9 +204,9 @@ namespace Zenledor.Astd2DataFiles
             if (m_headerATMF.Version >= 3)
             {
                 param.PRegion.LowWarningLevel = ConvertWordToFloat(param, stream.ReadUInt16());
-                param.PRegion.HaveLowWarningLevel = param.PRegion.LowWarningLevel > param.m_IAges.m_MinInt;
+                param.PRegion.HaveLowWarningLevel = param.PRegion.LowWarningLevel > param.m_FAges.m_MinFloat;
                 param.PRegion.LowAlarmLevel = ConvertWordToFloat(param, stream.ReadUInt16());
-                param.PRegion.HaveLowAlarmLevel = param.PRegion.LowAlarmLevel > param.m_IAges.m_MinInt;
+                param.PRegion.HaveLowAlarmLevel = param.PRegion.LowAlarmLevel > param.m_FAges.m_MinFloat;
             }
         }
 
