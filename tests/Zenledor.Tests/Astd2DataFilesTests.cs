@@ -23,7 +23,7 @@ namespace Zenledor.Tests
 
 		// One tag description as ReadTagMInfo reads it (format 3): id, name, point number,
 		// direction, unit, integer and float ranges, levels, value type, low levels.
-		static void Tag(BinaryWriter w, ushort id, string name)
+		static void Tag(BinaryWriter w, ushort id, string name, float minFloat = 0f)
 		{
 			w.Write(id);
 			Str(w, name);
@@ -35,7 +35,7 @@ namespace Zenledor.Tests
 			Str(w, "mm/s");
 			w.Write((ushort)0);
 			w.Write((ushort)1000);
-			w.Write(0f);
+			w.Write(minFloat);
 			w.Write(10f);
 			w.Write((ushort)800);	// high warning 8.0
 			w.Write((ushort)0);	// no high alarm
@@ -198,6 +198,59 @@ namespace Zenledor.Tests
 				Assert.Equal(ValidityDataTypes.INVALID, record.GetValueValidity(1));
 				Assert.Equal((byte)3, record.GetValueRegion(1));
 				Assert.Throws<IndexOutOfRangeException>(() => read.GetRecord(2, out record));
+			}
+			finally
+			{
+				read.Close();
+				File.Delete(path);
+			}
+		}
+
+		// A general (0) and a remainder (4) band are read as bands; levels of a float range that
+		// starts below zero are flagged against that range's minimum.
+		[Fact]
+		public void BlackBoxFile_ReadsGeneralAndRemainderBands_AndLevelsOfANegativeRange()
+		{
+			MemoryStream header = new MemoryStream();
+			BinaryWriter h = new BinaryWriter(header);
+			h.Write(0L); h.Write(0L); h.Write(0u); h.Write(0u); h.Write(0u); h.Write((byte)0);
+			for (uint i = 1; i <= 5; i++) { h.Write(i); Str(h, "N" + i); }
+
+			MemoryStream tags = new MemoryStream();
+			BinaryWriter t = new BinaryWriter(tags);
+			t.Write(1u);
+			Tag(t, 21, "P21", -100f);	// -100..10: high warning -12.0, no high alarm
+			t.Write(2u);
+			foreach (var b in new[] { Tuple.Create((ushort)31, 0u, ""), Tuple.Create((ushort)32, 4u, "@31") })
+			{
+				Tag(t, b.Item1, "B" + b.Item1);
+				t.Write(0u); t.Write(0f); t.Write((byte)0); t.Write((ushort)0);
+				Str(t, b.Item3);
+				t.Write(b.Item2); t.Write(10f); t.Write(20f);
+			}
+			t.Write(0u);	// families
+
+			uint tagsOff = 8 + 4 + 4 + 5 * 4 + (uint)header.Length;
+			uint schemaOff = tagsOff + (uint)tags.Length;
+			MemoryStream file = new MemoryStream();
+			BinaryWriter f = new BinaryWriter(file);
+			f.Write(Encoding.ASCII.GetBytes("FTREND\x1A\0"));
+			f.Write(3u); f.Write(1251u);
+			f.Write(tagsOff); f.Write(0u); f.Write(0u); f.Write(schemaOff); f.Write(schemaOff + 4);
+			f.Write(header.ToArray()); f.Write(tags.ToArray()); f.Write(0u);
+
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bb");
+			File.WriteAllBytes(path, file.ToArray());
+			Astd2BBFile read = new Astd2BBFile();
+			try
+			{
+				read.Open(path);
+				IParamASTD2Data param = Array.Find(read.BBMetaData, p => p.ParamTag.TagID == 21);
+				Assert.True(param.PRegion.HaveHighWarningLevel);
+				Assert.False(param.PRegion.HaveHighAlarmLevel);
+				Assert.Equal(20f, ((IBandASTD2Data)Array.Find(read.BBMetaData, p => p.ParamTag.TagID == 31)).BProperties.HighBandRange);
+				IRemainBandASTD2Data remain = (IRemainBandASTD2Data)Array.Find(read.BBMetaData, p => p.ParamTag.TagID == 32);
+				Assert.Equal(31u, Assert.Single(remain.BandTags).TagID);
 			}
 			finally
 			{

@@ -55,6 +55,42 @@ namespace Zenledor.Tests
 			}
 		}
 
+		// Stops a copy that keeps writing once the source has run out.
+		sealed class CappedFileStream : FileStream
+		{
+			public CappedFileStream(string path) : base(path, FileMode.Create) { }
+			public override void Write(byte[] array, int offset, int count)
+			{
+				if (Position + count > 1024) throw new IOException("copy ran past the source");
+				base.Write(array, offset, count);
+			}
+		}
+
+		[Fact]
+		public void CopyBlock_PastTheEnd_CopiesWhatIsThere()
+		{
+			string path = Path.GetTempFileName();
+			string copy = Path.GetTempFileName();
+			try
+			{
+				WriteSigned(path, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+				IASTDCommonFile read = new AstdCommonFile();
+				read.Open(path, ASTD_FILE_OPEN_MODE.omRead);
+				using (FileStream dst = new CappedFileStream(copy))
+					read.CopyBlock(4, 100, dst);
+				read.Close();
+				byte[] copied = File.ReadAllBytes(copy);
+				Assert.Equal(8, copied.Length);	// four data bytes and the checksum
+				Array.Resize(ref copied, 4);
+				Assert.Equal(new byte[] { 5, 6, 7, 8 }, copied);
+			}
+			finally
+			{
+				File.Delete(path);
+				File.Delete(copy);
+			}
+		}
+
 		static void Str(BinaryWriter w, string s)
 		{
 			byte[] b = Encoding.GetEncoding(1251).GetBytes(s);
