@@ -201,5 +201,47 @@ namespace Zenledor.Tests
 				File.Delete(path);
 			}
 		}
+
+		// An envelope keeps its pass bands (low, high) and a remainder band without entries reads
+		// back; the text dump takes the envelope's synchro waves from the envelope itself.
+		[Fact]
+		public void VDInspectionFile_EnvelopeFiltersAndEmptyRemainderReadBack()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".vdi");
+			try
+			{
+				Astd3VDInspectionFile file = new Astd3VDInspectionFile();
+				file.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
+				ASTD3_SYSTEM_ID systemID = file.SystemID;
+				systemID.OrganizationName = systemID.PlantName = systemID.WorkShopName = Astd3DataFilesBase.ConvertCSharpStringToCharArray("Plant");
+				file.SystemID = systemID;
+				IInspVibroPointData point = file.CreateNewInspection(Guid.NewGuid()).CreateNewVibroPoint();
+				IVibroChannelData channel = point.CreateNewVibroChannel(SignalTypes.Envelope);
+				IEnvelope envelope = (IEnvelope)channel.Signal;
+				envelope.Properties.Samples = 2;
+				envelope.Properties.AddFilter(new PassBand { LowFrequency = 500, HighFrequency = 2000 });
+				envelope.Data.AsWord = new ushort[] { 5, 6 };
+				IRemainderBandData remainder = channel.Signal.CreateNewRemainderBand();
+				remainder.Properties.BandType = BandTypes.RemainderBand;
+				remainder.Value = 0.5f;
+				file.Close();
+
+				Astd3VDInspectionFile read = new Astd3VDInspectionFile();
+				read.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
+				IVibroChannelData readChannel = Assert.Single(Assert.Single(Assert.Single(read.Inspections).VibroPoints).VibroChannels);
+				PassBand filter = ((IEnvelope)readChannel.Signal).Properties.GetFilter(0);
+				Assert.Equal(500f, filter.LowFrequency);
+				Assert.Equal(2000f, filter.HighFrequency);
+				Assert.Empty(((IRemainderBandData)Assert.Single(readChannel.Signal.Bands)).Bands);
+				StringWriter dump = new StringWriter();
+				string error;
+				Assert.True(read.DumpTXT(dump, DUMP_MODE.Regular, out error), error);
+				read.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
 	}
 }

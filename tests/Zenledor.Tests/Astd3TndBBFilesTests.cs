@@ -143,5 +143,44 @@ namespace Zenledor.Tests
 				File.Delete(path);
 			}
 		}
+
+		// Float values of a parameter whose integer range is a single value are stored as that
+		// value.
+		[Fact]
+		public void TrendFile_StoresFloatsOfAZeroWidthIntRangeAsItsMinimum()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".tnd");
+			DateTime t0 = new DateTime(2021, 3, 4, 5, 6, 7);
+			try
+			{
+				Astd3TndFile file = new Astd3TndFile();
+				file.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
+				IParamASTD3Data param;
+				ITndValues values;
+				file.CreateTrend(BandTypes.BT_PARAM, out param, out values);
+				param.ParamTag.TagID = 7;
+				param.TrendType = Zenledor.AstdFilesCommon.TrendTypes.DISCRETE;
+				param.IAges.MinInt = 5;
+				param.IAges.MaxInt = 5;
+				param.CreateFAges().MaxFloat = 10;
+				values.CreateFloatValues(2);
+				values.SetValueTime(0, t0);
+				values.SetFloatValue(0, 3f);
+				values.SetValueTime(1, t0.AddSeconds(1));
+				values.SetFloatValue(1, 0f);
+				file.Close();
+
+				Astd3TndFile read = new Astd3TndFile();
+				read.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
+				ITndValues trend;
+				read.GetTrendDataByTag(7, out trend);
+				Assert.Equal(new ushort[] { 5, 5 }, ((ITndValuesEx)trend).WordValues);
+				read.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
 	}
 }

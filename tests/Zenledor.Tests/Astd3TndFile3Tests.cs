@@ -163,5 +163,105 @@ namespace Zenledor.Tests
 				File.Delete(path);
 			}
 		}
+
+		// Values set in a type the trend accepts but does not store (floats on UINT16, unsigned
+		// on BOOLEAN, 16-bit on REAL32) are converted on write and read back; the descriptor keeps
+		// its order number.
+		[Fact]
+		public void TrendFile3_ConvertsValuesSetInAnotherType()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".t3");
+			DateTime t0 = new DateTime(2022, 1, 2, 3, 4, 5);
+			try
+			{
+				Astd3TndFile3 file = new Astd3TndFile3(Astd3DataFileTypes.T3DataFile);
+				file.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
+				IParamTag3 tag;
+				ITrendDescriptor3 descriptor;
+				ITrendData3 data;
+				file.CreateTrend(3, BandTypes.TrendType, TrendTypes.TrendTypeParameter, DataTypes.UINT16, out tag, out descriptor, out data);
+				tag.Tag64.TagID = TagConverter.MakeRegimeParameterIntTag(5, ParameterTagIDs.tidParameterValue);
+				tag.BeginTime = t0;
+				descriptor.CreateIntBoundaries();
+				descriptor.IntBoundaries.MaxInt = 1000;
+				descriptor.CreateFloatBoundaries();
+				descriptor.FloatBoundaries.MinFloat = 0;
+				descriptor.FloatBoundaries.MaxFloat = 10;
+				data.SetValues(new float[] { 0f, 2.5f, 10f });
+				file.CreateTrend(3, BandTypes.TrendType, TrendTypes.TrendTypeParameter, DataTypes.BOOLEAN, out tag, out descriptor, out data);
+				tag.Tag64.TagID = TagConverter.MakeRegimeParameterIntTag(6, ParameterTagIDs.tidParameterValue);
+				tag.BeginTime = t0;
+				data.SetValues(new uint[] { 1, 0, 1 });
+				file.CreateTrend(3, BandTypes.TrendType, TrendTypes.TrendTypeParameter, DataTypes.REAL32, out tag, out descriptor, out data);
+				tag.Tag64.TagID = TagConverter.MakeRegimeParameterIntTag(7, ParameterTagIDs.tidParameterValue);
+				tag.BeginTime = t0;
+				descriptor.CreateIntBoundaries();
+				descriptor.IntBoundaries.MaxInt = 1000;
+				descriptor.CreateFloatBoundaries();
+				descriptor.FloatBoundaries.MinFloat = 0;
+				descriptor.FloatBoundaries.MaxFloat = 10;
+				data.SetValues(new ushort[] { 0, 500, 1000 });
+				int orderNumber = descriptor.OrderNumber;
+				file.Close();
+
+				Astd3TndFile3 read = new Astd3TndFile3(Astd3DataFileTypes.T3DataFile);
+				read.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
+				Assert.Equal(new ushort[] { 0, 250, 1000 }, read.GetTrendData(0).GetUInt16Values());
+				Assert.Equal(new int[] { 1, 0, 1 }, read.GetTrendData(1).GetInt32Values());
+				Assert.Equal(new float[] { 0f, 5f, 10f }, read.GetTrendData(2).GetFloatValues());
+				Assert.NotEqual(0, orderNumber);
+				Assert.Equal(orderNumber, read.GetTrendDescriptor(2).OrderNumber);
+				read.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		// A value trend whose own time at a row lies before the date range leaves three empty cells,
+		// so the next trend's cells stay under its own header.
+		[Fact]
+		public void CsvDump_KeepsColumnsWhenATrendTimeIsOutOfRange()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".t3");
+			DateTime t0 = new DateTime(2022, 1, 2, 3, 4, 5, DateTimeKind.Local);
+			try
+			{
+				Astd3TndFile3 file = new Astd3TndFile3(Astd3DataFileTypes.T3DataFile);
+				file.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
+				IParamTag3 tag;
+				ITrendDescriptor3 descriptor;
+				ITrendData3 data;
+				long timeTag = TagConverter.MakeRegimeParameterIntTag(5, ParameterTagIDs.tidParameterTime);
+				file.CreateTrend(2, BandTypes.TrendType, TrendTypes.TrendTypeParameter, DataTypes.REAL32, out tag, out descriptor, out data);
+				tag.Tag64.TagID = TagConverter.MakeRegimeParameterIntTag(5, ParameterTagIDs.tidParameterValue);
+				tag.TimeTag.TagID = timeTag;
+				tag.BeginTime = t0;
+				descriptor.PProperties.Name = "Speed";
+				data.SetValues(new float[] { 1.5f, 2.5f });
+				file.CreateTrend(2, BandTypes.TrendType, TrendTypes.TrendTypeParameter, DataTypes.REAL32, out tag, out descriptor, out data);
+				tag.Tag64.TagID = TagConverter.MakeRegimeParameterIntTag(6, ParameterTagIDs.tidParameterValue);
+				tag.BeginTime = t0;
+				descriptor.PProperties.Name = "Load";
+				data.SetValues(new float[] { 7.5f, 8.5f });
+				file.CreateTrend(2, BandTypes.TrendType, TrendTypes.TrendTypeParameter, DataTypes.UINT64, out tag, out descriptor, out data);
+				tag.Tag64.TagID = timeTag;
+				tag.BeginTime = t0;
+				data.SetValues(new long[] { t0.AddDays(-10).ToFileTime(), t0.AddSeconds(1).ToFileTime() });
+				file.Close();
+
+				StringWriter dump = new StringWriter();
+				new Trend3Dumper().DumpFile(path, dump, DumpType.DumpTypeCSVDump, null, t0.AddDays(-1), DateTime.MaxValue);
+				string[] lines = dump.ToString().TrimEnd().Split('\n');
+				Assert.Contains("Speed;;;Load;;;", dump.ToString());
+				Assert.StartsWith(";;;", lines[lines.Length - 2]);
+				Assert.EndsWith(";" + 7.5f + ";5;", lines[lines.Length - 2].TrimEnd('\r'));
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
 	}
 }
