@@ -62,13 +62,20 @@ namespace Zenledor.VDECommon
 			if (pstm == null)
 				throw new ArgumentNullException();
 
-			// A buffer of cb bytes is allocated in one piece, so cb must fit in an int.
-			byte[] buff = new byte[cb];
+			// The buffer is sized by cb, limited to what remains in the stream; cb is unsigned.
+			long count = Math.Max(0, m_Stream.Length - m_Stream.Position);
+			if ((ulong)cb < (ulong)count)
+				count = cb;
+			byte[] buff = new byte[count];
 
-			int nbytes = m_Stream.Read(buff, 0, (int)cb);
+			int nbytes = m_Stream.Read(buff, 0, buff.Length);
 
 			if (pcbRead != IntPtr.Zero)
 				Marshal.WriteInt64(pcbRead, nbytes);
+
+			// Write reports a 32-bit count, so the 64-bit one is cleared first.
+			if (pcbWritten != IntPtr.Zero)
+				Marshal.WriteInt64(pcbWritten, 0);
 
 			// Only the bytes actually read are passed on, which may be fewer than cb near the end.
 			pstm.Write(buff, nbytes, pcbWritten);
@@ -93,7 +100,7 @@ namespace Zenledor.VDECommon
 			int nbytes = m_Stream.Read(pv, 0, cb);
 
 			if (pcbRead != IntPtr.Zero)
-				Marshal.WriteInt64(pcbRead, nbytes);
+				Marshal.WriteInt32(pcbRead, nbytes);
 		}
 
 		/// <summary>
@@ -155,17 +162,11 @@ namespace Zenledor.VDECommon
 		/// <param name="pcbWritten">Количество байт, которые фактически записаны в поток</param>
 		void IStream.Write(byte[] pv, int cb, System.IntPtr pcbWritten)
 		{
-			// Writes are capped at the room left before the current end, so this wrapper never
-			// grows the stream; at the end zero bytes are written.
-			long count = m_Stream.Length - m_Stream.Position;
-
-			if (count < cb)
-				cb = (int)count;
-
+			// The whole block is written, growing the stream when needed.
 			m_Stream.Write(pv, 0, cb);
 
 			if (pcbWritten != IntPtr.Zero)
-				Marshal.WriteInt64(pcbWritten, cb);
+				Marshal.WriteInt32(pcbWritten, cb);
 		}
 
 		/// <summary>
