@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Xunit;
+using ComIStream = System.Runtime.InteropServices.ComTypes.IStream;
 using ASTD_TrendsView;
 using VO_DomainObjects;
 using Zenledor.DeviceTrendView;
@@ -317,6 +318,73 @@ namespace Zenledor.Tests
 			Assert.Equal(new float[] { 7, 5, 3 }, new float[] { records.get_Ampl(0), records.get_Ampl(1), records.get_Ampl(2) });
 			Assert.Equal(new float[] { 70, 50, 30 }, new float[] { records.get_Phase(0), records.get_Phase(1), records.get_Phase(2) });
 			Assert.Equal(T0.AddMinutes(2), model.DynamicTrackActiveTimeRange.Key);
+			Assert.Equal(T0.AddMinutes(6), model.DynamicTrackActiveTimeRange.Value);
+		}
+
+		[Fact]
+		public void WithoutRunDownSearchEverySpeedStepKeepsItsOwnPoint()
+		{
+			const int count = 10001;                 // one sample for every step of the 10000 bins, and the top one
+			float[] values = new float[count];
+			for (int i = 0; i < count; i++)
+				values[i] = i;
+			DtvoDataModel model = new DtvoDataModel();
+			DtvoParameterDependenceFromTimeView timeView;
+			DtvoDataController controller = NewController(model, out timeView);
+			IDtvo_Data data = model;
+			data.FamilyData = RunFamily(values, values, values, UnitHz);
+			data.Commit();
+			ScrollTimeView(timeView, T0, T0.AddMinutes(count - 1));
+
+			ChooseParameter(controller, "DynamicTrackView_ParameterChanged", AmplId);
+			typeof(DtvoDataController)
+				.GetMethod("ParameterDependenceFromFreqView_Changed", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(controller, new object[] { null, new Zenledor.ApfTrendView.Tools.ValueChangedEventArgs<KeyValuePair<uint, uint>>(new KeyValuePair<uint, uint>(PhaseId, FreqId)) });
+
+			Assert.Equal(count, ((CoAstdDict_TrackRecordsClass)model.DynamicTrack.Records).Count);
+			Assert.Equal(count, ((Data1_2_ArrayClass)model.ParameterDependenceFromParameter.get_TrendByID(PhaseId).Data).OLE_GetCount());
+		}
+
+		[Fact]
+		public void DependenceOnAParameterThatIsNotInTheFamilyShowsNothing()
+		{
+			DtvoDataModel model = new DtvoDataModel();
+			DtvoParameterDependenceFromTimeView timeView;
+			DtvoDataController controller = NewController(model, out timeView);
+			IDtvo_Data data = model;
+			data.FamilyData = DefaultFamily();
+			data.Commit();
+			ScrollTimeView(timeView, T0, T0.AddMinutes(6));
+
+			typeof(DtvoDataController)
+				.GetMethod("ParameterDependenceFromFreqView_Changed", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(controller, new object[] { null, new Zenledor.ApfTrendView.Tools.ValueChangedEventArgs<KeyValuePair<uint, uint>>(new KeyValuePair<uint, uint>(99, FreqId)) });
+
+			Assert.Null(model.ParameterDependenceFromParameter);
+		}
+
+		[Fact]
+		public void StreamWrapperCopiesTheWholeStreamAndReportsAReadInFourBytes()
+		{
+			ComIStream source = new StreamWrapper(new MemoryStream(new byte[] { 1, 2, 3 }));
+			StreamWrapper target = new StreamWrapper(new MemoryStream());
+
+			source.CopyTo(target, -1, IntPtr.Zero, IntPtr.Zero);  // the largest unsigned count: copy everything
+
+			Assert.Equal(new byte[] { 1, 2, 3 }, ((MemoryStream)target.Stream).ToArray());
+			IntPtr count = Marshal.AllocHGlobal(8);
+			try
+			{
+				Marshal.WriteInt64(count, -1);
+				source.Seek(0, 0, IntPtr.Zero);
+				source.Read(new byte[3], 3, count);
+				Assert.Equal(3, Marshal.ReadInt32(count));
+				Assert.Equal(-1, Marshal.ReadInt32(count, 4));   // the caller's next four bytes are left alone
+			}
+			finally
+			{
+				Marshal.FreeHGlobal(count);
+			}
 		}
 
 		[Fact]
