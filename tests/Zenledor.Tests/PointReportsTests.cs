@@ -105,6 +105,22 @@ namespace Zenledor.Tests
 		}
 
 		[Fact]
+		public void AReportGridShrunkToFewerRowsKeepsExactlyThoseRows()
+		{
+			using (PRDataGridView grid = new PRDataGridView())
+			{
+				grid.AddTextColumn(50);
+				grid.RowCount = 10;
+				grid.RowCount = 4;
+				Assert.Equal(4, grid.RowCount);
+				Assert.Equal(4, grid.Rows.Count);
+				grid.RowCount = 6;
+				Assert.Equal(6, grid.Rows.Count);
+				Assert.Equal(5, grid.Rows[5].Index);
+			}
+		}
+
+		[Fact]
 		public void TheParameterReportShowsEachParametersLimitsByRegionKind()
 		{
 			ParamRegionProperties limits = new ParamRegionProperties();

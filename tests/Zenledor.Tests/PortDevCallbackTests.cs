@@ -92,6 +92,29 @@ namespace Zenledor.Tests
 		}
 
 		[Fact]
+		public void ManualRouteDataDialogShowsRpmAndStoresItBackUnchangedOnOk()
+		{
+			// A rotation speed of 25 (unit 202, rpm) is shown as 1500; OK without edits.
+			Zenledor.VDEConnectivity.HMData data = new Zenledor.VDEConnectivity.HMData();
+			Zenledor.VDEConnectivity.IHMDataDO speed = data.DataGroupDO[0].MachineData[0].Data[0];
+			speed.ParameterName = "Speed";
+			speed.MeasuredUnits = 202;
+			speed.Value = 25f;
+			speed.IsHaveData = true;
+			ContinueOnMissingStrings("Zenledor.VDEaxPDVO");
+
+			using (Form dialog = new Zenledor.VDEaxPDVO.DlgManualRouteDataInput(data, new RefTable(), "Route 1"))
+			{
+				dialog.Show();
+				DataGridView grid = (DataGridView)dialog.Controls.Find("dgwMachineParamsData", true)[0];
+				Assert.Equal("1500", grid.Rows[0].Cells[2].Value);
+				((Button)dialog.Controls.Find("butOK", true)[0]).PerformClick();
+			}
+
+			Assert.Equal(25f, speed.Value);
+		}
+
+		[Fact]
 		public void LoadRoutesDataErrorsOfStd3400ReportsNothing()
 		{
 			PortDevCallback callback = (PortDevCallback)FormatterServices.GetUninitializedObject(typeof(PortDevCallback));

@@ -157,6 +157,12 @@ namespace Zenledor.Tests
 		private class Popup : PopupTreeViewSelector
 		{
 			public void Press(char key) { treView_KeyPress(treView, new KeyPressEventArgs(key)); }
+			public bool CloseIsCancelled(CloseReason reason)
+			{
+				FormClosingEventArgs e = new FormClosingEventArgs(reason, false);
+				OnFormClosing(e);
+				return e.Cancel;
+			}
 		}
 
 		[Fact]
@@ -187,6 +193,18 @@ namespace Zenledor.Tests
 
 				selector.AttachToComboBox(null);
 				Assert.Equal(200, combo.DropDownHeight);
+			}
+		}
+
+		[Fact]
+		public void ASelectorHidesOnAUserCloseButLetsTheApplicationExit()
+		{
+			using (Popup popup = new Popup())
+			{
+				popup.Show();
+				Assert.True(popup.CloseIsCancelled(CloseReason.UserClosing));
+				Assert.False(popup.Visible);
+				Assert.False(popup.CloseIsCancelled(CloseReason.ApplicationExitCall));
 			}
 		}
 

@@ -222,6 +222,57 @@ namespace Zenledor.Tests
 			Assert.Equal(new[] { 2, 400, 0, 0, 0 }, ((Astd_SignalViewObjectClass)view).DefaultFourierProps);
 		}
 
+		[Fact]
+		public void SignalCompareWindowShowsEachBearingOfTwoPointsOfOneElementOnce()
+		{
+			SignalCompareWindow window = new SignalCompareWindow();
+			window.InitForm(new Form(), 1, 50);
+			SignalTransferDO first = PointSignal(DirectionTypes.Vertical, 1.5f);
+			first.BearingPropCollection[0].Properties.Name = "6205";
+			window.AddDataToCompare(first);
+			// A second point of the same element, with the same bearing and one of its own.
+			SignalTransferDO second = PointSignal(DirectionTypes.Vertical, 2.5f);
+			second.Point.MachinePoint.Name = "Bearing 2";
+			second.Point.MachinePoint.Number = 12;
+			second.BearingPropCollection[0].Properties.Name = "6205";
+			SignalTransferDO.RollingBearingProp own = new SignalTransferDO.RollingBearingProp();
+			own.Properties.Name = "6310";
+			second.BearingPropCollection.Add(own);
+			window.AddDataToCompare(second);
+
+			AxHost host = (AxHost)window.Controls.Find("axPanel", true)[0].Controls[0];
+			ISvo_Element element = ((IAstd_SignalViewObject)host.GetOcx()).getData().GetAt(0).Elements.GetAt(0);
+			Assert.Equal(2u, element.Points.Count());
+			Assert.Equal(2u, element.FeatureFreqs.Groups.Count());
+			Assert.Equal("6205", element.FeatureFreqs.Groups.GetAt(0).groupName);
+			Assert.Equal("6310", element.FeatureFreqs.Groups.GetAt(1).groupName);
+		}
+
+		[Fact]
+		public void TrendCompareViewTakesTheAlarmAndWarningLevelsOfTheParameter()
+		{
+			TndVOWorker worker = new TndVOWorker();
+			worker.CreateActiveX(new Panel());
+			worker.InitControl(null, null);
+			worker.SetOnError((type, operation, hrCode, message) => { });
+			TndVODataLoader.LoadLocalizationData();
+			TrendTransferDO tdo = Trend("Velocity", UnitTypes.MillimetersPerSecond, new DateTime(2024, 3, 1), 1.5f);
+			ParamRegionProperties limits = tdo.TrendHeader.ParameterInfo.ParamRegions;
+			limits.HaveHighWarningLevel = true;
+			limits.HighWarningLevel = 4.5f;
+			limits.HaveHighAlarmLevel = true;
+			limits.HighAlarmLevel = 7.1f;
+
+			Assert.True(new TndVODataLoader().LoadTrendToTrendsView(tdo, worker.ViewObject));
+
+			object family;
+			((ITrendsFamily)worker.ActiveX.GetOcx()).getFamily(out family);
+			tTagHeader header = ((FamilyData)family).get_TrendByIndex(0).Header.Data;
+			Assert.Equal(0x3, header.fields);
+			Assert.Equal(4.5f, header.fWarningLevelHigh);
+			Assert.Equal(7.1f, header.fAlarmLevelHigh);
+		}
+
 		// Creates forms: needs a display (xvfb-run under CI).
 		[Fact]
 		public void OrbitCompareViewShowsTheOrbitWithItsHorizontalChannelFirst()
