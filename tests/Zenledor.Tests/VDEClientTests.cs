@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -7,7 +8,9 @@ using System.Xml;
 using System.Xml.Serialization;
 using Xunit;
 using Zenledor.AstdGUITools;
+using Zenledor.DomainObjects;
 using Zenledor.VDE;
+using Zenledor.VDEFacade;
 
 namespace Zenledor.Tests
 {
@@ -164,6 +167,53 @@ namespace Zenledor.Tests
 				Assert.False(butOk.Enabled);
 				txtName.Text = "Pump 2";
 				Assert.True(butOk.Enabled);
+			}
+		}
+	}
+
+	public class DPElementPointControlParamsTests
+	{
+		private static ParamRegionDO Region(Guid id, float highAlarm)
+		{
+			ParamRegionDO region = new ParamRegionDO();
+			region.Properties.Identifier = id;
+			region.Properties.HighAlarmLevel = highAlarm;
+			return region;
+		}
+
+		[Fact]
+		public void SavingNewRegionsKeepsTheStoredOnesAndAddsEachNewOneOnce()
+		{
+			MethodInfo processRegions = typeof(DPElementPointControlParams).GetMethod("ProcessRegions", BindingFlags.NonPublic | BindingFlags.Static);
+			ParamRegionDO kept = Region(Guid.NewGuid(), 5f);
+			ParamRegionDO removed = Region(Guid.NewGuid(), 7f);
+			List<ParamRegionDO> stored = new List<ParamRegionDO> { kept, removed };
+			List<ParamRegionDO> editor = new List<ParamRegionDO>
+			{
+				Region(kept.Properties.Identifier, 6f), Region(Guid.Empty, 8f), Region(Guid.Empty, 9f)
+			};
+
+			// The second pass is the save repeated after the user refused the first one.
+			processRegions.Invoke(null, new object[] { stored, editor });
+			processRegions.Invoke(null, new object[] { stored, editor });
+
+			Assert.Equal(4, stored.Count);
+			Assert.Same(kept, stored[0]);
+			Assert.False(kept.IsToDelete);
+			Assert.Equal(6f, kept.Properties.HighAlarmLevel);
+			Assert.True(removed.IsToDelete);
+			Assert.Equal(new[] { 8f, 9f }, new[] { stored[2].Properties.HighAlarmLevel, stored[3].Properties.HighAlarmLevel });
+		}
+	}
+
+	public class DPReferenceTablesTests
+	{
+		[Fact]
+		public void DeleteOnAnEmptyTableDoesNothing()
+		{
+			using (DPReferenceTables page = new DPReferenceTables())
+			{
+				typeof(DPReferenceTables).GetMethod("DeleteRecomendation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
 			}
 		}
 	}
