@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -10,6 +11,7 @@ using Xunit;
 using Zenledor.AstdGUITools;
 using Zenledor.DomainObjects;
 using Zenledor.VDE;
+using Zenledor.VDE.ModeConfig;
 using Zenledor.VDEFacade;
 
 namespace Zenledor.Tests
@@ -167,6 +169,83 @@ namespace Zenledor.Tests
 				Assert.False(butOk.Enabled);
 				txtName.Text = "Pump 2";
 				Assert.True(butOk.Enabled);
+			}
+		}
+	}
+
+	public class DlgSameTransdusersTests
+	{
+		private static TransducerModel Model(string name)
+		{
+			TransducerModel model = new TransducerModel();
+			model.Identifier = Guid.NewGuid();
+			model.Name = name;
+			model.SensorUnitType = UnitTypes.mm_s;
+			model.SensitivityUnitType = UnitTypes.mm_s;
+			model.SensitivityDef = 1f;
+			return model;
+		}
+
+		private static RefTable Units()
+		{
+			RefTable table = new RefTable();
+			RefTableNotation notation = new RefTableNotation();
+			notation.NotationID = CalcNotations.New;
+			table.UnitsTables.AddNotation(notation);
+			RefTableUnitGroup velocity = new RefTableUnitGroup();
+			velocity.GroupId = UnitGroups.ugVelocitySensor;
+			table.UnitsTables.AddUnitGroup(velocity);
+			RefTableUnit unit = new RefTableUnit();
+			unit.UnitID = UnitTypes.mm_s;
+			unit.UnitNameAbbrev = "mm/s";
+			table.UnitsTables.AddUnitToGroup(CalcNotations.New, UnitGroups.ugVelocitySensor, unit);
+			return table;
+		}
+
+		[Fact]
+		public void OkKeepsTheStoredSecondSensorWhenTheFirstChannelHasNone()
+		{
+			TransducerModel first = Model("A"), second = Model("B");
+			Transducer stored = new Transducer();
+			stored.Model = second;
+			stored.Sensitivity = 7.5f;
+			stored.SerialNumber = "S2";
+
+			using (DlgSameTransdusers dlg = new DlgSameTransdusers(new List<Transducer> { null, stored },
+				new List<TransducerModel> { first, second }, Units()))
+			{
+				List<Transducer> result = dlg.GetChangedTransdusers();
+
+				Assert.Null(result[0]);
+				Assert.NotNull(result[1]);
+				Assert.Equal(second.Identifier, result[1].Model.Identifier);
+				Assert.Equal(7.5f, result[1].Sensitivity);
+				Assert.Equal("S2", result[1].SerialNumber);
+			}
+		}
+	}
+
+	public class StructPageConfigPlantsTests
+	{
+		[Fact]
+		public void AMoveDroppedOnEmptySpaceLeavesTheDraggedNodeInPlace()
+		{
+			StructPageConfigPlants page = (StructPageConfigPlants)FormatterServices.GetUninitializedObject(typeof(StructPageConfigPlants));
+			GC.SuppressFinalize(page);
+			using (DBTreeControl tree = new DBTreeControl())
+			{
+				tree.Size = new Size(200, 200);
+				tree.CreateControl();
+				typeof(StructPageConfigPlants).GetField("dbTreeControl", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, tree);
+				TreeNode plant = tree.Nodes.Add(Guid.NewGuid().ToString(), "Plant");
+
+				// Dragged with Shift held and dropped below the last node.
+				Point empty = tree.PointToScreen(new Point(100, 180));
+				DragEventArgs drop = new DragEventArgs(new DataObject(plant), 4, empty.X, empty.Y,
+					DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.Move);
+				typeof(StructPageConfigPlants).GetMethod("dbTreeControlDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { tree, drop });
+
+				Assert.Same(tree, plant.TreeView);
 			}
 		}
 	}
