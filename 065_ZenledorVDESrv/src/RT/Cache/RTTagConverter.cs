@@ -453,10 +453,9 @@ namespace Zenledor.VDESrv.RT.Cache
 					if (absoluteNode != null && absoluteNode.Attributes != null)
 					{
 						int absoluteNumber = Convert.ToInt32(absoluteNode.Attributes["number"].Value);
-						// These use Convert.ToSingle without the separator replacement done for
-						// wave_settings, so they follow the current culture's decimal separator.
-						float absoluteLowFreq = Convert.ToSingle(absoluteNode.Attributes["low_freq"].Value);
-						float absoluteHighFreq = Convert.ToSingle(absoluteNode.Attributes["high_freq"].Value);
+						// A ',' is read as the decimal separator too, as for wave_settings.
+						float absoluteLowFreq = Convert.ToSingle(absoluteNode.Attributes["low_freq"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+						float absoluteHighFreq = Convert.ToSingle(absoluteNode.Attributes["high_freq"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
 						ValueTypes absoluteValueTypes = ValueTypes.SKZ_SCZ;
 						if (absoluteNode.Attributes["value_type"] != null)
 						{
@@ -504,9 +503,9 @@ namespace Zenledor.VDESrv.RT.Cache
 						// ranges_type, the bounds, factor and shaft are required; a missing one
 						// throws and stops parsing of the remaining channels.
 						var supprBandRangesTypes = (BandTypes)Convert.ToInt32(suppNode.Attributes["ranges_type"].Value);
-						float supprBandLow = Convert.ToSingle(suppNode.Attributes["lower_bound"].Value);
-						float supprBandHigh = Convert.ToSingle(suppNode.Attributes["upper_bound"].Value);
-						float supprBandFactor = Convert.ToSingle(suppNode.Attributes["factor"].Value);
+						float supprBandLow = Convert.ToSingle(suppNode.Attributes["lower_bound"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+						float supprBandHigh = Convert.ToSingle(suppNode.Attributes["upper_bound"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
+						float supprBandFactor = Convert.ToSingle(suppNode.Attributes["factor"].Value.Replace(',', '.'), CultureInfo.InvariantCulture);
 						Int32 supprBandShaft = Convert.ToInt32(suppNode.Attributes["shaft"].Value);
 						
 						ValueTypes supprBandValueTypes = ValueTypes.SKZ_SCZ;
