@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 using Zenledor.DomainObjects;
@@ -42,6 +44,69 @@ namespace Zenledor.Tests
 			Assert.Equal(em, copy.m_EMAToEM[ema]);
 			Assert.Single(copy.m_EMToModelPoints[em]);
 			Assert.Equal(modelPoint.DOIdentifier, copy.m_EMToModelPoints[em][0].DOIdentifier);
+		}
+
+		[Fact]
+		public void DeviceModelReadsFractionalWaveFrequenciesWrittenWithEitherSeparatorUnderACommaCulture()
+		{
+			const string config =
+				"<CTD-Device><Cfg DeviceType='0'/><Header SW_version='1.0' device_description='pump'/>" +
+				"<VibroChannels><wave_settings fmin='0,5' fmax='1000.5' samples='1024'/><spectrum_settings lines='400'/>" +
+				"<VibroChannel number='1' unit='102'/></VibroChannels><TachoChannels/></CTD-Device>";
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+			try
+			{
+				RTOnlineDeviceModel_DO model = new DeviceConfigXMLParser(config).LoadDeviceModel();
+
+				WaveDO wave = (WaveDO)model.VibroChannels[0].SignalDO;
+				Assert.Equal(0.5f, wave.Properties.LowFrequency);
+				Assert.Equal(1000.5f, wave.Properties.HighFrequency);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void InspectionReportFilterDropsTheTachoParametersAgainWhenSetToFalse()
+		{
+			InspRep_FilterDO filter = new InspRep_FilterDO();
+			filter.TachoParametersInParametersFilter = true;
+
+			filter.TachoParametersInParametersFilter = false;
+
+			Assert.False(filter.TachoParametersInParametersFilter);
+		}
+
+		[Fact]
+		public void DeviceParamsSnapshotGivesNoTimeBeforeSetTimeAndClonesPastANullRegimeParameter()
+		{
+			ParamsED_DO snapshot = new ParamsED_DO();
+			long fileTime;
+			((IAstdDevParamsED_DO)snapshot).getTime(out fileTime);
+			Assert.Equal(0, fileTime);
+
+			snapshot.RegimeParams.Add(1, null);
+			snapshot.RegimeParams.Add(2, new OnlineDeviceParamDO());
+			ParamsED_DO clone = (ParamsED_DO)snapshot.Clone();
+			Assert.Equal(new ushort[] { 2 }, clone.RegimeParams.Keys);
+		}
+
+		[Fact]
+		public void TrendParametersOfTwoChannelsWithEqualIdsAreNotEqual()
+		{
+			ExtendedDataIdentifierDO first = new ExtendedDataIdentifierDO();
+			first.ChannelNumber = 1;
+			ExtendedDataIdentifierDO second = new ExtendedDataIdentifierDO();
+			second.ChannelNumber = 2;
+			ContinuousTrendParamDO firstParam = new ContinuousTrendParamDO();
+			firstParam.DIdentifier = first;
+			ContinuousTrendParamDO secondParam = new ContinuousTrendParamDO();
+			secondParam.DIdentifier = second;
+
+			Assert.False(firstParam.Equals(secondParam));
 		}
 	}
 }

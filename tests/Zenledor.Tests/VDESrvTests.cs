@@ -1,11 +1,14 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
+using System.Threading;
 using Xunit;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDESrv;
 using Zenledor.VDESrv.FormulasNS;
 using Zenledor.VDESrv.RT;
+using Zenledor.VDESrv.RT.Cache;
 using Zenledor.VDFObjects;
 
 namespace Zenledor.Tests
@@ -118,6 +121,33 @@ namespace Zenledor.Tests
 
 	public class VDESrvConverterTests
 	{
+		[Fact]
+		public void RealTimeTagsReadBandFrequenciesWrittenWithADotUnderACommaCulture()
+		{
+			const string config =
+				"<Device><VibroChannels><VibroChannel number='1'>" +
+				"<Absolute_bands><band number='5' low_freq='2.5' high_freq='1000.5'/></Absolute_bands>" +
+				"<Relative_bands><band number='6' ranges_type='2' lower_bound='0.9' upper_bound='1.1' factor='1.5' shaft='1'/></Relative_bands>" +
+				"</VibroChannel></VibroChannels></Device>";
+			Guid device = Guid.NewGuid();
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+			try
+			{
+				RTTagConverter converter = RTTagConverter.GetInstance(-27);
+				converter.AddDeviceConfig(device, config);
+
+				Assert.Equal(2.5f, converter.GetBandProps(20005, device).LowBandRange);
+				Assert.Equal(1000.5f, converter.GetBandProps(20005, device).HighBandRange);
+				Assert.Equal(0.9f, converter.GetBandProps(20006, device).LowBandRange);
+				Assert.Equal(1.5f, ((RelBandProperties)converter.GetBandProps(20006, device)).Multiplier);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
 		[Fact]
 		public void DeviceModesMapByName()
 		{
