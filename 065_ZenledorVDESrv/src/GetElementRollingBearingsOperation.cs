@@ -149,7 +149,8 @@ namespace Zenledor.VDESrv
                     else
                         newRB.Properties.RollingElementsNumber = -1;
 
-                    newRB.RotationNumber = (int)dataReader["ROTATION_NUMBER"];
+                    if (!(dataReader["ROTATION_NUMBER"] is DBNull))
+                        newRB.RotationNumber = (int)dataReader["ROTATION_NUMBER"];
                     rollingBearings.Add(newRB);
                 }
 
