@@ -91,7 +91,8 @@ namespace Zenledor.VDESrv
                     // where nonzero means true. INVERSE_TRNS_VALUES set means the transducer value
                     // grows as the shaft gets nearer.
                     newSB.Properties.TheNearerShaftTheGreaterTrnsValue = Convert.ToBoolean(dataReader["INVERSE_TRNS_VALUES"]);
-                    newSB.RotationNumber = (int)dataReader["ROTATION_NUMBER"];
+                    if (!(dataReader["ROTATION_NUMBER"] is DBNull))
+                        newSB.RotationNumber = (int)dataReader["ROTATION_NUMBER"];
                     m_Result.Add(pointSettingID, newSB);
                 }
             }
