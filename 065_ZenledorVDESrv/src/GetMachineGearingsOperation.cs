@@ -109,7 +109,8 @@ namespace Zenledor.VDESrv
                     GearingDO newGear = new GearingDO();
                     ((Description)newGear.Properties).Name = (string)dataReader["GEARING_NAME"];
                     newGear.Properties.TeethNumber = (int)dataReader["TEETH_NUMBER"];
-                    newGear.RotationNumber = (int)dataReader["ROTATION_NUMBER"];
+                    if (!(dataReader["ROTATION_NUMBER"] is DBNull))
+                        newGear.RotationNumber = (int)dataReader["ROTATION_NUMBER"];
                     gearings.Add(newGear);
                 }
 
