@@ -171,9 +171,10 @@ namespace Zenledor.VDESrv
                         bearing.Properties.RollingElementsNumber = -1;
                     }
 
-                    // ROTATION_NUMBER comes from a LEFT JOIN and can be DBNull; unlike the
-                    // geometry fields, it is cast without a check, so such a row fails here.
-                    bearing.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    // ROTATION_NUMBER comes from a LEFT JOIN and can be DBNull; the rotation
+                    // number then keeps its default.
+                    if (!(reader["ROTATION_NUMBER"] is DBNull))
+                        bearing.RotationNumber = (int)reader["ROTATION_NUMBER"];
 
                     BearingList.Add(bearing);
                 }
@@ -332,7 +333,8 @@ namespace Zenledor.VDESrv
                         bearing.Properties.RollingElementsNumber = -1;
                     }
 
-                    bearing.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    if (!(reader["ROTATION_NUMBER"] is DBNull))
+                        bearing.RotationNumber = (int)reader["ROTATION_NUMBER"];
 
                     BearingList.Add(bearing);
                 }
