@@ -97,7 +97,8 @@ namespace Zenledor.VDESrv
                     ElementBearing.Properties.TheNearerShaftTheGreaterTrnsValue = Convert.ToBoolean(reader["EL_INVERSE_TRNS_VALUES"]);
                     // The rotation number is taken from the element link and used for both
                     // bearings in the pair.
-                    ElementBearing.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                    if (!(reader["ROTATION_NUMBER"] is DBNull))
+                        ElementBearing.RotationNumber = (int)reader["ROTATION_NUMBER"];
 
                     SlideBearingDO MachineBearing = null;
                     // A DBNull machine gap is treated as "no machine setting", and Key is then
@@ -109,7 +110,8 @@ namespace Zenledor.VDESrv
                         MachineBearing.Properties.TrnsRefValue1 = (float)reader["M_TRANSDUCER_VALUE1"];
                         MachineBearing.Properties.TrnsRefValue2 = (float)reader["M_TRANSDUCER_VALUE2"];
                         MachineBearing.Properties.TheNearerShaftTheGreaterTrnsValue = Convert.ToBoolean(reader["M_INVERSE_TRNS_VALUES"]);
-                        MachineBearing.RotationNumber = (int)reader["ROTATION_NUMBER"];
+                        if (!(reader["ROTATION_NUMBER"] is DBNull))
+                            MachineBearing.RotationNumber = (int)reader["ROTATION_NUMBER"];
                     }
 
                     KeyValuePair<SlideBearingDO, SlideBearingDO> item =
