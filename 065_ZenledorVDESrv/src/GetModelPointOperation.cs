@@ -167,7 +167,8 @@ namespace Zenledor.VDESrv
                         // Read by column name because the index enum has no entry for this column.
                         slideBearing.Properties.TheNearerShaftTheGreaterTrnsValue = Convert.ToBoolean(rdr["INVERSE_TRNS_VALUES"]);
 
-                        slideBearing.RotationNumber = rdr.GetInt32((int)PointModelIndexes.Rotation_Number);
+                        if (!rdr.IsDBNull((int)PointModelIndexes.Rotation_Number))
+                            slideBearing.RotationNumber = rdr.GetInt32((int)PointModelIndexes.Rotation_Number);
 
                         // Clears the change tracking on the freshly loaded bearing, so it reads as
                         // unmodified rather than as an edit.
@@ -309,9 +310,9 @@ namespace Zenledor.VDESrv
                     {
                         rollingBearing.Properties.RollingElementsNumber = -1;
                     }
-                    // RS is left-joined, but the cast assumes ROTATION_NUMBER is present. A null
-                    // here throws InvalidCastException.
-                    rollingBearing.RotationNumber = (int)rdr["ROTATION_NUMBER"];
+                    // RS is left-joined, so a null ROTATION_NUMBER leaves the default.
+                    if (!(rdr["ROTATION_NUMBER"] is DBNull))
+                        rollingBearing.RotationNumber = (int)rdr["ROTATION_NUMBER"];
 
                     // The list is created lazily, so a point with no rolling bearings keeps a null
                     // list, not an empty one.
@@ -380,9 +381,9 @@ namespace Zenledor.VDESrv
 
                     gearing.Properties.Name = (string)rdr["GEARING_NAME"];
                     gearing.Properties.TeethNumber = (int)rdr["TEETH_NUMBER"];
-                    // RS is left-joined, so a null ROTATION_NUMBER throws InvalidCastException on
-                    // the cast.
-                    gearing.RotationNumber = (int)rdr["ROTATION_NUMBER"];
+                    // RS is left-joined, so a null ROTATION_NUMBER leaves the default.
+                    if (!(rdr["ROTATION_NUMBER"] is DBNull))
+                        gearing.RotationNumber = (int)rdr["ROTATION_NUMBER"];
 
                     if (m_Result[pointID].Gearings == null)
                     {
