@@ -45,6 +45,44 @@ namespace Zenledor.Tests
 		}
 
 		[Fact]
+		public void ListenersOfTheFinalStateSeeTheResultItCarries()
+		{
+			ScriptedOperationSession session = new ScriptedOperationSession { Result = 42 };
+			session.Then(ScriptedOperationSession.Finalised(true));
+			FakeSessionConnectionController connection = new FakeSessionConnectionController(session);
+
+			using (AOCSingleResult<int> operation = new AOCSingleResult<int>(connection))
+			{
+				int seen = 0;
+				operation.StateChanged += delegate(object sender, ServerStateArgs e)
+				{
+					if (e.OperationSt.IsFinalised)
+						seen = operation.OperationResult;
+				};
+				operation.WaitOperation();
+
+				Assert.Equal(42, seen);
+			}
+		}
+
+		[Fact]
+		public void WaitingForAnOperationEndsWhenTheServerDisconnects()
+		{
+			ScriptedOperationSession session = new ScriptedOperationSession();
+			FakeSessionConnectionController connection = new FakeSessionConnectionController(session);
+
+			using (AOCSingleResult<int> operation = new AOCSingleResult<int>(connection))
+			{
+				operation.StateChanged += delegate { };
+				Thread waiter = new Thread(operation.WaitOperation) { IsBackground = true };
+				waiter.Start();
+				connection.Disconnect();
+
+				Assert.True(waiter.Join(5000));
+			}
+		}
+
+		[Fact]
 		public void TestOperationStartsOnTheNewSessionAfterAReconnect()
 		{
 			TestOperationSession first = new TestOperationSession();

@@ -67,6 +67,59 @@ namespace Zenledor.Tests
 			Assert.Equal(points.Points[1].DOIdentifier, copy.Points[1].DOIdentifier);
 			Assert.Equal(points.Points[1].ModelPoint.DOIdentifier, copy.Points[1].ModelPoint.DOIdentifier);
 		}
+
+		[Fact]
+		public void FacadeErrorCrossesTheConnectionWithItsOperation()
+		{
+			VDEFacadeException error = new VDEFacadeException(new InvalidOperationException("bad"));
+			error.OperationName = "op";
+
+			BinaryFormatter formatter = new BinaryFormatter();
+			MemoryStream stream = new MemoryStream();
+			formatter.Serialize(stream, error);
+			stream.Position = 0;
+			VDEFacadeException copy = (VDEFacadeException)formatter.Deserialize(stream);
+
+			Assert.Equal("op", copy.OperationName);
+			Assert.IsType<InvalidOperationException>(copy.InnerException);
+		}
+
+		[Fact]
+		public void ReceivedFilesOfTheSameNameFromDifferentFoldersStayApart()
+		{
+			string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			string first = Path.Combine(Path.Combine(root, "a"), "data.bin");
+			string second = Path.Combine(Path.Combine(root, "b"), "data.bin");
+			string storage = Path.Combine(root, "received");
+			Directory.CreateDirectory(Path.GetDirectoryName(first));
+			Directory.CreateDirectory(Path.GetDirectoryName(second));
+			Directory.CreateDirectory(storage);
+			try
+			{
+				File.WriteAllBytes(first, new byte[] { 1, 2, 3 });
+				File.WriteAllBytes(second, new byte[] { 4, 5 });
+				FileTransferCollection sender = new FileTransferCollection(new System.Collections.Generic.List<string> { first, second });
+				FileTransferCollection receiver = new FileTransferCollection(storage);
+				foreach (FileTransferBlock block in sender.ReadBlock().TransfersBlocks)
+					Assert.True(receiver.WriteBlock(block));
+
+				Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(receiver.FileNamesCorrespondences[first]));
+				Assert.Equal(new byte[] { 4, 5 }, File.ReadAllBytes(receiver.FileNamesCorrespondences[second]));
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
+		public void ModelWithANewElementReportsAChange()
+		{
+			MachineModelDO model = new MachineModelDO();
+			model.ModelElements = new System.Collections.Generic.List<MachineModelElementDO> { new MachineModelElementDO() };
+
+			Assert.True(model.IsGlobalChanged);
+		}
 	}
 
 	public class ConnectionControllerTests
