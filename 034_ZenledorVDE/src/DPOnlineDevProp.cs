@@ -1958,8 +1958,7 @@ namespace Zenledor.VDE
             // already holds it. The cell then reverts to the text saved in CellBeginEdit.
             if (!CheckAvailabilityNumber(pointNumber, chNode.ParentModelPoint.ParentPoint.Identifier))
 			{
-                Int32 prevPointNumber;
-                chNode.ASTD2PointNumber = int.TryParse(m_PrevASTD2PointNumber, out prevPointNumber) ? prevPointNumber : -1;
+                chNode.ASTD2PointNumber = int.TryParse(m_PrevASTD2PointNumber, out pointNumber) ? pointNumber : -1;
                 dgvVibroChannels.Rows[e.RowIndex].Cells[3].Value = m_PrevASTD2PointNumber;
 				return;
 			}
