@@ -206,6 +206,10 @@ namespace Zenledor.VDEHModel {
       }
 
       for( int i = 0; i < guidlist.Count; i++ ) {
+        BandNode removedNode = m_NodesArray[ guidlist[ i ] ];
+        if( m_OrderedList != null && m_OrderedList.ContainsKey( removedNode.ParamProperties.OrderNumer ) && ReferenceEquals( m_OrderedList[ removedNode.ParamProperties.OrderNumer ], removedNode ) ) {
+          m_OrderedList.Remove( removedNode.ParamProperties.OrderNumer );
+        }
         m_NodesArray.Remove( guidlist[ i ] );
         // Removed bands are also taken out of the shared parameter map.
         m_ParametersArray.Remove( guidlist[ i ] );
