@@ -231,8 +231,8 @@ namespace Zenledor.VDEHModel
                             break;
                         case SignalTypes.Wave:
                             cargs.MainChannelType = ChannelTypes.Vibro;
-                            // Unlike the constructor, wave, envelope and orbit flags here are set
-                            // only from newly added channels, not from those already present.
+                            // Wave, envelope and orbit flags are set here for newly added
+                            // channels and below for those already present.
                             m_HasWave = true;
                             if (chdo.Properties.SyncroId != -1)
                                 existDirections.Add(chdo.Properties.Direction);
@@ -252,7 +252,15 @@ namespace Zenledor.VDEHModel
                     m_NodesArray.Add(chdo.Properties.Identifier, cnode);
                 }
                 else
+                {
                     m_NodesArray[chdo.Properties.Identifier].Reinitialize(m_ParentModelPointODGuid, chdo);
+                    if (chdo.SignalType == SignalTypes.Wave)
+                        m_HasWave = true;
+                    else if (chdo.SignalType == SignalTypes.Envelope)
+                        m_HasEnvelope = true;
+                    if ((chdo.SignalType == SignalTypes.Wave || chdo.SignalType == SignalTypes.Envelope) && chdo.Properties.SyncroId != -1)
+                        existDirections.Add(chdo.Properties.Direction);
+                }
             }
 
             if ((existDirections.Contains(DirectionTypes.X) && existDirections.Contains(DirectionTypes.Xphasis)) ||
