@@ -114,7 +114,16 @@ namespace Zenledor.VDEHModel
 
         internal void DeleteElementModelDispatcher(ElementModelDO elDO)
         {
-            m_ElementNodeDispatchers.Remove(elDO.DOIdentifier);
+            lock (m_SyncThis)
+            {
+                NodeDispatcher inMemDisp;
+                if (m_InMemElementModelsList.TryGetValue(elDO.DOIdentifier, out inMemDisp))
+                {
+                    inMemDisp.Unload();
+                    m_InMemElementModelsList.Remove(elDO.DOIdentifier);
+                }
+                m_ElementNodeDispatchers.Remove(elDO.DOIdentifier);
+            }
         }
 
         internal NodeDispatcher GetMachineModelDispatcher(MachineModelDO mmDO)
