@@ -85,9 +85,10 @@ namespace Zenledor.VDEHModel
             if (!m_NodesArray.ContainsKey(emId)) { return; }
 
             // Deleted in the controller before the local maps. The name is read from the node
-            // while it is still present in the node map.
+            // before the controller delete, while it is still present in the node map.
+            string name = m_NodesArray[emId].ElementModelPropertes.Name;
             m_StructureController.DeleteElementModel(emId);
-            m_NamesArray.Remove(m_NodesArray[emId].ElementModelPropertes.Name);
+            m_NamesArray.Remove(name);
             m_NodesArray.Remove(emId);
         }
         public override bool ContainsElementModelName(string Name, Guid Id)
