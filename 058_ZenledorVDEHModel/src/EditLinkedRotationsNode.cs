@@ -63,8 +63,11 @@ namespace Zenledor.VDEHModel
                             pTachoChannel = e1.Value;
                             break;
                         }
-                        rot.ChannelId = pTachoChannel.ChProperties.Identifier;
-                        RotFreqDOs.Add(rot);
+                        if (pTachoChannel != null)
+                        {
+                            rot.ChannelId = pTachoChannel.ChProperties.Identifier;
+                            RotFreqDOs.Add(rot);
+                        }
                     }
                 }
             }            
