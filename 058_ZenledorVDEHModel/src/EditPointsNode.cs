@@ -20,8 +20,8 @@ namespace Zenledor.VDEHModel
 		public override PointNode AddPoint(MachinePoint pointproperties)
 		{
 			PointDO plDO = new PointDO();
-			((Description)pointproperties).Identifier = Guid.Empty;
 			plDO.Properties = (MachinePoint)pointproperties.Clone();
+			((Description)plDO.Properties).Identifier = Guid.Empty;
 			plDO.ModelPoint = new ModelPointDO();
 			// Each new point gets one empty channel of the type matching this list.
 			if (m_MainChannelType == ChannelTypes.Tacho)
