@@ -51,9 +51,9 @@ namespace Zenledor.VDEHModel
 			}
 
 			// The rotation stays in the node maps, only flagged. A second delete of the same id
-			// throws, because Dictionary.Add rejects the duplicate key.
+			// leaves the single queued entry in place.
 			m_ODArray[rotationid].IsToDelete = true;
-			m_ToCommitArray.Add(rotationid, m_ODArray[rotationid]);
+			m_ToCommitArray[rotationid] = m_ODArray[rotationid];
 
 			m_IsChanged = true;
 		}
