@@ -430,10 +430,11 @@ namespace Zenledor.VDEHModel
 				}
 				else
 				{
-					// When a matching formula exists, only the lookup dictionary and regions are
-					// swapped; the signal's own Formulas list keeps the old object.
+					// When a matching formula exists, it is swapped in the signal's own Formulas
+					// list, the lookup dictionary and the regions.
 					MonitoringFormulaDO removedFormula = FindFormula( signalDO.Formulas, formulaDO );
 					m_ODMFormulasArray.Remove( removedFormula.DOIdentifier );
+					signalDO.Formulas[ indOfFormula ] = formulaDO;
 
 					m_ODMFormulasArray.Add( formulaDO.DOIdentifier, formulaDO );
 
@@ -580,9 +581,16 @@ namespace Zenledor.VDEHModel
 
 			if ( !m_ElementModelDO.Properties.IsSameBands )
 			{
-				// Without shared bands the band always goes onto the point's first channel,
-				// whatever signalType says.
-				VibroChannelDO vchannel = m_ODModelPoints[ pointId ].Channels[ 0 ] as VibroChannelDO;
+				// Without shared bands the band goes onto the point's first channel of signalType.
+				VibroChannelDO vchannel = null;
+				foreach ( ChannelDO channelDO in m_ODModelPoints[ pointId ].Channels )
+				{
+					if ( channelDO.SignalType == signalType )
+					{
+						vchannel = channelDO as VibroChannelDO;
+						break;
+					}
+				}
 				if ( vchannel == null )                    
 					throw new ArgumentException( "Object is not vibrochannel.") ;
 
@@ -632,13 +640,13 @@ namespace Zenledor.VDEHModel
 			if ( m_ODPhaseArray.ContainsKey( phase.DOIdentifier ) )
 				return m_ODPhaseArray[ phase.DOIdentifier ];
 
-			// A band keeps its first phase. A later different phase is ignored, and the one
-			// already set is registered under its own identifier; if that identifier is already in
-			// the dictionary, Add throws.
-			if ( m_ODBandsArray[ bandId ].Phase == null )
+			// A new phase replaces the band's current one, which is dropped from the phase
+			// dictionary before the new phase is registered.
+			if ( m_ODBandsArray[ bandId ].Phase != null )
 			{
-				m_ODBandsArray[ bandId ].Phase = phase;
+				m_ODPhaseArray.Remove( m_ODBandsArray[ bandId ].Phase.DOIdentifier );
 			}
+			m_ODBandsArray[ bandId ].Phase = phase;
 			CalcParameterDO parameter = m_ODBandsArray[ bandId ].Phase;
 			m_ODPhaseArray.Add( parameter.DOIdentifier, parameter );
 			return parameter;
@@ -1040,10 +1048,11 @@ namespace Zenledor.VDEHModel
 				}
 				else
 				{
-					// The replacement updates only the dictionary and the regions; the signal's
-					// CalcParameters list keeps the old object.
+					// The replacement updates the signal's CalcParameters list, the dictionary and
+					// the regions.
 					CalcParameterDO removedParameter = FindCalcParameter( signalDO.CalcParameters, parameterValueType );
 					parametersDictionary.Remove( removedParameter.DOIdentifier ); 
+					signalDO.CalcParameters[ indOfParameter ] = parameter;
 
 					parametersDictionary.Add( parameter.DOIdentifier, parameter );
 
