@@ -253,9 +253,18 @@ namespace Zenledor.VDEHModel
             var cParam = CommonNodeDispatcher.FindCalcParameter(controlParameters.CalcParameters, Zenledor.DomainObjects.ValueTypes.CrestFactor);
             if (cParam != null)
             {
-                // The existing crest entry is removed before a node is built for the incoming one,
-                // so only the new one remains.
-                DeleteCalcParameterFromArrays(CommonNodeDispatcher.FindCalcParameter(m_EnvelopeDO.CalcParameters, Zenledor.DomainObjects.ValueTypes.CrestFactor));
+                // A crest entry of another data object is removed before a node is built for the
+                // incoming one, so only the new one remains.
+                DeleteCalcParameterFromArrays(cParam);
+                if (m_Crest != null)
+                {
+                    ScalarParameterNode listed;
+                    if (m_OrderedList.TryGetValue(m_Crest.Properties.OrderNumer, out listed) && ReferenceEquals(listed, m_Crest))
+                    {
+                        m_OrderedList.Remove(m_Crest.Properties.OrderNumer);
+                    }
+                    m_Crest.Dispose();
+                }
                 CreateCrestNode(cParam);
                 if (!m_OrderedList.ContainsKey(m_Crest.Properties.OrderNumer))
                 {
@@ -286,8 +295,8 @@ namespace Zenledor.VDEHModel
         }
 
         /// <summary>
-        /// This overload removes by value type even when the matching entry is the same data
-        /// object.
+        /// The entry of the same value type is removed only when it belongs to a different data
+        /// object; the parameter's own entry is left in place.
         /// </summary>
         private void DeleteCalcParameterFromArrays(CalcParameterDO parameterDO)
         {
@@ -296,7 +305,8 @@ namespace Zenledor.VDEHModel
                 return;
             }
             Int32 index = CommonNodeDispatcher.FindCalcParameterIndex(m_EnvelopeDO.CalcParameters, parameterDO.Properties.ParameterValueType);
-            if (index != -1)
+            if (index != -1
+                && m_EnvelopeDO.CalcParameters[index].DOIdentifier != parameterDO.DOIdentifier)
             {
                 m_EnvelopeDO.CalcParameters.RemoveAt(index);
             }
