@@ -241,7 +241,7 @@ namespace Zenledor.VDEHModel
                      (curLink.ChannelID == Guid.Empty))
                 {
                     curParam = m_ParentMachineModel.MonitoringFormulas[curLink.SParamInfo.ParameterID];
-                    if (curParam != null)
+                    if ((curParam != null) && (!m_ParametersArray.ContainsKey(curParam.LocalGuid)))
                     {
                         m_ParametersArray.Add(curParam.LocalGuid, curParam);
                         m_LinkOrderToGuid.Add(curParam.LocalGuid, curLinkDO.OrderNumber);
@@ -311,7 +311,10 @@ namespace Zenledor.VDEHModel
             }
 
             foreach (ScalarParameterNode item in sortedTmpParameters.Values)
+            {
                 m_OrderedParametersArray.Add(item);
+                m_LinkOrderToGuid[item.LocalGuid] = m_OrderedParametersArray.Count;
+            }
         }
 
         /// <summary>
