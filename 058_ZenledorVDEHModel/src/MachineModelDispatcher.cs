@@ -210,7 +210,7 @@ namespace Zenledor.VDEHModel
                             AddRegionsToArray(regime.RegimeParameter.ParamRegion);
                         }
                         else
-                            return null;
+                            continue;
                     }
                 }
                 return hm[pointId];
