@@ -100,9 +100,11 @@ namespace Zenledor.VDEHModel
                 if(!pointsDictionary.ContainsKey(pointId)) {
                     pointsDictionary.Add(pointId, pointDO);
                     var modelPointGuid = pointDO.ModelPoint.DOIdentifier;
-                    // Dictionary.Add throws if this model point was already registered by another
-                    // call, for example through SetModelPoint or under another channel type.
-                    m_ODModelPoints.Add(modelPointGuid, pointDO.ModelPoint);
+                    // The model point may already be registered by another call, for example
+                    // through SetModelPoint or under another channel type; the stored one is kept.
+                    if(!m_ODModelPoints.ContainsKey(modelPointGuid)) {
+                        m_ODModelPoints.Add(modelPointGuid, pointDO.ModelPoint);
+                    }
                     foreach(var channelDO in pointDO.ModelPoint.Channels)
                     {
                         SetChannel(modelPointGuid, channelDO);
