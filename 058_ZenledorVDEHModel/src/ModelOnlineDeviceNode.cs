@@ -72,8 +72,8 @@ namespace Zenledor.VDEHModel {
 			for (int cnt = 0; cnt < m_SauChannels.Length; cnt++)
 				m_SauChannels[cnt] = null;
 
-			// Vibration channels are resolved only when a parent machine model exists, but the
-			// speed and mode loops below use it without that check.
+			// Channels are resolved only when a parent machine model exists; the speed and mode
+			// loops below check it as well.
 			if (m_ParentMachineModel != null) {
 				// Point ids are gathered without repeats so a single bulk request can fetch info
 				// for every vibration point.
@@ -124,7 +124,7 @@ namespace Zenledor.VDEHModel {
 
 			}
 
-			for (int cnt = 0; cnt < onlDeviceModelDO.Tacho.Count; cnt++) {
+			for (int cnt = 0; m_ParentMachineModel != null && cnt < onlDeviceModelDO.Tacho.Count; cnt++) {
 				ChannelConfigDO cfgDO = (ChannelConfigDO)onlDeviceModelDO.Tacho[cnt];
 				PointNode modelPointNode = m_ParentMachineModel.TachoPoints[cfgDO.PointId];
 				if (modelPointNode != null) {
@@ -137,7 +137,7 @@ namespace Zenledor.VDEHModel {
 				}
 			}
 
-			for (int cnt = 0; cnt < onlDeviceModelDO.Sau.Count; cnt++) {
+			for (int cnt = 0; m_ParentMachineModel != null && cnt < onlDeviceModelDO.Sau.Count; cnt++) {
 				SauChannelConfigDO cfgDO = (SauChannelConfigDO)onlDeviceModelDO.Sau[cnt];
 				PointNode modelPointNode = m_ParentMachineModel.RegimePoints[cfgDO.PointId];
 				if (modelPointNode != null) {
