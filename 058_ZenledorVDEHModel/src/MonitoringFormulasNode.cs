@@ -231,6 +231,10 @@ namespace Zenledor.VDEHModel
                 {
                     if (m_ParametersArray != null)
                         m_ParametersArray.Remove(toRemove[i]);
+                    MonitoringFormulaNode removedNode = m_NodesArray[toRemove[i]];
+                    int removedOrder = removedNode.ParamProperties.OrderNumer;
+                    if (m_OrderedList != null && m_OrderedList.ContainsKey(removedOrder) && object.ReferenceEquals(m_OrderedList[removedOrder], removedNode))
+                        m_OrderedList.Remove(removedOrder);
                     m_NodesArray.Remove(toRemove[i]);
                 }
                 foreach (KeyValuePair<Guid, MonitoringFormulaNode> node in m_NodesArray)
