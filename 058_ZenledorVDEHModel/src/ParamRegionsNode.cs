@@ -100,8 +100,8 @@ namespace Zenledor.VDEHModel
 
         /// <summary>
         /// Syncs the nodes with the new list: existing types are reinitialized, new types are
-        /// created, and types absent from the list are dropped. Duplicate types in the list throw
-        /// on the Add below.
+        /// created, and types absent from the list are dropped. Only the first entry per type in
+        /// the list is used.
         /// </summary>
         internal override void Reinitialize(Guid parentDOIdentifier, object dataObject)
         {
@@ -115,6 +115,10 @@ namespace Zenledor.VDEHModel
             Dictionary<ParamRegionTypes, ParamRegionDO> modified = new Dictionary<ParamRegionTypes, ParamRegionDO>();
             for (int i = 0; i < curParamRegionDO.Count; i++)
             {
+                if (modified.ContainsKey(curParamRegionDO[i].Properties.ParamRegionType))
+                {
+                    continue;
+                }
                 modified.Add(curParamRegionDO[i].Properties.ParamRegionType, curParamRegionDO[i]);
                 
                 if (!m_NodesArray.ContainsKey(curParamRegionDO[i].Properties.ParamRegionType))
@@ -258,8 +262,9 @@ namespace Zenledor.VDEHModel
                 args.ParentPoint = m_ParentPoint;
                 args.ParamRegionDO = newParamRegionDO;
                 args.ParentGuid = m_ParentGuid;
-                // The new node is registered with the dispatcher but not put in m_NodesArray.
+                // The new node is registered with the dispatcher and put in m_NodesArray.
                 ParamRegionNode node = ParamRegionNode.NodeFactory(m_FStruct, args);
+                m_NodesArray.Add(regproperties.ParamRegionType, node);
                 return node;
             }
         }
