@@ -38,7 +38,8 @@ namespace Zenledor.VDEHModel
                                 // PhaseCalcParameterNode; any other node type here throws on the
                                 // null cast.
                                 PhaseCalcParameterNode pcpn = this as PhaseCalcParameterNode;
-                                return m_ParentChannel.ChannelCode + " : " + ResourceLoaderStr.GetString("Phase") + " " + pcpn.ParentBand.BProperties.Name;
+                                if (pcpn.ParentBand != null)
+                                    return m_ParentChannel.ChannelCode + " : " + ResourceLoaderStr.GetString("Phase") + " " + pcpn.ParentBand.BProperties.Name;
                             }
                             return m_ParentChannel.ChannelCode + " : " + this.ParamProperties.Name;
                         }
