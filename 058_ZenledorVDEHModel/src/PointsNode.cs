@@ -100,6 +100,7 @@ namespace Zenledor.VDEHModel
 				pargs.ElementPointSlideBearing = null;
 				pargs.ElementPointRollingBearings = null;
 				pargs.ElementPointGearings = null;
+				pargs.SlideBearingLinkedTachoChannel = null;
 				// Only weak points carry a model point key for the bearing and gearing lookups.
 				PointDOWeak plDOWeak = plDO[i] as PointDOWeak;
 				if (plDOWeak != null)
@@ -113,8 +114,8 @@ namespace Zenledor.VDEHModel
 							// The rotation number of the element's slide bearing selects the
 							// linked tacho channel.
 							LinkedRotationNode rot = args.LinkedRotations[pargs.ElementPointSlideBearing.RotationNumber];
-							// The tacho channel is not reset per point, so a point without a
-							// linked rotation keeps the previous point's value.
+							// The tacho channel is reset per point, so a point without a
+							// linked rotation has no tacho channel.
 							if( rot != null )
 								pargs.SlideBearingLinkedTachoChannel = rot.LinkedChannel;
 						}
