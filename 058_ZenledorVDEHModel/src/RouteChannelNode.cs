@@ -75,13 +75,20 @@ namespace Zenledor.VDEHModel
                 // Setting null clears the stored sync point id to Guid.Empty.
                 if (value != null)
                 {
+                    if (value != m_SynchroPoint)
+                    {
+                        m_SyncroChannel = null;
+                        m_RouteChannel.SyncChannelId = Guid.Empty;
+                    }
                     m_RouteChannel.SyncPointId = value.Identifier;
                     m_SynchroPoint = value;
                 }
                 else
                 {
                     m_SynchroPoint = null;
+                    m_SyncroChannel = null;
                     m_RouteChannel.SyncPointId = Guid.Empty;
+                    m_RouteChannel.SyncChannelId = Guid.Empty;
                 }
             }
         }
