@@ -1315,10 +1315,11 @@ namespace Zenledor.VDEHModel
 				}
 				//just wait till the thread is dead
 				tr.Join();
+				if(m_LastException != null)
+					throw m_LastException;
 
 				// m_DatabaseProps is read only after Join, which is what makes the worker's write
-				// visible here. If the worker threw, this still reads the field left from any
-				// earlier fetch.
+				// visible here. If the worker threw, its error is reported before this point.
 				nfa = new DatabaseNode.NodeFactoryArgs();
 				nfa.DatabaseProperties = m_DatabaseProps.Properties;
 				nfa.AdditionalDBProperties = m_DatabaseProps;
@@ -2314,9 +2315,16 @@ namespace Zenledor.VDEHModel
 				m_ShownEvent.WaitOne();
 			}
 			
-			// There is no try here. If this throws, the marquee form is never finalised and the
-			// exception is unhandled on the worker thread.
-			m_DatabaseProps = m_StructureConfig.GetDBProperties();
+			// A failure is stored for the caller, and the marquee form is finalised in any case.
+			m_LastException = null;
+			try
+			{
+				m_DatabaseProps = m_StructureConfig.GetDBProperties();
+			}
+			catch(Exception ex)
+			{
+				m_LastException = ex;
+			}
 			HideProgressForm();
 			// Leaves the handshake reset after the run. The next operation that needs it resets it
 			// again before starting.
