@@ -229,7 +229,7 @@ namespace Zenledor.VDEHModel
                 Zenledor.DomainObjects.ValueTypes valueType = itemDO.Properties.ParameterValueType;
                 // The stale entry is removed from the WaveDO list before a replacement node is
                 // created, so the data object never holds two entries for one type.
-                DeleteCalcParameterFromArrays(valueType);
+                DeleteCalcParameterFromArrays(itemDO);
                 if (m_UniqueParamDict.ContainsKey(valueType))
                 {
                     m_UniqueParamDict[valueType].Dispose();
