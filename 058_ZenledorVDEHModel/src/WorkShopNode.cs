@@ -257,9 +257,9 @@ namespace Zenledor.VDEHModel
 
 		public void DeleteWSServer()
 		{
-			// Throws if no server node is loaded, because m_WorkShopServer is dereferenced
+			// Throws if the workshop has no server, because the server node is dereferenced
 			// directly.
-			m_FStruct.Controller.DeleteWorkShopServer(m_WorkShopServer.Identifier);
+			m_FStruct.Controller.DeleteWorkShopServer(WorkShopServer.Identifier);
 
 			m_WorkShopServer.Dispose();
 
