@@ -128,6 +128,11 @@ namespace Zenledor.VDEOldDatabaseImport
 
                                 case BandTypes.Multi:
                                 case BandTypes.Harmonic:
+                                    if (m_RotationsInBands.ContainsKey(paramID))
+                                    {
+                                        break;
+                                    }
+
                                     m_Parameters[pointID].Add(new RelBandProperties
                                         {
                                             Identifier = paramID,
@@ -138,8 +143,8 @@ namespace Zenledor.VDEOldDatabaseImport
                                         });
 
                                     // Relative bands need a rotation row. A null ROTATION_NUMBER
-                                    // fails the cast, and a parameter returned twice with
-                                    // different band data makes Add throw on the duplicate key.
+                                    // fails the cast, and a parameter returned on several rows
+                                    // keeps only the band data of its first row.
                                     int rotation = (int)dr["ROTATION_NUMBER"];
                                     m_RotationsInBands.Add(paramID, rotation);
 
