@@ -981,12 +981,13 @@ namespace Zenledor.VDEOldDatabaseImport
 							OldModels.TPARAM_SETTINGSRow oldParamRow = oldParamRows[0]; // Actually theoretical limit is 5 - can be more precise
 							// Old rows with a repeated point number are extra columns of the same
 							// point and are skipped.
-							if (oldPointNumbers.Contains(oldPointRow.POINT_NUMBER))
+							if (!oldPointRow.IsPOINT_NUMBERNull() && oldPointNumbers.Contains(oldPointRow.POINT_NUMBER))
 							{
 								// Already added - MachineModelPointSettings store some spare columns
 								continue;
 							}
-							oldPointNumbers.Add(oldPointRow.POINT_NUMBER);
+							if (!oldPointRow.IsPOINT_NUMBERNull())
+								oldPointNumbers.Add(oldPointRow.POINT_NUMBER);
 							UnitTypes eUnit = (UnitTypes)oldParamRow.UNIT_TYPE_ID;
 							fTachoPoint = ((int)eUnit == 201 || (int)eUnit == 202);
 							MachineModel.TPOINT_SETTINGSRow mmPointSettingRow = dsMachineModels.TPOINT_SETTINGS.NewTPOINT_SETTINGSRow();
