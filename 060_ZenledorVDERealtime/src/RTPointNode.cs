@@ -656,7 +656,7 @@ namespace Zenledor.VDERealtime
                 PointNode.Identifier,
                 this.Channels[1].ChannelNdx);
 
-            if (yRtData == null)
+            if (yRtData == null || yRtData.Times == null)
                 return null;
 
             ShaftCentralLineDO centralLine = new ShaftCentralLineDO();
