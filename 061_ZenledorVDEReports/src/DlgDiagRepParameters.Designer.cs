@@ -101,7 +101,7 @@ namespace Zenledor.VDEReports
             // 
             // dtPickTo
             // 
-            this.dtPickTo.CustomFormat = "dd.MM.yyyy mm:hh";
+            this.dtPickTo.CustomFormat = "dd.MM.yyyy HH:mm";
             this.dtPickTo.Enabled = false;
             this.dtPickTo.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dtPickTo.Location = new System.Drawing.Point(185, 64);
@@ -113,7 +113,7 @@ namespace Zenledor.VDEReports
             // 
             // dtPickFrom
             // 
-            this.dtPickFrom.CustomFormat = "dd.MM.yyyy HH:MM";
+            this.dtPickFrom.CustomFormat = "dd.MM.yyyy HH:mm";
             this.dtPickFrom.Enabled = false;
             this.dtPickFrom.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dtPickFrom.Location = new System.Drawing.Point(35, 64);
