@@ -222,7 +222,7 @@ namespace Zenledor.VDEReports
             // DateTimePicker cannot show dates before its MinDate (1980 here), so an unset or
             // early IncrementDate such as DateTime.MinValue is replaced by today. Assigning an
             // out-of-range value would throw.
-            dtIncrementDate.Value = m_filter.IncrementDate.Year > 1753 ? m_filter.IncrementDate : DateTime.Today;
+            dtIncrementDate.Value = m_filter.IncrementDate >= dtIncrementDate.MinDate ? m_filter.IncrementDate : DateTime.Today;
         }
 
         public bool FilterWasChanged = false;
@@ -424,9 +424,10 @@ namespace Zenledor.VDEReports
         {
                 var cbx = sender as ComboBox;       
                 int value;
-            // If parsing fails, value becomes 0. Validating normally keeps focus here while the
+            // If parsing fails, nothing is added. Validating then keeps focus here while the
             // text is invalid.
-            int.TryParse(cbx.Text, out value);
+            if (!int.TryParse(cbx.Text, out value))
+                return;
             if (!m_TimeValues.Contains(value))
                 {
                     cbx.SuspendLayout();
