@@ -620,40 +620,49 @@ namespace Zenledor.VDEReports
                 if (machinesData.Picture != null && machinesData.Picture.Length > 0)
                 {
 
-                    MemoryStream ms = new MemoryStream(machinesData.Picture);
-                    StringDrawing.Image image = StringDrawing.Image.FromStream(ms);
-                    int w, h;
-
-                    // Pads the scheme picture onto a white canvas with a width-to-height ratio of
-                    // 10.65. The original is drawn at the top-left and is never scaled. For
-                    // example, a 200x100 image gives a 1065x100 canvas, and a 2130x100 image gives
-                    // a 2130x200 canvas.
-                    if (image.Width / (float)image.Height > 10.65f)
+                    using (MemoryStream ms = new MemoryStream(machinesData.Picture))
+                    using (StringDrawing.Image image = StringDrawing.Image.FromStream(ms))
                     {
-                        w = image.Width;
-                        h = (int)(image.Width / 10.65f);
-                    }
-                    else
-                    {
-                        w = (int)(image.Height * 10.65f);
-                        h = image.Height;
-                    }
+                        int w, h;
 
-                    StringDrawing.Size size = new StringDrawing.Size(w, h);
-                    var img = new StringDrawing.Bitmap(size.Width, size.Height);
-                    StringDrawing.Graphics gr = StringDrawing.Graphics.FromImage(img);
-                    // Clears to white so the padded area is not transparent or black in the BMP.
-                    gr.Clear(StringDrawing.Color.White);
-                    gr.DrawImage(image, new StringDrawing.Point(0, 0));
-                    gr.Dispose();
+                        // Pads the scheme picture onto a white canvas with a width-to-height ratio
+                        // of 10.65. The original is drawn at the top-left and is never scaled. For
+                        // example, a 200x100 image gives a 1065x100 canvas, and a 2130x100 image
+                        // gives a 2130x200 canvas.
+                        if (image.Width / (float)image.Height > 10.65f)
+                        {
+                            w = image.Width;
+                            h = (int)(image.Width / 10.65f);
+                        }
+                        else
+                        {
+                            w = (int)(image.Height * 10.65f);
+                            h = image.Height;
+                        }
 
-                    MemoryStream mr = new MemoryStream();
-                    // Always stored as BMP, whatever format the source picture had.
-                    img.Save(mr, ImageFormat.Bmp);
-                    byte[] imgArr = mr.ToArray();
+                        StringDrawing.Size size = new StringDrawing.Size(w, h);
+                        using (var img = new StringDrawing.Bitmap(size.Width, size.Height))
+                        {
+                            using (StringDrawing.Graphics gr = StringDrawing.Graphics.FromImage(img))
+                            {
+                                // Clears to white so the padded area is not transparent or black
+                                // in the BMP.
+                                gr.Clear(StringDrawing.Color.White);
+                                gr.DrawImage(image, new StringDrawing.Point(0, 0));
+                                gr.Dispose();
+                            }
+
+                            using (MemoryStream mr = new MemoryStream())
+                            {
+                                // Always stored as BMP, whatever format the source picture had.
+                                img.Save(mr, ImageFormat.Bmp);
+                                byte[] imgArr = mr.ToArray();
                     
-                    machineRow[m_MachinesTblSchemaIcon] = imgArr;
-                    machineRow[m_MachinesTblIncludeScheme] = true;
+                                machineRow[m_MachinesTblSchemaIcon] = imgArr;
+                                machineRow[m_MachinesTblIncludeScheme] = true;
+                            }
+                        }
+                    }
                 }
                 else
                 {
