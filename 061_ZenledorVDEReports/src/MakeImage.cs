@@ -103,9 +103,9 @@ namespace Zenledor.VDEReports
             right = DateTimeExtensions.Round(end, delta, DateTimeExtensions.Direction.Ceiling).ToFileTime();
             var l = new List<Step>(6);
 
-            // Starts at twice the grid span so the first candidate always wins; "<=" lets a later,
+            // Starts at the largest value so the first candidate always wins; "<=" lets a later,
             // higher division count win on a tie.
-            long oldRange = (right - left) * 2;
+            long oldRange = long.MaxValue;
 
             Step retStep = null;
 
