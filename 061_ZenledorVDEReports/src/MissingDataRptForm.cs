@@ -349,6 +349,18 @@ namespace Zenledor.VDEReports {
         #region Standard methods
         protected override void Dispose(bool disposing) {
             if (disposing) {
+                if (crystalReportViewer != null) {
+                    crystalReportViewer.ReportSource = null;
+                }
+                if (rptMissingDataRpt != null) {
+                    rptMissingDataRpt.Close();
+                    rptMissingDataRpt.Dispose();
+                    rptMissingDataRpt = null;
+                }
+                if (m_DataSource != null) {
+                    m_DataSource.Dispose();
+                    m_DataSource = null;
+                }
                 if (components != null) {
                     components.Dispose();
                 }
