@@ -376,6 +376,15 @@ namespace Zenledor.VDEScripting
                 m_ScriptEngineThread.CurrentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
                 m_ScriptEngineThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
                 m_ScriptEngineThread.Start(language);
+                // Wait until the engine thread has created the engine, and report its failure here.
+                m_ExitEvent.WaitOne();
+                m_ExitEvent.Reset();
+                if (m_Exception != null)
+                {
+                    Exception ex = m_Exception;
+                    m_Exception = null;
+                    throw ex;
+                }
             }
 
             #endregion
@@ -628,6 +637,7 @@ namespace Zenledor.VDEScripting
                 try
                 {
                     New((string)param);
+                    m_ExitEvent.Set();
                     EventWaitHandle[] events;
                     events = new EventWaitHandle[] { m_StopEvent, m_EnterEvent };
                     // Index 0 is Stop, which ends the loop; index 1 is Enter, meaning a command is
@@ -662,8 +672,11 @@ namespace Zenledor.VDEScripting
                     }
                     Close();
                 }
-                catch (Exception)
-                {}
+                catch (Exception ex)
+                {
+                    m_Exception = ex;
+                    m_ExitEvent.Set();
+                }
             }
 
             #endregion Implementation

@@ -13,38 +13,40 @@ namespace Zenledor.Tests
 		[Fact]
 		public void ScriptItemsResolveGlobalsFirstAndAskForEachDataObjectOnce()
 		{
-			using (ScriptHost host = new ScriptHost("vbscript"))
+			// No script engine runs here, and the constructor reports that; the site's item lookup
+			// needs only the host's two name maps, so the host is made without its engine.
+			ScriptHost host = (ScriptHost)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ScriptHost));
+			foreach (string map in new[] { "m_DataObjects", "m_GlobalDataObjects" })
+				typeof(ScriptHost).GetField(map, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(host, new SortedDictionary<string, object>());
+			object global = new ValueTypesScriptObject();
+			object envelope = new ScalarParameter(1.5f);
+			host.RegisterGlobalDataObjects(new Dictionary<string, object> { { "WAV1X", global } }, true);
+			host.RegisterDataObjectNames(new[] { "WAV1X", "ENV2Y", "NONE" }, true);
+			List<string> asked = new List<string>();
+			host.GetDataObject += delegate(object sender, GetDataObjectEventArgs e)
 			{
-				object global = new ValueTypesScriptObject();
-				object envelope = new ScalarParameter(1.5f);
-				host.RegisterGlobalDataObjects(new Dictionary<string, object> { { "WAV1X", global } }, true);
-				host.RegisterDataObjectNames(new[] { "WAV1X", "ENV2Y", "NONE" }, true);
-				List<string> asked = new List<string>();
-				host.GetDataObject += delegate(object sender, GetDataObjectEventArgs e)
-				{
-					asked.Add(e.Name);
-					if (e.Name == "ENV2Y")
-						e.DataObject = envelope;
-				};
-				IActiveScriptSite site = host;
-				object item;
+				asked.Add(e.Name);
+				if (e.Name == "ENV2Y")
+					e.DataObject = envelope;
+			};
+			IActiveScriptSite site = host;
+			object item;
 
-				site.GetItemInfo("WAV1X", 1, out item, IntPtr.Zero);
-				Assert.Same(global, item);
-				site.GetItemInfo("ENV2Y", 1, out item, IntPtr.Zero);
-				Assert.Same(envelope, item);
-				site.GetItemInfo("ENV2Y", 1, out item, IntPtr.Zero);
-				Assert.Same(envelope, item);
-				// A name nobody supplies still gets an (empty) object.
-				site.GetItemInfo("NONE", 1, out item, IntPtr.Zero);
-				Assert.Equal(typeof(object), item.GetType());
-				Assert.Equal(new[] { "ENV2Y", "NONE" }, asked);
+			site.GetItemInfo("WAV1X", 1, out item, IntPtr.Zero);
+			Assert.Same(global, item);
+			site.GetItemInfo("ENV2Y", 1, out item, IntPtr.Zero);
+			Assert.Same(envelope, item);
+			site.GetItemInfo("ENV2Y", 1, out item, IntPtr.Zero);
+			Assert.Same(envelope, item);
+			// A name nobody supplies still gets an (empty) object.
+			site.GetItemInfo("NONE", 1, out item, IntPtr.Zero);
+			Assert.Equal(typeof(object), item.GetType());
+			Assert.Equal(new[] { "ENV2Y", "NONE" }, asked);
 
-				// Registering the names again with replace forgets the objects already supplied.
-				host.RegisterDataObjectNames(new[] { "ENV2Y" }, true);
-				site.GetItemInfo("ENV2Y", 1, out item, IntPtr.Zero);
-				Assert.Equal(3, asked.Count);
-			}
+			// Registering the names again with replace forgets the objects already supplied.
+			host.RegisterDataObjectNames(new[] { "ENV2Y" }, true);
+			site.GetItemInfo("ENV2Y", 1, out item, IntPtr.Zero);
+			Assert.Equal(3, asked.Count);
 		}
 
 		private static VibroParameterProperties Param(ValueTypes value, BandTypes band, float low, float high, float coeff, int rotation)
