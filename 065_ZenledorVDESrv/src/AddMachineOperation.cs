@@ -9,7 +9,7 @@ namespace Zenledor.VDESrv
 {
 	/// <summary>
 	/// Creates a machine in a workshop from a machine model, then copies the model's elements and
-	/// online device models into it. The three steps run without a transaction.
+	/// online device models into it. The three steps run in one transaction.
 	/// </summary>
 	internal sealed class AddMachineOperation : BaseOperation
 	{
@@ -17,6 +17,7 @@ namespace Zenledor.VDESrv
         private readonly Guid m_MachineModelId;
         private readonly Guid m_ShopId;
         private readonly MachineDO m_Machine;
+        private SqlTransaction m_Transaction;
 
         #endregion members
 
@@ -49,6 +50,8 @@ namespace Zenledor.VDESrv
                 {
                     // создадим новую машину
                     cmd.Connection = m_SQLConnection;
+                    m_Transaction = m_SQLConnection.BeginTransaction();
+                    cmd.Transaction = m_Transaction;
                     // The next short id is the table maximum plus one, or 1 for an empty table;
                     // two machines added at the same time can read the same maximum.
                     cmd.CommandText = @"
@@ -81,14 +84,26 @@ namespace Zenledor.VDESrv
 
                     // создадим все линии в ней на основании их моделей
                     CreateOnlineDevicesInMachine(m_MachineModelId, m_Machine.Properties.Identifier);
+
+                    m_Transaction.Commit();
                 }
                 catch (Exception ex)
                 {
                     VDException.Report(ex, m_CurrentHandler.CurrentClientHandler.ClientName, m_ContextObject.DBName);
-                    // Cleared so GetResult returns false; rows written by earlier steps are not
-                    // removed here.
+                    if (m_Transaction != null && m_Transaction.Connection != null)
+                        m_Transaction.Rollback();
+                    // Cleared so GetResult returns false; rows written by earlier steps are
+                    // rolled back.
                     m_Machine.Properties.Identifier = Guid.Empty;
                     throw;
+                }
+                finally
+                {
+                    if (m_Transaction != null)
+                    {
+                        m_Transaction.Dispose();
+                        m_Transaction = null;
+                    }
                 }
             }
         }
@@ -113,6 +128,7 @@ namespace Zenledor.VDESrv
             {
                 // сгенерим все элементы
                 cmd.CommandTimeout = 0;
+                cmd.Transaction = m_Transaction;
                 cmd.CommandText = @"  
                         INSERT INTO TELEMENTS
                             (ELEMENT_ID, ELEMENT_MODEL_IN_MM_SETTING_ID, MACHINE_ID, SERIAL_NUMBER, COMMENT )
@@ -137,6 +153,7 @@ namespace Zenledor.VDESrv
                 // сгенерим все линии связи на основании их моделей
                 // для приборов цеховой создадутся устройства с логическими номерами как агрегаты
                 cmd.Connection = m_SQLConnection;
+                cmd.Transaction = m_Transaction;
                 cmd.CommandTimeout = 0;
                 // Devices get port 1, speed 115200 and empty serial number and address as
                 // defaults.
