@@ -250,7 +250,7 @@ namespace Zenledor.VDESrv
                 // sys.master_files reports size in 8 KB pages, and FILE_ID 1 is the primary data
                 // file. For example, 1280 pages gives 8192 * 1280 = 10485760 bytes. The value is
                 // only written into backup.xml.
-                m_DBSize = 8192 * Convert.ToUInt32(cmd.ExecuteScalar());
+                m_DBSize = Convert.ToUInt32(cmd.ExecuteScalar());
             }
             finally
             {
@@ -681,7 +681,7 @@ namespace Zenledor.VDESrv
                     xmlDoc.DocumentElement.AppendChild(node);
 
                     XmlAttribute dbSize = xmlDoc.CreateAttribute("Size");
-                    dbSize.Value = m_DBSize.ToString();
+                    dbSize.Value = (8192UL * m_DBSize).ToString();
                     node.Attributes.Append(dbSize);
 
                     XmlAttribute notation = xmlDoc.CreateAttribute("Notation");
