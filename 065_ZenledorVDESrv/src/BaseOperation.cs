@@ -65,7 +65,7 @@ namespace Zenledor.VDESrv
 		/// <summary>
 		/// Event name.
 		/// </summary>	
-		protected System.Threading.EventWaitHandle m_EventOperationBusy = new System.Threading.EventWaitHandle(false, System.Threading.EventResetMode.ManualReset);		
+		protected System.Threading.EventWaitHandle m_EventOperationBusy = new System.Threading.EventWaitHandle(true, System.Threading.EventResetMode.ManualReset);		
 		/// <summary>
 		/// Лок.
 		/// </summary>
@@ -284,6 +284,7 @@ namespace Zenledor.VDESrv
 				if ((m_CurrentHandler == null)||(m_Dispatcher == null))
 				{
 					// A null return means nothing was queued and no completion event will follow.
+					m_EventOperationBusy.Set();
 					return null;
 				}
 				// Привяжем с события, которое отвечает за то проиошел таймайд или нет.
@@ -547,6 +548,7 @@ namespace Zenledor.VDESrv
 
 			// Обнулим диспетчер.
 			m_Dispatcher.ReleaseOperation(m_CurrentHandler);
+			m_Dispatcher.TimeoutExpired -= new TimeoutExpiredEventHandler(TimeoutExpired);
 
 			// посылаем сообщение об окончании операции
 			asyncOp.PostOperationCompleted(onCompletedDelegate, e);
@@ -816,8 +818,8 @@ namespace Zenledor.VDESrv
 		// Finish time
 		public virtual void Dispose()
 		{
-			// Dispose blocks with no timeout until the busy event is set by AsyncDoperation or
-			// ExecuteOperation.
+			// While an operation runs, Dispose blocks with no timeout until the busy event is set
+			// by AsyncDoperation or ExecuteOperation.
 			m_EventOperationBusy.WaitOne();
 
 			// context orientate on current communication channel.
