@@ -137,7 +137,7 @@ namespace Zenledor.VDESrv
 		               JOIN TMEASUREMENTS M ON PV.MEASUREMENT_ID=M.MEASUREMENT_ID
                        JOIN TMACHINE_EVENTS ME ON ME.MACHINE_EVENT_ID = M.MACHINE_EVENT_ID
 		               JOIN TPARAMETER_SETTINGS PS ON M.PARAMETER_SETTING_ID=PS.PARAMETER_SETTING_ID AND PS.SIGNAL_TYPE_ID = 5
-                WHERE  " + sqlEvents.ToString() + " AND M.MEASUREMENT_ID NOT IN (SELECT TACHO_MEAS_ID FROM TVIBRO_MEAS_TO_TACHO_MEAS_LINKS)";
+                WHERE  (" + sqlEvents.ToString() + ") AND M.MEASUREMENT_ID NOT IN (SELECT TACHO_MEAS_ID FROM TVIBRO_MEAS_TO_TACHO_MEAS_LINKS)";
 
             // The NOT IN clause leaves out tacho measurements that are linked to a vibro
             // measurement; the extended query returns those instead, so no reading shows up in
