@@ -789,10 +789,9 @@ namespace Zenledor.VDESrv
 
             float[] spectrumData = spectrumDatas[spectrumProps.nUnitType];
 
-            // The band value is taken over the wave's low-to-high frequency range, not over
-            // bandData's limits.
+            // The band value is taken over bandData's own low-to-high frequency limits.
             errCode = (uint)FunctionCallWrapper.CalculateSpectrumBand(spectrumData, spectrumProps,
-                waveProps.fLowFrequency, waveProps.fHighFrequency, out paramValue);
+                bandData.LowBandRange, bandData.HighBandRange, out paramValue);
 
             if (!CheckMathResultForCalcParam(pointCode, bandData.Name, errCode))
                 return CalcOperationResult.WasErrors;
