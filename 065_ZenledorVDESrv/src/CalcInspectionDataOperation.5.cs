@@ -37,15 +37,16 @@ namespace Zenledor.VDESrv
 
             // Spectra are cached per unit type for this wave. A later parameter in the same units
             // reuses the array and average value instead of transforming the wave again.
-            if (!spectrumDatas.ContainsKey(spectrumProps.nUnitType))
+            if (!averageValues.ContainsKey(spectrumProps.nUnitType))
             {
+                spectrumDatas.Remove(spectrumProps.nUnitType);
                 if (CalcSpectrum(waveData, waveProps, spectrumProps, pointCode, spectrumDatas, averageValues) == CalcOperationResult.WasErrors)
                     return CalcOperationResult.WasErrors;
             }
 
             float[] spectrumData = spectrumDatas[spectrumProps.nUnitType];
-            // This lookup assumes the spectrum came with an average value. A spectrum first cached
-            // by CalcAbsRelBand passes null for averageValues, so no entry is added for it here.
+            // A spectrum first cached without an average value (CalcAbsRelBand and
+            // CalcSpectrumControlParameter pass null) is computed again above, so the entry exists.
             Single averageValue = averageValues[spectrumProps.nUnitType];
 
             //для всех полей, кроме тех, которые пересчитываются для каждого оборота, используется непосредственно bandData, иначе выполняется пересчет полей
@@ -330,8 +331,8 @@ namespace Zenledor.VDESrv
             if (!CheckMathResultForSpectrum(pointCode, mathFuncResult, 0))
                 return CalcOperationResult.WasErrors;
 
-            // Add throws on a duplicate key. The early return above ensures that a given unit type
-            // is computed only once.
+            // Add throws on a duplicate key. The early return above ensures that a unit type
+            // already cached is not added again.
             spectrumDatas.Add(spectrumProps.nUnitType, spectrumData);
             if (averageValues != null)
                 averageValues.Add(spectrumProps.nUnitType, avgValue);
@@ -380,8 +381,7 @@ namespace Zenledor.VDESrv
                 {
                     Guid parameterID = kvp2.Key;
                     CalcParamValue val = kvp2.Value;
-                    // A NaN value is never inserted, and no insert is counted for it. Update,
-                    // however, writes val.Value without this check.
+                    // A NaN value is never inserted or updated, and nothing is counted for it.
                     bool isNaN = Single.IsNaN(val.Value);
 
                     if (val.Action == StoreAction.Insert)
@@ -419,7 +419,7 @@ namespace Zenledor.VDESrv
                         m_sqlDeleteParamValue.ExecuteNonQuery();
                         m_DeletedValuesCount++;
                     }
-                    else if (val.Action == StoreAction.Update)  //в этом случае в базе уже есть такие записи - их необходимо обновить
+                    else if (val.Action == StoreAction.Update && isNaN == false)  //в этом случае в базе уже есть такие записи - их необходимо обновить
                     {
                         sqlUpdateParamValue_ParamValueID.Value = val.ParamValueID;
                         sqlUpdateValue_Value.Value = val.Value;
