@@ -82,8 +82,9 @@ namespace Zenledor.VDESrv
             finally
             {
                 // Runs even when construction or initialization threw, so m_FormulasAdapter may
-                // still be null here and the call would then throw inside finally.
-                this.m_FormulasAdapter._Finalize();
+                // still be null here and is then skipped.
+                if (this.m_FormulasAdapter != null)
+                    this.m_FormulasAdapter._Finalize();
                 this.Complete(firstError, asyncOp);
             }
         }
