@@ -332,8 +332,8 @@ namespace Zenledor.VDESrv
 
         /// <summary>
         /// Rebuilds the client's summary from its operations, then the database-wide summary from
-        /// all clients. When the client has no entry left, the total is rebuilt only when no
-        /// clients remain.
+        /// all clients. When the client has no entry left, the total is rebuilt from the remaining
+        /// clients.
         /// </summary>
         private void RecalcAllStructState(int ClientId)
         {
@@ -354,9 +354,13 @@ namespace Zenledor.VDESrv
                     BlocksStation.MakeResultBlock(pair.Value.ResultBlockState, m_AllStructListBlocking.ResultBlockState);
                 }
             }
-            else if (m_AllStructListBlocking.ClientsBlocking.Count == 0)
+            else
             {
                 m_AllStructListBlocking.ResultBlockState = new BlocksStation();
+                foreach (KeyValuePair<int, OneClientBlocking> pair in m_AllStructListBlocking.ClientsBlocking)
+                {
+                    BlocksStation.MakeResultBlock(pair.Value.ResultBlockState, m_AllStructListBlocking.ResultBlockState);
+                }
             }
         }
     
