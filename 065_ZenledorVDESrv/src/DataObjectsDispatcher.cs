@@ -32,9 +32,8 @@ namespace Zenledor.VDESrv
     private Dictionary<string, DataControlObject> m_DataControlObjectSet = new Dictionary<string, DataControlObject>();
     private readonly Dictionary<int, ClientHandler> m_ConnectedClients = new Dictionary<int, ClientHandler>();
     /// <summary>
-    /// This is a separate lock from m_ThisLock, so notifications do not serialise with connect,
-    /// remove or lookup. They still enumerate m_ConnectedClients, which those methods change under
-    /// the other lock.
+    /// This is a separate lock from m_ThisLock. Notifications also take m_ThisLock while they
+    /// enumerate m_ConnectedClients, so connect and remove cannot change it meanwhile.
     /// </summary>
     private readonly object m_NotificationLocker = new object();
     private readonly Dictionary<string, DBPropertiesDO> m_DBProperties = new Dictionary<string, DBPropertiesDO>();
@@ -201,6 +200,7 @@ namespace Zenledor.VDESrv
     public void NotificateStructChanged(ClientHandler clientSource)
     {
       lock (NotificationLocker)
+      lock (m_ThisLock)
       {
         foreach (KeyValuePair<int, ClientHandler> pair in m_ConnectedClients)
         {
@@ -224,6 +224,7 @@ namespace Zenledor.VDESrv
     public void NotificateDataChanged(ClientHandler clientSource)
     {
       lock (NotificationLocker)
+      lock (m_ThisLock)
       {
         foreach (KeyValuePair<int, ClientHandler> pair in m_ConnectedClients)
         {
@@ -431,12 +432,15 @@ namespace Zenledor.VDESrv
       // The result is the most severe type among records newer than lastCheckTime. This relies on
       // MessageType values increasing with severity. If no record is newer, the result is false
       // and GoodNews.
-      foreach (VDEventLogRecord record in m_LogRecords)
+      lock (m_LogFileName)
       {
-        if (record.m_dtDate > lastCheckTime)
+        foreach (VDEventLogRecord record in m_LogRecords)
         {
-          res = true;
-          messageType = messageType < record.m_enMessageType ? record.m_enMessageType : messageType;
+          if (record.m_dtDate > lastCheckTime)
+          {
+            res = true;
+            messageType = messageType < record.m_enMessageType ? record.m_enMessageType : messageType;
+          }
         }
       }
 
@@ -718,6 +722,7 @@ namespace Zenledor.VDESrv
       SqlCommand cmdTmp = null;
 
       string sPath = null;
+      bool bDBBuilt = true;
       // A closing bracket is doubled so that the name stays inside the [ ] identifier quoting used
       // in every statement below. For example, a]b becomes [a]]b].
       string sSqlDBName = m_DBName == null ? null : m_DBName.Replace("]", "]]");
@@ -741,6 +746,7 @@ namespace Zenledor.VDESrv
           if (!Directory.Exists(m_ContextObject.DBCatalog))
             Directory.CreateDirectory(m_ContextObject.DBCatalog);
 
+          bDBBuilt = false;
           Directory.CreateDirectory(sPath);
           if (IsStopped())
             return;
@@ -785,8 +791,16 @@ namespace Zenledor.VDESrv
                   // Here we check for that
                   if (!File.Exists(sNewMDF))
                   {
-                      cmdTmp = new SqlCommand(String.Format("DROP DATABASE [{0}]", sSqlDBName), connection);
-                      cmdTmp.ExecuteNonQuery();
+                      cmdTmp = new SqlCommand("SELECT physical_name FROM sys.master_files WHERE database_id = DB_ID(@DBName) AND file_id = 1", connection);
+                      cmdTmp.Parameters.AddWithValue("@DBName", m_DBName);
+                      string sOldMDF = cmdTmp.ExecuteScalar() as string;
+                      cmdTmp.Dispose();
+                      cmdTmp = null;
+                      if (sOldMDF != null && string.Equals(sOldMDF.Trim(), sNewMDF, StringComparison.OrdinalIgnoreCase))
+                      {
+                        cmdTmp = new SqlCommand(String.Format("DROP DATABASE [{0}]", sSqlDBName), connection);
+                        cmdTmp.ExecuteNonQuery();
+                      }
                   }
                 }
                 catch (System.Exception)
@@ -891,6 +905,7 @@ namespace Zenledor.VDESrv
           cmdTmp.Dispose();
           cmdTmp = null;
 
+          bDBBuilt = true;
           SendProgress(90, asyncOp, ResourceLoaderStr.GetString("OpCreateDBStructure"));
           m_Dispatcher.ResetTimerOperation(m_CurrentHandler);
           if (IsStopped())
@@ -925,16 +940,18 @@ namespace Zenledor.VDESrv
       {
         // DBCreated is called only on success, and before Complete, so the context object is
         // updated before the caller is told the operation finished.
-        if (exception == null)
+        if (exception == null && bDBBuilt)
           m_ContextObject.DBCreated();
         Complete(exception, asyncOp);
 
         // On failure, the half-built database and its folder are removed. sPath is set only after
-        // the subfolder check has passed, so a rejected name never deletes anything. If the DROP
-        // throws, the folder delete and connection cleanup below are skipped.
+        // the subfolder check has passed, so a rejected name never deletes anything. The database
+        // is dropped only when its .mdf is in that folder, so a same-named database stored
+        // elsewhere is kept. A failed DROP is ignored, so the folder delete and connection cleanup
+        // below still run.
         if (exception != null)
         {
-          if (connection != null && connection.State == ConnectionState.Open)
+          if (connection != null && connection.State == ConnectionState.Open && File.Exists(sPath + "\\" + m_DBName + ".mdf"))
           {
             connection.ChangeDatabase("master");
             string sCommand = "DROP DATABASE [" + sSqlDBName + "]";
@@ -942,6 +959,9 @@ namespace Zenledor.VDESrv
             try
             {
               sqlCommand.ExecuteNonQuery();
+            }
+            catch (Exception)
+            {
             }
             finally
             {
