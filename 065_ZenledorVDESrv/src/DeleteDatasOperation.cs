@@ -87,12 +87,13 @@ namespace Zenledor.VDESrv {
 				            --ПОЛУЧЕНИЕ ОТНОСИТЕЛЬНЫХ ПОЛОС
 				            SELECT PS2.PARAMETER_SETTING_ID
 				            FROM TPARAMETER_SETTINGS PS
-				                INNER JOIN TPARENT_CHANNEL_PARAMETER_LINKS CPL ON CPL.PARAMETER_SETTING_ID = CPL.PARAMETER_SETTING_ID
+				                INNER JOIN TPARENT_CHANNEL_PARAMETER_LINKS CPL ON CPL.PARAMETER_SETTING_ID = PS.PARAMETER_SETTING_ID
 				                INNER JOIN TCHANNEL_SETTINGS CS ON CS.CHANNEL_SETTING_ID = CPL.CHANNEL_SETTING_ID
 				                INNER JOIN TROTATION_FREQUENCY_LINKS RFL ON RFL.CHANNEL_SETTING_ID = CS.CHANNEL_SETTING_ID
 				                INNER JOIN TRELBAND_SETTINGS RBS ON RBS.ROTATION_SETTING_ID = RFL.ROTATION_SETTING_ID
 				                INNER JOIN TBAND_SETTINGS BS ON BS.BAND_SETTING_ID = RBS.BAND_SETTING_ID
 				                INNER JOIN TPARAMETER_SETTINGS PS2 ON PS2.PARAMETER_SETTING_ID = BS.PARAMETER_SETTING_ID
+				            WHERE PS.PARAMETER_SETTING_ID = @PARAMETER_SETTING_ID
                         )
 
                 DELETE FROM TMEASUREMENTS 
@@ -217,7 +218,7 @@ namespace Zenledor.VDESrv {
                     var results = new DataSet();
                     reader.Fill(results);
 
-                    if (results.Tables[0].Rows.Count == 0)
+                    if (results.Tables.Count == 0 || results.Tables[0].Rows.Count == 0)
                         continue;
 
                     // The IDs come back as result columns and are parsed from their text form. The
@@ -244,10 +245,13 @@ namespace Zenledor.VDESrv {
                 }
 
                 // The collected recalculations run as one batch, only after every deletion is
-                // done, so regions are rebuilt from the final data.
-                sqlRecalcTrendRegions = new SqlCommand(recalcBuilder.ToString(), m_SQLConnection);
-                sqlRecalcTrendRegions.CommandTimeout = 0;
-                sqlRecalcTrendRegions.ExecuteNonQuery();
+                // done, so regions are rebuilt from the final data. With every ID skipped there is
+                // nothing to recalculate.
+                if (recalcBuilder.Length > 0) {
+                    sqlRecalcTrendRegions = new SqlCommand(recalcBuilder.ToString(), m_SQLConnection);
+                    sqlRecalcTrendRegions.CommandTimeout = 0;
+                    sqlRecalcTrendRegions.ExecuteNonQuery();
+                }
 
                 // Stored waveforms are removed after the database work. A failure in the SQL steps
                 // therefore leaves them in place.
