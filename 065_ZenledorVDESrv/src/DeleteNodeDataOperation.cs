@@ -540,7 +540,7 @@ namespace Zenledor.VDESrv
                         WHERE POINT_ID=@NODE_ID
 
                         DELETE FROM TMEASUREMENTS
-                        WHERE (POINT_ID = @NODE_ID OR @NODE_ID = '00000000-0000-0000-0000-000000000000'
+                        WHERE (POINT_ID = @NODE_ID OR @NODE_ID = '00000000-0000-0000-0000-000000000000')
                         AND POINT_ID IN
                         (
                             SELECT POINT_ID FROM TLSPOINT_MACHINE_LINKS
@@ -554,7 +554,7 @@ namespace Zenledor.VDESrv
                             AND EVENT_TIME >= ISNULL(@TIME_FROM, EVENT_TIME)
                             AND EVENT_TIME <= ISNULL(@TIME_TO, EVENT_TIME)
                             AND TYPE_EVENT_ID IN ({0})
-                        ))
+                        )
 
                         -- ПЕРЕНУМЕРАЦИЯ ТОЧЕК
                         UPDATE TPOINT
@@ -579,7 +579,7 @@ namespace Zenledor.VDESrv
                         WHERE POINT_ID=@NODE_ID
 
                         DELETE FROM TMEASUREMENTS
-                        WHERE (POINT_ID = @NODE_ID OR @NODE_ID = '00000000-0000-0000-0000-000000000000'
+                        WHERE (POINT_ID = @NODE_ID OR @NODE_ID = '00000000-0000-0000-0000-000000000000')
                         AND POINT_ID IN
                         (
                             SELECT POINT_ID FROM TAPFPOINT_MACHINE_LINKS
@@ -593,7 +593,7 @@ namespace Zenledor.VDESrv
                             AND EVENT_TIME >= ISNULL(@TIME_FROM, EVENT_TIME)
                             AND EVENT_TIME <= ISNULL(@TIME_TO, EVENT_TIME)
                             AND TYPE_EVENT_ID IN ({0})
-                        ))
+                        )
 
                         -- ПЕРЕНУМЕРАЦИЯ ТОЧЕК
                         UPDATE TPOINT
@@ -618,7 +618,7 @@ namespace Zenledor.VDESrv
                         WHERE POINT_ID=@NODE_ID
 
                         DELETE FROM TMEASUREMENTS
-                        WHERE (POINT_ID = @NODE_ID OR @NODE_ID = '00000000-0000-0000-0000-000000000000'
+                        WHERE (POINT_ID = @NODE_ID OR @NODE_ID = '00000000-0000-0000-0000-000000000000')
                         AND POINT_ID IN
                         (
                             SELECT POINT_ID FROM TBUMPTESTPOINT_MACHINE_LINKS
@@ -632,7 +632,7 @@ namespace Zenledor.VDESrv
                             AND EVENT_TIME >= ISNULL(@TIME_FROM, EVENT_TIME)
                             AND EVENT_TIME <= ISNULL(@TIME_TO, EVENT_TIME)
                             AND TYPE_EVENT_ID IN ({0})
-                        ))
+                        )
 
                         -- ПЕРЕНУМЕРАЦИЯ ТОЧЕК
                         UPDATE TPOINT
@@ -728,7 +728,7 @@ namespace Zenledor.VDESrv
                     commandDelete.Parameters.AddWithValue("@TIME_FROM", m_TimeFrom);
                 }
 
-                if (m_TimeTo == DateTime.MinValue)
+                if (m_TimeTo == DateTime.MaxValue)
                 {
                     commandDelete.Parameters.Add("@TIME_TO", System.Data.SqlDbType.DateTime);
                     commandDelete.Parameters["@TIME_TO"].Value = DBNull.Value;
