@@ -76,6 +76,8 @@ namespace Zenledor.VDESrv
 
 		private static void GetDemoDBFileName()
 		{
+			m_DemoDBFileName = string.Empty;
+
 			RegistryKey registry = Registry.LocalMachine.OpenSubKey(RegistryRoot + @"\Setup");
 
 			if (registry == null)
@@ -342,6 +344,7 @@ namespace Zenledor.VDESrv
 							Path.GetExtension(entry.Name).ToLower() == ".apfdata" ||
 							Path.GetExtension(entry.Name).ToLower() == ".bumpdata" ||
 							Path.GetExtension(entry.Name).ToLower() == ".xml" ||
+							Path.GetExtension(entry.Name).ToLower() == ".zip" ||
 							Path.GetExtension(entry.Name).ToLower() == ".log")
 						{
 							// Entry folder paths are dropped and files land flat in the temp
