@@ -96,6 +96,7 @@ namespace Zenledor.VDESrv {
 			// the done event set and the completion args may still be null.
 			while (!m_StoreAPFRunUpCoastDownPointsDoneEvent.WaitOne(300, true)) {
 				if (IsStopped()) {
+					m_StoreAPFRunUpCoastDownPointsOperation.Cancel();
 					break;
 				}
 			}
@@ -103,7 +104,7 @@ namespace Zenledor.VDESrv {
 			m_StoreAPFRunUpCoastDownPointsOperation.GetResult(out obj);
 			// The store operation reports failure only through its completion args, so the error
 			// is rethrown here to reach DoOperation.
-			if (m_StoreAPFRunUpCoastDownPointsDoneEventArgs.Error != null) {
+			if (m_StoreAPFRunUpCoastDownPointsDoneEventArgs != null && m_StoreAPFRunUpCoastDownPointsDoneEventArgs.Error != null) {
 				throw m_StoreAPFRunUpCoastDownPointsDoneEventArgs.Error;
 			}
 			return (List<SQL2FileTransferTaskDO>) obj;
@@ -158,7 +159,8 @@ namespace Zenledor.VDESrv {
                         JOIN TMEASUREMENTS MES ON MES.MACHINE_EVENT_ID = ME.MACHINE_EVENT_ID 
                     WHERE
                         (ME.TYPE_EVENT_ID = @TYPE_EVENT_ID1 OR ME.TYPE_EVENT_ID = @TYPE_EVENT_ID2)
-                        AND M.SHOP_ID = @ShopID";
+                        AND M.SHOP_ID = @ShopID
+                    ORDER BY ME.MACHINE_ID";
 
 			using(var tmpSqlCommand = new SqlCommand(queryStr, m_SQLConnection)) {
 				tmpSqlCommand.Parameters.AddWithValue("ShopID", shopID);
@@ -173,8 +175,7 @@ namespace Zenledor.VDESrv {
 					Guid tmpMachineID = Guid.Empty;
 
 					// Grouping relies on rows for one machine arriving consecutively; the query
-					// has no ORDER BY, so a machine seen again after another one becomes a second
-					// entry.
+					// orders by machine ID, so each machine becomes a single entry.
 					while(tmpDataReader.Read()) {
 						Guid t_id = tmpDataReader.GetGuid(0);
 						if(tmpMachineID != t_id) {
