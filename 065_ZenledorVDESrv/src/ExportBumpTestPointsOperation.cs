@@ -136,18 +136,21 @@ namespace Zenledor.VDESrv
             m_StoreBumpTestPointsDoneEvent = new ManualResetEvent(false);
             m_StoreBumpTestPointsOperation.Start(null);
 
-            // Polls every 300 ms so a stop request is noticed. If the loop breaks on stop, the
-            // completion args may still be null, and the Error check below would then throw
-            // NullReferenceException.
+            // Polls every 300 ms so a stop request is noticed. On stop, the store operation is
+            // cancelled and awaited, so it is not disposed while still running.
             while (!m_StoreBumpTestPointsDoneEvent.WaitOne(300, true))
             {
                 if (this.IsStopped())
+                {
+                    m_StoreBumpTestPointsOperation.Cancel();
+                    m_StoreBumpTestPointsDoneEvent.WaitOne();
                     break;
+                }
             }
             object oResult;
             m_StoreBumpTestPointsOperation.GetResult(out oResult);
 
-            if (m_StoreBumpTestPointsDoneEventArgs.Error != null)
+            if (m_StoreBumpTestPointsDoneEventArgs != null && m_StoreBumpTestPointsDoneEventArgs.Error != null)
                 throw m_StoreBumpTestPointsDoneEventArgs.Error;
 
             return  (List<SQL2FileTransferTaskDO>) oResult;
