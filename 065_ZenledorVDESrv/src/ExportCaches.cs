@@ -141,8 +141,8 @@ WHERE MS.MEASUREMENT_ID = @MEASUREMENT_ID";
                         rotations.Clear();
                         syncro.Clear();
 
-                        // A measurement with no rows leaves cacheItem null, and the loop after
-                        // this one adds a null item to the list.
+                        // A measurement with no rows leaves cacheItem null, and no item is added
+                        // for it.
                         while (reader.Read())
                         {
                             Guid currentMeasurementID = reader.GetGuid((int)ChackIdsIndexes.MeasurementID);
@@ -234,9 +234,8 @@ WHERE MS.MEASUREMENT_ID = @MEASUREMENT_ID";
                                 bool isIndividualFreq = reader.GetInt32((int)ChackIdsIndexes.IndividualFreq) != 0;
 
                                 // A second row for a point already seen is skipped, so the first
-                                // speed wins. In the code shown the syncro map gets a key whenever
-                                // rotations does, so later rows never replace it even when they
-                                // are individually linked.
+                                // speed wins, unless the later row is individually linked and no
+                                // individually linked speed has been taken for that point yet.
                                 if (rotations.ContainsKey(cache.PointNumber) && 
                                     (syncro.ContainsKey(cache.PointNumber) ||
                                     isIndividualFreq == false))
@@ -245,8 +244,16 @@ WHERE MS.MEASUREMENT_ID = @MEASUREMENT_ID";
                                 }
 
                                 rotations[cache.PointNumber] = cache;
-                                syncro[cache.PointNumber] = null;
+                                if (isIndividualFreq)
+                                {
+                                    syncro[cache.PointNumber] = null;
+                                }
                             }
+                        }
+
+                        if (cacheItem == null)
+                        {
+                            continue;
                         }
 
                         foreach (var cache in rotations.Values)
