@@ -180,7 +180,10 @@ namespace Zenledor.VDESrv
                 while (!m_StoreInspectionsDoneEvent.WaitOne(300, true))
                 {
                     if (IsStopped())
+                    {
+                        m_StoreInspectionsOperation.Cancel();
                         break;
+                    }
                 }
 
                 // Read the result here, before the finally block disposes the sub-operation and
@@ -190,7 +193,7 @@ namespace Zenledor.VDESrv
                 // A failure inside the sub-operation arrives only through the completion args;
                 // rethrowing it sends it to the catch in DoOperation, which reports it and passes
                 // it to Complete.
-                if (m_StoreInspectionsDoneEventArgs.Error != null)
+                if (m_StoreInspectionsDoneEventArgs != null && m_StoreInspectionsDoneEventArgs.Error != null)
                 {
                     throw m_StoreInspectionsDoneEventArgs.Error;
                 }
