@@ -136,17 +136,19 @@ namespace Zenledor.VDESrv
             m_StoreLongSignalPointsOperation.Start(null);
 
             // Polls every 300 ms so a stop request is noticed. If the loop breaks on stop, the
-            // completion args may still be null, and the Error check below would then throw
-            // NullReferenceException.
+            // store operation is cancelled and the completion args may still be null.
             while (!m_StoreLongSignalPointsDoneEvent.WaitOne(300, true))
             {
                 if (this.IsStopped())
+                {
+                    m_StoreLongSignalPointsOperation.Cancel();
                     break;
+                }
             }
             object oResult;
             m_StoreLongSignalPointsOperation.GetResult(out oResult);
 
-            if (m_StoreLongSignalPointsDoneEventArgs.Error != null)
+            if (m_StoreLongSignalPointsDoneEventArgs != null && m_StoreLongSignalPointsDoneEventArgs.Error != null)
                 throw m_StoreLongSignalPointsDoneEventArgs.Error;
 
             return  (List<SQL2FileTransferTaskDO>) oResult;
