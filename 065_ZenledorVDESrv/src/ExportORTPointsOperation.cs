@@ -134,14 +134,15 @@ namespace Zenledor.VDESrv
 			{
 				if (IsStopped())
 				{
+					m_StoreORTPointsOperation.Cancel();
 					break;
 				}
 			}
 			object outObject;
 			m_StoreORTPointsOperation.GetResult(out outObject);
-			// This assumes the completion handler has already run. If the wait ended through
+			// The completion handler may not have run yet. If the wait ended through
 			// IsStopped before completion, m_StoreORTPointsDoneEventArgs may still be null.
-			if (m_StoreORTPointsDoneEventArgs.Error != null)
+			if (m_StoreORTPointsDoneEventArgs != null && m_StoreORTPointsDoneEventArgs.Error != null)
 			{
 				throw m_StoreORTPointsDoneEventArgs.Error;
 			}
