@@ -84,8 +84,15 @@ namespace Zenledor.VDESrv
                     // Start(null) here is followed at once by Dispose, so this path treats the
                     // close as complete once Start returns.
                     m_CurrentOperation.Start(null);
+                    UnRegisterOperationEvents(m_CurrentOperation);
                     m_CurrentOperation.Dispose();
                     m_CurrentOperation = null;
+                    lock (m_ThisSyncro)
+                    {
+                        m_CurrentOperationState.IsStateValidity = false;
+                        m_CurrentOperationState.IsFinalised = false;
+                        m_QueueOperationStates.Clear();
+                    }
                 }
                 CurrentDBControlObject.RTCloseSession(m_CurrentHandler);
                 CurrentDBControlObject = null;
@@ -489,10 +496,13 @@ namespace Zenledor.VDESrv
             RegisterOperationEvents(m_CurrentOperation);
             m_CurrentOperation.Start(null);
             //Проверка наличия закешированных данных о БД и удаление этой информации
-            if (m_Dispatcher.DBProperties.ContainsKey(DbName))
+            lock (m_Dispatcher.DBProperties)
             {
-                // cleanup cache
-                m_Dispatcher.DBProperties.Remove(DbName);
+                if (m_Dispatcher.DBProperties.ContainsKey(DbName))
+                {
+                    // cleanup cache
+                    m_Dispatcher.DBProperties.Remove(DbName);
+                }
             }
             m_Dispatcher.RemoveDataObject(DbName); // Synchronous method
         }
@@ -569,10 +579,13 @@ namespace Zenledor.VDESrv
                 }
                 CurrentDBControlObject.ClearDB(m_CurrentHandler, dbName);
                 //Проверка наличия закешированных данных о БД и удаление этой информации
-                if (m_Dispatcher.DBProperties.ContainsKey(dbName))
+                lock (m_Dispatcher.DBProperties)
                 {
-                    // cleanup cache
-                    m_Dispatcher.DBProperties.Remove(dbName);
+                    if (m_Dispatcher.DBProperties.ContainsKey(dbName))
+                    {
+                        // cleanup cache
+                        m_Dispatcher.DBProperties.Remove(dbName);
+                    }
                 }
             }
             finally
