@@ -250,6 +250,7 @@ namespace Zenledor.VDESrv.FormulasNS
 		protected string m_ScriptInterruptReason = "";
 		//
 		protected SortedDictionary<long, MachineDataItem> m_MachineData = new SortedDictionary<long, MachineDataItem>();
+		private Dictionary<string, VdfInspections> m_InspectionRequests = new Dictionary<string, VdfInspections>();
 		protected Guid m_CurrentMachineEventID = Guid.Empty;
 		protected FormulasSqlConnection m_Connection = null;
 		protected IFloatDataArrayFileManager m_WaveDataManager = null;
@@ -511,8 +512,6 @@ namespace Zenledor.VDESrv.FormulasNS
 		{
 			bool isFound = false;
 			//
-			m_CurrentMachineEventID = machineEventID;
-			//
 			foreach (KeyValuePair<long, MachineDataItem> machineItem in m_MachineData)
 			{
 				long machineKey = machineItem.Key;
@@ -523,6 +522,7 @@ namespace Zenledor.VDESrv.FormulasNS
 					{
 						m_CurrentMachineItem = machineValue;
 						m_CurrentInspection = arcTrendsItem.Inspection;
+						m_CurrentMachineEventID = machineEventID;
 						isFound = true;
 						break;
 					}//if (arcTrendsItem.MachineEventID == machineEventID)
@@ -864,8 +864,8 @@ namespace Zenledor.VDESrv.FormulasNS
 		protected override VdfInspections OnGetInspections(int shopID, int machineNum, DateTime beginTime, DateTime endTime, MachineRegimeTypes machineRegime, VdfInspTypes inspType)
 		{
 			// Returns the machine's inspections that start in [beginTime, endTime) and have the
-			// given regime, or a regime of -1. Results are cached per time range, and the regime
-			// is not part of the cache key.
+			// given regime, or a regime of -1. Results are cached per machine, time range and
+			// regime.
 			VdfInspections commonInspections = null;
 			MachineDataItem machineDataItem = null;
 			bool isFound = FindMachine(shopID, machineNum, out machineDataItem);
@@ -876,11 +876,12 @@ namespace Zenledor.VDESrv.FormulasNS
 			//
 			RequestTimeIdentifier requestTimeIdentifier = new RequestTimeIdentifier(beginTime, endTime);
 			//
+			string requestKey = string.Format(@"{0}.{1}.{2}.{3}.{4}", shopID, machineNum, beginTime.Ticks, endTime.Ticks, (int)machineRegime);
 			// найдем закэшированный запрос
-			if (machineDataItem.Inspections.Requests.TryGetValue(requestTimeIdentifier, out commonInspections))
+			if (m_InspectionRequests.TryGetValue(requestKey, out commonInspections))
 			{
 				return commonInspections;
-			}//if (machineDataItem.Inspections.Requests.TryGetValue(requestTimeIdentifier, out commonInspections))
+			}//if (m_InspectionRequests.TryGetValue(requestKey, out commonInspections))
 			//
 			// отберем нужные осмотры
 			List<VdfInspection> inspections = new List<VdfInspection>();
@@ -900,6 +901,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			commonInspections = new VdfInspections();
 			commonInspections.Initialize(inspections);
 			machineDataItem.Inspections.Requests[requestTimeIdentifier] = commonInspections;
+			m_InspectionRequests[requestKey] = commonInspections;
 			//
 			return commonInspections;
 		}//protected override VdfInspections OnGetInspections(int shopID, int machineNum, DateTime beginTime, DateTime endTime, MachineRegimeTypes machineRegime, VdfInspTypes inspType)
@@ -2197,10 +2199,14 @@ namespace Zenledor.VDESrv.FormulasNS
 					}//if (machineModelID != previousModelID)
 					//
 					// описываем канал
-					VibroChannelInfoItem vibroChannelItem = new VibroChannelInfoItem();
 					// The channel key is (point number, direction), so a later row for the same
-					// pair replaces the channel built before.
+					// pair is skipped and the channel built first is kept.
 					long vibroChannelKey = VdfUtils.MakeInt64Key(pointNumber, channelDirection);
+					if (machineModelInfo.VibroChannels.ContainsKey(vibroChannelKey))
+					{
+						continue;
+					}
+					VibroChannelInfoItem vibroChannelItem = new VibroChannelInfoItem();
 					machineModelInfo.VibroChannels[vibroChannelKey] = vibroChannelItem;
 					//
 					// заполняем начальные параметры канала
@@ -4162,7 +4168,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			DateTime requestBeginTime = (mainRequestItem.BeginTime < m_TndMinTime) ? m_TndMinTime : mainRequestItem.BeginTime;
 			DateTime requestEndTime = (mainRequestItem.EndTime > m_TndMaxTime) ? m_TndMaxTime : mainRequestItem.EndTime;
 			//
-			int testTimeCount = Convert.ToInt32((requestEndTime - requestBeginTime).TotalMinutes);
+			int testTimeCount = Math.Max(0, Convert.ToInt32((requestEndTime - requestBeginTime).TotalMinutes));
 			times = new List<DateTime>(testTimeCount);
 			timesMSec = new List<int>(testTimeCount);
 			valuesAsFloat = new List<float>(testTimeCount);
