@@ -182,7 +182,8 @@ namespace Zenledor.VDESrv
                 FROM 
 	                TPOINT PNT
                 WHERE 
-	                PNT.POINT_ID=@PointID";
+	                PNT.POINT_ID=@PointID
+	                AND NOT EXISTS (SELECT 1 FROM " + m_TempTableName + @" T WHERE T.TMPIDENTIFIER = PNT.POINT_SETTING_ID)";
 
             SqlCommand command = new SqlCommand(cmd, m_SQLConnection);
 
