@@ -197,8 +197,8 @@ namespace Zenledor.VDESrv
                 foreach (DataRow lDataRow in lDataTable2.Rows)
                 {
                     Guid lMachineID = new Guid(lDataRow[lMachineIDIndex].ToString());
-                    Guid lPointID = new Guid(lDataRow[lPointIDIndex].ToString());                    
-                    Guid lChannelSettingID = new Guid(lDataRow[lChannelSettingIDIndex].ToString());
+                    Guid lPointID = lDataRow.IsNull(lPointIDIndex) ? Guid.Empty : new Guid(lDataRow[lPointIDIndex].ToString());
+                    Guid lChannelSettingID = lDataRow.IsNull(lChannelSettingIDIndex) ? Guid.Empty : new Guid(lDataRow[lChannelSettingIDIndex].ToString());
                     Guid lParameterSettingID = new Guid(lDataRow[lParameterSettingIDIndex].ToString());
                     Guid lFormulaID = new Guid(lDataRow[lFormulaIDIndex].ToString());
                     // ALARM_ID is cast straight to the enum, so the database values must match the
@@ -208,7 +208,7 @@ namespace Zenledor.VDESrv
 
                     Guid lDataPointID;
                     // A row from the formula branch carries an empty point ID and a row from the
-                    // set-point branch carries a null one (read back as Guid.Empty via ToString),
+                    // set-point branch carries a null one (read back as Guid.Empty),
                     // so the key falls back to the formula ID and then to the parameter setting
                     // ID. For set-point rows this parameter setting ID is the same value the
                     // subentity query returned as POINT_ID, which is why the key matches an entry
