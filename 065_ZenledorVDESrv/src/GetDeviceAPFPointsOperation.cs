@@ -167,9 +167,9 @@ namespace Zenledor.VDESrv
                     MachinePoint props = new MachinePoint();
                     props.Number = reader.GetInt32((int)PointIndexes.PointNumber);
                     props.Identifier = reader.GetGuid((int)PointIndexes.PointID);
-                    // Unlike the model query, COMMENT is not wrapped in ISNULL here, so GetString
-                    // throws on a NULL comment.
-                    props.Comments = reader.GetString((int)PointIndexes.Comment);
+                    // Unlike the model query, COMMENT is not wrapped in ISNULL here, so a NULL
+                    // comment is read through ToString and becomes an empty string.
+                    props.Comments = reader[(int)PointIndexes.Comment].ToString();
                     Guid modelGuid = reader.GetGuid((int)PointIndexes.PointSettingID);
                     props.ResetChangeFlag();
                     point.Properties = props;
