@@ -903,7 +903,7 @@ ORDER BY BS.BAND_TYPE_ID -- чтобы полосы-остатки шли пос
 					int OrderID = reader.GetInt32((int)RegionIndexes.OrderID);
 					Guid ParameterSettingID = reader.GetGuid((int)RegionIndexes.ParameterSettingID);
 					string Name = reader.GetString((int)RegionIndexes.Name);
-					string Comment = reader.GetString((int)RegionIndexes.Comment);
+					string Comment = (reader.IsDBNull((int)RegionIndexes.Comment)) ? "" : reader.GetString((int)RegionIndexes.Comment);
 					bool isCalculated = reader.GetInt16((int)RegionIndexes.IsCalculated) != 0;
 					DataTypes DataTypeID = (DataTypes)reader.GetInt32((int)RegionIndexes.DataTypeID);
 					DataSizes DataSizeID = (DataSizes)reader.GetInt32((int)RegionIndexes.DataSizeID);
