@@ -69,12 +69,17 @@ namespace Zenledor.VDESrv
                 reader = command.ExecuteReader();
                 while (reader.Read())
                 {
-                    MachineEventDO data = new MachineEventDO();
+                    Guid eventId = (Guid)reader["MACHINE_EVENT_ID"];
+                    MachineEventDO data;
+                    if (!m_Result.TryGetValue(eventId, out data))
+                    {
+                        data = new MachineEventDO();
+                    }
                     data.EventTime = (DateTime)reader["EVENT_TIME"];
                     data.EventId = (Guid)reader["MACHINE_EVENT_ID"];
-                    // A NULL comment or file name would fail these casts because the query has no
-                    // ISNULL.
-                    data.Comment = (string)reader["COMMENT"];
+                    // A NULL comment is read as null; a NULL file name would fail its cast because
+                    // the query has no ISNULL.
+                    data.Comment = reader["COMMENT"] as string;
                     string fileName = (string)reader["FILENAME"];
 
                     if (!string.IsNullOrEmpty(fileName))
@@ -87,8 +92,8 @@ namespace Zenledor.VDESrv
                             ReadDeviceDataFile(fileName, data);
                         }
                     }
-                    // On a duplicate event, only the first row is kept, so direction flags from
-                    // later rows of the same event are lost.
+                    // An event is added once; later files for the same event add their direction
+                    // flags to the stored object.
                     if (!m_Result.ContainsKey(data.EventId))
                     {
                         m_Result.Add(data.EventId, data);
