@@ -90,12 +90,17 @@ namespace Zenledor.VDESrv
                 snReader = snCommand.ExecuteReader();
                 while (snReader.Read())
                 {
-                    MachineEventDO2 eventData = new MachineEventDO2();
-                    // The direct casts throw if EVENT_TIME, COMMENT or FILENAME is NULL, and that
-                    // aborts the whole operation.
+                    Guid eventId = (Guid)snReader["MACHINE_EVENT_ID"];
+                    MachineEventDO2 eventData;
+                    if (!m_Result.TryGetValue(eventId, out eventData))
+                    {
+                        eventData = new MachineEventDO2();
+                    }
+                    // The direct casts throw if EVENT_TIME or FILENAME is NULL, and that aborts the
+                    // whole operation; a NULL comment is read as null.
                     eventData.EventTime = (DateTime)snReader["EVENT_TIME"];
                     eventData.EventId = (Guid)snReader["MACHINE_EVENT_ID"];
-                    eventData.Comment = (String)snReader["COMMENT"];
+                    eventData.Comment = snReader["COMMENT"] as String;
                     string fileName = (string)snReader["FILENAME"];
                     if (!string.IsNullOrEmpty(fileName))
                     {
@@ -107,8 +112,8 @@ namespace Zenledor.VDESrv
                             ReadDeviceDataFile(fileName, eventData);
                         }
                     } // if file exists
-                    // Only the first row for each event is kept, so a later file for the same
-                    // event is read but its data is dropped.
+                    // An event is added once; later files for the same event add their data to
+                    // the stored object.
                     if (!m_Result.ContainsKey(eventData.EventId))
                     {
                         m_Result.Add(eventData.EventId, eventData);
