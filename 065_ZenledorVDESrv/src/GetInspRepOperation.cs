@@ -977,6 +977,48 @@ FROM
                     TMACHINE_EVENTS.MACHINE_ID = @MACHINE_ID";
 
             public const string LastMachineInspection2 = "AND ME.Event_Time = @LastMachineInspectionEventTime";
+            public const string LastMachineData2ForMonitoringFormulas = @"
+                INNER JOIN
+                (
+                    SELECT
+                        M.Parameter_Setting_ID,
+                        MAX(ME.Event_Time) AS Event_Time
+
+                    FROM TMeasurements M
+                    INNER JOIN TMachine_Events ME ON
+                        ME.Machine_ID = @Machine_ID AND
+                        M.Machine_Event_ID = ME.Machine_Event_ID AND
+                        M.Point_ID IS NULL AND
+                        M.Channel_Setting_ID IS NULL AND
+                        ME.Type_Event_ID = 3 AND
+                        ISNULL(ME.Regime, 0) = 0
+
+                    GROUP BY M.Parameter_Setting_ID
+                ) as Params on
+                TMeasurements.Parameter_Setting_ID = Params.Parameter_Setting_ID AND
+                ME.Event_Time = Params.Event_Time";
+            public const string LastMachineDataInInterval2ForMonitoringFormulas = @"
+                INNER JOIN
+                (
+                    SELECT
+                        M.Parameter_Setting_ID,
+                        MAX(ME.Event_Time) AS Event_Time
+
+                    FROM TMeasurements M
+                    INNER JOIN TMachine_Events ME ON
+                        ME.Machine_ID = @Machine_ID AND
+                        M.Machine_Event_ID = ME.Machine_Event_ID AND
+                        M.Point_ID IS NULL AND
+                        M.Channel_Setting_ID IS NULL AND
+                        ME.Type_Event_ID = 3 AND
+                        ISNULL(ME.Regime, 0) = 0
+                        AND ME.Event_Time BETWEEN @Event_Time_From AND
+                            @Event_Time_To
+
+                    GROUP BY M.Parameter_Setting_ID
+                ) as Params on
+                TMeasurements.Parameter_Setting_ID = Params.Parameter_Setting_ID AND
+                ME.Event_Time = Params.Event_Time";
             public const string LastMachineDataInInterval2 = @"
                 INNER JOIN
                 (
@@ -1501,9 +1543,17 @@ FROM
             Guid channelSettingID = incrementData.GetGuid((int)ParameterIncrementIndexes.ChannelSettingID);
             Guid parameterID = incrementData.GetGuid((int)ParameterIncrementIndexes.ParameterSettingID);
 
-            // This indexer throws KeyNotFoundException if the increment query returns a point,
-            // channel or parameter that GetPointParameters did not load.
-            var parameterInfo = tableParameters[pointID][channelSettingID][parameterID];
+            // Rows for a point, channel or parameter that GetPointParameters did not load are
+            // skipped.
+            Dictionary<Guid, Dictionary<Guid, InspRepParameterDOEx>> channels;
+            Dictionary<Guid, InspRepParameterDOEx> parameters;
+            InspRepParameterDOEx parameterInfo;
+            if (!tableParameters.TryGetValue(pointID, out channels) ||
+                !channels.TryGetValue(channelSettingID, out parameters) ||
+                !parameters.TryGetValue(parameterID, out parameterInfo))
+            {
+                return;
+            }
             // Cleared before the checks so that an early return leaves no stale increment from an
             // earlier row.
             parameterInfo.BaseDO.IncrementExists = false;
@@ -1601,7 +1651,17 @@ FROM
                             Guid channelSettingID = Reader.GetGuid((int)ParameterIncrementIndexes.ChannelSettingID);
                             Guid parameterID = Reader.GetGuid((int)ParameterIncrementIndexes.ParameterSettingID);
 
-                            var parameterInfo = tableParameters[pointID][channelSettingID][parameterID];
+                            // Rows for a point, channel or parameter that the regime query did not
+                            // load are skipped.
+                            Dictionary<Guid, Dictionary<Guid, InspRepParameterDOEx>> channels;
+                            Dictionary<Guid, InspRepParameterDOEx> parameters;
+                            InspRepParameterDOEx parameterInfo;
+                            if (!tableParameters.TryGetValue(pointID, out channels) ||
+                                !channels.TryGetValue(channelSettingID, out parameters) ||
+                                !parameters.TryGetValue(parameterID, out parameterInfo))
+                            {
+                                continue;
+                            }
                             parameterInfo.BaseDO.IncrementExists = false;
 
                             if (parameterInfo.BaseDO.IsHaveData)
@@ -1631,18 +1691,18 @@ FROM
                     {
                         foreach (var parameterRow in channelRow.Value)
                         {
-                            // AssetCode is tested before FillRegionLevels sets it for this
-                            // parameter, so this filter sees whatever value the DTO held before.
+                            if (parameterRow.Value.BaseDO.IsHaveData)
+                            {
+                                //заполнение зон тревог, измененений
+                                FillRegionLevels(parameterRow.Value.BaseDO,
+                                                parameterRow.Value.MachineModelSettingID, channelRow.Key,
+                                                pointRow.Key, parameterRow.Key, parameterRow.Value.MachineEventID, GetInspRepOperation.modelTypeMachine);
+                            }
+                            // AssetCode is tested after FillRegionLevels has set it for this
+                            // parameter.
                             if ((m_filter.RegionsFilter != InspRepRegionsFilter.ModelDefinedAndAlarm) ||
                                 (parameterRow.Value.BaseDO.AssetCode != InspRepAssertCode.Normal) )
                             {
-                                if (parameterRow.Value.BaseDO.IsHaveData)
-                                {
-                                    //заполнение зон тревог, измененений
-                                    FillRegionLevels(parameterRow.Value.BaseDO,
-                                                    parameterRow.Value.MachineModelSettingID, channelRow.Key,
-                                                    pointRow.Key, parameterRow.Key, parameterRow.Value.MachineEventID, GetInspRepOperation.modelTypeMachine);
-                                }
                                 result.Add(parameterRow.Value.BaseDO);
                             }
                         }
@@ -1706,7 +1766,12 @@ FROM
                         {
                             Guid parameterID = Reader.GetGuid((int)ParameterIncrementIndexes.ParameterSettingID);
 
-                            var parameterInfo = parameters[parameterID];
+                            // Rows for a formula that the formula query did not load are skipped.
+                            InspRepParameterDOEx parameterInfo;
+                            if (!parameters.TryGetValue(parameterID, out parameterInfo))
+                            {
+                                continue;
+                            }
                             parameterInfo.BaseDO.IncrementExists = false;
 
                             if (parameterInfo.BaseDO.IsHaveData)
@@ -1731,17 +1796,17 @@ FROM
 
                 foreach (var parameterRow in parameters)
                 {
+                    if (parameterRow.Value.BaseDO.IsHaveData)
+                    {
+                        //сбор измененений из БД
+                        this.FillRegionLevels(parameterRow.Value.BaseDO,
+                                                parameterRow.Value.MachineModelSettingID, Guid.Empty,
+                                                Guid.Empty, parameterRow.Key,
+                                                parameterRow.Value.MachineEventID, GetInspRepOperation.modelTypeMachine);
+                    }
                     if ((m_filter.RegionsFilter != InspRepRegionsFilter.ModelDefinedAndAlarm) ||
                         (parameterRow.Value.BaseDO.AssetCode != InspRepAssertCode.Normal))
                     {
-                        if (parameterRow.Value.BaseDO.IsHaveData)
-                        {
-                            //сбор измененений из БД
-                            this.FillRegionLevels(parameterRow.Value.BaseDO,
-                                                    parameterRow.Value.MachineModelSettingID, Guid.Empty,
-                                                    Guid.Empty, parameterRow.Key,
-                                                    parameterRow.Value.MachineEventID, GetInspRepOperation.modelTypeMachine);
-                        }
                         result.Add(parameterRow.Value.BaseDO);
                     }
                 }
@@ -1796,16 +1861,20 @@ FROM
         }
         private void MakeTimeIntervalSQLFilter2(SqlCommand command, string query, Guid machineID)
         {
-            // LastMachineData2 is the default. It keeps, for each point channel, the measurements
-            // from that channel's latest inspection.
-            string measurementDataFilter = m_MeasurementTimeTemplates.LastMachineData2;
+            // LastMachineData2 is the default for point parameters. It keeps, for each point
+            // channel, the measurements from that channel's latest inspection.
+            string measurementDataFilter = (query == m_Query.GetMonitoringFormulas) ?
+                m_MeasurementTimeTemplates.LastMachineData2ForMonitoringFormulas :
+                m_MeasurementTimeTemplates.LastMachineData2;
             string parameterIncrementQueryPart = string.Empty;
 
             switch (m_filter.TimeInterval)
             {
                 case InspRepTimeIntervalFilter.CurrentByDate:
                 case InspRepTimeIntervalFilter.CurrentAndPreviousByDate:
-                    measurementDataFilter = m_MeasurementTimeTemplates.LastMachineDataInInterval2;
+                    measurementDataFilter = (query == m_Query.GetMonitoringFormulas) ?
+                        m_MeasurementTimeTemplates.LastMachineDataInInterval2ForMonitoringFormulas :
+                        m_MeasurementTimeTemplates.LastMachineDataInInterval2;
                     command.Parameters.AddWithValue("@Event_Time_From", m_filter.TimeFrom);
                     command.Parameters.AddWithValue("@Event_Time_To", m_filter.TimeTo);
                     break;
