@@ -134,8 +134,8 @@ namespace Zenledor.VDESrv
         }
 
         /// <summary>
-        /// Inserts the point setting of each given point; duplicate point IDs are skipped, but two
-        /// points sharing one setting still insert it twice.
+        /// Inserts the point setting of each given point; duplicate point IDs are skipped, and a
+        /// setting already in the temp table is not inserted again.
         /// </summary>
         private void InsertExporedLSPointsToTempTable()
         {
@@ -149,7 +149,8 @@ namespace Zenledor.VDESrv
                 FROM 
 	                TPOINT PNT
                 WHERE 
-	                PNT.POINT_ID=@PointID";
+	                PNT.POINT_ID=@PointID
+	                AND NOT EXISTS (SELECT 1 FROM " + m_TempTableName + @" tmp WHERE tmp.tmpIdentifier=PNT.POINT_SETTING_ID)";
             using (SqlCommand selectCommand = new SqlCommand(selectComStr, m_SQLConnection))
             {
                 // Only the keys are used, to remember which point IDs have been inserted already.
