@@ -83,9 +83,10 @@ namespace Zenledor.VDESrv
 
                     m_arrMachineModel[i] = new MachineModelDO();
                     m_arrMachineModel[i].Properties.Identifier = (Guid)dtr.ItemArray[col_MachSettingId];
-                    // These direct casts throw InvalidCastException if the column holds DBNull.
+                    // The Name cast throws InvalidCastException if the column holds DBNull; a NULL
+                    // comment becomes null.
                     m_arrMachineModel[i].Properties.Name = (string)dtr.ItemArray[col_Name];
-                    m_arrMachineModel[i].Properties.Comments = (string)dtr.ItemArray[col_Comments];
+                    m_arrMachineModel[i].Properties.Comments = dtr.ItemArray[col_Comments] as string;
 
                     if (col_Picture != -1)
                     {
