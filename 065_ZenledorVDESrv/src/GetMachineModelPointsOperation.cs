@@ -356,20 +356,15 @@ namespace Zenledor.VDESrv
 
                         // search point
                         var pt = Guid.Empty;
-                        // Linear search for the first point whose model point matches; when
-                        // several points share a point setting, only the first in Guid order gets
-                        // the channel.
+                        // Linear search over all points whose model point matches; when
+                        // several points share a point setting, each of them gets the channel.
+                        // With no match the channel is not attached to any point.
                         foreach (var kvp in m_arrPoints)
                             if (kvp.Value.ModelPoint.Properties.Identifier == pointIdSinkal)
                             {
                                 pt = kvp.Value.Properties.Identifier;
-                                break;
+                                m_arrPoints[pt].ModelPoint.Channels.Add(m_arrChannels[dt.Identifier]);
                             }
-
-                        // No match leaves pt as Guid.Empty, which is not a key, so the channel is
-                        // not attached to any point.
-                        if (m_arrPoints.ContainsKey(pt))
-                            m_arrPoints[pt].ModelPoint.Channels.Add(m_arrChannels[dt.Identifier]);
                     }
                 }
             }
@@ -382,8 +377,8 @@ namespace Zenledor.VDESrv
 
         private void ReadRegions()
         {
-            // The scalar subquery raises a SQL error if a channel links to more than one parameter
-            // setting, and yields no match if it links to none.
+            // The subquery matches every parameter setting linked to a channel, and yields no
+            // match if it links to none.
             var strSql = @"
                 SELECT 
                     psdst.PARAMETER_SETTING_ID, psdst.NAME, psdst.COMMENT, 
@@ -401,7 +396,7 @@ namespace Zenledor.VDESrv
                     TPARAMS_IN_MM_LINKS(NOLOCK) l, 
                     TPARAMETER_SETTINGS(NOLOCK) psdst, TREGION_SETTINGS(NOLOCK) rg
                 WHERE
-                    l.SRC_PARAMETER_SETTING_ID = (SELECT PARAMETER_SETTING_ID FROM TCHANNEL_PARAMETER_LINKS WHERE CHANNEL_SETTING_ID = keys.tmpIdentifier) AND
+                    l.SRC_PARAMETER_SETTING_ID IN (SELECT PARAMETER_SETTING_ID FROM TCHANNEL_PARAMETER_LINKS WHERE CHANNEL_SETTING_ID = keys.tmpIdentifier) AND
                     psdst.PARAMETER_SETTING_ID = l.DST_PARAMETER_SETTING_ID AND
                     rg.PARAMETER_SETTING_ID = l.DST_PARAMETER_SETTING_ID AND
                     l.MACHINE_MODEL_SETTING_ID = @Id";
