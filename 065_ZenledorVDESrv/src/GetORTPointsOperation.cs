@@ -355,7 +355,8 @@ namespace Zenledor.VDESrv
                 FROM 
 	                TPOINT PNT
                 WHERE 
-	                PNT.POINT_ID=@PointID";
+	                PNT.POINT_ID=@PointID
+	                AND NOT EXISTS (SELECT 1 FROM " + m_TempTableName + @" tmp WHERE tmp.tmpIdentifier=PNT.POINT_SETTING_ID)";
 
             // Unlike the other commands, this one keeps the default command timeout.
             SqlCommand sqlCommand = new SqlCommand(sql, m_SQLConnection);
@@ -451,20 +452,25 @@ namespace Zenledor.VDESrv
         /// </summary>
         private void ReadPoints()
         {
-            // In machine mode this also returns points of the same setting that are not linked to
-            // the machine, because the join is on the setting ID and not on the point ID.
+            // In machine mode only points linked to the machine are returned. In point-list mode
+            // rows for points that were not requested are skipped while reading.
             string sql = @"
 
                 SELECT
 	                P.POINT_NUMBER, P.POINT_ID, P.POINT_SETTING_ID, P.COMMENT
                 FROM
 	                TPOINT P
-		                JOIN " + m_TempTableName + @" tmp ON P.POINT_SETTING_ID=tmp.tmpIdentifier
+		                JOIN " + m_TempTableName + @" tmp ON P.POINT_SETTING_ID=tmp.tmpIdentifier" +
+                (m_exportData ? "" : @"
+                WHERE
+	                EXISTS (SELECT 1 FROM TORTPOINT_MACHINE_LINKS OPML WHERE OPML.POINT_ID=P.POINT_ID AND OPML.MACHINE_ID=@MachineID)") + @"
                 ORDER BY
 	                P.POINT_NUMBER";
 
             SqlCommand sqlCommand = new SqlCommand(sql, m_SQLConnection);
             sqlCommand.CommandTimeout = 0;
+            if (!m_exportData)
+                sqlCommand.Parameters.Add(new SqlParameter("MachineID", m_MachineID));
 
             try
             {
@@ -480,6 +486,8 @@ namespace Zenledor.VDESrv
                         MachinePoint pointProps = new MachinePoint();
                         pointProps.Number = sqlDataReader.GetInt32((int)PointIndexes.PointNumber);
                         pointProps.Identifier = sqlDataReader.GetGuid((int)PointIndexes.PointID);
+                        if (m_exportData && Array.IndexOf(m_ortPointIDs, pointProps.Identifier) < 0)
+                            continue;
                         pointProps.Comments = !sqlDataReader.IsDBNull((int)PointIndexes.Comment) ?
                             sqlDataReader.GetString((int)PointIndexes.Comment) : string.Empty;
                         Guid pointModelID = sqlDataReader.GetGuid((int)PointIndexes.PointSettingID);
@@ -814,9 +822,11 @@ namespace Zenledor.VDESrv
                         // The region is rebuilt for every row, because each row of a group carries
                         // a different region parameter, or none at all.
                         region = null;
-                        // R_OrderID is NULL only when the outer joins found no region parameter.
-                        // In that case the row contributes the parameter and no region.
-                        if (!sqlDataReader.IsDBNull((int)ParameterIndexes.R_OrderID))
+                        // R_OrderID is NULL when the outer joins found no region parameter, and
+                        // ParamRegionTypeID is NULL when it has no region settings row. In either
+                        // case the row contributes the parameter and no region.
+                        if (!sqlDataReader.IsDBNull((int)ParameterIndexes.R_OrderID) &&
+                            !sqlDataReader.IsDBNull((int)ParameterIndexes.ParamRegionTypeID))
                         {
                             ParamRegionTypes paramRegionTypeID = (ParamRegionTypes)sqlDataReader.GetInt32((int)ParameterIndexes.ParamRegionTypeID);
                             int timeInterval = sqlDataReader.GetInt32((int)ParameterIndexes.TimeInterval);
@@ -827,9 +837,10 @@ namespace Zenledor.VDESrv
                             region.Properties.OrderNumer = sqlDataReader.GetInt32((int)ParameterIndexes.R_OrderID);
                             region.Properties.Identifier = sqlDataReader.GetGuid((int)ParameterIndexes.R_ParameterSettingID);
                             region.Properties.Name = sqlDataReader.GetString((int)ParameterIndexes.R_Name);
-                            // R_Comment has no NULL check, unlike the parameter comment, so a
-                            // region parameter with a NULL comment throws.
-                            region.Properties.Comments = sqlDataReader.GetString((int)ParameterIndexes.R_Comment);
+                            // As with the parameter comment, a NULL R_Comment becomes an empty
+                            // string.
+                            region.Properties.Comments = sqlDataReader.IsDBNull((int)ParameterIndexes.R_Comment) ? string.Empty :
+                                sqlDataReader.GetString((int)ParameterIndexes.R_Comment);
                             region.Properties.IsCalculated = sqlDataReader.GetInt16((int)ParameterIndexes.R_IsCalculated) 
                                 == 0 ? false : true;
                             region.Properties.DataType = (DataTypes)sqlDataReader.GetInt32((int)ParameterIndexes.R_DataTypeID);
@@ -1045,7 +1056,8 @@ namespace Zenledor.VDESrv
                         // The region is declared inside the loop here, so it can never carry over
                         // from a previous row.
                         ParamRegionDO region = null;
-                        if (!sqlDataReader.IsDBNull((int)FormulaIndexes.R_OrderID))
+                        if (!sqlDataReader.IsDBNull((int)FormulaIndexes.R_OrderID) &&
+                            !sqlDataReader.IsDBNull((int)FormulaIndexes.ParamRegionTypeID))
                         {
                             ParamRegionTypes paramRegionTypeID = (ParamRegionTypes)sqlDataReader.GetInt32((int)FormulaIndexes.ParamRegionTypeID);
                             int timeInterval = sqlDataReader.GetInt32((int)FormulaIndexes.TimeInterval);
@@ -1054,8 +1066,9 @@ namespace Zenledor.VDESrv
                             region.Properties.OrderNumer = sqlDataReader.GetInt32((int)FormulaIndexes.R_OrderID);
                             region.Properties.Identifier = sqlDataReader.GetGuid((int)FormulaIndexes.R_ParameterSettingID);
                             region.Properties.Name = sqlDataReader.GetString((int)FormulaIndexes.R_Name);
-                            // R_Comment has no NULL check, so a region with a NULL comment throws.
-                            region.Properties.Comments = sqlDataReader.GetString((int)FormulaIndexes.R_Comment);
+                            // A NULL R_Comment becomes an empty string.
+                            region.Properties.Comments = sqlDataReader.IsDBNull((int)FormulaIndexes.R_Comment) ? string.Empty :
+                                sqlDataReader.GetString((int)FormulaIndexes.R_Comment);
                             region.Properties.IsCalculated = sqlDataReader.GetInt16((int)FormulaIndexes.R_IsCalculated) == 0 ? false : true;
                             region.Properties.DataType = (DataTypes)sqlDataReader.GetInt32((int)FormulaIndexes.R_DataTypeID);
                             region.Properties.DataSize = (DataSizes)sqlDataReader.GetInt32((int)FormulaIndexes.R_DataSizeID);
