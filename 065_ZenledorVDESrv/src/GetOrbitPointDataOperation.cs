@@ -70,11 +70,12 @@ namespace Zenledor.VDESrv
         {
             try
             {
-                // m_DataIDs and m_CachedData are not cleared between inspections. Later iterations
-                // see IDs collected earlier, and the check below only looks at the first cached
-                // item.
+                // m_DataIDs and m_CachedData are cleared for each inspection, so the check below
+                // looks at the first cached item of the current inspection.
                 for (int inspectionIndex = 0; inspectionIndex < m_EventID.Count; inspectionIndex++)
                 {
+                    m_DataIDs.Clear();
+                    m_CachedData.Clear();
                     CheckIds(inspectionIndex);
                     DataIDCache.GetCacheItem(m_DataIDs, m_SQLConnection, m_ContextObject.ReferenseTable.UnitsTables, m_CachedData);
                     // The first cached item must belong to the requested inspection. Otherwise the
@@ -194,8 +195,7 @@ namespace Zenledor.VDESrv
                 {
                     m_DataIDs.Add(dataReader.GetGuid(0));
                 }
-                // The count covers IDs gathered in earlier iterations too, since the list is never
-                // cleared.
+                // The count covers the IDs gathered for the current inspection.
                 if(m_DataIDs.Count < 2)
                 {
                     throw new VDSrvException(m_CurrentHandler.CurrentClientHandler.ClientName, m_ContextObject.DBName,
