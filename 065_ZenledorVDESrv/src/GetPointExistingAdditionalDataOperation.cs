@@ -52,7 +52,7 @@ namespace Zenledor.VDESrv
 		            AND (MS.POINT_ID = @POINT_ID OR @POINT_ID = '00000000-0000-0000-0000-000000000000')
             )
             BEGIN
-	            SET @TREND24 = 1
+	            SET @BLACKBOX = 1
             END
 
             IF EXISTS(
