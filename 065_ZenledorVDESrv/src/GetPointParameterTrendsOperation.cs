@@ -292,10 +292,10 @@ namespace Zenledor.VDESrv
 
             // Machine, point, event type, direction and the regime filters are formatted into the
             // text, while only the two dates are bound as parameters. The first step stores
-            // frequency values linked to this point's measurements. The second step adds frequency
-            // averages per event for the machine's shutdown events, except for events and
-            // parameters already present. The final result joins those frequencies in the date
-            // range to this point's own parameter values.
+            // frequency values linked to this point's measurements in the machine's shutdown
+            // events. The second step adds frequency averages per event for the machine's shutdown
+            // events, except for events and parameters already present. The final result joins
+            // those frequencies in the date range to this point's own parameter values.
             String SqlSelectValues =
                 String.Format(
                 @"
@@ -343,7 +343,8 @@ INSERT INTO @AVERAGE_TABLE
 	WHERE
 				(TCHANNEL_SETTINGS.DIRECTION_TYPE_ID = @DIRECTIONTYPE) AND
 				(TMEASUREMENTS.POINT_ID = @PointID) AND
-                (TMACHINE_EVENTS.MACHINE_ID = @MachineID)
+                (TMACHINE_EVENTS.MACHINE_ID = @MachineID) AND
+                (TMACHINE_EVENTS.TYPE_EVENT_ID = @TypeEventID)
 
 --SELECT * FROM @AVERAGE_TABLE; /*Test*/
 
@@ -450,7 +451,9 @@ WHERE
 			TCHANNEL_SETTINGS.DIRECTION_TYPE_ID = @DIRECTIONTYPE AND
             (EVENT_TIME >= @BeginDateTime) AND
             (EVENT_TIME <= @EndDateTime) AND
-			{5}",
+			{5}
+ORDER BY
+			EVENT_TIME, MACHINE_EVENT_ID",
 				this.m_MachineID,
 				this.m_PointID,
 				(int)MachineEventTypes.Shutdown,
@@ -788,9 +791,8 @@ WHERE
                     float value = reader.GetFloat((Int32)ValueIndexes.Value);
 
                     // Grouping relies on rows of the same event coming one after another. The
-                    // final SELECT has no ORDER BY, so if an event's rows are split, that event
-                    // gets a second TrendDataDO with its own timestamp and a partial set of
-                    // values.
+                    // final SELECT is ordered by event time and event ID, which keeps them
+                    // together.
                     if (eventID != currentEventID)
                     {
                         if (trendDataDO != null)
