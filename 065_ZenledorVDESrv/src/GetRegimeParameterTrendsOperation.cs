@@ -196,7 +196,7 @@ namespace Zenledor.VDESrv
 
             // The ordering keeps all rows of one parameter together, which the grouping in
             // CreateTrendsFamilyDO relies on.
-            commandTextParameters += " ORDER BY PS.SIGNAL_TYPE_ID, P.POINT_NUMBER";
+            commandTextParameters += " ORDER BY PS.SIGNAL_TYPE_ID, P.POINT_NUMBER, PS.PARAMETER_SETTING_ID";
 
             m_sqlSelectParameters             = new SqlCommand(commandTextParameters,m_SQLConnection);
             // Zero means no command timeout, so long trend spans never time out.
