@@ -386,6 +386,8 @@ ORDER BY PARENT_PARAMETER_SETTING_ID, SIGNAL_TYPE_ID, ORDER_ID  /*Использ
                 //
                 using (SqlCommand sqlCommand = new SqlCommand(_QueryForTrendParamBaseDO, m_SQLConnection))
                 {
+                    sqlCommand.Parameters.AddWithValue("@POINT_ID", m_OperationParametersDO.PointID);
+                    sqlCommand.Parameters.AddWithValue("@DIRECTION_TYPE", (int)m_OperationParametersDO.DirectionType);
                     using (SqlDataReader reader = sqlCommand.ExecuteReader())
                     {
                         while (reader.Read())
@@ -727,6 +729,8 @@ ORDER BY PARENT_PARAMETER_SETTING_ID, SIGNAL_TYPE_ID, ORDER_ID  /*Использ
 @"
 
     WHERE
+			((TPOINT.POINT_ID = @POINT_ID) AND (TCHANNEL_SETTINGS.DIRECTION_TYPE_ID = @DIRECTION_TYPE))
+			OR
 			TPOINT.POINT_ID IN 
 				(
 				SELECT     TPOINT_MM_SETTINGS_LINKS.POINT_ID
@@ -895,9 +899,9 @@ WHERE     (TPARAMETER_SETTINGS.SIGNAL_TYPE_ID = {0}) /* SIGNALTYPERPM */";
             {
                 get 
                 { 
-                    // The anchor takes every point on the machine that carries an RPM parameter,
-                    // so rotation speeds for the machine join the tree alongside the requested
-                    // point's parameters.
+                    // The anchor takes the requested point and direction plus every point on the
+                    // machine that carries an RPM parameter, so rotation speeds for the machine
+                    // join the tree alongside the requested point's parameters.
                     return String.Format(
                         WHERE_RECURSIVE_QUERY__BASE_PART_FOR_TREND_PARAM_BASE_DO, m_OperationParametersDO.MachineID, (int)(Zenledor.DomainObjects.SignalTypes.SIGNALTYPE5_RPM)
                     ); 
