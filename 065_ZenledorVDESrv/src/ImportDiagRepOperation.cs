@@ -276,10 +276,10 @@ namespace Zenledor.VDESrv
 
                         op.ProgressChanged += ReportProgress;
                         op.OperationCompleted += OnStoreCompleted;
+                        m_OperationDoneEvent.Reset();
                         op.Start(null);
 
                         //µÈ´ýÎÄ¼þ½ÓÊÕ½áÊø
-                        m_OperationDoneEvent.Reset();
                         //µÈ´ýÎÄ¼þÐ´ÈëÊý¾Ý¿â½áÊø
                         while (!m_OperationDoneEvent.WaitOne(300, true))
                         {
@@ -446,7 +446,7 @@ namespace Zenledor.VDESrv
                         if (directoryName != string.Empty)
                             Directory.CreateDirectory(directoryName);
 
-                        if (fullPath != string.Empty)
+                        if (fileName2 != string.Empty)
                         {
                             FileStream x = File.Create(fullPath);
                             try
@@ -460,9 +460,9 @@ namespace Zenledor.VDESrv
                             {
                                 if (x != null) x.Dispose();
                             }
+                            // Only file entries are added to the list.
+                            result.Add(fullPath);
                         }
-                        // Directory entries are added to the list too, under their folder path.
-                        result.Add(fullPath);
                     }
                 }
             }
