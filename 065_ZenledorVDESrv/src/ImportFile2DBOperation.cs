@@ -191,6 +191,7 @@ namespace Zenledor.VDESrv
 
 								// If ConsiderArchive threw, outUnZippedInspections keeps its value
 								// from an earlier file or is still null.
+								if (outUnZippedInspections != null)
 								foreach (string unZippedInspection in outUnZippedInspections)
 								{
 									try
@@ -283,6 +284,7 @@ namespace Zenledor.VDESrv
 								}
 								catch { }
 
+								if (outUnZippedInspections != null)
 								foreach (string unZippedInspection in outUnZippedInspections)
 								{
 									try
@@ -327,8 +329,7 @@ namespace Zenledor.VDESrv
 				SendInspectionsByEMail newOP;
 				try
 				{
-					// m_EventsToSend holds only the list from the last stored inspection, because
-					// ExecuteStoreInspection2DB overwrites it each time.
+					// m_EventsToSend holds the lists collected from all stored inspections.
 					newOP = new SendInspectionsByEMail(
 						this,
 						m_ContextObject,
@@ -545,6 +546,11 @@ namespace Zenledor.VDESrv
 							Directory.CreateDirectory(directoryName);
 						}
 
+						if (fileNameEntry == string.Empty)
+						{
+							continue;
+						}
+
 						if (destinationFile != string.Empty)
 						{
 							using (FileStream streamWriter = File.Create(destinationFile))
@@ -718,7 +724,11 @@ namespace Zenledor.VDESrv
 					if (newOP.GetResult(out Result))
 					{
 						machineEventsIDList = ((StoreInspectionResult)Result).MachineEventIDList;
-						m_EventsToSend = ((StoreInspectionResult)Result).MachineEventIDListForSend;
+						if (m_EventsToSend == null)
+							m_EventsToSend = new List<Guid>();
+						foreach (Guid eventID in ((StoreInspectionResult)Result).MachineEventIDListForSend)
+							if (!m_EventsToSend.Contains(eventID))
+								m_EventsToSend.Add(eventID);
 					}
 
 					newOP.Dispose();
