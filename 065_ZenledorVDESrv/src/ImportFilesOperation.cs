@@ -191,6 +191,8 @@ namespace Zenledor.VDESrv {
                         // Entries are flattened into the archive's folder by file name only. Two
                         // entries with the same name overwrite each other, and an existing file of
                         // that name is replaced.
+                        if (string.IsNullOrEmpty(Path.GetFileName(theEntry.Name)))
+                            continue;
                         string tempFile = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileName(theEntry.Name);
                         File.Delete(tempFile);
                         using (FileStream streamWriter = File.Create(tempFile)) {
