@@ -74,13 +74,12 @@ namespace Zenledor.VDESrv
                     m_SubOperationsDoneEvent = new ManualResetEvent(false);
                     op1.Start(null);
                     // Polls every 300 ms so a stop request is noticed while the export is still
-                    // running. On stop the loop ends and the code continues with whatever
-                    // completion args are current.
+                    // running. On stop the operation returns without sending any more mail.
                     while (!m_SubOperationsDoneEvent.WaitOne(300, true))
                     {
                         if (IsStopped())
                         {
-                            break;
+                            return;
                         }
                     }
                     // m_SubOperationsDoneEventArgs holds the last completion seen by this
