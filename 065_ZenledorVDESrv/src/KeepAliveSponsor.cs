@@ -71,9 +71,10 @@ namespace Zenledor.VDESrv
         {
             DateTime now = DateTime.Now;
 
-            // Built from the tick count stored at the last KeepAlive, so this is time since system
-            // start at that moment, not time since the last KeepAlive.
-            TimeSpan timeFromKeepAliveInMs = TimeSpan.FromMilliseconds(m_LastKeepAliveFromStartInMs);
+            // Built from the tick count stored at the last KeepAlive (or at the last renewal for a
+            // sleep), so this is time since system start at that moment, not time since the last
+            // KeepAlive.
+            TimeSpan timeFromKeepAliveInMs = TimeSpan.FromMilliseconds(unchecked((uint)m_LastKeepAliveFromStartInMs));
             TimeSpan timeFromKeepAlive = now.Subtract(m_LastKeepAlive);
 
             // A client heard from within RenewOnCallTime gets another full RenewOnCallTime.
@@ -89,13 +90,14 @@ namespace Zenledor.VDESrv
             {
                 TimeSpan hiberTimeSpan = TimeSpan.FromTicks((long)hiberTime);
                 // Counts as a sleep only when the last sleep figure is at least the uptime
-                // recorded at the last KeepAlive, so silence caused by sleep does not end the
-                // session.
+                // recorded at the last KeepAlive or sleep renewal, so silence caused by sleep does
+                // not end the session.
                 hiberSuspend = hiberTimeSpan >= timeFromKeepAliveInMs;
             }
 
             if (hiberSuspend)
             {
+                m_LastKeepAliveFromStartInMs = System.Environment.TickCount;
                 return TimeSpan.FromMilliseconds(VDEService.RenewOnCallTime);
             }
 
