@@ -484,9 +484,6 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                     continue;
                 }
 
-                // One instance is reused for every computed parameter, and each stored record is
-                // given this same Meta object. Later iterations overwrite its Properties.
-                InspParameterDO parameterMeta = new InspParameterDO();
                 AstdFilesCommon.ICalcParameterData[] calcParameters = new AstdFilesCommon.ICalcParameterData[vibroChannel.Signal.CalcParameters.Length];
 
                 for (int i = 0; i < vibroChannel.Signal.CalcParameters.Length; i++)
@@ -506,6 +503,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                         continue;
                     }
 
+                    InspParameterDO parameterMeta = new InspParameterDO();
                     parameterMeta.Properties = calcParameter.Properties.Clone() as ParameterProperties;
                     ParameterProperties paramMetaToMachine;
                     InspParameterFullIDDO paramFullID;
@@ -548,7 +546,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                                 }
 
                                 AstdFilesCommon.Astd2Inspection.IInspectionParameterPointData tacho =
-                                    this.m_Panalyser.TachoByNumber(rBandMeta.TachoChannelPointNumber);
+                                    this.m_Panalyser.TachoByNumber(rBand.TachoChannelNumber);
                                 // A band that refers to an invalid tacho reading is skipped. A
                                 // missing tacho reading does not block the band here.
                                 if ((tacho != null) && (!this.CheckValidity(tacho.ParameterChannel.Validity)))
