@@ -69,9 +69,9 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             inspMeasurementDO.FullID.PointID = currentInspPointDO.Properties.Identifier;
             inspMeasurementDO.FullID.MachineID = currentMachineDO.Properties.Identifier;
             inspMeasurementDO.MeasurementTime = bumpTestFile.MeashurmentTime;
-            // The return value is ignored, so the commit and file move go ahead whatever this call
-            // reports.
-            bumpTestDBEvent.AddBumpTestDataToDB(bumpTestFile, inspMeasurementDO, out measurementID);
+            // If this call reports failure, the import stops before the commit and file move.
+            if (bumpTestDBEvent.AddBumpTestDataToDB(bumpTestFile, inspMeasurementDO, out measurementID) == false)
+                return false;
 
             // make file name
             string storedBumpTestFile = string.Format(@"{0}\{1}\{2}",
