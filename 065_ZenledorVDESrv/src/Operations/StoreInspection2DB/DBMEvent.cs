@@ -208,7 +208,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 						SELECT ME.EVENT_TIME
 						FROM TMACHINE_EVENTS ME
 						WHERE
-							ME.EVENT_TIME = @EVENT_TIME
+							(ME.EVENT_TIME = @EVENT_TIME OR ME.MACHINE_EVENT_ID = @MACHINE_EVENT_ID)
 							AND ME.MACHINE_ID = @MACHINE_ID
 							AND ME.REGIME = 1
 
@@ -239,9 +239,9 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 					sda.Fill(resultsTable);
 
 					// The batch returns one result set: rows of regime-1 events for this machine
-					// at @EVENT_TIME, which include this event itself when its regime is 1. More
-					// than one row means another such event already exists at that time, so the
-					// whole transaction is rolled back and nothing is stored.
+					// at @EVENT_TIME, plus this event itself when its regime is 1. More than one
+					// row means another such event already exists at that time, so the whole
+					// transaction is rolled back and nothing is stored.
 					if (resultsTable.Rows.Count >1)
 					{
 						m_DBTransactConnection.Rollback();
