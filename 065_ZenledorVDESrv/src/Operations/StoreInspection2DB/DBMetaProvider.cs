@@ -114,6 +114,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 
             m_ModelPointByIdentifier.Clear();
             m_WavesByIdentifier.Clear();
+            m_EnvelopeByIdentifier.Clear();
             m_ChannelsByID.Clear();
             m_ParametersByID.Clear();
             m_ParentParByPhases.Clear();
@@ -356,6 +357,10 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                     cmd = m_CurrentSQLConnection.CreateCommand(query);
                     cmd.Parameters.AddWithValue("@ShopID", m_CurrentWShop.Properties.Identifier);
                     cmd.Parameters.AddWithValue("@ID", subject.ShortMachineID);
+                }
+                else
+                {
+                    return false;
                 }
 
                 reader = cmd.ExecuteReader();
@@ -1008,7 +1013,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                                 // pars maps those ids back to the cache.
                                 rembandBandID = reader.GetGuid(9);
                                 multiplier = reader.GetFloat(13);
-                                pNumber = reader.GetInt32(16);
+                                pNumber = reader.IsDBNull(16) ? -1 : reader.GetInt32(16);
                             }
                         }
 
@@ -1245,7 +1250,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                                         CPS.NAME AS ParamName,CPS.COMMENT AS ParamComments,
                                         CPS.SIGNAL_TYPE_ID AS ParamSignalType, CPS.DATA_SIZE_ID AS ParamDataSize,
                                         CPS.DATA_TYPE_ID AS ParamDataType,CPS.IS_CALCULATED AS ParamIsCalculated, 
-                                        CPS.UNIT_TYPE_ID AS ParamUnitType
+                                        CPS.UNIT_TYPE_ID AS ParamUnitType, CPS.VALUE_TYPE_ID AS ParamValueType
                                     FROM
                                         TPOINT PT
                                             JOIN TPOINT_SETTINGS PTS ON PT.POINT_SETTING_ID=PTS.POINT_SETTING_ID
@@ -1300,7 +1305,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                         paramProp.DataSize = (DataSizes)reader.GetInt32(16);
                         paramProp.DataType = (DataTypes)reader.GetInt32(17);
                         paramProp.IsCalculated = !(reader.GetInt16(18) == 0);
-                        paramProp.ParameterValueType = (ValueTypes)reader.GetInt32(16);
+                        paramProp.ParameterValueType = (ValueTypes)reader.GetInt32(20);
                         paramProp.UnitType = (UnitTypes)reader.GetInt32(19);
 
                         machinePoint.Properties = pointProp;
@@ -3076,7 +3081,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                     if (bp.TachoChannelPointNumber != -1 &&
                         !m_CurrentMachineCache.MachineModel.TachoPointsByNumber.TryGetValue(bp.TachoChannelPointNumber, out tmpCache))
                         return false;
-                    cache.TachoPointNumber = tmpCache.Properties.Number;
+                    cache.TachoPointNumber = tmpCache == null ? -1 : tmpCache.Properties.Number;
                     cache.BandProperties = bp.Properties as RelBandProperties;
 
                     locPar.RBands.Add(cache);
@@ -3231,6 +3236,8 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             {
                 return false;
             }
+            if (mpCache == null)
+                return false;
             if (mpCache.PointSettings.Channels.Count != 1)
                 return false;
             ChannelCache chCache = null;
@@ -3300,6 +3307,8 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             {
                 return false;
             }
+            if (mpCache == null)
+                return false;
             ChannelCache chCache = null;
             foreach (var mp in mpCache.PointSettings.Channels)
             {
