@@ -212,6 +212,10 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                 {
                     m_Result.MachineEventIDListForSend.Add(m_MachineEvent.ID);
                 }
+                if (!committed)
+                {
+                    return false;
+                }
             }
             finally
             {
@@ -441,12 +445,12 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 
             //parameters
             {
-                InspParameterDO paramDesc = new InspParameterDO();
                 foreach (astdWaveDataFile.ICalcParameterData calcParam in
                     (astdWaveDataFile.ICalcParameterData[])vibroChannel.Signal.CalcParameters.Clone())
                 {
                     if (calcParam != null && CheckValidity(calcParam.Validity))
                     {
+                        InspParameterDO paramDesc = new InspParameterDO();
                         paramDesc.Properties = calcParam.Properties.Clone() as ParameterProperties;
                         ParameterProperties dbProp;
                         if (m_dbDataFinder.FindControlParameter(paramDesc, out dbProp, out fullID))
