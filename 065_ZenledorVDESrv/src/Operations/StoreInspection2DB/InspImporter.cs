@@ -372,6 +372,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 											}
 
 											InspDataParameterDO tempParameter = new InspDataParameterDO();
+											controlParameter = new InspParameterDO();
 											controlParameter.Properties = calcParameter.Properties.Clone() as ParameterProperties;
 											ParameterProperties paramProps;
 											InspFullIDDO controlParameterFullId;
