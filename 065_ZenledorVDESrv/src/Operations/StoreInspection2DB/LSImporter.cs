@@ -317,6 +317,13 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 								{
 									longSignalPoint.Channel = new InspChannelDO();
                                     longSignalPoint.Channel.Properties = vibroPoint.VibroChannels[i].Properties.Clone() as ChannelProperties;
+                                    IWave wavePar = vibroPoint.VibroChannels[i].Signal as IWave;
+                                    longSignalPoint.LongSignal = new LongSignalProperties();
+                                    longSignalPoint.LongSignal.Identifier = wavePar.Properties.Identifier;
+                                    longSignalPoint.LongSignal.UnitType = wavePar.Properties.UnitType;
+                                    longSignalPoint.LongSignal.Samples = wavePar.Properties.Samples;
+                                    longSignalPoint.LongSignal.HighFrequency = wavePar.Properties.HighFrequency;
+                                    longSignalPoint.LongSignal.LowFrequency = wavePar.Properties.LowFrequency;
 
                                     #region Search long signal for needed point
                                     LongSignalProperties dbLongSignal;
