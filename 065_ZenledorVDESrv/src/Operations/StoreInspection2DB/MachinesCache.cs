@@ -259,8 +259,8 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 
         /// <summary>
         /// Returns 0 when the tacho point, band type and both absolute limits match within
-        /// tolerance. It returns -1 only when all four fields of x are strictly greater than those
-        /// of y. Every other case returns 1.
+        /// tolerance. Otherwise the fields are compared in that order, and the first differing
+        /// field decides: -1 when x is greater there, 1 when y is greater.
         /// </summary>
         public int Compare(RelBandPropertyCache x, RelBandPropertyCache y)
         {
@@ -271,14 +271,13 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             {
                 return 0;
             }
-            if (x.TachoPointNumber > y.TachoPointNumber &&
-                x.BandProperties.BandType > y.BandProperties.BandType &&
-                x.BandProperties.LowBandRange > y.BandProperties.LowBandRange &&
-                x.BandProperties.HighBandRange > y.BandProperties.HighBandRange)
-            {
-                return -1;
-            }
-            return 1;
+            if (x.TachoPointNumber != y.TachoPointNumber)
+                return x.TachoPointNumber > y.TachoPointNumber ? -1 : 1;
+            if (x.BandProperties.BandType != y.BandProperties.BandType)
+                return x.BandProperties.BandType > y.BandProperties.BandType ? -1 : 1;
+            if (!CommonRoutines.AccuracyEquals(Math.Abs(x.BandProperties.LowBandRange), Math.Abs(y.BandProperties.LowBandRange)))
+                return Math.Abs(x.BandProperties.LowBandRange) > Math.Abs(y.BandProperties.LowBandRange) ? -1 : 1;
+            return Math.Abs(x.BandProperties.HighBandRange) > Math.Abs(y.BandProperties.HighBandRange) ? -1 : 1;
         }
         #endregion
     }
@@ -441,6 +440,8 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             if (thisBands.BandType == BandTypes.Condition)
             {
                 //сравнение массивов кэшируемых порогов
+                if (other.RBands.Count != this.RBands.Count)
+                    return false;
                 for (int i = 0; i < this.RBands.Count; i++)
                     if (RelBandPropertyCache.GetComparer().Compare(other.RBands[i], this.RBands[i]) != 0)
                         return false;
@@ -513,10 +514,9 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                     RelBandProperties bp = bandProperties as RelBandProperties;
                     bwr.Write(bp.Multiplier);
 
-                    // TachoPointNumber and RotationNumber are hashed only for relative bands.
-                    // Other band types ignore them in the hash.
+                    // TachoPointNumber is hashed only for relative bands. Other band types ignore
+                    // it in the hash. RotationNumber is not hashed, since Equals treats -1 as any.
                     bwr.Write(this.TachoPointNumber);
-                    bwr.Write(this.RotationNumber);
                 }
                 //проверка условного тахо-порога
                 if (bandProperties.BandType == BandTypes.Condition)
