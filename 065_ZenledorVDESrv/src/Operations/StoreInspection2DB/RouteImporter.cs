@@ -350,6 +350,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 					{
 						if(calcParameter != null)
 						{
+							thisParameter = new InspParameterDO();
 							thisParameter.Properties = calcParameter.Properties.Clone() as ParameterProperties;
 							ParameterProperties unitMatchCp;
 							InspParameterFullIDDO cpID;
