@@ -76,6 +76,7 @@ namespace Zenledor.VDESrv.RT {
         FacadeItem fi = m_FacadeItemList.Find(match);
         if (fi != null)
         {
+          m_FacadeItemList.Remove(fi);
           fi.Dispose();
         }
       }
