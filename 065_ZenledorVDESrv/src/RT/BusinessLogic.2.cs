@@ -295,10 +295,17 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 					typeof(RTWelnozaTrendsDO), parPercent, ref fCancelled))
 				{
 					fRes = true;
+					conv.ClearData();
+					continue;
 				}
-				// This runs even when reading failed. A null DataObj or an empty Times array
-				// throws here.
+				// Data without time samples is not added.
 				var welnozaData = (RTWelnozaTrendsDO)DataObj;
+				if (welnozaData == null || welnozaData.Times == null || !welnozaData.Times.Any())
+				{
+					fRes = true;
+					conv.ClearData();
+					continue;
+				}
 				var date = DateTime.FromFileTimeUtc(welnozaData.Times[0]);
 
 				datas.Add(welnozaData);
@@ -462,9 +469,11 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 			dataObject = new SeanceDO();
 			fCancelled = false;
 
-			// Suspends the ParamsED thread while the device is busy with this session. Every
-			// return before the end of this method skips ResumeParamsEDThread.
+			// Suspends the ParamsED thread while the device is busy with this session. The
+			// finally block at the end resumes it on every return.
 			SuspendParamsEDThread();
+			try
+			{
 
 			DriverItem di = GetDeviceDriver(deviceGuid, "RTMsg_CannotSeanceWork", false);
 
@@ -477,15 +486,22 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 			bb.Invoke(5);
 
 			ISeanceFileInfo[] FileInfoWelnoza;
-			// The return value is ignored. If reading fails, FileInfoWelnoza stays null and the Length
-			// read below throws.
-			ReadSeanceInfo(di, seanceID, "trends", out FileInfoWelnoza);
+			// If reading fails, the session is marked as having an error and the read ends.
+			if (!ReadSeanceInfo(di, seanceID, "trends", out FileInfoWelnoza))
+			{
+				dataObject.ErrorExists = true;
+				return;
+			}
 			
 			int countWelnozaTrendFiles = FileInfoWelnoza.Length;
 			bb.Invoke(10);
 
 			ISeanceFileInfo[] FileInfoCam;
-			ReadSeanceInfo(di, seanceID, "inspections", out FileInfoCam);
+			if (!ReadSeanceInfo(di, seanceID, "inspections", out FileInfoCam))
+			{
+				dataObject.ErrorExists = true;
+				return;
+			}
 
 			int countCamTrendFiles = FileInfoCam.Length;
 
@@ -664,8 +680,11 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 			}
 
 			dataObject.Files = datas.ToArray();
-
-            ResumeParamsEDThread();
+			}
+			finally
+			{
+				ResumeParamsEDThread();
+			}
 		}
 
 		private void DeleteSeance(Guid deviceGuid, string seanceID, out VDSrvException dataObject, out bool fCancelled)
@@ -690,12 +709,12 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 				}
 				catch (System.Runtime.InteropServices.COMException err)
 				{
-					ProcessErrorCode(di.LogicalNumber, di.DeviceName, "", err, m_CurrentActionType);
+					dataObject = ProcessErrorCode(di.LogicalNumber, di.DeviceName, "", err, m_CurrentActionType);
 					fRes = true;
 				}
 				catch (SCADADriverException e)
 				{
-					ProcessErrorCode(di.LogicalNumber, di.DeviceName, "", e, m_CurrentActionType);
+					dataObject = ProcessErrorCode(di.LogicalNumber, di.DeviceName, "", e, m_CurrentActionType);
 					fRes = true;
 				}
 
@@ -1011,6 +1030,10 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 							{
 							VDSrvException exc = ProcessErrorCode(di.LogicalNumber, di.DeviceName, err, m_CurrentActionType);
 							dataObject = exc;
+						}
+							catch (Exception err)
+							{
+							dataObject = ProcessErrorCode(di.LogicalNumber, di.DeviceName, "", err, m_CurrentActionType);
 						}
 							if (op != null)
 							{
