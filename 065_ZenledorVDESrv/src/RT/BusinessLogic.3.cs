@@ -1050,6 +1050,12 @@ namespace Zenledor.VDESrv.RT
                     // This flag keeps a failed operation setup from going on to read data.
                     mode_sended = true;
                 }
+                catch (Exception ex)
+                {
+                    ProcessErrorCode(diItem.LogicalNumber, diItem.DeviceName, ResourceLoaderStr.GetString("RTMsg_GettingDeviceState"),
+                        ex, m_CurrentActionType);
+                    mode_sended = true;
+                }
                 
                 if (mode_sended == false)
                 {
