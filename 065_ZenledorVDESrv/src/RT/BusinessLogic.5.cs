@@ -392,6 +392,9 @@ namespace Zenledor.VDESrv.RT
             // to data channels
             SuspendParamsEDThread();
 
+            try
+            {
+
             // Obtaining one TND file for each driver in the list
             foreach (DriverItem driver in m_DriverList)
             {
@@ -711,6 +714,9 @@ namespace Zenledor.VDESrv.RT
                 if (!fCancelled)
                     resultFileName = MergeInspectionFiles(fileList, fileCodePage, fileSystemID);
                 
+            }
+            finally
+            {
                 // Finalization and release run for every device, including failed ones. Errors
                 // from closing or deleting files are swallowed so that the remaining devices are
                 // still cleaned up.
@@ -752,6 +758,7 @@ namespace Zenledor.VDESrv.RT
                 // Enabling paramsed module after inspection data reading
                 // finished
                 ResumeParamsEDThread();
+            }
         }
 
         private void InitializeTrendConverter(object cnv, DriverItem di, ITrendConverterCfg trendConverterCfg, DeviceTrendFamilyCOM_DO dataObject)
