@@ -112,6 +112,7 @@ namespace Zenledor.VDESrv.RT
             E_ASTDDEV_CMD_STEP_TYPE stepType = E_ASTDDEV_CMD_STEP_TYPE.CMD_STEP_TYPE_INIT;
             uint errCodeValue = 0x80004005u;
             dataObject = new Dictionary<Guid, DeviceTrendFamilyDO>();
+            try
             {
                 currentErrCodeCollection = new Dictionary<Guid, uint>(opCollection.Count);
                 foreach (KeyValuePair<Guid, IAstdDevOperation> keyValuePair in opCollection)
@@ -209,7 +210,9 @@ namespace Zenledor.VDESrv.RT
                 // Only the code from the last device requested decides this wait.
                 if (errCodeValue == 0)
                     Thread.Sleep((int)m_LongDataReadTimeout);
-
+            }
+            finally
+            {
                 // Every operation and converter created above is finalised and released, including
                 // those of failed devices.
                 foreach (KeyValuePair<Guid, IAstdDevOperation> keyValuePair in opCollection)
@@ -371,6 +374,14 @@ namespace Zenledor.VDESrv.RT
                                     }
                                     opCollectionTriesCount[keyValuePair.Key] = 0; //обнулили счетчик номера попытки
                                     okCollection[keyValuePair.Key] = true;
+                                }
+                                catch (VDSrvException exc)
+                                {
+                                    // Неудача, увеличиваем счетчик номера попытки
+                                    if (opCollectionTriesCount[keyValuePair.Key] == 0)
+                                        VDException.Report(exc);
+                                    if (opCollectionTriesCount[keyValuePair.Key] <= m_ParamsEDMaxTryCount)
+                                        opCollectionTriesCount[keyValuePair.Key]++;
                                 }
                                 catch (COMException exc)
                                 {
