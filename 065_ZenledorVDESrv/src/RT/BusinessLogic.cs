@@ -259,6 +259,16 @@ namespace Zenledor.VDESrv.RT
                     {
                         ProcessErrorCode(di.LogicalNumber, di.DeviceName, "", ex234, m_CurrentActionType);
                     }
+                    catch (System.Exception)
+                    {
+                        if (op != null)
+                        {
+                            op.Finalize();
+                            _ReleaseObject(op);
+                        }
+                        ResumeParamsEDThread();
+                        throw;
+                    }
                 }
                 if (op != null)
                 {
@@ -269,7 +279,7 @@ namespace Zenledor.VDESrv.RT
             else
                 dataObject = new SeanceDescriptionDO[0];
             // Resumes unconditionally, even when suspendParamsEDThread was false, and it is
-            // skipped if an exception other than a COM one escapes above.
+            // skipped if an exception escapes before the session list is read.
             ResumeParamsEDThread();
         }
 
@@ -298,7 +308,11 @@ namespace Zenledor.VDESrv.RT
             #region получение количества и имен файлов WelnozaSlow
             ISeanceFileInfo[] FichList;
             string SessionName = null;
-            ReadSeanceInfo(di, SessionName, "strends",out FichList);
+            if (!ReadSeanceInfo(di, SessionName, "strends",out FichList))
+            {
+                ResumeParamsEDThread();
+                return;
+            }
             int count = FichList.Length;
             if (count == 0)
             {
@@ -309,13 +323,16 @@ namespace Zenledor.VDESrv.RT
             #region получение конфигурации оборудования для прочтения информации о медленных трендах
             byte[] SeanceCfg = null;
             ReadSeanceConfig(di, null, ref SeanceCfg);
+            string SeanceCfg_str = null;
+            SortedDictionary<DateTime, ISeanceFileInfo> FichSortList = new SortedDictionary<DateTime, ISeanceFileInfo>();
+            try
+            {
             // Encoding.Default decodes with the machine's ANSI code page, so the text depends on
             // the server's locale. This throws if the config read failed and left the array null.
-            string SeanceCfg_str = Encoding.Default.GetString(SeanceCfg);
+            SeanceCfg_str = Encoding.Default.GetString(SeanceCfg);
             #endregion
             #region Заполняем SortedDictionary: ключ - время, значения - имена файлов
 
-            SortedDictionary<DateTime, ISeanceFileInfo> FichSortList = new SortedDictionary<DateTime, ISeanceFileInfo>();
             string[] strfield;
             foreach (ISeanceFileInfo FichListItem in FichList)
             {
@@ -323,7 +340,7 @@ namespace Zenledor.VDESrv.RT
                 // prefixing "20" turns "yyMMdd" into a four-digit year. Example: a name
                 // "240315.123045678" becomes "20240315.123045678", parsed as 2024-03-15
                 // 12:30:45.678. A name that does not split into at least two parts or is shorter
-                // than these widths throws here, and nothing in this method catches it.
+                // than these widths throws here, and the exception is passed on to the caller.
                 strfield = ("20" + FichListItem.Path).Split(new char[] { '.' });
                 int year = Convert.ToInt32(strfield[0].Substring(0, 4));
                 int month = Convert.ToInt32(strfield[0].Substring(4, 2));
@@ -340,6 +357,12 @@ namespace Zenledor.VDESrv.RT
                 // includes both.
                 if(!FichSortList.ContainsKey(DT))
                     FichSortList.Add(DT, FichListItem);
+            }
+            }
+            catch
+            {
+                ResumeParamsEDThread();
+                throw;
             }
 
             #endregion
@@ -390,8 +413,8 @@ namespace Zenledor.VDESrv.RT
                 resultWelnozaTrend = null;
             }
             // Every exit from this method resumes the parameter thread, the early returns
-            // included. A new early return must do the same. An exception thrown before the try
-            // block skips the resume.
+            // included. A new early return must do the same. An exception thrown before the config
+            // is decoded skips the resume.
             ResumeParamsEDThread();
             #endregion
         }
@@ -687,6 +710,11 @@ namespace Zenledor.VDESrv.RT
                     {
                         ProcessErrorCode(di.LogicalNumber, di.DeviceName, "", ex, m_CurrentActionType);
                     }
+                }
+                if (op != null)
+                {
+                    op.Finalize();
+                    _ReleaseObject(op);
                 }
             }
             // Resumes even when IsNeedToStopED was false.
