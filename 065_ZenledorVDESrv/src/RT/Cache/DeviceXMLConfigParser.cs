@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using Zenledor.DomainObjects;
 
@@ -79,18 +80,18 @@ namespace Zenledor.VDESrv.RT.Cache
                             // Overall_RMS bands carry no number of their own, so BandNumber is -1.
                             var desc = new FamilyParameterDescriptor {BandNumber = -1, BandType = BandTypes.OverallRMS, ChannelNumber = channelNumber};
                             // Throughout this method, -1 marks a missing or unparsable numeric
-                            // attribute. float.TryParse reads with the current culture, so the
-                            // decimal separator depends on the service's locale.
+                            // attribute. float.TryParse reads with the invariant culture, so the
+                            // decimal separator is a dot regardless of the service's locale.
                             if (waveRms.Attributes["low_freq"] != null)
                             {
-                                if (!float.TryParse(waveRms.Attributes["low_freq"].Value, out desc.LowBandRange))
+                                if (!float.TryParse(waveRms.Attributes["low_freq"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out desc.LowBandRange))
                                     desc.LowBandRange = -1f;
                             }
                             else
                                 desc.LowBandRange = -1f;
                             if (waveRms.Attributes["high_freq"] != null)
                             {
-                                if (!float.TryParse(waveRms.Attributes["high_freq"].Value, out desc.HighBandRange))
+                                if (!float.TryParse(waveRms.Attributes["high_freq"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out desc.HighBandRange))
                                     desc.HighBandRange = -1f;
                             }
                             else
@@ -120,14 +121,14 @@ namespace Zenledor.VDESrv.RT.Cache
                             desc.BandType = BandTypes.OverallRMS;
                             if (waveRms.Attributes["low_freq"] != null)
                             {
-                                if (!float.TryParse(waveRms.Attributes["low_freq"].Value, out desc.LowBandRange))
+                                if (!float.TryParse(waveRms.Attributes["low_freq"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out desc.LowBandRange))
                                     desc.LowBandRange = -1f;
                             }
                             else
                                 desc.LowBandRange = -1f;
                             if (waveRms.Attributes["high_freq"] != null)
                             {
-                                if (!float.TryParse(waveRms.Attributes["high_freq"].Value, out desc.HighBandRange))
+                                if (!float.TryParse(waveRms.Attributes["high_freq"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out desc.HighBandRange))
                                     desc.HighBandRange = -1f;
                             }
                             else
@@ -178,7 +179,7 @@ namespace Zenledor.VDESrv.RT.Cache
                                 desc.TachoParamReference = -1;
                             if (waveRms.Attributes["factor"] != null)
                             {
-                                if (!float.TryParse(waveRms.Attributes["factor"].Value, out desc.Koefficient))
+                                if (!float.TryParse(waveRms.Attributes["factor"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out desc.Koefficient))
                                     desc.Koefficient = -1f;
                             }
                             else
@@ -198,14 +199,14 @@ namespace Zenledor.VDESrv.RT.Cache
                                 desc.BandType = BandTypes.Undefined;
                             if (waveRms.Attributes["lower_bound"] != null)
                             {
-                                if (!float.TryParse(waveRms.Attributes["lower_bound"].Value, out desc.LowBandRange))
+                                if (!float.TryParse(waveRms.Attributes["lower_bound"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out desc.LowBandRange))
                                     desc.LowBandRange = -1f;
                             }
                             else
                                 desc.LowBandRange = -1f;
                             if (waveRms.Attributes["upper_bound"] != null)
                             {
-                                if (!float.TryParse(waveRms.Attributes["upper_bound"].Value, out desc.HighBandRange))
+                                if (!float.TryParse(waveRms.Attributes["upper_bound"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out desc.HighBandRange))
                                     desc.HighBandRange = -1f;
                             }
                             else
