@@ -82,8 +82,14 @@ namespace Zenledor.VDESrv.RT.Cache
         /// </summary>
         ~TrendHandlerCacheItem()
         {
-            // The finalizer runs on the finalizer thread; an exception here is not caught.
-            File.Delete(m_FileName);
+            // The finalizer runs on the finalizer thread; a file that cannot be removed is left.
+            try
+            {
+                File.Delete(m_FileName);
+            }
+            catch (IOException)
+            {
+            }
         }
     
         /// <summary>
