@@ -1056,17 +1056,16 @@ namespace Zenledor.VDESrv.RT.Cache
                 }
                 else
                 {
-                    // Here break leaves the whole foreach over descriptors, not just this one.
-                    // Every remaining descriptor is then skipped, and only the trends matched so
-                    // far are returned.
+                    // A descriptor whose device configuration is not cached is skipped, and the
+                    // remaining descriptors are still processed.
                     if (!DeviceConfigs.ContainsKey(descriptor.Value.OnlineDeviceID))
-                        break;
+                        continue;
                     var isRelativeBand = descriptor.Value.BandType == BandTypes.RelBand ||
                                          descriptor.Value.BandType == BandTypes.UserBand;
-                    // Rel and user bands need a tacho reference. -1 means none, and this also ends
-                    // the loop, as above.
+                    // Rel and user bands need a tacho reference. -1 means none, and such a
+                    // descriptor is skipped, as above.
                     if (descriptor.Value.TachoParamReference == -1 && isRelativeBand)
-                        break;
+                        continue;
                     var configuration = DeviceConfigs[descriptor.Value.OnlineDeviceID].DeviceConfigurationData;
                     // The parser holds static state. LoadConfig must run before GetBands, and it
                     // is reloaded for every descriptor because descriptors may refer to different
@@ -1756,17 +1755,16 @@ namespace Zenledor.VDESrv.RT.Cache
 
         public static TrendsCacheRT GetInstance(int clientID)
         {
-            // The check outside the lock is unsynchronised. Two threads can both pass it, and the
-            // second Add then throws.
-            if (!m_MyInstance.ContainsKey(clientID))
+            // The check, the creation and the lookup all run under the lock.
+            lock (typeof(TrendsCacheRT))
             {
-                lock (typeof(TrendsCacheRT))
+                if (!m_MyInstance.ContainsKey(clientID))
                 {
                     var instance = new TrendsCacheRT(clientID);
                     m_MyInstance.Add(clientID, instance);
                 }
+                return m_MyInstance[clientID];
             }
-            return m_MyInstance[clientID];
         }
 
         public static void DisposeInstance(int clientID)
