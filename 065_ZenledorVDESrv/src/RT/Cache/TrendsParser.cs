@@ -245,8 +245,12 @@ namespace Zenledor.VDESrv.RT.Cache
 					{
 						if (signalType == SignalTypes.stTrend)
 						{
-							// Throws if the point is linked to no element, because the LEFT JOIN
-							// then leaves ELEMENT_ID null and the text is not a valid Guid.
+							// A point linked to no element is skipped, because the LEFT JOIN
+							// then leaves ELEMENT_ID null and there is no element to store under.
+							if (rdr["ELEMENT_ID"] == DBNull.Value)
+							{
+								continue;
+							}
 							Guid curElementID = new Guid(rdr["ELEMENT_ID"].ToString());
 							tsCache.BeginSaveElementTrends(curElementID);
 							Dictionary<int, TrendHandlerCacheItem> trends =
