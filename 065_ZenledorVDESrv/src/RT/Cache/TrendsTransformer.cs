@@ -33,12 +33,12 @@ namespace Zenledor.VDESrv.RT.Cache
                 trendData.Ok = new bool[baseTimes.Length];
 
                 int trendIndex = 0;
-                // The start slot is the first base interval covered by the trend's first two
-                // samples. If none is found, the trend starts at slot 0. Trends need at least two
+                // The start slot is the first base time at or after the trend's first sample.
+                // If none is found, the trend starts at slot 0. Trends need at least two
                 // samples.
-                for (int i = 0; i < baseTimes.Length - 1; i++)
+                for (int i = 0; i < baseTimes.Length; i++)
                 {
-                    if (times[0] <= baseTimes[i] && times[1] >= baseTimes[i + 1])
+                    if (times[0] <= baseTimes[i])
                     {
                         trendIndex = i;
                         break;
@@ -47,6 +47,9 @@ namespace Zenledor.VDESrv.RT.Cache
 
                 bool shouldContinue = true;
                 int currentTimeIndex = 0;
+                while (currentTimeIndex < data.Length - 1 &&
+                    times[currentTimeIndex + 1] <= baseTimes[trendIndex])
+                    currentTimeIndex++;
 
                 while (shouldContinue)
                 {
@@ -56,10 +59,9 @@ namespace Zenledor.VDESrv.RT.Cache
                     trendIndex++;
 
                     // Each base slot takes the latest trend sample whose time does not pass that
-                    // base time. The index stops two samples short of the end, so the last sample
-                    // is never used.
+                    // base time. The index stops at the last sample.
                     if (currentTimeIndex < data.Length && trendIndex < baseTimes.Length)
-                        while (currentTimeIndex < data.Length - 2 &&
+                        while (currentTimeIndex < data.Length - 1 &&
                             (times[currentTimeIndex] < baseTimes[trendIndex] &&
                             times[currentTimeIndex + 1] <= baseTimes[trendIndex]))
                             currentTimeIndex++;
