@@ -78,7 +78,16 @@ namespace Zenledor.VDESrv.RT
                 // Waits up to leaseTime ms. It returns true when Dispose signals, which ends the
                 // loop; on timeout it pings.
                 while (!m_KeepAliveEvent.WaitOne((int)m_LeaseTime,true))
-                    m_FacadeKeepAlive.KeepAlive();
+                {
+                    try
+                    {
+                        m_FacadeKeepAlive.KeepAlive();
+                    }
+                    catch (SocketException)
+                    {}
+                    catch (RemotingException)
+                    {}
+                }
             }
             catch (SocketException)
             {}
