@@ -67,6 +67,8 @@ namespace Zenledor.VDESrv.RT
 
 
             m_BusinessLogic.GetTrendData(m_CurrentHandler.CurrentClientHandler, m_DeviceID, cfg, out m_DataObject, out fCancelled);
+            if (fCancelled)
+                return;
 
             TrendsParser parser = new TrendsParser(m_DataObject, this.m_SQLConnection, this.m_ContextObject.ReferenseTable, this.m_CurrentHandler.CurrentClientHandler.ClientId);
             m_ActivityName = ResourceLoaderStr.GetString("RTMsg_PreparingDeviceData");
