@@ -538,7 +538,17 @@ namespace Zenledor.VDESrv.RT
 			/// </summary>
 			public delegate OperationStatuses ExecuteAfterDoneHandler(PeriodicOperation sender, PeriodicCommandDO.PeriodicResultDO result);
 
-			public event EventHandler<ResultEventArgs> ResultCreated;
+			private EventHandler<ResultEventArgs> m_ResultCreated;
+			public event EventHandler<ResultEventArgs> ResultCreated
+			{
+				add
+				{
+					m_ResultCreated += value;
+					// An error result produced before anyone subscribed is delivered to the new subscriber.
+					if (value != null && m_OperationStatus == OperationStatuses.Error && m_Result != null) value(this, new ResultEventArgs(m_Result));
+				}
+				remove { m_ResultCreated -= value; }
+			}
 
 			protected const String PERIODIC_COMMAND_IS_NULL = "PeriodicOperation: Ссылка на объект хранения информации по команде не может быть null.";
 			protected const String PERIODIC_COMMANDS_NOT_EQUAL = "PeriodicOperation: Входной объект данных параметров операции не совпадает с ОД операции.";
@@ -776,7 +786,7 @@ namespace Zenledor.VDESrv.RT
 				var eventArg = new ResultEventArgs(m_Result);
 				// A child operation also forwards its result to the parent's queue, which marks
 				// the parent Ready.
-				if (ResultCreated != null) ResultCreated(this, eventArg);
+				if (m_ResultCreated != null) m_ResultCreated(this, eventArg);
 
 				var TmpInnerCommand = m_CommandDO as InnerPeriodicCommandDO;
 				if (TmpInnerCommand != null)
