@@ -76,9 +76,9 @@ namespace Zenledor.VDESrv.RT
                     {
                         throw m_Error;
                     }
-                    // The live dictionary is returned, not a copy, so callers see later updates
+                    // A copy is returned, so callers read the property again to see later updates
                     // made by the event handler.
-                    return m_ParamsEDData;
+                    return new SortedDictionary<Guid, ParamsED_DO>(m_ParamsEDData);
                 }
             }
         }
