@@ -11,8 +11,8 @@ namespace Zenledor.VDESrv
     class ResourceLoaderStr
     {
         /// <summary>
-        /// One shared manager for both overloads; whichever overload runs first fixes its base name
-        /// and assembly for all later calls.
+        /// Shared manager for the overload without a type and base name; the other overload
+        /// uses its own manager for the supplied type and base name.
         /// </summary>
         static ResourceManager s_rm = null;
 
@@ -49,12 +49,9 @@ namespace Zenledor.VDESrv
         {
             try
             {
-                if (s_rm == null)
-                {
-                    // When s_rm already exists, type and baseName are ignored.
-                    s_rm = new ResourceManager(baseName, Assembly.GetAssembly(type));
-                } 
-                return s_rm.GetString(IDS);
+                // The supplied type and base name select the resource file for this call.
+                ResourceManager rm = new ResourceManager(baseName, Assembly.GetAssembly(type));
+                return rm.GetString(IDS);
             }
             catch (MissingManifestResourceException)
             {
