@@ -46,7 +46,7 @@ namespace Zenledor.VDESrv
 
         private ManualResetEvent m_CreateDBCompleted;
         private OperationAsyncCompletedEventArgs m_CreateDBCompletedEventArgs;
-        private readonly object m_ListLock = new object();
+        private static readonly object m_ListLock = new object();
         private bool m_CantDeleteDB;
         private bool m_UnregisterProcessedDB;
 
@@ -123,8 +123,7 @@ namespace Zenledor.VDESrv
 
                 // The check of existing bases and the claim on the name are made under one lock,
                 // so two concurrent restores cannot both pass the check for the same name. The
-                // lock object is per instance while the list is static, so this holds only for
-                // callers that share that object.
+                // lock object is static like the list, so this holds across all instances.
                 lock (m_ListLock)
                 {
                     var currentHandler = m_CurrentHandler.CurrentClientHandler;
