@@ -58,9 +58,14 @@ namespace Zenledor.VDESrv
             try
             {
 
-                // The command is built and prepared once per instance from the first call's text.
-                // Later calls reuse it whatever ID they pass, so an instance should be used with
-                // always-empty or always-nonempty IDs only.
+                // The command is built and prepared from the call's text and reused while later
+                // calls need the same text; otherwise it is rebuilt.
+                if (m_QueryModelCommand != null && m_QueryModelCommand.CommandText != queryModelText)
+                {
+                    m_QueryModelCommand.Dispose();
+                    m_QueryModelCommand = null;
+                }
+
                 if (m_QueryModelCommand == null)
                 {
                     m_QueryModelCommand = m_TrsConnection.CreateCommand(queryModelText);
