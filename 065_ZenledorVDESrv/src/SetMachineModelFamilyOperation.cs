@@ -42,10 +42,13 @@ namespace Zenledor.VDESrv
                 {
                     FamilyDO family = m_familiesDO[i];
                     // An empty Identifier marks a new family, and this test comes before
-                    // IsToDelete, so a new family flagged for deletion is still inserted.
+                    // IsToDelete, so a new family flagged for deletion is dropped unwritten.
                     if (family.Properties.Identifier == Guid.Empty)
                     {
-                        AddFamily(family);
+                        if (!family.IsToDelete)
+                        {
+                            AddFamily(family);
+                        }
                     }
                     else if (family.IsToDelete)
                     {
@@ -98,7 +101,7 @@ namespace Zenledor.VDESrv
                 cmd.Parameters.AddWithValue("@Id",family.Properties.Identifier);
                 cmd.Parameters.AddWithValue("@MachineId",m_MachineModelId);
                 cmd.Parameters.AddWithValue("@Name",family.Properties.Name);
-                cmd.Parameters.AddWithValue("@Comment",family.Properties.Comments);
+                cmd.Parameters.AddWithValue("@Comment",(object)family.Properties.Comments ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@OrderNumber",family.Properties.OrderNumer);
                 cmd.ExecuteNonQuery();
             }
@@ -198,7 +201,7 @@ namespace Zenledor.VDESrv
                 cmd.Parameters.AddWithValue("@Id",family.Properties.Identifier);
                 cmd.Parameters.AddWithValue("@MachineId",m_MachineModelId);
                 cmd.Parameters.AddWithValue("@Name",family.Properties.Name);
-                cmd.Parameters.AddWithValue("@Comment",family.Properties.Comments);
+                cmd.Parameters.AddWithValue("@Comment",(object)family.Properties.Comments ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@OrderNumber",family.Properties.OrderNumer);
                 cmd.ExecuteNonQuery();
             }
