@@ -676,7 +676,7 @@ namespace Zenledor.VDESrv
 
         /// <summary>
         /// Rewrites each file by copying the kept trends into a temp file. In the finally block the
-        /// original is always deleted and replaced from the temp file, even after an exception. If
+        /// original is deleted and replaced from the temp file only when the copy completed. If
         /// the temp file holds no trends, the original is only deleted.
         /// </summary>
         private void ModifyFormulaFiles(List<string> formulaFileNames)
@@ -687,6 +687,7 @@ namespace Zenledor.VDESrv
 
                 var fileFormulas = new Astd3TndFile3(Astd3DataFileTypes.Formulas);
                 var tmpFileFormulas = new Astd3TndFile3(Astd3DataFileTypes.Formulas);
+                bool completed = false;
 
                 try
                 {
@@ -769,6 +770,7 @@ namespace Zenledor.VDESrv
                             }
                         }
                     }
+                    completed = true;
                 }
                 finally
                 {
@@ -777,10 +779,13 @@ namespace Zenledor.VDESrv
                     fileFormulas.Close();
                     tmpFileFormulas.Close();
 
-                    File.Delete(fileName);
-                    if (trendCount > 0)
+                    if (completed)
                     {
-                        File.Copy(tmpFilename, fileName);
+                        File.Delete(fileName);
+                        if (trendCount > 0)
+                        {
+                            File.Copy(tmpFilename, fileName);
+                        }
                     }
                     File.Delete(tmpFilename);
                 }
@@ -1089,9 +1094,9 @@ namespace Zenledor.VDESrv
 
         /// <summary>
         /// First deletes the parameter's own measurements. It then follows TPARAMS_IN_MM_LINKS from
-        /// source to destination recursively. A parameter is collected only when it has an outgoing
-        /// link. For example, with links A to B and B to C, the measurements of A and B are
-        /// deleted, and those of C only if C links onward. A cycle in the links makes SQL Server
+        /// source to destination recursively, and every parameter reached is collected. For
+        /// example, with links A to B and B to C, the measurements of A, B and C are
+        /// deleted. A cycle in the links makes SQL Server
         /// stop at its recursion limit with an error.
         /// </summary>
         private void DeleteMeasurementData(Guid parameterSettingID)
@@ -1114,7 +1119,7 @@ namespace Zenledor.VDESrv
 	            INNER JOIN TPARAMS_IN_MM_LINKS PML ON PML.SRC_PARAMETER_SETTING_ID = PS.PARAMETER_SETTING_ID
                 INNER JOIN PARAMETERS AS D ON PS.PARAMETER_SETTING_ID = D.DST_PARAMETER_SETTING_ID
             )
-            DELETE FROM TMEASUREMENTS WHERE PARAMETER_SETTING_ID IN (SELECT PARAMETER_SETTING_ID FROM PARAMETERS)"))
+            DELETE FROM TMEASUREMENTS WHERE PARAMETER_SETTING_ID IN (SELECT PARAMETER_SETTING_ID FROM PARAMETERS UNION SELECT DST_PARAMETER_SETTING_ID FROM PARAMETERS)"))
             {
                 command.Parameters.AddWithValue("@pid", parameterSettingID);
                 command.ExecuteNonQuery();
