@@ -86,7 +86,7 @@ namespace Zenledor.VDESrv
             	            INNER JOIN TPARAMS_IN_MM_LINKS PML ON PML.SRC_PARAMETER_SETTING_ID = PS.PARAMETER_SETTING_ID
                             INNER JOIN PARAMETERS AS D ON PS.PARAMETER_SETTING_ID = D.DST_PARAMETER_SETTING_ID
                         )
-                        DELETE FROM TMEASUREMENTS WHERE PARAMETER_SETTING_ID IN (SELECT PARAMETER_SETTING_ID FROM PARAMETERS)",
+                        DELETE FROM TMEASUREMENTS WHERE PARAMETER_SETTING_ID IN (SELECT PARAMETER_SETTING_ID FROM PARAMETERS UNION SELECT DST_PARAMETER_SETTING_ID FROM PARAMETERS)",
                                               m_SQLConnection, m_Transaction);
 
                     // Parameters are created once with a placeholder and only their values are set
