@@ -578,7 +578,7 @@ namespace Zenledor.VDESrv
 
 
         /// <summary>
-        /// Updates points, then channels with their parameters. Regions are processed inside the
+        /// Updates points, then channels with their parameters. Regions are processed after the
         /// channel loop.
         /// </summary>
         protected void UpdateDOs()
@@ -733,61 +733,66 @@ namespace Zenledor.VDESrv
                             break;
                     }
                     sqlCommUpdateParameter.ExecuteNonQuery();
-                    sqlCmdregionsInf.Parameters.Clear();
-                    sqlCmdregionsInf.Parameters.AddWithValue("@id", Guid.Empty);
-                    // This loop runs once for every updated channel. AddUpdatedPropId lets each
-                    // region through only the first time, so a region is compared and updated once
-                    // per operation. If no channel is updated, this loop is never reached.
-                    foreach (KeyValuePair<ParameterProperties, ParamRegionDO> regPair in m_Updated.m_arrRegions)
+                    m_CurrentPercents += m_OneStepPercents;
+                    if (IsStopped())
                     {
-                        if (AddUpdatedPropId(regPair.Value.Properties.Identifier))
-                        {
-                            sqlCmdregionsInf.Parameters["@id"].Value = regPair.Value.Properties.Identifier;
-                            SqlDataReader dr = null;
-                            try
-                            {
-                                dr = sqlCmdregionsInf.ExecuteReader();
-                                if (dr != null && dr.Read())
-                                {
-                                    // The stored alarm and warning limits are read before
-                                    // UpdateRegion overwrites them. Any difference in the four
-                                    // limits clears that region's measurements.
-                                    float prevHighAlarmLevel = Convert.ToSingle(dr["high_alarm_level"]);
-                                    float prevHighWarningLevel = Convert.ToSingle(dr["high_warning_level"]);
-                                    float prevLowAlarmLevel = Convert.ToSingle(dr["low_alarm_level"]);
-                                    float prevLowWarningLevel = Convert.ToSingle(dr["low_warning_level"]);
-                                    // Closed before DeleteMeasurementData uses the connection.
-                                    // Only one open reader is allowed here.
-                                    dr.Close();
-
-                                    bool willDelData =
-                                            regPair.Value.Properties.HighAlarmLevel != prevHighAlarmLevel ||
-                                            regPair.Value.Properties.HighWarningLevel != prevHighWarningLevel ||
-                                            regPair.Value.Properties.LowAlarmLevel != prevLowAlarmLevel ||
-                                            regPair.Value.Properties.LowWarningLevel != prevLowWarningLevel;
-
-                                    if (willDelData)
-                                    {
-                                        // An empty channel id becomes NULL in
-                                        // DeleteMeasurementData. This clears the measurements of
-                                        // every channel for this region's id.
-                                        DeleteMeasurementData(Guid.Empty, regPair.Value.Properties.Identifier);
-                                    }
-                                }
-                            }
-                            finally
-                            {
-                                if (dr != null)
-                                {
-                                    dr.Close();
-                                    dr.Dispose();
-                                }
-                            }
-                            SetOperationsBase.UpdateRegion(regPair.Value, m_TrsConnection);
-                        }
+                        return;
                     }
-                    // A whole channel counts as one progress step, including any region work done
-                    // inside it.
+                    SendProgress((int)m_CurrentPercents, m_AsyncOp, ResourceLoaderStr.GetString("OpSetModelPointsConfigCreate"));
+                }
+                sqlCmdregionsInf.Parameters.Clear();
+                sqlCmdregionsInf.Parameters.AddWithValue("@id", Guid.Empty);
+                // This loop runs once, after all updated channels. AddUpdatedPropId lets each
+                // region through only the first time, so a region is compared and updated once
+                // per operation.
+                foreach (KeyValuePair<ParameterProperties, ParamRegionDO> regPair in m_Updated.m_arrRegions)
+                {
+                    if (AddUpdatedPropId(regPair.Value.Properties.Identifier))
+                    {
+                        sqlCmdregionsInf.Parameters["@id"].Value = regPair.Value.Properties.Identifier;
+                        SqlDataReader dr = null;
+                        try
+                        {
+                            dr = sqlCmdregionsInf.ExecuteReader();
+                            if (dr != null && dr.Read())
+                            {
+                                // The stored alarm and warning limits are read before
+                                // UpdateRegion overwrites them. Any difference in the four
+                                // limits clears that region's measurements.
+                                float prevHighAlarmLevel = Convert.ToSingle(dr["high_alarm_level"]);
+                                float prevHighWarningLevel = Convert.ToSingle(dr["high_warning_level"]);
+                                float prevLowAlarmLevel = Convert.ToSingle(dr["low_alarm_level"]);
+                                float prevLowWarningLevel = Convert.ToSingle(dr["low_warning_level"]);
+                                // Closed before DeleteMeasurementData uses the connection.
+                                // Only one open reader is allowed here.
+                                dr.Close();
+
+                                bool willDelData =
+                                        regPair.Value.Properties.HighAlarmLevel != prevHighAlarmLevel ||
+                                        regPair.Value.Properties.HighWarningLevel != prevHighWarningLevel ||
+                                        regPair.Value.Properties.LowAlarmLevel != prevLowAlarmLevel ||
+                                        regPair.Value.Properties.LowWarningLevel != prevLowWarningLevel;
+
+                                if (willDelData)
+                                {
+                                    // An empty channel id becomes NULL in
+                                    // DeleteMeasurementData. This clears the measurements of
+                                    // every channel for this region's id.
+                                    DeleteMeasurementData(Guid.Empty, regPair.Value.Properties.Identifier);
+                                }
+                            }
+                        }
+                        finally
+                        {
+                            if (dr != null)
+                            {
+                                dr.Close();
+                                dr.Dispose();
+                            }
+                        }
+                        SetOperationsBase.UpdateRegion(regPair.Value, m_TrsConnection);
+                    }
+                    // Each updated region counts as one progress step.
                     m_CurrentPercents += m_OneStepPercents;
                     if (IsStopped())
                     {
@@ -853,7 +858,7 @@ namespace Zenledor.VDESrv
         /// An empty channelSettingID is sent as NULL, which makes the first delete match every
         /// channel for the parameter. The second delete then walks TPARAMS_IN_MM_LINKS from the
         /// parameter to its destination parameters, step by step. It removes the measurements of
-        /// each parameter found as the source of a link in that chain.
+        /// each parameter reached in that chain.
         /// </summary>
         private void DeleteMeasurementData(Guid channelSettingID, Guid parameterSettingID)
         {
@@ -888,7 +893,7 @@ namespace Zenledor.VDESrv
 	            INNER JOIN TPARAMS_IN_MM_LINKS PML ON PML.SRC_PARAMETER_SETTING_ID = PS.PARAMETER_SETTING_ID
                 INNER JOIN PARAMETERS AS D ON PS.PARAMETER_SETTING_ID = D.DST_PARAMETER_SETTING_ID
             )
-            DELETE FROM TMEASUREMENTS WHERE PARAMETER_SETTING_ID IN (SELECT PARAMETER_SETTING_ID FROM PARAMETERS)"))
+            DELETE FROM TMEASUREMENTS WHERE PARAMETER_SETTING_ID IN (SELECT PARAMETER_SETTING_ID FROM PARAMETERS UNION SELECT DST_PARAMETER_SETTING_ID FROM PARAMETERS)"))
             {
                 m_sqlComm.CommandTimeout = 0;
                 m_sqlComm.Parameters.AddWithValue("@pid", parameterSettingID);
