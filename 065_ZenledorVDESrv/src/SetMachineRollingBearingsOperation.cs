@@ -259,7 +259,7 @@ namespace Zenledor.VDESrv
                         sqlCommand.Parameters.AddWithValue("@MANUFACTURER_NAME", rollingBearingDO.Properties.BearingManufacturer);
                         sqlCommand.Parameters.AddWithValue("@ROLLING_BEARING_TYPE_NAME", rollingBearingDO.Properties.BearingType);
                         sqlCommand.Parameters.AddWithValue("@SOURCE", rollingBearingDO.Source);
-                        sqlCommand.Parameters.AddWithValue("@COMMENT", ((Description)rollingBearingDO.Properties).Comments);
+                        sqlCommand.Parameters.AddWithValue("@COMMENT", (object)((Description)rollingBearingDO.Properties).Comments ?? DBNull.Value);
                         sqlCommand.Parameters.AddWithValue("@BPFI", rollingBearingDO.Properties.BPFI);
                         sqlCommand.Parameters.AddWithValue("@BPFO", rollingBearingDO.Properties.BPFO);
                         sqlCommand.Parameters.AddWithValue("@BSF", rollingBearingDO.Properties.BSF);
