@@ -120,8 +120,8 @@ namespace Zenledor.VDESrv
                 }
                 else
                 {
-                    // Only the TBEARING_SETTINGS row is deleted here. This batch does not delete
-                    // the link row in TMACHINE_POINT_BEARING_SETTINGS_LINKS.
+                    // The link row in TMACHINE_POINT_BEARING_SETTINGS_LINKS is deleted first,
+                    // then the TBEARING_SETTINGS row.
                     sqlCommand = new SqlCommand(
 @"
                 DECLARE @POINT_ID UNIQUEIDENTIFIER
@@ -149,6 +149,9 @@ namespace Zenledor.VDESrv
 
                 IF @BEARING_SETTING_ID IS NOT NULL
                 BEGIN
+                    DELETE FROM TMACHINE_POINT_BEARING_SETTINGS_LINKS
+                    WHERE BEARING_SETTING_ID = @BEARING_SETTING_ID
+
                     DELETE FROM  TBEARING_SETTINGS
                     WHERE BEARING_SETTING_ID = @BEARING_SETTING_ID
                 END",
