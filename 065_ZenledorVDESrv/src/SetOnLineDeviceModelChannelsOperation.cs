@@ -55,7 +55,9 @@ namespace Zenledor.VDESrv
                 // Стартуем транзакцию
                 operTransaction = m_SQLConnection.BeginTransaction();
                 // Удаление Vibro&P/T&RPM&CustomParam каналов 
-                dellVibroChLinksCMD = new SqlCommand(@"DELETE FROM TONL_DEV_VIBRO_CH_LINKS
+                dellVibroChLinksCMD = new SqlCommand(@"DELETE FROM TASTD2_POINT_LINKS
+                            WHERE ONLINE_DEVICE_MODEL_ID = @DEVICE_ID
+                            DELETE FROM TONL_DEV_VIBRO_CH_LINKS
                             WHERE ONLINE_DEVICE_MODEL_ID = @DEVICE_ID", m_SQLConnection, operTransaction);
 
                 dellVibroChLinksCMD.Parameters.AddWithValue("@DEVICE_ID", m_DeviceId);
