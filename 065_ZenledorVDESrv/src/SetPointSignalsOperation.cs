@@ -201,6 +201,14 @@ namespace Zenledor.VDESrv
               cmd.Parameters.Add(new SqlParameter("@Id", m_Deleted.m_Wave.Properties.Identifier));
               cmd.ExecuteNonQuery();
           }
+
+          if (m_Deleted.m_Envelope != null)
+          {
+              DeletePassBands(m_Deleted.m_Envelope.Properties.Identifier);
+              SqlCommand cmd = m_TrsConnection.CreateCommand(  "DELETE FROM TPARAMETER_SETTINGS WHERE PARAMETER_SETTING_ID = @Id" );
+              cmd.Parameters.Add(new SqlParameter("@Id", m_Deleted.m_Envelope.Properties.Identifier));
+              cmd.ExecuteNonQuery();
+          }
       
 
           //Здесь каналы
@@ -974,7 +982,7 @@ IF ((@COUNT_OF_WAVE_VIBRO_UNIT_TYPES = 0) /*AND (@COUNT_OF_PARAMETERS_VIBRO_UNIT
            {
 
                cmd = m_TrsConnection.CreateCommand( @"
-                        IF ((SELECT * FROM #ENVELOPE_IDS) IS NOT NULL)
+                        IF EXISTS (SELECT * FROM #ENVELOPE_IDS)
                           RETURN
 
                         INSERT INTO TPARAMETER_SETTINGS
@@ -1508,8 +1516,8 @@ IF ((@COUNT_OF_WAVE_VIBRO_UNIT_TYPES = 0) /*AND (@COUNT_OF_PARAMETERS_VIBRO_UNIT
                             AND PS.PARAMETER_SETTING_ID NOT IN (SELECT WAVE_CP_ID FROM #WAVE_CP_IDS) 
                             AND PS.PARAMETER_SETTING_ID NOT IN (SELECT WAVE_FORMULA_ID FROM #WAVE_FORMULA_IDS)
                             AND PS.PARAMETER_SETTING_ID NOT IN (SELECT WAVE_ID FROM #WAVE_IDS)
-                            AND PS.VALUE_TYPE_ID = 11
-                            AND PS.VALUE_TYPE_ID = 5
+                            AND (PS.VALUE_TYPE_ID = 11
+                            OR PS.VALUE_TYPE_ID = 5)
                         GROUP BY PS.PARAMETER_SETTING_ID
 
                         INSERT INTO  #ENVELOPE_CP_IDS
@@ -1554,6 +1562,7 @@ IF ((@COUNT_OF_WAVE_VIBRO_UNIT_TYPES = 0) /*AND (@COUNT_OF_PARAMETERS_VIBRO_UNIT
                             CS.POINT_SETTING_ID = @ModelPointID
                             AND WPS.SIGNAL_TYPE_ID = 8
                             AND PS.VALUE_TYPE_ID = 12
+                            AND PS.PARAMETER_SETTING_ID NOT IN (SELECT ENVELOPE_FORMULA_ID FROM #ENVELOPE_FORMULA_IDS)
                         GROUP BY PS.PARAMETER_SETTING_ID
 
                         INSERT INTO #ENVELOPE_CP_SUB_IDS
@@ -1636,8 +1645,8 @@ IF ((@COUNT_OF_WAVE_VIBRO_UNIT_TYPES = 0) /*AND (@COUNT_OF_PARAMETERS_VIBRO_UNIT
                             AND PS.PARAMETER_SETTING_ID NOT IN (SELECT WAVE_CP_ID FROM #WAVE_CP_IDS) 
                             AND PS.PARAMETER_SETTING_ID NOT IN (SELECT WAVE_FORMULA_ID FROM #WAVE_FORMULA_IDS)
                             AND PS.PARAMETER_SETTING_ID NOT IN (SELECT WAVE_ID FROM #WAVE_IDS)
-                            AND PS.VALUE_TYPE_ID = 11
-                            AND PS.VALUE_TYPE_ID = 5
+                            AND (PS.VALUE_TYPE_ID = 11
+                            OR PS.VALUE_TYPE_ID = 5)
                         GROUP BY PS.PARAMETER_SETTING_ID
 
                         INSERT INTO  #ENVELOPE_CP_IDS
