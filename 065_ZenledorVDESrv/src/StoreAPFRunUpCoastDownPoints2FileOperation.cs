@@ -182,13 +182,18 @@ namespace Zenledor.VDESrv
                     return;
                 }
                
-                // Every task gets the location of the first workshop group only, even when the
-                // chosen machines belong to several shops.
-                WorkshopInfo workshopInfo = machinesLocationInfo[0];
+                // Every task gets the location of the workshop group that holds its machine.
+                // Machines not found in the database get no tasks.
                 try
                 {
                     foreach (var machine in m_machines)
                     {
+                        WorkshopInfo workshopInfo = machinesLocationInfo.Find(delegate(WorkshopInfo storedElement)
+                        {
+                            return storedElement.Machines.Contains(machine.MachineID);
+                        });
+                        if (workshopInfo == null)
+                            continue;
                         // task for each measurement for copying binary after extracting from sf-device data
                         foreach (var m_filename in machine.FileNames)
                         {
