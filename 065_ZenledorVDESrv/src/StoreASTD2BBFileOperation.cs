@@ -1415,6 +1415,7 @@ namespace Zenledor.VDESrv
                 return;
             }
 
+            if (extendedValues1 != null && extendedValues2 != null)
             {
                 // Non-continuous trends are copied as plain word values.
                 DateTime[] timeValues = extendedValues2.TimeValues;
@@ -1733,7 +1734,7 @@ namespace Zenledor.VDESrv
 
         private string GetTagPrefix()
         {
-            return "D" + m_DeviceNumber + 1;
+            return "D" + (m_DeviceNumber + 1);
         }
 
         /// <summary>
