@@ -160,12 +160,16 @@ namespace Zenledor.VDESrv
                     return;
                 }
                
-                // All tasks take the first group's location, whichever shop a machine is in.
+                // Each machine takes the location of the group that holds it.
                 WorkshopInfo workshopInfo = machinesLocationInfo[0];
                 try
                 {
                     foreach (var machine in m_machines)
                     {
+                        workshopInfo = machinesLocationInfo.Find(delegate(WorkshopInfo storedElement)
+                        {
+                            return storedElement.Machines.Contains(machine.MachineID);
+                        }) ?? machinesLocationInfo[0];
                         // task for each measurement for copying binary after extracting from sf-device data
                         foreach (var m_filename in machine.FileNames)
                         {
