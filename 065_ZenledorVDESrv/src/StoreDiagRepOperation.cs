@@ -373,7 +373,14 @@ namespace Zenledor.VDESrv
                 {
                     // Rolls back any writes made so far. A failure before BeginTransaction leaves
                     // transaction null, and nothing has been written at that point.
-                    transaction.Rollback();
+                    try
+                    {
+                        transaction.Rollback();
+                    }
+                    catch (Exception rollbackEx)
+                    {
+                        VDException.Report(rollbackEx);
+                    }
                 }
                 if (sqle != null)
                 {
