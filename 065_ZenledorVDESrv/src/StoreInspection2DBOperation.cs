@@ -168,9 +168,8 @@ namespace Zenledor.VDESrv
                                 // classified.
                                 if (rData != null && rData.Length > 0)
                                 {
-                                    // RouteType.OurLongSignalsMultiplex and RouteType.Undefined
-                                    // fall to the default branch, so such files import nothing and
-                                    // raise no error.
+                                    // RouteType.OurLongSignalsMultiplex falls to the default
+                                    // branch, so such files import nothing and raise no error.
                                     switch (ClassifyRoute(rf.Routes[0]))
                                     {
                                         case RouteType.OurLongSignals:
@@ -321,7 +320,7 @@ namespace Zenledor.VDESrv
 
         /// <summary>
         /// Maps the device route type to the importer kind. Interpolation routes count as plain
-        /// long signals only when OrderNumer is -1. Any other route type stays Undefined.
+        /// long signals only when OrderNumer is -1. Any other route type counts as Other.
         /// </summary>
         static private RouteType ClassifyRoute(IRouteData route)
         {
@@ -334,6 +333,9 @@ namespace Zenledor.VDESrv
                     break;
                 case RouteTypes.Interpolation:
                     type = (route.Properties.OrderNumer == -1) ? RouteType.OurLongSignals : RouteType.OurLongSignalsMultiplex;
+                    break;
+                default:
+                    type = RouteType.Other;
                     break;
             }
 
