@@ -634,23 +634,12 @@ namespace Zenledor.VDESrv
 							inspVibroPoint.MeasurementTime = waveMeasurementTime;
 
 
-						// By default a new channel index is the number of channels already on the
-						// point. If the channel's own number minus one is smaller, that value is
-						// used instead. For example, with 2 channels already present and channel
-						// number 1, the index is 0.
-						int channelIndex = inspVibroPoint.VibroChannels.Length;
-
-						// Если номер канала меньше найденного по номеру точки количества уже занесённых 
-						// в коллекцию точек, то это старый канал. Ставим его в соответствующую ячейку
-						if(resultReader.GetInt32((int)SignalMetaIndexes.ChannelNumber) - 1 < channelIndex)
-							channelIndex = resultReader.GetInt32((int)SignalMetaIndexes.ChannelNumber) - 1;
-						signalSourceData.ChannelIndex = channelIndex;
-						
 						SignalTypes curSignalType = (SignalTypes)resultReader.GetInt32((int)SignalMetaIndexes.SignalType);
 						signalSourceData.SignalType = curSignalType;
-						// A channel is always created here, even when the index above points to an
-						// existing slot. The recorded ChannelIndex is what the second stage uses
-						// to find the channel again.
+						// A channel is created here for every measurement. The recorded ChannelIndex
+						// is the position of that channel, which the second stage uses to find the
+						// channel again.
+						signalSourceData.ChannelIndex = inspVibroPoint.VibroChannels.Length;
 						vibroChannelData = inspVibroPoint.CreateNewVibroChannel(curSignalType);
 
 						ChannelProperties channel = new ChannelProperties();
