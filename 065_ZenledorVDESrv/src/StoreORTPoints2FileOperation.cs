@@ -379,9 +379,9 @@ namespace Zenledor.VDESrv
                         route.MeasuredPointCount = (uint)machine.OrtPointIDs.Length;
                         route.SavedPointType = SavedPointTypes.Normal0;
 
-                        // The key is the channel setting ID, so Add throws if one setting has
-                        // measurements in several events of this machine. The indexer below throws
-                        // if a model channel has no measurement.
+                        // The key is the channel setting ID, so a setting with measurements in
+                        // several events of this machine keeps the latest one. A model channel
+                        // with no measurement is skipped below.
                         SortedDictionary<Guid, MeasData> measDictionary = new SortedDictionary<Guid, MeasData>();
                         List<Guid> signalIDs = new List<Guid>();
 
@@ -396,7 +396,7 @@ namespace Zenledor.VDESrv
                                     MeasData meas = new MeasData();
                                     meas.ID = channelData.Value.DataId;
                                     meas.Time = handlerDO.InspectionTime;
-                                    measDictionary.Add(channelData.Key, meas);
+                                    measDictionary[channelData.Key] = meas;
                                 }
                             }
                         }
@@ -422,7 +422,9 @@ namespace Zenledor.VDESrv
                                 vibroChannel.Properties = channel.Properties;
                                 // The point's measurement time ends up as the time of its last
                                 // channel.
-                                MeasData data = measDictionary[channel.Properties.Identifier];
+                                MeasData data;
+                                if (!measDictionary.TryGetValue(channel.Properties.Identifier, out data))
+                                    continue;
                                 point.MeasurementTime = data.Time;
                                 int signalIndex = 0;
                                 // This is a linear search. If no record matches, the channel is
@@ -458,12 +460,12 @@ namespace Zenledor.VDESrv
                                                     bandData.MeasurementTime = data.Time;
                                                     bandData.Validity = ValidityDataTypes.Valid0;
                                                     bandData.Properties = band.Properties;
-                                                    // With a single signal record, the first parameter
-                                                    // value of the point is used. Otherwise the
-                                                    // direction picks the value: entry 0 if the channel
-                                                    // direction matches it, else entry 1. This assumes
-                                                    // at least two entries exist.
-                                                    if (signalChannelData.Length == 1)
+                                                    // With a single signal record or a single parameter
+                                                    // value, the first parameter value of the point is
+                                                    // used. Otherwise the direction picks the value:
+                                                    // entry 0 if the channel direction matches it, else
+                                                    // entry 1. This assumes at least one entry exists.
+                                                    if (signalChannelData.Length == 1 || parametersData[evenCount].Count == 1)
                                                     {
                                                         bandData.Value = parametersData[evenCount][0].Value;
                                                     }
@@ -494,7 +496,7 @@ namespace Zenledor.VDESrv
                                                     vibroChannel.Signal.CalcParameters[calcParamIndex].MeasurementTime = data.Time;
                                                     vibroChannel.Signal.CalcParameters[calcParamIndex].Validity = ValidityDataTypes.Valid0;
                                                     vibroChannel.Signal.CalcParameters[calcParamIndex].Properties = parameter.Properties;
-                                                    if (signalChannelData.Length == 1)
+                                                    if (signalChannelData.Length == 1 || parametersData[evenCount].Count == 1)
                                                     {
                                                         vibroChannel.Signal.CalcParameters[calcParamIndex].Value = parametersData[evenCount][0].Value;
                                                     }
@@ -527,9 +529,8 @@ namespace Zenledor.VDESrv
                                             (vibroChannel.Signal as IEnvelope).MeasurementTime = data.Time;
                                         }
 
-                                        // This is true when any parameter data exists at all, not
-                                        // only data for this point.
-                                        if (Convert.ToBoolean(parametersData.Count))
+                                        // This is true when parameter data exists for this point.
+                                        if (Convert.ToBoolean(parametersData[evenCount].Count))
                                         {
                                             vibroChannel.Signal.CreateCalcParameter(ValueTypes.EnvelopeSpeed14);
                                             // This always writes to the first calculated parameter
