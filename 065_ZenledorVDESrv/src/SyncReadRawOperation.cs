@@ -475,12 +475,14 @@ ORDER BY ORDER_ID, EVENT_TIME {1}
             Int32 iValueTimestamp = GetColIndex(table, "EVENT_TIME");
 
             // VALUE1 is a REAL read as Single and takes priority; VALUE2, an alarm id or event
-            // type read as Int32, is used only when VALUE1 is null. When both are null a date is
-            // still added with no value, so the dates list can become longer than the values list.
+            // type read as Int32, is used only when VALUE1 is null. When both are null the row is
+            // skipped and no date is added, so the dates list stays aligned with the values list.
             if (table.Rows[rowIndex][iValue1] != DBNull.Value)
                 values.Add((Single)table.Rows[rowIndex][iValue1]);
             else if (table.Rows[rowIndex][iValue2] != DBNull.Value)
                 values.Add((Int32)table.Rows[rowIndex][iValue2]);
+            else
+                return;
 
             dates.Add((DateTime)table.Rows[rowIndex][iValueTimestamp]);
         }
