@@ -770,9 +770,9 @@ namespace Zenledor.VDESrv.TrendsBBFile
                     relBand2Full[i].Parameter = remBand.ExcludedBands[i].RBProperties as RelBandProperties;
                     ushort tempNumber = 0;
                     DeviceTagIDs tagDeviceID = DeviceTagIDs.DEVICE_TAG_NONE_ID;
-                    TagConverter.SplitDeviceDataTag(relBand.TachoParameterTag.TagID, ref tempNumber, ref tagDeviceID);
+                    TagConverter.SplitDeviceDataTag(remBand.ExcludedBands[i].TachoParameterTag.TagID, ref tempNumber, ref tagDeviceID);
                     // Uses the same (device number - 1) * 65536 + tag ID packing as the single
-                    // relative band, taken from relBand's tacho tag.
+                    // relative band, taken from the excluded band's own tacho tag.
                     int tachChannelNumber = ((tempNumber - 1) * 65536 + (int)tagDeviceID);
                     relBand2Full[i].TachChannelNumber = tachChannelNumber;
                 }
