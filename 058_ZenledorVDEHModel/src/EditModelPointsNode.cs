@@ -22,10 +22,10 @@ namespace Zenledor.VDEHModel
             ModelPointDO pointDO =
                 new ModelPointDO();
 
-            // This mutates the caller's properties object as well as the clone. The new point
+            // Only the clone is changed, not the caller's properties object. The new point
             // carries an empty identifier until the store assigns one.
-            pointproperties.Identifier = Guid.Empty;
             pointDO.Properties = (ModelPointProperties)pointproperties.Clone();
+            pointDO.Properties.Identifier = Guid.Empty;
             ModelPointNode.NodeFactoryArgs args =
                 new ModelPointNode.NodeFactoryArgs();
             args.ParentList = this;
@@ -35,7 +35,7 @@ namespace Zenledor.VDEHModel
 
             // Only the name is registered; the node is not added to m_NodesArray here. A second
             // unsaved point with the same name makes Add throw.
-            m_NamesArray.Add(pointproperties.Name, pointproperties.Identifier);
+            m_NamesArray.Add(pointproperties.Name, pointDO.Properties.Identifier);
 
             ModelPointNode newPointNode =
                 ModelPointNode.NodeFactory(m_FStruct, args);
