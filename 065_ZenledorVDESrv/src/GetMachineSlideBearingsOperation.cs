@@ -89,12 +89,15 @@ namespace Zenledor.VDESrv
                 {
                     Guid PointSettingID = (Guid)reader["POINT_SETTING_ID"];
                     SlideBearingDO ElementBearing = new SlideBearingDO();
-                    // The element columns come from a LEFT JOIN but are cast without DBNull
-                    // checks, so a link without a settings row fails here.
-                    ElementBearing.Properties.Clearance = (float)reader["EL_GAP"];
-                    ElementBearing.Properties.TrnsRefValue1 = (float)reader["EL_TRANSDUCER_VALUE1"];
-                    ElementBearing.Properties.TrnsRefValue2 = (float)reader["EL_TRANSDUCER_VALUE2"];
-                    ElementBearing.Properties.TheNearerShaftTheGreaterTrnsValue = Convert.ToBoolean(reader["EL_INVERSE_TRNS_VALUES"]);
+                    // The element columns come from a LEFT JOIN; a link without a settings row
+                    // leaves the element properties at their defaults.
+                    if (reader["EL_GAP"] != DBNull.Value)
+                    {
+                        ElementBearing.Properties.Clearance = (float)reader["EL_GAP"];
+                        ElementBearing.Properties.TrnsRefValue1 = (float)reader["EL_TRANSDUCER_VALUE1"];
+                        ElementBearing.Properties.TrnsRefValue2 = (float)reader["EL_TRANSDUCER_VALUE2"];
+                        ElementBearing.Properties.TheNearerShaftTheGreaterTrnsValue = Convert.ToBoolean(reader["EL_INVERSE_TRNS_VALUES"]);
+                    }
                     // The rotation number is taken from the element link and used for both
                     // bearings in the pair.
                     if (!(reader["ROTATION_NUMBER"] is DBNull))
