@@ -325,7 +325,8 @@ namespace Zenledor.VDESrv
                 DisposeScriptExecutor();
                 m_ScriptWaitEvent.Close();
 
-                m_FormulasAdapter._Finalize();
+                if (m_FormulasAdapter != null)
+                    m_FormulasAdapter._Finalize();
 
                 if (!IsStopped())
                 {
