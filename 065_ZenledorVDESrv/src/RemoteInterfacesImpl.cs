@@ -204,8 +204,15 @@ namespace Zenledor.VDESrv
                     this.m_CurrentOperation = this.CurrentDBControlObject.InitializeDBClose(this.m_CurrentHandler);
                     this.RegisterOperationEvents(this.m_CurrentOperation);
                     this.m_CurrentOperation.Start(null);
+                    this.UnRegisterOperationEvents(this.m_CurrentOperation);
                     this.m_CurrentOperation.Dispose();
                     this.m_CurrentOperation = null;
+                    lock(this.m_ThisSyncro)
+                    {
+                        this.m_CurrentOperationState.IsStateValidity = false;
+                        this.m_CurrentOperationState.IsFinalised = false;
+                        this.m_QueueOperationStates.Clear();
+                    }
                 }
                 this.CurrentDBControlObject.RTCloseSession(this.m_CurrentHandler);
                 this.CurrentDBControlObject = null;
@@ -424,8 +431,11 @@ namespace Zenledor.VDESrv
 
             // The cached properties and the data object are removed right after Start, which may
             // be before an asynchronous delete has finished.
-            if(this.m_Dispatcher.DBProperties.ContainsKey(DbName))
-                this.m_Dispatcher.DBProperties.Remove(DbName);
+            lock(this.m_Dispatcher.DBProperties)
+            {
+                if(this.m_Dispatcher.DBProperties.ContainsKey(DbName))
+                    this.m_Dispatcher.DBProperties.Remove(DbName);
+            }
             m_Dispatcher.RemoveDataObject(DbName);
         }
 
@@ -488,8 +498,11 @@ namespace Zenledor.VDESrv
                     this.CurrentDBControlObject = this.m_Dispatcher.GetDataObject(this.m_CurrentHandler, dbName);
 
                 this.CurrentDBControlObject.ClearDB(this.m_CurrentHandler, dbName);
-                if(this.m_Dispatcher.DBProperties.ContainsKey(dbName))
-                    this.m_Dispatcher.DBProperties.Remove(dbName);
+                lock(this.m_Dispatcher.DBProperties)
+                {
+                    if(this.m_Dispatcher.DBProperties.ContainsKey(dbName))
+                        this.m_Dispatcher.DBProperties.Remove(dbName);
+                }
             }
             finally
             {
