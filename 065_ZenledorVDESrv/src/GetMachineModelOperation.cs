@@ -64,8 +64,8 @@ namespace Zenledor.VDESrv
                 // Indexing a DataRow by name ignores case, so "Name" matches the NAME column.
                 m_arrMachineModel.Properties.Name = (string)row["Name"];
                 // The direct string and int casts throw InvalidCastException if the column holds
-                // NULL.
-                m_arrMachineModel.Properties.Comments = (string)row["COMMENT"];
+                // NULL; a NULL comment becomes null.
+                m_arrMachineModel.Properties.Comments = row["COMMENT"] as string;
                 m_arrMachineModel.Properties.Manufacturer = (string)row["MANUFACTURER"];
                 m_arrMachineModel.Properties.OrderNumer = (int)row["ORDER_NUMBER"];
 
