@@ -466,6 +466,8 @@ namespace Zenledor.VDEConnectivity
                             oldConn.Add(de.Key);
                             ((IDisposable) cci).Dispose();
                         }
+                        else
+                            cci.UpdateLastUsed();
                     } // End if
                 } // End foreach
 
