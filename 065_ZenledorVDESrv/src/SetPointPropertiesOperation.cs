@@ -132,6 +132,9 @@ namespace Zenledor.VDESrv
 
                     IF @BEARING_SETTING_ID IS NOT NULL
                     BEGIN
+	                    DELETE FROM TEM_POINT_BEARING_SETTINGS_LINKS
+	                    WHERE BEARING_SETTING_ID = @BEARING_SETTING_ID
+
 	                    DELETE FROM  TBEARING_SETTINGS
 	                    WHERE BEARING_SETTING_ID = @BEARING_SETTING_ID
                     END
@@ -143,7 +146,10 @@ namespace Zenledor.VDESrv
                             FROM TPOINT P
                             INNER JOIN TMACHINE_POINT_BEARING_SETTINGS_LINKS MPBS ON MPBS.POINT_ID = P.POINT_ID
                             WHERE P.POINT_SETTING_ID = @POINT_SETTING_ID
-                        )");
+                        )
+
+                    DELETE FROM TMACHINE_POINT_BEARING_SETTINGS_LINKS
+                    WHERE POINT_ID IN (SELECT POINT_ID FROM TPOINT WHERE POINT_SETTING_ID = @POINT_SETTING_ID)");
                 }
                 else
                 {
@@ -399,7 +405,7 @@ namespace Zenledor.VDESrv
                         command.Parameters.AddWithValue("@MANUFACTURER_NAME", rolBearing.Properties.BearingManufacturer);
                         command.Parameters.AddWithValue("@ROLLING_BEARING_TYPE_NAME", rolBearing.Properties.BearingType);
                         command.Parameters.AddWithValue("@SOURCE", rolBearing.Source);
-                        command.Parameters.AddWithValue("@COMMENT", rolBearing.Properties.Comments);
+                        command.Parameters.AddWithValue("@COMMENT", (object)rolBearing.Properties.Comments ?? DBNull.Value);
                         // BPFI, BPFO, BSF and FTF are the bearing defect frequencies; they are
                         // written only when the catalogue bearing is created in this call.
                         command.Parameters.AddWithValue("@BPFI", rolBearing.Properties.BPFI);
