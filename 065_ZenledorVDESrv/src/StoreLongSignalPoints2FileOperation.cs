@@ -178,8 +178,7 @@ namespace Zenledor.VDESrv
                 if (machinesListForExport.Count < 1)
                     return;
 
-                // Every file is tagged with the codes of the first workshop in the list, even when
-                // the selected machines belong to several workshops.
+                // Each file is tagged with the codes of the workshop that holds its machine.
                 WorkshopInfo workshopInfo = machinesListForExport[0];
                 try
                 {
@@ -211,6 +210,10 @@ namespace Zenledor.VDESrv
 
                     foreach (MachineLongSignalIDs machineMeasures in m_machines)
                     {
+                        workshopInfo = machinesListForExport.Find(delegate(WorkshopInfo storedElement)
+                        {
+                            return storedElement.Machines.Contains(machineMeasures.MachineID);
+                        }) ?? machinesListForExport[0];
                         // Получаем список ID диагностических данных
                         List<Guid> dataIDs = new List<Guid>();
                         List<List<SignalInspectionHandlerDO>> insps;
