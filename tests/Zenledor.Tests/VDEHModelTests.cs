@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Xunit;
 using Zenledor.DomainObjects;
+using Zenledor.VDECommon;
+using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
 
@@ -96,6 +98,186 @@ namespace Zenledor.Tests
 			Assert.Equal("Bearing", dispatcher.GetElementModelDO().Properties.Name);
 			Assert.Equal(2, dispatcher.GetAllPoints().Length);
 			Assert.Equal(500f, HighFrequencyOf(dispatcher.GetModelPoint(firstId)));
+		}
+
+		/// <summary>
+		/// The server's element model "Motor model": point "Bearing" with a wave and an envelope
+		/// channel, and one rotation free of dependencies; it keeps the rotations the client saves.
+		/// </summary>
+		private sealed class ElementModelSession : CommonConnectivityType
+		{
+			public readonly Guid ModelId = Guid.NewGuid(), PointId = Guid.NewGuid(), RotationId = Guid.NewGuid();
+			public RotationDO[] SavedRotations;
+			private readonly ModelPointDO m_Point = new ModelPointDO();
+
+			public ElementModelSession()
+			{
+				m_Point.Properties.Identifier = PointId;
+				m_Point.Properties.Name = "Bearing";
+				m_Point.Channels.Add(MakeChannel(new WaveDO(), 1));
+				m_Point.Channels.Add(MakeChannel(new EnvelopeDO(), 2));
+			}
+
+			private static VibroChannelDO MakeChannel(SignalDO signal, int order)
+			{
+				signal.SProperties.Identifier = Guid.NewGuid();
+				VibroChannelDO channel = new VibroChannelDO();
+				channel.Properties.Identifier = Guid.NewGuid();
+				channel.Properties.OrderNumer = order;
+				channel.Properties.Direction = DirectionTypes.Vertical;
+				channel.Properties.SyncroId = -1;
+				channel.SignalDO = signal;
+				return channel;
+			}
+
+			public override DBPropertiesDO GetDBProperties()
+			{
+				return new DBPropertiesDO();
+			}
+
+			public override RefTable GetRefTable()
+			{
+				RefTable table = new RefTable();
+				RefTableDirection vertical = new RefTableDirection();
+				vertical.TypeID = DirectionTypes.Vertical;
+				vertical.NameSymbol = "V";
+				table.DirectionTypes.AddDirection(vertical);
+				return table;
+			}
+
+			public override ElementModelDO[] GetElementModelsList(Guid elementModelID)
+			{
+				ElementModelDO model = new ElementModelDO();
+				model.Properties = new ElementModel(DataSourceTypes.Unknown, false, false);
+				model.Properties.Identifier = ModelId;
+				model.Properties.Name = "Motor model";
+				return new[] { model };
+			}
+
+			public override void GetElementModelsPoints(Guid elementModelId, out ModelPointsDO points)
+			{
+				points = new ModelPointsDO();
+				points.ModelPoints = new[] { m_Point };
+			}
+
+			public override void SetPointSignals(Guid elementModelID, ModelPointDO modelPoint)
+			{
+			}
+
+			public override void GetElementModelPoint(List<Guid> pointSettingID, out Dictionary<Guid, ExtendedModelPointDO> modelPoint)
+			{
+				ExtendedModelPointDO point = new ExtendedModelPointDO();
+				point.PointDO = m_Point;
+				modelPoint = new Dictionary<Guid, ExtendedModelPointDO> { { PointId, point } };
+			}
+
+			public override Dictionary<Guid, SlideBearingDO> GetElementSlideBearings(Guid elementID)
+			{
+				return new Dictionary<Guid, SlideBearingDO>();
+			}
+
+			public override Dictionary<Guid, List<RollingBearingDO>> GetElementRollingBearings(Guid elementID)
+			{
+				return new Dictionary<Guid, List<RollingBearingDO>>();
+			}
+
+			public override Dictionary<Guid, List<GearingDO>> GetElementGearings(Guid elementID)
+			{
+				return new Dictionary<Guid, List<GearingDO>>();
+			}
+
+			public override RotationDO[] GetRotationList(Guid elementModelId)
+			{
+				RotationDO rotation = new RotationDO();
+				rotation.Properties.Identifier = RotationId;
+				rotation.Properties.Name = "Shaft";
+				rotation.Properties.ResetChangeFlag();
+				return new[] { rotation };
+			}
+
+			public override bool GetRotationDependencies(Guid rotationId)
+			{
+				return false;
+			}
+
+			public override void SetRotationList(Guid elementModelId, RotationDO[] rotationDOs)
+			{
+				SavedRotations = rotationDOs;
+			}
+		}
+
+		/// <summary>The session's element model, as the element models page of the client loads it.</summary>
+		private static ElementModelNode LoadElementModel(ElementModelSession session)
+		{
+			VDEStructureConfigController structure = new VDEStructureConfigController(
+				new FakeSessionConnectionController(session), ClientMode.EditingMode, CurrentStructure.ElementModelsStructure);
+			return structure.GetElementModelsList(Guid.Empty)[session.ModelId];
+		}
+
+		[Fact]
+		public void SavedModelPointKeepsItsWaveAndEnvelopeChannels()
+		{
+			ElementModelSession session = new ElementModelSession();
+			ModelPointNode point = LoadElementModel(session).Points[session.PointId];
+			Assert.True(point.Channels.HasWave);
+			Assert.True(point.Channels.HasEnvelope);
+
+			point.Commit();
+
+			Assert.True(point.Channels.HasWave);
+			Assert.True(point.Channels.HasEnvelope);
+		}
+
+		[Fact]
+		public void RotationDeletedTwiceIsSavedForDeletionOnce()
+		{
+			ElementModelSession session = new ElementModelSession();
+			RotationsNode rotations = LoadElementModel(session).Rotations;
+
+			rotations.DeleteRotation(session.RotationId);
+			rotations.DeleteRotation(session.RotationId);
+			rotations.Commit();
+
+			Assert.Single(session.SavedRotations);
+			Assert.True(session.SavedRotations[0].IsToDelete);
+		}
+
+		[Fact]
+		public void ElementModelBandsPhasesAndCalcParametersGoOntoTheRequestedSignal()
+		{
+			ElementModelDO model = new ElementModelDO();
+			model.Properties = new ElementModel(DataSourceTypes.Unknown, false, false);
+			ElementModelDispatcher dispatcher = new ElementModelDispatcher(model);
+			Guid pointId = Guid.NewGuid();
+			ModelPointDO point = MakeWavePoint(1000);
+			EnvelopeDO envelope = new EnvelopeDO();
+			VibroChannelDO envelopeChannel = new VibroChannelDO();
+			envelopeChannel.SignalDO = envelope;
+			point.Channels.Add(envelopeChannel);
+			dispatcher.SetModelPoint(pointId, point);
+			SignalDO wave = ((VibroChannelDO)point.Channels[0]).SignalDO;
+
+			// A band of the envelope goes onto the envelope, not onto the point's first channel.
+			BandDO band = new BandDO();
+			dispatcher.SetBand(SignalTypes.Envelope, pointId, band);
+			Assert.Same(band, Assert.Single(envelope.Bands));
+			Assert.True(wave.Bands == null || wave.Bands.Count == 0);
+
+			// A new phase of the band replaces its old one.
+			CalcParameterDO oldPhase = new CalcParameterDO(), newPhase = new CalcParameterDO();
+			dispatcher.SetPhase(band.DOIdentifier, oldPhase);
+			Assert.Same(newPhase, dispatcher.SetPhase(band.DOIdentifier, newPhase));
+			Assert.Same(newPhase, band.Phase);
+			Assert.Null(dispatcher.GetPhase(oldPhase.DOIdentifier));
+
+			// A new parameter of a value type the wave already has replaces the old one in the wave too.
+			CalcParameterDO oldPeak = new CalcParameterDO(), newPeak = new CalcParameterDO();
+			oldPeak.Properties.ParameterValueType = ValueTypes.Amplitude;
+			newPeak.Properties.ParameterValueType = ValueTypes.Amplitude;
+			dispatcher.SetCalcParameter(pointId, oldPeak, SignalTypes.Wave);
+			dispatcher.SetCalcParameter(pointId, newPeak, SignalTypes.Wave);
+			Assert.Same(newPeak, Assert.Single(wave.CalcParameters));
+			Assert.Same(newPeak, dispatcher.GetCalcParameter(newPeak.DOIdentifier));
 		}
 	}
 }
