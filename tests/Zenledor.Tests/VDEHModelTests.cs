@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Xunit;
 using Zenledor.DomainObjects;
-using Zenledor.VDECommon;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.VDEHModel;
@@ -278,6 +277,99 @@ namespace Zenledor.Tests
 			dispatcher.SetCalcParameter(pointId, newPeak, SignalTypes.Wave);
 			Assert.Same(newPeak, Assert.Single(wave.CalcParameters));
 			Assert.Same(newPeak, dispatcher.GetCalcParameter(newPeak.DOIdentifier));
+		}
+
+		/// <summary>
+		/// The server's machine model with the machine-level formulas "Sum" and "Max" and the
+		/// family "Main" whose stored links are Sum, Sum again, a formula since removed, and Max.
+		/// </summary>
+		private sealed class MachineModelSession : CommonConnectivityType
+		{
+			public readonly Guid ModelId = Guid.NewGuid(), FamilyId = Guid.NewGuid();
+			public readonly Guid SumId = Guid.NewGuid(), MaxId = Guid.NewGuid();
+
+			public override DBPropertiesDO GetDBProperties()
+			{
+				return new DBPropertiesDO();
+			}
+
+			public override RefTable GetRefTable()
+			{
+				return new RefTable();
+			}
+
+			public override MachineModelDO[] GetMachineModelList()
+			{
+				MachineModelDO model = new MachineModelDO();
+				model.Properties.Identifier = ModelId;
+				model.Properties.Name = "Pump model";
+				return new[] { model };
+			}
+
+			public override ElementModelDO[] GetElementModelsList(Guid elementModelID)
+			{
+				return new ElementModelDO[0];
+			}
+
+			public override MonitoringFormulaDO[] GetMachineModelMonitoringFormulas(Guid machineModelId)
+			{
+				return new[] { MakeFormula(SumId, "Sum", 1), MakeFormula(MaxId, "Max", 2) };
+			}
+
+			private static MonitoringFormulaDO MakeFormula(Guid id, string name, int order)
+			{
+				MonitoringFormulaDO formula = new MonitoringFormulaDO();
+				formula.Properties.Identifier = id;
+				formula.Properties.Name = name;
+				formula.Properties.OrderNumer = order;
+				return formula;
+			}
+
+			public override FamilyDO[] GetMachineModelFamilies(Guid machineModelId)
+			{
+				FamilyDO family = new FamilyDO();
+				family.Properties.Identifier = FamilyId;
+				family.Properties.Name = "Main";
+				family.Properties.OrderNumer = 1;
+				Guid[] links = { SumId, SumId, Guid.NewGuid(), MaxId };
+				for (int i = 0; i < links.Length; i++)
+				{
+					FamilyLinkDO link = new FamilyLinkDO();
+					link.ParameterId = links[i];
+					link.OrderNumber = i + 1;
+					family.Links.Add(link);
+				}
+				return new[] { family };
+			}
+
+			public override ParameterInfoDO[] GetMMParameterInfo(ParameterInfoDO[] parameterID)
+			{
+				return parameterID;
+			}
+		}
+
+		[Fact]
+		public void FamilyWithRepeatedAndRemovedLinksNumbersItsParametersInOrder()
+		{
+			MachineModelSession session = new MachineModelSession();
+			VDEStructureConfigController structure = new VDEStructureConfigController(
+				new FakeSessionConnectionController(session), ClientMode.EditingMode, CurrentStructure.MachineModelsStructure);
+			MachineModelNode model = structure.GetMachineModelsList()[session.ModelId];
+
+			FamilyNode family = null;
+			foreach (KeyValuePair<Guid, FamilyNode> pair in model.Families)
+				family = pair.Value;
+
+			// The repeated link is taken once and the removed formula is left out; the rest are
+			// numbered by their place in the family, so the last one can be deleted.
+			ScalarParameterNode sum = model.MonitoringFormulas[session.SumId];
+			ScalarParameterNode max = model.MonitoringFormulas[session.MaxId];
+			Assert.Equal(2, family.Count);
+			Assert.Equal(1, family.GetOrderNumberLinkedParameter(sum.LocalGuid));
+			Assert.Equal(2, family.GetOrderNumberLinkedParameter(max.LocalGuid));
+			family.DeleteParameter(max.LocalGuid);
+			Assert.Equal(1, family.Count);
+			Assert.Equal(1, family.GetOrderNumberLinkedParameter(sum.LocalGuid));
 		}
 	}
 }
