@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Remoting;
 using Xunit;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
@@ -370,6 +371,180 @@ namespace Zenledor.Tests
 			family.DeleteParameter(max.LocalGuid);
 			Assert.Equal(1, family.Count);
 			Assert.Equal(1, family.GetOrderNumberLinkedParameter(sum.LocalGuid));
+		}
+
+		// A machine's additional point lists load their points through one points dispatcher.
+		[Fact]
+		public void PointIsLoadedWhenItsModelPointIsAlreadyLoadedByAnotherPoint()
+		{
+			MachinePointsDispatcher dispatcher = new MachinePointsDispatcher();
+			ModelPointDO modelPoint = MakeWavePoint(1000);
+			PointDO first = new PointDO();
+			first.ModelPoint = modelPoint;
+			PointDO second = new PointDO();
+			second.ModelPoint = modelPoint;
+
+			dispatcher.SetPoint(ChannelTypes.AdditionalData, Guid.NewGuid(), first);
+			Assert.Same(second, dispatcher.SetPoint(ChannelTypes.AdditionalData, Guid.NewGuid(), second));
+			Assert.Same(modelPoint, dispatcher.GetModelPoint(modelPoint.DOIdentifier));
+			Assert.Single(modelPoint.Channels);
+		}
+
+		/// <summary>
+		/// The server's structure: a machine model with one formula, a workshop with its server,
+		/// and an element model whose wave point has an average and whose envelope point has a
+		/// crest factor; reading the database properties fails.
+		/// </summary>
+		private sealed class StructureSession : CommonConnectivityType
+		{
+			public readonly MachineModelDO MachineModel = new MachineModelDO();
+			public readonly MonitoringFormulaDO Formula = new MonitoringFormulaDO();
+			public readonly WorkShopServerDO Server = new WorkShopServerDO();
+			public readonly List<Guid> DeletedServers = new List<Guid>();
+			public readonly ElementModelDO ElementModel = new ElementModelDO();
+			public readonly Dictionary<Guid, ModelPointDO> Points = new Dictionary<Guid, ModelPointDO>();
+			public readonly Dictionary<Guid, ChannelControlParametersDO> ControlParameters = new Dictionary<Guid, ChannelControlParametersDO>();
+
+			public StructureSession()
+			{
+				MachineModel.Properties.Identifier = Guid.NewGuid();
+				MachineModel.Properties.Name = "Pump unit";
+				Formula.Properties.Identifier = Guid.NewGuid();
+				Formula.Properties.Name = "Sum";
+				Server.Properties.Identifier = Guid.NewGuid();
+				ElementModel.Properties = new ElementModel(DataSourceTypes.Unknown, false, false);
+				ElementModel.Properties.Identifier = Guid.NewGuid();
+				AddPoint(MakeWavePoint(1000), "Bearing 1", SignalTypes.Wave, ValueTypes.Average);
+				ModelPointDO envelopePoint = MakeWavePoint(1000);
+				EnvelopeDO envelope = new EnvelopeDO();
+				envelope.Properties.Identifier = Guid.NewGuid();
+				((VibroChannelDO)envelopePoint.Channels[0]).SignalDO = envelope;
+				AddPoint(envelopePoint, "Bearing 2", SignalTypes.Envelope, ValueTypes.CrestFactor);
+			}
+
+			private void AddPoint(ModelPointDO point, string name, SignalTypes signalType, ValueTypes valueType)
+			{
+				point.Properties.Name = name;
+				point.Channels[0].Properties.Direction = DirectionTypes.Undefined;
+				CalcParameterDO parameter = new CalcParameterDO();
+				parameter.Properties.Identifier = Guid.NewGuid();
+				parameter.Properties.ParameterValueType = valueType;
+				parameter.Properties.OrderNumer = 1;
+				ChannelControlParametersDO parameters = new ChannelControlParametersDO();
+				parameters.SignalType = signalType;
+				parameters.CalcParameters.Add(parameter);
+				Points.Add(point.Properties.Identifier, point);
+				ControlParameters.Add(point.Properties.Identifier, parameters);
+			}
+
+			public override RefTable GetRefTable()
+			{
+				RefTable table = new RefTable();
+				RefTableDirection direction = new RefTableDirection();
+				direction.TypeID = DirectionTypes.Undefined;
+				table.DirectionTypes.AddDirection(direction);
+				return table;
+			}
+
+			public override MachineModelDO[] GetMachineModelList() { return new MachineModelDO[] { MachineModel }; }
+			public override MonitoringFormulaDO[] GetMachineModelMonitoringFormulas(Guid MachineModelId) { return new MonitoringFormulaDO[] { Formula }; }
+			public override WorkShopServerDO GetWorkshopServer(Guid workshopID) { return Server; }
+			public override void DeleteWorkshopServer(Guid workshopServerId) { DeletedServers.Add(workshopServerId); }
+			public override DBPropertiesDO GetDBProperties() { throw new RemotingException("The server is gone"); }
+			public override ElementModelDO[] GetElementModelsList(Guid elementModelID) { return new ElementModelDO[] { ElementModel }; }
+			public override Dictionary<Guid, SlideBearingDO> GetElementSlideBearings(Guid elelemtID) { return new Dictionary<Guid, SlideBearingDO>(); }
+			public override Dictionary<Guid, List<RollingBearingDO>> GetElementRollingBearings(Guid elelemtID) { return new Dictionary<Guid, List<RollingBearingDO>>(); }
+			public override Dictionary<Guid, List<GearingDO>> GetElementGearings(Guid elelemtID) { return new Dictionary<Guid, List<GearingDO>>(); }
+			public override void SetPointSignals(Guid elementModelID, ModelPointDO modelPoint) { }
+
+			public override void GetElementModelsPoints(Guid ElementModelId, out ModelPointsDO arrModelPoints)
+			{
+				arrModelPoints = new ModelPointsDO();
+				arrModelPoints.ModelPoints = new List<ModelPointDO>(Points.Values).ToArray();
+			}
+
+			public override void GetElementModelPoint(List<Guid> pointSettingID, out Dictionary<Guid, ExtendedModelPointDO> modelPoint)
+			{
+				modelPoint = new Dictionary<Guid, ExtendedModelPointDO>();
+				foreach (Guid id in pointSettingID)
+				{
+					modelPoint.Add(id, new ExtendedModelPointDO());
+					modelPoint[id].PointDO = Points[id];
+				}
+			}
+
+			public override void GetElementModelPointControlParameters(Guid ElementModelId, Guid ModelPointID, out ModelPointControlParametersDO arrControlParameters)
+			{
+				arrControlParameters = new ModelPointControlParametersDO();
+				arrControlParameters.ControlParameters = new ChannelControlParametersDO[] { ControlParameters[ModelPointID] };
+			}
+		}
+
+		// Creates forms: needs a display (xvfb-run under CI).
+		[Fact]
+		public void RangeAddedToAMachineFormulaIsKeptOnceForItsType()
+		{
+			StructureSession session = new StructureSession();
+			VDEStructureConfigController structure = new VDEStructureConfigController(new FakeSessionConnectionController(session), ClientMode.EditingMode, CurrentStructure.MachineModelsStructure);
+			MachineModelNode model = structure.GetMachineModelsList()[session.MachineModel.Properties.Identifier];
+			ParamRegionsNode regions = model.MonitoringFormulas[session.Formula.Properties.Identifier].ParamRegions;
+
+			// The machine formulas page adds a warning range when none is found for the formula.
+			ParamRegionNode added = regions.AddParamRegion(new ParamRegionProperties());
+			Assert.Same(added, regions[ParamRegionTypes.Warning]);
+			Assert.Null(regions.AddParamRegion(new ParamRegionProperties()));
+			Assert.Single(session.Formula.ParamRegion);
+		}
+
+		// Creates forms: needs a display (xvfb-run under CI).
+		[Fact]
+		public void CommittedPointKeepsTheCalcParametersOfItsSignal()
+		{
+			StructureSession session = new StructureSession();
+			VDEStructureConfigController structure = new VDEStructureConfigController(new FakeSessionConnectionController(session), ClientMode.EditingMode, CurrentStructure.ElementModelsStructure);
+			ModelPointsNode points = structure.GetElementModelsList(Guid.Empty)[session.ElementModel.Properties.Identifier].Points;
+
+			foreach (ModelPointDO pointDO in session.Points.Values)
+			{
+				ModelPointNode point = points[pointDO.Properties.Identifier];
+				SignalDO signal = ((VibroChannelDO)pointDO.Channels[0]).SignalDO;
+				List<CalcParameterDO> expected = session.ControlParameters[pointDO.Properties.Identifier].CalcParameters;
+				Assert.NotNull(point.OrderedControlParameters);
+				Assert.Equal(expected, signal.CalcParameters);
+
+				// The point is read back after saving, and its control parameters are built again.
+				point.Commit();
+				Assert.Equal(expected, signal.CalcParameters);
+			}
+		}
+
+		// Creates forms: needs a display (xvfb-run under CI).
+		[Fact]
+		public void WorkshopServerIsDeletedWithoutBeingShownFirst()
+		{
+			StructureSession session = new StructureSession();
+			FactoryStruct fstruct = new FactoryStruct();
+			fstruct.CMode = ClientMode.EditingMode;
+			fstruct.CurStructure = CurrentStructure.PlantStructure;
+			fstruct.Controller = new VDEStructureConfigController(new FakeSessionConnectionController(session), ClientMode.EditingMode, CurrentStructure.PlantStructure);
+			WorkShopNode.NodeFactoryArgs args = new WorkShopNode.NodeFactoryArgs();
+			args.WshDO = new WorkShopDO();
+
+			WorkShopNode workshop = WorkShopNode.NodeFactory(fstruct, args);
+			workshop.DeleteWSServer();
+
+			Assert.Equal(new Guid[] { session.Server.Properties.Identifier }, session.DeletedServers);
+			Assert.Null(workshop.WorkShopServer);
+		}
+
+		// Creates forms: needs a display (xvfb-run under CI).
+		[Fact]
+		public void FailedDatabaseReadIsReportedToTheCallerAndClosesTheProgressDialog()
+		{
+			StructureSession session = new StructureSession();
+			VDEStructureConfigController structure = new VDEStructureConfigController(new FakeSessionConnectionController(session), ClientMode.AnalyseMode, CurrentStructure.PlantStructure);
+
+			Assert.Throws<VDELostConnectionException>(() => structure.GetDatabase());
 		}
 	}
 }
