@@ -77,5 +77,48 @@ namespace Zenledor.Tests
 			TrendCorrelations noData = new TrendCorrelations(new TrendsFamilyData(null, family, false), null, units);
 			Assert.False(noData.HasRegimeToRegimeCorrelations());
 		}
+
+		// 061: a report period inside one clock hour still gets its time scale; a stored increment
+		// date before the pickers' 1980 minimum no longer keeps the report dialog from opening, and
+		// an erased time value is not turned into 0 on leaving the box.
+		[Fact]
+		public void ReportPeriodWithinOneHourGetsATimeScale()
+		{
+			DateTime begin = new DateTime(2020, 6, 1, 10, 10, 0);
+			using (MakeImage image = new MakeImage())
+				Assert.NotEmpty(image.MakeTimeImage(new MakeImage.PictureTime(begin, begin.AddMinutes(40))));
+		}
+
+		[Fact]
+		public void InspectionReportDialogOpensWithAnIncrementDateBefore1980()
+		{
+			InspRep_FilterDO filter = new InspRep_FilterDO();
+			filter.TimeFrom = new DateTime(2020, 6, 1);
+			filter.TimeTo = new DateTime(2020, 6, 2);
+			filter.IncrementDate = new DateTime(1900, 1, 1);
+			using (DlgInspReportParameters dialog = new DlgInspReportParameters(filter))
+				Assert.False(dialog.FilterWasChanged);
+		}
+
+		[Fact]
+		public void ErasedTimeValueIsNotSavedAsZero()
+		{
+			InspRep_FilterDO_Extended filter = new InspRep_FilterDO_Extended();
+			filter.TimeFrom = new DateTime(2020, 6, 1);
+			filter.TimeTo = new DateTime(2020, 6, 2);
+			filter.TimeInterval = InspRepTimeIntervalFilter.AllDataInIntervalBeforeLastDataTime;
+			filter.TimeValue = 4;
+			using (DlgInspReportParameters dialog = new DlgInspReportParameters(filter))
+			{
+				dialog.Show();
+				System.Windows.Forms.ComboBox values = (System.Windows.Forms.ComboBox)dialog.Controls.Find("comboTimeValues", true)[0];
+				values.Focus();
+				values.Text = "";
+				dialog.Controls.Find("comboTimeUnits", true)[0].Focus();
+				// The empty text fails validation, so the focus stays and no 0 is put in.
+				Assert.Same(values, dialog.ActiveControl);
+				Assert.Equal("", values.Text);
+			}
+		}
 	}
 }
