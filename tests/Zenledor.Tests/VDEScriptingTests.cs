@@ -49,6 +49,14 @@ namespace Zenledor.Tests
 			Assert.Equal(3, asked.Count);
 		}
 
+		// 064: a language the host cannot run fails the constructor, instead of leaving every
+		// later command waiting for an engine thread that has already ended.
+		[Fact]
+		public void UnsupportedLanguageFailsTheHostAtOnce()
+		{
+			Assert.Throws<ArgumentException>(() => new ScriptHost("perl"));
+		}
+
 		private static VibroParameterProperties Param(ValueTypes value, BandTypes band, float low, float high, float coeff, int rotation)
 		{
 			return new VibroParameterProperties(value, UnitTypes.VelMmSec, band, low, high, coeff, rotation);
