@@ -191,4 +191,19 @@ namespace Zenledor.Tests
 			Assert.Equal(secret, CryptoData.DecryptData(encrypted));
 		}
 	}
+
+	// 065 BaseOperation: an operation begun but never started (BeginOperation, then EndOperation)
+	// is disposed at once instead of waiting forever for a run that never comes.
+	public class VDESrvOperationLifetimeTests
+	{
+		[Fact]
+		public void OperationThatNeverRanIsDisposedAtOnce()
+		{
+			TestOperation operation = new TestOperation(null, null);
+			Thread dispose = new Thread(operation.Dispose);
+			dispose.IsBackground = true;
+			dispose.Start();
+			Assert.True(dispose.Join(5000));
+		}
+	}
 }
