@@ -206,4 +206,29 @@ namespace Zenledor.Tests
 			Assert.True(dispose.Join(5000));
 		}
 	}
+
+	// 065 VDESrv DataDispatcher: the database-wide lock summary after one of two clients releases.
+	public class VDESrvDataDispatcherTests
+	{
+		static OperationHandler Request(DataDispatcher dispatcher, BlockState state)
+		{
+			var operation = new OperationHandler();
+			operation.RequestedBlockState = state;
+			operation.OperationAction = OperationActionType.DataRead;
+			Assert.True(dispatcher.RequestForOperaton(ref operation, out var busy));
+			return operation;
+		}
+
+		[Fact]
+		public void ReleasedDatabaseWideLockNoLongerRefusesOtherClients()
+		{
+			var dispatcher = new DataDispatcher();
+			OperationHandler writer = Request(dispatcher, BlockState.BlockForWrite);
+			Request(dispatcher, BlockState.BlockForStructRead);
+			dispatcher.ReleaseOperation(writer);
+
+			// A third client reads while the structure reader still holds its lock.
+			Request(dispatcher, BlockState.BlockForRead);
+		}
+	}
 }
