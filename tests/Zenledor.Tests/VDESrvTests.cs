@@ -232,3 +232,125 @@ namespace Zenledor.Tests
 		}
 	}
 }
+
+namespace Zenledor.Tests
+{
+	using System.Collections.Generic;
+	using System.IO;
+	using System.Reflection;
+	using ICSharpCode.SharpZipLib.Zip;
+	using Zenledor.VDEFacade;
+	using Zenledor.VDESrv.Operations.StoreInspection2DB;
+
+	// 065 VDESrv, storing inspections: the settings cache a received parameter is matched
+	// against, and unpacking the archives the client sends.
+	public class VDESrvInspectionImportTests
+	{
+		static RelBandPropertyCache RelBand(int tachoNumber, float low, float high)
+		{
+			RelBandPropertyCache band = new RelBandPropertyCache();
+			band.TachoPointNumber = tachoNumber;
+			band.BandProperties = new RelBandProperties();
+			band.BandProperties.BandType = BandTypes.RelBand;
+			band.BandProperties.LowBandRange = low;
+			band.BandProperties.HighBandRange = high;
+			return band;
+		}
+
+		static ParameterCache ConditionBand(params RelBandPropertyCache[] bands)
+		{
+			ParameterCache parameter = new ParameterCache(new RefTableUnits());
+			BandProperties properties = new BandProperties();
+			properties.BandType = BandTypes.Condition;
+			parameter.Properties = properties;
+			parameter.RBands = new List<RelBandPropertyCache>(bands);
+			return parameter;
+		}
+
+		[Fact]
+		public void ConditionBandsWithMoreOrFewerRelativeBandsDiffer()
+		{
+			ParameterCache two = ConditionBand(RelBand(1, 0.9f, 1.1f), RelBand(2, 1.9f, 2.1f));
+			ParameterCache one = ConditionBand(RelBand(1, 0.9f, 1.1f));
+			Assert.False(two.Equals(one));
+			Assert.False(one.Equals(two));
+		}
+
+		[Fact]
+		public void CopiedConditionBandsMatchWhateverTheOrderOfTheirRelativeBands()
+		{
+			// Neither relative band has every field greater than the other's.
+			RelBandPropertyCache first = RelBand(1, 1.9f, 2.1f);
+			RelBandPropertyCache second = RelBand(2, 0.9f, 1.1f);
+			ParameterCache copy = (ParameterCache)ConditionBand(first, second).Clone();
+			ParameterCache reversedCopy = (ParameterCache)ConditionBand(second, first).Clone();
+			Assert.True(copy.Equals(reversedCopy));
+			Assert.Equal(copy.GetHashCode(), reversedCopy.GetHashCode());
+		}
+
+		[Fact]
+		public void RelativeBandWithoutRotationFindsTheStoredOne()
+		{
+			RelBandProperties properties = new RelBandProperties();
+			properties.BandType = BandTypes.Relative;
+			properties.LowBandRange = 0.9f;
+			properties.HighBandRange = 1.1f;
+			properties.Multiplier = 1;
+			ParameterCache stored = new ParameterCache(new RefTableUnits());
+			stored.Properties = properties;
+			stored.RotationNumber = 2;
+			ParameterCache received = new ParameterCache(new RefTableUnits());
+			received.Properties = properties;
+
+			Guid id = Guid.NewGuid();
+			WaveSignalCache channel = new WaveSignalCache();
+			channel.ControlParametersBySettings.Add(stored, id);
+			Guid found;
+			Assert.True(channel.ControlParametersBySettings.TryGetValue(received, out found));
+			Assert.Equal(id, found);
+		}
+
+		// As zip tools write it: the folder's own entry comes before the file in it.
+		static string ArchiveWithAFolder(string folder)
+		{
+			string archive = Path.Combine(folder, "received.zip");
+			using (ZipOutputStream zip = new ZipOutputStream(File.Create(archive)))
+			{
+				zip.PutNextEntry(new ZipEntry("data/"));
+				zip.PutNextEntry(new ZipEntry("data/inspection.dat"));
+				zip.Write(new byte[] { 1, 2, 3 }, 0, 3);
+			}
+			return archive;
+		}
+
+		[Fact]
+		public void ReceivedArchivesWithAFolderGiveTheirFiles()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				string file = Path.Combine(Path.Combine(folder, "data"), "inspection.dat");
+
+				// Inspections to store.
+				object[] args = { ArchiveWithAFolder(folder), null };
+				typeof(ImportFile2DBOperation).GetMethod("ConsiderArchive", BindingFlags.NonPublic | BindingFlags.Static, null,
+					new[] { typeof(string), typeof(List<string>).MakeByRefType() }, null).Invoke(null, args);
+				Assert.Equal(new[] { file }, (List<string>)args[1]);
+				Assert.Equal(3, new FileInfo(file).Length);
+				File.Delete(file);
+
+				// Diagnostic reports.
+				IEnumerable<string> reports = (IEnumerable<string>)typeof(ImportDiagRepOperation)
+					.GetMethod("CheckAndInflate", BindingFlags.NonPublic | BindingFlags.Static)
+					.Invoke(null, new object[] { ArchiveWithAFolder(folder) });
+				Assert.Equal(new[] { file }, reports);
+				Assert.Equal(3, new FileInfo(file).Length);
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+	}
+}
