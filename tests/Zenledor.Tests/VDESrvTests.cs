@@ -353,4 +353,197 @@ namespace Zenledor.Tests
 			}
 		}
 	}
+
+	// 065 VDESrv real time: the ASTD port's facade over Remoting, the trend cache's band list and
+	// time grid, the periodic operations' results and the work session's ParamsED data.
+	public class VDESrvRTPortsAndCacheTests
+	{
+		public class PingedFacade : Zenledor.VD_SCADA_Facade.VDScadaFacade
+		{
+			public static int Pings;
+
+			public override void KeepAlive()
+			{
+				// The first ping fails as on a short network error.
+				if (Interlocked.Increment(ref Pings) == 1)
+					throw new System.Runtime.Remoting.RemotingException("connection lost");
+			}
+
+			public override void Dispose()
+			{
+			}
+		}
+
+		public class PingedFacadeFactory : MarshalByRefObject, Zenledor.VD_SCADA_Facade.IFacadeFactory
+		{
+			public Zenledor.VD_SCADA_Facade.VDScadaFacade GetFacade()
+			{
+				return new PingedFacade();
+			}
+
+			public int Pings
+			{
+				get { return PingedFacade.Pings; }
+			}
+		}
+
+		/// <summary>Runs in the server's domain: serves the facade factory as a SCADA server does.</summary>
+		public static void StartFacadeServer()
+		{
+			System.Collections.Hashtable props = new System.Collections.Hashtable();
+			props["port"] = 0;
+			props["name"] = "PingedFacadeServer";
+			System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider formatter = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
+			formatter.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+			System.Runtime.Remoting.Channels.Tcp.TcpChannel channel = new System.Runtime.Remoting.Channels.Tcp.TcpChannel(props, null, formatter);
+			System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(channel, false);
+			System.Runtime.Remoting.RemotingServices.Marshal(new PingedFacadeFactory(), "VDScadaFacade");
+			string uri = ((System.Runtime.Remoting.Channels.ChannelDataStore)channel.ChannelData).ChannelUris[0];
+			AppDomain.CurrentDomain.SetData("port", "127.0.0.1:" + new Uri(uri).Port);
+		}
+
+		static AppDomain ServeFacade(out string port)
+		{
+			AppDomainSetup setup = new AppDomainSetup();
+			setup.ApplicationBase = System.IO.Path.GetDirectoryName(typeof(VDESrvRTPortsAndCacheTests).Assembly.Location);
+			AppDomain server = AppDomain.CreateDomain("PingedFacadeServer", null, setup);
+			server.DoCallBack(StartFacadeServer);
+			port = (string)server.GetData("port");
+			return server;
+		}
+
+		[Fact]
+		public void AstdPortOpensAgainAfterItsRelease()
+		{
+			string port;
+			AppDomain server = ServeFacade(out port);
+			try
+			{
+				DeviceTopologyItem item = new DeviceTopologyItem();
+				item.PortIdentifier = port;
+				AstdPortAccessObjectDispatcher dispatcher = new AstdPortAccessObjectDispatcher(
+					new System.Collections.Generic.List<DeviceTopologyItem> { item }, 60000);
+
+				dispatcher.CreatePorts();
+				dispatcher.ReleasePorts();
+				// As a reconnect to the devices does.
+				dispatcher.CreatePorts();
+				Assert.NotNull(dispatcher.CapturePort(port));
+				dispatcher.ReleasePorts();
+			}
+			finally
+			{
+				AppDomain.Unload(server);
+			}
+		}
+
+		[Fact]
+		public void FacadeKeepsPingingAfterAFailedPing()
+		{
+			string port;
+			AppDomain server = ServeFacade(out port);
+			try
+			{
+				FacadeItem facade = new FacadeItem(port, 50);
+				PingedFacadeFactory factory = (PingedFacadeFactory)Activator.GetObject(
+					typeof(PingedFacadeFactory), "tcp://" + port + "/VDScadaFacade");
+				DateTime until = DateTime.Now.AddSeconds(5);
+				while (factory.Pings < 3 && DateTime.Now < until)
+					Thread.Sleep(50);
+				facade.Dispose();
+
+				Assert.True(factory.Pings >= 3, "pings: " + factory.Pings);
+			}
+			finally
+			{
+				AppDomain.Unload(server);
+			}
+		}
+
+		[Fact]
+		public void DeviceConfigBandsReadWithADotUnderACommaCulture()
+		{
+			const string config =
+				"<Device><VibroChannels><VibroChannel number='1'>" +
+				"<Absolute_bands><band number='5' low_freq='2.5' high_freq='1000.5'/></Absolute_bands>" +
+				"<Relative_bands><band number='6' ranges_type='2' lower_bound='0.9' upper_bound='1.1' factor='1.5' shaft='1'/></Relative_bands>" +
+				"</VibroChannel></VibroChannels></Device>";
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+			try
+			{
+				DeviceXMLConfigParser.LoadConfig(config);
+				var bands = new System.Collections.Generic.List<FamilyParameterDescriptor>(DeviceXMLConfigParser.GetBands(0));
+
+				Assert.Equal(2.5f, bands[0].LowBandRange);
+				Assert.Equal(1000.5f, bands[0].HighBandRange);
+				Assert.Equal(0.9f, bands[1].LowBandRange);
+				Assert.Equal(1.1f, bands[1].HighBandRange);
+				Assert.Equal(1.5f, bands[1].Koefficient);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void TrendTakesTheGridFromItsStartUpToItsLatestSample()
+		{
+			DateTime start = new DateTime(2024, 3, 15, 12, 0, 0);
+			DateTime[] baseTimes = new DateTime[5];
+			for (int i = 0; i < baseTimes.Length; i++)
+				baseTimes[i] = start.AddSeconds(10 * i);
+			// Samples every 5 s from 15 s on: later than the first base time and denser than the grid.
+			TrendHandlerCacheItem trend = new TrendHandlerCacheItem(Guid.NewGuid(), Guid.NewGuid(), 0,
+				SignalTypes.stTrend, null, null, -1, null, 5, Guid.NewGuid());
+			for (int i = 0; i < 5; i++)
+			{
+				trend.TrendData.Times[i] = start.AddSeconds(15 + 5 * i);
+				trend.TrendData.Data[i] = i + 1;
+			}
+
+			RTTrends trends = TrendsTransformer.TransformTrends(new[] { trend }, baseTimes);
+
+			Assert.Equal(new[] { false, false, true, true, true }, trends.Data[0].Ok);
+			Assert.Equal(new[] { 0f, 0f, 2f, 4f, 5f }, trends.Data[0].Data);
+		}
+
+		[Fact]
+		public void FailedPeriodicOperationStartReachesTheClient()
+		{
+			PeriodicOperationsWorkSpace workSpace = new PeriodicOperationsWorkSpace(5,
+				BusinessLogic.Instance.PeriodicOperationsController, BusinessLogic.Instance, new OperationHandler());
+			workSpace.Activate();
+			// A device that is not connected: the file metadata reader cannot start for it.
+			PeriodicCommandDO command = new PeriodicCommandDO(PeriodicCommandDO.OperationTypes.GetDeviceFileMetaData);
+			command.OperationData = new DeviceFileMetaDataQueryDO(
+				new[] { SeanceDescriptionDO.InspectionDataTypes.Trend }, Guid.NewGuid(), new SeanceDescriptionDO.SystemID_ForSeance());
+			workSpace.InsertPeriodicCommandDO(command);
+
+			workSpace.RestartOperations(new ParamsEDEventArgs(Guid.NewGuid(), new ParamsED_DO()));
+
+			PeriodicCommandDO.PeriodicResultDO result = workSpace.GetResultFor(command.OperationID);
+			Assert.NotNull(result);
+			Assert.True(result.HasErrors);
+		}
+
+		[Fact]
+		public void ParamsEDDataStaysReadableWhileANewDeviceReports()
+		{
+			WorkSessionOperation session = new WorkSessionOperation(null, null);
+			session.OnParamsEDRead(BusinessLogic.Instance, new ParamsEDEventArgs(Guid.NewGuid(), new ParamsED_DO()));
+
+			int read = 0;
+			foreach (var entry in session.ParamsEDData)
+			{
+				// The ParamsED thread reports another device while the client's read goes on.
+				session.OnParamsEDRead(BusinessLogic.Instance, new ParamsEDEventArgs(Guid.NewGuid(), new ParamsED_DO()));
+				read++;
+			}
+
+			Assert.Equal(1, read);
+			Assert.Equal(2, session.ParamsEDData.Count);
+		}
+	}
 }
