@@ -230,18 +230,8 @@ namespace Zenledor.VDEHModel
                             cargs.MainChannelType = ChannelTypes.Tacho;
                             break;
                         case SignalTypes.Wave:
-                            cargs.MainChannelType = ChannelTypes.Vibro;
-                            // Wave, envelope and orbit flags are set here for newly added
-                            // channels and below for those already present.
-                            m_HasWave = true;
-                            if (chdo.Properties.SyncroId != -1)
-                                existDirections.Add(chdo.Properties.Direction);
-                            break;
                         case SignalTypes.Envelope:
                             cargs.MainChannelType = ChannelTypes.Vibro;
-                            m_HasEnvelope = true;
-                            if (chdo.Properties.SyncroId != -1)
-                                existDirections.Add(chdo.Properties.Direction);
                             break;
                         case SignalTypes.Undefined:
                             break;
@@ -252,15 +242,16 @@ namespace Zenledor.VDEHModel
                     m_NodesArray.Add(chdo.Properties.Identifier, cnode);
                 }
                 else
-                {
                     m_NodesArray[chdo.Properties.Identifier].Reinitialize(m_ParentModelPointODGuid, chdo);
-                    if (chdo.SignalType == SignalTypes.Wave)
-                        m_HasWave = true;
-                    else if (chdo.SignalType == SignalTypes.Envelope)
-                        m_HasEnvelope = true;
-                    if ((chdo.SignalType == SignalTypes.Wave || chdo.SignalType == SignalTypes.Envelope) && chdo.Properties.SyncroId != -1)
-                        existDirections.Add(chdo.Properties.Direction);
-                }
+
+                // Wave, envelope and orbit flags are set from every channel in the list, new or
+                // already present.
+                if (chdo.SignalType == SignalTypes.Wave)
+                    m_HasWave = true;
+                else if (chdo.SignalType == SignalTypes.Envelope)
+                    m_HasEnvelope = true;
+                if ((chdo.SignalType == SignalTypes.Wave || chdo.SignalType == SignalTypes.Envelope) && chdo.Properties.SyncroId != -1)
+                    existDirections.Add(chdo.Properties.Direction);
             }
 
             if ((existDirections.Contains(DirectionTypes.X) && existDirections.Contains(DirectionTypes.Xphasis)) ||

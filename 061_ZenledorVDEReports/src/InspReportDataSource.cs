@@ -649,7 +649,6 @@ namespace Zenledor.VDEReports
                                 // in the BMP.
                                 gr.Clear(StringDrawing.Color.White);
                                 gr.DrawImage(image, new StringDrawing.Point(0, 0));
-                                gr.Dispose();
                             }
 
                             using (MemoryStream mr = new MemoryStream())

@@ -377,14 +377,7 @@ namespace Zenledor.VDEScripting
                 m_ScriptEngineThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
                 m_ScriptEngineThread.Start(language);
                 // Wait until the engine thread has created the engine, and report its failure here.
-                m_ExitEvent.WaitOne();
-                m_ExitEvent.Reset();
-                if (m_Exception != null)
-                {
-                    Exception ex = m_Exception;
-                    m_Exception = null;
-                    throw ex;
-                }
+                WaitForEngineThread();
             }
 
             #endregion
@@ -472,10 +465,6 @@ namespace Zenledor.VDEScripting
 
             #region Implementation
 
-            /// <summary>
-            /// Exit is reset here, after the wait, so it is never left set for the next command; an
-            /// exception from the engine thread is rethrown on the caller's thread.
-            /// </summary>
             private void SendCommand(Commands cmd)
             {
                 // Cleared before every command, so only the CONNECTED step of a syntax check
@@ -483,6 +472,15 @@ namespace Zenledor.VDEScripting
                 m_IgnoreScriptErrors = false;
                 m_Command = cmd;
                 m_EnterEvent.Set();
+                WaitForEngineThread();
+            }
+
+            /// <summary>
+            /// Exit is reset here, after the wait, so it is never left set for the next command; an
+            /// exception from the engine thread is rethrown on the caller's thread.
+            /// </summary>
+            private void WaitForEngineThread()
+            {
                 m_ExitEvent.WaitOne();
                 m_ExitEvent.Reset();
                 if (m_Exception != null)

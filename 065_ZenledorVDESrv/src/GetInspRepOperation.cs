@@ -1537,20 +1537,33 @@ FROM
 
             return result;
         }
-        private void GetPointParameterIncrement(SqlDataReader incrementData, Dictionary<Guid, Dictionary<Guid, Dictionary<Guid, InspRepParameterDOEx>>> tableParameters)
+        /// <summary>
+        /// The loaded parameter that an increment row belongs to, or null when its point, channel
+        /// or parameter was not loaded.
+        /// </summary>
+        private static InspRepParameterDOEx FindIncrementRowParameter(SqlDataReader incrementData, Dictionary<Guid, Dictionary<Guid, Dictionary<Guid, InspRepParameterDOEx>>> tableParameters)
         {
             Guid pointID = incrementData.GetGuid((int)ParameterIncrementIndexes.PointID);
             Guid channelSettingID = incrementData.GetGuid((int)ParameterIncrementIndexes.ChannelSettingID);
             Guid parameterID = incrementData.GetGuid((int)ParameterIncrementIndexes.ParameterSettingID);
 
-            // Rows for a point, channel or parameter that GetPointParameters did not load are
-            // skipped.
             Dictionary<Guid, Dictionary<Guid, InspRepParameterDOEx>> channels;
             Dictionary<Guid, InspRepParameterDOEx> parameters;
             InspRepParameterDOEx parameterInfo;
-            if (!tableParameters.TryGetValue(pointID, out channels) ||
-                !channels.TryGetValue(channelSettingID, out parameters) ||
-                !parameters.TryGetValue(parameterID, out parameterInfo))
+            if (tableParameters.TryGetValue(pointID, out channels) &&
+                channels.TryGetValue(channelSettingID, out parameters) &&
+                parameters.TryGetValue(parameterID, out parameterInfo))
+            {
+                return parameterInfo;
+            }
+            return null;
+        }
+        private void GetPointParameterIncrement(SqlDataReader incrementData, Dictionary<Guid, Dictionary<Guid, Dictionary<Guid, InspRepParameterDOEx>>> tableParameters)
+        {
+            // Rows for a point, channel or parameter that GetPointParameters did not load are
+            // skipped.
+            InspRepParameterDOEx parameterInfo = FindIncrementRowParameter(incrementData, tableParameters);
+            if (parameterInfo == null)
             {
                 return;
             }
@@ -1647,18 +1660,10 @@ FROM
                     {
                         while (Reader.Read())
                         {
-                            Guid pointID = Reader.GetGuid((int)ParameterIncrementIndexes.PointID);
-                            Guid channelSettingID = Reader.GetGuid((int)ParameterIncrementIndexes.ChannelSettingID);
-                            Guid parameterID = Reader.GetGuid((int)ParameterIncrementIndexes.ParameterSettingID);
-
                             // Rows for a point, channel or parameter that the regime query did not
                             // load are skipped.
-                            Dictionary<Guid, Dictionary<Guid, InspRepParameterDOEx>> channels;
-                            Dictionary<Guid, InspRepParameterDOEx> parameters;
-                            InspRepParameterDOEx parameterInfo;
-                            if (!tableParameters.TryGetValue(pointID, out channels) ||
-                                !channels.TryGetValue(channelSettingID, out parameters) ||
-                                !parameters.TryGetValue(parameterID, out parameterInfo))
+                            InspRepParameterDOEx parameterInfo = FindIncrementRowParameter(Reader, tableParameters);
+                            if (parameterInfo == null)
                             {
                                 continue;
                             }

@@ -160,13 +160,12 @@ namespace Zenledor.VDESrv
                     return;
                 }
                
-                // Each machine takes the location of the group that holds it.
-                WorkshopInfo workshopInfo = machinesLocationInfo[0];
                 try
                 {
                     foreach (var machine in m_machines)
                     {
-                        workshopInfo = machinesLocationInfo.Find(delegate(WorkshopInfo storedElement)
+                        // Each machine takes the location of the group that holds it.
+                        WorkshopInfo workshopInfo = machinesLocationInfo.Find(delegate(WorkshopInfo storedElement)
                         {
                             return storedElement.Machines.Contains(machine.MachineID);
                         }) ?? machinesLocationInfo[0];

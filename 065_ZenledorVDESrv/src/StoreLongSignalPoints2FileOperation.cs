@@ -178,8 +178,6 @@ namespace Zenledor.VDESrv
                 if (machinesListForExport.Count < 1)
                     return;
 
-                // Each file is tagged with the codes of the workshop that holds its machine.
-                WorkshopInfo workshopInfo = machinesListForExport[0];
                 try
                 {
                     #region findLongSignalData
@@ -210,7 +208,9 @@ namespace Zenledor.VDESrv
 
                     foreach (MachineLongSignalIDs machineMeasures in m_machines)
                     {
-                        workshopInfo = machinesListForExport.Find(delegate(WorkshopInfo storedElement)
+                        // Each file is tagged with the codes of the workshop that holds its
+                        // machine.
+                        WorkshopInfo workshopInfo = machinesListForExport.Find(delegate(WorkshopInfo storedElement)
                         {
                             return storedElement.Machines.Contains(machineMeasures.MachineID);
                         }) ?? machinesListForExport[0];

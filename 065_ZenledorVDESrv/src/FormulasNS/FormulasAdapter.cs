@@ -250,7 +250,6 @@ namespace Zenledor.VDESrv.FormulasNS
 		protected string m_ScriptInterruptReason = "";
 		//
 		protected SortedDictionary<long, MachineDataItem> m_MachineData = new SortedDictionary<long, MachineDataItem>();
-		private Dictionary<string, VdfInspections> m_InspectionRequests = new Dictionary<string, VdfInspections>();
 		protected Guid m_CurrentMachineEventID = Guid.Empty;
 		protected FormulasSqlConnection m_Connection = null;
 		protected IFloatDataArrayFileManager m_WaveDataManager = null;
@@ -874,14 +873,12 @@ namespace Zenledor.VDESrv.FormulasNS
 				return null;
 			}//if (isFound == false)
 			//
-			RequestTimeIdentifier requestTimeIdentifier = new RequestTimeIdentifier(beginTime, endTime);
-			//
-			string requestKey = string.Format(@"{0}.{1}.{2}.{3}.{4}", shopID, machineNum, beginTime.Ticks, endTime.Ticks, (int)machineRegime);
+			Tuple<DateTime, DateTime, MachineRegimeTypes> requestKey = Tuple.Create(beginTime, endTime, machineRegime);
 			// найдем закэшированный запрос
-			if (m_InspectionRequests.TryGetValue(requestKey, out commonInspections))
+			if (machineDataItem.Inspections.Requests.TryGetValue(requestKey, out commonInspections))
 			{
 				return commonInspections;
-			}//if (m_InspectionRequests.TryGetValue(requestKey, out commonInspections))
+			}//if (machineDataItem.Inspections.Requests.TryGetValue(requestKey, out commonInspections))
 			//
 			// отберем нужные осмотры
 			List<VdfInspection> inspections = new List<VdfInspection>();
@@ -900,8 +897,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			//
 			commonInspections = new VdfInspections();
 			commonInspections.Initialize(inspections);
-			machineDataItem.Inspections.Requests[requestTimeIdentifier] = commonInspections;
-			m_InspectionRequests[requestKey] = commonInspections;
+			machineDataItem.Inspections.Requests[requestKey] = commonInspections;
 			//
 			return commonInspections;
 		}//protected override VdfInspections OnGetInspections(int shopID, int machineNum, DateTime beginTime, DateTime endTime, MachineRegimeTypes machineRegime, VdfInspTypes inspType)

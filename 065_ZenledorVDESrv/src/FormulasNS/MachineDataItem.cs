@@ -54,9 +54,9 @@ namespace Zenledor.VDESrv.FormulasNS
     {
         public SortedDictionary<DateTime, InspectionDataItem> Inspections = new SortedDictionary<DateTime, InspectionDataItem>();
         /// <summary>
-        /// Caches inspection lists already fetched, keyed by time range.
+        /// Caches inspection lists already fetched, keyed by time range and machine regime.
         /// </summary>
-        public SortedDictionary<RequestTimeIdentifier, VdfInspections> Requests = new SortedDictionary<RequestTimeIdentifier, VdfInspections>();
+        public Dictionary<Tuple<DateTime, DateTime, MachineRegimeTypes>, VdfInspections> Requests = new Dictionary<Tuple<DateTime, DateTime, MachineRegimeTypes>, VdfInspections>();
     }
 
     internal class ArcTrendRequestItem

@@ -544,8 +544,10 @@ namespace Zenledor.VDESrv.RT
 				add
 				{
 					m_ResultCreated += value;
-					// An error result produced before anyone subscribed is delivered to the new subscriber.
-					if (value != null && m_OperationStatus == OperationStatuses.Error && m_Result != null) value(this, new ResultEventArgs(m_Result));
+					// An error result produced before anyone subscribed is delivered to the new
+					// subscriber.
+					if (value != null && m_OperationStatus == OperationStatuses.Error && m_Result != null)
+						value(this, new ResultEventArgs(m_Result));
 				}
 				remove { m_ResultCreated -= value; }
 			}
