@@ -136,7 +136,7 @@ namespace Zenledor.Astd3DataFiles
 		}
 
 		private float[] ReadArrayFloat(Astd3Stream streamData, out byte[] valuesIsUse, 
-            int channelNumber, ref float[][] apfValues)
+            int channelNumber)
 		{
 			int count = Byte.MaxValue * (m_File.ValuesCount / (Byte.MaxValue - 1) + 
                 ((m_File.ValuesCount % (Byte.MaxValue - 1) == 0)?0:1));
@@ -266,17 +266,17 @@ namespace Zenledor.Astd3DataFiles
 		internal void ReadFromStream(Astd3Stream stream)
 		{
 			byte[] valuesIsUse;
-			m_AmplMin[0] = ReadArrayFloat(stream, out valuesIsUse, 0x0, ref m_AmplMin);
+			m_AmplMin[0] = ReadArrayFloat(stream, out valuesIsUse, 0x0);
 			if (valuesIsUse[0] != 0) throw new Astd3DataFileException();
-			m_AmplAvg[0] = ReadArrayFloat(stream, out valuesIsUse, 0x1, ref m_AmplAvg);
+			m_AmplAvg[0] = ReadArrayFloat(stream, out valuesIsUse, 0x1);
 			if (valuesIsUse[0] != 0) throw new Astd3DataFileException();
-			m_AmplMax[0] = ReadArrayFloat(stream, out valuesIsUse, 0x2, ref m_AmplMax);
+			m_AmplMax[0] = ReadArrayFloat(stream, out valuesIsUse, 0x2);
 			if (valuesIsUse[0] != 0) throw new Astd3DataFileException();
-			m_PhaseMin[0] = ReadArrayFloat(stream, out valuesIsUse, 0x3, ref m_PhaseMin);
+			m_PhaseMin[0] = ReadArrayFloat(stream, out valuesIsUse, 0x3);
 			if (valuesIsUse[0] != 0) throw new Astd3DataFileException();
-			m_PhaseAvg[0] = ReadArrayFloat(stream, out valuesIsUse, 0x4, ref m_PhaseAvg);
+			m_PhaseAvg[0] = ReadArrayFloat(stream, out valuesIsUse, 0x4);
 			if (valuesIsUse[0] != 0) throw new Astd3DataFileException();
-			m_PhaseMax[0] = ReadArrayFloat(stream, out valuesIsUse, 0x5, ref m_PhaseMax);
+			m_PhaseMax[0] = ReadArrayFloat(stream, out valuesIsUse, 0x5);
 			if (valuesIsUse[0] != 0) throw new Astd3DataFileException();
 			m_Averaging = ReadArrayUshort(stream, out valuesIsUse);
 			if (valuesIsUse[0] != 0) throw new Astd3DataFileException();

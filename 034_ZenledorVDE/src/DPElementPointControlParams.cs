@@ -1624,10 +1624,10 @@ namespace Zenledor.VDE
                                                                             new ChannelControlParametersDO();
                 sourceControlParametersChannel.SignalType = signalType;
                 result.ControlParameters[loop] = sourceControlParametersChannel;
-                // A channel missing from the editor gets an empty object here with empty lists,
-                // so every stored item of that channel is marked for deletion below.
+                // A channel missing from the editor gets an empty object here, whose lists are
+                // empty, so every stored item of that channel is marked for deletion below.
                 ChannelControlParametersDO currentControlParametersChannel = FindChannel(currentControlParameters, signalType) ??
-                                                                             new ChannelControlParametersDO { Bands = new List<BandDO>(), CalcParameters = new List<CalcParameterDO>(), Formulas = new List<MonitoringFormulaDO>() };
+                                                                             new ChannelControlParametersDO();
                 currentControlParametersChannel.SignalType = signalType;
 
                 // Bands

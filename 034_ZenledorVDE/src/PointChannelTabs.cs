@@ -286,18 +286,12 @@ namespace Zenledor.VDE
             if (tabChannels.SelectedTab == null)
             {
                 tabChannels.SelectedTab = tabChannels.TabPages[0];
-                if (_tabPageShown != null)
-                {
-                    _tabPageShown(tabChannels, new ChannelTabEventArgs(tabChannels.SelectedTab));
-                }
             }
-            else
+
+            // TabPageShown is raised both for a kept page and for a newly selected first page.
+            if (_tabPageShown != null)
             {
-                // TabPageShown is raised both for a kept page and for a newly selected first page.
-                if (_tabPageShown != null)
-                {
-                    _tabPageShown(tabChannels, new ChannelTabEventArgs(tabChannels.SelectedTab));
-                }
+                _tabPageShown(tabChannels, new ChannelTabEventArgs(tabChannels.SelectedTab));
             }
 
             // The flag is set so the next MouseDown does not raise TabPageShown a second time for

@@ -965,7 +965,8 @@ namespace Zenledor.VDECompare
 		{
 			for ( UInt32 i = 0, im = freqs.Count();  i < im;  i++ )
 			{
-				if ( freqs.GetAt( i ).freqName == freqName  &&  freqs.GetAt( i ).freqRunSpeedIdent == runSpeedIdent )
+				ASTD_SVO.ISvo_FeatureFreq	ff	= freqs.GetAt( i );
+				if ( ff.freqName == freqName  &&  ff.freqRunSpeedIdent == runSpeedIdent )
 					return true;
 			}
 			return false;

@@ -122,28 +122,18 @@ namespace Zenledor.VDEConnectivity
 
         public int CompareTo(ExtendedDataIdentifierDO other)
         {
-            // Base comparison first. The channel number only breaks ties, so the channel number
-            // must come after the base fields.
-            int result = base.CompareTo(other);
-            if (!result.Equals(0)) // Check all the members in the base class
-                return result;
-
-            return ChannelNumber.CompareTo(other.ChannelNumber);
+            return CompareTo((VDEFacade.DataIdentifierDO)other);
         }
 
         public bool Equals(ExtendedDataIdentifierDO other)
         {
-            // ChannelNumber is only checked when the base fields already match. A null other is
-            // handled by base.Equals.
-            bool result = base.Equals(other); // Check all the members in the base class
-            if (!result)
-                return result;
-
-            return ChannelNumber.Equals(other.ChannelNumber);
+            return Equals((VDEFacade.DataIdentifierDO)other);
         }
 
         public override Int32 CompareTo(VDEFacade.DataIdentifierDO other)
         {
+            // Base comparison first. The channel number only breaks ties, so the channel number
+            // must come after the base fields.
             int result = base.CompareTo(other);
             ExtendedDataIdentifierDO ext = other as ExtendedDataIdentifierDO;
             if (result != 0 || ext == null)
@@ -153,16 +143,13 @@ namespace Zenledor.VDEConnectivity
 
         public override bool Equals(VDEFacade.DataIdentifierDO other)
         {
+            // ChannelNumber is only checked when the base fields already match. A null other is
+            // handled by base.Equals.
             bool result = base.Equals(other);
             ExtendedDataIdentifierDO ext = other as ExtendedDataIdentifierDO;
             if (!result || ext == null)
                 return result;
             return ChannelNumber.Equals(ext.ChannelNumber);
-        }
-
-        public override Boolean Equals(Object obj)
-        {
-            return Equals(obj as VDEFacade.DataIdentifierDO);
         }
 
         public override int GetHashCode()
