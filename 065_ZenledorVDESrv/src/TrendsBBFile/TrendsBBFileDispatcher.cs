@@ -676,8 +676,8 @@ namespace Zenledor.VDESrv.TrendsBBFile
 
                         Astd3DataFileTypes fileType = checkFileType.GetFileType(fileName);
 
-                        // A file type other than Rt32/Rt64 leaves astd3File null, so Open in the
-                        // try block then throws.
+                        // Files that are not Rt32/Rt64 are skipped before anything is opened, so
+                        // astd3File is never null in the try block.
                         switch (fileType)
                         {
                             case Astd3DataFileTypes.Rt32BbFile:
@@ -716,6 +716,10 @@ namespace Zenledor.VDESrv.TrendsBBFile
                                         isShaftCLInitialized64 = true;
                                     }
                                     break;
+                                }
+                            default:
+                                {
+                                    continue;
                                 }
                         }// switch (fileType)
 
