@@ -227,7 +227,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
                                 ORDER BY P.POINT_NUMBER";
                         break;
                     default:
-                        break;
+                        return families;
                 }
 
 
@@ -1733,7 +1733,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
                 {
                     // This extends endGroup over the run of equal DeviceID values that starts at
                     // startGroup.
-                    while (descriptors.Count > endGroup + 1
+                    while (descriptors.Count > endGroup
                             && ((TrendsFileFamilyParameterDescriptor32)descriptors[startGroup]).DeviceID == ((TrendsFileFamilyParameterDescriptor32)descriptors[endGroup]).DeviceID)
                     {
                         endGroup++;
