@@ -900,9 +900,9 @@ namespace Zenledor.VDESrv.TrendsBBFile {
             retVal.ParamRegion = (ParamRegionProperties)param.PRegion;
 
             // Each flag is set when a lower alarm level lies above the matching warning level, or
-            // the upper pair is crossed the same way. Example: a low alarm of 2 with a low warning
-            // of 5 sets warningLevelsAreInverted.
-            bool warningLevelsAreInverted = retVal.ParamRegion.HaveLowAlarmLevel && retVal.ParamRegion.HaveLowWarningLevel && retVal.ParamRegion.LowAlarmLevel < retVal.ParamRegion.LowWarningLevel;
+            // the upper pair is crossed the same way. Example: a low alarm of 5 with a low warning
+            // of 2 sets warningLevelsAreInverted.
+            bool warningLevelsAreInverted = retVal.ParamRegion.HaveLowAlarmLevel && retVal.ParamRegion.HaveLowWarningLevel && retVal.ParamRegion.LowAlarmLevel > retVal.ParamRegion.LowWarningLevel;
             bool alarmLevelsAreInverted = retVal.ParamRegion.HaveHighAlarmLevel && retVal.ParamRegion.HaveHighWarningLevel && retVal.ParamRegion.HighAlarmLevel < retVal.ParamRegion.HighWarningLevel;
             if (warningLevelsAreInverted || alarmLevelsAreInverted) { // QTND100050505				
                 // A fresh object is built so that clearing flags does not change param.PRegion.
@@ -1262,9 +1262,9 @@ namespace Zenledor.VDESrv.TrendsBBFile {
                 if (times.Length != compressedTimes.Length || paramBeginTime != compressedBeginTime || paramEndTime != compressedEndTime) {
                     // BinarySearch requires compressedTimes to be in ascending order. A negative
                     // result is the complement of the insertion point, so the search resumes at
-                    // the first base time that is not earlier than the parameter's first time.
+                    // the first base time that is later than the parameter's first time.
                     int firstCompressedTimeNdx = Array.BinarySearch(compressedTimes, paramBeginTime);
-                    if (firstCompressedTimeNdx < 0) { firstCompressedTimeNdx = ~firstCompressedTimeNdx; }
+                    if (firstCompressedTimeNdx < 0) { firstCompressedTimeNdx = ~firstCompressedTimeNdx; } else { ++firstCompressedTimeNdx; }
                     ParamDataContainerBase destData = null;
                     switch (family.Parameters[paramOrder].ParamType) {
                     case ParameterTypes.Continuous:
@@ -1282,14 +1282,15 @@ namespace Zenledor.VDESrv.TrendsBBFile {
                     destData.AddSlice(0);       // Add 1st value from the parameter itself
                     int nextCompressedTimeNdx = firstCompressedTimeNdx;
                     for (int nextTrendTimeNdx = 1; nextTrendTimeNdx < times.Length; ) {
-                        // The comparison is strict, so a base time equal to a sample time is not
-                        // added and the parameter's own sample is kept. Base times after the
+                        // The comparison is strict, and a base time equal to a sample time is
+                        // skipped, so the parameter's own sample is kept. Base times after the
                         // parameter's last sample are never inserted, because the loop ends with
                         // the parameter's samples.
                         if ((nextCompressedTimeNdx < compressedTimes.Length) && (compressedTimes[nextCompressedTimeNdx] < times[nextTrendTimeNdx])) {
                             destData.AddTime(compressedTimes[nextCompressedTimeNdx]);
                             ++nextCompressedTimeNdx;
                         } else {
+                            if ((nextCompressedTimeNdx < compressedTimes.Length) && (compressedTimes[nextCompressedTimeNdx] == times[nextTrendTimeNdx])) { ++nextCompressedTimeNdx; }
                             destData.AddSlice(nextTrendTimeNdx); // Add the next value from the parameter itself
                             ++nextTrendTimeNdx;
                         }
