@@ -1018,6 +1018,7 @@ namespace Zenledor.VDESrv
 
                     SetPointControlParametersOperation.BuildFormulaDependence( transactConnection, parSett, formula );
                 }
+                transactConnection.Commit();
                 
             }
             catch
@@ -1026,6 +1027,7 @@ namespace Zenledor.VDESrv
                 {
                     transactConnection.Rollback();
                 }
+                throw;
             }
             finally
             {
@@ -1040,7 +1042,6 @@ namespace Zenledor.VDESrv
                 }
                 if ( transactConnection != null )
                 {
-                    transactConnection.Commit();
                     transactConnection.Dispose();
                 }
                 if ( connection != null )
