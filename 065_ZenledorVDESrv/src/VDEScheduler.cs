@@ -560,55 +560,62 @@ namespace Zenledor.VDESrv
 
                 DateTime timeTo = DateTime.Now;
 
-                // Half-open window [m_PrevCheck, now): each saved time is queued once per
-                // crossing. Example: ticks at 09:59:59 and 10:00:01 queue a 10:00:00 task once.
-                IEnumerable<Task> tasksForExec = GetTaskForExecute(m_PrevCheck, timeTo);
-                m_TasksListToExecute.AddRange(tasksForExec);
-                m_TasksListToExecute.Sort(CompareTask);
-                m_PrevCheck = timeTo;
-
-                if (m_TasksListToExecute.Count != 0)
+                Task task = null;
+                string dbName = null;
+                lock (typeof(VDEScheduler))
                 {
+                    // Half-open window [m_PrevCheck, now): each saved time is queued once per
+                    // crossing. Example: ticks at 09:59:59 and 10:00:01 queue a 10:00:00 task once.
+                    // Collected under the same lock, so a schedule cleared or deleted meanwhile
+                    // is not queued.
+                    m_TasksListToExecute.AddRange(GetTaskForExecute(m_PrevCheck, timeTo));
+                    m_TasksListToExecute.Sort(CompareTask);
+                    m_PrevCheck = timeTo;
+
                     // Only one task runs per tick; the others wait for the next tick, 2 seconds
                     // later.
-                    Task task = m_TasksListToExecute[0];
-                    if (task.TaskTime <= DateTime.Now.TimeOfDay)
+                    if (m_TasksListToExecute.Count != 0 && m_TasksListToExecute[0].TaskTime <= DateTime.Now.TimeOfDay)
                     {
-                        // Throws if the database was removed after queuing; the exception escapes
-                        // the tick, but the timer is still re-enabled.
-                        string dbName = m_DatabasesGuids[task.DBGuid];
-                        string messText = ResourceLoaderStr.GetString("SchedulerTaskBegin");
-                        
-                        WriteEventLogRecord(dbName, messText, MessageType.Success);
-                        bool executeResult = VDETaskExecutor.ExecuteTask(dbName);
-                        // Removed after execution. No other queue change happens in between,
-                        // because the timer is stopped.
+                        task = m_TasksListToExecute[0];
+                        // Removed before execution, so a run that throws is not repeated.
                         m_TasksListToExecute.RemoveAt(0);
+                        dbName = m_DatabasesGuids[task.DBGuid];
+                    }
+                }
 
-                        if (!executeResult)
+                if (task != null)
+                {
+                    string messText = ResourceLoaderStr.GetString("SchedulerTaskBegin");
+
+                    WriteEventLogRecord(dbName, messText, MessageType.Success);
+                    bool executeResult = VDETaskExecutor.ExecuteTask(dbName);
+
+                    if (!executeResult)
+                    {
+                        if (!task.FirstExecuteFailed)
                         {
-                            if (!task.FirstExecuteFailed)
+                            task.FirstExecuteFailed = true;
+                            // Example: a 10:00 run that fails is requeued at 10:05 and
+                            // flagged, so a second failure is only logged. A time pushed past
+                            // midnight is never due again.
+                            task.TaskTime = task.TaskTime.Add(m_TimeShiftOnError);
+                            lock (typeof(VDEScheduler))
                             {
-                                task.FirstExecuteFailed = true;
-                                // Example: a 10:00 run that fails is requeued at 10:05 and
-                                // flagged, so a second failure is only logged. A time pushed past
-                                // midnight is never due again.
-                                task.TaskTime = task.TaskTime.Add(m_TimeShiftOnError);
                                 m_TasksListToExecute.Add(task);
-                                messText = ResourceLoaderStr.GetString("SchedulerTaskPostpone");
-                                WriteEventLogRecord(dbName, messText, MessageType.Error);
                             }
-                            else
-                            {
-                                messText = ResourceLoaderStr.GetString("SchedulerTaskError");
-                                WriteEventLogRecord(dbName, messText, MessageType.Error);
-                            }
+                            messText = ResourceLoaderStr.GetString("SchedulerTaskPostpone");
+                            WriteEventLogRecord(dbName, messText, MessageType.Error);
                         }
                         else
                         {
-                            messText = ResourceLoaderStr.GetString("SchedulerTaskSucceful");
-                            WriteEventLogRecord(dbName, messText, MessageType.Success);
+                            messText = ResourceLoaderStr.GetString("SchedulerTaskError");
+                            WriteEventLogRecord(dbName, messText, MessageType.Error);
                         }
+                    }
+                    else
+                    {
+                        messText = ResourceLoaderStr.GetString("SchedulerTaskSucceful");
+                        WriteEventLogRecord(dbName, messText, MessageType.Success);
                     }
                 }
             }
