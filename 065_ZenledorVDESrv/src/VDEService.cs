@@ -401,7 +401,7 @@ namespace Zenledor.VDESrv
 
         /// <summary>
         /// Runs on a pool thread. It never throws: any failure is stored in args.Error, and the
-        /// complete event is always set afterwards.
+        /// complete event is set afterwards unless the caller has already left and disposed it.
         /// </summary>
         private static void OpenSqlConnectionThreadProc(object state)
         {
@@ -416,7 +416,15 @@ namespace Zenledor.VDESrv
                 args.Error = e;
             }
 
-            args.CompleteEvent.Set();
+            try
+            {
+                args.CompleteEvent.Set();
+            }
+            catch (ObjectDisposedException)
+            {
+                // The caller stopped waiting; close a connection that may have opened late.
+                args.SqlConnection.Dispose();
+            }
         }
 
         /// <summary>
