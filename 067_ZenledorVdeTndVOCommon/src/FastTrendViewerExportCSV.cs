@@ -238,9 +238,20 @@ namespace Zenledor.VdeTndVOCommon
 					row5 += GetThrsLeveText(region.HaveLowAlarmLevel, region.LowAlarmLevel) + m_ListSep;
 					row5 += GetThrsLeveText(region.HaveHighAlarmLevel, region.HighAlarmLevel) + m_ListSep + m_ListSep;
 				}
+				else
+				{
+					CheckNewUnit(i, ref row2);
+					row2 += m_ListSep + m_ListSep + m_ListSep;
+					CheckNewUnit(i, ref row3);
+					row3 += m_ListSep + m_ListSep + m_ListSep;
+					CheckNewUnit(i, ref row4);
+					row4 += m_ListSep + m_ListSep + m_ListSep;
+					CheckNewUnit(i, ref row5);
+					row5 += m_ListSep + m_ListSep + m_ListSep;
+				}
 
-                // Row 6 is written for every trend, but rows 2 to 5 only for tendencies, so
-                // threshold cells for discrete params shift left compared with the data columns.
+                // Row 6 is written for every trend; rows 2 to 5 hold thresholds for tendencies
+                // and empty cells for discrete params, so they line up with the data columns.
                 CheckNewUnit(i, ref row6);
 				row6 += m_Family.ArgUnitName + m_ListSep;
 				row6 += GetTrendUnitName(trend) + m_ListSep;
