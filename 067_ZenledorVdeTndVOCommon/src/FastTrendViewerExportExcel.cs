@@ -196,9 +196,8 @@ namespace Zenledor.VdeTndVOCommon
 
                     #region write data
                     int trendCount = GetTrendDataCount(trend);
-                    // When beginIndex equals trendCount, count is 0 and the range spans offset to
-                    // offset - 1. A trend shorter than beginIndex writes no block and does not
-                    // advance left.
+                    // When beginIndex equals trendCount, count is 0 and no data range is written. A
+                    // trend shorter than beginIndex writes no block and does not advance left.
                     if (beginIndex <= trendCount)
                     {
                         int count = trendCount - beginIndex;
@@ -207,14 +206,17 @@ namespace Zenledor.VdeTndVOCommon
                             count = splitCount;
                         }
 
-                        // acquire time 
-                        range = GetRange(sheet, offset, left, offset + count - 1, left);
-                        range.NumberFormat = dateTimeFormat;
-                        // write timestamp, tendency, validity.
-                        range = GetRange(sheet, offset, left, offset + count - 1, left + 2);
-                        // One two-dimensional array is assigned to the range in a single COM call;
-                        // assigning cell by cell would be much slower.
-                        range.Value2 = GetTrendData(trend, beginIndex, count);
+                        if (count > 0)
+                        {
+                            // acquire time 
+                            range = GetRange(sheet, offset, left, offset + count - 1, left);
+                            range.NumberFormat = dateTimeFormat;
+                            // write timestamp, tendency, validity.
+                            range = GetRange(sheet, offset, left, offset + count - 1, left + 2);
+                            // One two-dimensional array is assigned to the range in a single COM call;
+                            // assigning cell by cell would be much slower.
+                            range.Value2 = GetTrendData(trend, beginIndex, count);
+                        }
 
                         // cancel operation.
                         if (OperationCanceled())
