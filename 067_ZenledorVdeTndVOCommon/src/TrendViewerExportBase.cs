@@ -112,7 +112,7 @@ namespace Zenledor.VdeTndVOCommon
 					bool needReverse = curTrend.ParamDO.ParamType == ParameterTypes.Continuous && prevTrend.ParamDO.ParamType == ParameterTypes.Discrete;
 
 					// Two continuous trends are ordered by unit type.
-					if (!needReverse && prevTrend.ParamDO.ParamType == ParameterTypes.Continuous)
+					if (!needReverse && prevTrend.ParamDO.ParamType == ParameterTypes.Continuous && curTrend.ParamDO.ParamType == ParameterTypes.Continuous)
 						needReverse = curTrend.ParamDO.ParamProps.UnitType < prevTrend.ParamDO.ParamProps.UnitType;
 
 					// Reached only with both discrete, since a continuous after a discrete was
