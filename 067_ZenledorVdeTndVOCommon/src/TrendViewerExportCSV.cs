@@ -196,7 +196,7 @@ namespace Zenledor.VdeTndVOCommon
 				strParamUnitName = strParamUnitName + trend.ParamDO.ParamProps.Name + m_ListSep + m_ListSep + m_ListSep;
 
 				// Only continuous trends have thresholds; for a discrete trend these four rows get
-				// no cells, not even its group separator.
+				// its group separator and three empty cells.
 				if (trend.ParamDO.ParamType == ParameterTypes.Continuous)
 				{
 					ContinuousTrendParamDO pdo = (ContinuousTrendParamDO)trend.ParamDO;
@@ -218,6 +218,20 @@ namespace Zenledor.VdeTndVOCommon
 					CheckNewUnit(i, ref strAlarmMax);
 					strAlarmMax = strAlarmMax + GetThrsLeveText(prp.HaveLowAlarmLevel, prp.LowAlarmLevel) + m_ListSep;
 					strAlarmMax = strAlarmMax + GetThrsLeveText(prp.HaveHighAlarmLevel, prp.HighAlarmLevel) + m_ListSep + m_ListSep;
+				}
+				else
+				{
+					CheckNewUnit(i, ref strWarningMin);
+					strWarningMin = strWarningMin + m_ListSep + m_ListSep + m_ListSep;
+
+					CheckNewUnit(i, ref strWarningMax);
+					strWarningMax = strWarningMax + m_ListSep + m_ListSep + m_ListSep;
+
+					CheckNewUnit(i, ref strAlarmMin);
+					strAlarmMin = strAlarmMin + m_ListSep + m_ListSep + m_ListSep;
+
+					CheckNewUnit(i, ref strAlarmMax);
+					strAlarmMax = strAlarmMax + m_ListSep + m_ListSep + m_ListSep;
 				}
 
 				CheckNewUnit(i, ref strTime);
