@@ -211,12 +211,15 @@ namespace Zenledor.VdeTndVOCommon
 
                         // Only the first column holds date/time values, so only it gets the date
                         // format.
-                        Excel.Range validityBlock = GetRange(sheet, trendTopOffset, leftOffset, trendTopOffset + exportRowCount - 1, leftOffset);
-                        validityBlock.NumberFormat = format;
-                        Excel.Range dataBlock = GetRange(sheet, trendTopOffset, leftOffset, trendTopOffset + exportRowCount - 1, leftOffset + 2);
-                        // GetTrendData must return a block of exportRowCount rows by 3 columns to
-                        // fill this range.
-                        dataBlock.Value2 = GetTrendData(trend, rowOffset, exportRowCount);
+                        if (exportRowCount > 0)
+                        {
+                            Excel.Range validityBlock = GetRange(sheet, trendTopOffset, leftOffset, trendTopOffset + exportRowCount - 1, leftOffset);
+                            validityBlock.NumberFormat = format;
+                            Excel.Range dataBlock = GetRange(sheet, trendTopOffset, leftOffset, trendTopOffset + exportRowCount - 1, leftOffset + 2);
+                            // GetTrendData must return a block of exportRowCount rows by 3 columns to
+                            // fill this range.
+                            dataBlock.Value2 = GetTrendData(trend, rowOffset, exportRowCount);
+                        }
 
                         if (OperationCanceled())
                         {
