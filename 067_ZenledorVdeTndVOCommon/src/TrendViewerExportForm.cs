@@ -67,7 +67,10 @@ namespace Zenledor.VdeTndVOCommon
 			// All trends cannot be chosen for a single-trend export, and Selected trends only when
 			// a selection exists.
 			if (ExportSet.SingleTrend == exportSet)
+            {
                 rdoAllTrends.Enabled = false;
+                rdoAllTrends.Checked = false;
+            }
 
             if (ExportSet.SelectedTrends != exportSet)
                 rdoSelectedTrends.Enabled = false;
