@@ -314,13 +314,14 @@ namespace Zenledor.VDETrendCorrelations
             // Each show starts with no fixations and an empty table, so earlier fixations are not
             // carried over.
             m_R2VFixations = new Dictionary<TrendParamBaseDO, RegimeParameterFixation>(m_RegimeIndices.Count);
+            m_R2VSlicesForFixations = null;
             m_R2VCorrelations = new Dictionary<TrendParamBaseDO, Dictionary<TrendParamBaseDO, float>>(m_RegimeIndices.Count);
 
             CalculateR2VCorrelations();
 
             m_DlgR2VCorrelations = new DlgR2VCorrelations(m_MachineNode, m_Units, m_FromDate, m_ToDate);
 
-            // On first show there are no fixations, so the intersection is every slice.
+            // Each show starts with no fixations, so the intersection is every slice.
             // CalculateR2VCorrelations above ran with a null slice list, which gives the same
             // result.
             R2VIntersectFixationsIndices();
