@@ -414,13 +414,22 @@ namespace Zenledor.VDFObjects
 		#region Overrides of Object
 
 		/// <summary>
-		/// The hash comes from object identity and is not derived from the fields that Equals
-		/// compares, so two instances that are equal can still produce different hash codes.
+		/// The hash is derived from the fields that Equals compares: the tag for non-word
+		/// parameters, and the non-float properties plus the excluded band count otherwise.
 		/// </summary>
 		[ComVisible(false)]
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			if (!m_IsWordParam) return m_Tag.GetHashCode();
+			int hash = (int)m_UnitType;
+			hash = hash * 31 + (m_IsCalculated ? 1 : 0);
+			hash = hash * 31 + (int)m_SignalType;
+			hash = hash * 31 + (int)m_ValueType;
+			hash = hash * 31 + (int)m_BandType;
+			hash = hash * 31 + m_RotationNumber;
+			hash = hash * 31 + (m_IsPhase ? 1 : 0);
+			hash = hash * 31 + (m_ExcludedBands == null ? -1 : m_ExcludedBands.Count);
+			return hash;
 		}
 
 		#endregion
