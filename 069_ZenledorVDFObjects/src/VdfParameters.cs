@@ -85,8 +85,12 @@ namespace Zenledor.VDFObjects
         VdfParameterProperties paramProps = param.Properties as VdfParameterProperties;
 
         Boolean conformsValueType = paramProps.ValueType == valueType;
+        Boolean conformsBandType = paramProps.BandType != (int)BandTypes.btAbsoluteBand &&
+                                   paramProps.BandType != (int)BandTypes.btRelativeBandHz &&
+                                   paramProps.BandType != (int)BandTypes.btRelativeBandPercent &&
+                                   paramProps.BandType != (int)BandTypes.btRemainderBand;
 
-        return conformsValueType;
+        return conformsValueType && conformsBandType;
       };
 
       return GetVibroParameter(pointNumber, channelDirection, paramOwner, predicate);
