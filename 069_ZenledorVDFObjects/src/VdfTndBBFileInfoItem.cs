@@ -606,7 +606,10 @@ namespace Zenledor.VDFObjects
               // The excluded band is looked up by the identifier built in
               // MakeFileRelBandIdentifier. The dictionary indexer throws if no entry exists for
               // it.
-              pp.AddExcludedBand(originTags[bf]);
+              if (bf != null)
+              {
+                pp.AddExcludedBand(originTags[bf]);
+              }
             }
           }
         }
@@ -1038,7 +1041,7 @@ namespace Zenledor.VDFObjects
           break;
         case DataTypes.Int16Values:
           {
-            sbyte[] vs = tc.GetSByteValues();
+            short[] vs = tc.GetInt16Values();
 
             valuesAsInt = new int[vs.Length];
             for (int i = 0; i < vs.Length; i++)
@@ -1132,7 +1135,7 @@ namespace Zenledor.VDFObjects
       // The result window runs from the first to the last index whose time fell inside the
       // requested span, and is capped by the shortest source array. For example, b = 3 and e = 7
       // give 5 values.
-      ec = System.Math.Max(System.Math.Min(ec, e - b + 1), 0);
+      ec = (e < b) ? 0 : System.Math.Max(System.Math.Min(ec, e - b + 1), 0);
 
       // Обрежем данные
       if (b > 0)
