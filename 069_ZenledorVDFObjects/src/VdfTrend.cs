@@ -135,7 +135,11 @@ namespace Zenledor.VDFObjects
                 // The cast uses as, so a trend whose Properties is not VdfParameterProperties
                 // gives a null here and the next line throws.
                 VdfParameterProperties paramProps = paramTrend.Properties as VdfParameterProperties;
-                bool match = ( paramProps.ValueType == valueType );
+                bool match = ( paramProps.ValueType == valueType ) &&
+                             ( paramProps.BandType != (int)BandTypes.btAbsolute ) &&
+                             ( paramProps.BandType != (int)BandTypes.btRelative_Hz ) &&
+                             ( paramProps.BandType != (int)BandTypes.btRelative_Percent ) &&
+                             ( paramProps.BandType != (int)BandTypes.btRemainder );
 
                 return match;
             };
