@@ -656,11 +656,11 @@ namespace Zenledor.VDESrv.TrendsBBFile
                 handler.ParamRegion.HaveHighAlarmLevel = false;
                 handler.ParamRegion.HaveHighWarningLevel = true;
             }
-            // The same rule for the low levels: if the low alarm is below the low warning, only
+            // The same rule for the low levels: if the low alarm is above the low warning, only
             // the warning stays enabled.
             if (handler.ParamRegion.HaveLowAlarmLevel &&
                 handler.ParamRegion.HaveLowWarningLevel &&
-                handler.ParamRegion.LowAlarmLevel < handler.ParamRegion.LowWarningLevel)
+                handler.ParamRegion.LowAlarmLevel > handler.ParamRegion.LowWarningLevel)
             {
                 handler.ParamRegion.HaveLowAlarmLevel = false;
                 handler.ParamRegion.HaveLowWarningLevel = true;
@@ -855,10 +855,10 @@ namespace Zenledor.VDESrv.TrendsBBFile
                 handler.ParamRegion.HaveHighAlarmLevel = false;
                 handler.ParamRegion.HaveHighWarningLevel = true;
             }
-            // The low alarm is dropped when it is below the low warning.
+            // The low alarm is dropped when it is above the low warning.
             if (handler.ParamRegion.HaveLowAlarmLevel &&
                 handler.ParamRegion.HaveLowWarningLevel &&
-                handler.ParamRegion.LowAlarmLevel < handler.ParamRegion.LowWarningLevel)
+                handler.ParamRegion.LowAlarmLevel > handler.ParamRegion.LowWarningLevel)
             {
                 handler.ParamRegion.HaveLowAlarmLevel = false;
                 handler.ParamRegion.HaveLowWarningLevel = true;
