@@ -547,3 +547,96 @@ namespace Zenledor.Tests
 		}
 	}
 }
+
+namespace Zenledor.Tests
+{
+	using System.Collections.Generic;
+	using System.IO;
+	using System.Reflection;
+	using Astd3DataFileLib;
+	using Zenledor.Astd3DataFiles;
+	using Zenledor.AstdFilesCommon;
+	using Zenledor.VDESrv.TrendsBBFile;
+
+	// 065 VDESrv, reading fast trend files: the alarm levels a parameter is loaded with, the base
+	// timeline merged into time-compressed parameters, and the device/tag order of regime groups.
+	public class VDESrvTrendFileLoadTests
+	{
+		[Fact]
+		public void OnlyCrossedLowLevelsLoseTheLowAlarm()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".tnd");
+			try
+			{
+				Astd3TndFile file = new Astd3TndFile();
+				file.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
+				// Tag 7: low alarm 2 below low warning 5 (the normal order); tag 8: crossed.
+				foreach (uint tag in new uint[] { 7, 8 })
+				{
+					IParamASTD3Data param;
+					ITndValues values;
+					file.CreateTrend(BandTypes.BT_PARAM, out param, out values);
+					param.ParamTag.TagID = tag;
+					param.TrendType = Zenledor.AstdFilesCommon.TrendTypes.CONTINUOUS;
+					param.CreateFAges().MaxFloat = 10;
+					param.PRegion.HaveLowAlarmLevel = param.PRegion.HaveLowWarningLevel = true;
+					param.PRegion.LowAlarmLevel = tag == 7 ? 2 : 5;
+					param.PRegion.LowWarningLevel = tag == 7 ? 5 : 2;
+					values.CreateWordValues(1);
+					values.SetValueTime(0, new DateTime(2021, 3, 4));
+				}
+				file.Close();
+
+				Astd3TndFile read = new Astd3TndFile();
+				read.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
+				FastTrendsFamilyDO result = new FastTrendsFamilyDO();
+				typeof(TrendsFileLoad).GetMethod("GetFastTrendsFromFile32", BindingFlags.NonPublic | BindingFlags.Static)
+					.Invoke(null, new object[] { read, new FamilyParamFilter(new long[] { 7, 8 }), new FastTrendParametersInfo(), result });
+				read.Close();
+
+				Assert.True(((ContinuousFastTrendParamDO)result.Parameters[1]).ParamRegion.HaveLowAlarmLevel);
+				Assert.False(((ContinuousFastTrendParamDO)result.Parameters[2]).ParamRegion.HaveLowAlarmLevel);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void BaseTimesEqualToOwnSamplesAreNotRepeated()
+		{
+			FastTrendsFamilyDO family = new FastTrendsFamilyDO();
+			family.Parameters.Add(1, new ContinuousFastTrendParamDO());
+			ContinuousTrendRawDataDO raw = new ContinuousTrendRawDataDO();
+			raw.Times = new long[] { 10, 30, 40 };
+			raw.Values = new float[] { 1, 3, 4 };
+			raw.Validities = new sbyte[3];
+			raw.States = new sbyte[3];
+			family.RawData.Add(1, raw);
+			FastTrendParametersInfo info = new FastTrendParametersInfo();
+			info.TimeCompressedParamBaseTimes = new long[] { 10, 20, 30, 40 };
+			info.CheckForTimeCompressionParams.Add(1);
+
+			TrendsFileLoad.AddCompressedParamTimes(family, info);
+
+			Assert.Equal(new long[] { 10, 20, 30, 40 }, raw.Times);
+			Assert.Equal(new float[] { 1, 1, 3, 4 }, raw.Values);
+		}
+
+		[Fact]
+		public void RegimeDescriptorsAreSortedByDeviceThenTagUpToTheLastGroup()
+		{
+			var descriptors = new List<TrendsFileFamilyParameterDescriptorBase>();
+			foreach (int[] d in new[] { new[] { 2, 9 }, new[] { 1, 5 }, new[] { 1, 3 }, new[] { 2, 4 } })
+			{
+				descriptors.Add(new TrendsFileFamilyParameterDescriptor32 { DeviceID = d[0], TagID = (uint)d[1] });
+			}
+
+			typeof(TrendsFileFamilyWorker).GetMethod("SortFamilyParameterDescriptorsList", BindingFlags.NonPublic | BindingFlags.Static)
+				.Invoke(null, new object[] { descriptors });
+
+			Assert.Equal(new uint[] { 3, 5, 4, 9 }, descriptors.ConvertAll(d => ((TrendsFileFamilyParameterDescriptor32)d).TagID));
+		}
+	}
+}
