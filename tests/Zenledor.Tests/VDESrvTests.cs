@@ -640,3 +640,82 @@ namespace Zenledor.Tests
 		}
 	}
 }
+
+namespace Zenledor.Tests
+{
+	using System.Collections;
+	using System.Collections.Generic;
+	using System.Data.SqlClient;
+	using System.IO;
+	using System.Reflection;
+
+	// 065 VDESrv service and scheduler: a stop that comes while the SQL connection still opens,
+	// and a scheduled run whose tick fails.
+	public class VDESrvServiceAndSchedulerTests
+	{
+		sealed class LockedEventLogs : IVDEventLogs
+		{
+			public IVDEventLog OpenLog(string strDBName) { throw new IOException("log file locked"); }
+			public void DeleteEventLog(string strDBName) { }
+		}
+
+		[Fact]
+		public void ConnectionOpenedAfterTheStopEndsQuietly()
+		{
+			// OnStop came: ConfigSQLService stopped waiting and disposed the connection and its
+			// event; then the pool thread's Open ends.
+			SqlConnection connection = new SqlConnection();
+			ManualResetEvent complete = new ManualResetEvent(false);
+			connection.Dispose();
+			complete.Dispose();
+			object args = Activator.CreateInstance(typeof(VDEService).GetNestedType("OpenSqlConnectionThreadProcArgs", BindingFlags.NonPublic),
+				connection, complete);
+
+			typeof(VDEService).GetMethod("OpenSqlConnectionThreadProc", BindingFlags.NonPublic | BindingFlags.Static)
+				.Invoke(null, new[] { args });
+		}
+
+		[Fact]
+		public void TaskWhoseTickFailsLeavesTheQueue()
+		{
+			const BindingFlags Static = BindingFlags.NonPublic | BindingFlags.Static;
+			Type scheduler = typeof(VDEScheduler);
+			IList queue = (IList)scheduler.GetField("m_TasksListToExecute", Static).GetValue(null);
+			var databases = (Dictionary<Guid, string>)scheduler.GetField("m_DatabasesGuids", Static).GetValue(null);
+			FieldInfo timerField = scheduler.GetField("m_ScheduleTimer", Static);
+			IVDEventLogs logs = VDEventLogsProvider.EventLogs;
+			Guid dbGuid = Guid.NewGuid();
+			try
+			{
+				// A midnight task of database Plant is due; the event log cannot be written.
+				object task = Activator.CreateInstance(scheduler.GetNestedType("Task", BindingFlags.NonPublic), TimeSpan.Zero);
+				task.GetType().GetProperty("DBGuid").SetValue(task, dbGuid);
+				queue.Add(task);
+				databases.Add(dbGuid, "Plant");
+				timerField.SetValue(null, new System.Timers.Timer(2000));
+				VDEventLogsProvider.EventLogs = new LockedEventLogs();
+
+				// The timer's tick, on a thread of its own (it sets the thread's culture).
+				Exception failure = null;
+				Thread tick = new Thread(() =>
+				{
+					try { scheduler.GetMethod("ScheduleMethod", Static).Invoke(null, new object[] { null, null }); }
+					catch (TargetInvocationException e) { failure = e.InnerException; }
+				});
+				tick.Start();
+				tick.Join();
+
+				Assert.IsType<IOException>(failure);
+				Assert.Empty(queue);
+			}
+			finally
+			{
+				VDEventLogsProvider.EventLogs = logs;
+				((IDisposable)timerField.GetValue(null)).Dispose();
+				timerField.SetValue(null, null);
+				databases.Remove(dbGuid);
+				queue.Clear();
+			}
+		}
+	}
+}
