@@ -123,9 +123,9 @@ namespace Zenledor.VdeTndVOCommon
                     FastTrend preT = m_Trends[j - 1];
                     bool bReverse = (curT.ParamDO.ParamType == ParameterTypes.Continuous &&
                         preT.ParamDO.ParamType == ParameterTypes.Discrete);
-                    // Unit type is compared only when the earlier trend is Continuous; a Continuous
+                    // Unit type is compared only when both trends are Continuous; a Continuous
                     // trend never moves ahead of another Continuous one through the TagID test.
-                    if (!bReverse && preT.ParamDO.ParamType == ParameterTypes.Continuous)
+                    if (!bReverse && preT.ParamDO.ParamType == ParameterTypes.Continuous && curT.ParamDO.ParamType == ParameterTypes.Continuous)
                     {
                         bReverse = ((int)curT.ParamDO.ParamProps.UnitType < (int)preT.ParamDO.ParamProps.UnitType);
                     }
