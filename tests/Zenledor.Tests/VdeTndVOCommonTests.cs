@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using Xunit;
 using Zenledor.Astd_TndDO;
 using Zenledor.DomainObjects;
 using Zenledor.TagConversionUtilsLib;
 using Zenledor.VDEConnectivity;
+using Zenledor.VDEFacade;
 using Zenledor.VdeTndVOCommon;
 
 namespace Zenledor.Tests
@@ -70,6 +74,56 @@ namespace Zenledor.Tests
 				TrendViewerCommon.GetRefTableID(TagConverter.MakeVibroParameterIntTag(3, ParameterTagIDs.tidParameterValue, 1, 0)));
 			Assert.Equal(DiscreteTrendRefTableIDs.Undefined,
 				TrendViewerCommon.GetRefTableID(TagConverter.MakeTachoParameterIntTag(3, ParameterTagIDs.tidChannelValidity)));
+		}
+
+		/// <summary>
+		/// A tendency in mm/s (high alarm 7) followed by a discrete parameter of no unit: both
+		/// exporters keep the tendency first, and its threshold and value sit in its own columns.
+		/// </summary>
+		[Fact]
+		public void CsvExportsKeepATendencyBeforeADiscreteParameterOfSmallerUnitType()
+		{
+			PortDevCallbackTests.ContinueOnMissingStrings("Zenledor.VdeTndVOCommon");
+			long time = new DateTime(2024, 3, 5, 14, 7, 9, DateTimeKind.Utc).ToFileTimeUtc();
+			ContinuousTrendRawDataDO velocityData = new ContinuousTrendRawDataDO { Times = new[] { time }, Validities = new sbyte[] { 0 }, Values = new[] { 3f } };
+			DiscreteTrendRawDataDO regimeData = new DiscreteTrendRawDataDO { Times = new[] { time }, Validities = new sbyte[] { 0 }, Values = new[] { 5 } };
+
+			ContinuousTrendParamDO velocity = new ContinuousTrendParamDO();
+			velocity.DIdentifier.ParameterId = Guid.NewGuid();
+			velocity.ParamProps.Name = "Velocity";
+			velocity.ParamProps.UnitType = UnitTypes.mm_s;
+			velocity.ParamRegion.HaveHighAlarmLevel = true;
+			velocity.ParamRegion.HighAlarmLevel = 7f;
+			DiscreteTrendParamDO regime = new DiscreteTrendParamDO();
+			regime.ParamProps.Name = "Regime";
+			TrendViewerExportCSV normal = new TrendViewerExportCSV(null, new RefTable());
+			normal.Init(new TrendViewerCommon.Family(), new List<TrendParamBaseDO> { velocity, regime },
+				new Dictionary<DataIdentifierDO, TrendRawDataBaseDO> { { velocity.DIdentifier, velocityData }, { regime.DIdentifier, regimeData } });
+
+			ContinuousFastTrendParamDO fastVelocity = new ContinuousFastTrendParamDO { ParamProps = velocity.ParamProps, ParamRegion = velocity.ParamRegion };
+			DiscreteFastTrendParamDO fastRegime = new DiscreteFastTrendParamDO { ParamProps = regime.ParamProps };
+			FastTrendViewerExportCSV fast = new FastTrendViewerExportCSV(null, new RefTable());
+			fast.Init(new TrendViewerCommon.Family(), new Dictionary<uint, FastTrendParamBaseDO> { { 1, fastVelocity }, { 2, fastRegime } },
+				new Dictionary<uint, TrendRawDataBaseDO> { { 1, velocityData }, { 2, regimeData } });
+
+			string separator = Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
+			string csv = Path.Combine(Path.GetTempPath(), "Zenledor.Tests.export-" + Guid.NewGuid().ToString("N") + ".csv");
+			try
+			{
+				foreach (Action<string> export in new Action<string>[] { f => normal.Export(f, 0), f => fast.Export(f, 0) })
+				{
+					export(csv);
+					// Eight header pairs and a blank line, then names, four threshold rows, units, data.
+					string[] lines = File.ReadAllLines(csv);
+					Assert.Equal("Velocity" + separator + separator + separator + separator + "Regime", lines[17].TrimEnd(separator[0]));
+					Assert.Equal(new[] { "-", "7" }, lines[21].Split(new[] { separator }, StringSplitOptions.None).Take(2));
+					Assert.Equal("3", lines[23].Split(new[] { separator }, StringSplitOptions.None)[1]);
+				}
+			}
+			finally
+			{
+				File.Delete(csv);
+			}
 		}
 	}
 }
