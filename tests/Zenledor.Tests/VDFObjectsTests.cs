@@ -93,5 +93,43 @@ namespace Zenledor.Tests
 			Assert.Null(parameters.ByTag("no tag"));
 			Assert.Equal(1, parameters.Count);
 		}
+
+		private static VdfParameterProperties Props(string name, BandTypes band, float low, float high)
+		{
+			VdfParameterProperties props = new VdfParameterProperties();
+			props.Initialize(TagConverter.Invalid_Tag_Value, name, UnitTypes.VelMmSec, false, SignalTypes.Wave, ValueTypes.Rms,
+				band, low, high, 0, 0f, false, true);
+			return props;
+		}
+
+		// Two word parameters that Equals calls equal are one key of a hash set.
+		[Fact]
+		public void EqualParameterPropertiesAreOneHashKey()
+		{
+			HashSet<VdfParameterProperties> set = new HashSet<VdfParameterProperties>();
+			set.Add(Props("Rms 10-1000", BandTypes.AbsBand, 10f, 1000f));
+			Assert.Contains(Props("Rms", BandTypes.AbsBand, 10f, 1000f), set);
+		}
+
+		// A point that holds an absolute band before its bandwidth value of the same value type:
+		// the bandwidth lookups of the parameters and of the trends give the bandwidth one.
+		[Fact]
+		public void BandwidthLookupsSkipTheBandsOfTheSameValueType()
+		{
+			VdfParameterProperties band = Props("Rms 10-100", BandTypes.AbsBand, 10f, 100f);
+			VdfParameterProperties width = Props("Rms", BandTypes.Undefined, 0f, 0f);
+			VdfParameters parameters = new VdfParameters();
+			VdfParameterTrends trends = new VdfParameterTrends();
+			foreach (VdfParameterProperties props in new[] { band, width })
+			{
+				parameters.AddVibroParameter(12, DirectionTypes.X, VdfParameterOwners.paramOwnerWave, props, 1f,
+					EventStatusTypes.EST_NONE, ValidityDataTypes.VDT_VALID);
+				trends.AddVibroParameterTrend(null, 12, DirectionTypes.X, VdfParameterOwners.paramOwnerWave, props, 0);
+			}
+
+			int wave = (int)VdfParameterOwners.paramOwnerWave, rms = (int)ValueTypes.Rms;
+			Assert.Same(width, ((VdfParameter)parameters.BandWidthParameter(12, (int)DirectionTypes.X, wave, rms)).Properties);
+			Assert.Same(width, ((VdfParameterTrend)trends.BandWidthParameterTrend(12, (int)DirectionTypes.X, wave, rms)).Properties);
+		}
 	}
 }
