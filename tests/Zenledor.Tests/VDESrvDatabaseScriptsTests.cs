@@ -91,7 +91,7 @@ namespace Zenledor.Tests
 
 			List<string> missing = new List<string>();
 			Action<string, string> column = (t, c) => { if (created.ContainsKey(t) && !created[t].Contains(c)) missing.Add(t + "." + c); };
-			string src = Path.Combine(Here, "..", "..", "..", "..", "..", "065_ZenledorVDESrv", "src");
+			string src = Path.Combine(Here, "..", "..", "..", "..", "..", "src", "Zenledor.VDESrv");
 			foreach (string file in Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories))
 			{
 				string text = File.ReadAllText(file);
