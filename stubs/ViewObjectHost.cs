@@ -1,5 +1,5 @@
 // Part of the stand-ins for the view objects' ActiveX wrappers (stubs/AxASTD_SVO, stubs/AxASTD_OVOLib,
-// stubs/AxASTD_TrendsView), which no part holds: the host they share.
+// stubs/AxASTD_TrendsView), which are not here: the host they share.
 using System.Reflection;
 using System.Windows.Forms;
 

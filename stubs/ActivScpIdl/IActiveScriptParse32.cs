@@ -1,6 +1,7 @@
 // Stand-in for the Windows Script engines' parse interface (IActiveScriptParse32 of activscp.idl,
-// Windows SDK), which ScriptHost's own IDL conversion (064, ActivScpIdl) lacks. Declared as the
-// engine's COM interface in its vtable order; it works only where the engines are registered.
+// Windows SDK), which ScriptHost's own IDL conversion (ActivScpIdl in Zenledor.VDEScripting)
+// lacks. Declared as the engine's COM interface in its vtable order; it works only where the
+// engines are registered.
 using System;
 using System.Runtime.InteropServices;
 using EXCEPINFO = System.Runtime.InteropServices.ComTypes.EXCEPINFO;

@@ -1,4 +1,4 @@
-// Stand-in for the ActiveX wrapper of the orbit view (AxASTD_OVOLib), which no part holds: only
+// Stand-in for the ActiveX wrapper of the orbit view (AxASTD_OVOLib), which is not here: only
 // the members the callers use.
 using System.Windows.Forms;
 

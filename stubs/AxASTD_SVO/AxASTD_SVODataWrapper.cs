@@ -1,5 +1,5 @@
-// Stand-in for the ActiveX wrappers of the signal and spectrum view (AxASTD_SVO), which no part
-// holds: only the members the callers use.
+// Stand-in for the ActiveX wrappers of the signal and spectrum view (AxASTD_SVO), which is not
+// here: only the members the callers use.
 using System;
 using System.Collections.Generic;
 

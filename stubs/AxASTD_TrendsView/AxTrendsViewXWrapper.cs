@@ -1,9 +1,9 @@
-// Stand-in for the ActiveX wrapper of the trends view (AxASTD_TrendsView), which no part holds:
+// Stand-in for the ActiveX wrapper of the trends view (AxASTD_TrendsView), which is not here:
 // only the members the callers use.
 namespace AxASTD_TrendsView
 {
 	/// <summary>
-	/// The trends view host the parts create; it adds nothing to AxTrendsViewX.
+	/// The trends view host the trend views create; it adds nothing to AxTrendsViewX.
 	/// </summary>
 	public class AxTrendsViewXWrapper : AxTrendsViewX
 	{

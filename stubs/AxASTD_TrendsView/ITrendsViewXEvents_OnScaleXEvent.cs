@@ -1,4 +1,4 @@
-// Stand-in for the ActiveX wrapper of the trends view (AxASTD_TrendsView), which no part holds:
+// Stand-in for the ActiveX wrapper of the trends view (AxASTD_TrendsView), which is not here:
 // only the members the callers use.
 namespace AxASTD_TrendsView
 {
