@@ -117,9 +117,9 @@ namespace Zenledor.Tests
 			Assert.Throws<Exception>(() => events.SaveToCsv = delegate { });
 		}
 
-		// Needs a display (Xvfb) and the resources of part 014 embedded in the library. The init
-		// model is left out: it opens OLE storages (ole32), which Mono does not have, and the forms
-		// read it only when they are shown.
+		// Needs a display (Xvfb) and the resources of Zenledor.ApfTrendView embedded in the
+		// library. The init model is left out: it opens OLE storages (ole32), which Mono does not
+		// have, and the forms read it only when they are shown.
 		[Fact]
 		public void FamilyCommittedToTheDataModelReachesTheTimeViewAsTrendsWithTheirLevels()
 		{

@@ -8,8 +8,9 @@ using Zenledor.DomainObjects;
 
 namespace Zenledor.Tests
 {
-	// 007: the ASTD2 trend file ('ATMF') and black box file ("FTREND") are read-only here; the
-	// tests build small files byte by byte from the layout the readers define and read them back.
+	// Astd2DataFiles: the ASTD2 trend file ('ATMF') and black box file ("FTREND") are read-only
+	// here; the tests build small files byte by byte from the layout the readers define and read
+	// them back.
 	public class Astd2DataFilesTests
 	{
 		static readonly Encoding Cp1251 = Encoding.GetEncoding(1251);

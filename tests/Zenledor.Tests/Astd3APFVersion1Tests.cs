@@ -6,8 +6,8 @@ using Zenledor.Astd3DataFiles;
 
 namespace Zenledor.Tests
 {
-	// 008: a version-1 APF file written by Astd3APFDeviceDataFile reads back through the same
-	// class and through the version-2 reader, which converts it to one data section.
+	// Astd3DataFiles: a version-1 APF file written by Astd3APFDeviceDataFile reads back through the
+	// same class and through the version-2 reader, which converts it to one data section.
 	public class Astd3APFVersion1Tests
 	{
 		[Fact]

@@ -6,8 +6,8 @@ using Zenledor.Astd3DataFiles;
 
 namespace Zenledor.Tests
 {
-	// 008 and 009: the APF (run-up/coast-down) file and the bump test file are written with their
-	// metadata and data on Close and read back by Open.
+	// Astd3DataFiles: the APF (run-up/coast-down) file and the bump test file are written with
+	// their metadata and data on Close and read back by Open.
 	public class Astd3DeviceFilesTests
 	{
 		[Fact]

@@ -6,7 +6,7 @@ using Zenledor.Astd3DataFiles;
 
 namespace Zenledor.Tests
 {
-	// 008 and 009: the APF and bump test dumpers read a data file and write it out as text.
+	// Astd3DataFiles: the APF and bump test dumpers read a data file and write it out as text.
 	public class Astd3DumpersTests
 	{
 		[Fact]

@@ -8,8 +8,8 @@ using Zenledor.DomainObjects;
 
 namespace Zenledor.Tests
 {
-	// 011: the ASTD3 inspection file and route file keep devices/points, channels, waves (words
-	// and coefficients), synchro waves, bands and computed values across Close and Open.
+	// Astd3DataFiles: the ASTD3 inspection file and route file keep devices/points, channels, waves
+	// (words and coefficients), synchro waves, bands and computed values across Close and Open.
 	public class Astd3InspectionRouteFilesTests
 	{
 		[Fact]

@@ -5,8 +5,8 @@ using Zenledor.DomainObjects;
 
 namespace Zenledor.Tests
 {
-	// 019: Astd3Stream writes numbers, strings (length byte + code page bytes), Guids and SystemTime
-	// and tags (16-bit Tag, 64-bit Tag1) and reads them back in the same order.
+	// AstdFilesCommon: Astd3Stream writes numbers, strings (length byte + code page bytes), Guids
+	// and SystemTime and tags (16-bit Tag, 64-bit Tag1) and reads them back in the same order.
 	public class Astd3StreamTests
 	{
 		[Fact]

@@ -8,8 +8,9 @@ using Zenledor.DomainObjects;
 
 namespace Zenledor.Tests
 {
-	// 013: the ASTD3 trend file (Astd3TndFile) and black box file (Astd3BBFile) are written with
-	// their metadata (tags, ranges, limits, bands, families) and data, and read back by Open.
+	// Astd3DataFiles: the ASTD3 trend file (Astd3TndFile) and black box file (Astd3BBFile) are
+	// written with their metadata (tags, ranges, limits, bands, families) and data, and read back
+	// by Open.
 	public class Astd3TndBBFilesTests
 	{
 		[Fact]

@@ -8,8 +8,8 @@ using Zenledor.TagConversionUtilsLib;
 
 namespace Zenledor.Tests
 {
-	// 012: the 64-bit trend file (Astd3TndFile3): descriptors, values, validities, families and the
-	// parameter CRC are written on Close and read back by Open.
+	// Astd3DataFiles: the 64-bit trend file (Astd3TndFile3): descriptors, values, validities,
+	// families and the parameter CRC are written on Close and read back by Open.
 	public class Astd3TndFile3Tests
 	{
 		internal static void WriteTrendFile(string path, DateTime t0, out uint bandCrc)

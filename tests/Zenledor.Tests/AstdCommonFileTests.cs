@@ -9,9 +9,9 @@ using Zenledor.DomainObjects;
 
 namespace Zenledor.Tests
 {
-	// 006: AstdCommonFile signs a file with a trailing CRC-32 and refuses to open one whose
-	// checksum does not match; Astd2Inspection reads an ASTD2 inspection file built byte by byte
-	// from the layout its reader defines and signed through AstdCommonFile.
+	// AstdFilesCommon: AstdCommonFile signs a file with a trailing CRC-32 and refuses to open one
+	// whose checksum does not match; Astd2Inspection reads an ASTD2 inspection file built byte by
+	// byte from the layout its reader defines and signed through AstdCommonFile.
 	public class AstdCommonFileTests
 	{
 		static void WriteSigned(string path, byte[] content)

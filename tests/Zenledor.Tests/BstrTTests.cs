@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Zenledor.Tests
 {
-	// 028_part: _bstr_t, the COM string handle of the mixed-mode trend view. It holds a 32-bit
+	// _bstr_t, the COM string handle of the mixed-mode trend view. It holds a 32-bit
 	// address, so only the null-handle paths can run in a 64-bit process.
 	public unsafe class BstrTTests
 	{

@@ -12,9 +12,9 @@ using Zenledor.VDEFacade;
 namespace Zenledor.Tests
 {
 	/// <summary>
-	/// The client's crypting sink (057) and the server's (049) joined in one process: what the
-	/// client sink sends goes straight to the server sink, whose next sink stands for the server's
-	/// formatter.
+	/// The client's crypting sink (VDEFacade) and the server's (VDEConnectivity) joined in one
+	/// process: what the client sink sends goes straight to the server sink, whose next sink stands
+	/// for the server's formatter.
 	/// </summary>
 	public class CryptingSinksTests
 	{

@@ -8,8 +8,8 @@ using Zenledor.VDEDatabaseStructXml;
 namespace Zenledor.Tests
 {
 	/// <summary>
-	/// 052 structure file: the signed header that the export writes and the import checks before it
-	/// reads anything (the export and import themselves run against SQL Server).
+	/// VDEDatabaseStructXml structure file: the signed header that the export writes and the import
+	/// checks before it reads anything (the export and import themselves run against SQL Server).
 	/// </summary>
 	public class DatabaseStructureXmlTests
 	{

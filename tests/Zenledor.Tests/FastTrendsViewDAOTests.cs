@@ -6,8 +6,8 @@ using Zenledor.VDEaxApfTndVO;
 
 namespace Zenledor.Tests
 {
-	// Part 035: needs 050 (and so 008-013) in the build before it compiles. FastTrendsViewDAO and
-	// TrendCommon are internal (InternalsVisibleTo Zenledor.Tests).
+	// VDEaxApfTndVO: needs VDEAppControllers (and so Astd3DataFiles) in the build before it
+	// compiles. FastTrendsViewDAO and TrendCommon are internal (InternalsVisibleTo Zenledor.Tests).
 	public class FastTrendsViewDAOTests
 	{
 		[Fact]

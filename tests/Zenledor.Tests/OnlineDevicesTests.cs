@@ -11,8 +11,8 @@ using Zenledor.OnlineDevices.CTD_1410Lib;
 namespace Zenledor.Tests
 {
 	/// <summary>
-	/// Tests of the 1410 device library (020/021) through fakes of its own port interfaces:
-	/// no device and no native library are needed.
+	/// Tests of the 1410 device library (OnlineDevices, AstdOnlineDevices) through fakes of its own
+	/// port interfaces: no device and no native library are needed.
 	/// </summary>
 	public class OnlineDevicesTests
 	{

@@ -9,8 +9,8 @@ using Zenledor.RBDatabaseProcessor;
 namespace Zenledor.Tests
 {
 	/// <summary>
-	/// 030 rolling bearing catalogue: the jobs that need no database (file format, zip container,
-	/// third-party import, typical frequencies).
+	/// RBDatabaseProcessor rolling bearing catalogue: the jobs that need no database (file format,
+	/// zip container, third-party import, typical frequencies).
 	/// </summary>
 	public class RBDatabaseProcessorTests
 	{

@@ -12,8 +12,8 @@ namespace Zenledor.Tests
 {
 	public class ReportsAndCorrelationsTests
 	{
-		// 061: the Excel export reads the inspection report data as workshops > machines > points
-		// > parameters, joined by the workshop and machine group ids and the point code.
+		// VDEReports: the Excel export reads the inspection report data as workshops > machines >
+		// points > parameters, joined by the workshop and machine group ids and the point code.
 		[Fact]
 		public void InspectionExcelTreeJoinsRowsByWorkshopMachineAndPoint()
 		{
@@ -56,8 +56,8 @@ namespace Zenledor.Tests
 			return p;
 		}
 
-		// 068: regime signals count as regime parameters even with a vibration value type; a
-		// correlation table needs two parameters of its kind and trend data present.
+		// VDETrendCorrelations: regime signals count as regime parameters even with a vibration
+		// value type; a correlation table needs two parameters of its kind and trend data present.
 		[Fact]
 		public void CorrelationsAreOfferedOnlyForTwoParametersOfAKindWithData()
 		{
@@ -78,9 +78,9 @@ namespace Zenledor.Tests
 			Assert.False(noData.HasRegimeToRegimeCorrelations());
 		}
 
-		// 061: a report period inside one clock hour still gets its time scale; a stored increment
-		// date before the pickers' 1980 minimum no longer keeps the report dialog from opening, and
-		// an erased time value is not turned into 0 on leaving the box.
+		// VDEReports: a report period inside one clock hour still gets its time scale; a stored
+		// increment date before the pickers' 1980 minimum does not keep the report dialog from
+		// opening, and an erased time value is not turned into 0 on leaving the box.
 		[Fact]
 		public void ReportPeriodWithinOneHourGetsATimeScale()
 		{

@@ -3,8 +3,8 @@ using Zenledor.TagConversionUtilsLib;
 
 namespace Zenledor.Tests
 {
-	// 032: each Split method gives back what the matching Make method packed, and refuses a tag of
-	// another family, leaving its arguments as they were.
+	// TagConversionUtilsLib: each Split method gives back what the matching Make method packed, and
+	// refuses a tag of another family, leaving its arguments as they were.
 	public class TagConverterSplitTests
 	{
 		[Fact]

@@ -18,7 +18,7 @@ using Zenledor.VdeTndVOCommon;
 
 namespace Zenledor.Tests
 {
-	// Part 042: needs 050 (and so 008-013) in the build before it compiles.
+	// VDEaxTndVO: needs VDEAppControllers (and so Astd3DataFiles) in the build before it compiles.
 	public class TrendViewerWorkerTndTests
 	{
 		private abstract class Worker : TrendViewerWorkerBase

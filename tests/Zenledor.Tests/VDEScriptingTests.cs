@@ -49,8 +49,8 @@ namespace Zenledor.Tests
 			Assert.Equal(3, asked.Count);
 		}
 
-		// 064: a language the host cannot run fails the constructor, instead of leaving every
-		// later command waiting for an engine thread that has already ended.
+		// VDEScripting: a language the host cannot run fails the constructor, instead of leaving
+		// every later command waiting for an engine thread that has already ended.
 		[Fact]
 		public void UnsupportedLanguageFailsTheHostAtOnce()
 		{

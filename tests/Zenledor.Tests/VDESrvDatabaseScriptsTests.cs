@@ -12,7 +12,7 @@ using Zenledor.VDESrv;
 namespace Zenledor.Tests
 {
 	/// <summary>
-	/// 065 VDESrv: the SqlScripts that create a database (create_db.meta, as CreateDBOperation runs it
+	/// VDESrv: the SqlScripts that create a database (create_db.meta, as CreateDBOperation runs it
 	/// through DBScriptor) against what the server's own statements read and write. No SQL Server runs
 	/// here, so the scripts are read as text.
 	/// </summary>

@@ -13,7 +13,7 @@ using Zenledor.VDFObjects;
 
 namespace Zenledor.Tests
 {
-	// 065 VDESrv: the jobs that need no database: the alarm prognosis of the inspection report,
+	// VDESrv: the jobs that need no database: the alarm prognosis of the inspection report,
 	// the parameter lookups formulas make, the device/seance converters, the regime SQL filter
 	// and the settings crypting.
 	public class VDESrvPrognosisTests
@@ -192,8 +192,8 @@ namespace Zenledor.Tests
 		}
 	}
 
-	// 065 BaseOperation: an operation begun but never started (BeginOperation, then EndOperation)
-	// is disposed at once instead of waiting forever for a run that never comes.
+	// VDESrv BaseOperation: an operation begun but never started (BeginOperation, then
+	// EndOperation) is disposed at once instead of waiting forever for a run that never comes.
 	public class VDESrvOperationLifetimeTests
 	{
 		[Fact]
@@ -207,7 +207,7 @@ namespace Zenledor.Tests
 		}
 	}
 
-	// 065 VDESrv DataDispatcher: the database-wide lock summary after one of two clients releases.
+	// VDESrv DataDispatcher: the database-wide lock summary after one of two clients releases.
 	public class VDESrvDataDispatcherTests
 	{
 		static OperationHandler Request(DataDispatcher dispatcher, BlockState state)
@@ -242,7 +242,7 @@ namespace Zenledor.Tests
 	using Zenledor.VDEFacade;
 	using Zenledor.VDESrv.Operations.StoreInspection2DB;
 
-	// 065 VDESrv, storing inspections: the settings cache a received parameter is matched
+	// VDESrv, storing inspections: the settings cache a received parameter is matched
 	// against, and unpacking the archives the client sends.
 	public class VDESrvInspectionImportTests
 	{
@@ -354,7 +354,7 @@ namespace Zenledor.Tests
 		}
 	}
 
-	// 065 VDESrv real time: the ASTD port's facade over Remoting, the trend cache's band list and
+	// VDESrv real time: the ASTD port's facade over Remoting, the trend cache's band list and
 	// time grid, the periodic operations' results and the work session's ParamsED data.
 	public class VDESrvRTPortsAndCacheTests
 	{
@@ -558,7 +558,7 @@ namespace Zenledor.Tests
 	using Zenledor.AstdFilesCommon;
 	using Zenledor.VDESrv.TrendsBBFile;
 
-	// 065 VDESrv, reading fast trend files: the alarm levels a parameter is loaded with, the base
+	// VDESrv, reading fast trend files: the alarm levels a parameter is loaded with, the base
 	// timeline merged into time-compressed parameters, and the device/tag order of regime groups.
 	public class VDESrvTrendFileLoadTests
 	{
@@ -649,7 +649,7 @@ namespace Zenledor.Tests
 	using System.IO;
 	using System.Reflection;
 
-	// 065 VDESrv service and scheduler: a stop that comes while the SQL connection still opens,
+	// VDESrv service and scheduler: a stop that comes while the SQL connection still opens,
 	// and a scheduled run whose tick fails.
 	public class VDESrvServiceAndSchedulerTests
 	{
