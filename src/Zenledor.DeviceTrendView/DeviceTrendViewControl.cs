@@ -10,7 +10,7 @@ using Zenledor.ApfTrendView.Tools;
 using Zenledor.DeviceTrendView.View;
 
 namespace Zenledor.DeviceTrendView {
-    using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
+    using Zenledor.DeviceTrendView.Tools; // inside: this library's own Tools come before ApfTrendView's
     public partial class DeviceTrendViewControl : UserControl, IDeviceTrendViewObject {
         /// <summary>
         /// Order matters: the views and forms take the models in their constructors, and the

@@ -18,7 +18,7 @@ using SysaBex;
 
 namespace Zenledor.DeviceTrendView.Controller
 {
-  using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
+  using Zenledor.DeviceTrendView.Tools; // inside: this library's own Tools come before ApfTrendView's
   internal class DtvoDataController
   {
 #region fields

@@ -4,8 +4,8 @@ using SysaBex;
 namespace Zenledor.DeviceTrendView.Tools
 {
     /// <summary>
-    /// The conversions of this part's own enums and trend data; the others are those of
-    /// part 014's ValueConverter.
+    /// The conversions of this library's own enums and trend data; the others are those of
+    /// ApfTrendView's ValueConverter.
     /// </summary>
     internal class ValueConverter : Zenledor.ApfTrendView.Tools.ValueConverter
     {

@@ -8,7 +8,7 @@ using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.View
 {
-    using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
+    using Zenledor.DeviceTrendView.Tools; // inside: this library's own Tools come before ApfTrendView's
     /// <summary>
     /// Форма для отображения окна динамического анализа, открываемая при выборе
     /// соответствующего меню в окне DtvoCommonTrackView.

@@ -12,7 +12,7 @@ using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.View
 {
-    using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
+    using Zenledor.DeviceTrendView.Tools; // inside: this library's own Tools come before ApfTrendView's
     internal partial class DtvoDynamicTrackView : DtvoTrackView
     {
         /// <summary>

@@ -10,7 +10,7 @@ using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.View
 {
-	using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
+	using Zenledor.DeviceTrendView.Tools; // inside: this library's own Tools come before ApfTrendView's
 	/// <summary>
 	/// Trend view that plots a chosen parameter against a chosen frequency argument. Both ids and
 	/// the active time range come from the data model.

@@ -7,7 +7,7 @@ using SysaBex;
 
 namespace Zenledor.DeviceTrendView.View
 {
-	using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
+	using Zenledor.DeviceTrendView.Tools; // inside: this library's own Tools come before ApfTrendView's
 	/// <summary>
 	/// Toolbar view over a stationary track: a combo box picks one measured parameter, and a label
 	/// shows the data model's active time range.

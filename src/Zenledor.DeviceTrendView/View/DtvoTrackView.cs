@@ -1,4 +1,4 @@
-using Zenledor.ApfTrendView.Tools; // part 014's; this part's own Tools, used inside, come first
+using Zenledor.ApfTrendView.Tools; // ApfTrendView's; this library's own Tools, used inside, come first
 
 namespace Zenledor.DeviceTrendView.View
 {

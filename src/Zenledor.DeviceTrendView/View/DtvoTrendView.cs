@@ -8,7 +8,7 @@ using Zenledor.ApfTrendView.Tools;
 
 namespace Zenledor.DeviceTrendView.View
 {
-	using Zenledor.DeviceTrendView.Tools; // inside: this part's own Tools come before 014's
+	using Zenledor.DeviceTrendView.Tools; // inside: this library's own Tools come before ApfTrendView's
 	/// <summary> 
 	/// Implementation of trend view of parameter dependence from time.
 	/// </summary>	

@@ -1,10 +1,11 @@
 -- The tables of a VD-Expert database at version 118, as the server's statements read and write them
--- (part 065, and parts 052 and 059 where they write a new database). TLOCALE_INFO and the LOCALE_TYPE
--- type are made by CreateDBOperation before this script; temporary #tables by the statements that
--- use them. Ids are uniqueidentifier, except the ids of the reference tables and the enum codes the
--- server unboxes into the enums of Zenledor.DomainObjects (int). Binary data is varbinary(max),
--- times are datetime, float values are real (the server casts them to float). A column gets a default
--- where an insert leaves it out and a reader takes it without a DBNull check.
+-- (Zenledor.VDESrv, and Zenledor.VDEDatabaseStructXml and Zenledor.VDEOldDatabaseImport where they
+-- write a new database). TLOCALE_INFO and the LOCALE_TYPE type are made by CreateDBOperation before
+-- this script; temporary #tables by the statements that use them. Ids are uniqueidentifier, except
+-- the ids of the reference tables and the enum codes the server unboxes into the enums of
+-- Zenledor.DomainObjects (int). Binary data is varbinary(max), times are datetime, float values are
+-- real (the server casts them to float). A column gets a default where an insert leaves it out and
+-- a reader takes it without a DBNull check.
 
 CREATE TABLE TNOTATION_TYPES
 (
