@@ -61,7 +61,7 @@ namespace Zenledor.VDE
             if (m_PointNode == null)
                 return;
             PointReportsCommon.LoadMachinePointChannelReport(m_PointNode, pointChannelReport);
-            //FIXED Баг #32615 появлялся пустой столбец справа вместо шкалы в первый раз.
+            //Иначе в первый раз справа появлялся пустой столбец вместо шкалы.
             pointChannelReport.Visible = false;
             pointChannelReport.Visible = true;
         }

@@ -61,7 +61,7 @@ namespace Zenledor.VDE
             if (m_PointNode == null)
                 return;
             PointReportsCommon.LoadMachinePointParametersReport(m_PointNode, pointParameterReport);
-            //FIXED Баг #32615 появлялся пустой столбец справа вместо шкалы в первый раз.
+            //Иначе в первый раз справа появлялся пустой столбец вместо шкалы.
             pointParameterReport.Visible = false;
             pointParameterReport.Visible = true;
         }

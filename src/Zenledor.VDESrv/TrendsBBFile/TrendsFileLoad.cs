@@ -84,7 +84,7 @@ namespace Zenledor.VDESrv.TrendsBBFile {
                     if (RTTagConverter.IsTagVibroChannelParam((int)param.ParamTag.TagID) || RTTagConverter.IsTagTachoChannelParam((int)param.ParamTag.TagID)) {
                         // we collect the list of timestamps for all
                         // vibro and tacho channel samples, in order to deal
-                        // with the bug QTND100008121 (time compressed parameters look broken)
+                        // with time compressed parameters that would look broken
                         data = (ITndValuesEx)trendsFile.TrendData[i];
                         DateTime[] times = data.TimeValues;
                         timeStamps = new long[data.TimeValues.Length];
@@ -904,7 +904,7 @@ namespace Zenledor.VDESrv.TrendsBBFile {
             // of 2 sets warningLevelsAreInverted.
             bool warningLevelsAreInverted = retVal.ParamRegion.HaveLowAlarmLevel && retVal.ParamRegion.HaveLowWarningLevel && retVal.ParamRegion.LowAlarmLevel > retVal.ParamRegion.LowWarningLevel;
             bool alarmLevelsAreInverted = retVal.ParamRegion.HaveHighAlarmLevel && retVal.ParamRegion.HaveHighWarningLevel && retVal.ParamRegion.HighAlarmLevel < retVal.ParamRegion.HighWarningLevel;
-            if (warningLevelsAreInverted || alarmLevelsAreInverted) { // QTND100050505				
+            if (warningLevelsAreInverted || alarmLevelsAreInverted) {
                 // A fresh object is built so that clearing flags does not change param.PRegion.
                 // The cast above keeps the same instance whenever PRegion already has that type.
                 retVal.ParamRegion = new ParamRegionProperties {
@@ -1216,8 +1216,7 @@ namespace Zenledor.VDESrv.TrendsBBFile {
             FamilyParamFilter filter = new FamilyParamFilter(familyTags.Keys);
 
 
-			//Bug QTND100074185 != error while loading family trend with timecompressed params
-			//for logic explanation, see the issue comments
+			//Avoids an error while loading a family trend with timecompressed params
 			paramsInfo.ParamTags.Clear();
 		    
 
