@@ -307,7 +307,7 @@ namespace Zenledor.RBDatabaseProcessor
 			DataTable table = new DataTable();
 			// Only user bearings are exported, but all manufacturers and types are written, so the
 			// file can be imported again without missing foreign keys.
-			m_DbHelper.SelectRollingBearings(table, "TROLLING_BEARINGS.SOURCE="+((int)DbDataSource.User).ToString(), true);
+			m_DbHelper.SelectRollingBearings(table, "TROLLING_BEARINGS.SOURCE="+DbDataSource.User.ToString(), true);
 
 			ZipWriter zipWriter = null;
 			Exception exception = null;
@@ -409,7 +409,7 @@ namespace Zenledor.RBDatabaseProcessor
 
 			dbCommand.CommandText =
 				string.Format("DELETE FROM TROLLING_BEARINGS WHERE SOURCE={0}",
-				(int)DbDataSource.User);
+				DbDataSource.User);
 
 			dbCommand.ExecuteNonQuery();
 		}

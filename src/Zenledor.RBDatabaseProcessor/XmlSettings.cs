@@ -114,7 +114,7 @@ namespace Zenledor.RBDatabaseProcessor
         XmlAttribute xmlName = xmlColumn.Attributes.Append(xmlDoc.CreateAttribute(nn_Name));
         xmlName.Value = columnsData[i].Name;
         XmlAttribute xmlVisible = xmlColumn.Attributes.Append(xmlDoc.CreateAttribute(nn_Visible));
-        xmlVisible.Value = Convert.ToString(columnsData[i].Visible ? (int)1 : (int)0);
+        xmlVisible.Value = Convert.ToString(columnsData[i].Visible ? 1 : 0);
       }
     }
 
