@@ -477,7 +477,7 @@ namespace Zenledor.VDEConnectivity
       // Only inputs that affect the computed trend are written, in a fixed order, so equal
       // settings always produce the same checksum.
       writer.Write((int)Parameter.UnitType);
-      writer.Write((bool)Parameter.IsCalculated);
+      writer.Write(Parameter.IsCalculated);
       writer.Write((int)Parameter.ParameterValueType);
 
       // Band settings are included only when the parameter is a BandProperties. Each optional band
@@ -486,26 +486,26 @@ namespace Zenledor.VDEConnectivity
       if (p != null)
       {
         writer.Write((int)p.BandType);
-        writer.Write((float)p.LowBandRange);
-        writer.Write((float)p.HighBandRange);
+        writer.Write(p.LowBandRange);
+        writer.Write(p.HighBandRange);
       }
       if (RelBand != null)
       {
         writer.Write((double)RelBand.Parameter.Multiplier);
-        writer.Write((int)RelBand.TachChannelNumber);
+        writer.Write(RelBand.TachChannelNumber);
       }
       if (RemBand != null)
       {
         for (int i = 0; i < RemBand.Length; i++)
         {
           writer.Write((double)RemBand[i].Parameter.Multiplier);
-          writer.Write((int)RemBand[i].TachChannelNumber);
+          writer.Write(RemBand[i].TachChannelNumber);
         }
       }
       if (PhaseRelBand != null)
       {
         writer.Write((double)PhaseRelBand.Parameter.Multiplier);
-        writer.Write((int)PhaseRelBand.TachChannelNumber);
+        writer.Write(PhaseRelBand.TachChannelNumber);
       }
       writer.Write((int)ParamSignalType);
       // Regime and derived parameters are distinguished by their order number. For other signal
@@ -513,7 +513,7 @@ namespace Zenledor.VDEConnectivity
       if (ParamSignalType == Zenledor.DomainObjects.SignalTypes.RegimeParameter ||
           ParamSignalType == Zenledor.DomainObjects.SignalTypes.DerivedParameter)
       {
-        writer.Write((int)Parameter.OrderNumer);
+        writer.Write(Parameter.OrderNumer);
       }
       
       crcCalc.Update(stream.ToArray());
