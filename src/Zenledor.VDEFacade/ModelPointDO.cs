@@ -133,12 +133,12 @@ namespace Zenledor.VDEFacade
                 }
                 else
                 {
-                    bw.Write((int)-1);
+                    bw.Write(-1);
                 }
             }
             else
             {
-                bw.Write((int)-1);
+                bw.Write(-1);
             }//if
             mng.WriteListObjectsToStream(m_Channels, bw);
            
