@@ -376,7 +376,7 @@ namespace Zenledor.VDEOldDatabaseImport
 
                     uint[] syncData = CommonRoutines.ConvertToUInt32Array(sqlDataReader.GetSqlBinary((int)GetSynchroIndexes.SyncData).Value);
                     int timePrecision = sqlDataReader.GetInt32((int)GetSynchroIndexes.TimePrecision);
-                    float frequencyValue = (float)sqlDataReader.GetFloat((int)GetSynchroIndexes.FrequencyValue);
+                    float frequencyValue = sqlDataReader.GetFloat((int)GetSynchroIndexes.FrequencyValue);
                 }
             }
             finally

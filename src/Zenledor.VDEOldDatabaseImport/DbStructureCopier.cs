@@ -1237,7 +1237,7 @@ namespace Zenledor.VDEOldDatabaseImport
 								relBandSetRow.BAND_SETTING_ID = bandSetRow.BAND_SETTING_ID;
 								// Multiplier from the formula, e.g. "$1.5*N2" gives 1.5 on
 								// rotation 2.
-								relBandSetRow.KOEFFICIENT = (float)coefficient;
+								relBandSetRow.KOEFFICIENT = coefficient;
 								relBandSetRow.ROTATION_SETTING_ID = rotationSettingId;
 								relBandSetRow.TYPE_RANGES_ID = (int)IntegrationFrequencyRangeTypes.eNone;
 								dsElementModel.TRELBAND_SETTINGS.AddTRELBAND_SETTINGSRow(relBandSetRow);
