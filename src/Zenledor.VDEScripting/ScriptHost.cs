@@ -364,7 +364,7 @@ namespace Zenledor.VDEScripting
                 m_EnterEvent = new EventWaitHandle(false, EventResetMode.ManualReset);
                 m_ExitEvent = new EventWaitHandle(false, EventResetMode.ManualReset);
                 m_Lock = new object();
-                m_Command = (Commands)Commands.None;
+                m_Command = Commands.None;
 
                 m_ScriptEngineThread = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(ScriptEngineThread));
                 m_ScriptEngineThread.Name = "ScriptEngineThread";
@@ -539,7 +539,7 @@ namespace Zenledor.VDEScripting
                 catch (COMException ex)
                 {
                     // SCRIPT_E_REPORTED
-                    if (ex.ErrorCode != (int) SCRIPT_E_REPORTED)
+                    if (ex.ErrorCode != SCRIPT_E_REPORTED)
                         throw;
                 }
                 if (m_Host.m_ResultInfo.ErrorCode != 0)
@@ -562,7 +562,7 @@ namespace Zenledor.VDEScripting
                 catch (COMException ex)
                 {
                     // SCRIPT_E_REPORTED
-                    if (ex.ErrorCode != (int)SCRIPT_E_REPORTED)
+                    if (ex.ErrorCode != SCRIPT_E_REPORTED)
                         throw;
                 }
             }
@@ -595,7 +595,7 @@ namespace Zenledor.VDEScripting
                 catch (COMException ex)
                 {
                     // SCRIPT_E_REPORTED
-                    if (ex.ErrorCode != (int)SCRIPT_E_REPORTED)
+                    if (ex.ErrorCode != SCRIPT_E_REPORTED)
                         throw;
                 }
 
