@@ -49,7 +49,7 @@ namespace Zenledor.VDESrv
                     var vdEx = new VDSrvException(
                         CurrentClientHandler.ClientName,
                         CurrentClientHandler.DBName,
-                        (String)m_OperationName,
+                        m_OperationName,
                         MessageType.ERROR,
                         0,
                         "DoOperation",
@@ -99,7 +99,7 @@ namespace Zenledor.VDESrv
                         if (!snSQLReader.Read() || snSQLReader.FieldCount != 1)
                         {
                             var vdEx = new VDSrvException(CurrentClientHandler.ClientName, CurrentClientHandler.DBName,
-                                                          (String)m_OperationName,
+                                                          m_OperationName,
                                                           MessageType.ERROR,
                                                           0,
                                                           "!reader.Read() || reader.FieldCount != 1",
@@ -120,7 +120,7 @@ namespace Zenledor.VDESrv
             {
                 VDSrvException vdEx = new VDSrvException(ex,
                                                          CurrentClientHandler.ClientName, CurrentClientHandler.DBName,
-                                                         (String)m_OperationName,
+                                                         m_OperationName,
                                                          MessageType.ERROR,
                                                          0,
                                                          "Ms Sql Server",

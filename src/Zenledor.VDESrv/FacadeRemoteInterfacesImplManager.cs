@@ -48,7 +48,7 @@ namespace Zenledor.VDESrv {
                 return null;
 
             Guid ClientId = ClientProperty.ID;
-            Boolean UserLocal = (Boolean)ClientProperty.IsLocalIP;
+            Boolean UserLocal = ClientProperty.IsLocalIP;
 
             // Remote clients are refused only when MustCheckLocal is set; local clients are never
             // refused here.
@@ -95,7 +95,7 @@ namespace Zenledor.VDESrv {
             }
 
             Guid ClientId = ClientProperty.ID;
-            Boolean UserLocal = (Boolean)ClientProperty.IsLocalIP;
+            Boolean UserLocal = ClientProperty.IsLocalIP;
 
             if (ClientProperty.IsLocalIP == false && ClientProperty.MustCheckLocal == true)
                 throw new VDESRemoteConnectionsProhibited("SetClientID", ReportType.VDESConnection, DetailType.Normal);

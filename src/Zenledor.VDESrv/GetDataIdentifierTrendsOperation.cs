@@ -601,7 +601,7 @@ namespace Zenledor.VDESrv
             {
                 foreach (float floatValue in aValues)
                 {
-                    float value = (float)floatValue;
+                    float value = floatValue;
                     trendDataDO.Values.Add(value);
                 }
                 // A null Indexes marks a dense event; the count loop at the end relies on this.

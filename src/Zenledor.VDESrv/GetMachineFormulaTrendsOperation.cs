@@ -265,7 +265,7 @@ namespace Zenledor.VDESrv
             {
                 foreach (float dTmpValue in aValues)
                 {
-                    dValue = (float)dTmpValue;
+                    dValue = dTmpValue;
                     trendDataDO.Values.Add(dValue);
                 }
                 trendDataDO.Indexes = null;

@@ -520,7 +520,7 @@ ORDER BY
             {
                 foreach (Single floatValue in aValues)
                 {
-                    Single r = (Single)floatValue;
+                    Single r = floatValue;
                     trendDataDO.Values.Add(r);
                 }
                 trendDataDO.Indexes = null;

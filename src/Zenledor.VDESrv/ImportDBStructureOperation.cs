@@ -175,7 +175,7 @@ namespace Zenledor.VDESrv
         private void ImportProgressChanged(object sender, ProgressEventArgs e)
         {
             // Maps the importer's 0..100 into 50..100, e.g. 40% gives 70.
-            SendProgress(50 + (int)e.Percent / 2, m_Operation, this.m_ActivityName);
+            SendProgress(50 + e.Percent / 2, m_Operation, this.m_ActivityName);
         }
         protected void ReportProgress(object state)
         {

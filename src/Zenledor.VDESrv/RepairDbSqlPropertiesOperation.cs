@@ -87,7 +87,7 @@ namespace Zenledor.VDESrv
             {
                 VDSrvException vdEx = new VDSrvException(ex,
                                                          CurrentClientHandler.ClientName, CurrentClientHandler.DBName,
-                                                         (String)m_OperationName, 
+                                                         m_OperationName, 
                                                          MessageType.ERROR,
                                                          0,
                                                          "Ms Sql Server", 

@@ -164,7 +164,7 @@ namespace Zenledor.VDESrv
 
                 // Spreads 95 percent over the queued steps. For example, 19 steps give 5.0 percent
                 // each. The remaining percent up to 99 is sent after the commit.
-                m_OneStepPercents = 95.0F / (double)m_NumberSteps;
+                m_OneStepPercents = 95.0F / m_NumberSteps;
 
                 // Returning here or after any later stop check still runs the finally block. The
                 // connection is disposed and Commit is never reached.
@@ -312,7 +312,7 @@ namespace Zenledor.VDESrv
         {
             for (int i = 0; i < m_formulasDO.Length; i++)
             {
-                MonitoringFormulaDO formulaDO = (MonitoringFormulaDO)m_formulasDO[i];
+                MonitoringFormulaDO formulaDO = m_formulasDO[i];
 
                 // An empty identifier always means insert, whatever the change or delete flags
                 // say.
@@ -344,7 +344,7 @@ namespace Zenledor.VDESrv
 
                 for (int j = 0; j < formulaDO.ParamRegion.Count; j++)
                 {
-                    ParamRegionDO paramRegionDO = (ParamRegionDO)formulaDO.ParamRegion[j];
+                    ParamRegionDO paramRegionDO = formulaDO.ParamRegion[j];
 
                     if (paramRegionDO.Properties.Identifier == Guid.Empty)
                     {
@@ -383,7 +383,7 @@ namespace Zenledor.VDESrv
         {
             for (int i = 0; i < m_formulasDO.Length; i++)
             {
-                MonitoringFormulaDO formulaDO = (MonitoringFormulaDO)m_formulasDO[i];
+                MonitoringFormulaDO formulaDO = m_formulasDO[i];
                 formulaDO.Properties.Identifier = Guid.Empty;
                 m_Added.m_arrFormulas.Add(new KeyValuePair<Guid, MonitoringFormulaDO>(
                     m_MachineModelId,
@@ -393,7 +393,7 @@ namespace Zenledor.VDESrv
 
                 for (int j = 0; j < formulaDO.ParamRegion.Count; j++)
                 {
-                    ParamRegionDO paramRegionDO = (ParamRegionDO)formulaDO.ParamRegion[j];
+                    ParamRegionDO paramRegionDO = formulaDO.ParamRegion[j];
                     paramRegionDO.Properties.Identifier = Guid.Empty;
                     m_Added.m_arrRegions.Add(new KeyValuePair<MonitoringFormulaDO, ParamRegionDO>(
                         formulaDO,
@@ -412,7 +412,7 @@ namespace Zenledor.VDESrv
         {
             for (int i = 0; i < m_Deleted.m_arrRegions.Count; i++)
             {
-                ParamRegionDO deletedObject_Region = (ParamRegionDO)m_Deleted.m_arrRegions[i].Value;
+                ParamRegionDO deletedObject_Region = m_Deleted.m_arrRegions[i].Value;
 
                 SqlCommand command = m_TrsConnection.CreateCommand(
                     @"DELETE FROM TPARAMS_IN_MM_LINKS

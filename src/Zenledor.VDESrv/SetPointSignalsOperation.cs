@@ -264,7 +264,7 @@ namespace Zenledor.VDESrv
 
             cmd.Parameters.AddWithValue("@Name", channel.Properties.Name );
             cmd.Parameters.AddWithValue("@DirectionTypeId", (int)channel.Properties.Direction);
-            cmd.Parameters.AddWithValue("@SyncGroupId", (int)channel.Properties.SyncroId);
+            cmd.Parameters.AddWithValue("@SyncGroupId", channel.Properties.SyncroId);
             cmd.Parameters.AddWithValue("@Angle",channel.Properties.Angle);
             
             cmd.ExecuteNonQuery();
@@ -785,7 +785,7 @@ IF ((@COUNT_OF_WAVE_VIBRO_UNIT_TYPES = 0) /*AND (@COUNT_OF_PARAMETERS_VIBRO_UNIT
                     cmd.Parameters.AddWithValue("@PointSettingId", m_ModelPoint.Properties.Identifier);
                     cmd.Parameters.AddWithValue("@Name", "");
                     cmd.Parameters.AddWithValue("@DirectionTypeId", (Int32)vibroChannelDO.Properties.Direction);
-                    cmd.Parameters.AddWithValue("@SyncGroupId", (Int32)vibroChannelDO.Properties.SyncroId);
+                    cmd.Parameters.AddWithValue("@SyncGroupId", vibroChannelDO.Properties.SyncroId);
                     cmd.ExecuteNonQuery();
 
                     if (signalID != Guid.Empty)

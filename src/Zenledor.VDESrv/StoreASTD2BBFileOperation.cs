@@ -204,7 +204,7 @@ namespace Zenledor.VDESrv
                 bool haveMachine;
                 string machineName, machineShopName, machinePlantName, machineOrgName;
 
-                GetMachineInfo((uint)oldFile.SystemID.OrganizationCode, (uint)oldFile.SystemID.PlantCode, (uint)oldFile.SystemID.WorkShopCode,
+                GetMachineInfo(oldFile.SystemID.OrganizationCode, oldFile.SystemID.PlantCode, oldFile.SystemID.WorkShopCode,
                                 oldFile.Identifier.MachineID, out machineID, out haveMachine, out machineName,
                                 out machineShopName, out machinePlantName, out machineOrgName);
                 // An empty ID means no org/plant/shop/machine row matched the codes stored in the
@@ -427,7 +427,7 @@ namespace Zenledor.VDESrv
                 bool haveMachine;
                 string machineName, machineShopName, machinePlantName, machineOrgName;
 
-                GetMachineInfo((uint)oldFile.SystemID.OrganizationCode, (uint)oldFile.SystemID.PlantCode, (uint)oldFile.SystemID.WorkShopCode,
+                GetMachineInfo(oldFile.SystemID.OrganizationCode, oldFile.SystemID.PlantCode, oldFile.SystemID.WorkShopCode,
                                 oldFile.Identifier.MachineID, out machineID, out haveMachine, out machineName,
                                 out machineShopName, out machinePlantName, out machineOrgName);
                 if (machineID == Guid.Empty)

@@ -324,7 +324,7 @@ ORDER BY ABS(DATEDIFF(SECOND, EVENT_TIME, @DATE))
             // the slot is left unchanged.
             if (row["VALUE1"] != DBNull.Value)
             {
-                ((object[]) m_ItemValues[itemIndex].pvDataValues)[timeIndex] = (float) row["VALUE1"];
+                m_ItemValues[itemIndex].pvDataValues[timeIndex] = (float) row["VALUE1"];
                 m_ItemValues[itemIndex].pdwQualities[timeIndex] = 192; // Q0=1, Q1=1 valid data
                 // The error code is per node, so a single moment that yields a value clears it for
                 // the whole node.
@@ -332,7 +332,7 @@ ORDER BY ABS(DATEDIFF(SECOND, EVENT_TIME, @DATE))
             }
             else if (row["VALUE2"] != DBNull.Value)
             {
-                ((object[]) m_ItemValues[itemIndex].pvDataValues)[timeIndex] = (int) row["VALUE2"];
+                m_ItemValues[itemIndex].pvDataValues[timeIndex] = (int) row["VALUE2"];
                 m_ItemValues[itemIndex].pdwQualities[timeIndex] = 192; // Q0=1, Q1=1 valid data
                 m_Errors[itemIndex] = 0;
             }
@@ -353,7 +353,7 @@ ORDER BY ABS(DATEDIFF(SECOND, EVENT_TIME, @DATE))
 
             // The whole waveform array is stored as the value for this moment.
             float[] parameterData = m_ContextDataManage.WavesDataManager.GetParameterData(fileIdentifier, measurementId);
-            ((object[]) m_ItemValues[itemIndex].pvDataValues)[timeIndex] = parameterData;
+            m_ItemValues[itemIndex].pvDataValues[timeIndex] = parameterData;
             m_ItemValues[itemIndex].pdwQualities[timeIndex] = 192; // Q0=1, Q1=1 valid data
             m_Errors[itemIndex] = 0;
         }

@@ -106,42 +106,42 @@ namespace Zenledor.VDESrv
                         {
                             // Event and measurement times go through the same 10 ms rounding, so
                             // they compare equal for the same source time.
-                            command.Parameters.AddWithValue("@EVENT_TIME",  CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile)(dataFile as Astd3TndFile)).TmData.FirstTime));
-                            command.Parameters.AddWithValue("@EVENT_END_TIME",  CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile)(dataFile as Astd3TndFile)).TmData.LastTime));  
+                            command.Parameters.AddWithValue("@EVENT_TIME",  CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile).TmData.FirstTime));
+                            command.Parameters.AddWithValue("@EVENT_END_TIME",  CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile).TmData.LastTime));  
                             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.TrendRecording);  
-                            command.Parameters.AddWithValue("@MACHINE_ID", ((Astd3TndFile)(dataFile as Astd3TndFile)).Identifier.MachineUniqID);    
+                            command.Parameters.AddWithValue("@MACHINE_ID", (dataFile as Astd3TndFile).Identifier.MachineUniqID);    
                             break;
                         }
                         case Astd3DataFileTypes.PkgTrendFileV1_Current:
                         {
-                            command.Parameters.AddWithValue("@EVENT_TIME",  CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile3)(dataFile as Astd3TndFile3)).BeginTime));
+                            command.Parameters.AddWithValue("@EVENT_TIME",  CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile3).BeginTime));
                             // The end time is EndTime moved back by one TimeStep (in ticks), so it
                             // lands on the last sample rather than the end of the recording. For
                             // example, EndTime 12:00:10.000 with TimeStep 10,000,000 ticks (1 s)
                             // gives 12:00:09.000, which is then rounded to 10 ms.
-                            command.Parameters.AddWithValue("@EVENT_END_TIME", CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile3)(dataFile as Astd3TndFile3)).EndTime.AddTicks(-((Astd3TndFile3)(dataFile as Astd3TndFile3)).TimeStep)));
+                            command.Parameters.AddWithValue("@EVENT_END_TIME", CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile3).EndTime.AddTicks(-(dataFile as Astd3TndFile3).TimeStep)));
                             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.TrendRecording);      
-                            command.Parameters.AddWithValue("@MACHINE_ID", ((Astd3TndFile3)(dataFile as Astd3TndFile3)).MachineUniqueID);    
+                            command.Parameters.AddWithValue("@MACHINE_ID", (dataFile as Astd3TndFile3).MachineUniqueID);    
                             break;
                         }
                         case Astd3DataFileTypes.BBFile:
                         {
-                            command.Parameters.AddWithValue("@EVENT_TIME",  CommonRoutines.RoundTimeTo10Millisecond(((Astd3BBFile)(dataFile as Astd3BBFile)).TmData.FirstTime));
-                            command.Parameters.AddWithValue("@EVENT_END_TIME", CommonRoutines.RoundTimeTo10Millisecond(((Astd3BBFile)(dataFile as Astd3BBFile)).TmData.LastTime)); 
+                            command.Parameters.AddWithValue("@EVENT_TIME",  CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3BBFile).TmData.FirstTime));
+                            command.Parameters.AddWithValue("@EVENT_END_TIME", CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3BBFile).TmData.LastTime)); 
                             // Alarm snapshots are stored as alert activations, while trend files
                             // are stored as trend recordings.
                             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.AlertActivation);    
-                            command.Parameters.AddWithValue("@MACHINE_ID", ((Astd3BBFile)(dataFile as Astd3BBFile)).Identifier.MachineUniqID);    
+                            command.Parameters.AddWithValue("@MACHINE_ID", (dataFile as Astd3BBFile).Identifier.MachineUniqID);    
                             break;
                         }
                         case Astd3DataFileTypes.PkgTrendFileV2_Current:
                         {
-                            command.Parameters.AddWithValue("@EVENT_TIME",  CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile3)(dataFile as Astd3TndFile3)).BeginTime));
-                            command.Parameters.AddWithValue("@EVENT_END_TIME", CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile3)(dataFile as Astd3TndFile3)).EndTime.AddTicks(-((Astd3TndFile3)(dataFile as Astd3TndFile3)).TimeStep)));
+                            command.Parameters.AddWithValue("@EVENT_TIME",  CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile3).BeginTime));
+                            command.Parameters.AddWithValue("@EVENT_END_TIME", CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile3).EndTime.AddTicks(-(dataFile as Astd3TndFile3).TimeStep)));
                             // This package trend format is stored as an alert activation, while
                             // the V1 format is stored as a trend recording.
                             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.AlertActivation);       
-                            command.Parameters.AddWithValue("@MACHINE_ID", ((Astd3TndFile3)(dataFile as Astd3TndFile3)).MachineUniqueID);    
+                            command.Parameters.AddWithValue("@MACHINE_ID", (dataFile as Astd3TndFile3).MachineUniqueID);    
                             break;
                         }
                     }
@@ -202,8 +202,8 @@ namespace Zenledor.VDESrv
                     {
                         case Astd3DataFileTypes.TrendFileCurrent:
                         {
-                            command.Parameters.AddWithValue("@EVENT_TIME", CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile)(dataFile as Astd3TndFile)).TmData.FirstTime));
-                            command.Parameters.AddWithValue("@MACHINE_ID", ((Astd3TndFile)(dataFile as Astd3TndFile)).Identifier.MachineUniqID);
+                            command.Parameters.AddWithValue("@EVENT_TIME", CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile).TmData.FirstTime));
+                            command.Parameters.AddWithValue("@MACHINE_ID", (dataFile as Astd3TndFile).Identifier.MachineUniqID);
                             // The type must match the one written to TMACHINE_EVENTS, or the
                             // existing-measurement check in the script never finds a row.
                             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.TrendRecording);
@@ -211,8 +211,8 @@ namespace Zenledor.VDESrv
                         }
                         case Astd3DataFileTypes.PkgTrendFileV1_Current:
                         {
-                            command.Parameters.AddWithValue("@EVENT_TIME", CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile3)(dataFile as Astd3TndFile3)).BeginTime));
-                            command.Parameters.AddWithValue("@MACHINE_ID", ((Astd3TndFile3)(dataFile as Astd3TndFile3)).MachineUniqueID);
+                            command.Parameters.AddWithValue("@EVENT_TIME", CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile3).BeginTime));
+                            command.Parameters.AddWithValue("@MACHINE_ID", (dataFile as Astd3TndFile3).MachineUniqueID);
                             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.TrendRecording);
                             break;
                         }
@@ -220,8 +220,8 @@ namespace Zenledor.VDESrv
                         {
                             // For an alarm snapshot, the measurement time is the last sample time,
                             // while the event row above starts at the first sample time.
-                            command.Parameters.AddWithValue("@EVENT_TIME", CommonRoutines.RoundTimeTo10Millisecond(((Astd3BBFile)(dataFile as Astd3BBFile)).TmData.LastTime));
-                            command.Parameters.AddWithValue("@MACHINE_ID", ((Astd3BBFile)(dataFile as Astd3BBFile)).Identifier.MachineUniqID);
+                            command.Parameters.AddWithValue("@EVENT_TIME", CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3BBFile).TmData.LastTime));
+                            command.Parameters.AddWithValue("@MACHINE_ID", (dataFile as Astd3BBFile).Identifier.MachineUniqID);
                             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.AlertActivation);
                             break;
                         }
@@ -229,8 +229,8 @@ namespace Zenledor.VDESrv
                         {
                              // Here the measurement time is the last sample (EndTime minus one
                              // TimeStep), not BeginTime as in the V1 branch.
-                             command.Parameters.AddWithValue("@EVENT_TIME", CommonRoutines.RoundTimeTo10Millisecond(((Astd3TndFile3)(dataFile as Astd3TndFile3)).EndTime.AddTicks(-((Astd3TndFile3)(dataFile as Astd3TndFile3)).TimeStep)));
-                            command.Parameters.AddWithValue("@MACHINE_ID", ((Astd3TndFile3)(dataFile as Astd3TndFile3)).MachineUniqueID);
+                             command.Parameters.AddWithValue("@EVENT_TIME", CommonRoutines.RoundTimeTo10Millisecond((dataFile as Astd3TndFile3).EndTime.AddTicks(-(dataFile as Astd3TndFile3).TimeStep)));
+                            command.Parameters.AddWithValue("@MACHINE_ID", (dataFile as Astd3TndFile3).MachineUniqueID);
                             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.AlertActivation);
                             break;
                         }
@@ -249,7 +249,7 @@ namespace Zenledor.VDESrv
                         {
                             // Older trend and snapshot files carry point ids directly, so no tag
                             // lookup is needed.
-                            foreach (IASTD3IDTagLink pointLink in ((Astd3TndFile)(dataFile as Astd3TndFile)).IDLinks)
+                            foreach (IASTD3IDTagLink pointLink in (dataFile as Astd3TndFile).IDLinks)
                             {
                                 if (!saveIDs.Contains(pointLink.ID))
                                 {
@@ -279,7 +279,7 @@ namespace Zenledor.VDESrv
                         }
                         case Astd3DataFileTypes.BBFile:
                         {
-                            foreach (IASTD3IDTagLink pointLink in ((Astd3BBFile)(dataFile as Astd3BBFile)).IDLinks)
+                            foreach (IASTD3IDTagLink pointLink in (dataFile as Astd3BBFile).IDLinks)
                             {
                                 if (!saveIDs.Contains(pointLink.ID))
                                 {

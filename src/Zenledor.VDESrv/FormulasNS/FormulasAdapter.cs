@@ -3727,7 +3727,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			{
 				int pointNumber = i + 1;
 				// Directions cycle vertical, horizontal, axial by channel index.
-				DirectionTypes directionType = (DirectionTypes)(i % 3 == 0 ? DirectionTypes.Vert : i % 3 == 1 ? DirectionTypes.Horiz : DirectionTypes.Axial);
+				DirectionTypes directionType = i % 3 == 0 ? DirectionTypes.Vert : i % 3 == 1 ? DirectionTypes.Horiz : DirectionTypes.Axial;
 				long machineKey = VdfUtils.MakeInt64Key(pointNumber, (int)directionType);
 				if (i == 0)
 				{

@@ -390,7 +390,7 @@ namespace Zenledor.VDESrv {
 					foreach(float d in aValues) {
 						float value;
 
-						value = (float)d;
+						value = d;
 						trendDataDO.Values.Add(value);
 					}
 

@@ -66,7 +66,7 @@ namespace Zenledor.VDESrv.RT {
                         IParameterChannelData parameterData = Device.CreateNewTachoChannel();
                         parameterData.ChannelNumber = (short)rotationFrequency.Key;
                         parameterData.MeasurementTime = orbitToConvert.DateTime;
-                        parameterData.Properties = (ParameterProperties)channelPropertiesRepository.GetTachoChannelProperyFor(rotationFrequency.Key);
+                        parameterData.Properties = channelPropertiesRepository.GetTachoChannelProperyFor(rotationFrequency.Key);
                         parameterData.Properties.UnitType = orbitToConvert.TachoChannelUnitTypes[rotationFrequency.Key];
                         parameterData.FloatValue = rotationFrequency.Value;
                         parameterData.IsFloatValue = true;
@@ -116,14 +116,14 @@ namespace Zenledor.VDESrv.RT {
 
                     if (channelProperties != null) {
                         IVibroChannelData vibroData = Device.CreateNewVibroChannel();
-                        vibroData.Properties = (ChannelProperties)channelProperties;
+                        vibroData.Properties = channelProperties;
                         // OrderNumer is set on the channel properties object returned by the
                         // repository.
                         vibroData.Properties.OrderNumer = chNumber;
 
                         if (orbitToConvert.Wave.ContainsKey(chNumber)) {
                             IWave wave = vibroData.Signal as IWave;
-                            wave.Properties = (WaveProperties)onlineDeviceInspection.VibroChannels[chNumber].WaveProps;
+                            wave.Properties = onlineDeviceInspection.VibroChannels[chNumber].WaveProps;
                             // Min and max start at opposite extremes so the first sample sets
                             // both. For an empty waveform they stay at float.MaxValue and
                             // float.MinValue.
@@ -247,7 +247,7 @@ namespace Zenledor.VDESrv.RT {
                                 ICalcParameterData parameterData = vibroData.Signal.CreateCalcParameter(kvp.Key.ParameterValueType);
 
                                 parameterData.MeasurementTime = onlineDeviceInspection.DateTime;
-                                parameterData.Properties = (ParameterProperties)kvp.Key;
+                                parameterData.Properties = kvp.Key;
                                 parameterData.Value = kvp.Value.Value;
                             }
                         }

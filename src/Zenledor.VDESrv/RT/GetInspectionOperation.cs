@@ -60,7 +60,7 @@ namespace Zenledor.VDESrv.RT
 		{			
 			m_InspectionsSource = inspectionsSource;
 			
-			m_OperationName = (string)ResourceLoaderStr.GetString("RTOpName_GetInspectionData");
+			m_OperationName = ResourceLoaderStr.GetString("RTOpName_GetInspectionData");
 			
 			m_ActivityName = this.m_OperationName;
 
@@ -135,7 +135,7 @@ namespace Zenledor.VDESrv.RT
 				
 				bool	fErrorExists;
 				//Read data from file
-				string message = string.Format((string)ResourceLoaderStr.GetString("RTMsg_GetInspectionData_BeginOperation"));
+				string message = string.Format(ResourceLoaderStr.GetString("RTMsg_GetInspectionData_BeginOperation"));
 				this._ReportMessage(message, "", "", m_OperationName, this.m_CurrentHandler.CurrentClientHandler, 					
 					DetailType.All);
 
@@ -193,13 +193,13 @@ namespace Zenledor.VDESrv.RT
 
 				if	(!IsStopped())
 				{
-					message = string.Format((string)ResourceLoaderStr.GetString("RTMsg_GetInspectionData_EndOperation"));
+					message = string.Format(ResourceLoaderStr.GetString("RTMsg_GetInspectionData_EndOperation"));
 					this._ReportMessage(message, "", "", m_OperationName, this.m_CurrentHandler.CurrentClientHandler, 					
 						DetailType.All);
 				}
 				else
 				{
-					message = string.Format((string)ResourceLoaderStr.GetString("RTMsg_GetInspectionData_CancelOperation"));
+					message = string.Format(ResourceLoaderStr.GetString("RTMsg_GetInspectionData_CancelOperation"));
 					this._ReportMessage(message, "", "", m_OperationName, this.m_CurrentHandler.CurrentClientHandler, 					
 						DetailType.All);
 				}
@@ -305,8 +305,8 @@ namespace Zenledor.VDESrv.RT
 				OperationHandler	handler = op.Start(null);
 				if	(handler == null)
 				{
-					string message = string.Format((string)ResourceLoaderStr.GetString("RTMsg_CannotPerformOperationEx"), 
-						(string)ResourceLoaderStr.GetString("RTOpName_ReadInspectionData"));
+					string message = string.Format(ResourceLoaderStr.GetString("RTMsg_CannotPerformOperationEx"), 
+						ResourceLoaderStr.GetString("RTOpName_ReadInspectionData"));
 					string source = m_OperationName;
 					this._ThrowError(message, "", "", source, 
 						this.m_CurrentHandler.CurrentClientHandler, MessageType.Warning, DetailType.All);					
@@ -389,8 +389,8 @@ namespace Zenledor.VDESrv.RT
 				OperationHandler	handler = op.Start(null);
 				if	(handler == null)
 				{
-					string message = string.Format((string)ResourceLoaderStr.GetString("RTMsg_CannotPerformOperationEx"), 
-						(string)ResourceLoaderStr.GetString("StoreInspectionDataOperation"));
+					string message = string.Format(ResourceLoaderStr.GetString("RTMsg_CannotPerformOperationEx"), 
+						ResourceLoaderStr.GetString("StoreInspectionDataOperation"));
 					string source = m_OperationName;
 					this._ThrowError(message, "", "", source, 
 						this.m_CurrentHandler.CurrentClientHandler, MessageType.Warning, DetailType.All);		
@@ -464,8 +464,8 @@ namespace Zenledor.VDESrv.RT
 				OperationHandler	handler = op.Start(null);
 				if	(handler == null)
 				{
-					string message = string.Format((string)ResourceLoaderStr.GetString("RTMsg_CannotPerformOperationEx"), 
-						(string)ResourceLoaderStr.GetString("CalcInspectionDataOperation"));
+					string message = string.Format(ResourceLoaderStr.GetString("RTMsg_CannotPerformOperationEx"), 
+						ResourceLoaderStr.GetString("CalcInspectionDataOperation"));
 					string source = m_OperationName;
 					this._ThrowError(message, "", "", source, 
 						this.m_CurrentHandler.CurrentClientHandler, MessageType.Warning, DetailType.All);		

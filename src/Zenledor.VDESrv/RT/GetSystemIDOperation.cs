@@ -47,7 +47,7 @@ namespace Zenledor.VDESrv.RT
 			):
 			base(parentOperation, contextObject)
 		{
-			this.m_OperationName = (string)ResourceLoaderStr.GetString("RTOpName_GetSystemID");
+			this.m_OperationName = ResourceLoaderStr.GetString("RTOpName_GetSystemID");
 
 			m_MachineID = machineID;			
 			m_SystemID = new ASTD3_SYSTEM_ID();			

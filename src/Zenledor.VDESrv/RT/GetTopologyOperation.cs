@@ -50,7 +50,7 @@ namespace Zenledor.VDESrv.RT
 		public GetTopologyOperation(BaseOperation parentOperation, IDCObject_MainProperties contextObject, Guid machineID)
 			: base(parentOperation, contextObject)
 		{
-			this.m_OperationName = (string)ResourceLoaderStr.GetString("RTOpName_GetTopology");
+			this.m_OperationName = ResourceLoaderStr.GetString("RTOpName_GetTopology");
 
 			m_MachineID = machineID;
 			m_Topology = new DeviceTopology();

@@ -26,8 +26,8 @@ namespace Zenledor.VDESrv.RT
             List<Guid> deviceID, Guid nodeID, bool isNodeMachine, List<Guid> wrongPoints)
             : base(parentOperation, contextObject)
         {
-            this.m_OperationName = (string)ResourceLoaderStr.GetString("RTOpName_GetTrendData");
-            this.m_ActivityName = (string)ResourceLoaderStr.GetString("RTMsg_ReadingDeviceData");
+            this.m_OperationName = ResourceLoaderStr.GetString("RTOpName_GetTrendData");
+            this.m_ActivityName = ResourceLoaderStr.GetString("RTMsg_ReadingDeviceData");
 
             m_DeviceID = deviceID;
 

@@ -198,7 +198,7 @@ namespace Zenledor.VDESrv.RT
                 isFound = 0x00;
                 name = "";
                 // -1 marks "no unit type", the same sentinel the vibro getters use.
-                unitTypeID = (int)-1;
+                unitTypeID = -1;
 
                 min = 0;
                 max = 0;
@@ -260,7 +260,7 @@ namespace Zenledor.VDESrv.RT
                 unitType = (int)value.UnitType;
             }
             else
-                unitType = (int)-1;
+                unitType = -1;
         }
 
         /// <summary>
@@ -280,10 +280,10 @@ namespace Zenledor.VDESrv.RT
             else
             {
                 pointNumber = 0;
-                directionType = (int)-1;
+                directionType = -1;
                 directionTypeSymbol = "";
                 suffix = "";
-                unitType = (int)-1;
+                unitType = -1;
             }
         }
 

@@ -581,7 +581,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
                 for (int i = 0; i < remainBand.Bands.Length; i++)
                 {
                     relBand2Full[i] = new CalcParameter();
-                    relBand2Full[i].Parameter = (RelBandProperties)remainBand.Bands[i].RelProperties;
+                    relBand2Full[i].Parameter = remainBand.Bands[i].RelProperties;
                     relBand2Full[i].TachChannelNumber = (int)remainBand.Bands[i].TachoChannelNumber;
                 }
                 handler.RemBand = relBand2Full;
@@ -670,7 +670,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
                 DeviceAPFData link = new DeviceAPFData();
                 link.FreqParameterID = (paramMetadata as IRelBandASTD3Data).TahcoParameterTag.TagID;
                 // With no phase tag, 0 is stored as the phase parameter ID.
-                link.PhaseParameterID = (uint)((paramMetadata as IRelBandASTD3Data).PhaseTag != null ? (paramMetadata as IRelBandASTD3Data).PhaseTag.TagID : 0);
+                link.PhaseParameterID = (paramMetadata as IRelBandASTD3Data).PhaseTag != null ? (paramMetadata as IRelBandASTD3Data).PhaseTag.TagID : 0;
                 link.BandParameterID = paramMetadata.ParamTag.TagID;
                 // -1 marks a band with no phase partner. The caller uses it to skip the phase
                 // lookup.

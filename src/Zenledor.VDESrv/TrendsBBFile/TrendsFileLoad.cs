@@ -158,7 +158,7 @@ namespace Zenledor.VDESrv.TrendsBBFile {
                                 // An empty series leaves Min as float.MaxValue and Max as
                                 // float.MinValue.
                                 foreach (float value in ((ContinuousTrendRawDataDO)trendRawDataBaseDO).Values) {
-                                    float fltValue = (float)value;
+                                    float fltValue = value;
                                     if (fltValue < minVal) { minVal = fltValue; }
                                     if (fltValue > maxVal) { maxVal = fltValue; }
                                 }
@@ -897,7 +897,7 @@ namespace Zenledor.VDESrv.TrendsBBFile {
                 retVal.SignalType = SignalTypes.SAU;
             }
 
-            retVal.ParamRegion = (ParamRegionProperties)param.PRegion;
+            retVal.ParamRegion = param.PRegion;
 
             // Each flag is set when a lower alarm level lies above the matching warning level, or
             // the upper pair is crossed the same way. Example: a low alarm of 5 with a low warning
@@ -945,7 +945,7 @@ namespace Zenledor.VDESrv.TrendsBBFile {
                 break;
             }
 
-            retVal.ParamRegion = (ParamRegionProperties)trendDescriptor.Region;
+            retVal.ParamRegion = trendDescriptor.Region;
 
             return retVal;
         }
@@ -1127,7 +1127,7 @@ namespace Zenledor.VDESrv.TrendsBBFile {
 
             for (int i = 0; i < trendsFile.TrendCount; i++) {
                 if (trendsFile.ParamTags[i].Tag64.TagID == tagTachoID) {
-                    tachoIndex = (int)i;
+                    tachoIndex = i;
                 }
                 if (trendsFile.GetTrendDescriptor(i).PProperties.ParameterValueType == ValueTypes.CONTINUOUS) {
                     switch (trendsFile.GetTrendDescriptor(i).PProperties.UnitType) {
@@ -1143,11 +1143,11 @@ namespace Zenledor.VDESrv.TrendsBBFile {
                                                                         ref tempDirectionId, ref tempNumberHarmonic);
                             if (splitVibroParameterTag) {
                                 if (tempNumberPoint == channel1NumberPoint && tempDirectionId == channel1DirectionType && tempParamTagId == 0) {
-                                    scl1Index = (int)i;
+                                    scl1Index = i;
                                     continue;
                                 }
                                 if (tempNumberPoint == channel2NumberPoint && tempDirectionId == channel2DirectionType && tempParamTagId == 0) {
-                                    scl2Index = (int)i;
+                                    scl2Index = i;
                                     continue;
                                 }
                             }
@@ -1190,7 +1190,7 @@ namespace Zenledor.VDESrv.TrendsBBFile {
             if (pCount > 0) {
                 // Integer division drops leftover ticks, so the last date can fall slightly before
                 // EndTime.
-                step = new TimeSpan((trendsFile.EndTime - trendsFile.BeginTime).Ticks / (int)pCount);
+                step = new TimeSpan((trendsFile.EndTime - trendsFile.BeginTime).Ticks / pCount);
             }
             DateTime newTime = trendsFile.BeginTime;
             for (uint i = 0; i < pCount; i++) {

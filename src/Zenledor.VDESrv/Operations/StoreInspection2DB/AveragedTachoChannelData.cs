@@ -103,7 +103,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                 float sum = 0f;
                 foreach(float item in m_Values)
                 {
-                    float value = (float)item;
+                    float value = item;
                     sum += value;
                 }
                 

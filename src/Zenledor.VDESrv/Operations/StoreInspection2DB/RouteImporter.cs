@@ -596,7 +596,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 								InspParameterDO param = new InspParameterDO();
 								param.Properties = unitMatchCp;
 								paramData.Meta = param;
-								paramData.Value = (float)machineDataDo.Value;
+								paramData.Value = machineDataDo.Value;
 								machineEvent.AddParameterData(paramData);
 							}
 						}
