@@ -484,9 +484,7 @@ namespace Zenledor.VDEConnectivity
             if (prototype == null)
                 return null;
 
-            PeriodicCommandDO newCommand = new PeriodicCommandDO(prototype);
-            
-            return newCommand;
+            return new PeriodicCommandDO(prototype);
         } // End CreateNewCommandFrom(...)
 
         /// <summary>
