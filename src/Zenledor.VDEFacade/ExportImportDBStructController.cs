@@ -140,8 +140,7 @@ namespace Zenledor.VDEFacade
 
         private AOCExportDBStructController BeginExportDBStructure()
         {
-            AOCExportDBStructController ACOEtDBT = new AOCExportDBStructController(m_ConnectController, m_FileName, m_ExportMode);
-            return ACOEtDBT;
+            return new AOCExportDBStructController(m_ConnectController, m_FileName, m_ExportMode);
         }
 
         /// <summary>
@@ -216,8 +215,7 @@ namespace Zenledor.VDEFacade
 
         private AOCImportDBStructController BeginImportDBStructure(string fileName, ImportDBStructMode importMode)
         {
-            AOCImportDBStructController ACOEtDBT = new AOCImportDBStructController(m_ConnectController, fileName, importMode);
-            return ACOEtDBT;
+            return new AOCImportDBStructController(m_ConnectController, fileName, importMode);
         }
 
         /// <summary>

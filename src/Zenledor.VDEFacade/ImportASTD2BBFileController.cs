@@ -91,8 +91,7 @@ namespace Zenledor.VDEFacade
 
         private AOCImportASTD2BBFileController BeginImportASTD2BBFile(List<string> fileNames)
         {
-            var op = new AOCImportASTD2BBFileController(m_ConnectController, fileNames);
-            return op;
+            return new AOCImportASTD2BBFileController(m_ConnectController, fileNames);
         }
 
         protected void CancelOperation()

@@ -123,8 +123,7 @@ namespace Zenledor.VDEFacade
         #region Аynchronous operation  BEGIN.
         private AOCImportDiagRepController BeginImportDiagRep(System.Collections.Generic.List<string> fileNames)
         {
-            AOCImportDiagRepController OperationController = new AOCImportDiagRepController(m_ConnectController, fileNames);
-            return OperationController;
+            return new AOCImportDiagRepController(m_ConnectController, fileNames);
         }
 
 
