@@ -170,8 +170,7 @@ namespace Zenledor.VDESrv
           return null;
         if (m_DataControlObjectSet.ContainsKey(sKey))
         {
-          DataControlObject obj = m_DataControlObjectSet[sKey];
-          return obj;
+          return m_DataControlObjectSet[sKey];
         }
 
         DataControlObject dcObj = new DataControlObject(dbName, false);

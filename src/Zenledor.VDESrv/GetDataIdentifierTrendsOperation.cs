@@ -601,8 +601,7 @@ namespace Zenledor.VDESrv
             {
                 foreach (float floatValue in aValues)
                 {
-                    float value = floatValue;
-                    trendDataDO.Values.Add(value);
+                    trendDataDO.Values.Add(floatValue);
                 }
                 // A null Indexes marks a dense event; the count loop at the end relies on this.
                 trendDataDO.Indexes = null;

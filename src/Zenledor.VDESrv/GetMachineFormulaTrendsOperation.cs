@@ -258,15 +258,13 @@ namespace Zenledor.VDESrv
                 trendDataDO.Indexes.Clear();
             }
 
-            float dValue;
             // nParamCount counts distinct handlers that received a value, so equality means the
             // event is complete.
             if (nParamCount == nHandlerCount)
             {
                 foreach (float dTmpValue in aValues)
                 {
-                    dValue = dTmpValue;
-                    trendDataDO.Values.Add(dValue);
+                    trendDataDO.Values.Add(dTmpValue);
                 }
                 trendDataDO.Indexes = null;
             }

@@ -520,8 +520,7 @@ ORDER BY
             {
                 foreach (Single floatValue in aValues)
                 {
-                    Single r = floatValue;
-                    trendDataDO.Values.Add(r);
+                    trendDataDO.Values.Add(floatValue);
                 }
                 trendDataDO.Indexes = null;
             }

@@ -528,7 +528,7 @@ ORDER BY PARENT_PARAMETER_SETTING_ID, SIGNAL_TYPE_ID, ORDER_ID  /*Использ
                 {
                     return null;
                 }
-                var result = new ParamRegionProperties
+                return new ParamRegionProperties
                 {
                     HighAlarmLevel = reader.GetFloat((int)ParameterIndexes.HighAlarmLevel),
                     HaveHighAlarmLevel = !reader.GetInt16((int)ParameterIndexes.HaveHighAlarmLevel).Equals(0),
@@ -539,7 +539,6 @@ ORDER BY PARENT_PARAMETER_SETTING_ID, SIGNAL_TYPE_ID, ORDER_ID  /*Использ
                     LowWarningLevel = reader.GetFloat((int)ParameterIndexes.LowWarningLevel),
                     HaveLowWarningLevel = !reader.GetInt16((int)ParameterIndexes.HaveLowWarningLevel).Equals(0)
                 };
-                return result;
             }
             private ContinuousTrendParamDO _Create_TrendParamBaseDO_From(SqlDataReader reader)
             {

@@ -3393,8 +3393,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			paramID.id2 = pointID;
 			paramID.id3 = channelSettingID;
 			paramID.id4 = parameterSettingID;
-			float[] samples = m_WaveDataManager.GetParameterData(paramID, measurementID);
-			return samples;
+			return m_WaveDataManager.GetParameterData(paramID, measurementID);
 		}//protected float[] OnFillUpWaveEnvelopeSamples(...)
 		#endregion Открытые функции
 		//

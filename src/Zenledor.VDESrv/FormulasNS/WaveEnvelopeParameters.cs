@@ -31,8 +31,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			{
 				// RawAverage is looked up without a unit filter, unlike the other band accessors.
 				VdfParameter	param	=	m_Parameters.BandWidthParameter(m_PointNumber, (int)m_ChannelDirection, (int)m_ParameterOwner, (int)VdfParameterType.RawAverage) as VdfParameter;
-				float value = GetParamValue(param, "RawAverage");
-				return value;
+				return GetParamValue(param, "RawAverage");
 			}
 		}
 		
@@ -42,16 +41,14 @@ namespace Zenledor.VDESrv.FormulasNS
 			VdfParameter param = m_Parameters.BandWidthParameter(m_PointNumber, (int)m_ChannelDirection, (int)m_ParameterOwner, (int)dwParameterType) as VdfParameter;
 			// A parameter whose unit differs from dwUnitType is treated as missing.
 			CheckByUnitType(ref param, dwUnitType);
-			float value = GetParamValue(param, "BandWidthParameter");
-			return value;
+			return GetParamValue(param, "BandWidthParameter");
 		}
 		//	====== AbsBandParameter ======
 		public float AbsBandParameter(uint dwParameterType, uint dwUnitType, float fLowerFreq, float fUpperFreq)
 		{
 			VdfParameter param = m_Parameters.AbsBandParameter(m_PointNumber, (int)m_ChannelDirection, (int)m_ParameterOwner, (int)dwParameterType, fLowerFreq, fUpperFreq) as VdfParameter;
 			CheckByUnitType(ref param, dwUnitType);
-			float value = GetParamValue(param, "AbsBandParameter");
-			return value;
+			return GetParamValue(param, "AbsBandParameter");
 		}
 		//	====== RelBandHzParameter ======
 		public float RelBandHzParameter(uint dwParameterType, uint dwUnitType, float fLowerBand, float fUpperBand, int lRotationNumber, float fRotationCoeff)
@@ -65,8 +62,7 @@ namespace Zenledor.VDESrv.FormulasNS
 				param = m_Parameters.RelBandHzPhase(m_PointNumber, (int)m_ChannelDirection, (int)m_ParameterOwner, (int)dwParameterType, fLowerBand, fUpperBand, lRotationNumber, fRotationCoeff) as VdfParameter;
 				CheckByUnitType(ref param, dwUnitType);
 			}
-			float value = GetParamValue(param, "RelBandHzParameter");
-			return value;
+			return GetParamValue(param, "RelBandHzParameter");
 		}
 		//	====== RelBandPercentParameter ======
 		public float RelBandPercentParameter(uint dwParameterType, uint dwUnitType, float fLowerBand, float fUpperBand, int lRotationNumber, float fRotationCoeff)
@@ -78,8 +74,7 @@ namespace Zenledor.VDESrv.FormulasNS
 				param = m_Parameters.RelBandPercentPhase(m_PointNumber, (int)m_ChannelDirection, (int)m_ParameterOwner, (int)dwParameterType, fLowerBand, fUpperBand, lRotationNumber, fRotationCoeff) as VdfParameter;
 				CheckByUnitType(ref param, dwUnitType);
 			}
-			float value = GetParamValue(param, "RelBandPercentParameter");
-			return value;
+			return GetParamValue(param, "RelBandPercentParameter");
 		}
 		//	====== RemainderBandParameter ======
 		public float RemainderBandParameter(uint dwParameterType, uint dwUnitType, float fLowerFreq, float fUpperFreq, object dispBands)
@@ -104,8 +99,7 @@ namespace Zenledor.VDESrv.FormulasNS
 					break;
 				}
 			}
-			float value = GetParamValue(param, "RemainderBandParameter");
-			return value;
+			return GetParamValue(param, "RemainderBandParameter");
 		}
 		
 	

@@ -388,10 +388,7 @@ namespace Zenledor.VDESrv {
 				// when every slot was filled.
 				if(nParamCount == nHandlerCount) {
 					foreach(float d in aValues) {
-						float value;
-
-						value = d;
-						trendDataDO.Values.Add(value);
+						trendDataDO.Values.Add(d);
 					}
 
 					trendDataDO.Indexes = null;

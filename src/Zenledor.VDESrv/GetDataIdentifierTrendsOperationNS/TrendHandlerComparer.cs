@@ -37,8 +37,7 @@ namespace Zenledor.VDESrv.GetDataIdentifierTrendsOperationNS
             {
                 i2 = -1;
             }
-            int result = i1 < i2 ? -1 : i1 > i2 ? 1 : 0;
-            return result;
+            return i1 < i2 ? -1 : i1 > i2 ? 1 : 0;
         }
     }
 }

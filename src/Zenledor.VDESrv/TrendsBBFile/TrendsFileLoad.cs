@@ -640,11 +640,9 @@ namespace Zenledor.VDESrv.TrendsBBFile {
         /// The list holds only the RMS_SIGNAL tag at harmonic 0 for this point and direction.
         /// </summary>
         static List<long> GetDiscreteTagsFullCollectionFor(PointNumberAndDirectionDO pointND_DO) {
-            List<long> retVal = new List<long> {
+            return new List<long> {
                 TagConverter.MakeVibroParameterIntTag((ushort)pointND_DO.PointNumber, ParameterTagIDs.RMS_SIGNAL, (byte)pointND_DO.DirectionID, 0)
             };
-
-            return retVal;
         }
 
         /// <summary>

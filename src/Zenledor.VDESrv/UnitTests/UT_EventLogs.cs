@@ -40,8 +40,7 @@ namespace Zenledor.VDESrv.UnitTests
 
         public SortedDictionary<int, VDEventLogRecord> Read(int iRecodsCount)
         {
-            SortedDictionary<int, VDEventLogRecord> sortedMap = new SortedDictionary<int, VDEventLogRecord>();
-            return sortedMap;
+            return new SortedDictionary<int, VDEventLogRecord>();
         }
 
         public void FlushRecords()

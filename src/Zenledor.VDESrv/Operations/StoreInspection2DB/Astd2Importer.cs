@@ -672,9 +672,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 
                 // The cast throws if the query finds no row or returns a null SIGNAL_TYPE_ID. If
                 // several rows match, only the first one is used.
-                DomainObjects.SignalTypes result = (DomainObjects.SignalTypes)cmd.ExecuteScalar();
-
-                return result;
+                return (DomainObjects.SignalTypes)cmd.ExecuteScalar();
             }
             finally
             {

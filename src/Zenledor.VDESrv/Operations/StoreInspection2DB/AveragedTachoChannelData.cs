@@ -103,8 +103,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                 float sum = 0f;
                 foreach(float item in m_Values)
                 {
-                    float value = item;
-                    sum += value;
+                    sum += item;
                 }
                 
                 return (float)Math.Round(sum / m_Values.Count, 2);

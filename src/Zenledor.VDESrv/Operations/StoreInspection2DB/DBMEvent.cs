@@ -288,8 +288,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
 			byte[] retVal = new byte[src.Length * sizeof(float)];
 			foreach(float f in src)
 			{
-				Single sf1 = f;
-				otherBytes = BitConverter.GetBytes(sf1);
+				otherBytes = BitConverter.GetBytes(f);
 				otherBytes.CopyTo(retVal, pos);
 				pos += sizeof (Single);
 			}

@@ -160,9 +160,8 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
         /// </summary>
         public object Clone()
         {
-            var machine = new InspMachineDO()
-                              {ShortMachineID = ShortMachineID, MustSend = MustSend};
-            return machine;
+            return new InspMachineDO()
+                       {ShortMachineID = ShortMachineID, MustSend = MustSend};
         }
 
         #endregion

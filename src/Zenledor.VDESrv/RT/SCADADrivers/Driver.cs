@@ -27,8 +27,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers {
     {
       XmlDocument xmlDoc = new XmlDocument();
       xmlDoc.LoadXml(initString);
-      UInt32 devIndex = UInt32.Parse(xmlDoc.DocumentElement.Attributes[DEVICE_INDEX].Value);
-      return devIndex;
+      return UInt32.Parse(xmlDoc.DocumentElement.Attributes[DEVICE_INDEX].Value);
     }
 
     public Driver(string dbName, ClientHandler clientHandler, string deviceName)

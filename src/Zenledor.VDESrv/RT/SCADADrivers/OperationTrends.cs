@@ -610,8 +610,7 @@ namespace Zenledor.VDESrv.RT.SCADADrivers
 
         private static int CompareTagTrendDOByTagNumber(TagTrendDO x, TagTrendDO y)
         {
-            int result = x.tagNumber.CompareTo(y.tagNumber);
-            return result;
+            return x.tagNumber.CompareTo(y.tagNumber);
         }
 
         /// <summary>
