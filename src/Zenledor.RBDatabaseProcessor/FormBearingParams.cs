@@ -93,11 +93,11 @@ namespace Zenledor.RBDatabaseProcessor
 			FillManufacturers(null);
 
 			// These lengths bound what can be typed into the name and comment fields.
-			txtName.MaxLength = 128;
+			txtName.MaxLength = DbHelper.StrNameMaxLength;
 			txtName.Text = DbDataConverter.ToString(m_Record["NAME"]);
-			txtNameAdd.MaxLength = 128;
+			txtNameAdd.MaxLength = DbHelper.StrNameMaxLength;
 			txtNameAdd.Text = DbDataConverter.ToString(m_Record["ADDITIONAL_NAME"]);
-			txtComment.MaxLength = 1024;
+			txtComment.MaxLength = DbHelper.StrCommentMaxLength;
 			txtComment.Text = DbDataConverter.ToString(m_Record["COMMENT"]);
 
 			txtBPFI.Text = DbDataConverter.ToString(m_Record["BPFI"]);

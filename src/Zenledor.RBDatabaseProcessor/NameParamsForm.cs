@@ -36,7 +36,7 @@ namespace Zenledor.RBDatabaseProcessor
 			butOK.Text = ResourceLoaderStr.GetString("OK");
 			butCancel.Text = ResourceLoaderStr.GetString("Cancel");
 
-			txtName.MaxLength = 128;
+			txtName.MaxLength = DbHelper.StrNameMaxLength;
 			txtName.Text = name;
 		}
 
