@@ -989,7 +989,7 @@ namespace Zenledor.VDEOldDatabaseImport
 							if (!oldPointRow.IsPOINT_NUMBERNull())
 								oldPointNumbers.Add(oldPointRow.POINT_NUMBER);
 							UnitTypes eUnit = (UnitTypes)oldParamRow.UNIT_TYPE_ID;
-							fTachoPoint = ((int)eUnit == 201 || (int)eUnit == 202);
+							fTachoPoint = (eUnit == UnitTypes.Hertz || eUnit == UnitTypes.RPM);
 							MachineModel.TPOINT_SETTINGSRow mmPointSettingRow = dsMachineModels.TPOINT_SETTINGS.NewTPOINT_SETTINGSRow();
 							mmPointSettingRow.POINT_SETTING_ID = Guid.NewGuid();
 							mmPointSettingRow.NAME = oldPtsRow.POINT_SETTING_NAME;
