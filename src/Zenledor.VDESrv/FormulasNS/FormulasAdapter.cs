@@ -3404,7 +3404,7 @@ namespace Zenledor.VDESrv.FormulasNS
 																	 byte[] valuesAsBool)
 		{
 			// Exactly one of the three arrays must be non-null; any other combination returns -1.
-			TrendTypes trendDataType = (TrendTypes)(-1);
+			TrendTypes trendDataType = TrendTypes.TrendTypeUndefined;
 			if (valuesAsFloat != null && valuesAsInt == null && valuesAsBool == null)
 			{
 				trendDataType = TrendTypes.Float;
@@ -3441,7 +3441,7 @@ namespace Zenledor.VDESrv.FormulasNS
 			TndRequestParamItem reqParamItem = mainRequestItem.Parameters[paramIndex];
 			List<TndBBFileLink> fileLinks = reqParamItem.Links;
 			bool firstCall = true;
-			TrendTypes paramValueType = (TrendTypes)(-1);
+			TrendTypes paramValueType = TrendTypes.TrendTypeUndefined;
 			DateTime requestBeginTime = mainRequestItem.BeginTime;
 			DateTime requestEndTime = mainRequestItem.EndTime;
 			//
