@@ -397,7 +397,7 @@ namespace Zenledor.VDE
                     // The wave and envelope properties here are the node's own objects, not
                     // clones, and the UnitType writes below change the stored node. Band, formula
                     // and calc parameter properties are cloned instead.
-                    wave.Properties = (WaveProperties)waveNode.WProperties;
+                    wave.Properties = waveNode.WProperties;
                     wave.Properties.Spectrum.UnitType = waveNode.WProperties.UnitType;
                     
                     if (waveNode.Bands != null)

@@ -741,7 +741,7 @@ namespace Zenledor.VDE
 			// Header and out-of-range cells report column indexes outside the grid, so no hint is
 			// looked up for them.
 			if (e.ColumnIndex >= 0 && e.ColumnIndex < dgvRollingBearing.ColumnCount)
-				hintString = dgvRollingBearing.Columns[(int)e.ColumnIndex].Tag as string;
+				hintString = dgvRollingBearing.Columns[e.ColumnIndex].Tag as string;
 
 			if (hintString != null)
 				lblRollingBearingsHint.Text = hintString;

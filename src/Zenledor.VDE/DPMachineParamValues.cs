@@ -554,7 +554,7 @@ namespace Zenledor.VDE
 				int rowIndex = 0;
 				foreach (KeyValuePair<Guid, MachineParameterDO> value in paramValues.Parameters)
 				{
-					DataGridViewRow row = (DataGridViewRow)dgvParameters.Rows[rowIndex];
+					DataGridViewRow row = dgvParameters.Rows[rowIndex];
 					// A missing value is stored as "-". CellPainting and CellEndEdit treat that
 					// text as the empty marker.
 					if ((value.Value.Value != null) && (value.Value.Value.HasValue))

@@ -211,7 +211,7 @@ namespace Zenledor.VDE
       Astd_MachineEditorLib.IPointArray   arrPoints  = arrElement.GetPoints();
 
       // get tacho points node
-      PointsNode points = (PointsNode)mmNode.TachoPoints;
+      PointsNode points = mmNode.TachoPoints;
 
       // fill dictionary with modified points
       Dictionary<Guid, Astd_MachineEditorLib.IPoint> mods = new Dictionary<Guid, Astd_MachineEditorLib.IPoint>();
@@ -411,12 +411,12 @@ namespace Zenledor.VDE
       if (m_ReadOnly)
       {
         m_ME.Grid.Config().SetRegime((uint)Astd_MachineEditorLib.ME_REGIME.ME_READ_ONLY,
-                                     (int)0);
+                                     0);
       }
       else
       {
         m_ME.Grid.Config().SetRegime((uint)Astd_MachineEditorLib.ME_REGIME.ME_NORMAL,
-                                     (int)0);
+                                     0);
       }
 
       // present grid

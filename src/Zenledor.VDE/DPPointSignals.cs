@@ -619,7 +619,7 @@ namespace Zenledor.VDE
             Byte[] usrProps;
             m_SVO.SaveUserProp(out usrProps);
             CurrentSvoUserProp = usrProps;
-            CurrentSvoUserUnitType = (int)m_SVO.GetViewUnitType();
+            CurrentSvoUserUnitType = m_SVO.GetViewUnitType();
             CurrentSvoHiddenFeatureFreqs = m_SVO.GetHiddenFeatureFreqs();
             m_SVO.SaveViewProp();
         }

@@ -447,7 +447,7 @@ namespace Zenledor.VDE
                 RTVibroChannelNode chNode = m_OrbitNode.Channels2D[iChannel] as RTVibroChannelNode;
                 //-----
                 int ampIdx = -1;
-                switch ((DirectionTypes)chNode.ProgrammNode.ChProperties.Direction)
+                switch (chNode.ProgrammNode.ChProperties.Direction)
                 {
                     case DirectionTypes.Horizontal:
                     case DirectionTypes.Horizontal_Obsolete:

@@ -430,7 +430,7 @@ namespace Zenledor.VDE
             bool isModeWithOpenedDB = false;
             // Tag holds the mode command name. The switch maps it to the type name created by
             // reflection below.
-            switch ((string)cmd.Tag)
+            switch (cmd.Tag)
             {
                 case "ModeConfiguration" :
                     strNewModeClass = "Zenledor.VDE.ModeWindowConfig";
@@ -487,7 +487,7 @@ namespace Zenledor.VDE
             // database.
             if (IsDBOpened)
             {
-                if (((string) cmd.Tag == "ModeConfiguration") || ((string) cmd.Tag == "ModeManageDB"))
+                if ((cmd.Tag == "ModeConfiguration") || (cmd.Tag == "ModeManageDB"))
                 {
                     m_dbController.CloseCurDatabase();
                     UpdateCurrentDataBaseText();
@@ -539,7 +539,7 @@ namespace Zenledor.VDE
             // icon.
             lblCurrentMode.Image = m_uscModeWindow.Images16x16.Images[0];
             cmd.Checked = true;
-            m_strCurrentMode = (string)cmd.Tag;
+            m_strCurrentMode = cmd.Tag;
 
             // This runs only when the database was open before and the switch or closing left none
             // open.

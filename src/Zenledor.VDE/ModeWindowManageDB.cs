@@ -156,9 +156,9 @@ namespace Zenledor.VDE {
 			img16x16.Images.Add("Folder",			ResourceLoaderGra.GetBitmap("Folder_16x16"));
 			img16x16.Images.Add("Server",			ResourceLoaderGra.GetBitmap("Server"));
 			// Grey icons for unreachable servers and databases are built from the normal images.
-			img16x16.Images.Add("ServerDisabled",	IconTools.DisableIcon( Icon.FromHandle( ( (Bitmap)ResourceLoaderGra.GetBitmap("Server") ).GetHicon() ) ) );
+			img16x16.Images.Add("ServerDisabled",	IconTools.DisableIcon( Icon.FromHandle( ResourceLoaderGra.GetBitmap("Server").GetHicon() ) ) );
 			img16x16.Images.Add("Database",		ResourceLoaderGra.GetBitmap("Database"));
-			img16x16.Images.Add("DatabaseDisabled",	IconTools.DisableIcon( Icon.FromHandle( ( (Bitmap)ResourceLoaderGra.GetBitmap("Database") ).GetHicon() ) ) );
+			img16x16.Images.Add("DatabaseDisabled",	IconTools.DisableIcon( Icon.FromHandle( ResourceLoaderGra.GetBitmap("Database").GetHicon() ) ) );
 			
 			img16x16.Images.Add("UserAdd", ResourceLoaderGra.GetBitmap("UserAdd_16x16"));
 			img16x16.Images.Add("UserEdit", ResourceLoaderGra.GetBitmap("UserEdit_16x16"));
@@ -178,9 +178,9 @@ namespace Zenledor.VDE {
 			img24x24.Images.Add("Delete",			ResourceLoaderGra.GetBitmap("Delete_24x24"));
 			img24x24.Images.Add("Folder",			ResourceLoaderGra.GetBitmap("Folder_24x24"));
 			img24x24.Images.Add("Server",			ResourceLoaderGra.GetBitmap("Server"));
-			img24x24.Images.Add("ServerDisabled",	IconTools.DisableIcon( Icon.FromHandle( ( (Bitmap)ResourceLoaderGra.GetBitmap("Server") ).GetHicon() ) ) );
+			img24x24.Images.Add("ServerDisabled",	IconTools.DisableIcon( Icon.FromHandle( ResourceLoaderGra.GetBitmap("Server").GetHicon() ) ) );
 			img24x24.Images.Add("Database",			ResourceLoaderGra.GetBitmap("Database"));
-			img24x24.Images.Add("DatabaseDisabled",	IconTools.DisableIcon( Icon.FromHandle( ( (Bitmap)ResourceLoaderGra.GetBitmap("Database") ).GetHicon() ) ) );
+			img24x24.Images.Add("DatabaseDisabled",	IconTools.DisableIcon( Icon.FromHandle( ResourceLoaderGra.GetBitmap("Database").GetHicon() ) ) );
 
 			img24x24.Images.Add("UserAdd", ResourceLoaderGra.GetBitmap("UserAdd_24x24"));
 			img24x24.Images.Add("UserEdit", ResourceLoaderGra.GetBitmap("UserEdit_24x24"));

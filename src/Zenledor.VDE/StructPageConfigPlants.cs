@@ -772,8 +772,8 @@ namespace Zenledor.VDE
         /// </summary>
         private bool RenameStructNode(OrganizationNode org, string name)
         {
-            OrganizationsNode orgsNode = (OrganizationsNode)org.ParentDataBase.Organizations;
-            Organization orgProps = (Organization)org.OrganizationProperties;
+            OrganizationsNode orgsNode = org.ParentDataBase.Organizations;
+            Organization orgProps = org.OrganizationProperties;
             if (orgsNode.ContainsOrganizationName(name, orgProps.Identifier))
             {
                 ShowRenamingWarnNameExists("Organization");
@@ -787,8 +787,8 @@ namespace Zenledor.VDE
 
         private bool RenameStructNode(PlantNode plant, string name)
         {
-            PlantsNode parentNode = (PlantsNode)plant.ParentOrganization.Plants;
-            Plant plantProps = (Plant)plant.PlantProperties;
+            PlantsNode parentNode = plant.ParentOrganization.Plants;
+            Plant plantProps = plant.PlantProperties;
             if (parentNode.ContainsPlantName(name, plantProps.Identifier))
             {
                 ShowRenamingWarnNameExists("Plant");
@@ -807,9 +807,9 @@ namespace Zenledor.VDE
         private bool RenameStructNode(DivisionNode div, string name)
         {
             DivisionsAndWorkShopsNode parentNode = (div.ParentDivision == null) ?
-                ((PlantNode)div.ParentPlant).DivisionsAndWorkShops :
+                div.ParentPlant.DivisionsAndWorkShops :
                 div.ParentDivision.DivisionsAndWorkShops;
-            Division divProps = (Division)div.DivisionProperties;
+            Division divProps = div.DivisionProperties;
             if (parentNode.ContainsName(name, divProps.Identifier))
             {
                 ShowRenamingWarnNameExists("DivisionOrWorkshop");
@@ -826,7 +826,7 @@ namespace Zenledor.VDE
             DivisionsAndWorkShopsNode parentNode = (shop.ParentPlant != null) ?
                 shop.ParentPlant.DivisionsAndWorkShops :
                 shop.ParentDivision.DivisionsAndWorkShops;
-            WorkShop wShop = (WorkShop)shop.WorkShopProperties;
+            WorkShop wShop = shop.WorkShopProperties;
             if (parentNode.ContainsName(name, wShop.Identifier))
             {
                 ShowRenamingWarnNameExists("DivisionOrWorkshop");
@@ -840,8 +840,8 @@ namespace Zenledor.VDE
 
         private bool RenameStructNode(MachineNode mach, string name)
         {
-            MachinesNode parentNode = (MachinesNode)mach.ParentWorkShop.Machines;
-            Machine machProps = (Machine)mach.MachineProperties;
+            MachinesNode parentNode = mach.ParentWorkShop.Machines;
+            Machine machProps = mach.MachineProperties;
             if (parentNode.ContainsMachineName(name, machProps.Identifier))
             {
                 ShowRenamingWarnNameExists("Machine");
@@ -930,9 +930,9 @@ namespace Zenledor.VDE
             {
                 DivisionOrWorkShopNode divOrShop = (DivisionOrWorkShopNode)node1.Tag;
                 if (divOrShop.ParentPlant != null)
-                    ((PlantNode)divOrShop.ParentPlant).DivisionsAndWorkShops.MoveNode(ID, delta);
+                    divOrShop.ParentPlant.DivisionsAndWorkShops.MoveNode(ID, delta);
                 else
-                    ((DivisionNode)divOrShop.ParentDivision).DivisionsAndWorkShops.MoveNode(ID, delta);
+                    divOrShop.ParentDivision.DivisionsAndWorkShops.MoveNode(ID, delta);
             }
             else if (node1.Tag is MachineNode)
             {
