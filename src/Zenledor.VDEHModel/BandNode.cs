@@ -138,7 +138,7 @@ namespace Zenledor.VDEHModel {
       }
       else {
         ElementModelDispatcher emd = m_FStruct.CurrentNodeDispatcher as ElementModelDispatcher;
-        m_BandDO = emd.SetBand( ((ChannelNode)m_ParentChannel).Signal.SignalType, m_ParentModelPointODGuid, data );
+        m_BandDO = emd.SetBand( m_ParentChannel.Signal.SignalType, m_ParentModelPointODGuid, data );
       }
       base.Reinitialize( m_BandDO.DOIdentifier, data.ParamRegion );
       m_DOIdentifier = m_BandDO.DOIdentifier;

@@ -189,7 +189,7 @@ namespace Zenledor.VDEHModel
                     // The controller is updated first, so if it throws, neither the local copy nor
                     // the shared name map changes.
                     m_Controller.SetElementModelInfo(value);
-                    m_ElementModelDO.Properties = (ElementModel)value;
+                    m_ElementModelDO.Properties = value;
                     
                     // The map is rekeyed only on a real rename. Removing and adding on an
                     // unchanged name would also work, but it would do needless work on a shared

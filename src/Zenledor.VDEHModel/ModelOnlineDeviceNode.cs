@@ -125,7 +125,7 @@ namespace Zenledor.VDEHModel {
 			}
 
 			for (int cnt = 0; m_ParentMachineModel != null && cnt < onlDeviceModelDO.Tacho.Count; cnt++) {
-				ChannelConfigDO cfgDO = (ChannelConfigDO)onlDeviceModelDO.Tacho[cnt];
+				ChannelConfigDO cfgDO = onlDeviceModelDO.Tacho[cnt];
 				PointNode modelPointNode = m_ParentMachineModel.TachoPoints[cfgDO.PointId];
 				if (modelPointNode != null) {
 					ChannelNode chNode = modelPointNode.ModelPoint.Channels[cfgDO.PointChannelId];
@@ -138,7 +138,7 @@ namespace Zenledor.VDEHModel {
 			}
 
 			for (int cnt = 0; m_ParentMachineModel != null && cnt < onlDeviceModelDO.Sau.Count; cnt++) {
-				SauChannelConfigDO cfgDO = (SauChannelConfigDO)onlDeviceModelDO.Sau[cnt];
+				SauChannelConfigDO cfgDO = onlDeviceModelDO.Sau[cnt];
 				PointNode modelPointNode = m_ParentMachineModel.RegimePoints[cfgDO.PointId];
 				if (modelPointNode != null) {
 					ChannelNode chNode = modelPointNode.ModelPoint.Channels[cfgDO.PointChannelId];

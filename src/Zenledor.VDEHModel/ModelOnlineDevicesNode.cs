@@ -165,7 +165,7 @@ namespace Zenledor.VDEHModel {
 		public ModelOnlineDeviceNode this[Guid identifier] {
 			get {
 				if (this.m_NodesArray.ContainsKey(identifier))
-					return (ModelOnlineDeviceNode)this.m_NodesArray[identifier];
+					return this.m_NodesArray[identifier];
 				else
 					return null;
 			}
@@ -178,7 +178,7 @@ namespace Zenledor.VDEHModel {
 		public ModelOnlineDeviceNode this[int orderNumber] {
 			get {
 				if (this.m_OrderedNodesArray.ContainsKey(orderNumber))
-					return (ModelOnlineDeviceNode)this.m_OrderedNodesArray[orderNumber];
+					return this.m_OrderedNodesArray[orderNumber];
 				else
 					return null;
 			}

@@ -150,7 +150,7 @@ namespace Zenledor.VDEHModel
             set
             {
                 LoadData();
-                this.MPointPropertiesDO.Properties = (ModelPointProperties)value;
+                this.MPointPropertiesDO.Properties = value;
             }
         }
 

@@ -601,7 +601,7 @@ namespace Zenledor.VDEHModel
                                         m_ParametersArray.Add(mfNode.ParamProperties.Identifier, mfNode);
                                 }
 
-                            ((MachineModelDispatcher)dispatcher).PointsChangedEvent();
+                            dispatcher.PointsChangedEvent();
                         }
                     }
                 }

@@ -171,7 +171,7 @@ namespace Zenledor.VDEHModel {
 			get {
 				// Returns null rather than throwing when no device has this identifier.
 				if (m_NodesArray.ContainsKey(identifier))
-					return (OnlineDeviceNode)m_NodesArray[identifier];
+					return m_NodesArray[identifier];
 				else
 					return null;
 			}
@@ -186,7 +186,7 @@ namespace Zenledor.VDEHModel {
 				// Returns null for an unknown order number, including any number outside the range
 				// in use.
 				if (m_OrderedNodesArray.ContainsKey(orderNo))
-					return (OnlineDeviceNode)m_OrderedNodesArray[orderNo];
+					return m_OrderedNodesArray[orderNo];
 				else
 					return null;
 			}

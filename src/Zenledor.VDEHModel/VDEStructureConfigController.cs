@@ -744,7 +744,7 @@ namespace Zenledor.VDEHModel
 				// The facade wrapper object is built here, and the machine model goes in as its
 				// Properties.
 				VDEFacade.MachineModelDO MachineModelInfo = new VDEFacade.MachineModelDO();
-				MachineModelInfo.Properties = (MachineModel)(mchm);
+				MachineModelInfo.Properties = mchm;
 				if(m_StructureConfig != null)
 					m_StructureConfig.UpdateMachineModel(MachineModelInfo);
 			}
