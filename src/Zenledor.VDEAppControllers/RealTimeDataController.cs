@@ -440,7 +440,7 @@ namespace Zenledor.VDEAppControllers
         {
             lock (m_lockerCallServer)
             {
-                return ((IRealTimeWorkMode)m_WorkMode).GetTrendsForChannel(machineID, elementID, pointID, channelIndex);
+                return m_WorkMode.GetTrendsForChannel(machineID, elementID, pointID, channelIndex);
             }
         }
 
@@ -448,7 +448,7 @@ namespace Zenledor.VDEAppControllers
         {
             lock (m_lockerCallServer)
             {
-                return ((IRealTimeWorkMode)m_WorkMode).GetTrendsForFamily(machineID, familyInfo);
+                return m_WorkMode.GetTrendsForFamily(machineID, familyInfo);
             }
         }
 
@@ -456,7 +456,7 @@ namespace Zenledor.VDEAppControllers
         {
             lock (m_lockerCallServer)
             {
-                return ((IRealTimeWorkMode)m_WorkMode).GetFamilies(machineID);
+                return m_WorkMode.GetFamilies(machineID);
             }
         }
 
@@ -464,7 +464,7 @@ namespace Zenledor.VDEAppControllers
         {
             lock (m_lockerCallServer)
             {
-                return ((IRealTimeWorkMode)m_WorkMode).GetAllowSaveTrendsForMachine(machineID);
+                return m_WorkMode.GetAllowSaveTrendsForMachine(machineID);
             }
         }
 
@@ -472,7 +472,7 @@ namespace Zenledor.VDEAppControllers
         {
             lock (m_lockerCallServer)
             {
-                return ((IRealTimeWorkMode)m_WorkMode).GetExistsTrendsForMachine(machineID);
+                return m_WorkMode.GetExistsTrendsForMachine(machineID);
             }
         }
 
@@ -480,7 +480,7 @@ namespace Zenledor.VDEAppControllers
         {
             lock (m_lockerCallServer)
             {
-                return ((IRealTimeWorkMode)m_WorkMode).GetExistsFullTrendsForMachine(machineID);
+                return m_WorkMode.GetExistsFullTrendsForMachine(machineID);
             }
         }
 
