@@ -2997,7 +2997,7 @@ namespace Zenledor.PointEditors
                         props.UnitType.Value = (int)CalcParameterDO.Properties.UnitType;
                         props.IsCalculated.Value = CalcParameterDO.Properties.IsCalculated;
                         // -1 shows "no band" for a calculated parameter.
-                        props.FreqBand.Type.Value = (int)(-1);
+                        props.FreqBand.Type.Value = -1;
 
                         props.Thresholds.FilterDO = GetSignalDefaultProperties();
                         props.Thresholds.SetValuesFrom(CalcParameterDO);

@@ -215,7 +215,7 @@ namespace Zenledor.PointEditors
 		{
 			// The parent and index are re-read at undo time, so Redo puts the node back exactly
 			// where it was.
-			parentNode = (ExtTreeNode)node.Parent;
+			parentNode = node.Parent;
 			nodeIndex = node.Index;
 	
 			TreeNode newSelectedNode = parentNode.TreeView.SelectedNode;
@@ -268,7 +268,7 @@ namespace Zenledor.PointEditors
 		#region Construction
 
 		public UndoRedoDeleteTreeNodeOp(ExtTreeNode node)
-			: base((ExtTreeNode)node.Parent, node)
+			: base(node.Parent, node)
 		{
 		}
 

@@ -341,10 +341,10 @@ namespace Zenledor.VDECompare
 			int vNumAvg = 0;
 			int vWindowType = 0;
 
-			vRecordLength = (int)channelNode.Wave.Properties.Samples;
-			vSpecLines = (int)channelNode.Wave.Properties.Spectrum.Lines;
+			vRecordLength = channelNode.Wave.Properties.Samples;
+			vSpecLines = channelNode.Wave.Properties.Spectrum.Lines;
 			vOverlap = (int)channelNode.Wave.Properties.Spectrum.OverlapValue;
-			vNumAvg = (int)channelNode.Wave.Properties.Spectrum.AverageNumber;
+			vNumAvg = channelNode.Wave.Properties.Spectrum.AverageNumber;
 			vWindowType = (int)channelNode.Wave.Properties.Spectrum.WindowType;
 			// The COM exception is rethrown unchanged; catching it here does not alter behaviour.
 			try

@@ -159,7 +159,7 @@ namespace Zenledor.VDERealtime
                             // and once cast to WaveProperties.
                             ConfigComparer.CompareWaveProperties(
                                 wProg.ParamProperties, wDevice.Properties,
-                                wProg.WProperties, (WaveProperties)wDevice.Properties,
+                                wProg.WProperties, wDevice.Properties,
                                 m_RefTableUnits,
                                 out m_ConfigDiffs);
                         }

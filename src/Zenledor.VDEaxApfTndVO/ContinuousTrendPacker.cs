@@ -44,7 +44,7 @@ namespace Zenledor.VDEaxApfTndVO
 
             // Each point starts at the lowest validity level, so the first sample always takes
             // over all fields below.
-            m_Result.Validities[m_Count] = (SByte)TrendCommon.VALIDITY_NOT_SET;
+            m_Result.Validities[m_Count] = TrendCommon.VALIDITY_NOT_SET;
             Byte prevValidityLevel = GetValidityLevel(m_Result.Validities[m_Count]);
 
             for (Int32 srcIdx = startSourceIdx; srcIdx < endSourceIdx; srcIdx++)

@@ -44,7 +44,7 @@ namespace Zenledor.VDEaxApfTndVO
 
             // Starting at the lowest level makes the first sample of the bucket overwrite every
             // field.
-            m_Result.Validities[m_Count] = (SByte)TrendCommon.VALIDITY_NOT_SET;
+            m_Result.Validities[m_Count] = TrendCommon.VALIDITY_NOT_SET;
             Byte prevValidityLevel = GetValidityLevel(m_Result.Validities[m_Count]);
 
             for (Int32 srcIdx = startSourceIdx; srcIdx < endSourceIdx; srcIdx++)

@@ -305,7 +305,7 @@ namespace Zenledor.VDEaxDTndVO
 		{
 			IDtvParameterDescriptor dtvParameterDescriptor = new DtvParameterDescriptorImpl();
 			dtvParameterDescriptor.Name = parameterProperties.Name;
-			dtvParameterDescriptor.ParameterId = (uint)(int)parameterProperties.OrderNumer;
+			dtvParameterDescriptor.ParameterId = (uint)parameterProperties.OrderNumer;
 			dtvParameterDescriptor.UnitId = (uint)parameterProperties.UnitType;
 			IDtvParameterRegions regionsEntry = dtvParameterDescriptor.Regions;
 			if (regionProperties.HaveHighAlarmLevel)

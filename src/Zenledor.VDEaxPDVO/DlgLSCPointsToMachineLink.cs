@@ -267,7 +267,7 @@ namespace Zenledor.VDEaxPDVO {
 		}
 
 		private static bool IsImportPointAllowed(IVibroPointData source, PointNode destination) {
-			return IsImportPointAllowed(source, (ModelPointDO)destination.ModelPoint.MPointPropertiesDO);
+			return IsImportPointAllowed(source, destination.ModelPoint.MPointPropertiesDO);
 		}
 
 		/// <summary>

@@ -214,7 +214,7 @@ namespace Zenledor.VDEaxPDVO {
             if ((routeData.Properties.IsRegimeInput || routeData.Properties.IsRotationsInput)) {
 
                 Zenledor.VDEConnectivity.HMData ourRouteData = new Zenledor.VDEConnectivity.HMData();
-                Zenledor.VDEConnectivity.IHMDataGroupDO hmDataGroupDO = (Zenledor.VDEConnectivity.IHMDataGroupDO)ourRouteData.DataGroupDO;
+                Zenledor.VDEConnectivity.IHMDataGroupDO hmDataGroupDO = ourRouteData.DataGroupDO;
 
                 if (hmDataGroupDO != null) {
 

@@ -45,7 +45,7 @@ namespace Zenledor.VDEaxSVO
             var machinePoint = pointNode.Properties as MachinePoint;
             var modelPoint = pointNode.ModelPoint.MPointProperties;
             svoPoint.settings.Channels = 1;
-            svoPoint.settings.Description.Ident = (int)machinePoint.OrderNumer;
+            svoPoint.settings.Description.Ident = machinePoint.OrderNumer;
             svoPoint.settings.Description.Name = modelPoint.Name;
             svoPoint.settings.Suffix = modelPoint.Suffix;
             svoPoint.settings.PointNumber = machinePoint.Number;
