@@ -952,18 +952,15 @@ namespace Zenledor.VDE
     {
       if (structNode is CalcParameterNode)
       {
-        CalcParameterNode calcParamNode = (CalcParameterNode)structNode;
-        return calcParamNode;
+        return (CalcParameterNode)structNode;
       }
       if (structNode is BandNode)
       {
-        BandNode bandNode = (BandNode)structNode;
-        return bandNode;
+        return (BandNode)structNode;
       }
       if (structNode is MonitoringFormulaNode)
       {
-        MonitoringFormulaNode monFormNode = (MonitoringFormulaNode)structNode;
-        return monFormNode;
+        return (MonitoringFormulaNode)structNode;
       }
       // Only the first channel of a model point is inspected. Every path inside the loop returns
       // or breaks on that first entry. A point whose first channel is neither a regime nor a tacho
@@ -979,8 +976,7 @@ namespace Zenledor.VDE
             if (!(regimeChannel.Signal is RegimeParameterNode))
               break;
 
-            var paramNode = (regimeChannel.Signal) as RegimeParameterNode;
-            return paramNode;
+            return regimeChannel.Signal as RegimeParameterNode;
           }
           if (channelPair.Value is TachoChannelNode)
           {
@@ -988,8 +984,7 @@ namespace Zenledor.VDE
             if (!(tachoChannel.Signal is TachoParameterNode))
               break;
 
-            var paramNode = (tachoChannel.Signal) as TachoParameterNode;
-            return paramNode;
+            return tachoChannel.Signal as TachoParameterNode;
           }
           break;
         }

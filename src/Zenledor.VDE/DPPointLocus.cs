@@ -163,8 +163,7 @@ namespace Zenledor.VDE
 		{
 			get 
 			{
-				byte[] result = ModeWindow1DB.CurrentDBUserSettings.TrackVOUserProps[((StructNode)m_PointNodeLoaded.ParentMachineElement.Model).Identifier];
-				return result;
+				return ModeWindow1DB.CurrentDBUserSettings.TrackVOUserProps[((StructNode)m_PointNodeLoaded.ParentMachineElement.Model).Identifier];
 			}
 
 			set

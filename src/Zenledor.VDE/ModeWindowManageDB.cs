@@ -845,9 +845,7 @@ namespace Zenledor.VDE {
 				
 				// The total uses three decimals below 1 MB and two otherwise, so 0.5 shows as
 				// "0.500" and 12.345 as "12.35".
-				string dbInfo = string.Format(ResourceLoaderStr.GetString("ManageDB_DBInfo"), dbProperties.Properties.Name, dbProperties.Properties.Comments, dbProperties.DateCreated.ToShortDateString(), timeBeginEnd, dbProperties.Properties.Version, Path.GetDirectoryName(dbProperties.Properties.File), discInfo, structSizeInfo, summaryDataSize.ToString(summaryDataSize < 1.0 ? "N3" : "N2"), dataInfo, dbProperties.Properties.DBServer);
-				
-				return dbInfo;
+				return string.Format(ResourceLoaderStr.GetString("ManageDB_DBInfo"), dbProperties.Properties.Name, dbProperties.Properties.Comments, dbProperties.DateCreated.ToShortDateString(), timeBeginEnd, dbProperties.Properties.Version, Path.GetDirectoryName(dbProperties.Properties.File), discInfo, structSizeInfo, summaryDataSize.ToString(summaryDataSize < 1.0 ? "N3" : "N2"), dataInfo, dbProperties.Properties.DBServer);
 			}
 		} // GetCurrentDbInfo
 		

@@ -49,8 +49,7 @@ namespace Zenledor.VDE
                     // Every row's Tag holds its device Guid, set when the row is built; this cast
                     // relies on that.
                     Guid Key = (Guid)(m_LastSelItem.Tag);
-                    PortableDeviceNode Dev = m_PortDevicesNode[Key];
-                    return Dev;
+                    return m_PortDevicesNode[Key];
                 }
                 else
                 {

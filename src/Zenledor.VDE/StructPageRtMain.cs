@@ -1438,8 +1438,7 @@ namespace Zenledor.VDE
 
     static ModeWindowRealtime.DataSourceSelectorItem GetPointDataSource<T>(RTPointNode pointNode) where T : ModeWindowRealtime.PointSelectorItem
     {
-      T item = (T)ModeWindowRealtime.PointSelectorItemFabric.CreateInstance(typeof(T), pointNode);
-      return item;
+      return (T)ModeWindowRealtime.PointSelectorItemFabric.CreateInstance(typeof(T), pointNode);
     }
 
     /// <summary>
