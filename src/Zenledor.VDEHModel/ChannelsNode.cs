@@ -431,9 +431,7 @@ namespace Zenledor.VDEHModel
             }
 
             // The new node is not stored in this collection's dictionaries.
-            ChannelNode cnode = ChannelNode.NodeFactory(m_FStruct, cargs);
-
-            return cnode;
+            return ChannelNode.NodeFactory(m_FStruct, cargs);
         }
 
         public override void DeleteChannel(Guid ChannelID)

@@ -30,9 +30,7 @@ namespace Zenledor.VDEHModel {
 
       // The new node is not added to m_NodesArray or the parameter map here; it appears there
       // after the next Reinitialize.
-      BandNode newnode = BandNode.NodeFactory( m_FStruct, args );
-
-      return newnode;
+      return BandNode.NodeFactory( m_FStruct, args );
     }
 
     public override void DeleteBand(Guid bandid) {

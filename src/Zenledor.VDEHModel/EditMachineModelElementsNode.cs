@@ -33,9 +33,7 @@ namespace Zenledor.VDEHModel
                 i++;
                 name = m_ElementModels[modelElmentId].ElementModelPropertes.Name + " " + i.ToString();
             }
-            Guid newGuid = MakeMachineModelElement(modelElmentId, name);            
-
-            return newGuid;
+            return MakeMachineModelElement(modelElmentId, name);
         }
 
         /// <summary>
@@ -45,8 +43,7 @@ namespace Zenledor.VDEHModel
         public override Guid AddMachineModelElementWithName(Guid modelElmentId, string Name)
         {
              //терь осталось дать то имя которое нужно только
-            Guid newGuid = MakeMachineModelElement(modelElmentId, Name);
-            return newGuid;
+            return MakeMachineModelElement(modelElmentId, Name);
         }
 
 

@@ -44,8 +44,7 @@ namespace Zenledor.VDEHModel
 			args.ParentMachineModelNode = m_ParentMachineModelNode;
 			// The node is not added to the maps here; it joins them only after Commit reloads
 			// points from the server.
-			PointNode newNode = PointNode.NodeFactory(m_FStruct, args);
-			return newNode;
+			return PointNode.NodeFactory(m_FStruct, args);
 		}
 
 		// method to delete point

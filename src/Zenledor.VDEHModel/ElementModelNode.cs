@@ -125,8 +125,7 @@ namespace Zenledor.VDEHModel
                 RotationsNode.NodeFactoryArgs args = new RotationsNode.NodeFactoryArgs();
                 args.ParenGuid = m_ElementModelDO.Properties.Identifier;
                 args.RotDOs = rotDOs;
-                RotationsNode rotationsNode = RotationsNode.NodeFactory(m_FStruct, args);
-                return rotationsNode;
+                return RotationsNode.NodeFactory(m_FStruct, args);
             }
         }
 

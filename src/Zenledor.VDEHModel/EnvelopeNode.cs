@@ -24,8 +24,7 @@ namespace Zenledor.VDEHModel
         internal static EnvelopeNode NodeFactory(FactoryStruct fstruct, 
                                            NodeFactoryArgs args)
         {
-            var envNode = new EnvelopeNode(fstruct, args);
-            return envNode;
+            return new EnvelopeNode(fstruct, args);
         }
 
         /// <summary>

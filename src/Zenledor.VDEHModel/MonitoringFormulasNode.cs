@@ -61,8 +61,7 @@ namespace Zenledor.VDEHModel
 
 		internal static MonitoringFormulasNode NodeFactory(FactoryStruct fstruct, MonitoringFormulasNode.NodeFactoryArgs args)
 		{
-			MonitoringFormulasNode objNode = MakeObject(fstruct, args);
-            return objNode;
+			return MakeObject(fstruct, args);
             
 		}
 
@@ -450,9 +449,7 @@ namespace Zenledor.VDEHModel
             args.ParentGuid = m_ParentGuid;
             args.ParentMachineModel = m_ParentMachineModel ;
 
-            MonitoringFormulaNode node = MonitoringFormulaNode.NodeFactory(m_FStruct, args); 
-
-            return node;
+            return MonitoringFormulaNode.NodeFactory(m_FStruct, args);
         }
 
         internal EditMonitoringFormulasNode(FactoryStruct fstruct, NodeFactoryArgs args) : base(fstruct, args)

@@ -22,8 +22,7 @@ namespace Zenledor.VDEHModel
 
         internal static TachoParameterNode NodeFactory(FactoryStruct fstruct, NodeFactoryArgs args)
         {
-            TachoParameterNode node = new TachoParameterNode(fstruct, args);
-            return node;
+            return new TachoParameterNode(fstruct, args);
         }
 
         public class NodeFactoryArgs

@@ -611,8 +611,7 @@ namespace Zenledor.VDEHModel
 		private AsyncOperationController BeginSetElementModelPoints(Guid ElementModelId, ModelPointsDO pointsdo, bool allCreateNew)
 		{
 			m_StructureConfig.BeginSetElementModelPoints(ElementModelId, pointsdo, allCreateNew);
-			AsyncOperationController aoc = new AsyncOperationController(m_ConnController);
-			return aoc;
+			return new AsyncOperationController(m_ConnController);
 		}
 		/// <summary>
 		/// This function requests change of the element points configuration.
@@ -970,8 +969,7 @@ namespace Zenledor.VDEHModel
 		private AsyncOperationController BeginSetMachineModelPoints(Guid MachineModelId, PointsDO pointsdo, bool allCreateNew)
 		{
 			m_StructureConfig.BeginSetMachineModelPoints(MachineModelId, pointsdo, allCreateNew);
-			AsyncOperationController aoc = new AsyncOperationController(m_ConnController);
-			return aoc;
+			return new AsyncOperationController(m_ConnController);
 		}
 
 
@@ -1007,8 +1005,7 @@ namespace Zenledor.VDEHModel
 		private AsyncOperationController BeginSetMachineModelMonitoringFormulas(Guid MachineModelId, MonitoringFormulaDO[] formulasdo, bool allCreateNew)
 		{
 			m_StructureConfig.BeginSetMachineModelMonitoringFormulas(MachineModelId, formulasdo, allCreateNew);
-			AsyncOperationController aoc = new AsyncOperationController(m_ConnController);
-			return aoc;
+			return new AsyncOperationController(m_ConnController);
 		}
 
 		/// <summary>

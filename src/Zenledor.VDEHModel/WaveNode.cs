@@ -27,8 +27,7 @@ namespace Zenledor.VDEHModel
 
         internal static WaveNode NodeFactory(FactoryStruct fstruct, NodeFactoryArgs args)
         {
-            var wNode = new WaveNode(fstruct, args);
-            return wNode;
+            return new WaveNode(fstruct, args);
         }
 
         /// <summary>
