@@ -87,8 +87,7 @@ namespace Zenledor.VDEAppControllers
 		/// <returns>Контроллер асинхронной операции</returns>
 		static AOCGetDiagRep BeginGetDiagRep(VDEConnectionController ccontroller, DiagRepFilterDO filter)
 		{
-			var aocDiag = new AOCGetDiagRep(ccontroller, filter);
-			return aocDiag;
+			return new AOCGetDiagRep(ccontroller, filter);
 		}
 
 		private void GetDiagThread()

@@ -174,8 +174,7 @@ namespace Zenledor.VDEAppControllers
 		/// <summary> Начинает процесс загрузки. </summary>
 		private AOCImportFiles BeginImportFiles()
 		{
-			var aocFiles = new AOCImportFiles(m_ConnectController, m_dataFileNames, m_importInspections, m_importFastTrends, m_importDiagReports);
-			return aocFiles;
+			return new AOCImportFiles(m_ConnectController, m_dataFileNames, m_importInspections, m_importFastTrends, m_importDiagReports);
 		}
 		/// <summary> Обрабатывает запрос об отображении окна с отчетом о ходе выполнения операции. </summary>
 		/// <param name="sender">Объект источник</param>

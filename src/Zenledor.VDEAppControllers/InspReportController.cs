@@ -165,8 +165,7 @@ namespace Zenledor.VDEAppControllers
         /// <returns>Контроллер асинхронной операции</returns>
         static AOCInspRep BeginGetInspRep(VDEConnectionController ccontroller, InspRep_FilterDO filter)
         {
-            var aocMain = new AOCInspRep(ccontroller, filter);
-            return aocMain;
+            return new AOCInspRep(ccontroller, filter);
         }
 
         /// <summary>
