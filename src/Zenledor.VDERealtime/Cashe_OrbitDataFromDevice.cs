@@ -99,8 +99,7 @@ namespace Zenledor.VDERealtime
         {
             get
             {
-                Dictionary<DateTime, Boolean> copy = new Dictionary<DateTime, bool>(m_DataChecks);
-                return copy;
+                return new Dictionary<DateTime, bool>(m_DataChecks);
             }
         }
 

@@ -780,8 +780,7 @@ namespace Zenledor.VDERealtime
             Int32 index2;
             shaftCLED_DO.getVibroChannel2Index(out index2);
 
-            bool result = index1 == this.Channels[0].ChannelNdx && index2 == this.Channels[1].ChannelNdx;
-            return result;
+            return index1 == this.Channels[0].ChannelNdx && index2 == this.Channels[1].ChannelNdx;
         }
 
         public ShaftCentralLineDO GetShaftCLDOfromCache()

@@ -568,9 +568,7 @@ namespace Zenledor.VDEReports {
         /// adding a key per request.
         /// </summary>
         public virtual string GetCustomizedCacheKey(RequestContext request) {
-            String key = null;
-            
-            return key;
+            return null;
         }
     }
 }

@@ -346,9 +346,7 @@ namespace Zenledor.VDERouteMap
 		/// </summary>
 		public virtual string GetCustomizedCacheKey(RequestContext request)
 		{
-			string key = null;
-			
-			return key;
+			return null;
 		}
 		
 		#endregion

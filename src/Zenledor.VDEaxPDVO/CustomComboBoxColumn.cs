@@ -176,8 +176,7 @@ namespace Zenledor.VDEaxPDVO
 		//
 		protected override object GetColumnValueAtRow(CurrencyManager source, int rowNum)
 		{
-			object type = base.GetColumnValueAtRow(source, rowNum);
-			return type;
+			return base.GetColumnValueAtRow(source, rowNum);
 		}
 		
 		//
