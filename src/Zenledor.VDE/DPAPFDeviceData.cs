@@ -888,7 +888,7 @@ namespace Zenledor.VDE
 			if(TryLoadStartStopWaysDates())
 			{
 				RefreshComments();
-				pointChannelTabs.SetSignalType((SignalTypes)(-1));
+				pointChannelTabs.SetSignalType(SignalTypes.NotSignal);
 				pointChannelTabs.RenewTabPages(m_PointLoaded.CommonPoint);
 			}
 			

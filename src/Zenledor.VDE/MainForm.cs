@@ -887,11 +887,11 @@ namespace Zenledor.VDE
                 CurConnectController.GetEventLogState(out messageType, ModeWindow1DB.CurrentDBUserSettings.LastViewEventLog.Data))
             {
                 // Only message types 1, 2 and 4 have icons. Any other value clears the indicator.
-                switch ((int)messageType)
+                switch (messageType)
                 {
-                    case 1: newImageName = "Journal_state_info"; break;
-                    case 2: newImageName = "Journal_state_warn"; break;
-                    case 4: newImageName = "Journal_state_error"; break;
+                    case Zenledor.VDEFacade.MessageType.INFORMATION: newImageName = "Journal_state_info"; break;
+                    case Zenledor.VDEFacade.MessageType.WARNING: newImageName = "Journal_state_warn"; break;
+                    case Zenledor.VDEFacade.MessageType.ERROR: newImageName = "Journal_state_error"; break;
                 }
             }
             if (newImageName != "")

@@ -115,7 +115,7 @@ namespace Zenledor.VDE
                 // Starts as an out-of-range enum value, so if no machine is selected the
                 // capability lookup below is never reached and the compatibility check receives
                 // this placeholder type.
-                var deviceType = (DataSourceTypes)(-1);
+                var deviceType = DataSourceTypes.Unknown;
 
                 if (m_MainStructPage.CurrentMachine != null) {
                     if (m_MainStructPage.CurrentMachine.MachineNode.OnlineDevices.Count < 1) {

@@ -354,7 +354,7 @@ namespace Zenledor.VDE
             {
                 //для сигнала типом (-1) выводятся каналы любых типов
                 if (ch.Value.Signal.SignalType != m_SignalType &&
-                    m_SignalType != (SignalTypes)(-1) && m_SignalType != null)
+                    m_SignalType != SignalTypes.NotSignal && m_SignalType != null)
                 {
                     continue;
                 }
@@ -364,7 +364,7 @@ namespace Zenledor.VDE
                 {
                     // Two channels with one direction are an error for a concrete signal type. For
                     // -1 the later channel overwrites the earlier in the dictionary.
-                    if (m_SignalType != (SignalTypes)(-1) && m_SignalType != null)
+                    if (m_SignalType != SignalTypes.NotSignal && m_SignalType != null)
                     {
                         throw new ApplicationException("Уже добавлен канал с таким направлением");
                     }

@@ -891,7 +891,7 @@ namespace Zenledor.VDE
         private static void OnPRShowFormula(object sender, Zenledor.PointReports.PRShowFormulaEventArgs e) {
             MainForm.UseWaitCursorForLongOperation();
             MonitoringFormulaEditor mfEditor = new MonitoringFormulaEditor(
-                                                                    Guid.Empty, (SignalTypes)(-1), true);
+                                                                    Guid.Empty, SignalTypes.NotSignal, true);
             // A null or empty event text is passed to the editor as an empty string, never as
             // null.
             mfEditor.FormulaText = String.IsNullOrEmpty(e.Text) ? "" : e.Text;

@@ -77,7 +77,7 @@ namespace Zenledor.VDE
 		private DataSourceTypes GetSelectedMachineModelFirstDeviceType()
 		{
 			TreeNode machineModelNode = dbTreeControl.SelectedNode;
-			if (machineModelNode == null) return (DataSourceTypes)(-1);
+			if (machineModelNode == null) return DataSourceTypes.Unknown;
 
 			TreeNode devicesNode = null;
 			// A selected untagged node is the devices group itself; otherwise the group, if any,
@@ -85,7 +85,7 @@ namespace Zenledor.VDE
 			// "no device yet, any type allowed".
 			if (machineModelNode.Tag == null) devicesNode = machineModelNode;
 			else if (machineModelNode.Nodes.Count > 0 && machineModelNode.LastNode.Tag == null) devicesNode = machineModelNode.LastNode;
-			if (devicesNode == null) return (DataSourceTypes)(-1);
+			if (devicesNode == null) return DataSourceTypes.Unknown;
 
 			// A devices group is only created by AddDeviceNodeToTree together with its first
 			// device, and DeleteDevice removes the group along with its last device, so an
@@ -271,7 +271,7 @@ namespace Zenledor.VDE
 			// Type -1 stands for "unknown": only the general cap of 48 applies. Otherwise the cap
 			// is the smaller of the device type's own per-machine limit and 48. For example, a
 			// type limit of 16 gives a cap of 16, and a type limit of 100 gives 48.
-			if (DeviceType.Equals((DataSourceTypes)(-1))) return (devicesNode.Nodes.Count.Equals(48u));
+			if (DeviceType.Equals(DataSourceTypes.Unknown)) return (devicesNode.Nodes.Count.Equals(48u));
 			uint maxDeviceCountForMachine = DevicesCapabilitiesAll.Get(DeviceType).MaxDevicesPerMachine;
 			return (devicesNode.Nodes.Count >= Math.Min(maxDeviceCountForMachine, 48u));
 		}
@@ -439,7 +439,7 @@ namespace Zenledor.VDE
 			// A model holds devices of one type only. This command is enabled only when the model
 			// has no devices yet or its first device is already of this type.
 			cmd.Enabled = dbTreeControl.Focused && !CurrentMachineDeviceCountIsMax(DataSourceTypes.CTD2060) &&
-				(firstDeviceType == (DataSourceTypes)(-1) || firstDeviceType == DataSourceTypes.CTD2060);
+				(firstDeviceType == DataSourceTypes.Unknown || firstDeviceType == DataSourceTypes.CTD2060);
 		}
 
 		private void EditCreateDevice2160_Execute(Command cmd)
@@ -452,7 +452,7 @@ namespace Zenledor.VDE
 			cmd.Visible = SelectedIsMachineModel() || SelectedIsDevicesNode();
 			DataSourceTypes firstDeviceType = GetSelectedMachineModelFirstDeviceType();
 			cmd.Enabled = dbTreeControl.Focused && !CurrentMachineDeviceCountIsMax(DataSourceTypes.CTD2160) &&
-				(firstDeviceType == (DataSourceTypes)(-1) || firstDeviceType == DataSourceTypes.CTD2160);
+				(firstDeviceType == DataSourceTypes.Unknown || firstDeviceType == DataSourceTypes.CTD2160);
 		}
 
 		private void EditCreateDevice3168_Execute(Command cmd)
@@ -465,7 +465,7 @@ namespace Zenledor.VDE
 			cmd.Visible = SelectedIsMachineModel() || SelectedIsDevicesNode();
 			DataSourceTypes firstDeviceType = GetSelectedMachineModelFirstDeviceType();
 			cmd.Enabled = dbTreeControl.Focused && !CurrentMachineDeviceCountIsMax(DataSourceTypes.CTD3168) &&
-				(firstDeviceType == (DataSourceTypes)(-1) || firstDeviceType == DataSourceTypes.CTD3168);
+				(firstDeviceType == DataSourceTypes.Unknown || firstDeviceType == DataSourceTypes.CTD3168);
 		}
 
 		private void EditCreateDeviceMV03M_Execute(Command cmd)
@@ -478,7 +478,7 @@ namespace Zenledor.VDE
 			cmd.Visible = (SelectedIsMachineModel() || SelectedIsDevicesNode());
 			DataSourceTypes firstDeviceType = GetSelectedMachineModelFirstDeviceType();
 			cmd.Enabled = dbTreeControl.Focused && !CurrentMachineDeviceCountIsMax(DataSourceTypes.MV03M) &&
-			                  (firstDeviceType == (DataSourceTypes)(-1) || firstDeviceType == DataSourceTypes.MV03M);
+			                  (firstDeviceType == DataSourceTypes.Unknown || firstDeviceType == DataSourceTypes.MV03M);
 		}
 
 		private void EditCreateDeviceStat_Execute(Command cmd)
@@ -492,7 +492,7 @@ namespace Zenledor.VDE
 			DataSourceTypes firstDeviceType = GetSelectedMachineModelFirstDeviceType();
 			// A StatDev device can only be added to a model that has no devices, which in practice
 			// allows one per model.
-			cmd.Enabled = dbTreeControl.Focused && firstDeviceType == (DataSourceTypes)(-1);
+			cmd.Enabled = dbTreeControl.Focused && firstDeviceType == DataSourceTypes.Unknown;
 		}
 
 		private void EditDuplicate_Execute(Command cmd)
