@@ -16,7 +16,7 @@ namespace Zenledor.PointEditors
         /// <summary>
         /// Starts at -1 so an unset signal type can be told apart from the enum's defined values.
         /// </summary>
-        private SignalTypes m_SignalType = (SignalTypes)(-1);
+        private SignalTypes m_SignalType = SignalTypes.NotSignal;
         private string m_Text;
 
         public PEEditFormulaEventArgs()

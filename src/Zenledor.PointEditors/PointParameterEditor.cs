@@ -1781,8 +1781,8 @@ namespace Zenledor.PointEditors
             /// -1 marks "not set". For BandType it means the parameter is not a band, which
             /// GetDefaultProperties(ValueTypes, BandTypes) also treats as "no band".
             /// </summary>
-            public ValueTypes ValueType = (ValueTypes)(-1);
-            public BandTypes BandType = (BandTypes)(-1);
+            public ValueTypes ValueType = ValueTypes.Undefined;
+            public BandTypes BandType = BandTypes.Undefined;
             public object DataObject;
         }
 
@@ -2834,7 +2834,7 @@ namespace Zenledor.PointEditors
                         case ValueTypes.WaveRms:
                             // A band type of -1 asks for the plain signal default. Any other value
                             // asks for the in-band default of that band type.
-                            if(bandType == (BandTypes)(-1))
+                            if(bandType == BandTypes.Undefined)
                                 return GetSignalDefaultProperties(defaultDO, parameterValueType);
                             else
                                 return DataHelper.GetByTypeBandDO(GetInBandDefaultProperties(defaultDO, parameterValueType), bandType);
@@ -3032,7 +3032,7 @@ namespace Zenledor.PointEditors
                 PPESignalCalcParameterProperties props = propertyGrid.SelectedObject as PPESignalCalcParameterProperties;
                 if(props != null)
                 {
-                    BandTypes oldBandType = (BandTypes)(-1);
+                    BandTypes oldBandType = BandTypes.Undefined;
                     if(BandDO != null && BandDO.Properties != null)
                     {
                         oldBandType = BandDO.Properties.BandType;
