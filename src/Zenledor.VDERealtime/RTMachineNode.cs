@@ -1375,7 +1375,7 @@ namespace Zenledor.VDERealtime
         {
             m_SeanceConfigDurationTime = TimeSpan.Zero;
 
-            DataSourceTypes deviceType = (DataSourceTypes)(-1);
+            DataSourceTypes deviceType = DataSourceTypes.Unknown;
             OnlineDeviceNode node = null;
             foreach (var dev in m_OnlineDevices.Values)
             {
@@ -1387,7 +1387,7 @@ namespace Zenledor.VDERealtime
                 }
             }
 
-            if (deviceType.Equals((DataSourceTypes)(-1)))
+            if (deviceType.Equals(DataSourceTypes.Unknown))
                 return;
 
             DeviceCapabilities capabilities = DevicesCapabilitiesAll.Get(deviceType);
@@ -1410,7 +1410,7 @@ namespace Zenledor.VDERealtime
 
         public bool IsSeanceMatched()
         {
-            DataSourceTypes deviceType = (DataSourceTypes)(-1);
+            DataSourceTypes deviceType = DataSourceTypes.Unknown;
             OnlineDeviceNode node = null;
             RTOnlineDeviceNode rtNode = null;
             foreach (var dev in m_OnlineDevices.Values)
@@ -1424,7 +1424,7 @@ namespace Zenledor.VDERealtime
                 }
             }
 
-            if (deviceType.Equals((DataSourceTypes)(-1)))
+            if (deviceType.Equals(DataSourceTypes.Unknown))
                 return false;
 
             DeviceCapabilities capabilities = DevicesCapabilitiesAll.Get(deviceType);

@@ -624,7 +624,7 @@ namespace Zenledor.VDERealtime
             // The sentinel -1 lies outside the enum, so the next RegimeState assignment after
             // reconnecting always counts as a change and raises RegimeStateChanged, even when the
             // device reports the same regime it had before the disconnect.
-            m_RegimeState = (RTOnlineDeviceRegimeStates)(-1);
+            m_RegimeState = RTOnlineDeviceRegimeStates.Undefined;
             m_OrbitsFromDeviceStorage.Clear();
      }
 
@@ -1026,7 +1026,7 @@ namespace Zenledor.VDERealtime
         private static ParamsED_DO s_DefaultParamsED;
 
         // Состояние блока
-        private RTOnlineDeviceRegimeStates m_RegimeState = (RTOnlineDeviceRegimeStates)(-1);
+        private RTOnlineDeviceRegimeStates m_RegimeState = RTOnlineDeviceRegimeStates.Undefined;
 
         // Значение, характеризующее актуальность модели прибора и его конфигурации в БД на сервере
         private bool m_ConfigCompleate;
