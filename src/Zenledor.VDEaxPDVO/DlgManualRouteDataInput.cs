@@ -77,10 +77,10 @@ namespace Zenledor.VDEaxPDVO
                         var unit = m_RefTable.UnitsTables.GetUnit (unitType);
 
                         // A unit type of -1 or an unknown unit shows an empty unit cell.
-                        var unitAbbreviation = unitType == (UnitTypes) (-1) || unit == null ? String.Empty : unit.UnitNameAbbrev;
+                        var unitAbbreviation = unitType == UnitTypes.Undefined || unit == null ? String.Empty : unit.UnitNameAbbrev;
                         // Values of unit type 202 are shown multiplied by 60, e.g. 25 becomes
                         // 1500. OK divides the shown value back by 60 before storing it.
-                        if ((int)unitType == 202)
+                        if (unitType == UnitTypes.RPM)
                         {
                             value = value * 60;    
                         }
@@ -284,7 +284,7 @@ namespace Zenledor.VDEaxPDVO
                     // Convert.ToSingle takes a float from a restored row, a double from a rounded
                     // row, or a string in the current culture.
                     dataDO.Value = Convert.ToSingle(this.dgwMachineParamsData.Rows[iCounter].Cells[2].Value);
-                    if ((int)(UnitTypes)dataDO.MeasuredUnits == 202)
+                    if ((UnitTypes)dataDO.MeasuredUnits == UnitTypes.RPM)
                         dataDO.Value = dataDO.Value / 60;
                     dataDO.IsHaveData = true;
                 }
