@@ -256,7 +256,7 @@ namespace Zenledor.VDE
                 m_DefaultDBCalcNotation = (CalcNotations) appSettings.AppDefaultDBSystemOfUnits;
             }
 
-            if (CommonLocaleInfo.GetVdeRunningLanguage() == 1049)
+            if (CommonLocaleInfo.GetVdeRunningLanguage() == CommonLocaleInfo.RussianCultureID)
             {
                 m_DefaultDBCalcNotation = CalcNotations.Metric;
             }

@@ -643,7 +643,7 @@ namespace Zenledor.VDE
         {
             // The units dialog is shown only for LCID 1033 (English, United States). For 1049,
             // ApplyApplicationSettings forces metric.
-            cmd.Visible = CommonLocaleInfo.GetVdeRunningLanguage() == 1033;
+            cmd.Visible = CommonLocaleInfo.GetVdeRunningLanguage() == CommonLocaleInfo.EnglishCultureID;
             cmd.Enabled = m_strCurrentMode == "ModeConfiguration";
         }
 
@@ -762,13 +762,13 @@ namespace Zenledor.VDE
             // executable.
             switch (CommonLocaleInfo.GetVdeInstalledCulture().LCID)
             {
-                case 1033:
+                case CommonLocaleInfo.EnglishCultureID:
                     manualFileName = "VDExpert.UserGuide.en.pdf";
                     break;
-                case 1049:
+                case CommonLocaleInfo.RussianCultureID:
                     manualFileName = "VDExpert.UserGuide.ru.pdf";
                     break;
-                case 2052:
+                case CommonLocaleInfo.ChineseCultureID:
                     manualFileName = "VDExpert.UserGuide.zh-cn.pdf";
                     break;
             }
