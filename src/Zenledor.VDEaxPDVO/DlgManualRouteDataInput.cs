@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
 using Zenledor.DomainObjects;
+using Zenledor.VDECommon;
 
 namespace Zenledor.VDEaxPDVO
 {
@@ -82,7 +83,7 @@ namespace Zenledor.VDEaxPDVO
                         // 1500. OK divides the shown value back by 60 before storing it.
                         if (unitType == UnitTypes.RPM)
                         {
-                            value = value * 60;    
+                            value = value * CommonConstants.RPMToHzRatio;    
                         }
                         
 
@@ -285,7 +286,7 @@ namespace Zenledor.VDEaxPDVO
                     // row, or a string in the current culture.
                     dataDO.Value = Convert.ToSingle(this.dgwMachineParamsData.Rows[iCounter].Cells[2].Value);
                     if ((UnitTypes)dataDO.MeasuredUnits == UnitTypes.RPM)
-                        dataDO.Value = dataDO.Value / 60;
+                        dataDO.Value = dataDO.Value / CommonConstants.RPMToHzRatio;
                     dataDO.IsHaveData = true;
                 }
             }
