@@ -219,7 +219,7 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 
 		#endregion
 
-		#region SCR 5290
+		#region Seance reads
 
 		private bool ReadSeanceInfo(DriverItem di, string seanceID, string type,
 			 out ISeanceFileInfo[] DataObj)
@@ -379,7 +379,6 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 							conv = (IAstdDevConverter)convTypeTmp;
 							break;
 						}
-				// SCR 4014 06.02.09
 					case DataSourceTypes.CAMInspectTypes:
 						{
 							convType = Type.GetTypeFromCLSID(new Guid("{7F843435-3FA7-40D9-9EAD-7317033ED743}"));
@@ -388,7 +387,6 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 							break;
 						}
 				}
-			//SCR 3407 15.05.10
 				((IInspectionConverterInit)conv).Initialize(ddObj, cfg, DateTime.Now);
 			}
 			catch (System.Runtime.InteropServices.COMException err)
@@ -791,7 +789,7 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 			ClientHandler currentClientHandler,
 			DeviceFileMetaDataDO deviceFileMetaData,
 			List<UInt16> vibroChannels,
-			out OrbitDO dataObject, out bool fCancelled // SCR 2175
+			out OrbitDO dataObject, out bool fCancelled
 			)
 		{
 			dataObject = null;
@@ -806,7 +804,7 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 					deviceFileMetaData,
 					validCannels,
 					Convert.ToUInt16(vibroChannels.Count),
-					out dataObject, out fCancelled); // SCR 2175
+					out dataObject, out fCancelled);
 			}
 			finally
 			{
@@ -818,11 +816,10 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 			DeviceFileMetaDataDO deviceFileMetaData,
 			String channels,
 			UInt16 channelCnt,
-			out  OrbitDO dataObject, out bool fCancelled // SCR 2175
+			out  OrbitDO dataObject, out bool fCancelled
 			)
 		{
 			dataObject = null;
-		 // SCR 2175
 			fCancelled = false;
 
 			// The last argument is true here and false in the session list, read and delete calls.
@@ -993,7 +990,7 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 		}
 
 
-		#region SCR #2937
+		#region Seance start and stop
 
 		private void StartSeanceOnDevice(ASTD3_AGREGATE_ID_FOR_SEANSE sd, out VDSrvException dataObject, out bool fCancelled)
 			{
