@@ -342,7 +342,7 @@ namespace Zenledor.VDE
 
         private void ViewToolbarTextOnRight_CmdExecuteHandler(Command cmd)
         {
-            ToolBarSettings.UpdateCurrentTextShowing(ToolBarTools.RedeckorTextShowing.OnRight);
+            ToolBarSettings.UpdateCurrentTextShowing(ToolBarTools.TextShowing.OnRight);
         }
 
         private void ViewToolbarTextOnRight_CmdUpdateHandler(Command cmd)
@@ -356,7 +356,7 @@ namespace Zenledor.VDE
 
         private void ViewToolbarTextUnder_CmdExecuteHandler(Command cmd)
         {
-            ToolBarSettings.UpdateCurrentTextShowing(ToolBarTools.RedeckorTextShowing.UnderIcon);
+            ToolBarSettings.UpdateCurrentTextShowing(ToolBarTools.TextShowing.UnderIcon);
         }
 
         private void ViewToolbarTextUnder_CmdUpdateHandler(Command cmd)
@@ -368,7 +368,7 @@ namespace Zenledor.VDE
 
         private void ViewToolbarTextHide_CmdExecuteHandler(Command cmd)
         {
-            ToolBarSettings.UpdateCurrentTextShowing(ToolBarTools.RedeckorTextShowing.Hide);
+            ToolBarSettings.UpdateCurrentTextShowing(ToolBarTools.TextShowing.Hide);
         }
 
         private void ViewToolbarTextHide_CmdUpdateHandler(Command cmd)

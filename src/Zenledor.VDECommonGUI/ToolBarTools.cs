@@ -9,7 +9,7 @@ namespace Zenledor.VDECommonGUI
         /// <summary>
         /// The text modes of ToolBarSettings.ShowText.
         /// </summary>
-        public static class RedeckorTextShowing
+        public static class TextShowing
         {
             public const int Hide = ToolBarSettings.SHOW_ICON;
             public const int UnderIcon = ToolBarSettings.SHOW_TEXT_ICON;

@@ -93,7 +93,7 @@ namespace Zenledor.Tests
 			ToolBarSettings.CurrentChanged += handler;
 			try
 			{
-				ToolBarSettings.UpdateCurrent(false, ToolBarTools.RedeckorTextShowing.OnRight);
+				ToolBarSettings.UpdateCurrent(false, ToolBarTools.TextShowing.OnRight);
 				Assert.Same(ToolBarSettings.Current, sender);
 
 				ToolStripButton button = new ToolStripButton("Open");
