@@ -203,12 +203,12 @@ namespace Zenledor.ApfTrendView.Controller
                             // fields bit 1 marks fUnitMin as valid and bit 2 marks fUnitMax. When
                             // a bit is clear, its value stays 0.
                             unitHeader.fields  |= 1;
-                            unitHeader.fUnitMin = (float)unitDescriptor.DataRangeLimits.DataRangeMin;
+                            unitHeader.fUnitMin = unitDescriptor.DataRangeLimits.DataRangeMin;
                         }
                         if ((unitDescriptor.DataRangeLimits.ActiveDataRangeLimits & ApftvUnitDataRangeLimits.FixedMax) == ApftvUnitDataRangeLimits.FixedMax)
                         {
                             unitHeader.fields |= 2;
-                            unitHeader.fUnitMax = (float)unitDescriptor.DataRangeLimits.DataRangeMax;
+                            unitHeader.fUnitMax = unitDescriptor.DataRangeLimits.DataRangeMax;
                         }
                         m_UnitHeaderArray.OLE_Add(unitHeader);
                     }

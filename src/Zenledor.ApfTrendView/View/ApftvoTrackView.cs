@@ -250,7 +250,7 @@ namespace Zenledor.ApfTrendView.View
             SysaBex.ITrackVO_ViewProp viewPropAdapter = m_ViewObject.ViewProp();
             SysaBex.ITVO_DeviceViewProp deviceViewPropAdapter = viewPropAdapter.Screen;
             SysaBex.ITVO_AxisProp axisPropAdapter = deviceViewPropAdapter.AxisProp;
-            axisPropAdapter.TextHeight = (int)height;            
+            axisPropAdapter.TextHeight = height;            
             viewPropAdapter.Commit();
         }
 
@@ -412,7 +412,7 @@ namespace Zenledor.ApfTrendView.View
             // sets of settings never affect each other.
             SysaBex.ITVO_DeviceViewProp deviceViewPropAdapter = viewPropAdapter.Printer;
             SysaBex.ITVO_AxisProp axisPropAdapter = deviceViewPropAdapter.AxisProp;
-            axisPropAdapter.TextHeight = (int)height;
+            axisPropAdapter.TextHeight = height;
             viewPropAdapter.Commit();
         }
 
@@ -670,7 +670,7 @@ namespace Zenledor.ApfTrendView.View
         {
             SysaBex.ITrackVO_UserProp userPropAdapter = m_ViewObject.UserProp();
             SysaBex.ITVO_Prop_AddingLines propAddingAdapter = userPropAdapter.AddingLines();
-            propAddingAdapter.EnableReferenceLevels((bool)visible);
+            propAddingAdapter.EnableReferenceLevels(visible);
         }
 
         private void UserPropModel_LevelLinesVisibleChanged(object sender, Zenledor.ApfTrendView.Tools.ValueChangedEventArgs<bool> e)
@@ -682,7 +682,7 @@ namespace Zenledor.ApfTrendView.View
         {
             SysaBex.ITrackVO_UserProp userPropAdapter = m_ViewObject.UserProp();
             SysaBex.ITVO_Prop_AddingLines propAddingAdapter = userPropAdapter.AddingLines();
-            propAddingAdapter.EnableAutoLabels((bool)visible);
+            propAddingAdapter.EnableAutoLabels(visible);
         }
 
         private void UserPropModel_TrackAutoLabelsVisibleChanged(object sender, Zenledor.ApfTrendView.Tools.ValueChangedEventArgs<bool> e)
@@ -694,7 +694,7 @@ namespace Zenledor.ApfTrendView.View
         {
             SysaBex.ITrackVO_UserProp userPropAdapter = m_ViewObject.UserProp();
             SysaBex.ITVO_Prop_AddingLines propAddingAdapter = userPropAdapter.AddingLines();
-            propAddingAdapter.EnableDifferentialVector((bool)visible);
+            propAddingAdapter.EnableDifferentialVector(visible);
         }
 
         private void UserPropModel_TrackDifferentialVectorVisibleChanged(object sender, Zenledor.ApfTrendView.Tools.ValueChangedEventArgs<bool> e)
@@ -706,7 +706,7 @@ namespace Zenledor.ApfTrendView.View
         {
             SysaBex.ITrackVO_UserProp userPropAdapter = m_ViewObject.UserProp();
             SysaBex.ITVO_Prop_AddingLines propAddingAdapter = userPropAdapter.AddingLines();
-            propAddingAdapter.EnableDispersionCircle((bool)visible);
+            propAddingAdapter.EnableDispersionCircle(visible);
         }
 
         private void UserPropModel_TrackDispersionCircleVisibleChanged(object sender, Zenledor.ApfTrendView.Tools.ValueChangedEventArgs<bool> e)
@@ -718,7 +718,7 @@ namespace Zenledor.ApfTrendView.View
         {
             SysaBex.ITrackVO_UserProp userPropAdapter = m_ViewObject.UserProp();
             SysaBex.ITVO_Prop_AddingLines propAddingAdapter = userPropAdapter.AddingLines();
-            propAddingAdapter.EnableBaseVector((bool)visible);
+            propAddingAdapter.EnableBaseVector(visible);
         }
 
         private void UserPropModel_TrackBaseVectorVisibleChanged(object sender, Zenledor.ApfTrendView.Tools.ValueChangedEventArgs<bool> e)
