@@ -195,7 +195,7 @@ namespace Zenledor.Astd2DataFiles
 			// empty.
 			if(m_TndFileHeader.m_Format == 1)
 			{
-				param.PProperties.ParameterValueType = (ValueTypes)(-1);
+				param.PProperties.ParameterValueType = ValueTypes.Undefined;
 			}
 			else
 			{

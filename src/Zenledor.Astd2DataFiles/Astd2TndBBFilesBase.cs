@@ -72,7 +72,7 @@ namespace Zenledor.Astd2DataFiles
                 throw new Astd2DataFileException(ResourceLoaderStr.GetString("IncorrectData"));
             }
 
-            BandTypes bandType = (BandTypes)(-1);
+            BandTypes bandType = BandTypes.Undefined;
 
             switch((int)declaredBandType)
             {

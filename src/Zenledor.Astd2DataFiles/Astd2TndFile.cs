@@ -286,7 +286,7 @@ namespace Zenledor.Astd2DataFiles
                         throw new Astd2DataFileException(String.Format(ResourceLoaderStr.GetString("InvalidFieldValue"), "IParamData::TrendType"));
                 }
                 param.DataSectionPosition = stream.Position;
-                param.DataSectionSize = (long)(a_general_size - (param.DataSectionPosition - header_start));
+                param.DataSectionSize = a_general_size - (param.DataSectionPosition - header_start);
                 if (param.DataSectionSize < 0 || param.DataSectionSize > stream.Size - param.DataSectionPosition)
                 {
                     throw new Astd2DataFileException(ResourceLoaderStr.GetString("IncorrectData"));
