@@ -125,8 +125,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection
 			{
                 // Each access builds a new wrapper over the current data; after UnLoad it is built
                 // from null references.
-                Astd2InspectionFile nADBF = new Astd2InspectionFile(m_ASTD2InspectionRaw, m_ASTD2InspectionMap);
-				return nADBF;
+				return new Astd2InspectionFile(m_ASTD2InspectionRaw, m_ASTD2InspectionMap);
 			}
 		}
 	

@@ -62,7 +62,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection
 			{
 				BandProperties bandProperties = new BandProperties();
 				bandProperties.Identifier = Guid.NewGuid();
-				bandProperties.OrderNumer = (int)-1;
+				bandProperties.OrderNumer = -1;
 				bandProperties.BandType = BandTypes.btFixed;
 				bandProperties.LowBandRange = m_BandRaw.LowRange;
 				bandProperties.HighBandRange = m_BandRaw.HighRange;

@@ -57,8 +57,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection
                 // The channel is taken from the point map on each access and wrapped fresh.
                 m_ParamPointMap.GetParamChannel(out pPCM);
 				
-                ParameterChannelData nPC = new ParameterChannelData(m_Astd2InspectionRaw, pPCM);
-				return nPC;
+				return new ParameterChannelData(m_Astd2InspectionRaw, pPCM);
 			}
 		}
 		//-------------------------------------------------------------------------

@@ -46,8 +46,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection
 			{
 				// A new data object is built on each access from the stored identifier and
 				// frequency.
-				ISynchroWaveData pISyC = new SynchroWaveData(m_Astd2InspectionRaw, m_SincDataID, m_MaxWaveFreq);
-				return pISyC;
+				return new SynchroWaveData(m_Astd2InspectionRaw, m_SincDataID, m_MaxWaveFreq);
 			}
 		}
 

@@ -270,7 +270,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Map
                 }
                 else
                 {
-                    subject = (MachineMap)m_Machines[i];
+                    subject = m_Machines[i];
                 }
             }
         }

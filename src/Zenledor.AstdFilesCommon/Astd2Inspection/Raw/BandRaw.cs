@@ -525,7 +525,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
         /// </summary>
         private string _MeasureUnitName()
         {
-            Encoding encoding = Encoding.GetEncoding((int)m_ASTD2InspectionRaw.CodePage);
+            Encoding encoding = Encoding.GetEncoding(m_ASTD2InspectionRaw.CodePage);
             // The first byte is the string's length, and the text after it is decoded with the
             // file's code page.
             return encoding.GetString(m_RawData, idx_MeasureUnitName + 1, m_RawData[idx_MeasureUnitName]);
@@ -622,7 +622,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
         {
             get
             {
-                Encoding encoding = Encoding.GetEncoding((int)m_ASTD2InspectionRaw.CodePage);
+                Encoding encoding = Encoding.GetEncoding(m_ASTD2InspectionRaw.CodePage);
                 // The phase unit string uses the same layout of a one-byte length followed by
                 // code-page text.
                 return encoding.GetString(m_RawData, idx_PhaseUnitString + 1, m_RawData[idx_PhaseUnitString]);

@@ -163,7 +163,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
             // Each offset is the previous one plus the previous field's width (2 for short/ushort,
             // 4 for float/int). For example, with a 40-byte point record, SpectrumType is at 42
             // and HighFreq at 44.
-            idx_MeasureUnitType = (int)(Position = (uint)m_PointPlace.Size);
+            idx_MeasureUnitType = (int)(Position = m_PointPlace.Size);
             idx_SpectrumType = (int)(Position += 2);
             idx_HighFreq = (int)(Position += 2);
             idx_LowFreq = (int)(Position += 4);
