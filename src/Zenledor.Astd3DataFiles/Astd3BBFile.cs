@@ -97,8 +97,8 @@ namespace Zenledor.Astd3DataFiles
             m_DataPosition = (uint)stream.Position;
 
             stream.Position = posDataPosition;
-            stream.Write((uint)posParamData);
-            stream.Write((uint)m_DataPosition);
+            stream.Write(posParamData);
+            stream.Write(m_DataPosition);
             stream.Position = m_DataPosition;
         }
 

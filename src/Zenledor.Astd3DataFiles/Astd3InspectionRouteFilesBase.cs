@@ -1087,7 +1087,7 @@ namespace Zenledor.Astd3DataFiles
 
 				// Чтение информации про осциллограммы
 				// !!! 4 - размер размеров секций данных осциллограмм и синхронных блоков
-				m_SynchroWaveDataOffset = m_WaveDataOffset + (UInt32)(WaveInfoSize - beginWaveOffset) + 4;
+				m_SynchroWaveDataOffset = m_WaveDataOffset + (WaveInfoSize - beginWaveOffset) + 4;
 				// !!! 2 - размер текущей V-структуры
 				offset = beginSynchWaveOffset;
 				m_UnchangeableSynchroWaveCount = 0;

@@ -52,8 +52,7 @@ namespace Zenledor.Astd3DataFiles
             {
                 return vchd.Properties.OrderNumer == nChannelNumber;
             }; ;
-            var channelData = Array.Find(pointData.VibroChannels, predi);
-            return channelData;
+            return Array.Find(pointData.VibroChannels, predi);
         }
 
         private IVibroChannelData FindChannelData(IVibroPointData pointData, int nChannelNumber)

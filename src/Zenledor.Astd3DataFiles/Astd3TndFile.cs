@@ -198,7 +198,7 @@ namespace Zenledor.Astd3DataFiles
             }
             for (int i = 0; i < dValues.Length; ++i)
             {
-                stream.Write((ushort)dValues[i]);
+                stream.Write(dValues[i]);
                 stream.Write((byte)(int)validityValues[i]);
             }
         }

@@ -115,7 +115,7 @@ namespace Zenledor.Astd3DataFiles
         {
           throw new ArgumentException("TagConverter.SplitDeviceDataTag()");
         }
-        switch ((DeviceTagIDs)deviceTagId)
+        switch (deviceTagId)
         {
           case DeviceTagIDs.DeviceParam_AridTachoSensor1:
             transducer = 1;

@@ -144,7 +144,7 @@ namespace Zenledor.Astd3DataFiles
 		{
 			// The trend must be created with its size, band, trend type and data type up front;
 			// the remaining properties are set on the objects it returns.
-			int				iMaxValuesCount	 = (int)srcTrendDescriptor.MaxValuesCount;
+			int				iMaxValuesCount	 = srcTrendDescriptor.MaxValuesCount;
 			BandTypes		bandType		 = srcTrendDescriptor.BandType;
 			TrendTypes		trendType		 = srcTrendDescriptor.TrendType;
 			DataTypes		trendDataType	 = srcTrendDescriptor.TrendDataType;

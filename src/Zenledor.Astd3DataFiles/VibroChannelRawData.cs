@@ -327,7 +327,7 @@ namespace Zenledor.Astd3DataFiles
             Multiplier = irelband != null ? irelband.RelProperties.Multiplier : 0;
             LowBandRange = band.Properties.LowBandRange;
             HighBandRange = band.Properties.HighBandRange;
-            RelTachoChannelNumber = irelband != null ? (ushort)irelband.TachoChannelNumber : (ushort)0;
+            RelTachoChannelNumber = irelband != null ? irelband.TachoChannelNumber : (ushort)0;
             Value = band.Value;
             Flags = 0;
             RelBands = new List<RelBandPropRawData>();
