@@ -720,7 +720,7 @@ namespace Zenledor.Astd3DataFiles
 			pp.IsCalculated = false;
 			pp.ParameterValueType = ValueTypes.MEASURED_VALUE_TYPE;
 			// A unit of 0 is mapped to -1.
-			pp.UnitType = (prd.Unit == 0) ? (UnitTypes)(-1) : (UnitTypes)prd.Unit;
+			pp.UnitType = (prd.Unit == 0) ? UnitTypes.Undefined : (UnitTypes)prd.Unit;
 		}
 
 		// Запись информации про неосцилограммный параметр

@@ -471,7 +471,7 @@ namespace Zenledor.Astd3DataFiles
             m_SliceID = Guid.Empty;
             m_MachineID = 0;
             m_MachineUniqueID = Guid.Empty;
-            m_MachineState = (MachineStateTypes)(-1);
+            m_MachineState = MachineStateTypes.Undefined;
             m_MachineName = String.Empty;
             m_HasRunningState = false;
         }

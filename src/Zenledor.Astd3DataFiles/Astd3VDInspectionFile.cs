@@ -334,7 +334,7 @@ namespace Zenledor.Astd3DataFiles {
         // switches below; in versions 1 and 2 the signal type is mapped to a class the same way as
         // for points.
         SignalTypes channelType = (SignalTypes)(-1);
-        ChannelTypes channelClassType = (ChannelTypes)(-1);
+        ChannelTypes channelClassType = ChannelTypes.None;
         switch (m_CurrentVersion) {
             case 1:
             case 2:
