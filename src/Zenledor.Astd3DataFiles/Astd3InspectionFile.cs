@@ -255,13 +255,13 @@ namespace Zenledor.Astd3DataFiles
                 bool bTacho;
                 // Channel numbers 50..53 are tacho channels and 60..259 are operating-mode
                 // channels; anything else, including 54..59, is rejected.
-                if(measurementID.ChannelNumber >= 50 && measurementID.ChannelNumber <= 53)
+                if(measurementID.ChannelNumber >= MIN_TACHO_CHANNEL_NUMBER && measurementID.ChannelNumber <= MAX_TACHO_CHANNEL_NUMBER)
                 {
                     bTacho = true;
                 }
                 else
                 {
-                    if(measurementID.ChannelNumber >= 60 && measurementID.ChannelNumber <= 259)
+                    if(measurementID.ChannelNumber >= MIN_REGIME_CHANNEL_NUMBER && measurementID.ChannelNumber <= MAX_REGIME_CHANNEL_NUMBER)
                     {
                         bTacho = false;
                     }
@@ -278,12 +278,12 @@ namespace Zenledor.Astd3DataFiles
                     parameterChannelData = ((DeviceData)deviceData)._CreateNewTachoChannel();
                     // Stored numbers are shifted so tacho channels become 1..4 and mode channels
                     // 1..200; the save path adds 49 or 59 back.
-                    measurementID.ChannelNumber -= 49;
+                    measurementID.ChannelNumber -= TACHO_DELTA;
                 }
                 else
                 {
                     parameterChannelData = ((DeviceData)deviceData)._CreateNewRegimeChannel();
-                    measurementID.ChannelNumber -= 59;
+                    measurementID.ChannelNumber -= REGIME_DELTA;
                 }
 
                 DateTime measurementTime = DateTime.SpecifyKind(
@@ -477,7 +477,7 @@ namespace Zenledor.Astd3DataFiles
                 {
                     MeasurementID measurementID = new MeasurementID(
                         deviceData.DeviceNumber,
-                        (short)(tachoChannelData.ChannelNumber + 49), // тахоканалы от 50 до 53
+                        (short)(tachoChannelData.ChannelNumber + TACHO_DELTA), // тахоканалы от 50 до 53
                         tachoChannelData.MeasurementTime.ToFileTime(),
                         (short)(-1),
                         tachoChannelData.Validity);
@@ -492,7 +492,7 @@ namespace Zenledor.Astd3DataFiles
                 {
                     MeasurementID measurementID = new MeasurementID(
                         deviceData.DeviceNumber,
-                        (short)(regimeChannelData.ChannelNumber + 59), // режимозаменители от 60 до 259
+                        (short)(regimeChannelData.ChannelNumber + REGIME_DELTA), // режимозаменители от 60 до 259
                         regimeChannelData.MeasurementTime.ToFileTime(),
                         (short)(-1),
                         regimeChannelData.Validity);

@@ -1470,7 +1470,7 @@ namespace Zenledor.Astd3DataFiles
 					return data;
 				}
 
-				if (wi.DataFormat == DATA_FORMAT_VERSION)
+				if (wi.DataFormat == WaveInfo.DATA_FORMAT_FLOAT)
 				{
 					// Как Int16
 					Byte[] buffer = null;
@@ -1567,7 +1567,7 @@ namespace Zenledor.Astd3DataFiles
 				m_File.ReplaceData(oldWaveDataSize, ms.ToArray());
 
 				// Обновляем информацию про описание сигнала
-				wi.DataFormat = 0;	// Как UInt16
+				wi.DataFormat = WaveInfo.DATA_FORMAT_WORD;	// Как UInt16
 				wi.ElementCount = (UInt32)data.Length;
 
 				// Записали еще не записанные осциллограммы
@@ -1601,7 +1601,7 @@ namespace Zenledor.Astd3DataFiles
 					return data;
 				}
 
-				if (wi.DataFormat == DATA_FORMAT_VERSION)
+				if (wi.DataFormat == WaveInfo.DATA_FORMAT_FLOAT)
 				{
 					// Как Single
 					Byte[] buffer = null;
@@ -1687,7 +1687,7 @@ namespace Zenledor.Astd3DataFiles
 				m_File.ReplaceData(oldWaveDataSize, ms.ToArray());
 
 				// Обновляем информацию про описание сигнала
-				wi.DataFormat = 1;	// Как Single
+				wi.DataFormat = WaveInfo.DATA_FORMAT_FLOAT;	// Как Single
 				wi.ElementCount = (UInt32)data.Length;
 
 				// Записали еще не записанные осциллограммы

@@ -332,10 +332,10 @@ namespace Zenledor.Astd3DataFiles
                 MeasurementID measurementID = ReadMeasurementID(metaData, ref nOffset);
                 // Tacho channels are stored with channel numbers 50 to 53 and are mapped to 1 to 4
                 // in memory. The writer adds 49 back, so 50 becomes 1 and 1 becomes 50 again.
-                if (measurementID.ChannelNumber < 50 ||
-                    measurementID.ChannelNumber > 53)
+                if (measurementID.ChannelNumber < MIN_TACHO_CHANNEL_NUMBER ||
+                    measurementID.ChannelNumber > MAX_TACHO_CHANNEL_NUMBER)
                     throw new Astd3DataFileException(ResourceLoaderStr.GetString("IncorrectData"));
-                measurementID.ChannelNumber -= 49;
+                measurementID.ChannelNumber -= TACHO_DELTA;
                 IRouteData routeData = FindRouteData(measurementID.DeviceNumber);
                 IVibroPointData pointData = FindPointData(routeData, measurementID.PointNumber);
 
@@ -609,7 +609,7 @@ namespace Zenledor.Astd3DataFiles
                             // value stops the save.
                             if (parameter.IsFloatValue == false)
                                 throw new NotSupportedException();
-                            MeasurementID measurementID = new MeasurementID((routeData as RouteData).RouteNumber, (Int16)(pointData.TachoChannel.ChannelNumber + 49), (pointData as VibroPointData).PointNumber, (UInt32)parameter.Properties.OrderNumer, parameter.Properties.Identifier, (Int16)(-1), parameter.Validity);
+                            MeasurementID measurementID = new MeasurementID((routeData as RouteData).RouteNumber, (Int16)(pointData.TachoChannel.ChannelNumber + TACHO_DELTA), (pointData as VibroPointData).PointNumber, (UInt32)parameter.Properties.OrderNumer, parameter.Properties.Identifier, (Int16)(-1), parameter.Validity);
                             ParameterRawData parameterValue = new ParameterRawData(parameter);
                             WriteMeasurementID(stream, ref measurementID);
                             WriteParameterData(stream, ref parameterValue);

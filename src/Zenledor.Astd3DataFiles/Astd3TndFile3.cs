@@ -326,7 +326,7 @@ namespace Zenledor.Astd3DataFiles
 
         public Int32 GetIndexByTag(Int64 tagID)
         {
-            Int32 index = -1;
+            Int32 index = NO_TREND_IN_FILE;
             for (int i = 0; i < m_ParamTags.Count; ++i)
             {
                 if (m_ParamTags[i].Tag64.TagID == tagID)

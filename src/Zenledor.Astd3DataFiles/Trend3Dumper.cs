@@ -840,7 +840,7 @@ namespace Zenledor.Astd3DataFiles
             // below to skip rows marked Stale.
             long vibroRpmAutoTag = TagConverter.MakeCommonIntTag(CommonTagIDs.eVibroRpmAuto);
             int vibroIndex = trendFile.GetIndexByTag(vibroRpmAutoTag);
-            if (vibroIndex != -1)
+            if (vibroIndex != Astd3TndFile3.NO_TREND_IN_FILE)
             {
                 ITrendData3 vibroRpmTrend = trendFile.GetTrendData(vibroIndex);
                 TimeArrayWithRange sourceWithRange = new TimeArrayWithRange(vibroRpmTrend.GetDateTimeValues(),

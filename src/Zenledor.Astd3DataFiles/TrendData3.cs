@@ -1135,7 +1135,7 @@ namespace Zenledor.Astd3DataFiles
                     int currentByte = -1;
                     for (int i = 0; i < m_Int32Values.Length; i++)
                     {
-                        int currentOffset = (i + booleanOffset) % 8;
+                        int currentOffset = (i + booleanOffset) % NUMBER_BITS_IN_BYTE;
                         // A new output byte starts each time the shifted position wraps to bit 0.
                         // Starting at -1 makes the first value select byte 0 even when the offset
                         // is nonzero.
@@ -1242,7 +1242,7 @@ namespace Zenledor.Astd3DataFiles
             switch (m_TrendDescriptor.TrendDataType)
             {
                 case DataTypes.BOOLEAN:
-                    return (int)Math.Ceiling((double)valuesCount / 8); // 8 значений в 1 байт
+                    return (int)Math.Ceiling((double)valuesCount / NUMBER_BITS_IN_BYTE); // 8 значений в 1 байт
                 case DataTypes.UINT8:
                     return valuesCount; // 1 значение в 1 байт
                 case DataTypes.INT8:
@@ -1413,8 +1413,8 @@ namespace Zenledor.Astd3DataFiles
                     {
                         // This mirrors the packing used on write: value i sits in bit i mod 8 of
                         // byte i / 8.
-                        int bufferIndex = i / 8;
-                        int valueIndex = i % 8;
+                        int bufferIndex = i / NUMBER_BITS_IN_BYTE;
+                        int valueIndex = i % NUMBER_BITS_IN_BYTE;
                         byte val = dataBuffer[bufferIndex];
                         m_Int32Values[i] = (byte)((val >> valueIndex) & 0x01);
                     }
