@@ -196,7 +196,7 @@ namespace Zenledor.DeviceDataConverters1410
                     // The channel signal is used as a wave; this cast assumes the signal object
                     // supports IWave.
                     var wave = (IWave)signal;
-                    wave.Properties = (WaveProperties)deviceInspVibroChannelDO.WaveProps;
+                    wave.Properties = deviceInspVibroChannelDO.WaveProps;
                     wave.MeasurementTime = m_DataObject.DateTime;
                     wave.Data.A = deviceInspVibroChannelDO.KoeffA;
                     wave.Data.B = deviceInspVibroChannelDO.KoeffB;

@@ -141,8 +141,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
 
         private UInt16 GetChannelNumber(UInt16 channelNumber)
         {
-            UInt16 rtv = (UInt16)((channelNumber & ~CHANNEL_TYPE_MASK) + 1);
-            return rtv;
+            return (UInt16)((channelNumber & ~CHANNEL_TYPE_MASK) + 1);
         }
 
         public void Init(UInt16 langID, ITrendConverterCfg converterConfig, string deviceCfg)

@@ -161,7 +161,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             UnitTypes paramUnitType = CheckAndReplace_kPa(nConfigUnitType, vci->wWaveUnitType, vci->wWaveUnitType);
 
             stParamName = Module1.GetVibroParamName(m_LangID, stVibroPointCode,
-                (ValueTypes)pi->nParamType, paramUnitType, (BandTypes)(-1), 0, 0, 0, "", 0);
+                (ValueTypes)pi->nParamType, paramUnitType, BandTypes.Undefined, 0, 0, 0, "", 0);
 
             // The region block starts 4 bytes into the wave parameter record.
             pTagInfo = new TagInfoDO(stParamName, (ValueTypes)pi->nParamType, paramUnitType, GetRegionProperties((_REGION*)((byte*)pi + 4)));
