@@ -559,7 +559,7 @@ namespace Zenledor.DeviceTrendView.View
 
             ITrackVO_Config cfg = m_ViewObject.Configuration();
 
-            tagTVO_VIEW_PANEL panels = (tagTVO_VIEW_PANEL)13;
+            tagTVO_VIEW_PANEL panels = tagTVO_VIEW_PANEL.VP_TOOLBAR_PANEL | tagTVO_VIEW_PANEL.VP_GRAPH_PANEL | tagTVO_VIEW_PANEL.VP_INFO_PANEL;
             cfg.EnablePanels((uint)panels);
 
             Debug.Assert(cfg != null);
