@@ -233,11 +233,11 @@ namespace Zenledor.VDFObjects
 			{
 				return 1;
 			}
-            if (!(bool)m_IsCalculated && (bool)other.m_IsCalculated)
+            if (!m_IsCalculated && other.m_IsCalculated)
 			{
 				return -1;
 			}
-            if ((bool)m_IsCalculated && !(bool)other.m_IsCalculated)
+            if (m_IsCalculated && !other.m_IsCalculated)
             {
                 return 1;
             }
@@ -451,8 +451,7 @@ namespace Zenledor.VDFObjects
         {
             VdfParameterProperties valueProps1 = value1 as VdfParameterProperties;
             VdfParameterProperties valueProps2 = value2 as VdfParameterProperties;
-            int result = valueProps1.CompareByProperties( valueProps2);
-            return result;
+            return valueProps1.CompareByProperties( valueProps2);
         }
 
         #endregion
@@ -508,9 +507,7 @@ namespace Zenledor.VDFObjects
             [return: MarshalAs(UnmanagedType.IDispatch)]
             get
             {
-                VdfParameterTrendData trendData = null;
-                trendData = LoadParameterTrendData();
-                return trendData;
+                return LoadParameterTrendData();
             }
         }
 

@@ -353,7 +353,7 @@ namespace Zenledor.VDFObjects
 
         VdfParameter parameter = new VdfParameter();
         parameter.Initialize(pointNumber,
-          (DirectionTypes)(-1), VdfParameterOwners.paramOwnerNone, paramProps, paramData);
+          DirectionTypes.Undefined, VdfParameterOwners.paramOwnerNone, paramProps, paramData);
 
         //Add to tacho parameters
         m_TachoParameters[pointNumber] = parameter;
@@ -386,7 +386,7 @@ namespace Zenledor.VDFObjects
 
         VdfParameter parameter = new VdfParameter();
         parameter.Initialize(pointNumber,
-          (DirectionTypes)(-1), VdfParameterOwners.paramOwnerNone, paramProps, paramData);
+          DirectionTypes.Undefined, VdfParameterOwners.paramOwnerNone, paramProps, paramData);
 
         //Add to regime parameters
         m_RegimeParameters[pointNumber] = parameter;
@@ -417,7 +417,7 @@ namespace Zenledor.VDFObjects
 
         VdfParameter parameter = new VdfParameter();
         parameter.Initialize(0,
-          (DirectionTypes)(-1), VdfParameterOwners.paramOwnerNone, paramProps, paramData);
+          DirectionTypes.Undefined, VdfParameterOwners.paramOwnerNone, paramProps, paramData);
 
         //Add to parameters by tag
         m_ParametersByTag[paramProps.Tag] = parameter;

@@ -265,7 +265,7 @@ namespace Zenledor.VDFObjects
       // Integer division drops the last three digits of the tag before the offset is applied. For
       // example, tag 23045 gives 23045 / 1000 = 23, then 23 - 20 + 1 = 4, which is the key looked
       // up in m_VchLinks.
-      int vt = (int)(tag / (int)1000 - 20 + 1);
+      int vt = (int)(tag / 1000 - 20 + 1);
 
       // Получим информацию по точке
       bool fFound = m_VchLinks.TryGetValue(vt, out pk);
@@ -293,9 +293,7 @@ namespace Zenledor.VDFObjects
       // Tacho tags are mapped to 1-based link keys. For example, tag 207 gives 207 - 205 + 1 = 3.
       int ti = (int)tag - 205 + 1;
       // Попробуем найти связь
-      bool fFound = m_TchLinks.TryGetValue(ti, out pointNumber);
-
-      return fFound;
+      return m_TchLinks.TryGetValue(ti, out pointNumber);
     }
 
     /// <summary>
@@ -309,9 +307,7 @@ namespace Zenledor.VDFObjects
       // Regime tags are mapped to 1-based link keys. For example, tag 402 gives 402 - 400 + 1 = 3.
       int ti = (int)tag - 400 + 1;
       // Попробуем найти связь
-      bool fFound = m_SauLinks.TryGetValue(ti, out pointNumber);
-
-      return fFound;
+      return m_SauLinks.TryGetValue(ti, out pointNumber);
     }
 
     /// <summary>
@@ -363,9 +359,7 @@ namespace Zenledor.VDFObjects
         false,
         true);
 
-      VdfFileParamIdentifier bpi = new VdfFileParamIdentifier(bPoint, bDir, pp, VdfWordParamTypes.Vibro);
-
-      return bpi;
+      return new VdfFileParamIdentifier(bPoint, bDir, pp, VdfWordParamTypes.Vibro);
     }
     
     /// <summary>

@@ -15,9 +15,7 @@ namespace Zenledor.VDFObjects
 		public static int MakeInt32Key(short value1, short value2)
 		{
 			uint u1 = (ushort)value1; // sign conservation
-			int key = ((int)u1 << 16) + (ushort)value2;
-
-			return key;
+			return ((int)u1 << 16) + (ushort)value2;
 		}
 
 		/// <summary>
@@ -41,9 +39,7 @@ namespace Zenledor.VDFObjects
 		public static long MakeInt64Key(int value1, int value2)
 		{
 			ulong u1 = (uint)value1; // sign conservation
-			long key = ((long)u1 << 32) + (uint)value2;
-
-			return key;
+			return ((long)u1 << 32) + (uint)value2;
 		}
 
 		/// <summary>

@@ -39,19 +39,19 @@ namespace Zenledor.VDFObjects
         /// and AverageTypes.
         /// </summary>
         public int Unit { get { return Convert.ToInt32(m_UnitType); } }
-        public float AverageAttenuation { get { return (float)m_AverageAttenuation; } }
-        public int AverageNumber { get { return (int)m_AverageNumber; } }
+        public float AverageAttenuation { get { return m_AverageAttenuation; } }
+        public int AverageNumber { get { return m_AverageNumber; } }
         public int AverageSyncType { get { return (int)m_AverageSyncType; } }
         public int AverageType { get { return (int)m_AverageType; } }
-        public float Dt { get { return (float)m_Dt; } }
-        public float LowFrequency { get { return (float)m_LowFrequency; } }
-        public float HighFrequency { get { return (float)m_HighFrequency; } }
-        public int Samples { get { return (int)m_Samples; } }
+        public float Dt { get { return m_Dt; } }
+        public float LowFrequency { get { return m_LowFrequency; } }
+        public float HighFrequency { get { return m_HighFrequency; } }
+        public int Samples { get { return m_Samples; } }
 
         /// <summary>
         /// Null if no spectrum properties were passed to Initialize.
         /// </summary>
-        public object SpectrumProperties { [return: MarshalAs(UnmanagedType.IDispatch)] get { return (VdfSpectrumProperties)m_SpectrumProperties; } }
+        public object SpectrumProperties { [return: MarshalAs(UnmanagedType.IDispatch)] get { return m_SpectrumProperties; } }
 
         #endregion
 
