@@ -148,7 +148,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             {
                 converterConfig.GetTachoPointName((uint)relBand.RotationNumber, out tachoPointName);
             }
-            parameter.Name = Module1.GetVibroParamName(langID, pointCode, parameter.ParameterValueType, parameter.UnitType,
+            parameter.Name = ConverterHelpers.GetVibroParamName(langID, pointCode, parameter.ParameterValueType, parameter.UnitType,
                 (band == null) ? BandTypes.Undefined : band.BandType,
                 (band == null) ? 0 : band.LowBandRange, (band == null) ? 0 : band.HighBandRange,
                 (relBand == null) ? 0 : (uint)relBand.RotationNumber, tachoPointName,
@@ -264,7 +264,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             }
             int state = GetParamState(paramNumber, pStates);
             param.Value = pValues[paramNumber];
-            param.Validity = GetParamValidity(param.Value, state, !Module1.IsRegionEmpty(region));
+            param.Validity = GetParamValidity(param.Value, state, !ConverterHelpers.IsRegionEmpty(region));
             param.State = GetParamEventState(state);
             return param;
         }

@@ -8,7 +8,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
     /// Helpers of the trend adapter: parameter names, limit checks and the release of the
     /// unmanaged channel tables.
     /// </summary>
-    internal static unsafe class Module1
+    internal static unsafe class ConverterHelpers
     {
         /// <summary>
         /// Name of a channel parameter: the point code, the value type, and for a band its range

@@ -92,7 +92,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                 _TACHO_CHANNEL_INFO_MV03M* tci = NativeMethods.FindTachoChannel(m_pTachoChannelsInfo, channel);
                 OnlineDeviceParamDO param = new OnlineDeviceParamDO();
                 param.Value = value;
-                param.Validity = GetParamValidity(value, state, tci != null && !Module1.IsRegionEmpty(&tci->region));
+                param.Validity = GetParamValidity(value, state, tci != null && !ConverterHelpers.IsRegionEmpty(&tci->region));
                 param.State = GetParamEventState(state);
                 m_DataObject.TachoChannels[channel] = param;
             }

@@ -72,7 +72,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                 return;
             }
             ValidityDataTypes validity = ConvertParameterValidity(pValues[paramNumber],
-                (byte)GetParameterState(paramNumber, pStates), !Module1.IsRegionEmpty(region));
+                (byte)GetParameterState(paramNumber, pStates), !ConverterHelpers.IsRegionEmpty(region));
             if (validity == ValidityDataTypes.vdNoValidity)
             {
                 m_TagValues.Add(VibroTag(channel, paramNumber), pValues[paramNumber]);

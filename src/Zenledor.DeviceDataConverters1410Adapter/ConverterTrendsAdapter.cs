@@ -114,7 +114,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             float* pVal = pParamValues;
             // The limits sit 2 bytes into the tacho channel record, the same offset
             // GetTachoParamTagInfo reads them from.
-            bool isNormalized = !Module1.IsRegionEmpty((_REGION*)((byte*)tci + 2));
+            bool isNormalized = !ConverterHelpers.IsRegionEmpty((_REGION*)((byte*)tci + 2));
 
             uint tagIndex;
             ValidityDataTypes validity = ConvertParameterValidity(*pVal, state, isNormalized);
@@ -140,14 +140,14 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             {
                 pStdA = m_pVibroChannelsInfo;
                 // Call destructor
-                Module1.DeleteVibroChannelsInfo(pStdA, 1);
+                ConverterHelpers.DeleteVibroChannelsInfo(pStdA, 1);
                 m_pVibroChannelsInfo = null;
             }
             if (m_pTachoChannelsInfo != null)
             {
                 pStdD = m_pTachoChannelsInfo;
                 // Call destructor
-                Module1.DeleteTachoChannelsInfo(pStdD, 1);
+                ConverterHelpers.DeleteTachoChannelsInfo(pStdD, 1);
                 m_pTachoChannelsInfo = null;
             }
         }
@@ -160,7 +160,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
             // because a wave parameter has no unit of its own.
             UnitTypes paramUnitType = CheckAndReplace_kPa(nConfigUnitType, vci->wWaveUnitType, vci->wWaveUnitType);
 
-            stParamName = Module1.GetVibroParamName(m_LangID, stVibroPointCode,
+            stParamName = ConverterHelpers.GetVibroParamName(m_LangID, stVibroPointCode,
                 (ValueTypes)pi->nParamType, paramUnitType, BandTypes.Undefined, 0, 0, 0, "", 0);
 
             // The region block starts 4 bytes into the wave parameter record.
@@ -175,7 +175,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
 
             UnitTypes paramUnitType = CheckAndReplace_kPa(nConfigUnitType, wWaveUnitType, pi->wParamUnitType);
 
-            stParamName = Module1.GetVibroParamName(m_LangID, stVibroPointCode, (ValueTypes)pi->nParamType,
+            stParamName = ConverterHelpers.GetVibroParamName(m_LangID, stVibroPointCode, (ValueTypes)pi->nParamType,
                 paramUnitType, BandTypes.btAbsolute, pi->fBegFrequency,
                 pi->fEndFrequency, 0, "", 0);
 
@@ -192,7 +192,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
 
             UnitTypes paramUnitType = CheckAndReplace_kPa(nConfigUnitType, wWaveUnitType, pi->wParamUnitType);
 
-            stParamName = Module1.GetVibroParamName(m_LangID, stVibroPointCode, (ValueTypes)pi->nParamType,
+            stParamName = ConverterHelpers.GetVibroParamName(m_LangID, stVibroPointCode, (ValueTypes)pi->nParamType,
                 paramUnitType, (BandTypes)pi->nBandType, pi->fRelBegin, pi->fRelEnd, pi->wTachoChannelNumber,
                 GetTachoPointName(pi->wTachoChannelNumber), pi->fBNumber);
 
@@ -208,7 +208,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
 
 
             // GET EV_UDEG
-            stParamName = Module1.GetVibroParamName(m_LangID, stVibroPointCode, ValueTypes.evUDeg, paramUnitType,
+            stParamName = ConverterHelpers.GetVibroParamName(m_LangID, stVibroPointCode, ValueTypes.evUDeg, paramUnitType,
                 (BandTypes)bandInfo->nBandType, bandInfo->fRelBegin, bandInfo->fRelEnd, bandInfo->wTachoChannelNumber,
                 GetTachoPointName(bandInfo->wTachoChannelNumber), bandInfo->fBNumber);
 
@@ -226,7 +226,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
 
             UnitTypes paramUnitType = CheckAndReplace_kPa(nConfigUnitType, wWaveUnitType, bandInfo->wParamUnitType);
 
-            stParamName = Module1.GetVibroParamName(m_LangID, stVibroPointCode, (ValueTypes)bandInfo->nParamType,
+            stParamName = ConverterHelpers.GetVibroParamName(m_LangID, stVibroPointCode, (ValueTypes)bandInfo->nParamType,
                 paramUnitType, BandTypes.btRemaining, bandInfo->fRelBegin,
                 bandInfo->fRelEnd, 0, "", 0);
 

@@ -80,7 +80,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
                 m_DataObject.TachoChannels.Add(channelNum, channelDO);
             }
             _TACHO_CHANNEL_INFO_MV03M* tci = NativeMethods.FindTachoChannel(m_pTachoChannelsInfo, channelNum);
-            AddValues(channelDO, param, tci != null && !Module1.IsRegionEmpty(&tci->region));
+            AddValues(channelDO, param, tci != null && !ConverterHelpers.IsRegionEmpty(&tci->region));
         }
 
         private static unsafe void AddValues(OnlineDeviceWelnozaTrendParamMeanDO series, SParamSlow* param, bool isNormalized)
@@ -126,7 +126,7 @@ namespace Zenledor.DeviceDataConverters1410Adapter
         private unsafe void LinkParameter(ushort channelNum, ushort paramNumber, _REGION* region, T_TREND_NUMBER trendNumber)
         {
             m_LinkDataAndRTWelnozaTrends[LinkKey(channelNum, paramNumber)] = trendNumber;
-            m_LinkDataAndRegionsExist[LinkKey(channelNum, paramNumber)] = !Module1.IsRegionEmpty(region);
+            m_LinkDataAndRegionsExist[LinkKey(channelNum, paramNumber)] = !ConverterHelpers.IsRegionEmpty(region);
         }
     }
 }

@@ -126,50 +126,50 @@ namespace Zenledor.TagConversionUtilsLib
 		public static long Invalid_Tag_Value = -1L;
 
 		/// <summary>
-		/// Each wrapper casts its public enum to Module1's matching enum by numeric value only, so
-		/// member values here must stay equal to Module1's; renumbering silently builds different
+		/// Each wrapper casts its public enum to TagPacker's matching enum by numeric value only, so
+		/// member values here must stay equal to TagPacker's; renumbering silently builds different
 		/// tags.
 		/// </summary>
 		public static long MakeCommonIntTag(CommonTagIDs tagID)
 		{
-			return Module1.MakeCommonIntTag((eCommonTagIDs)tagID);
+			return TagPacker.MakeCommonIntTag((eCommonTagIDs)tagID);
 		}
 
 		public static long MakeMachineIntTag(MachineTagIDs tagID, ushort parameterNumber)
 		{
-			return Module1.MakeMachineIntTag((eMachineTagIDs)tagID, parameterNumber);
+			return TagPacker.MakeMachineIntTag((eMachineTagIDs)tagID, parameterNumber);
 		}
 
 		public static long MakeElementIntTag(ushort wElementNumber, ElementTagIDs tagID, ushort wParameterNumber)
 		{
-			return Module1.MakeElementIntTag(wElementNumber, (eElementTagIDs)tagID, wParameterNumber);
+			return TagPacker.MakeElementIntTag(wElementNumber, (eElementTagIDs)tagID, wParameterNumber);
 		}
 
 		public static long MakeRPGIntTag(ushort wGroupNumber, RPGTagIDs tagID)
 		{
-			return Module1.MakeRPGIntTag(wGroupNumber, (eRPGTagIDs)tagID);
+			return TagPacker.MakeRPGIntTag(wGroupNumber, (eRPGTagIDs)tagID);
 		}
 
 		public static long MakeVibroParameterIntTag(ushort wPointNumber, ParameterTagIDs tagID, byte bDirection, byte bParameterNumber)
 		{
-			return Module1.MakeVibroParameterIntTag(wPointNumber, (eParameterTagIDs)tagID, bDirection, bParameterNumber);
+			return TagPacker.MakeVibroParameterIntTag(wPointNumber, (eParameterTagIDs)tagID, bDirection, bParameterNumber);
 		}
 
 		public static long MakeTachoParameterIntTag(ushort wPointNumber, ParameterTagIDs tagID)
 		{
-			return Module1.MakeTachoParameterIntTag(wPointNumber, (eParameterTagIDs)tagID);
+			return TagPacker.MakeTachoParameterIntTag(wPointNumber, (eParameterTagIDs)tagID);
 		}
 
 		public static long MakeRegimeParameterIntTag(ushort wPointNumber, ParameterTagIDs tagID)
 		{
-			return Module1.MakeRegimeParameterIntTag(wPointNumber, (eParameterTagIDs)tagID);
+			return TagPacker.MakeRegimeParameterIntTag(wPointNumber, (eParameterTagIDs)tagID);
 		}
 
 		public static long MakeDeviceDataIntTag(ushort wDeviceModelID, DeviceTagIDs tagID)
 		{
 			// The device tag ID goes through as a plain ushort rather than an enum, so any value
-			// up to 65535 reaches Module1 unchanged.
-			return Module1.MakeDeviceDataIntTag(wDeviceModelID, (ushort)tagID);
+			// up to 65535 reaches TagPacker unchanged.
+			return TagPacker.MakeDeviceDataIntTag(wDeviceModelID, (ushort)tagID);
 		}
 
 		/// <summary>
@@ -179,7 +179,7 @@ namespace Zenledor.TagConversionUtilsLib
 		public static bool SplitCommonTag(long nTag, ref CommonTagIDs tagID)
 		{
 			ushort wObjectNumber, wTagID, wSubNumber;
-			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixCommon, out wObjectNumber, out wTagID, out wSubNumber))
+			if (!TagPacker.SplitIntTag(nTag, TagPrefixes.TagPrefixCommon, out wObjectNumber, out wTagID, out wSubNumber))
 				return false;
 			tagID = (CommonTagIDs)wTagID;
 			return true;
@@ -188,7 +188,7 @@ namespace Zenledor.TagConversionUtilsLib
 		public static bool SplitMachineTag(long nTag, ref MachineTagIDs tagID, ref ushort parameterNumber)
 		{
 			ushort wObjectNumber, wTagID, wSubNumber;
-			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixMachine, out wObjectNumber, out wTagID, out wSubNumber))
+			if (!TagPacker.SplitIntTag(nTag, TagPrefixes.TagPrefixMachine, out wObjectNumber, out wTagID, out wSubNumber))
 				return false;
 			tagID = (MachineTagIDs)wTagID;
 			parameterNumber = wSubNumber;
@@ -198,7 +198,7 @@ namespace Zenledor.TagConversionUtilsLib
 		public static bool SplitVibroParameterTag(long nTag, ref ushort wPointNumber, ref ParameterTagIDs tagID, ref byte bDirection, ref byte bParameterNumber)
 		{
 			ushort wObjectNumber, wTagID, wSubNumber;
-			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixVibro, out wObjectNumber, out wTagID, out wSubNumber))
+			if (!TagPacker.SplitIntTag(nTag, TagPrefixes.TagPrefixVibro, out wObjectNumber, out wTagID, out wSubNumber))
 				return false;
 			wPointNumber = wObjectNumber;
 			tagID = (ParameterTagIDs)wTagID;
@@ -210,7 +210,7 @@ namespace Zenledor.TagConversionUtilsLib
 		public static bool SplitTachoParameterTag(long nTag, ref ushort wPointNumber, ref ParameterTagIDs tagID)
 		{
 			ushort wObjectNumber, wTagID, wSubNumber;
-			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixTacho, out wObjectNumber, out wTagID, out wSubNumber))
+			if (!TagPacker.SplitIntTag(nTag, TagPrefixes.TagPrefixTacho, out wObjectNumber, out wTagID, out wSubNumber))
 				return false;
 			wPointNumber = wObjectNumber;
 			tagID = (ParameterTagIDs)wTagID;
@@ -220,7 +220,7 @@ namespace Zenledor.TagConversionUtilsLib
 		public static bool SplitRegimeParameterTag(long nTag, ref ushort wPointNumber, ref ParameterTagIDs tagID)
 		{
 			ushort wObjectNumber, wTagID, wSubNumber;
-			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixRegime, out wObjectNumber, out wTagID, out wSubNumber))
+			if (!TagPacker.SplitIntTag(nTag, TagPrefixes.TagPrefixRegime, out wObjectNumber, out wTagID, out wSubNumber))
 				return false;
 			wPointNumber = wObjectNumber;
 			tagID = (ParameterTagIDs)wTagID;
@@ -230,7 +230,7 @@ namespace Zenledor.TagConversionUtilsLib
 		public static bool SplitDeviceDataTag(long nTag, ref ushort wDeviceModelID, ref DeviceTagIDs tagID)
 		{
 			ushort wObjectNumber, wTagID, wSubNumber;
-			if (!Module1.SplitIntTag(nTag, TagPrefixes.TagPrefixDevice, out wObjectNumber, out wTagID, out wSubNumber))
+			if (!TagPacker.SplitIntTag(nTag, TagPrefixes.TagPrefixDevice, out wObjectNumber, out wTagID, out wSubNumber))
 				return false;
 			wDeviceModelID = wObjectNumber;
 			tagID = (DeviceTagIDs)wTagID;
@@ -243,12 +243,12 @@ namespace Zenledor.TagConversionUtilsLib
 		/// </summary>
 		public static string IntTag2StrTag(long nTag)
 		{
-			return Module1.IntTag2StrTag(nTag);
+			return TagPacker.IntTag2StrTag(nTag);
 		}
 
 		public static long StrTag2IntTag(string strTag)
 		{
-			return Module1.StrTag2IntTag(strTag);
+			return TagPacker.StrTag2IntTag(strTag);
 		}
 
 		/// <summary>
@@ -258,7 +258,7 @@ namespace Zenledor.TagConversionUtilsLib
 		/// </summary>
 		public static TagPrefixes ExtractTagPrefix(long nTag)
 		{
-			return (TagPrefixes)Module1.ExtractTagPrefix(nTag);
+			return (TagPrefixes)TagPacker.ExtractTagPrefix(nTag);
 		}
 	}
 }

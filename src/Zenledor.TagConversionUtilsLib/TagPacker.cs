@@ -15,7 +15,7 @@ namespace Zenledor.TagConversionUtilsLib
 	///                low byte.
 	/// Every field is widened as unsigned, so no field can borrow from the one above it.
 	/// </summary>
-	internal static class Module1
+	internal static class TagPacker
 	{
 		private const int PREFIX_SHIFT = 56;
 		private const int OBJECT_NUMBER_SHIFT = 32;
