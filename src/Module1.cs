@@ -29,7 +29,7 @@ internal partial class Module1
 	/// Drops one reference to the Data_t block; the last one frees its BSTR, its narrow copy and
 	/// the block, and the count left is returned.
 	/// </summary>
-	internal static unsafe uint jg(uint data)
+	internal static unsafe uint ReleaseBstrData(uint data)
 	{
 		uint cRef = (uint)InterlockedDecrement((int*)(data + 8u));
 		if (cRef == 0u)

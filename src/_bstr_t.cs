@@ -30,7 +30,7 @@ internal struct _bstr_t
 		// the reference twice.
 		if (num != 0u)
 		{
-			Module1.jg(num);
+			Module1.ReleaseBstrData(num);
 			((int*)p)[0] = 0;
 		}
 	}
