@@ -252,7 +252,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Map
         /// </summary>
         private void GetMachine(ushort MachineId, out MachineMap subject)
         {
-            Predicate<MachineMap> padre = (spotMachine) => { return spotMachine.Id == MachineId; };
+            Predicate<MachineMap> hasMachineId = (spotMachine) => { return spotMachine.Id == MachineId; };
 
             lock (m_Machines)
             {
@@ -263,7 +263,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Map
                     subject = new MachineMap(MachineId);
                     m_Machines.Add(subject);
                 }
-                else if ((i = m_Machines.FindIndex(padre)) == -1)
+                else if ((i = m_Machines.FindIndex(hasMachineId)) == -1)
                 {
                     subject = new MachineMap(MachineId);
                     m_Machines.Add(subject);
