@@ -202,7 +202,7 @@ namespace Zenledor.VDESrv
         private List<StoreBumpTestPoints2FileOperation.MachineBumpTestIDs> ReadMachineBumpTestPointsIDs(Guid shopID)
         {
             List<StoreBumpTestPoints2FileOperation.MachineBumpTestIDs> result = new List<StoreBumpTestPoints2FileOperation.MachineBumpTestIDs>();
-            string mozza = @"
+            string query = @"
 
                 SELECT M.MACHINE_ID, P.POINT_ID 
                 FROM 
@@ -213,7 +213,7 @@ namespace Zenledor.VDESrv
 	                M.SHOP_ID = @ShopID
                 ORDER BY
 	                M.MACHINE_ID";
-            SqlCommand command = new SqlCommand(mozza, this.m_SQLConnection);
+            SqlCommand command = new SqlCommand(query, this.m_SQLConnection);
             command.Parameters.Add(new SqlParameter("ShopID", shopID));
             // Zero means no command timeout, so a large workshop query can run as long as it
             // needs.

@@ -200,14 +200,14 @@ namespace Zenledor.VDESrv
         private List<StoreLongSignalPoints2FileOperation.MachineLongSignalIDs> ReadMachineLongSignalPointsIDs(Guid shopID)
         {
             List<StoreLongSignalPoints2FileOperation.MachineLongSignalIDs> result = new List<StoreLongSignalPoints2FileOperation.MachineLongSignalIDs>();
-            string mozza = @"
+            string query = @"
                     SELECT DISTINCT ME.MACHINE_ID, MES.POINT_ID 
                         FROM TMACHINE_EVENTS ME 
                         JOIN TMACHINES M ON ME.MACHINE_ID = M.MACHINE_ID 
                         JOIN TMEASUREMENTS MES ON MES.MACHINE_EVENT_ID = ME.MACHINE_EVENT_ID 
                     WHERE
                         ME.TYPE_EVENT_ID = @TYPE_EVENT_ID AND M.SHOP_ID = @ShopID";
-            SqlCommand command = new SqlCommand(mozza, this.m_SQLConnection);
+            SqlCommand command = new SqlCommand(query, this.m_SQLConnection);
             command.Parameters.AddWithValue("ShopID", shopID);
             // The event type is passed as a parameter, not written into the SQL text.
             command.Parameters.AddWithValue("@TYPE_EVENT_ID", MachineEventTypes.LongSignal);
