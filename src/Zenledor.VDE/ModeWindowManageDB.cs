@@ -1679,11 +1679,11 @@ namespace Zenledor.VDE {
 						 || e.Data.GetDataPresent("System.Windows.Forms.TreeNode")
 					   	) {
 						IDataObject iData = e.Data;
-						object coolio = iData.GetData( "FileDrop" );
+						object fileDropData = iData.GetData( "FileDrop" );
 						// A file drop is accepted only for exactly one existing folder. A tree
 						// node from this window is always allowed here.
-						if(null != coolio) {
-							string[] files = coolio as string[];
+						if(null != fileDropData) {
+							string[] files = fileDropData as string[];
 							if(null == files || files.Length != 1) {
 								e.Effect = DragDropEffects.None;
 								return;
@@ -1711,11 +1711,11 @@ namespace Zenledor.VDE {
 						 || e.Data.GetDataPresent("System.Windows.Forms.TreeNode")
 					) {
 						IDataObject iData = e.Data;
-						object coolio = iData.GetData( "FileDrop" );
+						object fileDropData = iData.GetData( "FileDrop" );
 						// A file drop is accepted only for exactly one file with a .zip extension,
 						// in any letter case. A tree node from this window is always allowed here.
-						if(null != coolio) {
-							string[] files = coolio as string[];
+						if(null != fileDropData) {
+							string[] files = fileDropData as string[];
 							if(null == files || files.Length != 1) {
 								e.Effect = DragDropEffects.None;
 								return;
