@@ -347,15 +347,15 @@ namespace Zenledor.VDESrv
                     }
                 }
 
-                int togent = 0;
+                int index = 0;
                 // The result array follows the dictionary's enumeration order, so no ordering by
                 // date or node is applied here.
                 m_Result = new DiagRepDOBase();
                 m_Result.DiagRepDO = new DiagRepDO[diagReps.Count];
                 foreach (var item in diagReps.Values)
                 {
-                    m_Result.DiagRepDO[togent] = item;
-                    togent++;
+                    m_Result.DiagRepDO[index] = item;
+                    index++;
                 }
             }
             finally
