@@ -475,7 +475,7 @@ namespace Zenledor.VDE
                 {
                     if ((point.Device.OrbitsFromDeviceStorage == null) || (point.Device.OrbitsFromDeviceStorage.Datas.Count < 0)) return;
 
-                    Dictionary<Guid, List<DateTime>> krupkas = m_RTMachineNode.GetSavedInspections();
+                    Dictionary<Guid, List<DateTime>> savedInspections = m_RTMachineNode.GetSavedInspections();
 
                     foreach (DateTime orbitDate in point.Device.OrbitsFromDeviceStorage.Datas.Keys)
                     {
@@ -485,20 +485,20 @@ namespace Zenledor.VDE
                             if (orbit != null)
                             {
                                 // When nothing has been saved yet, any checked orbit is enough.
-                                if (krupkas.Keys.Count == 0)
+                                if (savedInspections.Keys.Count == 0)
                                 {
                                     curEnabled = true;
                                     break;
                                 }
 
-                                foreach (Guid krupkaId in krupkas.Keys)
+                                foreach (Guid deviceId in savedInspections.Keys)
                                 {
-                                    foreach (DateTime krupkaDate in krupkas[krupkaId])
+                                    foreach (DateTime savedDate in savedInspections[deviceId])
                                     {
                                         // The result is decided by the last saved date compared. A
                                         // match stops only the inner loop over that key's dates,
                                         // so a later key can set the flag back to true.
-                                        if (!orbitDate.Equals(krupkaDate))
+                                        if (!orbitDate.Equals(savedDate))
                                         {
                                             curEnabled = true;
                                         }
