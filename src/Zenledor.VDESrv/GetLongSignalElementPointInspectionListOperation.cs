@@ -105,8 +105,8 @@ namespace Zenledor.VDESrv
                 SQLCom.Parameters.Add(ParamMachinetId);
                 if (m_BeginDateTime != DateTime.MinValue)
                 {
-                    SqlParameter ParamBeginZaman = new SqlParameter("BeginDateTime", m_BeginDateTime);
-                    SQLCom.Parameters.Add(ParamBeginZaman);
+                    SqlParameter ParamBeginDateTime = new SqlParameter("BeginDateTime", m_BeginDateTime);
+                    SQLCom.Parameters.Add(ParamBeginDateTime);
                 }
                 if (m_EndDateTime != DateTime.MaxValue)
                 {
@@ -203,8 +203,8 @@ namespace Zenledor.VDESrv
                 SQLCom.Parameters.Add(ParamMachinetId);
                 if (m_BeginDateTime != DateTime.MinValue)
                 {
-                    SqlParameter ParamBeginZaman = new SqlParameter("BeginDateTime", m_BeginDateTime);
-                    SQLCom.Parameters.Add(ParamBeginZaman);
+                    SqlParameter ParamBeginDateTime = new SqlParameter("BeginDateTime", m_BeginDateTime);
+                    SQLCom.Parameters.Add(ParamBeginDateTime);
                 }
                 if (m_EndDateTime != DateTime.MaxValue)
                 {
