@@ -301,7 +301,7 @@ namespace Zenledor.VDESrv
 
                         // This is the point setting id, not the point id; it is mapped back to a
                         // point below.
-                        var pointIdSinkal = (Guid)row.ItemArray[pointSettingIdIndex];
+                        var pointSettingId = (Guid)row.ItemArray[pointSettingIdIndex];
 
                         // Each row is one channel/parameter pair, so a channel with several
                         // matching parameters appears in several rows.
@@ -360,7 +360,7 @@ namespace Zenledor.VDESrv
                         // several points share a point setting, each of them gets the channel.
                         // With no match the channel is not attached to any point.
                         foreach (var kvp in m_arrPoints)
-                            if (kvp.Value.ModelPoint.Properties.Identifier == pointIdSinkal)
+                            if (kvp.Value.ModelPoint.Properties.Identifier == pointSettingId)
                             {
                                 pt = kvp.Value.Properties.Identifier;
                                 m_arrPoints[pt].ModelPoint.Channels.Add(m_arrChannels[dt.Identifier]);
