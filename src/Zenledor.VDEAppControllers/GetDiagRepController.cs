@@ -52,7 +52,7 @@ namespace Zenledor.VDEAppControllers
 					// actually been shown.
 					m_ProgressShownEvent.Reset();
 				}
-				Thread threadGetSirius = new Thread(GetDiagThread)
+				Thread threadGetDiag = new Thread(GetDiagThread)
 				                         	{
 				                         		Name = "Get Diag Rep Thread",
 				                         		CurrentCulture = Application.CurrentCulture,
@@ -60,14 +60,14 @@ namespace Zenledor.VDEAppControllers
 				                         	};
 				// The worker is started before the modal dialog, because ShowDialog blocks this
 				// thread until the worker marks the form closable.
-				threadGetSirius.Start();
+				threadGetDiag.Start();
 				if (m_ProgressForm != null)
 				{
 					ShowProgressForm (m_ActivityName);
 				}
 				// Join makes the call synchronous for the caller: the result and the last
 				// exception are read only after the worker has finished.
-				threadGetSirius.Join ();
+				threadGetDiag.Join ();
 			}
 			catch (Exception exc)
 			{

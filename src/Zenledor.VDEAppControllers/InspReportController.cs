@@ -114,18 +114,18 @@ namespace Zenledor.VDEAppControllers
                 {
                     m_ProgressShownEvent.Reset();
                 }
-                var threadGetSirius = new Thread(GetInspectionThreadForXls)
+                var threadGetInspXls = new Thread(GetInspectionThreadForXls)
                                       {
                                           Name = "Get Inspection Report Thread",
                                           CurrentCulture = Application.CurrentCulture,
                                           CurrentUICulture = Application.CurrentCulture
                                       };
-                threadGetSirius.Start();
+                threadGetInspXls.Start();
                 if (m_ProgressForm != null)
                 {
                     ShowProgressForm(m_ActivityName);
                 }
-                threadGetSirius.Join();
+                threadGetInspXls.Join();
             }
             catch (Exception exc)
             {
