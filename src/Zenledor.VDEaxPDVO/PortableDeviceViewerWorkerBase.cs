@@ -119,8 +119,8 @@ namespace Zenledor.VDEaxPDVO
     /// </summary>
     /// <param name="connController">VDE контроллер</param>
     /// <param name="currentNode">Текущий узел</param>
-    /// <param name="updateTrumpet">Делегат обновления данных</param>
-    public void Initialize(Zenledor.VDEAppControllers.VDEConnectionController connController, Zenledor.VDEHModel.StructNode currentNode, UpdateExternalData updateTrumpet)
+    /// <param name="changesInformator">Делегат обновления данных</param>
+    public void Initialize(Zenledor.VDEAppControllers.VDEConnectionController connController, Zenledor.VDEHModel.StructNode currentNode, UpdateExternalData changesInformator)
     {
       m_StructNodeLoaded  = currentNode;
       m_ConectionController = connController;
@@ -136,10 +136,10 @@ namespace Zenledor.VDEaxPDVO
         handler(this, EventArgs.Empty);
       }
 
-      m_ChangesInformator  = updateTrumpet;
+      m_ChangesInformator  = changesInformator;
       // The callback receives m_dicIDRoutes itself, so PrepareRoutesData clears and refills that
       // same dictionary rather than replacing it.
-      m_XCallback = new VELDELIX_PortDev_XCallback(connController, m_DeviceConfigInfo, m_StructNodeLoaded, m_structCfgController, m_dicIDRoutes, m_RouteFilePath, updateTrumpet);
+      m_XCallback = new VELDELIX_PortDev_XCallback(connController, m_DeviceConfigInfo, m_StructNodeLoaded, m_structCfgController, m_dicIDRoutes, m_RouteFilePath, changesInformator);
       // Unsubscribing first keeps one handler attached if this code runs more than once against
       // the same callback object.
       m_XCallback.BeforeLoadRoutes -= _BeforeLoadRoutes;

@@ -66,7 +66,7 @@ namespace Zenledor.VDEaxPDVO {
         public VELDELIX_PortDev_XCallback(VDEConnectionController conectController,
                 AstdDict_PortableDeviceRouteList[] DeviceConfigInfo, StructNode currentNode,
                 VDEStructureConfigController structCfgController, Dictionary<Guid, Zenledor.VDEHModel.RouteNode> dicIDRoutes, string routeFilePath,
-                UpdateExternalData changesTrumpet) {
+                UpdateExternalData changesInformator) {
             m_ConectController = conectController;
             m_StructNode = currentNode;
             m_DeviceConfigInfo = DeviceConfigInfo;
@@ -75,7 +75,7 @@ namespace Zenledor.VDEaxPDVO {
             m_RouteFileName = routeFilePath;
             m_RefTableUnits = ((ConnectionController)m_ConectController).GetReferenceTable().UnitsTables;
             m_CurrentNotation = m_RefTableUnits.GetCurrentNotation();
-            m_ChangesInformator = changesTrumpet;
+            m_ChangesInformator = changesInformator;
 
             m_NamedParams = new SortedList<int, string>();
             m_SynchroParams = new SortedList<int, string>();
