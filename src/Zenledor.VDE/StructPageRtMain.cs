@@ -1591,10 +1591,10 @@ namespace Zenledor.VDE
     /// </summary>
     private void BeginReceiveShaftCLData()
     {
-      var spinner = TimeSpan.FromSeconds(Settings.Default.DPRtShaftCL_ShaftCLCacheTimeSpanInSecond);
+      var cacheTimeSpan = TimeSpan.FromSeconds(Settings.Default.DPRtShaftCL_ShaftCLCacheTimeSpanInSecond);
       foreach (var point in m_CurrentMachine.MachinePoints.Values)
       {
-        point.BeginShaftCLParamsEDPolling(spinner);
+        point.BeginShaftCLParamsEDPolling(cacheTimeSpan);
       }
 
       DPRtShaftCL dataPage = GetSelectedDataPage<DPRtShaftCL>();
