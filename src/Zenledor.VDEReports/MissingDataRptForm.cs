@@ -258,11 +258,11 @@ namespace Zenledor.VDEReports {
             var viewedPageCount = 0;
 
             if (this.crystalReportViewer.ReportSource != null) {
-                var roll = new ReportPageRequestContext();
+                var requestContext = new ReportPageRequestContext();
                 // Asking the format engine for the last page number forces the report to be
                 // paginated, so this can be slow on large reports; it only runs once a report
                 // source is attached.
-                pageCount = rptMissingDataRpt.FormatEngine.GetLastPageNumber(roll);
+                pageCount = rptMissingDataRpt.FormatEngine.GetLastPageNumber(requestContext);
                 viewedPageCount = this.crystalReportViewer.GetCurrentPageNumber();
             }
             // Before the viewer has shown a page it can report zero or less; treating that as page
