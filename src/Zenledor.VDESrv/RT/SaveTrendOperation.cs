@@ -77,12 +77,12 @@ namespace Zenledor.VDESrv.RT
             {
                 bool haveError = false;
                 var fileName = Path.GetFileName(saveToFile.Key);
-                foreach (var grossMeSave in saveToFile.Value)
+                foreach (var measurementStatus in saveToFile.Value)
                 {
                     // Per-measurement status: 0 marks the whole file as failed, 1 reports an
                     // intersecting measurement, 2 reports an existing smaller measurement and
                     // deletes that slice. Other values are ignored.
-                    switch (grossMeSave.Value)
+                    switch (measurementStatus.Value)
                     {
                         case 0: haveError = true; break;
                         case 1:
@@ -104,7 +104,7 @@ namespace Zenledor.VDESrv.RT
                                                                             MessageType.Warning, -1, m_OperationName, reason, ReportType.Report);
                                 VDException.Report(vdSrvEx);
                                 // Удалить измерение
-                                using (var doneOp = new DeleteTrendSliceOperation(this, m_ContextObject, grossMeSave.Key))
+                                using (var doneOp = new DeleteTrendSliceOperation(this, m_ContextObject, measurementStatus.Key))
                                 {
                                     doneOp.Initialize(m_Dispatcher, CurrentClientHandler);
                                     doneOp.ExecuteOperation(null);
