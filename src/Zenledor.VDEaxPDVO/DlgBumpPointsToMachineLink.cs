@@ -206,28 +206,28 @@ namespace Zenledor.VDEaxPDVO
 							// still in the list.
 							ImportedFiles.Add(m_DataFiles[rowCounter]);
 							MachineNode selMachine = m_TargetWorkShop.Machines[i].ModelMachine.ParentMachine;
-							Astd3BumpDeviceDataFile	leverDataFile = null;
+							Astd3BumpDeviceDataFile	bumpDataFile = null;
 							try
 							{
-								leverDataFile = new Astd3BumpDeviceDataFile();
+								bumpDataFile = new Astd3BumpDeviceDataFile();
 								
-								leverDataFile.Open(m_DataFiles[rowCounter], Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE);
+								bumpDataFile.Open(m_DataFiles[rowCounter], Astd3DataFileLib.E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ_WRITE);
 								// The file gets the number of the parent machine of the model
 								// machine, not of the workshop entry that matched.
-								leverDataFile.MachineID = (uint)selMachine.MachineProperties.Number;
+								bumpDataFile.MachineID = (uint)selMachine.MachineProperties.Number;
 								Astd3DataFileLib.ASTD3_SYSTEM_ID systemID = new Astd3DataFileLib.ASTD3_SYSTEM_ID();
 								systemID.OrganizationCode = (uint)m_TargetWorkShop.ParentPlant.ParentOrganization.OrganizationProperties.Code;
 								systemID.PlantCode = (uint)m_TargetWorkShop.ParentPlant.PlantProperties.Code;
 								systemID.WorkShopCode = (uint)m_TargetWorkShop.WorkShopProperties.Code;
-								leverDataFile.SystemID = systemID;
+								bumpDataFile.SystemID = systemID;
 								// Column 1 holds the point name, which the user may have edited in
 								// the grid.
-								leverDataFile.PointName = dgwRoutePointsData.Rows[rowCounter].Cells[1].FormattedValue.ToString();
-								leverDataFile.Close();
+								bumpDataFile.PointName = dgwRoutePointsData.Rows[rowCounter].Cells[1].FormattedValue.ToString();
+								bumpDataFile.Close();
 								
 							}finally{
 								// Close also runs on the success path, after the Close just above.
-								leverDataFile.Close();
+								bumpDataFile.Close();
 							}
 
 							break;
