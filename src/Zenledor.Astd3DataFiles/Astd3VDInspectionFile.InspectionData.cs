@@ -545,8 +545,7 @@ namespace Zenledor.Astd3DataFiles
 
         internal IParameterChannelData _CreateTachoChannel()
         {
-            ParameterChannelData TachoChannel = new ParameterChannelData(SignalTypes.TachoSignal); 
-            return TachoChannel;
+            return new ParameterChannelData(SignalTypes.TachoSignal);
         }
 
         #region Implementation of IInspTachoPointData
@@ -626,8 +625,7 @@ namespace Zenledor.Astd3DataFiles
 
         internal IParameterChannelData _CreateSAUChannel()
         {
-            ParameterChannelData SAUChannel = new ParameterChannelData(SignalTypes.SAUSignal); 
-            return SAUChannel;
+            return new ParameterChannelData(SignalTypes.SAUSignal);
         }
 
         #region Implemantation of IInspSAUPointData
