@@ -264,7 +264,7 @@ namespace Zenledor.VDE
           }
           else if (CurrentDataObject is PointNode)
           {
-            initpointStr = ((StructNode)((PointNode)CurrentDataObject).ParentNode).NodeName + "\\" + ((StructNode)((PointNode)CurrentDataObject)).NodeName;
+            initpointStr = ((PointNode)CurrentDataObject).ParentNode.NodeName + "\\" + ((StructNode)((PointNode)CurrentDataObject)).NodeName;
           }
 
           // The first argument is true only when a single point is selected. The dialog also takes
