@@ -47,9 +47,9 @@ namespace Zenledor.VDEDatabaseStructXml
 			// come from the XML.
 			m_CmdAddChannelCommand.Parameters.AddWithValue ("@Name", "");
 			m_CmdAddChannelCommand.Parameters.AddWithValue ("@DirectionTypeId", DirectionTypes.Axial);
-			m_CmdAddChannelCommand.Parameters.AddWithValue ("@SyncGroupId", (int)-1);
+			m_CmdAddChannelCommand.Parameters.AddWithValue ("@SyncGroupId", -1);
 			m_CmdAddChannelCommand.Parameters.AddWithValue ("@ChannelNumber", Convert.ToInt32(chNumber.Value));  
-			m_CmdAddChannelCommand.Parameters.AddWithValue ("@Angle", (int)0);
+			m_CmdAddChannelCommand.Parameters.AddWithValue ("@Angle", 0);
 			m_CmdAddChannelCommand.ExecuteNonQuery();
 
 			XmlNode paramsNode = chnode.SelectNodes ("Signal/ParameterProperties")[0];
