@@ -86,7 +86,7 @@ namespace Zenledor.VDESrv
                 (Environment.TickCount - dt).ToString());
             dt = Environment.TickCount;
 
-            progress = 3.0f;
+            progress = PROGRESS_CALC_PARAMS_PREPARE;
             progressValue = Convert.ToInt32(progressValueRange * progress + progressValueBegin);
             _SendProgress(progressValue);
             if (IsStopped())
@@ -104,7 +104,7 @@ namespace Zenledor.VDESrv
                 (Environment.TickCount - dt).ToString());
             dt = Environment.TickCount;
 
-            progress = 20.0f;
+            progress = PROGRESS_CALC_PARAMS_GET_PREVIOUS;
             progressValue = Convert.ToInt32(progressValueRange * progress + progressValueBegin);
             _SendProgress(progressValue);
             if (IsStopped())
@@ -666,7 +666,7 @@ namespace Zenledor.VDESrv
                 n = 0;
             }
 
-            progress = 75.0f;
+            progress = PROGRESS_CALC_PARAMS_POINT_DATA;
             progressValue = Convert.ToInt32(progressValueRange * progress + progressValueBegin);
             _SendProgress(progressValue);
 

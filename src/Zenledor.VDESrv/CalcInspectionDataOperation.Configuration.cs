@@ -373,7 +373,7 @@ namespace Zenledor.VDESrv
         reader.Dispose();
       }
 
-      stagePrgVal = 5f;
+      stagePrgVal = PROGRESS_GET_CFG_MMPOINTS;
       newPrgVal = Convert.ToInt32(progressCoef * stagePrgVal + curPrgVal);
       _SendProgress(newPrgVal);
 
@@ -390,7 +390,7 @@ namespace Zenledor.VDESrv
           Guid channelSettingID = reader.GetGuid(1);
 
           waveProps.fLowFrequency = reader.GetFloat(5);
-          waveProps.fHighFrequency = (float)reader.GetFloat(4);
+          waveProps.fHighFrequency = reader.GetFloat(4);
           waveProps.nSamplesCount = reader.GetInt32(6);
           waveProps.nUnitType = reader.GetInt32(3);
 
@@ -476,7 +476,7 @@ namespace Zenledor.VDESrv
       }
 
       // progress prewarning
-      stagePrgVal = 10.0f;
+      stagePrgVal = PROGRESS_GET_CFG_WAVES;
       newPrgVal = Convert.ToInt32(progressCoef * stagePrgVal + curPrgVal);
       _SendProgress(newPrgVal);
 
@@ -589,7 +589,7 @@ namespace Zenledor.VDESrv
       }
 
       // progress prewarning
-      stagePrgVal = 40.0f;
+      stagePrgVal = PROGRESS_GET_CFG_BANDS;
       newPrgVal = Convert.ToInt32(progressCoef * stagePrgVal + curPrgVal);
       _SendProgress(newPrgVal);
 
@@ -628,7 +628,7 @@ namespace Zenledor.VDESrv
       }
 
       // progress prewarning
-      stagePrgVal = 60.0f;
+      stagePrgVal = PROGRESS_GET_CFG_PHASES;
       newPrgVal = Convert.ToInt32(progressCoef * stagePrgVal + curPrgVal);
       _SendProgress(newPrgVal);
 
@@ -664,7 +664,7 @@ namespace Zenledor.VDESrv
       }
 
       // progress prewarning
-      stagePrgVal = 90.0f;
+      stagePrgVal = PROGRESS_GET_CFG_POINT_FORMULAS;
       newPrgVal = Convert.ToInt32(progressCoef * stagePrgVal + curPrgVal);
       _SendProgress(newPrgVal);
 

@@ -621,7 +621,7 @@ namespace Zenledor.VDESrv
             }
             // Regional values for inspection parameters are calculated even after a stop request,
             // using the events grouped above.
-            CalcRegions(machineEventIDsInMachines, CalcRegionsMode.ParametersOnly, 45, PROGRESS_PARAMS_REGIONS);
+            CalcRegions(machineEventIDsInMachines, CalcRegionsMode.ParametersOnly, PROGRESS_PARAMS, PROGRESS_PARAMS_REGIONS);
 
             // фаза 2 расчета сгенерированных по расчетным параметрам машин,
             // что требует определения комбинации расчетных параметров и наследования регионов
@@ -630,7 +630,7 @@ namespace Zenledor.VDESrv
 
             if (m_MachineFormulasToCalculate.Count > 0 && !IsStopped())
             {
-                float progressValueCurrent = 50;
+                float progressValueCurrent = PROGRESS_PARAMS_REGIONS;
                 // The step is based on the number of events, not on the number of entries in
                 // m_MachineFormulasToCalculate. Starting at 50, each entry advances progress by 45
                 // / event count.
@@ -647,7 +647,7 @@ namespace Zenledor.VDESrv
             }
             // The second region pass aggregates only machine formula results and covers the last
             // 5% of progress.
-            CalcRegions(machineEventIDsInMachines, CalcRegionsMode.MachineFormulasOnly, 95, 100);
+            CalcRegions(machineEventIDsInMachines, CalcRegionsMode.MachineFormulasOnly, PROGRESS_MACHINE_FORMULAS, 100);
             _SendProgress(SCRIPT_CHECK_CANCEL_INTERVAL);
         }
 
