@@ -515,7 +515,7 @@ namespace Zenledor.VDESrv.RT
                 // grant command in the executing step.
                 if (firstCycle)
                 {
-                    beginCommand = (uint)AstdDevCfgConst.ASTDDEV_CMDID_CHECK_STATE;
+                    beginCommand = AstdDevCfgConst.ASTDDEV_CMDID_CHECK_STATE;
                     beginCommandSteps = (uint)E_ASTDDEV_CMD_STEP_TYPE.ASTDDEV_CMD_STEP_COMPLETED;
                     firstCycle = false;
                 }

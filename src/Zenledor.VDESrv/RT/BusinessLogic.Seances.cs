@@ -1071,8 +1071,7 @@ using DeviceConnectionStatus = Astd3DataFileLib.ConnectionStatusType;
 						}
 						catch (System.Runtime.InteropServices.COMException err)
 						{
-						VDSrvException exc = ProcessErrorCode(di.LogicalNumber, di.DeviceName, err, m_CurrentActionType);
-						dataObject = exc;
+						dataObject = ProcessErrorCode(di.LogicalNumber, di.DeviceName, err, m_CurrentActionType);
 					}
 						if (op != null)
 						{

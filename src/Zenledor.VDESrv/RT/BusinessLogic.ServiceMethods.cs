@@ -655,8 +655,7 @@ namespace Zenledor.VDESrv.RT
             {
                 // A port-access failure is reported and turned into a VDSrvException for the
                 // client. Other exception types pass through unchanged.
-                VDSrvException e = ProcessErrorCode(pe);
-                throw e;
+                throw ProcessErrorCode(pe);
             }
         }
 

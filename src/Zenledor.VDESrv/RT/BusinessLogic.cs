@@ -405,8 +405,7 @@ namespace Zenledor.VDESrv.RT
                 ReadSeanceWelnozaTrendFile(di, SD_DO1.SeanceKey, MyFileList.ToArray(), out ResultArray, 1251, SeanceCfg_str, null, ref fCancelStartTrendsRead);
 
                 // объект DO состоящий из суммы SlowTrends заданных файлов
-                RTWelnozaTrendsDO rtr_do_summary = CreateSumWelnozaTrendObject(ResultArray);
-                resultWelnozaTrend = rtr_do_summary;
+                resultWelnozaTrend = CreateSumWelnozaTrendObject(ResultArray);
             }
             catch(Exception)
             {
