@@ -467,7 +467,7 @@ namespace Zenledor.VDESrv.RT
             }
             catch (Exception)
             {
-                m_MaxErrorCount = 10;
+                m_MaxErrorCount = MAX_ERROR_COUNT;
             }
 
             /////////////////////////////////////////////////
@@ -482,7 +482,7 @@ namespace Zenledor.VDESrv.RT
             }
             catch (Exception)
             {
-                m_ParamsEDMaxTryCount = 5;
+                m_ParamsEDMaxTryCount = PARAMSED_MAX_TRY_COUNT;
             }
 
             {  // the PARAMS_DATA operation execution time interval
@@ -526,7 +526,7 @@ namespace Zenledor.VDESrv.RT
             }
             catch (Exception)
             {
-                m_InspDataGrantCmd = 10;
+                m_InspDataGrantCmd = INSP_DATA_GRANT_CMD;
             }
 
             /////////////////////////////////////////////////

@@ -146,7 +146,7 @@ namespace Zenledor.VDESrv.RT
                     // With a null expected type no result can ever match, so this one COM error
                     // code ends the loop normally with a null result. Any other COM error
                     // propagates to the caller.
-                    if (dataObjectType == null && ex1.ErrorCode == -301268983)
+                    if (dataObjectType == null && (uint)ex1.ErrorCode == (uint)E_ASTDDEV_ERROR_CODE.ASTDDEV_ERROR_PROCESSIDLE)
                         break;
                     throw;
                 }
