@@ -920,7 +920,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
         {
             SqlCommand cmd = null;
             SqlDataReader reader = null;
-            Dictionary<Guid, Guid> dorbid = new Dictionary<Guid, Guid>();
+            Dictionary<Guid, Guid> remBandSettingIds = new Dictionary<Guid, Guid>();
             Dictionary<Guid, ParameterCache> pars = new Dictionary<Guid, ParameterCache>();
 
             try
@@ -1018,12 +1018,12 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                         }
 
                         // A non-null REMBAND_SETTING_ID marks this parameter as a rem-band. Its
-                        // relative-band list is resolved after the reader closes. dorbid maps the
-                        // parameter id to the rem-band setting.
+                        // relative-band list is resolved after the reader closes. remBandSettingIds
+                        // maps the parameter id to the rem-band setting.
                         if (!reader.IsDBNull(15))
                         {
-                            Guid trempXRembBandsIDs = reader.GetGuid(15);
-                            dorbid.Add(newBPropGuid, trempXRembBandsIDs);
+                            Guid remBandSettingId = reader.GetGuid(15);
+                            remBandSettingIds.Add(newBPropGuid, remBandSettingId);
                         }
 
                         Zenledor.DomainObjects.ParameterProperties paramsProps;
@@ -1099,11 +1099,11 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
             }
 
             //читаем относительные тренды
-            foreach (var baseForRembandIDs in dorbid)
+            foreach (var baseForRembandIDs in remBandSettingIds)
             {
-                IEnumerable<Guid> tempDecision = GetRelativeBandsIds(baseForRembandIDs.Value);
+                IEnumerable<Guid> relativeBandIds = GetRelativeBandsIds(baseForRembandIDs.Value);
                 m_ParametersByID[baseForRembandIDs.Key].RBands = new List<RelBandPropertyCache>();
-                foreach (Guid currbid in tempDecision)
+                foreach (Guid currbid in relativeBandIds)
                 {
                     RelBandPropertyCache bpc = new RelBandPropertyCache();
                     bpc.BandParamID = pars[currbid].Properties.Identifier;
