@@ -35,14 +35,14 @@ namespace Zenledor.Astd2DataFiles
 		{
 			DataSectionPosition = 0;
 			m_ParamTag = new Tag();
-			// -1 and (SignalTypes)(-1) mark values the file never supplies.
+			// -1 and SignalTypes.NotSignal mark values the file never supplies.
 			m_TrendType = -1;
 			m_IAges = new IntAges(m_File);
 			m_FAges = new FloatAges(m_File);
 			m_MachinePoint = new MachinePoint();
 			m_ModelPointProperties = new ModelPointProperties();
 			m_ChannelProperties = new ChannelProperties();
-			m_SignalType = (SignalTypes)(-1);
+			m_SignalType = SignalTypes.NotSignal;
 			m_Region = new ParamRegionProperties();
 		}
 		/// <summary>

@@ -333,7 +333,7 @@ namespace Zenledor.Astd3DataFiles {
         // Both values start at -1 so that only the field valid for this version can drive the
         // switches below; in versions 1 and 2 the signal type is mapped to a class the same way as
         // for points.
-        SignalTypes channelType = (SignalTypes)(-1);
+        SignalTypes channelType = SignalTypes.NotSignal;
         ChannelTypes channelClassType = ChannelTypes.None;
         switch (m_CurrentVersion) {
             case 1:

@@ -17,7 +17,7 @@ namespace Zenledor.VDEConnectivity
         private Guid m_ElementModelID = Guid.Empty;
         private Guid m_ChannelID = Guid.Empty;
         private Guid m_PointID = Guid.Empty;
-        private ChannelTypes m_ChannelType = (ChannelTypes)(-1);
+        private ChannelTypes m_ChannelType = ChannelTypes.None;
 
         public ChannelInfoDO()
             : base()

@@ -35,7 +35,7 @@ namespace Zenledor.VDEConnectivity
 		#region Private Data Members
 
 		private DateTime m_TrendDateTime;
-		private MachineRegimeTypes m_MachineRegime = (MachineRegimeTypes)(-1);
+		private MachineRegimeTypes m_MachineRegime = MachineRegimeTypes.Unknown;
 
 		#endregion 
 	}

@@ -158,7 +158,7 @@ namespace Zenledor.VDEConnectivity
 		public ContinuousFastTrendParamDO() : base(ParameterTypes.Continuous)
 		{
 			m_ParamRegion = new ParamRegionProperties();
-			m_SignalType = (SignalTypes)(-1);
+			m_SignalType = SignalTypes.NotSignal;
 		}
 		#endregion
 

@@ -299,8 +299,8 @@ namespace Zenledor.VDEConnectivity {
     /// Тип сигнала
     /// </summary>
     public SignalTypes SignalType {
-      // The backing field starts as (SignalTypes)(-1), a value cast from -1 that marks the type as
-      // not yet set.
+      // The backing field starts as SignalTypes.NotSignal (-1), which marks the type as not yet
+      // set.
       get {
         return m_SignalType;
       }
@@ -313,7 +313,7 @@ namespace Zenledor.VDEConnectivity {
     /// Тип значения параметра.
     /// </summary>
     public ValueTypes ParamValueType {
-      // Like SignalType, this starts as (ValueTypes)(-1) until it is assigned.
+      // Like SignalType, this starts as ValueTypes.Undefined until it is assigned.
       get {
         return m_ParamValueType;
       }
@@ -341,12 +341,12 @@ namespace Zenledor.VDEConnectivity {
     /// <summary>
     /// Тип сигнала
     /// </summary>
-    private SignalTypes m_SignalType = (SignalTypes)(-1);
+    private SignalTypes m_SignalType = SignalTypes.NotSignal;
 
     /// <summary>
     /// Тип значения параметра.
     /// </summary>
-    private ValueTypes m_ParamValueType = (ValueTypes)(-1);
+    private ValueTypes m_ParamValueType = ValueTypes.Undefined;
 
     /// <summary>
     /// Ид параметра, по которому могут загружаться линии детализации

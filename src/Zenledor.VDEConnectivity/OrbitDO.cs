@@ -160,7 +160,7 @@ namespace Zenledor.VDEConnectivity
         protected OnlineDeviceInspectionDO(ConversionTypes successorType)
             : base(successorType)
         {
-            m_DeviceType = (DataSourceTypes)(-1);
+            m_DeviceType = DataSourceTypes.Unknown;
             m_MachineRegime = MachineRegimeTypes.Unknown;
             m_DeviceNumber = 0;
             // A new inspection starts with status 1 and connection status 0.

@@ -184,8 +184,8 @@ namespace Zenledor.VDEConnectivity
         {
             // -1 is stored as "not set yet" for both enums even when neither enum declares a
             // member with that value.
-            m_Validity = (ValidityDataTypes)(-1);
-            m_State = (EventStatusTypes)(-1);
+            m_Validity = ValidityDataTypes.Unknown;
+            m_State = EventStatusTypes.Undefined;
         }
 
         /// <summary>

@@ -291,7 +291,7 @@ namespace Zenledor.VDEConnectivity
         /// <summary>
         /// -1 is a sentinel outside the named values, meaning no signal type has been chosen.
         /// </summary>
-        private SignalTypes m_SignalType = ((SignalTypes)(-1));
+        private SignalTypes m_SignalType = SignalTypes.NotSignal;
         /// <summary>
         /// Gets or sets the signal type
         /// </summary>

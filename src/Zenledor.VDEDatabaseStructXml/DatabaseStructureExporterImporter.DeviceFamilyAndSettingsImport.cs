@@ -420,7 +420,7 @@ namespace Zenledor.VDEDatabaseStructXml
 					Guid parameterSettingID = Guid.Empty;
 					// -1 matches no signal type, so a match outside the four cases never equals
 					// parentSignalType and is skipped.
-					SignalTypes signalType = (SignalTypes)(-1);
+					SignalTypes signalType = SignalTypes.NotSignal;
 					switch(match.Value.ToUpper())
 					{
 						// The PARAMS forms record a dependence on the channel with an empty

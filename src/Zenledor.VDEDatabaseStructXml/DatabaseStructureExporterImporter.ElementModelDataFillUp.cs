@@ -671,7 +671,7 @@ namespace Zenledor.VDEDatabaseStructXml
               
             // A bandType of -1 means this row has no band. The statistic branch below relies on
             // this value to treat the parameter as a plain calculated value instead of a band.
-            BandTypes bandType = (BandTypes)(-1);
+            BandTypes bandType = BandTypes.Undefined;
             float highBandRange=0.0f;
             float lowBandRange=0.0f;
             float multiplier = 0.0f;
@@ -742,7 +742,7 @@ namespace Zenledor.VDEDatabaseStructXml
               | valueType == ValueTypes.EqPeak | valueType == ValueTypes.EqPeakPeak
               | valueType == ValueTypes.VECT | valueType == ValueTypes.MF)
             {
-                if (bandType == unchecked((BandTypes)(-1)))
+                if (bandType == BandTypes.Undefined)
                 {
 						CalcParameterDO prmDO = null;
 						// Each destination parameter is built once. Further rows for it, such as

@@ -14,7 +14,7 @@ namespace Zenledor.VDEFacade
 		/// The data source type is cast from -1, a value outside the named enumeration members, so
 		/// a new model starts with no device type.
 		/// </summary>
-		private ElementModel m_Properties = new ElementModel((DataSourceTypes)(-1), true, true);
+		private ElementModel m_Properties = new ElementModel(DataSourceTypes.Unknown, true, true);
 
 		/// <summary>
 		/// True if element model has attached elements or attached devices

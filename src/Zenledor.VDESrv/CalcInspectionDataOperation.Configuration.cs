@@ -534,7 +534,7 @@ namespace Zenledor.VDESrv
           }
           else
           {
-            bandData.BandType = (BandTypes)(-1);
+            bandData.BandType = BandTypes.Undefined;
             bandData.LowBandRange = 0f;
             bandData.HighBandRange = 0f;
             bandData.Multiplier = 0f;

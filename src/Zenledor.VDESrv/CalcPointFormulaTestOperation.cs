@@ -372,7 +372,7 @@ namespace Zenledor.VDESrv
 
             foreach (Match match in matches)
             {
-                SignalTypes signalType = (SignalTypes)(-1);
+                SignalTypes signalType = SignalTypes.NotSignal;
                 switch (match.Value.ToUpper())
                 {
                     case "WAV":

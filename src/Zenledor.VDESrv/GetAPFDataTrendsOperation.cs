@@ -572,7 +572,7 @@ namespace Zenledor.VDESrv
                     Guid childParameterSettingID = Guid.Empty;
                     // -1 is used as "no child", so that neither branch after the handler creation
                     // matches a row whose child columns are NULL.
-                    ValueTypes childValueType = (ValueTypes)(-1);
+                    ValueTypes childValueType = ValueTypes.Undefined;
 
                     // HighAlarmLevel, HighWarningLevel, LowAlarmLevel, LowWarningLevel - are needed for trends
 

@@ -690,7 +690,7 @@ namespace Zenledor.VDESrv
                     string comment = (!reader.IsDBNull((int)MachineFormulaParameterIndexes.Comment)) ? reader.GetString((int)MachineFormulaParameterIndexes.Comment) : "";
 
                     childParameterSettingId = Guid.Empty;
-                    childValueType = (ValueTypes)(-1);
+                    childValueType = ValueTypes.Undefined;
                     highAlarmLevel = 0;
                     haveHighAlarmLevel = false;
                     highWarningLevel = 0;
@@ -818,7 +818,7 @@ namespace Zenledor.VDESrv
                     string comment = (!reader.IsDBNull((int)RegimeParameterIndexes.Comment)) ? reader.GetString((int)RegimeParameterIndexes.Comment) : "";
 
                     childParameterSettingId = Guid.Empty;
-                    childValueType = (ValueTypes)(-1);
+                    childValueType = ValueTypes.Undefined;
                     highAlarmLevel = 0;
                     haveHighAlarmLevel = false;
                     highWarningLevel = 0;
@@ -944,7 +944,7 @@ namespace Zenledor.VDESrv
                     string comment = (!reader.IsDBNull((int)PointParameterIndexes.Comment)) ? reader.GetString((int)PointParameterIndexes.Comment) : "";
 
                     childParameterSettingId = Guid.Empty;
-                    childValueType = (ValueTypes)(-1);
+                    childValueType = ValueTypes.Undefined;
                     highAlarmLevel = 0;
                     haveHighAlarmLevel = false;
                     highWarningLevel = 0;
@@ -1067,7 +1067,7 @@ namespace Zenledor.VDESrv
                     string comment = (!reader.IsDBNull((int)PointParameterIndexes.Comment)) ? reader.GetString((int)PointParameterIndexes.Comment) : "";
 
                     childParameterSettingId = Guid.Empty;
-                    childValueType = (ValueTypes)(-1);
+                    childValueType = ValueTypes.Undefined;
                     highAlarmLevel = 0;
                     haveHighAlarmLevel = false;
                     highWarningLevel = 0;

@@ -1085,7 +1085,7 @@ namespace Zenledor.VDESrv
                 {
                     // These defaults stay in place for rows with no band. They are only read in
                     // the band branch, which runs when BandTypeID is not null.
-                    BandTypes bandType = (BandTypes)(-1);
+                    BandTypes bandType = BandTypes.Undefined;
                     float bandHighFrequency = 0;
                     float bandLowFrequency = 0;
                     float koeficient = 0;

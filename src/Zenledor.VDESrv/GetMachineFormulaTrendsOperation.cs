@@ -319,7 +319,7 @@ namespace Zenledor.VDESrv
                 {
                     Guid parameterSettingID = Guid.Empty;
                     Guid curChildParameterSettingID = Guid.Empty;
-                    ValueTypes valueTypeID = (ValueTypes)(-1);
+                    ValueTypes valueTypeID = ValueTypes.Undefined;
                     float highAlarmLevel = 0;
                     bool haveHighAlarmLevel = false;
                     float highWarningLevel = 0;

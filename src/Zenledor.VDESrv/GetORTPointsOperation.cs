@@ -796,7 +796,7 @@ namespace Zenledor.VDESrv
                         // -1 marks that there is no band. It stays in place when BAND_TYPE_ID is
                         // NULL and is then copied into a BandDO if the row goes to the band
                         // branch.
-                        BandTypes bandTypeID = (BandTypes)(-1);
+                        BandTypes bandTypeID = BandTypes.Undefined;
                         float bandHighRange = 0;
                         float bandLowRange = 0;
 

@@ -611,7 +611,7 @@ ORDER BY
                     Guid childParameterSettingID = Guid.Empty;
                     // -1 is a sentinel meaning no child; it must not match any ValueTypes member
                     // tested below.
-                    ValueTypes childValueType = (ValueTypes)(-1);
+                    ValueTypes childValueType = ValueTypes.Undefined;
                     float highAlarmLevel = (Single)0;
                     bool haveHighAlarmLevel = false;
                     float highWarningLevel = (Single)0;

@@ -368,7 +368,7 @@ namespace Zenledor.VDESrv
 
                     // Minus one means no child; it never equals DataParameter, so no limits get
                     // applied.
-                    ValueTypes childValueType = (ValueTypes)(-1);
+                    ValueTypes childValueType = ValueTypes.Undefined;
                     
                     float highAlarmLevel = 0;
                     bool haveHighAlarmLevel = false;

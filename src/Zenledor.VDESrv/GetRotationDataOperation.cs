@@ -63,7 +63,7 @@ namespace Zenledor.VDESrv
                 // The -1 sentinel marks "no row found". It is not utRPM, so when the query returns
                 // nothing the convertibility check decides whether this throws or converts the
                 // value 0.
-                UnitTypes unitTypeRot = (UnitTypes)(-1);
+                UnitTypes unitTypeRot = UnitTypes.Undefined;
                 float valueRot = 0;
 
                 // Reads a value from a parameter with signal type 5 at the given point number for

@@ -340,11 +340,11 @@ namespace Zenledor.VDESrv {
             // return as well.
             channel1AverageID = Guid.Empty;
             channel2AverageID = Guid.Empty;
-            averageUnitType = (UnitTypes)(-1);
+            averageUnitType = UnitTypes.Undefined;
             channel1ID = Guid.Empty;
             channel2ID = Guid.Empty;
             tachoChannelID = Guid.Empty;
-            tachoValueType = (UnitTypes)(-1);
+            tachoValueType = UnitTypes.Undefined;
             configOk = false;
 
             using (SqlCommand cmd = new SqlCommand(m_GetCLConfigArcTrend, m_Connection))
@@ -404,11 +404,11 @@ namespace Zenledor.VDESrv {
         {
             channel1AverageID = Guid.Empty;
             channel2AverageID = Guid.Empty;
-            averageUnitType = (UnitTypes)(-1);
+            averageUnitType = UnitTypes.Undefined;
             channel1ID = Guid.Empty;
             channel2ID = Guid.Empty;
             tachoChannelID = Guid.Empty;
-            tachoValueType = (UnitTypes)(-1);
+            tachoValueType = UnitTypes.Undefined;
             deviceChannelNumber = -1;
             configOk = false;
 
@@ -460,8 +460,8 @@ namespace Zenledor.VDESrv {
             channel2NumberPoint = -1;
             channel1DirectionType = -1;
             channel2DirectionType = -1;
-            averageUnitType = (UnitTypes)(-1);
-            tachoValueType = (UnitTypes)(-1);
+            averageUnitType = UnitTypes.Undefined;
+            tachoValueType = UnitTypes.Undefined;
             numberTachoChannel = -1;
             configOk = false;
 

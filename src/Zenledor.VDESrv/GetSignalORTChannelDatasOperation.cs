@@ -4,13 +4,13 @@ using Zenledor.DomainObjects;
 namespace Zenledor.VDESrv
 {
 	/// <summary>
-	/// Channel-data operation with no concrete signal type: the base receives (SignalTypes)(-1)
-	/// instead of a real type value.
+	/// Channel-data operation with no concrete signal type: the base receives
+	/// SignalTypes.NotSignal (-1) instead of a real type value.
 	/// </summary>
 	internal class GetSignalORTChannelDatasOperation : GetSignalChannelDatasBaseOperation
 	{
 	    public GetSignalORTChannelDatasOperation(BaseOperation parentOperation, IDCObject_MainProperties contextObject,
-	        Guid[] dataIds) : base(parentOperation, contextObject, dataIds, (SignalTypes)(-1))
+	        Guid[] dataIds) : base(parentOperation, contextObject, dataIds, SignalTypes.NotSignal)
         {
             // доступ к структуре
             m_OperationAction = OperationActionType.DataRead;

@@ -58,7 +58,7 @@ namespace Zenledor.VDESrv
                 PointID = Guid.Empty;
                 // -1 marks the direction as not given; TestData rejects it for actions needing a
                 // direction.
-                DirectionType = (DirectionTypes)(-1);
+                DirectionType = DirectionTypes.Undefined;
                 ChannelSettingID = Guid.Empty;
                 ParameterID = Guid.Empty;
                 FamilyID = Guid.Empty;
@@ -138,7 +138,7 @@ namespace Zenledor.VDESrv
                             break;
                         case DIRECTION_TYPE_NAME:
                             // -1 is the unset marker put in by the constructor.
-                            testFailed = DirectionType.Equals((DirectionTypes)(-1));
+                            testFailed = DirectionType.Equals(DirectionTypes.Undefined);
                             valueToTest = DirectionType.ToString();
                             break;
                         default:

@@ -72,7 +72,7 @@ namespace Zenledor.VDESrv
 
                 // -1 marks "not found". If the lookup returns no row, the unit stays -1, which is
                 // not CPM, so the value goes to the convertibility check.
-                UnitTypes unitOfRotation = (UnitTypes)(-1);
+                UnitTypes unitOfRotation = UnitTypes.Undefined;
                 Guid pointID = Guid.Empty;
                 Guid channelSettingID = Guid.Empty;
                 Guid parameterSettingID = Guid.Empty;

@@ -156,7 +156,7 @@ namespace Zenledor.VDESrv.CalcFastTrendDataOperationNameSpace
 
             // -1 marks a tag that is neither tacho, regime nor vibro; number may already have been
             // changed by a failed split.
-            return (ChannelTypes)(-1);
+            return ChannelTypes.None;
         }
 
         public override ValueTypes GetTrendValueType(int trendIndex)
@@ -303,7 +303,7 @@ namespace Zenledor.VDESrv.CalcFastTrendDataOperationNameSpace
 
             // Vibro sensor tags are not recognised in this format, so those trends, like any other
             // unknown tag, give -1.
-            return (ChannelTypes)(-1);
+            return ChannelTypes.None;
         }
 
         public override ValueTypes GetTrendValueType(int trendIndex)

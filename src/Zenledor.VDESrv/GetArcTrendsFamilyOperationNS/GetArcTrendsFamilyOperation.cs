@@ -481,7 +481,7 @@ namespace Zenledor.VDESrv {
 						Guid childParameterID_e;
 						// -1 marks "no child". It can never equal Envelope, so the limit branches
 						// below are skipped when the join finds nothing.
-						ValueTypes childValueTypeID_e = (ValueTypes)(-1);
+						ValueTypes childValueTypeID_e = ValueTypes.Undefined;
 						float highAlarmLevel_e = 0.0f;
 						bool haveHighAlarmLevel_e = false;
 						float highWarningLevel_e = 0.0f;
@@ -494,7 +494,7 @@ namespace Zenledor.VDESrv {
 
 
 						Guid childParameterID_m;
-						ValueTypes childValueTypeID_m = (ValueTypes)(-1);
+						ValueTypes childValueTypeID_m = ValueTypes.Undefined;
 						float highAlarmLevel_m = 0.0f;
 						bool haveHighAlarmLevel_m = false;
 						float highWarningLevel_m = 0.0f;

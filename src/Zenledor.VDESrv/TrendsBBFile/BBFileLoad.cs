@@ -588,7 +588,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
             }
             // -1 means "no special signal type". SAU is checked after tacho, so a tag that is both
             // ends up as SAU_TYPE.
-            handler.ParamSignalType = (SignalTypes)(-1);
+            handler.ParamSignalType = SignalTypes.NotSignal;
             if (RTTagConverter.IsTagTachoChannelParam((int)paramMetadata.ParamTag.TagID))
             {
                 handler.ParamSignalType = SignalTypes.TACHO_TYPE;
@@ -795,7 +795,7 @@ namespace Zenledor.VDESrv.TrendsBBFile
                     handler.ParamSignalType = SignalTypes.SAU_TYPE;
                     break;
                 default:
-                    handler.ParamSignalType = (SignalTypes)(-1);
+                    handler.ParamSignalType = SignalTypes.NotSignal;
                     break;
             }
 

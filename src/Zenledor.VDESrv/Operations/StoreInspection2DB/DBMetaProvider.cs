@@ -969,7 +969,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                     // The value -1 stands for "no band". It stays so when column 10 is null, and
                     // the branch further down uses it to build plain ParameterProperties instead
                     // of BandProperties.
-                    BandTypes currentBandType = (BandTypes)(-1);
+                    BandTypes currentBandType = BandTypes.Undefined;
                     Guid rembandBandID = Guid.Empty;
                     float lowBandRange = 0,
                           highBandRange = 0,
@@ -1027,7 +1027,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                         }
 
                         Zenledor.DomainObjects.ParameterProperties paramsProps;
-                        if (currentBandType == (BandTypes)(-1))
+                        if (currentBandType == BandTypes.Undefined)
                         {
                             paramsProps = new Zenledor.DomainObjects.ParameterProperties();
                             paramsProps.OrderNumer = currentOrderID;
@@ -3394,9 +3394,9 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
                     return SignalTypes.Sau;
                 // The value -1 as SignalTypes means that the number is unknown or that its point
                 // is not in any index.
-                return (SignalTypes)(-1);
+                return SignalTypes.NotSignal;
             }
-            return (SignalTypes)(-1);
+            return SignalTypes.NotSignal;
         }
 
         int IInspDataFinder.CompatibilityNumber(Int32 cnumber)

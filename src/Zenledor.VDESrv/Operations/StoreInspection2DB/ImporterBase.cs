@@ -100,12 +100,12 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
         /// <summary>
         /// Returns the source unit if it already belongs to the current notation. Otherwise it
         /// returns the first convertible unit in that notation that is also in a vibration group.
-        /// Returns (UnitTypes)(-1) when none is found.
+        /// Returns UnitTypes.Undefined when none is found.
         /// </summary>
         protected UnitTypes FindUnitTypeVibro(UnitTypes srcUnitType)
         {
             CalcNotations curNotation = m_RefTableUnits.GetCurrentNotation();
-            UnitTypes resultUnitType = (UnitTypes)(-1);
+            UnitTypes resultUnitType = UnitTypes.Undefined;
 
             if (m_RefTableUnits.IsUnitNotation(curNotation, srcUnitType) == false)
             {
@@ -142,7 +142,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
         protected UnitTypes FindUnitType(UnitTypes srcUnitType)
         {
             CalcNotations curNotation = m_RefTableUnits.GetCurrentNotation();
-            UnitTypes resultUnitType = (UnitTypes)(-1);
+            UnitTypes resultUnitType = UnitTypes.Undefined;
 
             if (m_RefTableUnits.IsUnitNotation(curNotation, srcUnitType) == false)
             {

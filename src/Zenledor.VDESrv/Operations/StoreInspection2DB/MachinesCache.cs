@@ -770,7 +770,7 @@ namespace Zenledor.VDESrv.Operations.StoreInspection2DB
         /// <summary>
         /// The value -1 marks a device type that has not been set yet.
         /// </summary>
-        public DataSourceTypes DevType = (DataSourceTypes)(-1);
+        public DataSourceTypes DevType = DataSourceTypes.Unknown;
 
 
         public readonly Dictionary<Int32, MachineChannelCache> VibroChannels = new Dictionary<int, MachineChannelCache>();

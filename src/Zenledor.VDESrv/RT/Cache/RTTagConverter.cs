@@ -564,7 +564,7 @@ namespace Zenledor.VDESrv.RT.Cache
 		/// The -1 cast is an initializer, and both constructors assign this field, so it never
 		/// stays -1.
 		/// </summary>
-		private readonly ValueTypes m_ParameterValueType = (ValueTypes)(-1);
+		private readonly ValueTypes m_ParameterValueType = ValueTypes.Undefined;
 		private readonly BandProperties m_BandProps;
 		private readonly bool m_OveralRMS;
 		private readonly Int32 m_BandNumber;

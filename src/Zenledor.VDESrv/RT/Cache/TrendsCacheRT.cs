@@ -715,7 +715,7 @@ namespace Zenledor.VDESrv.RT.Cache
                     }
 
                     // -1 means neither SAU nor regime.
-                    handler.ParamSignalType = (SignalTypes)(-1);
+                    handler.ParamSignalType = SignalTypes.NotSignal;
                     if (item.SignalType == SignalTypes.SAU ||
                         item.SignalType == SignalTypes.RegimeParams)
                         handler.ParamSignalType = item.SignalType;
@@ -830,7 +830,7 @@ namespace Zenledor.VDESrv.RT.Cache
 
                     var descriptor = new FamilyParameterDescriptor
                     {
-                        BandType = (BandTypes)(-1),
+                        BandType = BandTypes.Undefined,
                         OrderNumber = Convert.ToInt32(row["ORDER_NUMBER"].ToString()),
                         PointID = new Guid(row["POINT_ID"].ToString()),
                         ChannelSettingID = new Guid(row["CHANNEL_SETTING_ID"].ToString()),
