@@ -1,8 +1,12 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 using Zenledor.ApfTrendView;
+using Zenledor.ApfTrendView.Controller;
 using Zenledor.ApfTrendView.Model;
 using Zenledor.ApfTrendView.Tools;
 using ComIStream = System.Runtime.InteropServices.ComTypes.IStream;
@@ -61,6 +65,20 @@ namespace Zenledor.Tests
 			{
 				Marshal.FreeHGlobal(count);
 			}
+		}
+
+		[Fact]
+		public void PropStorageLoadsBackItsSavedStorageButNoOtherType()
+		{
+			MethodInfo load = typeof(PropStorageController).GetMethod("LoadPropSettingsStorageFromStream", BindingFlags.Static | BindingFlags.NonPublic);
+			MemoryStream stream = new MemoryStream();
+			new BinaryFormatter().Serialize(stream, new Version(1, 2));
+			Assert.Null(load.Invoke(null, new object[] { stream }));
+
+			// The storages inside need ole32, which Mono lacks, so the storage is saved with them unset.
+			object storage = FormatterServices.GetUninitializedObject(typeof(InitPropModel.UserPropSettingsStorage));
+			typeof(PropStorageController).GetMethod("SavePropSettingsStorageToStream", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { stream, storage });
+			Assert.IsType<InitPropModel.UserPropSettingsStorage>(load.Invoke(null, new object[] { stream }));
 		}
 
 		[Fact]
