@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization.Formatters;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 
@@ -27,6 +28,7 @@ namespace Zenledor.VDEConnectivity
 			}
 
             BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new HMDataBinder();
 
 			using ( FileStream src = new FileStream(fileName, FileMode.Open, FileAccess.Read) )
 			{
@@ -84,5 +86,28 @@ namespace Zenledor.VDEConnectivity
 
 		private HMDataGroupDO  m_DataGroup;
 		#endregion
+
+		/// <summary>
+		/// Admits only the types a stored data group holds; a file naming any other type fails to load.
+		/// </summary>
+		private sealed class HMDataBinder : SerializationBinder
+		{
+			private static readonly Type[] s_AllowedTypes = new Type[] {
+				typeof(HMDataGroupDO), typeof(HMDataGroupDO[]),
+				typeof(HMMachineDataDO), typeof(HMMachineDataDO[]),
+				typeof(HMDataDO), typeof(HMDataDO[]),
+				typeof(Guid)
+			};
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + new System.Reflection.AssemblyName(assemblyName).Name, false);
+				if( Array.IndexOf(s_AllowedTypes, type) < 0 )
+				{
+					throw new SerializationException(typeName);
+				}
+				return type;
+			}
+		}
 	}
 }

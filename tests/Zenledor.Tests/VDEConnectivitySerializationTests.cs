@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 using Zenledor.DomainObjects;
@@ -107,6 +108,28 @@ namespace Zenledor.Tests
 			secondParam.DIdentifier = second;
 
 			Assert.False(firstParam.Equals(secondParam));
+		}
+
+		[Fact]
+		public void HMDataLoadsBackWhatItStoredButNoFileOfAnotherType()
+		{
+			HMData data = new HMData();
+			data.DataGroupDO[0].MachineData[0].Data[0].ParameterName = "Speed";
+			string file = data.StoreToTmp();
+			try
+			{
+				HMData copy = new HMData();
+				copy.Load(file);
+				Assert.Equal("Speed", copy.DataGroupDO[0].MachineData[0].Data[0].ParameterName);
+
+				using (FileStream stream = File.Create(file))
+					new BinaryFormatter().Serialize(stream, new Version(1, 2));
+				Assert.Throws<SerializationException>(() => new HMData().Load(file));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
 		}
 	}
 }
