@@ -769,7 +769,7 @@ namespace Zenledor.VDE
 				// disposes it.
 				if (m_RBDatabaseProcessor == null)
 					m_RBDatabaseProcessor = new Zenledor.RBDatabaseProcessor.RBDatabaseProcessor(System.Data.SqlClient.SqlClientFactory.Instance, 
-						@"server=(local)\VDE_SQL_SERVER;Trusted_Connection=False;User ID=sa;Password=YOUR_PASSWORD" + ";database=VDERBCatalog");
+						System.Configuration.ConfigurationManager.ConnectionStrings["VDERBCatalog"].ConnectionString);
 
 				FormSearch searchForm = m_RBDatabaseProcessor.CreateSearchForm(this);
 
