@@ -879,7 +879,7 @@ namespace Zenledor.VDE
                     // named instance.
                     m_RBDatabaseProcessor = new RBDatabaseProcessor.RBDatabaseProcessor(
                         SqlClientFactory.Instance,
-                        "server=(local)\\VDE_SQL_SERVER;Trusted_Connection=False;User ID=sa;Password=<password>;database=VDERBCatalog");
+                        System.Configuration.ConfigurationManager.ConnectionStrings["VDERBCatalog"].ConnectionString);
                 }
                 RBDatabaseProcessor.FormSearch form = m_RBDatabaseProcessor.CreateSearchForm(this);
                 if (form.ShowDialog() == DialogResult.OK)
