@@ -300,7 +300,7 @@ namespace Zenledor.ApfTrendView
         /// <summary>
         /// No Id is carried here. Only the type and HResult identify this error.
         /// </summary>
-        private static readonly uint s_HResult = unchecked((uint) (int) 0xEE000009);
+        private static readonly uint s_HResult = unchecked((uint) (int) 0xEE00000A);
 
         public ApftvAlreadyInitException()
             : base("ApftvAlreadyInitException")

@@ -63,6 +63,12 @@ namespace Zenledor.Tests
 		}
 
 		[Fact]
+		public void AlreadyInitializedErrorDoesNotShareTheWrongRegionsCode()
+		{
+			Assert.NotEqual(new ApftvWrongParameterRegionsException().HResult, new ApftvAlreadyInitException().HResult);
+		}
+
+		[Fact]
 		public void DataModelAcceptsAFamilyWithRisingLevelsAndReportsIt()
 		{
 			DataModel model = new DataModel();
