@@ -13,10 +13,10 @@ namespace Zenledor.DeviceTrendView
     {
         /// <summary>
         /// The HRESULT is stored unsigned so the hex literal can be written as is; unchecked
-        /// reinterprets the bits as a negative int, e.g. 0xEE000009 becomes -301989879, without an
+        /// reinterprets the bits as a negative int, e.g. 0xEE00000A becomes -301989878, without an
         /// overflow error.
         /// </summary>
-        private static readonly uint s_HResult = 0xEE000009u; // Der HResult-Wert der Ausnahme
+        private static readonly uint s_HResult = 0xEE00000Au; // Der HResult-Wert der Ausnahme
 
         public DtvAlreadyInitException()
             : base("DtvAlreadyInitException")

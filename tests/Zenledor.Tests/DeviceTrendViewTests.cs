@@ -404,5 +404,11 @@ namespace Zenledor.Tests
 			configuration.Commit();
 			Assert.Equal(10, model.TrendDataLength);
 		}
+
+		[Fact]
+		public void AlreadyInitializedErrorDoesNotShareTheWrongRegionsCode()
+		{
+			Assert.NotEqual(new DtvWrongParameterRegionsException().HResult, new DtvAlreadyInitException().HResult);
+		}
 	}
 }
