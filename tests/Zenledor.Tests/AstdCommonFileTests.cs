@@ -146,5 +146,44 @@ namespace Zenledor.Tests
 				File.Delete(path);
 			}
 		}
+
+		[Fact]
+		public void Astd2Inspection_FloatWaveReadsAsFloat()
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			w.Write(new byte[] { 0x53, 0x44, 0x4B, 0x4F, 0x2D, 0x32, 0x1A, 0x00 });
+			w.Write(7); w.Write(1251); w.Write(0);	// version, code page, time bias
+			w.Write(11u); w.Write(12u); w.Write(13u);
+			w.Write((ushort)0);	// no machines
+			w.Write((ushort)1);	// one wave: machine, point, direction, time, validity, names
+			w.Write((ushort)42); w.Write((ushort)3); w.Write((ushort)1); w.Write(0L); w.Write((ushort)0);
+			Str(w, "V"); Str(w, "P3");
+			w.Write((ushort)0); w.Write(500f); w.Write(3u); w.Write(500f); w.Write(3u);	// unit, frequencies, samples
+			w.Write((ushort)0); w.Write((ushort)1); w.Write(0f); w.Write((ushort)0);	// averaging
+			w.Write(-10f); w.Write(10f); w.Write(0f); w.Write(0f);	// range, A, B
+			w.Write(0u); w.Write((ushort)0); Str(w, "mm/s");	// data set at 0, no sync waves, unit
+			w.Write((ushort)0); w.Write((ushort)0); w.Write((ushort)0);	// no spectra, parameters, bands
+			w.Write(28u);	// wave data block: float format, A, B, count, three floats
+			w.Write(1u); w.Write(0f); w.Write(0f); w.Write(3u); w.Write(1.5f); w.Write(-2f); w.Write(0.25f);
+			w.Write(0u);	// sync data block
+			Str(w, "Company"); Str(w, "Plant"); Str(w, "Workshop");
+
+			string path = Path.GetTempFileName();
+			IASTDCommonFile file = new AstdCommonFile();
+			try
+			{
+				WriteSigned(path, ms.ToArray());
+				file.Open(path, ASTD_FILE_OPEN_MODE.omRead);
+				IASTD2InspectionRaw raw = new Zenledor.AstdFilesCommon.Astd2Inspection.Raw.Astd2InspectionRaw(file, null);
+				IWaveData data = new Zenledor.AstdFilesCommon.Astd2Inspection.WaveData(raw, null, raw.WaveRaw(0));
+				Assert.Equal(new float[] { 1.5f, -2f, 0.25f }, data.AsFloat);
+			}
+			finally
+			{
+				file.Close();
+				File.Delete(path);
+			}
+		}
 	}
 }

@@ -77,7 +77,12 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection
             {
                 float[] value;
                 ushort[] ushortData;
-                // Reads the data as words, so a float data set throws here.
+                // A float data set (only from version 7 on) already holds the values.
+                if (m_WaveDataSetRaw.DataFormat == 1)
+                {
+                    m_WaveDataSetRaw.Data(out value);
+                    return value;
+                }
                 m_WaveDataSetRaw.Data(out ushortData);
 
                 value = new float[ushortData.Length];
