@@ -215,10 +215,10 @@ namespace Zenledor.Astd3DataFiles
                     DateTimeKind.Local);
                 FillUpVibroChannelData(ref measurementID, ref vibroData, measurementTime, vibroChannelData);
 
-                // Direction and sync id are not stored in this record and are reset to fixed
-                // defaults on every load.
+                // Direction is not stored in this record and is reset on every load; the sync id
+                // is stored from version 3 on, and files before that get 0.
                 vibroChannelData.Properties.Direction = DirectionTypes.Undefined;
-                vibroChannelData.Properties.SyncroId = 0;
+                vibroChannelData.Properties.SyncroId = (m_CurrentVersion < 3) ? 0 : measurementID.SignSynchro;
 
                 foreach(uint synchroOffset in vibroData.SynchroWaveOffsets)
                 {

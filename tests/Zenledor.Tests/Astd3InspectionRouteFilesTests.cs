@@ -27,6 +27,7 @@ namespace Zenledor.Tests
 				device.EndInspectionTime = t0.AddHours(1);
 				IVibroChannelData channel = device.CreateNewVibroChannel();
 				channel.Properties.OrderNumer = 2;
+				channel.Properties.SyncroId = 3;
 				IWave wave = (IWave)channel.Signal;
 				wave.MeasurementTime = t0.AddMinutes(5);
 				wave.Properties.Samples = 4;
@@ -60,6 +61,7 @@ namespace Zenledor.Tests
 				Assert.Equal(t0.AddHours(1), readDevice.EndInspectionTime);
 				IVibroChannelData readChannel = Assert.Single(readDevice.VibroChannels);
 				Assert.Equal(2, readChannel.Properties.OrderNumer);
+				Assert.Equal(3, readChannel.Properties.SyncroId);
 				IWave readWave = (IWave)readChannel.Signal;
 				Assert.Equal(t0.AddMinutes(5), readWave.MeasurementTime);
 				Assert.Equal(new ushort[] { 1, 2, 3, 4000 }, readWave.Data.AsWord);
