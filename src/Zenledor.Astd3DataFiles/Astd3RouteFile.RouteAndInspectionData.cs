@@ -262,10 +262,10 @@ namespace Zenledor.Astd3DataFiles
 
 		internal IVibroChannelData _CreateNewVibroChannel(int waveIndex, SignalTypes signalType)
 		{
+			VibroChannelData newVibroChannel = new RouteVibroChannelData(m_File, m_RouteID, waveIndex, signalType);
 			int sth = m_VibroChannels.Length;
 			Array.Resize(ref m_VibroChannels, sth + 1);
 
-			VibroChannelData newVibroChannel = new RouteVibroChannelData(m_File, m_RouteID, waveIndex, signalType);
 			m_VibroChannels[sth] = newVibroChannel;
 
 			return newVibroChannel;

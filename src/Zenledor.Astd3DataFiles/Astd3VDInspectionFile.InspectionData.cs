@@ -434,10 +434,10 @@ namespace Zenledor.Astd3DataFiles
         /// </summary>
         internal IVibroChannelData _CreateNewVibroChannel(int waveIndex, int channelNumber, SignalTypes signalType)
         {
+            VibroChannelData VibroChannel = new VInspVibroChannelData(m_File, m_InspData, waveIndex, channelNumber, signalType); 
             int nextIndex = m_VibroChannels.Length;
             Array.Resize(ref m_VibroChannels, nextIndex + 1);
 
-            VibroChannelData VibroChannel = new VInspVibroChannelData(m_File, m_InspData, waveIndex, channelNumber, signalType); 
             m_VibroChannels[nextIndex] = VibroChannel;
             m_dChannels.Add(channelNumber, VibroChannel);
             // Automatic channel numbers keep rising past the largest number used, starting from 1.

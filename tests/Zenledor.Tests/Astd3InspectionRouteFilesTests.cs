@@ -245,5 +245,35 @@ namespace Zenledor.Tests
 				File.Delete(path);
 			}
 		}
+
+		// A channel with a signal type the point refuses throws and leaves no empty entry behind,
+		// so the file still closes.
+		[Fact]
+		public void RefusedChannelSignalType_LeavesNoChannel()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".vdi");
+			string routePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rt");
+			try
+			{
+				Astd3VDInspectionFile file = new Astd3VDInspectionFile();
+				file.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
+				IInspVibroPointData point = file.CreateNewInspection(Guid.NewGuid()).CreateNewVibroPoint();
+				Assert.Throws<Astd3DataFileException>(() => point.CreateNewVibroChannel(SignalTypes.NotSignal));
+				Assert.Empty(point.VibroChannels);
+				file.Close();
+
+				Astd3RouteFile routeFile = new Astd3RouteFile();
+				routeFile.Open(routePath, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
+				IVibroPointData routePoint = routeFile.CreateNewRoute().CreateNewVibroPoint();
+				Assert.Throws<Astd3DataFileException>(() => routePoint.CreateNewVibroChannel(SignalTypes.NotSignal));
+				Assert.Empty(routePoint.VibroChannels);
+				routeFile.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+				File.Delete(routePath);
+			}
+		}
 	}
 }
