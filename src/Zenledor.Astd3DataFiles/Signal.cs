@@ -27,8 +27,7 @@ namespace Zenledor.Astd3DataFiles
 		}
 
         /// <summary>
-        /// Only calculated parameters get the new flags here; bands in m_Bands keep their own
-        /// flags.
+        /// Calculated parameters and bands in m_Bands get the new flags too.
         /// </summary>
         internal override void SetModifyFags(bool fCanModify, bool fCanAddNewEntity)
         {
@@ -40,6 +39,8 @@ namespace Zenledor.Astd3DataFiles
                 cp = (CalcParameterData)p;
                 cp.SetModifyFags(fCanModify, fCanAddNewEntity);
             }
+            foreach (IBandData b in m_Bands)
+                ((InspectionRouteBandData)b).SetModifyFags(fCanModify, fCanAddNewEntity);
         }
 
         /// <summary>

@@ -195,6 +195,7 @@ namespace Zenledor.Tests
 				Assert.Equal(DirectionTypes.Axial, readChannel.Properties.Direction);
 				Assert.Equal(new ushort[] { 500, 600 }, ((IWave)readChannel.Signal).Data.AsWord);
 				Assert.Equal(0.75f, Assert.Single(readChannel.Signal.Bands).Value);
+				Assert.Throws<NotSupportedException>(() => readChannel.Signal.Bands[0].Value = 1f);	// read-only file
 				Assert.Equal(2980f, Assert.Single(readInspection.TachoPoints).TachoChannelData.FloatValue);
 				read.Close();
 			}
