@@ -15,17 +15,19 @@ namespace Zenledor.Astd3DataFiles
         #region Internal Type Helpers
         /// <summary>
         /// Lays out one sheet row per band, starting at row 3, across 16 columns (A to P). Each
-        /// relative or coefficient band that has a phase gets one extra row directly below it. In
-        /// strict mode, enum columns hold numeric codes; otherwise they hold the enum names.
+        /// relative or coefficient band that has a phase gets one extra row directly below it, and
+        /// a remainder band gets one row per sub-band. In strict mode, enum columns hold numeric
+        /// codes; otherwise they hold the enum names.
         /// </summary>
         private void setBandsData(Excel._Worksheet bandsWorksheet, IBandData[] waveBands, DUMP_MODE mode)
         {
-            // Counts the phase rows added so far. Row i + phaseInsertedCount is where band i lands
-            // once the earlier phase rows have shifted it down.
+            // Counts the extra rows (phase and further remainder sub-band rows) added so far. Row
+            // i + phaseInsertedCount is where band i lands once the earlier extra rows have shifted
+            // it down.
             int phaseInsertedCount = 0;
             bool strict = mode == DUMP_MODE.Strict;
 
-            // Sized for one row per band. It grows by one row each time a phase row is added.
+            // Sized for one row per band. It grows by one row each time an extra row is added.
             Object[,] ioaReldata = new object[waveBands.Length, 16];
             for (int i = 0; i < waveBands.Length; i++)
             {
@@ -126,8 +128,20 @@ namespace Zenledor.Astd3DataFiles
                 else if (waveBands[i].Properties.BandType == BandTypes.BT_REMAINDER)
                 {
                     IRemainderBandData remainderParameter = waveBands[i] as IRemainderBandData;
+                    int subBandCount = 0;
                     foreach (IRelativeBandProperties item in remainderParameter.Bands)
                     {
+                        // Every sub-band after the first gets its own row below, grown as for a
+                        // phase row.
+                        if (subBandCount++ > 0)
+                        {
+                            phaseInsertedCount++;
+                            Object[,] ioaReldataTmp = new object[waveBands.Length + phaseInsertedCount, 16];
+                            Array.Copy(ioaReldata, ioaReldataTmp, ioaReldata.Length);
+                            ioaReldata = ioaReldataTmp;
+                        }
+                        ioaReldata[i + phaseInsertedCount, 0] = remainderParameter.MeasurementTime.ToString();
+                        ioaReldata[i + phaseInsertedCount, 1] = remainderParameter.Value;
                         ioaReldata[i + phaseInsertedCount, 2] = "Remainder";
                         BandProperties parameterProps = item.RelProperties;
                         if (parameterProps != null)
