@@ -441,9 +441,9 @@ namespace Zenledor.VDE
 
             if (waveProperties != null)
             {
-                // This is the shared signal's own properties object, not a copy. Clearing
-                // Identifier below changes it on that model node too.
-                bd.WaveBD.DefaultProperties = waveProperties;
+                // A copy of the shared signal's properties, so clearing Identifier below leaves
+                // that model node's own properties as they are.
+                bd.WaveBD.DefaultProperties = (WaveProperties)waveProperties.Clone();
                 if (!isSameBands)
                 {
                     bd.WaveBD.DefaultProperties.Identifier = Guid.Empty;
@@ -501,7 +501,7 @@ namespace Zenledor.VDE
 
                 if (envelopeProperties != null)
                 {
-                    bd.EnvelopeBD.DefaultProperties = envelopeProperties;
+                    bd.EnvelopeBD.DefaultProperties = (EnvelopeProperties)envelopeProperties.Clone();
                     if (!isSameBands)
                     {
                         bd.EnvelopeBD.DefaultProperties.Identifier = Guid.Empty;
