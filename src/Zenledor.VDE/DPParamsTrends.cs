@@ -80,6 +80,7 @@ namespace Zenledor.VDE
 					return false;
 				}
 				m_tv.PrepareControl(this, CurrentTndvoUserProp, CurrentTndvoCheckboxes);
+				m_tv.VDExceptionHandler -= new EventHandler<TrendViewerWorkerBase.VDExceptionEventArgs>(VDExceptionEventHandler);
 				m_tv.VDExceptionHandler += new EventHandler<TrendViewerWorkerBase.VDExceptionEventArgs>(VDExceptionEventHandler);
 				// Built after PrepareControl because it reads m_tv.TrendsDO.
 				m_TrendCorrelations = new TrendCorrelations(m_tv.TrendsDO, GetCurrentMachine(), RefTable.UnitsTables);

@@ -46,6 +46,7 @@ namespace Zenledor.VDE
                 if (!tv.InitDataForFamilyForming(m_PointNode, dtMin, dtMax))
                     return false;
                 m_tv.PrepareControl(this, CurrentTndvoUserProp, null);
+                m_tv.VDExceptionHandler -= new EventHandler<TrendViewerWorkerBase.VDExceptionEventArgs>(VDExceptionEventHandler);
                 m_tv.VDExceptionHandler += new EventHandler<TrendViewerWorkerBase.VDExceptionEventArgs>(VDExceptionEventHandler);
                 return true;
             }
