@@ -273,9 +273,11 @@ namespace Zenledor.VDE
                             EventStatusTypes alarmState = alarms[insp.InspectionId];
                             switch (alarmState)
                             {
-                                // Only acknowledged alarms and warnings add a suffix; any other
-                                // status, including unacknowledged alarms, keeps the plain icon.
+                                // New and acknowledged alarms and warnings add a suffix; any
+                                // other status keeps the plain icon.
+                                case EventStatusTypes.Alarm1:
                                 case EventStatusTypes.Alarm1Acknowledged:
+                                case EventStatusTypes.Alarm2:
                                 case EventStatusTypes.Alarm2Acknowledged:
                                     item.ImageKey += "_Alarm";
                                     break;

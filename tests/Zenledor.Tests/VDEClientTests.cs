@@ -12,7 +12,10 @@ using Zenledor.AstdGUITools;
 using Zenledor.DomainObjects;
 using Zenledor.VDE;
 using Zenledor.VDE.ModeConfig;
+using Zenledor.VDEAppControllers;
+using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
+using Zenledor.VDEHModel;
 
 namespace Zenledor.Tests
 {
@@ -293,6 +296,62 @@ namespace Zenledor.Tests
 			using (DPReferenceTables page = new DPReferenceTables())
 			{
 				typeof(DPReferenceTables).GetMethod("DeleteRecomendation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+			}
+		}
+	}
+
+	public class DPPointOrbitsTests
+	{
+		/// <summary>The server's orbits of an out-of-route point: one inspection with data and a new alarm.</summary>
+		private sealed class OrbitAlarmsSession : CommonConnectivityType
+		{
+			public readonly OrbitInspectionHandlerDO Inspection = new OrbitInspectionHandlerDO();
+
+			public override OrbitPointInspectionListDO GetOrbitORTPointInspectionList(Guid machineID, Guid pointID)
+			{
+				OrbitPointInspectionListDO list = new OrbitPointInspectionListDO();
+				list.InspectionHandlers.Add(Inspection);
+				return list;
+			}
+
+			public override Dictionary<Guid, EventStatusTypes> GetOrbitAlarms(Guid machineID, Guid pointID, DateTime timeFrom, DateTime timeTo)
+			{
+				return new Dictionary<Guid, EventStatusTypes> { { Inspection.InspectionId, EventStatusTypes.Alarm } };
+			}
+		}
+
+		private static void Set(Type type, object target, string field, object value)
+		{
+			type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+		}
+
+		// Creates forms: needs a display (xvfb-run under CI).
+		[Fact]
+		public void AnInspectionWithANewAlarmIsMarkedAsAlarmed()
+		{
+			OrbitAlarmsSession session = new OrbitAlarmsSession();
+			session.Inspection.InspectionId = Guid.NewGuid();
+			session.Inspection.IsHaveData = true;
+			MachineNode machine = (MachineNode)FormatterServices.GetUninitializedObject(typeof(MachineNode));
+			Set(typeof(MachineNode), machine, "m_MashDO", new MachineDO());
+			OutRoutePointNode point = (OutRoutePointNode)FormatterServices.GetUninitializedObject(typeof(OutRoutePointNode));
+			FactoryStruct fstruct = new FactoryStruct();
+			fstruct.CurrentNodeDispatcher = new NodeDispatcher();
+			Set(typeof(StructNode), point, "m_FStruct", fstruct);
+			Set(typeof(PointNode), point, "m_PointDOBase", new PointDO());
+			Set(typeof(OutRoutePointNode), point, "m_ParentMachine", machine);
+
+			using (DPPointOrbits page = new DPPointOrbits())
+			{
+				page.CreateControl();
+				// Selecting the inspection would load its orbit into the viewer.
+				Set(typeof(DPPointOrbits), page, "m_IsItemPrograSelecting", true);
+				Set(typeof(DPPointOrbits), page, "m_PointLoaded", new SignalOrbitPoint(point));
+				Set(typeof(DPPointOrbits), page, "m_AnalysisModeController", new AnalysisModeController(new FakeSessionConnectionController(session)));
+				typeof(DPPointOrbits).GetMethod("TryLoadInspectionsList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+
+				ListView list = (ListView)typeof(DPPointOrbits).GetField("lstvOrbits", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+				Assert.Equal("Orbit_Alarm", list.Items[0].ImageKey);
 			}
 		}
 	}
