@@ -88,17 +88,19 @@ namespace Zenledor.VDE
         /// </summary>
         private static void GetNamesForDirection(DirectionTypes dir, out string titleRes, out string iconName)
         {
-            // DirY and DirX reuse the Y and X icons of DirV and DirH. Other directions, including
-            // the bearing caps, get only the bare prefix and an empty icon name.
+            // The bearing caps share the title and icon of DirV and DirH, and DirY and DirX reuse
+            // their Y and X icons. Other directions get only the bare prefix and an empty icon name.
             titleRes = "PointChannelTabs_";
             iconName = "";
             switch (dir)
             {
                 case DirectionTypes.DirV:
+                case DirectionTypes.VBearingCap:
                     titleRes += "DirV";
                     iconName = "DirectionY";
                     break;
                 case DirectionTypes.DirH:
+                case DirectionTypes.HBearingCap:
                     titleRes += "DirH";
                     iconName = "DirectionX";
                     break;

@@ -355,4 +355,24 @@ namespace Zenledor.Tests
 			}
 		}
 	}
+
+	public class PointChannelTabsTests
+	{
+		// Creates forms: needs a display (xvfb-run under CI).
+		[Fact]
+		public void ABearingCapChannelGetsTheTitleAndIconOfItsDirection()
+		{
+			using (PointChannelTabs tabs = new PointChannelTabs())
+			{
+				typeof(PointChannelTabs).GetMethod("RenewTabPages", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(Dictionary<DirectionTypes, Guid>) }, null)
+					.Invoke(tabs, new object[] { new Dictionary<DirectionTypes, Guid> { { DirectionTypes.VBearingCap, Guid.NewGuid() } } });
+
+				TabControl tabControl = (TabControl)typeof(PointChannelTabs).GetField("tabChannels", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tabs);
+				TabPage tab = (TabPage)Assert.Single(tabControl.TabPages);
+				Assert.Equal(DirectionTypes.VBearingCap, ((PointChannelTabs.ChannelTabData)tab.Tag).DirType);
+				Assert.Equal("PointChannelTabs_DirV", tab.Name);
+				Assert.Equal("DirectionY", tab.ImageKey);
+			}
+		}
+	}
 }
