@@ -46,8 +46,8 @@ namespace Zenledor.VDEaxOVO
         /// <param name="orbitDO"></param>
         public void LoadOrbit(PointNode pointNode, OrbitPointDataDO orbitDO)
         {
-            // Wave slot 1 holds future-direction data and slot 2 holds past-direction data. A
-            // channel with any other direction reuses the previous slot, or -1 if it comes first.
+            // Wave slot 1 holds the X channel's data and slot 2 the Y channel's. A channel with
+            // any other direction reuses the previous slot, or -1 if it comes first.
             int waveDataIdx = -1;
             IAstdDict_Orbit2 orbit = new CoAstdDict_OrbitClass();
             LoadPointAndWaveConfig(pointNode, orbitDO.OrbitData.Keys, orbit);
@@ -55,10 +55,10 @@ namespace Zenledor.VDEaxOVO
                 ChannelNode chNode = pointNode.ModelPoint.Channels[chId];
                 switch (chNode.ChProperties.Direction) {
                     case DirectionTypes.DT_FUTURE_X:
-                    case DirectionTypes.DT_FUTURE_Y:
+                    case DirectionTypes.DT_PAST_X:
                         waveDataIdx = 1;
                         break;
-                    case DirectionTypes.DT_PAST_X:
+                    case DirectionTypes.DT_FUTURE_Y:
                     case DirectionTypes.DT_PAST_Y:
                         waveDataIdx = 2;
                         break;
@@ -72,8 +72,7 @@ namespace Zenledor.VDEaxOVO
                 // array throws IndexOutOfRangeException.
                 waveData.SetDataFloat(signalDO.WaveData.Length, ref signalDO.WaveData[0]);
                 orbit.set_WaveData(waveDataIdx, waveData);
-                // Rotation speeds and sync waves are taken only from future-direction channels. If
-                // there are two such channels, both add them.
+                // Rotation speeds and sync waves are taken only from the X channel.
                 if (waveDataIdx == 1) {
                     LoadRotationValues(pointNode, signalDO, orbit);
                     LoadSynchroWaves(signalDO, orbit);

@@ -305,9 +305,9 @@ namespace Zenledor.VDEaxOVO
         }
 
 		/// <summary>
-		/// Each synchronized channel sets the direction and azimuth of slot 0 (future X/Y) or slot
-		/// 1 (past X/Y). If two channels fall into the same slot, the later one wins, and other
-		/// directions are ignored. The point always reports two channels.
+		/// Each synchronized channel sets the direction and azimuth of slot 0 (X) or slot 1 (Y).
+		/// If two channels fall into the same slot, the later one wins, and other directions are
+		/// ignored. The point always reports two channels.
 		/// </summary>
 		protected static void InitOvoPoint(IAstdDict_PointProp2 ovoPoint, PointNode pointNode,
 										   ICollection<Guid> syncroChannels)
@@ -335,11 +335,11 @@ namespace Zenledor.VDEaxOVO
                         futureDirType.OLE_SetValue((uint)chDirection);
                         ovoPoint.set_Angle(0, channelAzimuth);
                         break;
-                    case DirectionTypes.DT_FUTURE_Y:
+                    case DirectionTypes.DT_PAST_X:
                         futureDirType.OLE_SetValue((uint)chDirection);
                         ovoPoint.set_Angle(0, channelAzimuth);
                         break;
-                    case DirectionTypes.DT_PAST_X:
+                    case DirectionTypes.DT_FUTURE_Y:
                         pastDirType.OLE_SetValue((uint)chDirection);
                         ovoPoint.set_Angle(1, channelAzimuth);
                         break;

@@ -183,8 +183,8 @@ namespace Zenledor.Tests
 			CoAstdDict_PointPropClass shownPoint = (CoAstdDict_PointPropClass)shown.Point;
 			Assert.Equal(3, shownPoint.PointNumber);
 			Assert.Equal("Bearing 1", shownPoint.Description.Name);
-			Assert.Equal((uint)DirectionTypes.DT_FUTURE_Y, ((EN_DIRECTION_TYPESClass)shownPoint.get_Direction(0)).Value);
-			Assert.Equal(135, shownPoint.get_Angle(0));
+			Assert.Equal((uint)DirectionTypes.DT_FUTURE_X, ((EN_DIRECTION_TYPESClass)shownPoint.get_Direction(0)).Value);
+			Assert.Equal(45, shownPoint.get_Angle(0));
 			Assert.Equal(4, shown.WaveProperties.Samples);
 			Assert.Equal(new float[] { -1f, -2f, -3f, -4f }, ((CoAstdDict_DataArrayClass)shown.get_WaveData(2)).Data);
 			CoAstdDict_ParameterClass speed = (CoAstdDict_ParameterClass)Assert.Single(((AstdCommon_ObjectRefArray_DOClass)shown.RunSpeedsData).Items);
@@ -192,6 +192,38 @@ namespace Zenledor.Tests
 			IAstdDict_SynhroWave_Data sync = shown.get_SyncData(1);
 			Assert.Equal(7, sync.TachoNum);
 			Assert.Equal(2, sync.Val.OLE_GetCount());
+		}
+
+		// Creates forms: needs a display (xvfb-run under CI).
+		[Fact]
+		public void InspectionOrbitViewShowsTheXChannelFirstAndTheYChannelSecond()
+		{
+			OrbitModelSession session = new OrbitModelSession();
+			VDEStructureConfigController structure = new VDEStructureConfigController(new FakeSessionConnectionController(session), ClientMode.RTMode, CurrentStructure.UnknownStructure);
+			PointNode point = null;
+			foreach (PointNode node in structure.GetMachineModelsList()[session.MachineModel.Properties.Identifier].Elements[session.Element.Properties.Identifier].Points.PointNodes)
+				point = node;
+			// Each channel's wave holds its angle: 45 for X, 135 for Y.
+			OrbitPointDataDO orbitDO = new OrbitPointDataDO();
+			foreach (Guid chId in point.ModelPoint.Channels.GetSyncroGroup(1))
+			{
+				SignalChannelDataDO signal = new SignalChannelDataDO();
+				signal.InspectionHandler = new InspectionHandlerDO();
+				signal.WaveData = new float[] { point.ModelPoint.Channels[chId].ChProperties.Angle };
+				orbitDO.OrbitData.Add(chId, signal);
+			}
+
+			OrbitViewerWorkerA worker = new OrbitViewerWorkerA();
+			worker.CreateActiveX(new Panel());
+			worker.LoadOrbit(point, orbitDO);
+
+			Astd_OrbitViewPartsClass view = (Astd_OrbitViewPartsClass)((Astd_OrbitViewObjectClass)worker.ActiveX.GetOcx()).Init();
+			CoAstdDict_OrbitClass shown = (CoAstdDict_OrbitClass)Assert.Single(view.Orbits);
+			CoAstdDict_PointPropClass shownPoint = (CoAstdDict_PointPropClass)shown.Point;
+			Assert.Equal(new float[] { 45f }, ((CoAstdDict_DataArrayClass)shown.get_WaveData(1)).Data);
+			Assert.Equal(new float[] { 135f }, ((CoAstdDict_DataArrayClass)shown.get_WaveData(2)).Data);
+			Assert.Equal(45, shownPoint.get_Angle(0));
+			Assert.Equal(135, shownPoint.get_Angle(1));
 		}
 	}
 }
