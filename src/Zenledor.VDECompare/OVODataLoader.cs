@@ -166,10 +166,12 @@ namespace Zenledor.VDECompare {
                 }
 				vArray.Add(ovoParam);
             }
-			// Run speeds are set only when at least one rotation exists; otherwise the earlier
-			// value on the reused orbit stays.
+			// Run speeds are set only when at least one rotation exists; otherwise they are
+			// cleared, so the reused orbit keeps none of the earlier orbit's.
 			if (vArray.GetCount() > 0) {
 				ovoOrbit.RunSpeedsData=vaArray;
+			} else {
+				ovoOrbit.RunSpeedsData=null;
 			}
 		}
 

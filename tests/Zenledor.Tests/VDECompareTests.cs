@@ -317,5 +317,32 @@ namespace Zenledor.Tests
 			CoAstdDict_ParameterClass speed = (CoAstdDict_ParameterClass)Assert.Single(((AstdCommon_ObjectRefArray_DOClass)shown.RunSpeedsData).Items);
 			Assert.Equal(50f, speed.ParamData);
 		}
+
+		// Creates forms: needs a display (xvfb-run under CI).
+		[Fact]
+		public void OrbitCompareViewShowsNoRunSpeedsOfTheOrbitBeforeForAnOrbitWithoutRotations()
+		{
+			OrbitTransferDO[] orbits = { new OrbitTransferDO(), new OrbitTransferDO() };
+			foreach (OrbitTransferDO odo in orbits)
+			{
+				odo.OrbitDescriptor.DataSource = Guid.NewGuid();
+				for (int i = 0; i < 2; i++)
+				{
+					odo.Channels[i].Wave.WaveData = new WaveData();
+					odo.Channels[i].Wave.WaveData.AsFloat = new float[] { 1f, -1f };
+				}
+			}
+			orbits[0].RotationInfoCollection.Add(new WaveOrbitTransferBaseDO.RotationInfo());
+
+			OVOWorker worker = new OVOWorker();
+			worker.CreateActiveX(new Panel());
+			OVODataLoader loader = new OVODataLoader();
+			loader.LoadOrbit(orbits[0], worker.ViewObject);
+			loader.LoadOrbit(orbits[1], worker.ViewObject);
+
+			Astd_OrbitViewPartsClass view = (Astd_OrbitViewPartsClass)((Astd_OrbitViewObjectClass)worker.ActiveX.GetOcx()).Data();
+			Assert.Equal(2, view.Orbits.Count);
+			Assert.Null(view.Orbits[1].RunSpeedsData);
+		}
 	}
 }
