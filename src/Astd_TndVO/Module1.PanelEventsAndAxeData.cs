@@ -826,11 +826,11 @@ internal unsafe partial class Module1
 
     internal static void SetFloatQuad(FloatQuad* self, float* rValue)
     {
-        *(int*)self = (int)rValue;
+        *(float*)self = *rValue;
 
-        *(int*)((byte*)self + 4) = (int)rValue;
-        *(int*)((byte*)self + 8) = (int)rValue;
-        *(int*)((byte*)self + 12) = (int)rValue;
+        *(float*)((byte*)self + 4) = *rValue;
+        *(float*)((byte*)self + 8) = *rValue;
+        *(float*)((byte*)self + 12) = *rValue;
 
 
     }

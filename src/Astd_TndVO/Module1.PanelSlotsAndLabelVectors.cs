@@ -220,10 +220,10 @@ internal partial class Module1
     }
     internal static unsafe void SetAllSlots(SlotQuad* b, int* rValue)
     {
-        *(int*)b = (int)rValue;
-        *(int*)((int)b + 4) = (int)rValue;
-        *(int*)((int)b + 8) = (int)rValue;
-        *(int*)((int)b + 12) = (int)rValue;
+        *(int*)b = *rValue;
+        *(int*)((int)b + 4) = *rValue;
+        *(int*)((int)b + 8) = *rValue;
+        *(int*)((int)b + 12) = *rValue;
     }
     internal static unsafe IGrLineAttr* GetLineAttr(HistogramBarData* b)
     {
