@@ -324,12 +324,11 @@ namespace Zenledor.VD_SCADA_Facade
 		
 		#region BadTachoChannelsMask
 		/// <summary>
-		/// A byte holds only 8 bits, fewer than TACHOIN_COUNT, so it cannot flag all 16 tacho
-		/// channels.
+		/// A ushort holds one bit for each of the 16 tacho channels, matching TACHOIN_COUNT.
 		/// </summary>
-		private byte m_BadTachoChannelsMask = 0;
+		private ushort m_BadTachoChannelsMask = 0;
 
-		public byte BadTachoChannelsMask
+		public ushort BadTachoChannelsMask
 		{
 			get { return m_BadTachoChannelsMask; }
 			set { m_BadTachoChannelsMask = value; }

@@ -29,6 +29,8 @@ namespace Zenledor.Tests
 				parameters.VibroIns[3] = vibroIn;
 				parameters.NodeED[1] = new NodeED();
 				parameters.NodeED[1].NodeDiagnosis[27] = true;
+				// A fault on the ninth of the sixteen tacho channels.
+				parameters.BadTachoChannelsMask = 1 << 8;
 				return parameters;
 			}
 
@@ -87,6 +89,7 @@ namespace Zenledor.Tests
 				Assert.Equal(7, parameters.VibroIns[3].Params[0].Number);
 				Assert.Equal(1.25f, parameters.VibroIns[3].Params[0].Param.Value);
 				Assert.True(parameters.NodeED[1].NodeDiagnosis[27]);
+				Assert.Equal(1 << 8, parameters.BadTachoChannelsMask);
 
 				OperationState state = ((IOrbit)facade).GetOrbitOperationState();
 				Assert.Equal(ExecutionState.Finished, state.ExecutionState);
