@@ -123,9 +123,11 @@ namespace Zenledor.ASTDMessages
 				m_State = value;
 				if (value == OperationStateInProgressForm.CanClose)
 				{
+					// A form still without a window is closed by OnVisibleChanged once it has one:
+					// Close would dispose it, and its ShowDialog would then fail.
 					RunOnFormThread(delegate
 					{
-						if (Visible)
+						if (Visible && IsHandleCreated)
 						{
 							Close();
 						}
