@@ -33,6 +33,15 @@ namespace Zenledor.VDESrv
     {
         private const string m_regKeyRBCatalogPath = "RBCatalogPath";
         private const string m_regKeyRBCatalogError = "RBCatalogError";
+
+        /// <summary>
+        /// The instance's logins, from VDESrv.exe.config beside this library: the installer runs in
+        /// the install tool's process, whose own settings file does not hold them.
+        /// </summary>
+        private static System.Configuration.ConnectionStringSettingsCollection ConnectionStrings
+        {
+            get { return System.Configuration.ConfigurationManager.OpenExeConfiguration(Path.Combine(Path.GetDirectoryName(typeof(RBCatalogInstaller).Assembly.Location), "VDESrv.exe")).ConnectionStrings.ConnectionStrings; }
+        }
         
         /// <summary>
         /// Rebuilds the catalog from scratch. The drop is allowed to fail because the database may
@@ -50,7 +59,7 @@ namespace Zenledor.VDESrv
                 {
                     if (File.Exists(rbCatalogFileName))
                     {
-                        connection = new SqlConnection("server=(local)\\VDE_SQL_SERVER;Trusted_Connection=False;User ID=sa;Password=<sa-password>");
+                        connection = new SqlConnection(ConnectionStrings["VDESqlServer"].ConnectionString);
                         connection.Open();
                         
                         DbCommand dropCmd = connection.CreateCommand();
@@ -72,7 +81,7 @@ namespace Zenledor.VDESrv
                         cmd.ExecuteNonQuery();
 
                         Zenledor.RBDatabaseProcessor.RBDatabaseProcessor rbDatabase = new Zenledor.RBDatabaseProcessor.RBDatabaseProcessor(
-                            SqlClientFactory.Instance, "server=(local)\\VDE_SQL_SERVER;Trusted_Connection=False;User ID=sa;Password=<sa-password>;database=VDERBCatalog");
+                            SqlClientFactory.Instance, ConnectionStrings["VDERBCatalog"].ConnectionString);
                         // The preset is imported before the user file, so user bearings are added
                         // on top of a fresh catalog.
                         rbDatabase.ImportDbPreset(rbCatalogFileName);
@@ -125,7 +134,7 @@ namespace Zenledor.VDESrv
             {
                 ExportUserBearings();
 
-                connection = new SqlConnection("server=(local)\\VDE_SQL_SERVER;Trusted_Connection=False;User ID=sa;Password=<sa-password>");
+                connection = new SqlConnection(ConnectionStrings["VDESqlServer"].ConnectionString);
                 connection.Open();
 
                 DbCommand dropCmd = connection.CreateCommand();
@@ -177,7 +186,7 @@ namespace Zenledor.VDESrv
         private static void ExportUserBearings()
         {
             Zenledor.RBDatabaseProcessor.RBDatabaseProcessor rbDatabase = new Zenledor.RBDatabaseProcessor.RBDatabaseProcessor(
-                SqlClientFactory.Instance, "server=(local)\\VDE_SQL_SERVER;Trusted_Connection=False;User ID=sa;Password=<sa-password>;database=VDERBCatalog");
+                SqlClientFactory.Instance, ConnectionStrings["VDERBCatalog"].ConnectionString);
             if (!String.IsNullOrEmpty(CommonConstants.DBCatalog))
             {
                 string zipFileName = CommonConstants.DBCatalog + "\\UserRollingBearings.zip";
