@@ -17,6 +17,7 @@ namespace Zenledor.ASTDMessages
 		protected readonly ProgressBar m_prbProgress;
 		protected readonly Button m_butCancel;
 		private OperationStateInProgressForm m_State = OperationStateInProgressForm.InProgress;
+		private readonly object m_StateLock = new object();
 
 		/// <summary>
 		/// Raised on the form's thread when the user presses Cancel.
@@ -120,19 +121,40 @@ namespace Zenledor.ASTDMessages
 			get { return m_State; }
 			set
 			{
-				m_State = value;
-				if (value == OperationStateInProgressForm.CanClose)
+				bool hasWindow;
+				lock (m_StateLock)
 				{
-					// A form still without a window is closed by OnVisibleChanged once it has one:
-					// Close would dispose it, and its ShowDialog would then fail.
-					RunOnFormThread(delegate
-					{
-						if (Visible && IsHandleCreated)
-						{
-							Close();
-						}
-					});
+					m_State = value;
+					hasWindow = IsHandleCreated;
 				}
+				// A form still without a window is closed by OnHandleCreated once it has one: Close
+				// would dispose it, and its ShowDialog would then fail.
+				if ((value == OperationStateInProgressForm.CanClose) && hasWindow)
+				{
+					RunOnFormThread(CloseIfCanClose);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Under Mono, ShowDialog shows the form before it makes its window. The window is made under
+		/// the state's lock, so a worker that sets CanClose meanwhile is seen either here or by
+		/// OnHandleCreated.
+		/// </summary>
+		protected override void CreateHandle()
+		{
+			lock (m_StateLock)
+			{
+				base.CreateHandle();
+			}
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			if (m_State == OperationStateInProgressForm.CanClose)
+			{
+				BeginInvoke(new MethodInvoker(CloseIfCanClose));
 			}
 		}
 
@@ -144,9 +166,21 @@ namespace Zenledor.ASTDMessages
 			}
 			else if (m_State == OperationStateInProgressForm.CanClose)
 			{
-				BeginInvoke(new MethodInvoker(Close));
+				BeginInvoke(new MethodInvoker(CloseIfCanClose));
 			}
 			base.OnVisibleChanged(e);
+		}
+
+		/// <summary>
+		/// Several of these calls can be queued for one operation; one that runs after the form has
+		/// closed finds it hidden, or back in InProgress, and does nothing.
+		/// </summary>
+		private void CloseIfCanClose()
+		{
+			if (Visible && (m_State == OperationStateInProgressForm.CanClose))
+			{
+				Close();
+			}
 		}
 
 		/// <summary>
@@ -172,17 +206,21 @@ namespace Zenledor.ASTDMessages
 
 		/// <summary>
 		/// Runs the method on the form's thread without waiting for it, or at once when the form
-		/// has no window (not yet, or no more once closed) or the caller is on its thread.
+		/// has no window (not yet, or no more once closed) or the caller is on its thread. The lock
+		/// keeps a worker's update from running while the form's thread makes the window.
 		/// </summary>
 		private void RunOnFormThread(MethodInvoker method)
 		{
-			if (InvokeRequired && IsHandleCreated)
+			lock (m_StateLock)
 			{
-				BeginInvoke(method);
-			}
-			else
-			{
-				method();
+				if (InvokeRequired && IsHandleCreated)
+				{
+					BeginInvoke(method);
+				}
+				else
+				{
+					method();
+				}
 			}
 		}
 	}
