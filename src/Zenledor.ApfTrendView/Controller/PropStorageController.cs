@@ -126,7 +126,8 @@ namespace Zenledor.ApfTrendView.Controller
                 return null;
 
             Runtime_Serialization.IFormatter formatter = new Runtime_Serialization_Formatter_Binary.BinaryFormatter();
-            formatter.Binder = new StorageBinder();
+            formatter.Binder = new StorageBinder(typeof(InitPropModel.UserPropSettingsStorage),
+                typeof(InitPropModel.ViewPropSettingsStorage), typeof(InitPropModel.PropSettingsStorage));
             try
             {
                 stream.Seek(0, IO.SeekOrigin.Begin);
@@ -168,28 +169,6 @@ namespace Zenledor.ApfTrendView.Controller
             modelObject.SetViewPropStorage(
                 (InitPropModel.ViewPropSettingsStorage)LoadPropSettingsStorageFromStream(e.NewValue) ??
                 new InitPropModel.ViewPropSettingsStorage());
-        }
-
-        /// <summary>
-        /// Admits only the types a saved storage object holds; a stream naming any other type fails to load.
-        /// </summary>
-        private sealed class StorageBinder : Runtime_Serialization.SerializationBinder
-        {
-            private static readonly Type[] s_AllowedTypes = new Type[] {
-                typeof(InitPropModel.UserPropSettingsStorage),
-                typeof(InitPropModel.ViewPropSettingsStorage),
-                typeof(InitPropModel.PropSettingsStorage),
-                typeof(StorageWrapper<UnsafeNativeMethods.IStorage>),
-                typeof(StorageWrapper<SysaBex.IStorage>)
-            };
-
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                Type type = Type.GetType(typeName + ", " + new System.Reflection.AssemblyName(assemblyName).Name, false);
-                if (Array.IndexOf(s_AllowedTypes, type) < 0)
-                    throw new Runtime_Serialization.SerializationException(typeName);
-                return type;
-            }
         }
     }
 }

@@ -91,7 +91,7 @@ namespace Zenledor.DeviceTrendView.Controller
                 return null;
 
             IFormatter formatter = new BinaryFormatter();
-            formatter.Binder = new StorageBinder();
+            formatter.Binder = new StorageBinder(typeof(DtvoInitPropModel.PropSettingsStorage));
             try
             {
                 stream.Seek(0, SeekOrigin.Begin);
@@ -129,26 +129,6 @@ namespace Zenledor.DeviceTrendView.Controller
             if (e.NewValue == null)
                 return;
             m_InitPropModel.SetViewPropStorage(LoadStorageFromStream(e.NewValue) ?? new DtvoInitPropModel.PropSettingsStorage());
-        }
-
-        /// <summary>
-        /// Admits only the types a saved storage holds; a stream naming any other type fails to load.
-        /// </summary>
-        private sealed class StorageBinder : SerializationBinder
-        {
-            private static readonly Type[] s_AllowedTypes = new Type[] {
-                typeof(DtvoInitPropModel.PropSettingsStorage),
-                typeof(StorageWrapper<UnsafeNativeMethods.IStorage>),
-                typeof(StorageWrapper<SysaBex.IStorage>)
-            };
-
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                Type type = Type.GetType(typeName + ", " + new System.Reflection.AssemblyName(assemblyName).Name, false);
-                if (Array.IndexOf(s_AllowedTypes, type) < 0)
-                    throw new SerializationException(typeName);
-                return type;
-            }
         }
     }
 }
