@@ -322,6 +322,10 @@ namespace Zenledor.VDEConnectivity
 				out responseHeaders,
 				out responseStream);
 
+			// A one-way call has no response to encrypt.
+			if (processing != ServerProcessing.Complete)
+				return processing;
+
 			// Encrypt the outgoing stream.
 			responseHeaders["sc_ActionType"] = ((int) SecureAction.SendingEncryptedResult).ToString();
 

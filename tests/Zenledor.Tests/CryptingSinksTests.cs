@@ -29,6 +29,7 @@ namespace Zenledor.Tests
 		{
 			public byte[] Request;
 			public byte[] Reply;
+			public bool OneWay;
 
 			public ServerProcessing ProcessMessage(IServerChannelSinkStack sinkStack, IMessage requestMsg,
 				ITransportHeaders requestHeaders, Stream requestStream, out IMessage responseMsg,
@@ -36,6 +37,13 @@ namespace Zenledor.Tests
 			{
 				Request = ReadAll(requestStream);
 				responseMsg = null;
+				if (OneWay)
+				{
+					// As for a one-way method: no headers and no stream come back.
+					responseHeaders = null;
+					responseStream = null;
+					return ServerProcessing.OneWay;
+				}
 				responseHeaders = new TransportHeaders();
 				responseStream = new MemoryStream(Reply);
 				return ServerProcessing.Complete;
@@ -53,12 +61,14 @@ namespace Zenledor.Tests
 			public CryptingServerChannelSink Server;
 			public readonly List<string> Actions = new List<string>();
 			public readonly List<byte[]> Bodies = new List<byte[]>();
+			public ITransportHeaders Headers;
 
 			public void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream,
 				out ITransportHeaders responseHeaders, out Stream responseStream)
 			{
 				byte[] body = ReadAll(requestStream);
 				Actions.Add((string)requestHeaders["sc_ActionType"]);
+				Headers = requestHeaders;
 				Bodies.Add(body);
 				IMessage responseMsg;
 				Server.ProcessMessage(new ServerChannelSinkStack(), null, requestHeaders, new MemoryStream(body),
@@ -153,6 +163,30 @@ namespace Zenledor.Tests
 				((int)SecureAction.SendingEncryptedMessage).ToString(),
 				((int)SecureAction.SetupConnection).ToString(), ((int)SecureAction.SendingPublicKey).ToString(),
 				((int)SecureAction.SendingEncryptedMessage).ToString() }, wire.Actions);
+		}
+
+		[Theory]
+		[InlineData(true)]
+		public void AOneWayCallIsPassedOnAndLeavesNoResponse(bool secure)
+		{
+			Formatter formatter = new Formatter();
+			formatter.Reply = Encoding.UTF8.GetBytes("ok");
+			Wire wire = new Wire();
+			wire.Server = new CryptingServerChannelSink(formatter, 120, 3600);
+			CryptingClientChannelSink client = new CryptingClientChannelSink(wire, 2, Guid.NewGuid());
+			Send(client, secure, "call Notify");
+
+			// The same call again, now to a one-way method.
+			formatter.Request = null;
+			formatter.OneWay = true;
+			IMessage responseMsg;
+			ITransportHeaders responseHeaders;
+			Stream responseStream;
+			ServerProcessing processing = wire.Server.ProcessMessage(new ServerChannelSinkStack(), null, wire.Headers,
+				new MemoryStream(wire.Bodies[2]), out responseMsg, out responseHeaders, out responseStream);
+
+			Assert.Equal(ServerProcessing.OneWay, processing);
+			Assert.Equal("call Notify", Encoding.UTF8.GetString(formatter.Request));
 		}
 	}
 }
