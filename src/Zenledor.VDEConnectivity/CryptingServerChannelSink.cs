@@ -372,6 +372,10 @@ namespace Zenledor.VDEConnectivity
 				out responseHeaders,
 				out responseStream);
 
+			// A one-way call has no response to mark.
+			if (processing != ServerProcessing.Complete)
+				return processing;
+
 			// Mark the outgoing stream as not encrypted.
 			responseHeaders["sc_ActionType"] = ((int)SecureAction.SendingResult).ToString();
 

@@ -167,6 +167,7 @@ namespace Zenledor.Tests
 
 		[Theory]
 		[InlineData(true)]
+		[InlineData(false)]
 		public void AOneWayCallIsPassedOnAndLeavesNoResponse(bool secure)
 		{
 			Formatter formatter = new Formatter();
