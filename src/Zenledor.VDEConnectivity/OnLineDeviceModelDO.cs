@@ -1117,14 +1117,15 @@ namespace Zenledor.VDEConnectivity {
 
 
     /// <summary>
-    /// Source is neither read nor written here, so it does not survive this stream format and stays
-    /// 0 after reading.
+    /// Field order must match WriteToStream exactly: base fields, then properties, then rotation
+    /// number, then source.
     /// </summary>
     public void ReadFromStream(ASTDCommonInterfaces.IASTDDeSerializerManager mng, System.IO.BinaryReader br)
     {
       ForReadFromStream(br);
       m_Properties = mng.ReadObjectFromStream(br, typeof(RollingBearingProperties)) as RollingBearingProperties;
       m_RotationNumber = br.ReadInt32();
+      m_Source = br.ReadInt32();
     }
 
     public void WriteToStream(ASTDCommonInterfaces.IASTDSerializerManager mng, System.IO.BinaryWriter bw)
@@ -1132,6 +1133,7 @@ namespace Zenledor.VDEConnectivity {
       ForWriteToStream(bw);
       mng.WriteObjectToStream(m_Properties, bw);
       bw.Write(m_RotationNumber);
+      bw.Write(m_Source);
     }
 
     #endregion

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
+using Zenledor.ASTDCommonInterfaces;
 using Zenledor.DomainObjects;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
@@ -130,6 +131,23 @@ namespace Zenledor.Tests
 			{
 				File.Delete(file);
 			}
+		}
+
+		[Fact]
+		public void RollingBearingKeepsItsSourceThroughTheSerializerManager()
+		{
+			RollingBearingDO bearing = new RollingBearingDO();
+			bearing.RotationNumber = 2;
+			bearing.Source = 1;
+
+			MemoryStream stream = new MemoryStream();
+			ASTDSerializerManager manager = new ASTDSerializerManager();
+			manager.WriteObjectToStream(bearing, new BinaryWriter(stream));
+			stream.Position = 0;
+			RollingBearingDO copy = (RollingBearingDO)manager.ReadObjectFromStream(new BinaryReader(stream), typeof(RollingBearingDO));
+
+			Assert.Equal(2, copy.RotationNumber);
+			Assert.Equal(1, copy.Source);
 		}
 	}
 }
