@@ -676,8 +676,8 @@ namespace Zenledor.VDESrv
             // regions and calculated parameters were removed just before.
             foreach (var kvp_ph in m_Deleted.m_Phases)
             {
-                DeleteParameter(kvp_ph.Value.Properties.Identifier);
                 DeleteDependentFormulasData(kvp_ph.Value.Properties.Identifier);
+                DeleteParameter(kvp_ph.Value.Properties.Identifier);
             }
             // Remount bands are deleted before all other bands. This runs in the reverse of the
             // add order, where the bands a remount band links to must already exist.
@@ -685,16 +685,16 @@ namespace Zenledor.VDESrv
             {
                 if (band.Properties.BandType == BandTypes.Remount)
                 {
-                    DeleteParameter(band.Properties.Identifier);
                     DeleteDependentFormulasData(band.Properties.Identifier);
+                    DeleteParameter(band.Properties.Identifier);
                 }
             }
             foreach (var band in m_Deleted.m_Bands)
             {
                 if (band.Properties.BandType != BandTypes.Remount)
                 {
-                    DeleteParameter(band.Properties.Identifier);
                     DeleteDependentFormulasData(band.Properties.Identifier);
+                    DeleteParameter(band.Properties.Identifier);
                 }
             }
             foreach (MonitoringFormulaDO formula in m_Deleted.m_MonitoringF)
