@@ -92,10 +92,11 @@ namespace Zenledor.VDESrv
                             getRoutePointsSqlCmd.Prepare();
 
                             // A route marked for deletion that was never stored has an empty
-                            // identifier and falls through to be added.
-                            if (route.IsToDelete && route.Properties.Identifier != Guid.Empty)
+                            // identifier and is skipped: there is no row to delete.
+                            if (route.IsToDelete)
                             {
-                                DeleteRoute(route, transaction);
+                                if (route.Properties.Identifier != Guid.Empty)
+                                    DeleteRoute(route, transaction);
                                 continue;
                             }
 
