@@ -148,6 +148,43 @@ namespace Zenledor.Tests
 		}
 
 		[Fact]
+		public void Astd2Inspection_MachineNameOf255Bytes_NextMachineReadsRight()
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			w.Write(new byte[] { 0x53, 0x44, 0x4B, 0x4F, 0x2D, 0x32, 0x1A, 0x00 });
+			w.Write(4); w.Write(1251); w.Write(0);	// version, code page, time bias
+			w.Write(11u); w.Write(12u); w.Write(13u);
+			w.Write((ushort)2);	// two machines
+			foreach (ushort number in new ushort[] { 42, 43 })
+			{
+				w.Write(0L); w.Write(0L); w.Write(number);
+				w.Write(0); w.Write(4095); w.Write(0); w.Write(4095);
+				w.Write((ushort)0); w.Write((ushort)1); w.Write((short)MachineRegimeTypes.Undefined);
+				Str(w, new string('M', number == 42 ? 255 : 3)); Str(w, "ok"); Str(w, "on line"); Str(w, "-");
+			}
+			w.Write((ushort)0); w.Write((ushort)0); w.Write((ushort)0); w.Write((ushort)0);
+			w.Write(0u); w.Write(0u);
+			Str(w, "Company"); Str(w, "Plant"); Str(w, "Workshop");
+
+			string path = Path.GetTempFileName();
+			Astd2Inspection inspection = new Astd2Inspection();
+			try
+			{
+				WriteSigned(path, ms.ToArray());
+				inspection.Load(path);
+				IMachineData[] machines = inspection.InspectionFile.MachinesData;
+				Assert.Equal(2, machines.Length);
+				Assert.Equal(43u, machines[1].MachineNumber);
+			}
+			finally
+			{
+				inspection.UnLoad();
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
 		public void Astd2Inspection_FloatWaveReadsAsFloat()
 		{
 			MemoryStream ms = new MemoryStream();

@@ -64,8 +64,8 @@ namespace Zenledor.AstdFilesCommon.Raw
 		/// <summary>
 		/// Used by WaveRaw.Scan to size the unit-name string at the current file position.
 		/// </summary>
-		byte			ReadStringLength();
-		byte			ReadString(out string subject);
+		ushort			ReadStringLength();
+		ushort			ReadString(out string subject);
 		/////////////////////////////////////////
 		ushort				Machines		{get;}
 		IMachineRaw			MachineRaw		(ushort Idx);

@@ -150,13 +150,13 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
         /// This skips a string with a one-byte length prefix. It returns the bytes used, counting
         /// the prefix: "abc" takes 4.
         /// </summary>
-        private byte ReadStringLength()
+        private ushort ReadStringLength()
         {
             byte len;
             m_ASTDCommonFile.ReadByte(out len);
             m_ASTDCommonFile.Seek(len, System.IO.SeekOrigin.Current);
-            // The value is cast back to byte, so a 255-byte string wraps to a return value of 0.
-            return (byte)(len+1);
+            // A 255-byte string takes 256.
+            return (ushort)(len+1);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
         /// run before any string is read. The return value counts the length byte, as in
         /// ReadStringLength.
         /// </summary>
-        private byte ReadString(out string subject)
+        private ushort ReadString(out string subject)
         {
             byte len;
             try
@@ -182,7 +182,7 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
                     throw;
                 throw new Astd2InspectionFileException("ErrorReadingASTD2String", ex);
             }
-            return (byte)(len+1);
+            return (ushort)(len+1);
         }
         #endregion Direct interface implementation
         #endregion IASTD2InspectionRaw support methods
@@ -636,12 +636,12 @@ namespace Zenledor.AstdFilesCommon.Astd2Inspection.Raw
             return ReadFileTime();
         }
 
-        byte IASTD2InspectionRaw.ReadStringLength()
+        ushort IASTD2InspectionRaw.ReadStringLength()
         {
             return ReadStringLength();
         }
 
-        byte IASTD2InspectionRaw.ReadString(out string subject)
+        ushort IASTD2InspectionRaw.ReadString(out string subject)
         {
             return ReadString(out subject);
         }
