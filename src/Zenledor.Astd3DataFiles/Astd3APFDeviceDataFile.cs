@@ -125,9 +125,9 @@ namespace Zenledor.Astd3DataFiles
 		{
 			// Data type signature that identifies APF files for the base class.
 			m_DataType = CheckFileTypeBase.APFData;
-			// This overrides the field initialiser, so a new file starts as run-up until
-			// DetectEventType or ReadMetaData sets it.
-			m_EventType = DomainObjects.MachineEventTypes.RundownStartData;
+			// A new file starts as coast-down; DetectEventType makes it run-up when no speed value
+			// falls, and ReadMetaData sets the stored type.
+			m_EventType = DomainObjects.MachineEventTypes.RundownData;
 		}
 		#endregion		
 		//------------------------------------------------

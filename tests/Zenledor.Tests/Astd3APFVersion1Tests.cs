@@ -56,5 +56,34 @@ namespace Zenledor.Tests
 				File.Delete(path);
 			}
 		}
+
+		[Fact]
+		public void Version1File_FallingSpeed_IsStoredAsRundown()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".apf");
+			try
+			{
+				Astd3APFDeviceDataFile file = new Astd3APFDeviceDataFile();
+				file.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_CREATE);
+				file.CreateData(1, 2);
+				foreach (APFValueType t in new[] { APFValueType.APFValueTypeMax, APFValueType.APFValueTypeAvg, APFValueType.APFValueTypeMin })
+				{
+					file.Data.SetAmpl(new float[] { 1, 2 }, t, 0);
+					file.Data.SetPhase(new float[] { 45, 90 }, t, 0);
+				}
+				file.Data.SetFrequency(new ushort[] { 3000, 1000 });
+				file.Data.SetAveraging(new ushort[] { 8, 8 });
+				file.Close();
+
+				Astd3APFDeviceDataFile read = new Astd3APFDeviceDataFile();
+				read.Open(path, E_ASTD3_FILE_OPEN_MODE.E_ASTD3_FILE_OPEN_READ);
+				Assert.Equal(Zenledor.DomainObjects.MachineEventTypes.RundownData, read.EventType);
+				read.Close();
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
 	}
 }
