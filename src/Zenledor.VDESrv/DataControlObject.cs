@@ -3629,9 +3629,9 @@ namespace Zenledor.VDESrv
 
 		/// <summary>
 		/// Splits the requests by command type: a type of -1 marks an invalid request, and any
-		/// other type is recorded in the returned list. Both kinds are added to
-		/// notValidQueryParameterShell, so the removal loop below empties dataForCommands. The
-		/// session call only runs if that list still holds items.
+		/// other type is recorded in the returned list. Only the invalid ones are added to
+		/// notValidQueryParameterShell, so the removal loop below leaves the valid ones in
+		/// dataForCommands. The session call only runs if that list still holds items.
 		/// </summary>
 		public List<int> TryInitializeRTCommands( ClientHandler currentClientHandler, List<QueryParameterShellDO> dataForCommands,bool canInitializeSeparatly )
 		{
@@ -3647,7 +3647,6 @@ namespace Zenledor.VDESrv
 				else
 				{
 					sucessedIndexes.Add( queryParameterShellDO.RealTimeCommandTypeAsInt );
-					notValidQueryParameterShell.Add( queryParameterShellDO );
 				}
 			}
 			// In all-or-nothing mode the call returns before touching the session whenever at

@@ -545,6 +545,17 @@ namespace Zenledor.Tests
 			Assert.Equal(1, read);
 			Assert.Equal(2, session.ParamsEDData.Count);
 		}
+
+		[Fact]
+		public void ValidRealTimeCommandsGoOnToTheWorkSession()
+		{
+			DataControlObject db = new DataControlObject("RTCommands", false);
+			var commands = new List<QueryParameterShellDO> { new QueryParameterDO<object>(
+				RealTimeCommandTypes.GetCurrentData, new[] { RealTimeDataCacheStatuses.TotallyFilled }) };
+
+			// No work session is open, so a command that reaches it is refused, not reported done.
+			Assert.Throws<VDSrvException>(() => db.TryInitializeRTCommands(new ClientHandler(), commands, true));
+		}
 	}
 }
 
