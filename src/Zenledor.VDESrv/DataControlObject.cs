@@ -3650,10 +3650,10 @@ namespace Zenledor.VDESrv
 				}
 			}
 			// In all-or-nothing mode the call returns before touching the session whenever at
-			// least one type was recorded.
+			// least one request is invalid.
 			if( !canInitializeSeparatly )
 			{
-				if( !sucessedIndexes.Count.Equals( 0 ) )
+				if( !notValidQueryParameterShell.Count.Equals( 0 ) )
 				{
 					return sucessedIndexes;
 				}

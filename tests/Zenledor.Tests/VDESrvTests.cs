@@ -546,15 +546,17 @@ namespace Zenledor.Tests
 			Assert.Equal(2, session.ParamsEDData.Count);
 		}
 
-		[Fact]
-		public void ValidRealTimeCommandsGoOnToTheWorkSession()
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void ValidRealTimeCommandsGoOnToTheWorkSession(bool separately)
 		{
 			DataControlObject db = new DataControlObject("RTCommands", false);
 			var commands = new List<QueryParameterShellDO> { new QueryParameterDO<object>(
 				RealTimeCommandTypes.GetCurrentData, new[] { RealTimeDataCacheStatuses.TotallyFilled }) };
 
 			// No work session is open, so a command that reaches it is refused, not reported done.
-			Assert.Throws<VDSrvException>(() => db.TryInitializeRTCommands(new ClientHandler(), commands, true));
+			Assert.Throws<VDSrvException>(() => db.TryInitializeRTCommands(new ClientHandler(), commands, separately));
 		}
 	}
 }
