@@ -297,21 +297,17 @@ namespace Zenledor.VDESrv.RT.Cache
 		}
 		public static RTTagConverter GetInstance(Int32 clientID)
 		{
-			// This first check is outside the lock and reads a Dictionary that another thread may
-			// be writing. The second check under the lock stops two threads from both adding the
-			// same client.
-			if (!m_MyInstance.ContainsKey(clientID))
+			// The Dictionary is read and written only under the lock, so a read never meets
+			// another thread's Add, and two threads cannot both add the same client.
+			lock (typeof(RTTagConverter))
 			{
-				lock (typeof(RTTagConverter))
+				if (!m_MyInstance.ContainsKey(clientID))
 				{
-					if (!m_MyInstance.ContainsKey(clientID))
-					{
-						RTTagConverter converter = new RTTagConverter();
-						m_MyInstance.Add(clientID, converter);
-					}
+					RTTagConverter converter = new RTTagConverter();
+					m_MyInstance.Add(clientID, converter);
 				}
+				return m_MyInstance[clientID];
 			}
-			return m_MyInstance[clientID];
 		}
 
 		/// <summary>
