@@ -296,8 +296,7 @@ ORDER BY PARENT_PARAMETER_SETTING_ID, SIGNAL_TYPE_ID, ORDER_ID  /*Использ
             }
 
             /// <summary>
-            /// Only GetPointParameters has a provider; other action types return null, and the
-            /// using block in DoExecute then fails at the call on it.
+            /// Only GetPointParameters has a provider; other action types throw, naming the action.
             /// </summary>
             public static TrendsFamilyDO_Provider CreateInstanceFor(OperationParametersDO operationParametersDO, SqlConnection sQL_Connection)
             {
@@ -307,6 +306,10 @@ ORDER BY PARENT_PARAMETER_SETTING_ID, SIGNAL_TYPE_ID, ORDER_ID  /*Использ
                     case OperationActionTypes.GetPointParameters:
                         provider = new PointParametersProvider(operationParametersDO, sQL_Connection);
                         break;
+                    default:
+                        throw new NotImplementedException(
+                            string.Format("TrendsFamilyDO_Provider: Для заданного способа получения объекта данных семейства параметров \"{0}\" нет кода", operationParametersDO.OperationType)
+                        );
                 }
                 return provider;
             }

@@ -572,7 +572,8 @@ namespace Zenledor.Tests
 	using Zenledor.VDESrv.TrendsBBFile;
 
 	// VDESrv, reading fast trend files: the alarm levels a parameter is loaded with, the base
-	// timeline merged into time-compressed parameters, and the device/tag order of regime groups.
+	// timeline merged into time-compressed parameters, and the device/tag order of regime groups;
+	// and a trend family asked for by an action that has no provider here.
 	public class VDESrvTrendFileLoadTests
 	{
 		[Fact]
@@ -650,6 +651,18 @@ namespace Zenledor.Tests
 				.Invoke(null, new object[] { descriptors });
 
 			Assert.Equal(new uint[] { 3, 5, 4, 9 }, descriptors.ConvertAll(d => ((TrendsFileFamilyParameterDescriptor32)d).TagID));
+		}
+
+		[Fact]
+		public void TrendsFamilyOfAnActionWithoutAProviderFailsWithItsName()
+		{
+			var parameters = new GetTrendsFamilyDO_Operation.OperationParametersDO(
+				GetTrendsFamilyDO_Operation.OperationActionTypes.GetRegimeParameters);
+			parameters.MachineID = Guid.NewGuid();
+			var operation = new GetTrendsFamilyDO_Operation(null, null, parameters);
+
+			var error = Assert.Throws<NotImplementedException>(() => operation.DoExecute());
+			Assert.Contains("GetRegimeParameters", error.Message);
 		}
 	}
 }
