@@ -183,12 +183,13 @@ namespace Zenledor.VDESrv
 
                 // Checking flags of inspeciton mail task
                 sqlFlagsCommand = new SqlCommand(
-                    "SELECT FLAGS FROM TMAIL_TASKS", m_SQLConnection);
+                    "SELECT FLAGS FROM TMAIL_TASKS WHERE TYPE_ID = @TYPE_ID", m_SQLConnection);
+                sqlFlagsCommand.Parameters.AddWithValue("@TYPE_ID", (int)VDEConn.MailTaskType.Inspections);
                 // A CommandTimeout of 0 lets this query wait with no time limit.
                 sqlFlagsCommand.CommandTimeout = 0;
                 Object result = sqlFlagsCommand.ExecuteScalar();
-                // With no row in TMAIL_TASKS the flags stay 0, and the bit test below then returns
-                // false.
+                // With no inspections task row in TMAIL_TASKS the flags stay 0, and the bit test
+                // below then returns false.
                 VDFacade.InspectionsSource instype = (VDFacade.InspectionsSource)0;
                 if (result != null)
                 {
