@@ -145,7 +145,8 @@ namespace Zenledor.VDEHModel
         internal override void NodeDataLoaded(object sender, NodeDispatcher.DataLoadedEventArgs e)
         {
             ElementModelDispatcher ENodeDispatcher = m_FStruct.CurrentNodeDispatcher as ElementModelDispatcher;
-            m_CalcParameterDO = ENodeDispatcher.GetCalcParameter(m_DOIdentifier);
+            MachinePointsDispatcher MPNodeDispatcher = m_FStruct.CurrentNodeDispatcher as MachinePointsDispatcher;
+            m_CalcParameterDO = (ENodeDispatcher != null) ? ENodeDispatcher.GetCalcParameter(m_DOIdentifier) : MPNodeDispatcher.GetCalcParameter(m_DOIdentifier);
             if (m_CalcParameterDO == null)
             {
                 Dispose();

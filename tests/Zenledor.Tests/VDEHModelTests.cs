@@ -390,6 +390,26 @@ namespace Zenledor.Tests
 			Assert.Single(modelPoint.Channels);
 		}
 
+		// A wave's peak under a machine's points is fetched again when the points' data is reloaded.
+		[Fact]
+		public void CalcParameterOfAMachinePointIsReloadedWithItsData()
+		{
+			MachinePointsDispatcher dispatcher = new MachinePointsDispatcher();
+			FactoryStruct fstruct = new FactoryStruct();
+			fstruct.CurrentNodeDispatcher = dispatcher;
+			ModelPointDO point = MakeWavePoint(1000);
+			dispatcher.SetModelPoint(point.DOIdentifier, point);
+			UniqueCalcParameterNode.NodeFactoryArgs args = new UniqueCalcParameterNode.NodeFactoryArgs();
+			args.ParameterDO = new CalcParameterDO();
+			args.ParameterDO.Properties.ParameterValueType = ValueTypes.Amplitude;
+			args.ParentModelPointODGuid = point.DOIdentifier;
+			UniqueCalcParameterNode peak = UniqueCalcParameterNode.NodeFactory(fstruct, args);
+
+			dispatcher.Unload();
+			dispatcher.Load();
+			Assert.Equal(ValueTypes.Amplitude, peak.Properties.ParameterValueType);
+		}
+
 		/// <summary>
 		/// The server's structure: a machine model with one formula, a workshop with its server,
 		/// and an element model whose wave point has an average and whose envelope point has a
