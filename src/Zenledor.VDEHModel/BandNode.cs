@@ -146,8 +146,9 @@ namespace Zenledor.VDEHModel {
 
     internal override void NodeDataLoaded( object sender, NodeDispatcher.DataLoadedEventArgs e ) {
       ElementModelDispatcher emd = m_FStruct.CurrentNodeDispatcher as ElementModelDispatcher;
+      MachinePointsDispatcher mpd = m_FStruct.CurrentNodeDispatcher as MachinePointsDispatcher;
       // If the band is gone after a reload, the node disposes itself.
-      m_BandDO = emd.GetBand( m_DOIdentifier );
+      m_BandDO = ( emd != null ) ? emd.GetBand( m_DOIdentifier ) : mpd.GetBand( m_DOIdentifier );
       if( m_BandDO == null ) {
         this.Dispose();
       }

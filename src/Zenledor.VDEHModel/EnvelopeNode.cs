@@ -327,8 +327,9 @@ namespace Zenledor.VDEHModel
         internal override void NodeDataLoaded(object sender, NodeDispatcher.DataLoadedEventArgs e)
         {
             var dispatcher = m_FStruct.CurrentNodeDispatcher as ElementModelDispatcher;
+            var pointsDispatcher = m_FStruct.CurrentNodeDispatcher as MachinePointsDispatcher;
 
-            m_EnvelopeDO = dispatcher.GetEnvelope(m_DOIdentifier);
+            m_EnvelopeDO = (dispatcher != null) ? dispatcher.GetEnvelope(m_DOIdentifier) : pointsDispatcher.GetEnvelope(m_DOIdentifier);
             if (m_EnvelopeDO == null)
             {
                 Dispose();

@@ -365,8 +365,9 @@ namespace Zenledor.VDEHModel
         internal override void NodeDataLoaded(object sender, NodeDispatcher.DataLoadedEventArgs e)
         {
             var dispatcher = m_FStruct.CurrentNodeDispatcher as ElementModelDispatcher;
+            var pointsDispatcher = m_FStruct.CurrentNodeDispatcher as MachinePointsDispatcher;
 
-            m_WaveDO = dispatcher.GetWave(m_DOIdentifier);
+            m_WaveDO = (dispatcher != null) ? dispatcher.GetWave(m_DOIdentifier) : pointsDispatcher.GetWave(m_DOIdentifier);
             if (m_WaveDO == null)
             {
                 Dispose();

@@ -410,6 +410,40 @@ namespace Zenledor.Tests
 			Assert.Equal(ValueTypes.Amplitude, peak.Properties.ParameterValueType);
 		}
 
+		// A machine point's wave, envelope and band are fetched again when the points' data is reloaded.
+		[Fact]
+		public void SignalsAndBandsOfAMachinePointAreReloadedWithTheirData()
+		{
+			MachinePointsDispatcher dispatcher = new MachinePointsDispatcher();
+			FactoryStruct fstruct = new FactoryStruct();
+			fstruct.CurrentNodeDispatcher = dispatcher;
+			ModelPointDO point = MakeWavePoint(1000);
+			VibroChannelDO envelopeChannel = new VibroChannelDO();
+			envelopeChannel.SignalDO = new EnvelopeDO();
+			point.Channels.Add(envelopeChannel);
+			dispatcher.SetModelPoint(point.DOIdentifier, point);
+			WaveNode.NodeFactoryArgs waveArgs = new WaveNode.NodeFactoryArgs();
+			waveArgs.ParentModelPointODGuid = point.DOIdentifier;
+			waveArgs.ChannelDO = (VibroChannelDO)point.Channels[0];
+			WaveNode wave = WaveNode.NodeFactory(fstruct, waveArgs);
+			EnvelopeNode.NodeFactoryArgs envelopeArgs = new EnvelopeNode.NodeFactoryArgs();
+			envelopeArgs.ParentModelPointODGuid = point.DOIdentifier;
+			envelopeArgs.ChannelDO = envelopeChannel;
+			EnvelopeNode envelope = EnvelopeNode.NodeFactory(fstruct, envelopeArgs);
+			BandNode.NodeFactoryArgs bandArgs = new BandNode.NodeFactoryArgs();
+			bandArgs.ParentModelPointODGuid = point.DOIdentifier;
+			bandArgs.BandDO = new BandDO();
+			bandArgs.BandDO.Properties.BandType = BandTypes.Absolute;
+			bandArgs.BandDO.Properties.HighBandRange = 500;
+			BandNode band = BandNode.NodeFactory(fstruct, bandArgs);
+
+			dispatcher.Unload();
+			dispatcher.Load();
+			Assert.Equal(1000, wave.WProperties.HighFrequency);
+			Assert.NotNull(envelope.EnvelopeProperties);
+			Assert.Equal(500, band.BProperties.HighBandRange);
+		}
+
 		/// <summary>
 		/// The server's structure: a machine model with one formula, a workshop with its server,
 		/// and an element model whose wave point has an average and whose envelope point has a
