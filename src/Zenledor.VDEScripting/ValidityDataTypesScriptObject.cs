@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Zenledor.VDEScripting
 {
 	/// <summary>
-	/// Good is 0, and no property here returns 2.
+	/// Good is 0; the codes run from -1 (undefined) to 5 (no data) in DispId order.
 	/// </summary>
 	[ClassInterface(ClassInterfaceType.AutoDispatch)]
 	[ComVisible(true)]
@@ -40,9 +40,7 @@ namespace Zenledor.VDEScripting
 		[DispId(4)]
 		public int ValidityDataTypeOutdated
 		{
-			// Outdated returns 6 even though it comes before Doubtful (3), so the DispId order
-			// does not follow the code order.
-			get { return 6; }
+			get { return 2; }
 		}
 		/// <summary>
 		/// ValidityDataTypeDoubtful

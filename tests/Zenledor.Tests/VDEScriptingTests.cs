@@ -97,5 +97,16 @@ namespace Zenledor.Tests
 			parameters.SetVibroChannel(SignalTypes.Envelope, 3, DirectionTypes.X);
 			Assert.Throws<COMException>(() => parameters.RawAverage);
 		}
+
+		// VDEScripting: the validity codes a script compares against run -1..5 in DispId order,
+		// so outdated data (code 2) matches Outdated and code 6 is no longer taken for it.
+		[Fact]
+		public void ValidityCodesOfScriptsRunInSequenceWithOutdatedAsTwo()
+		{
+			ValidityDataTypesScriptObject codes = new ValidityDataTypesScriptObject();
+			Assert.Equal(new[] { -1, 0, 1, 2, 3, 4, 5 }, new[] { codes.ValidityDataTypeUndefined, codes.ValidityDataTypeGood,
+				codes.ValidityDataTypeHandmade, codes.ValidityDataTypeOutdated, codes.ValidityDataTypeDoubtful,
+				codes.ValidityDataTypeError, codes.ValidityDataTypeNodata });
+		}
 	}
 }
