@@ -140,8 +140,8 @@ namespace Zenledor.VDERealtime
 
         protected override void CompareConfigs()
         {
-            // Starts from Compleate (no differences) so that a null programmed node, or a
-            // combination not handled below, counts as matching.
+            // Starts from Compleate (no differences) so that a null programmed node counts as
+            // matching.
             m_ConfigDiffs = RTConfigDiffs.Compleate;
             if (m_ProgrammNode != null)
             {
@@ -152,7 +152,7 @@ namespace Zenledor.VDERealtime
                     {
                         WaveDO wDevice = m_DeviceNode.SignalDO as WaveDO;
                         // If the device signal is not a WaveDO, no comparison runs and the channel
-                        // stays at Compleate.
+                        // is reported as WrongSignalType.
                         if (wDevice != null)
                         {
                             // The device properties are passed twice: once as general properties
@@ -162,6 +162,10 @@ namespace Zenledor.VDERealtime
                                 wProg.WProperties, wDevice.Properties,
                                 m_RefTableUnits,
                                 out m_ConfigDiffs);
+                        }
+                        else
+                        {
+                            m_ConfigDiffs = RTConfigDiffs.WrongSignalType;
                         }
                     }
                     else
@@ -178,6 +182,10 @@ namespace Zenledor.VDERealtime
                                     rpProg.ParamProperties, wDevice.Properties,
                                     m_RefTableUnits,
                                     out m_ConfigDiffs);
+                            }
+                            else
+                            {
+                                m_ConfigDiffs = RTConfigDiffs.WrongSignalType;
                             }
                         }
                         else
