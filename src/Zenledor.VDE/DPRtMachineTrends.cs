@@ -40,8 +40,8 @@ namespace Zenledor.VDE
         public override void LoadDataFrom(object dataObject)
         {
             IsChanged = false;
-            m_Machine = (dataObject as StructPageRtMain.RTMachineTreeNode).StructureNode;
             UnsubscribeFromEvents();
+            m_Machine = (dataObject as StructPageRtMain.RTMachineTreeNode).StructureNode;
             LoadFamilies();
             SubscribeToEvents();
             m_DropDownTreeView.AttachToComboBox(cboFamilies);
