@@ -320,9 +320,9 @@ namespace Zenledor.Tests
 			}
 		}
 
-		private static void Set(Type type, object target, string field, object value)
+		internal static void Set(Type type, object target, string field, object value)
 		{
-			type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+			type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).SetValue(target, value);
 		}
 
 		// Creates forms: needs a display (xvfb-run under CI).
@@ -367,18 +367,13 @@ namespace Zenledor.Tests
 			}
 		}
 
-		private static void Set(Type type, object target, string field, object value)
-		{
-			type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).SetValue(target, value);
-		}
-
 		private static Zenledor.VDERealtime.RTMachineNode Machine()
 		{
 			MachineNode machine = (MachineNode)FormatterServices.GetUninitializedObject(typeof(MachineNode));
-			Set(typeof(MachineNode), machine, "m_MashDO", new MachineDO());
+			DPPointOrbitsTests.Set(typeof(MachineNode), machine, "m_MashDO", new MachineDO());
 			Zenledor.VDERealtime.RTMachineNode rtMachine = (Zenledor.VDERealtime.RTMachineNode)FormatterServices.GetUninitializedObject(typeof(Zenledor.VDERealtime.RTMachineNode));
 			GC.SuppressFinalize(rtMachine);
-			Set(typeof(Zenledor.VDERealtime.RTMachineNode), rtMachine, "m_MachineNode", machine);
+			DPPointOrbitsTests.Set(typeof(Zenledor.VDERealtime.RTMachineNode), rtMachine, "m_MachineNode", machine);
 			return rtMachine;
 		}
 
@@ -396,30 +391,30 @@ namespace Zenledor.Tests
 			Type dbControllerType = typeof(MainForm).Assembly.GetType("Zenledor.VDE.DBController");
 			object dbController = FormatterServices.GetUninitializedObject(dbControllerType);
 			dbControllerType.GetField("ConnectionController").SetValue(dbController, new FakeSessionConnectionController(new NoFamiliesSession()));
-			Set(typeof(MainForm), form, "m_dbController", dbController);
+			DPPointOrbitsTests.Set(typeof(MainForm), form, "m_dbController", dbController);
 			DPRtMachineTrends page = (DPRtMachineTrends)FormatterServices.GetUninitializedObject(typeof(DPRtMachineTrends));
 			GC.SuppressFinalize(page);
-			Set(typeof(DPRtMachineTrends), page, "m_Worker", new Zenledor.VDEaxDTndVO.DeviceTrendViewerWorkerRT());
-			Set(typeof(DPRtMachineTrends), page, "cbExtendedList", new CheckBox());
-			Set(typeof(DPRtMachineTrends), page, "cboFamilies", new ComboBox());
+			DPPointOrbitsTests.Set(typeof(DPRtMachineTrends), page, "m_Worker", new Zenledor.VDEaxDTndVO.DeviceTrendViewerWorkerRT());
+			DPPointOrbitsTests.Set(typeof(DPRtMachineTrends), page, "cbExtendedList", new CheckBox());
+			DPPointOrbitsTests.Set(typeof(DPRtMachineTrends), page, "cboFamilies", new ComboBox());
 			Zenledor.VDERealtime.RTMachineNode first = Machine(), second = Machine();
-			Set(typeof(MainForm), null, "m_TheForm", form);
+			DPPointOrbitsTests.Set(typeof(MainForm), null, "m_TheForm", form);
 			try
 			{
 				using (Zenledor.VDECommonGUI.DropDownTreeViewSelector selector = new Zenledor.VDECommonGUI.DropDownTreeViewSelector(12))
 				{
-					Set(typeof(DPRtMachineTrends), page, "m_DropDownTreeView", selector);
+					DPPointOrbitsTests.Set(typeof(DPRtMachineTrends), page, "m_DropDownTreeView", selector);
 					foreach (Zenledor.VDERealtime.RTMachineNode machine in new[] { first, second })
 					{
 						StructPageRtMain.RTMachineTreeNode node = (StructPageRtMain.RTMachineTreeNode)FormatterServices.GetUninitializedObject(typeof(StructPageRtMain.RTMachineTreeNode));
-						Set(typeof(StructPageRtMain.RTMachineTreeNode), node, "m_NodeRT", machine);
+						DPPointOrbitsTests.Set(typeof(StructPageRtMain.RTMachineTreeNode), node, "m_NodeRT", machine);
 						page.LoadDataFrom(node);
 					}
 				}
 			}
 			finally
 			{
-				Set(typeof(MainForm), null, "m_TheForm", null);
+				DPPointOrbitsTests.Set(typeof(MainForm), null, "m_TheForm", null);
 			}
 
 			Assert.Null(Handler(first));
