@@ -17,6 +17,7 @@ namespace Zenledor.Astd3DataFiles
 		private bool m_IsFloatValue;
 		private ValidityDataTypes m_Validity;
         private bool m_ValueStored;
+        private bool m_IntValueStored;
 		private readonly SignalTypes m_SignalType = SignalTypes.SIGNAL_UNKNOWN;
 
 
@@ -93,8 +94,6 @@ namespace Zenledor.Astd3DataFiles
                 // values weigh less each time.
                 if ((m_SignalType == SignalTypes.SIGNAL_STROBOSCOPICTIMEWAVE) && m_ValueStored)
                 {
-                    // m_ValueStored is shared with IntValue, so a value already set through either
-                    // setter switches the other one to averaging too.
                     m_FloatValue = (m_FloatValue + value) / 2;
                 }
                 else
@@ -115,7 +114,7 @@ namespace Zenledor.Astd3DataFiles
 			set
 			{
 				CheckModify();
-                if ((m_SignalType == SignalTypes.SIGNAL_STROBOSCOPICTIMEWAVE) && m_ValueStored)
+                if ((m_SignalType == SignalTypes.SIGNAL_STROBOSCOPICTIMEWAVE) && m_IntValueStored)
                 {
                     // The sum is computed as int before the cast, so 65535 + 65535 does not wrap;
                     // halving keeps the result in UInt16 range, and integer division drops the
@@ -125,7 +124,7 @@ namespace Zenledor.Astd3DataFiles
                 else
                 {
                     m_IntValue = value;
-                    m_ValueStored = true;
+                    m_IntValueStored = true;
                 }
 			}
 		}

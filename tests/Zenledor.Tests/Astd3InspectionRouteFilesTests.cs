@@ -276,5 +276,18 @@ namespace Zenledor.Tests
 				File.Delete(routePath);
 			}
 		}
+
+		// A stroboscopic channel averages only repeated values of the same kind: an integer value
+		// set first leaves the first float value as it is.
+		[Fact]
+		public void StroboscopicChannel_FirstFloatValueAfterAnIntValueIsKept()
+		{
+			IParameterChannelData channel = new ParameterChannelData(SignalTypes.SIGNAL_STROBOSCOPICTIMEWAVE);
+			channel.IntValue = 10;
+			channel.FloatValue = 4f;
+			Assert.Equal(4f, channel.FloatValue);
+			channel.FloatValue = 6f;
+			Assert.Equal(5f, channel.FloatValue);
+		}
 	}
 }
