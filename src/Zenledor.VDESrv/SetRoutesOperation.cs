@@ -6,7 +6,7 @@ using Zenledor.VDEConnectivity;
 namespace Zenledor.VDESrv
 {
     /// <summary>
-    /// Saves the routes of one shop in a single transaction, then reads each added or unchanged
+    /// Saves the routes of one shop in a single transaction, then reads each added or updated
     /// route back and checks its point order and channel synchronisation.
     /// </summary>
     internal class SetRoutesOperation : BaseOperation
@@ -71,7 +71,7 @@ namespace Zenledor.VDESrv
                             continue;
                        
                         // The check query is built and prepared for every route, even for the ones
-                        // that are deleted or updated and never checked.
+                        // that are deleted or unchanged and never checked.
                         using (
                             var getRoutePointsSqlCmd = new SqlCommand(string.Format(@"SELECT RCL.ORDER_ID, RCL.MACHINE_ID,
                             RCL.POINT_ID, RCL.CHANNEL_SETTING_ID,
@@ -104,12 +104,14 @@ namespace Zenledor.VDESrv
                             {
                                 if (route.Properties.Identifier != Guid.Empty)
                                 {
-                                    // Updated routes skip the read-back check because of the
-                                    // continue.
+                                    // Updated routes are read back and checked like added ones.
                                     UpdateRoute(route, transaction);
-                                    continue;
                                 }
                             }
+                            // A stored route that was not changed is not written, so there is
+                            // nothing to read back.
+                            else if (route.Properties.Identifier != Guid.Empty)
+                                continue;
 
                             if (route.Properties.Identifier == Guid.Empty)
                             {
