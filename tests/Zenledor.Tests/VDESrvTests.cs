@@ -573,7 +573,8 @@ namespace Zenledor.Tests
 
 	// VDESrv, reading fast trend files: the alarm levels a parameter is loaded with, the base
 	// timeline merged into time-compressed parameters, and the device/tag order of regime groups;
-	// and a trend family asked for by an action that has no provider here.
+	// a trend family asked for by an action that has no provider here; and the APF links kept
+	// for stop-way trends.
 	public class VDESrvTrendFileLoadTests
 	{
 		[Fact]
@@ -663,6 +664,21 @@ namespace Zenledor.Tests
 
 			var error = Assert.Throws<NotImplementedException>(() => operation.DoExecute());
 			Assert.Contains("GetRegimeParameters", error.Message);
+		}
+
+		[Fact]
+		public void AnApfLinkWithoutAFrequencyIsKeptWhenNoLinkCoversIt()
+		{
+			RTTrends trends = new RTTrends();
+			trends.ApfLinks.Add(new DeviceAPFData { BandParameterID = 5 });
+			trends.ApfLinks.Add(new DeviceAPFData { BandParameterID = 6 });
+			trends.ApfLinks.Add(new DeviceAPFData { FreqParameterID = 3, BandParameterID = 6 });
+
+			typeof(TrendsFileDispatcher).GetMethod("ClearInvalidAPFLinks", BindingFlags.NonPublic | BindingFlags.Static)
+				.Invoke(null, new object[] { trends });
+
+			Assert.Equal(new uint[] { 5, 6 }, trends.ApfLinks.ConvertAll(l => l.BandParameterID));
+			Assert.Equal(3u, trends.ApfLinks[1].FreqParameterID);
 		}
 	}
 }

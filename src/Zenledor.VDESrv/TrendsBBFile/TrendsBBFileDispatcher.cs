@@ -837,9 +837,9 @@ namespace Zenledor.VDESrv.TrendsBBFile
             List<DeviceAPFData> FilteredApfLinks = new List<DeviceAPFData>();
 
             // Every ordered pair is compared, including each link with itself. Index j is marked
-            // when the condition matches, for example when link i carries the same frequency and
-            // band as j but also has a phase that j lacks. A marked index is dropped once, even if
-            // it was marked several times.
+            // when link i carries the same two parameters as j but also has the third (phase,
+            // frequency or band) that j lacks, so a link never marks itself. A marked index is
+            // dropped once, even if it was marked several times.
             for (int i = 0; i < APFLinks.Count; i++)
             {
                 for (int j = 0; j < APFLinks.Count; j++)
@@ -849,7 +849,8 @@ namespace Zenledor.VDESrv.TrendsBBFile
 
                     if (((item1.FreqParameterID == item2.FreqParameterID && item1.BandParameterID == item2.BandParameterID)
                         && (item2.PhaseParameterID == 0 && item1.PhaseParameterID != 0))
-                        || ((item2.FreqParameterID == 0 && item1.FreqParameterID == 0) || (item1.FreqParameterID == item2.FreqParameterID
+                        || ((item1.BandParameterID == item2.BandParameterID && item1.PhaseParameterID == item2.PhaseParameterID
+                        && item2.FreqParameterID == 0 && item1.FreqParameterID != 0) || (item1.FreqParameterID == item2.FreqParameterID
                         && item1.PhaseParameterID == item2.PhaseParameterID && item2.BandParameterID == 0 && item1.BandParameterID != 0)))
                     {
                         RemoveIndexes.Add(j);
