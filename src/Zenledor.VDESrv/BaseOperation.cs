@@ -246,6 +246,10 @@ namespace Zenledor.VDESrv
 				// проверка клиента на наличие прав выполнения операции
 				if (!ClientCheckerProvider.GetInstance().CheckUserRights(currentClientHandler, m_CurrentHandler.Rights))
 				{
+					// The rights check runs after the lock is granted, so the lock is released
+					// before the rights failure is raised.
+					m_Dispatcher.ReleaseOperation(m_CurrentHandler);
+
 					// exception from locking
 					VDESInsufficientRightsOperExecute ex = new VDESInsufficientRightsOperExecute(
 						m_CurrentHandler.CurrentClientHandler.ClientName,
@@ -255,8 +259,6 @@ namespace Zenledor.VDESrv
 						ReportType.Event,
 						DetailType.Debug);
 
-					// The rights check runs after the lock is granted, so a rights failure is
-					// raised while the dispatcher still holds this operation.
 					VDException.Report(ex);
 					throw ex;
 				}

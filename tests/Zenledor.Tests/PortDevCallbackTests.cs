@@ -15,7 +15,7 @@ namespace Zenledor.Tests
 {
 	public class PortDevCallbackTests
 	{
-		private sealed class RecordingReporter : IExceptionReporter
+		internal sealed class RecordingReporter : IExceptionReporter
 		{
 			public readonly List<VDException> Reports = new List<VDException>();
 			public void Report(Exception ex) { Reports.Add((VDException)ex); }

@@ -193,7 +193,8 @@ namespace Zenledor.Tests
 	}
 
 	// VDESrv BaseOperation: an operation begun but never started (BeginOperation, then
-	// EndOperation) is disposed at once instead of waiting forever for a run that never comes.
+	// EndOperation) is disposed at once instead of waiting forever for a run that never comes;
+	// a rights failure gives the lock back.
 	public class VDESrvOperationLifetimeTests
 	{
 		[Fact]
@@ -205,12 +206,37 @@ namespace Zenledor.Tests
 			dispose.Start();
 			Assert.True(dispose.Join(5000));
 		}
+
+		[Fact]
+		public void AnOperationRefusedForRightsLeavesNoLockBehind()
+		{
+			string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+			ClientCheckerProvider.SetInstance(new ClientChecker(path));
+			var dispatcher = new DataDispatcher();
+			var operation = new GetMachineElementsListOperation(null, new DataControlObject("Rights", false), Guid.Empty);
+
+			Zenledor.VDEFacade.IExceptionReporter saved = Zenledor.VDEFacade.VDException.ms_reporter;
+			Zenledor.VDEFacade.VDException.ms_reporter = new PortDevCallbackTests.RecordingReporter();
+			try
+			{
+				// A client the checker has not logged on has no rights.
+				Assert.Throws<Zenledor.VDEFacade.VDESInsufficientRightsOperExecute>(() => operation.Initialize(dispatcher, new ClientHandler()));
+			}
+			finally
+			{
+				Zenledor.VDEFacade.VDException.ms_reporter = saved;
+				ClientCheckerProvider.SetInstance(null);
+				System.IO.File.Delete(path);
+			}
+			// Another client may now write the structure.
+			VDESrvDataDispatcherTests.Request(dispatcher, BlockState.BlockForStructWrite);
+		}
 	}
 
 	// VDESrv DataDispatcher: the database-wide lock summary after one of two clients releases.
 	public class VDESrvDataDispatcherTests
 	{
-		static OperationHandler Request(DataDispatcher dispatcher, BlockState state)
+		internal static OperationHandler Request(DataDispatcher dispatcher, BlockState state)
 		{
 			var operation = new OperationHandler();
 			operation.RequestedBlockState = state;
