@@ -61,13 +61,13 @@ namespace Zenledor.VDEFacade
 
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            base.OnStateChanged(e);
             // The error is recorded only when the operation is finalised. A null error means it
             // finished without one.
             if (e.OperationSt.IsFinalised)
             {
                 m_OpException = e.OperationSt.Error;
             }
+            base.OnStateChanged(e);
         }
         #endregion
 	}

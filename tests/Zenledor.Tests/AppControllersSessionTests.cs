@@ -16,6 +16,11 @@ namespace Zenledor.Tests
 			public void BeginOperation() { Started++; }
 		}
 
+		private sealed class FileOperationSession : ScriptedOperationSession
+		{
+			public override void ImportORTPointsDataToDB(int filesCount, InspectionsSource inspectionsSource) { }
+		}
+
 		private sealed class EventLogSession : VDEFacadeImpl, IEventLog
 		{
 			public readonly List<VDEventLogRecord> Written = new List<VDEventLogRecord>();
@@ -62,6 +67,29 @@ namespace Zenledor.Tests
 				operation.WaitOperation();
 
 				Assert.Equal(42, seen);
+			}
+		}
+
+		[Fact]
+		public void ListenersOfTheFinalStateOfAFailedFileImportSeeItsError()
+		{
+			FileOperationSession session = new FileOperationSession();
+			OperationState failed = ScriptedOperationSession.Finalised(false);
+			failed.Error = new InvalidOperationException("import failed");
+			session.Then(failed);
+			FakeSessionConnectionController connection = new FakeSessionConnectionController(session);
+
+			using (AOCImportORTFilesController operation = new AOCImportORTFilesController(connection, new List<string>(), false, InspectionsSource.Import))
+			{
+				Exception seen = null;
+				operation.StateChanged += delegate(object sender, ServerStateArgs e)
+				{
+					if (e.OperationSt.IsFinalised)
+						seen = operation.Error;
+				};
+				operation.WaitOperation();
+
+				Assert.NotNull(seen);
 			}
 		}
 
