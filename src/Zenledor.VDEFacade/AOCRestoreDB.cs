@@ -43,12 +43,12 @@ namespace Zenledor.VDEFacade
 
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            base.OnStateChanged(e);
             if (e.OperationSt.IsFinalised)
             {
                 // Restore DataBase
                 m_OpException = e.OperationSt.Error;
             }
+            base.OnStateChanged(e);
         }
         #endregion
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Xunit;
+using Zenledor.DomainObjects;
 using Zenledor.VDEAppControllers;
 using Zenledor.VDEConnectivity;
 using Zenledor.VDEFacade;
@@ -19,6 +20,7 @@ namespace Zenledor.Tests
 		private sealed class FileOperationSession : ScriptedOperationSession
 		{
 			public override void ImportORTPointsDataToDB(int filesCount, InspectionsSource inspectionsSource) { }
+			public override void BeginRestoreDB(string DbName, bool VDStandartArchiveFormat, CalcNotations VDStandartArchiveCalcNotation, string localFileName) { }
 		}
 
 		private sealed class EventLogSession : VDEFacadeImpl, IEventLog
@@ -80,6 +82,29 @@ namespace Zenledor.Tests
 			FakeSessionConnectionController connection = new FakeSessionConnectionController(session);
 
 			using (AOCImportORTFilesController operation = new AOCImportORTFilesController(connection, new List<string>(), false, InspectionsSource.Import))
+			{
+				Exception seen = null;
+				operation.StateChanged += delegate(object sender, ServerStateArgs e)
+				{
+					if (e.OperationSt.IsFinalised)
+						seen = operation.Error;
+				};
+				operation.WaitOperation();
+
+				Assert.NotNull(seen);
+			}
+		}
+
+		[Fact]
+		public void ListenersOfTheFinalStateOfAFailedRestoreSeeItsError()
+		{
+			FileOperationSession session = new FileOperationSession();
+			OperationState failed = ScriptedOperationSession.Finalised(false);
+			failed.Error = new InvalidOperationException("restore failed");
+			session.Then(failed);
+			FakeSessionConnectionController connection = new FakeSessionConnectionController(session);
+
+			using (AOCRestoreDB operation = new AOCRestoreDB(connection, "db", false, CalcNotations.Metric, "db.bak"))
 			{
 				Exception seen = null;
 				operation.StateChanged += delegate(object sender, ServerStateArgs e)
