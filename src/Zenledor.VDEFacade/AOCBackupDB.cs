@@ -61,7 +61,6 @@ namespace Zenledor.VDEFacade
 
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            base.OnStateChanged(e);
             if (e.OperationSt.IsFinalised)
             {
                 // Рестора или Бэкапа Базы Данных
@@ -76,6 +75,7 @@ namespace Zenledor.VDEFacade
                     File.Move(strFileName[0], m_FileName);
                 }
             }
+            base.OnStateChanged(e);
         }
         #endregion
 	}

@@ -50,7 +50,6 @@ namespace Zenledor.VDEFacade
 
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            base.OnStateChanged(e);
             if (e.OperationSt.IsFinalised)
             {
                 m_OpException = e.OperationSt.Error;
@@ -62,6 +61,7 @@ namespace Zenledor.VDEFacade
                     File.Move(files[0], m_FileName);
                 }
             }
+            base.OnStateChanged(e);
         }
     }
 }

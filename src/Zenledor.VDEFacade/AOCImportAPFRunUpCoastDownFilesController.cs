@@ -89,10 +89,11 @@ namespace Zenledor.VDEFacade
         /// <param name="e">Состояние операции</param>
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            // The base handling runs first; Error then takes the error carried by the final state.
-            base.OnStateChanged(e);
+            // Error takes the error carried by the final state before the base handling tells the
+            // listeners.
             if (e.OperationSt.IsFinalised)
                 m_OpException = e.OperationSt.Error;
+            base.OnStateChanged(e);
 
         }
 

@@ -84,11 +84,11 @@ namespace Zenledor.VDEFacade
         /// <param name="e">Состояние операции</param>
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            // The base handling runs first; the final error is captured afterwards so Error
-            // reflects the finished state.
-            base.OnStateChanged(e);
+            // The final error is captured before the base handling tells the listeners, so Error
+            // already reflects the finished state for them.
             if (e.OperationSt.IsFinalised)
                 m_OpException = e.OperationSt.Error;
+            base.OnStateChanged(e);
         }
         #endregion
     }

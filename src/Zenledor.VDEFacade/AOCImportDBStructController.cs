@@ -48,12 +48,12 @@ namespace Zenledor.VDEFacade
         /// </summary>
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            base.OnStateChanged(e);
             if (e.OperationSt.IsFinalised)
             {
                 // Restore DB Structure
                 m_OpException = e.OperationSt.Error;
             }
+            base.OnStateChanged(e);
         }
         #endregion
 	}

@@ -97,12 +97,13 @@ namespace Zenledor.VDEFacade
 		/// <param name="e"></param>
 		protected override void OnStateChanged(ServerStateArgs e)
 		{
-			// The base wraps foreign errors first, so the stored error is the wrapped one.
-			base.OnStateChanged(e);
+			// The error is stored before the base wraps foreign errors and tells the listeners, so
+			// the stored error is the one the final state carried.
 			if (e.OperationSt.IsFinalised)
 			{
 				m_OpException = e.OperationSt.Error;
 			}
+			base.OnStateChanged(e);
 		}
 		#endregion
 	}

@@ -64,11 +64,11 @@ namespace Zenledor.VDEFacade
 
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            base.OnStateChanged(e);
-
             // сохраняем ошибку
             if (e.OperationSt.IsFinalised)
                 m_OpException = e.OperationSt.Error;
+
+            base.OnStateChanged(e);
         }
 
 

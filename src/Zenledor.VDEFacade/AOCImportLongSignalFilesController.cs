@@ -63,12 +63,13 @@ namespace Zenledor.VDEFacade
 
         protected override void OnStateChanged(ServerStateArgs e)
         {
-            // The base handler runs first so subscribers see the state before the error is stored.
-            base.OnStateChanged(e);
+            // The error is stored before the base handler runs, so subscribers see it with the
+            // final state.
             if (e.OperationSt.IsFinalised)
             {
                 m_OpException = e.OperationSt.Error;
             }
+            base.OnStateChanged(e);
         }
     }
 }
