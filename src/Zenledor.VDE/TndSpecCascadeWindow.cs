@@ -118,16 +118,16 @@ namespace Zenledor.VDE
 			m_Worker.LoadUserProp(m_CurrentUserProp);
 		}
 		/// <summary>
-		/// Does nothing until data has been prepared successfully; view settings are reloaded on
-		/// every call, before showing.
+		/// Does nothing until data has been prepared successfully; the saved view settings are
+		/// loaded only when the window is shown, so an interval update keeps the current view.
 		/// </summary>
 		public static void ShowForInterval(DateTime begin, DateTime end)
 		{
 			if (!CanShowForDataLoaded())
 				return;
-			m_Worker.LoadViewProp();
 			if (!IsShowing())
 			{
+				m_Worker.LoadViewProp();
 				m_Instance.Show(MainForm.TheForm);
 				// Forces an immediate paint so the window is drawn before the interval is loaded
 				// into it.
