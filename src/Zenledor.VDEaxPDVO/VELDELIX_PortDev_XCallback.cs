@@ -517,7 +517,7 @@ namespace Zenledor.VDEaxPDVO {
                     MaxParamCount = 32;
                     break;
                 case EN_DATA_SOURCES_tag.DS_STD_3300:
-                    MaxParamCount = 3;
+                    MaxParamCount = (int)STD3300_MAX_PARAM_COUNT;
                     break;
                 case EN_DATA_SOURCES_tag.DS_STD_3400:
                 case EN_DATA_SOURCES_tag.DS_STD_3500:

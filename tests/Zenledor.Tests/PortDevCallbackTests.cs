@@ -46,12 +46,14 @@ namespace Zenledor.Tests
 		[Fact]
 		public void LoadRoutesDataErrorsOfStd3300LogsDeviceErrorsAndParametersOverTheLimit()
 		{
-			// A route of one point "P1" with four named parameters was loaded into an STD-3300,
-			// which holds three per point; the device reports parameter 1 with code -8 (point not loaded).
+			// A route of one point "P1" with 33 named parameters was loaded into an STD-3300,
+			// which holds 32 per point; the device reports parameter 1 with code -8 (point not loaded).
 			PortDevCallback callback = (PortDevCallback)FormatterServices.GetUninitializedObject(typeof(PortDevCallback));
 			Set(callback, "m_DicDevType", EN_DATA_SOURCES_tag.DS_STD_3300);
 			Set(callback, "PointsNames", new List<string> { "P1" });
-			SortedList<int, string> names = new SortedList<int, string> { { 1, "A" }, { 2, "B" }, { 3, "C" }, { 4, "D" } };
+			SortedList<int, string> names = new SortedList<int, string>();
+			for (int n = 1; n <= 33; n++)
+				names.Add(n, "A" + n);
 			Set(callback, "m_NamedPointParams", new SortedList<int, SortedList<int, string>> { { 1, names } });
 			Set(callback, "m_PhasedPointParams", new SortedList<int, SortedList<int, bool>>());
 			ContinueOnMissingStrings("Zenledor.VDEaxPDVO");
