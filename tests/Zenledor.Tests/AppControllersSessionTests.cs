@@ -72,50 +72,31 @@ namespace Zenledor.Tests
 			}
 		}
 
-		[Fact]
-		public void ListenersOfTheFinalStateOfAFailedFileImportSeeItsError()
+		static Exception ErrorSeenOnTheFailedFinalState<T>(Func<FakeSessionConnectionController, T> create, Func<T, Exception> error) where T : AsyncOperationController
 		{
 			FileOperationSession session = new FileOperationSession();
 			OperationState failed = ScriptedOperationSession.Finalised(false);
-			failed.Error = new InvalidOperationException("import failed");
+			failed.Error = new InvalidOperationException("failed");
 			session.Then(failed);
-			FakeSessionConnectionController connection = new FakeSessionConnectionController(session);
 
-			using (AOCImportORTFilesController operation = new AOCImportORTFilesController(connection, new List<string>(), false, InspectionsSource.Import))
+			using (T operation = create(new FakeSessionConnectionController(session)))
 			{
 				Exception seen = null;
 				operation.StateChanged += delegate(object sender, ServerStateArgs e)
 				{
 					if (e.OperationSt.IsFinalised)
-						seen = operation.Error;
+						seen = error(operation);
 				};
 				operation.WaitOperation();
-
-				Assert.NotNull(seen);
+				return seen;
 			}
 		}
 
 		[Fact]
-		public void ListenersOfTheFinalStateOfAFailedRestoreSeeItsError()
+		public void ListenersOfTheFinalStateOfAFailedFileImportOrRestoreSeeItsError()
 		{
-			FileOperationSession session = new FileOperationSession();
-			OperationState failed = ScriptedOperationSession.Finalised(false);
-			failed.Error = new InvalidOperationException("restore failed");
-			session.Then(failed);
-			FakeSessionConnectionController connection = new FakeSessionConnectionController(session);
-
-			using (AOCRestoreDB operation = new AOCRestoreDB(connection, "db", false, CalcNotations.Metric, "db.bak"))
-			{
-				Exception seen = null;
-				operation.StateChanged += delegate(object sender, ServerStateArgs e)
-				{
-					if (e.OperationSt.IsFinalised)
-						seen = operation.Error;
-				};
-				operation.WaitOperation();
-
-				Assert.NotNull(seen);
-			}
+			Assert.NotNull(ErrorSeenOnTheFailedFinalState(c => new AOCImportORTFilesController(c, new List<string>(), false, InspectionsSource.Import), o => o.Error));
+			Assert.NotNull(ErrorSeenOnTheFailedFinalState(c => new AOCRestoreDB(c, "db", false, CalcNotations.Metric, "db.bak"), o => o.Error));
 		}
 
 		[Fact]
